@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AppLateEvent : MonoBehaviour {
+
+
+	void LateUpdate () {
+		App.cameraManager.PostLateUpdate();
+
+		LatestUpdateEngine.Update();
+	}
+}

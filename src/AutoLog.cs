@@ -1,0 +1,6 @@
+using UnityEngine;
+using IO = System.IO;
+
+public class AutoLog : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/*
+ * Declares FieldControllButtonBase as an empty class.
+ */
+using UnityEngine;
+
+public class FieldControllButtonBase{
+}

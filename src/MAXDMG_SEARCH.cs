@@ -1,0 +1,9 @@
+using DQWorldEnum;
+using LitJson;
+using uLink;
+
+public class MAXDMG_SEARCH : CppClass
+{
+	public int scene_id;
+	public int dmg_p;
+}

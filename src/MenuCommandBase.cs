@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuCommandBase
+{
+	public const int INVALID_INDEX = -1;
+}

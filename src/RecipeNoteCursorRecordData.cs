@@ -1,0 +1,10 @@
+/// <summary>
+///  レシピノートのカーソル記録.
+/// </summary>
+public class RecipeNoteCursorRecordData : CursorSortRecordData
+{
+	public RecipeNoteCursorRecordData() : base()
+	{
+		
+	}
+}

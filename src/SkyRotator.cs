@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SkyRotator : MonoBehaviour {
+	
+	public Quaternion angularVelocity;
+	
+	void Update () {
+		transform.localRotation *= angularVelocity;
+	}
+}

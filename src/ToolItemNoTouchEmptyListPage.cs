@@ -1,0 +1,12 @@
+public class ToolItemNoTouchEmptyListPage : ToolItemListPage
+{
+	public ToolItemNoTouchEmptyListPage()
+	{
+	}
+
+	public override bool SetUIRadioButtonFromListDataOne(UIAreaItemPanelRadioButton setArea, ListItemTag listItemTag, ListPageOne dat, int dataIndex)
+	{
+		this.canTouchEmptyToolItem = false;
+		return base.SetUIRadioButtonFromListDataOne(setArea, listItemTag, dat, dataIndex);
+	}
+}

@@ -1,0 +1,6 @@
+public class mgPacketData : CppClass
+{
+    public uint[] PacketBuff;
+    public int PacketBuffSize;
+    public mgCStack DataStack;
+}
