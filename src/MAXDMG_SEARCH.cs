@@ -1,6 +1,4 @@
 using DQWorldEnum;
-using LitJson;
-using uLink;
 
 public class MAXDMG_SEARCH : CppClass
 {

@@ -12,9 +12,6 @@ using System;
 using System.Linq;
 using System.Xml.Schema;
 using UnityEngine;
-using LitJson;
-using JsonFx.Json;
-using Ionic.Zlib;
 
 // ぷにノベの拡張
 public partial class ScriptExtFunctionCode

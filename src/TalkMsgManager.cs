@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using SimpleJSON;
 
 using menuCommonActionAndStatePacketInfo;
 using menuCommonPacketUtility;

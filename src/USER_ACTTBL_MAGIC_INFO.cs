@@ -3,7 +3,6 @@
  * more units. Because p is passed by ref, the caller's pointer ends up past the record.
  */
 using UnityEngine;
-using Ionic.Zlib;
 
 //////////////////////////////////
 // ユーザー入手魔法テーブル情報 //

@@ -1,5 +1,4 @@
 using CRIWARE;
-using JsonFx.Json;
 
 using MenuCmd = Command;
 public static class menu_tex_def

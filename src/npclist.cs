@@ -2,8 +2,6 @@ using UnityEngine;
 
 using Random = System.Random;
 using System.Collections.Generic;
-using JsonFx.Json;
-using Ionic.Zlib;
 
 public static class npclist
 {

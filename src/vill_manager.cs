@@ -4,9 +4,7 @@ using Random = System.Random;
 using System.Collections;	// Queueを使う
 
 
-using JsonFx.Json;
 
-using Ionic.Zlib;
 
 public static class vill_manager
 {

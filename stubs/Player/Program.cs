@@ -1,0 +1,126 @@
+// The start: a stand-in for the host's part of the boot scene. It makes what the boot scene
+// holds (App with its bootLoop, main with its debug start fields, an AppSystemData, the camera
+// manager under App), adding the components by their class names as a scene names its scripts,
+// then runs the engine's player loop frame by frame until Application.Quit or the frame limit.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+	const string Usage =
+		"usage: Player [--boot TITLE|MAIN|DBG_MENU] [--frames N] [--map NAME] [--old-map NAME]\n" +
+		"              [--progress N] [--chapter CH,CNT] [--counter ID,CNT] [--autosave SEC]\n" +
+		"              [--tap FRAME:X,Y] [--key FRAME:KEYCODE[:FRAMES]] [--quit-at FRAME]";
+
+	static Assembly game;
+
+	static int Main(string[] args)
+	{
+		string boot = "TITLE";
+		int frames = 600, quitAt = -1;
+		var mainFields = new Dictionary<string, object>();
+		var taps = new List<(int frame, Vector3 pos)>();
+		var keys = new List<(int frame, KeyCode key, int len)>();
+		try {
+			for (int i = 0; i < args.Length; i++) {
+				string a = args[i], v = i + 1 < args.Length ? args[i + 1] : null;
+				switch (a) {
+				case "--boot": boot = v.ToUpperInvariant(); i++; break;
+				case "--frames": frames = int.Parse(v); i++; break;
+				case "--quit-at": quitAt = int.Parse(v); i++; break;
+				case "--map": mainFields["dbgStartMap"] = v; i++; break;
+				case "--old-map": mainFields["dbgOldMap"] = v; i++; break;
+				case "--progress": mainFields["dbgProgress"] = int.Parse(v); i++; break;
+				case "--autosave": mainFields["dbgAutoSaveTime"] = int.Parse(v); i++; break;
+				case "--chapter": { var p = v.Split(','); mainFields["dbgChapterCh"] = int.Parse(p[0]); mainFields["dbgChapterCnt"] = int.Parse(p[1]); i++; break; }
+				case "--counter": { var p = v.Split(','); mainFields["dbgMapCounterID"] = int.Parse(p[0]); mainFields["dbgMapCounterCnt"] = int.Parse(p[1]); i++; break; }
+				case "--tap": { var p = v.Split(':'); var xy = p[1].Split(','); taps.Add((int.Parse(p[0]), new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0))); i++; break; }
+				case "--key": { var p = v.Split(':'); keys.Add((int.Parse(p[0]), (KeyCode)Enum.Parse(typeof(KeyCode), p[1], true), p.Length > 2 ? int.Parse(p[2]) : 1)); i++; break; }
+				case "-h": case "--help": Console.WriteLine(Usage); return 0;
+				default: Console.Error.WriteLine(Usage); return 2;
+				}
+			}
+		} catch (Exception e) when (e is FormatException || e is NullReferenceException || e is IndexOutOfRangeException || e is ArgumentException) {
+			Console.Error.WriteLine(Usage);
+			return 2;
+		}
+
+		game = Assembly.Load("Game");
+		if (!BuildBootScene(boot, mainFields)) return 1;
+
+		Console.WriteLine($"[player] boot loop {boot}, up to {frames} frames");
+		string lastLoop = null;
+		for (int f = 0; f < frames && !EngineHost.QuitRequested; f++) {
+			foreach (var t in taps) {
+				if (t.frame == f) EngineHost.SetMouseButton(0, true, t.pos);
+				if (t.frame + 1 == f) EngineHost.SetMouseButton(0, false, t.pos);
+			}
+			foreach (var k in keys) {
+				if (k.frame == f) EngineHost.SetKey(k.key, true);
+				if (k.frame + k.len == f) EngineHost.SetKey(k.key, false);
+			}
+			if (f == quitAt) CallStatic("App", "Quit");
+			try {
+				EngineHost.RunFrame(1.0f / 30.0f);
+			} catch (Exception e) {
+				Console.WriteLine($"[player] frame {f}: {e}");
+				return 1;
+			}
+			string loop = CallStatic("mloop", "GetNowLoopNo")?.ToString();
+			if (loop != lastLoop) {
+				Console.WriteLine($"[player] frame {f}: loop {lastLoop ?? "-"} -> {loop}");
+				lastLoop = loop;
+			}
+		}
+		Console.WriteLine(EngineHost.QuitRequested ? $"[player] quit at frame {EngineHost.FrameCount}" : $"[player] frame limit reached ({frames})");
+		return 0;
+	}
+
+	// The boot scene's objects, in the order a scene loads them: fields are set while the objects
+	// are inactive, then they are activated, so Awake sees the inspector's values.
+	static bool BuildBootScene(string boot, Dictionary<string, object> mainFields)
+	{
+		var sysData = new GameObject("AppSystemData");
+		sysData.SetActive(false);
+		var sys = AddScript(sysData, "AppSystemData");
+		if (sys != null) SetField(sys, "systemPrefabs", new GameObject[0]);
+
+		var appObj = new GameObject("App");
+		appObj.SetActive(false);
+		var camObj = new GameObject("AppCameraManager");
+		camObj.transform.parent = appObj.transform;
+		AddScript(camObj, "AppCameraManager");
+		var app = AddScript(appObj, "App");
+
+		var mainObj = new GameObject("main");
+		mainObj.SetActive(false);
+		var m = AddScript(mainObj, "main");
+		if (m != null) foreach (var kv in mainFields) SetField(m, kv.Key, kv.Value);
+		if (app == null) return false;
+
+		var bootField = app.GetType().GetField("bootLoop");
+		bootField.SetValue(app, Enum.Parse(bootField.FieldType, boot == "DBG" ? "DBG_MENU" : boot));
+		SetField(app, "appSystemData", sysData);
+
+		mainObj.SetActive(true);
+		appObj.SetActive(true);
+		return true;
+	}
+
+	static Component AddScript(GameObject go, string className)
+	{
+		Type t = game.GetType(className);
+		if (t == null) {
+			Console.WriteLine($"[player] the boot scene names the script {className}, which is not in the build (pending)");
+			return null;
+		}
+		return go.AddComponent(t);
+	}
+
+	static void SetField(object o, string name, object value) => o.GetType().GetField(name).SetValue(o, value);
+
+	static object CallStatic(string className, string method) =>
+		game.GetType(className)?.GetMethod(method, BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes)?.Invoke(null, null);
+}
