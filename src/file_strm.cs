@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Cri;
 
 public static class file_strm {
 

@@ -1,4 +1,3 @@
-using CRIWARE;
 
 using MenuCmd = Command;
 public static class menu_tex_def

@@ -85,12 +85,21 @@ public class UIFont : MonoBehaviour
 
 public class UILabel : UIWidget
 {
+	public static System.Func<string, string> ReplaceFunc;
+
 	public UIFont font;
-	public string text = "";
+	string mText = "";
 	public int lineWidth;
 	public bool supportEncoding = true;
 	public UIFont.SymbolStyle symbolStyle = UIFont.SymbolStyle.Uncolored;
 	public int messageId = -1;
+
+	// Text set here passes through ReplaceFunc first.
+	public string text
+	{
+		get { return mText; }
+		set { mText = (ReplaceFunc != null && value != null) ? ReplaceFunc(value) : value; }
+	}
 }
 
 public class UIPanel : MonoBehaviour { }

@@ -1,0 +1,115 @@
+// Stand-in for NGUI's UICamera with the project's additions: it counts input locks, keeps the stack
+// of back-key handlers, and turns mouse input into OnPress/OnDrag/OnClick messages. Physics hits
+// nothing here, so presses go to fallThrough and genericEventHandler.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public enum SystemBlock { TouchBalloon }
+
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 delta;
+		public Vector2 totalDelta;
+		public GameObject pressed;
+	}
+
+	public static GameObject fallThrough;
+	public static GameObject genericEventHandler;
+	public static RaycastHit lastHit;
+	public static Vector2 lastTouchPosition = Vector2.zero;
+	public static int currentTouchID = -1;
+	public static MouseOrTouch currentTouch;
+	public static bool isBlockInputLog;
+
+	static int mLockCount;
+	static int mSystemLocks;
+	static int mLastFrame = -1;
+	static MouseOrTouch mMouse = new MouseOrTouch();
+	static Stack<Component> mInterfaces = new Stack<Component>();
+
+	public static int InputCount { get; private set; }
+
+	public static void LockInput(string name)
+	{
+		mLockCount++;
+		if (isBlockInputLog) Debug.Log("UICamera.LockInput " + name + " " + mLockCount);
+	}
+
+	// Returns the number of locks still held.
+	public static int UnlockInput(string name)
+	{
+		if (mLockCount > 0) mLockCount--;
+		if (isBlockInputLog) Debug.Log("UICamera.UnlockInput " + name + " " + mLockCount);
+		return mLockCount;
+	}
+
+	public static int GetLockCount() { return mLockCount; }
+
+	public static void SystemLockInput(SystemBlock block) { mSystemLocks |= 1 << (int)block; }
+	public static void SystemUnlockInput(SystemBlock block) { mSystemLocks &= ~(1 << (int)block); }
+
+	public static bool IsBlockInput() { return mLockCount > 0 || mSystemLocks != 0; }
+
+	// No screen fade takes input here.
+	public static bool IsFadeBlockInput() { return false; }
+
+	public static void PushInterface(Component target) { mInterfaces.Push(target); }
+
+	public static void PopInterface(Component target)
+	{
+		if (mInterfaces.Count > 0) mInterfaces.Pop();
+	}
+
+	public static bool Raycast(Vector3 inPos, ref RaycastHit hit) { return false; }
+
+	static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go != null) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		if (genericEventHandler != null && genericEventHandler != go) genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	void Update()
+	{
+		if (mLastFrame == Time.frameCount) return;
+		mLastFrame = Time.frameCount;
+
+		if (genericEventHandler != null) genericEventHandler.SendMessage("OnBeginInputUpdate", SendMessageOptions.DontRequireReceiver);
+
+		if (Input.GetKeyUp(KeyCode.Escape) && mInterfaces.Count > 0 && mInterfaces.Peek() != null)
+			mInterfaces.Peek().SendMessage("OnClickPhysicalBackButton", SendMessageOptions.DontRequireReceiver);
+
+		Vector2 pos = Input.mousePosition;
+		currentTouchID = -1;
+		currentTouch = mMouse;
+		if (Input.GetMouseButtonDown(0))
+		{
+			mMouse.pos = pos;
+			mMouse.totalDelta = Vector2.zero;
+			mMouse.pressed = null;
+		}
+		mMouse.delta = pos - mMouse.pos;
+		mMouse.pos = pos;
+		lastTouchPosition = pos;
+		InputCount = Input.GetMouseButton(0) ? 1 : 0;
+
+		if (Input.GetMouseButtonDown(0) && !IsBlockInput())
+		{
+			mMouse.pressed = Raycast(pos, ref lastHit) ? lastHit.collider.gameObject : fallThrough;
+			Notify(mMouse.pressed, "OnPress", true);
+		}
+		else if (Input.GetMouseButton(0) && mMouse.delta != Vector2.zero && !IsBlockInput())
+		{
+			mMouse.totalDelta += mMouse.delta;
+			Notify(mMouse.pressed, "OnDrag", mMouse.delta);
+		}
+		if (Input.GetMouseButtonUp(0))
+		{
+			Notify(mMouse.pressed, "OnPress", false);
+			if (!IsBlockInput()) Notify(mMouse.pressed, "OnClick", null);
+			mMouse.pressed = null;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine: the Java bridge of the device; calls reach no Java and answer with defaults.
+using System;
+
+namespace UnityEngine
+{
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
+		public void Call(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T GetStatic<T>(string fieldName) { return Answer<T>(); }
+		public IntPtr GetRawObject() { return IntPtr.Zero; }
+		public void Dispose() { }
+		// an object is answered with a further stand-in so that chained calls run
+		static T Answer<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T); }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
