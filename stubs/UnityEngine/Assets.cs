@@ -18,8 +18,8 @@ namespace UnityEngine
 	public sealed class AssetBundle : Object
 	{
 		public Object mainAsset { get { return null; } }
-		public Object Load(string name) { return null; }
-		public Object[] LoadAll() { return new Object[0]; }
+		public Object Load(string name, Type type) { return null; }
+		public Object[] LoadAll(Type type) { return new Object[0]; }
 		public void Unload(bool unloadAllLoadedObjects) { m_destroyed = true; }
 	}
 

@@ -8,7 +8,6 @@ namespace UnityEngine
 
 	public sealed class AudioSource : Behaviour
 	{
-		public AudioClip clip { get; set; }
 		public bool isPlaying { get; private set; }
 		public int timeSamples { get; set; }
 		public void Play() { isPlaying = true; }
@@ -51,7 +50,9 @@ namespace UnityEngine
 		public bool isPlaying { get { return m_playing != null; } }
 		public bool IsPlaying(string name) { return m_playing == name; }
 		public void Stop() { m_playing = null; }
+		public void Stop(string name) { if (m_playing == name) m_playing = null; }
 		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0f; }
+		public void Rewind(string name) { if (this[name] != null) this[name].time = 0f; }
 		public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
 	}
 }

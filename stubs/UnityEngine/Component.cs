@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Animation animation { get { return m_go.animation; } }
 		public Camera camera { get { return m_go.camera; } }
 		public ParticleSystem particleSystem { get { return m_go.particleSystem; } }
-		public AudioSource audio { get { return m_go.audio; } }
 	}
 
 	public class Behaviour : Component
@@ -59,7 +58,6 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_onEnabled, m_started;
 
-		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -75,10 +73,8 @@ namespace UnityEngine
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, co => true); }
 
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { EngineHost.s_invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { EngineHost.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.s_invokes.Exists(i => i.owner == this && i.method == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static List<Coroutine> s_coroutines = new List<Coroutine>();
 		internal static List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static List<KeyValuePair<Object, float>> s_pendingDestroy = new List<KeyValuePair<Object, float>>();
-		static Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, bool), MethodInfo> s_methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		internal static string s_pendingLevel;
 		internal static bool s_pendingAdditive;
 
@@ -104,7 +104,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, bool withArg)
 		{
-			string key = type.FullName + ":" + name + ":" + withArg;
+			var key = (type, name, withArg);
 			MethodInfo found;
 			if (s_methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
@@ -131,6 +131,10 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
+			}
+			catch (ArgumentException e)
+			{
+				Debug.LogException(e);
 			}
 			if (!returnEnumerator && r is IEnumerator) { StartCoroutine(mb, (IEnumerator)r, name); return null; }
 			return r;
@@ -271,10 +275,10 @@ namespace UnityEngine
 			List<Component> made = new List<Component>();
 			GameObject clone = CloneTree(go, null, map, made);
 			clone.name = go.name + "(Clone)";
-			foreach (Component c in made) CopyFields(map, c);
-			foreach (Component c in made)
+			for (int i = 0; i < made.Count; i += 2)
 			{
-				MonoBehaviour mb = c as MonoBehaviour;
+				CopyFields(map, made[i], made[i + 1]);
+				MonoBehaviour mb = made[i + 1] as MonoBehaviour;
 				if ((object)mb != null) s_behaviours.Add(mb);
 			}
 			if (clone.activeInHierarchy) ActivationChanged(clone, true);
@@ -299,16 +303,15 @@ namespace UnityEngine
 				n.m_go = dst;
 				dst.m_comps.Add(n);
 				map[c] = n;
+				made.Add(c);
 				made.Add(n);
 			}
 			foreach (Transform ch in st.m_children) CloneTree(ch.m_go, dt, map, made);
 			return dst;
 		}
 
-		static void CopyFields(Dictionary<Object, Object> map, Component dst)
+		static void CopyFields(Dictionary<Object, Object> map, Component src, Component dst)
 		{
-			Component src = null;
-			foreach (KeyValuePair<Object, Object> kv in map) if ((object)kv.Value == dst) { src = (Component)kv.Key; break; }
 			if (src is Behaviour) ((Behaviour)dst).m_enabled = ((Behaviour)src).m_enabled;
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -53,7 +53,6 @@ namespace UnityEngine
 		Material[] m_materials = new Material[] { new Material("") };
 		public bool enabled { get; set; } = true;
 		public Material material { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
 		public Material[] sharedMaterials { get { return m_materials; } set { m_materials = value; } }
 	}
@@ -63,7 +62,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh { get; set; } = new Mesh();
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public sealed class Mesh : Object
@@ -100,7 +98,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> m_props = new Dictionary<string, object>();
 		public Material(string contents) { shader = new Shader(); }
-		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; name = source.name; m_props = new Dictionary<string, object>(source.m_props); renderQueue = source.renderQueue; }
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
@@ -124,10 +121,7 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public sealed class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public sealed class Texture2D : Texture { }
 
 	public sealed class RenderTexture : Texture
 	{
@@ -225,7 +219,7 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public bool enableEmission { get; set; } = true;
-		public void Emit(int count) { }
+		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color) { }
 		public bool IsAlive() { return false; }
 	}
 

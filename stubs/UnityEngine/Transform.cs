@@ -50,7 +50,6 @@ namespace UnityEngine
 		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }
@@ -92,11 +91,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while ((object)t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t.m_parent) if (t == p) return true; return false; }
-		public int GetSiblingIndex() { return (object)m_parent != null ? m_parent.m_children.IndexOf(this) : 0; }
-		public void SetAsFirstSibling() { if ((object)m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Insert(0, this); } }
-		public void SetAsLastSibling() { if ((object)m_parent != null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); } }
 		public Transform Find(string name)
 		{
 			Transform t = this;
