@@ -1,0 +1,5 @@
+// BGM numbers: BGM_NO_NULL stands for no BGM.
+public enum BGM_NO
+{
+	BGM_NO_NULL = -1,
+}

@@ -1,0 +1,5 @@
+// Control modes of the main loop.
+public enum CM
+{
+	CM_EVENT,
+}

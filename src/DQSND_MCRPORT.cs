@@ -1,0 +1,5 @@
+// Ports of the sound volume configuration.
+public enum DQSND_MCRPORT
+{
+	BGM,
+}

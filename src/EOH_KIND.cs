@@ -1,0 +1,6 @@
+// Kinds of object an event object handle stands for.
+public enum EOH_KIND
+{
+	NONE,
+	CHARACTER,
+}

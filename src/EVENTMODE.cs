@@ -1,0 +1,5 @@
+// Modes of a running event.
+public enum EVENTMODE
+{
+	NORMAL_EVENT,
+}

@@ -1,0 +1,16 @@
+// What a scene object is, which sets its draw order.
+public enum SCN_TYPE
+{
+	NONE,
+	CHARA,
+	NPC,
+	MONSTER,
+	CAMERA_PASS,
+	EFFECT,
+	EFFECT_REFRECT,
+	EFFECT_SHADOW,
+	AFTER_SCRN_EFECT,
+	BEFORE_CHARASHADOW,
+	MAP_PLACE_SHIP,
+	TAKA_F_CURSOR,
+}

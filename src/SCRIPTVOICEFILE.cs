@@ -1,0 +1,5 @@
+// Where an event's voice files are taken from.
+public enum SCRIPTVOICEFILE
+{
+	VOICE_FILE_NORMAL,
+}

@@ -1,0 +1,5 @@
+// Bands of the day clock.
+public enum TIME_BAND
+{
+	MORNING,
+}

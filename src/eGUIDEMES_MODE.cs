@@ -1,0 +1,4 @@
+// Kinds of guide message.
+public enum eGUIDEMES_MODE
+{
+}

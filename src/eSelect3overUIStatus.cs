@@ -1,0 +1,4 @@
+// States of the select-3-or-more window.
+public enum eSelect3overUIStatus
+{
+}

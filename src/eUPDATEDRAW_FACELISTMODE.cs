@@ -1,0 +1,5 @@
+// How the party face list is drawn.
+public enum eUPDATEDRAW_FACELISTMODE
+{
+	NORMAL,
+}

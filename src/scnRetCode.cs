@@ -1,0 +1,9 @@
+// Results of the scene's calls: SUCCESS, or a negative error.
+public enum scnRetCode
+{
+	SUCCESS = 0,
+	ERROR = -1,
+	E_DUPULICATE_LOAD = -2,
+	E_OUT_OF_MEMORY = -3,
+	E_NO_CHR = -4,
+}
