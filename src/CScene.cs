@@ -386,4 +386,12 @@ public partial class CScene : CppClass
 	{
 	}
 
+	// the event script holds the scene as a CScene: these reach dqCScene's own
+	public CVillagerManager VillagerMan { get { return ((dqCScene)this).VillagerMan; } }
+	public void BgmPlayCancel() { ((dqCScene)this).BgmPlayCancel(); }
+	public void BgmPlayEnable() { ((dqCScene)this).BgmPlayEnable(); }
+	public bool FadeCheck() { return ((dqCScene)this).FadeCheck(); }
+	public void SetCameraCtrlMode(CAM_MODE f) { ((dqCScene)this).SetCameraCtrlMode(f); }
+	public CAM_MODE GetCameraCtrlMode() { return ((dqCScene)this).GetCameraCtrlMode(); }
+
 }

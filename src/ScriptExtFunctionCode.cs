@@ -1010,4 +1010,101 @@ public partial class ScriptExtFunctionCode
 		
 		return true;
 	}
+
+	// a map of the field and the maps cached with it
+	public class MAPCASH_FIELD
+	{
+		public int		field_no;
+		public string	map_name;
+		public string[]	cash_name;
+
+		public MAPCASH_FIELD(int no, string name, string[] cash)
+		{
+			field_no	= no;
+			map_name	= name;
+			cash_name	= cash;
+		}
+	}
+
+	// starts the background read of fname; false (and retry set) while it is still being read
+	protected bool ReadyFileRead(string fname, ref int retry)
+	{
+		BG_READ_INFO info = @file.GetReadBGFile(fname);
+		if (info == null) {
+			FileBytePtr buff = FileBytePtr.Null;
+			@file.LoadFileBG(fname, ref buff);
+			info = @file.GetReadBGFile(fname);
+		}
+		if (info != null && !info.end_flag) {
+			retry = 1;
+			return false;
+		}
+		retry = 0;
+		return true;
+	}
+
+	// the data of a finished background read (null when it failed)
+	protected FileBytePtr GetLoadBGBuff(string fname)
+	{
+		int size;
+		return GetLoadBGBuff(fname, out size);
+	}
+
+	protected FileBytePtr GetLoadBGBuff(string fname, out int size)
+	{
+		size = 0;
+		BG_READ_INFO info = @file.GetReadBGFile(fname);
+		if (info == null || !info.flag_) {
+			return null;
+		}
+		size = info.size;
+		return info.adr;
+	}
+
+	protected CMessage GetMes(int mes_win_no)
+	{
+		return mData.GetEventMessage(mes_win_no);
+	}
+
+	protected CSceneObjSeq GetObjSeq(int id)
+	{
+		return mData.GetObjSeq(id);
+	}
+
+	protected float DistVector(Vector3 src, Vector3 dest)
+	{
+		return Vector3.Distance(src, dest);
+	}
+
+	// opens the event movie; 1 when it is ready
+	protected int LoadMovie(string path, mgCStack ms, int loop, int fade, ref int retry)
+	{
+		mMovie = new CMovie();
+		mMovie.Init(path, loop != 0, false);
+		mMovieFade = fade;
+		return 1;
+	}
+
+	// loads the character pack into the event scene as chara_no, on a child stack named stack_name
+	protected bool _LOAD_CHARA_sub(int chara_no, string stack_name, int ml_type, FileBytePtr filebuf)
+	{
+		dqCScene scene = (dqCScene)mData.mEventScene;
+		mgCStack load_stack = scene.GetStack(scene.GetChildStack(stack_name));
+		return scene.LoadChara(chara_no, filebuf, null, load_stack) >= 0;
+	}
+
+	// loads the motions of the pack onto character chr_no
+	protected bool _LOAD_MOTION_sub(int chr_no, string flag_path, int ml_type, FileBytePtr filebuf)
+	{
+		CCharacter2 chara = mData.GetCharacter(chr_no);
+		if (!chara) {
+			return false;
+		}
+		LoadChrSndInfo info = new LoadChrSndInfo();
+		info.Init();
+		info.pack	= filebuf;
+		info.info	= flag_path;
+		chara.LoadChrFile(info);
+		return true;
+	}
 }
