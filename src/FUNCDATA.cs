@@ -1,0 +1,5 @@
+// An extension function a compiled event script calls, by name.
+public class FUNCDATA
+{
+	public string	name;
+}
