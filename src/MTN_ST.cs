@@ -1,5 +1,7 @@
-// State of a motion: MTN_ST_NOT when no motion is set.
+// State of a motion: none set, playing, or at its end.
 public enum MTN_ST
 {
 	MTN_ST_NOT,
+	MTN_ST_PLAY,
+	MTN_ST_END,
 }
