@@ -104,7 +104,7 @@ public static class AssertCore
 		string text = string.Format( "<<ASSERT>>   File: {0}   Line: {1}   "
 			+ "Method: {2}\nMessage: {3}\n", srcFileName, line, methodName, msg );
         
-		Debug.LogError( text );
+		UnityEngine.Debug.LogError( text );
 	}
 
 	private static string GetFileName( StackFrame frame )

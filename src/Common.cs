@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Diagnostics;
 #endif
 using Debug = UnityEngine.Debug;
-using MessageType = sdMessageWindowManager.MessageType;
 
 public class StressProvide : MonoBehaviour
 {

@@ -850,6 +850,12 @@ public class FieldGUIManager : MonoBehaviour, IControlPhysicalButton, IPhysicalB
 		Controller.ButtonPanel.SetDispLoulaButton(true);
 	}
 	
+	// IsShowEnabled に渡すビット
+	public static class PredefinedIndex
+	{
+		public const int Joypad = 1 << (int)PartsKind.Pad;
+	}
+
 	public bool IsShowEnabled(int bits)
 	{
 		return ((_hideRequestTopHideBits & bits) == 0);

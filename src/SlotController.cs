@@ -574,7 +574,7 @@ public class SlotController : MonoBehaviour, IControlPhysicalButton, IPhysicalBa
 
 		case State.FADEOUT:
 			// Casino to map fade out wait. 
-			MainScene tScene = mloop.GetMainScene();
+			dqCScene tScene = mloop.GetMainScene();
 			if (tScene.FadeCheck()) {
 				casino.ExitCasinoGame();
 			}

@@ -114,6 +114,28 @@ public static class mg_dprim
 
 	public const int CMD_FVERTEX = 129;
 
+	// mgCDrawPrim のコマンド
+	public const int DPCMD_COLOR = CMD_COLOR;
+	public const int DPCMD_ITEX = CMD_ITEXCOORD;
+	public const int DPCMD_IXYZ2 = CMD_IVERTEX;
+	public const int DPCMD_FTEX = CMD_FTEXCOORD;
+	public const int DPCMD_FXYZW = CMD_FVERTEX;
+
+	// プリミティブの種類 (Begin の prim & 7)
+	public const int PRIM_POINT = 0;
+	public const int PRIM_LINE = 1;
+	public const int PRIM_LINESTRIP = 2;
+	public const int PRIM_TRIANGLE = 3;
+	public const int PRIM_TRIANGLESTRIP = 4;
+	public const int PRIM_SPRITE = 6;
+	public const int PRIM_INVALID = 7;
+
+	// 2D 座標系 (Coord)
+	public const int DRAW_COORD_CENTER = 1;
+	public const int DRAW_COORD_ABSOLUTE = 2;
+	public const int DRAW_COORD_RIGHT_BOTTOM = 3;
+	public const int DRAW_COORD_LEFT_BOTTOM = 4;
+
 	public static void CoordUnityToPrim(out sceVu0IVECTOR dst, sceVu0FVECTOR src)
 	{
 		src.y = 1f - src.y;

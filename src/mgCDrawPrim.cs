@@ -21,7 +21,7 @@ public class mgCDrawPrim
 		setflg.d2 = false;
 	}
 
-	public void AlphaBlendEnable(bool flag = false)
+	public void AlphaBlendEnable(bool OnOff = false)
 	{
 		setflg.alpha_blend = true;
 	}
@@ -204,7 +204,7 @@ public class mgCDrawPrim
 	{
 	}
 
-	public void DepthTestEnable(bool flag = true)
+	public void DepthTestEnable(bool OnOff = true)
 	{
 	}
 
@@ -216,7 +216,7 @@ public class mgCDrawPrim
 	{
 	}
 
-	public void TextureMapEnable(bool flag = false)
+	public void TextureMapEnable(bool OnOff = false)
 	{
 	}
 

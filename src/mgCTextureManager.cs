@@ -1,3 +1,5 @@
+using TM2_head = tim2.TM2_head;
+
 public class mgCTextureManager : CppClass
 {
 	public delegate void CLUT_EXCHG(object dest_clut, object src_clut, int clut_size, int cpsm);
@@ -37,7 +39,7 @@ public class mgCTextureManager : CppClass
 		return mgCTexture;
 	}
 
-	public mgCTexture EnterTexture(int block, string name, TM2_head timh, int conv, bool work = false)
+	public mgCTexture EnterTexture(int block, string name, TM2_head timh, int conv = 0, bool work = false)
 	{
 		mgCTexture mgCTexture = this.TexStack.Pop();
 		mgCTexture.Initialize();

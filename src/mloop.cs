@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using TM2_head = tim2.TM2_head;
 
 
 

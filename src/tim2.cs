@@ -7,6 +7,15 @@ public static class tim2
         public byte format_id;
         public short num_of_tm2;
         public ulong pad;
+
+        public TM2_head(BytePtr p)
+        {
+            eye_cache = p.GetInt32();
+            version = p.GetByte();
+            format_id = p.GetByte();
+            num_of_tm2 = p.GetInt16();
+            pad = p.GetUInt32() | ((ulong)p.GetUInt32() << 32);
+        }
     }
 
     public class TM2_pic_head

@@ -1,0 +1,5 @@
+// Screen modes of the mesh library's init.
+public enum SCR
+{
+	SCR_512_448,
+}

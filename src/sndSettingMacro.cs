@@ -1,0 +1,5 @@
+// Settings handed to the sound manager at start.
+public enum sndSettingMacro
+{
+	sndSetting_DQ8,
+}
