@@ -1,4 +1,4 @@
-public class LOADING_DRAW_INFO : CppClass
+public partial class LOADING_DRAW_INFO : CppClass
 {
 	public LOADING_DRAW_INFO() : base()
 	{

@@ -3,7 +3,7 @@ public enum LoadDraw {
 	TEX_DRAWED,
 	FINISHED,
 };
-public class LOADING_DRAW_INFO{
+public partial class LOADING_DRAW_INFO{
 	public LoadDraw progress;
 };
 public static class loaddraw{
