@@ -1,0 +1,9 @@
+// Command menu call modes: which command the menu was opened for.
+public enum DQ_CMD
+{
+	DQ_CMD_OFF,
+	DQ_CMD_CASINO_SHOP,
+	DQ_CMD_SHOP,
+	DQ_CMD_SHOP2,
+	DQ_CMD_WORLD_MAP_EVENT,
+}

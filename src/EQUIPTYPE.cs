@@ -1,0 +1,5 @@
+// Weapon kinds of an equipped character.
+public enum EQUIPTYPE
+{
+	WTYPE_BUMERAN,
+}

@@ -1,0 +1,13 @@
+// Equipment slots of a character (index into equip_item_no).
+public enum EQUIP_ITEM
+{
+	EQUIP_ITEM_NONE		= -1,
+	EQUIP_ITEM_WEAPON	= 0,
+	EQUIP_ITEM_DRESS,
+	EQUIP_ITEM_SHIELD,
+	EQUIP_ITEM_HAT,
+	EQUIP_ITEM_ACCES,
+	EQUIP_ITEM_MAX,
+	EQUIP_ITEM_NUM		= EQUIP_ITEM_MAX,
+	WEAPON				= EQUIP_ITEM_WEAPON,
+}

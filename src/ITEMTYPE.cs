@@ -1,0 +1,13 @@
+// Item kinds (index into the item icon table).
+public enum ITEMTYPE
+{
+	ITEMTYPE_NONE,
+	ITEMTYPE_WEP,
+	ITEMTYPE_DRESS,
+	ITEMTYPE_SHIELD,
+	ITEMTYPE_HEAD,
+	ITEMTYPE_ACCES,
+	ITEMTYPE_ITEM,
+	ITEMTYPE_IMPORTANT,
+	ALL,
+}

@@ -1,0 +1,7 @@
+// Kinds of scene objects.
+public enum SCNID
+{
+	MAP,
+	CHARA,
+	CAMERA,
+}
