@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using Utility;
+using static Utility;
 
 public class UnityCharacter : MonoBehaviour
 {
