@@ -16,10 +16,10 @@ public class UIButtonInvoke : MonoBehaviour
 
 	public static void PlayButtonInvokeInf(ButtonInvokeInf inf)
 	{
-		Invoke(inf.target, inf.invoke, inf.delaySecond);
+		CallInvoke(inf.target, inf.invoke, inf.delaySecond);
 	}
 
-	private static void Invoke(MonoBehaviour script, string method, float delay_sec)
+	private static void CallInvoke(MonoBehaviour script, string method, float delay_sec)
 	{
 		if (script == null || string.IsNullOrEmpty(method)) {
 			return;
@@ -41,6 +41,6 @@ public class UIButtonInvoke : MonoBehaviour
 
 	public void PlayInvoke()
 	{
-		Invoke(scriptWithMethodToInvoke, methodToInvoke, delay);
+		CallInvoke(scriptWithMethodToInvoke, methodToInvoke, delay);
 	}
 }
