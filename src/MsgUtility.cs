@@ -1,0 +1,49 @@
+// Display strings of the menus: names and descriptions of items and actions, play time.
+public static class MsgUtility
+{
+	public static string GetNameStringForItem(int item_no)
+	{
+		string name = string.Empty;
+		itemdata.GetItemNameString(item_no, ref name, 0);
+		return name;
+	}
+
+	public static string GetItemDescriptionLine(int item_no)
+	{
+		string comment = string.Empty;
+		itemdata.GetItemCommentString(item_no, ref comment, 0);
+		return comment;
+	}
+
+	public static string GetActionName(ACTION_LIST_E action_id)
+	{
+		return action_name.GetActionNameEx(action_id);
+	}
+
+	public static string GetMagicName(ACTION_LIST_E action_id)
+	{
+		return GetActionName(action_id);
+	}
+
+	public static string GetAbilityName(ACTION_LIST_E action_id)
+	{
+		return GetActionName(action_id);
+	}
+
+	public static string GetSpellDescpriton(ACTION_LIST_E action_id)
+	{
+		return MessageManager.GetActionDescMsg(action_id);
+	}
+
+	public static string GetAbilityDescpritonString(ACTION_LIST_E action_id)
+	{
+		return MessageManager.GetActionDescMsg(action_id);
+	}
+
+	// 時間:分
+	public static string GetHourMinString(long sec)
+	{
+		long min = sec / 60;
+		return string.Format("{0}:{1:D2}", min / 60, min % 60);
+	}
+}
