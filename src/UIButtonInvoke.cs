@@ -7,7 +7,7 @@ public class UIButtonInvoke : MonoBehaviour
 	public string			methodToInvoke;
 	public float			delay;
 
-	public static void SetInvokeParameter(UIButtonInvoke button, MonoBehaviour script, string method, float delay_sec)
+	public static void SetInvokeParameter(UIButtonInvoke button, MonoBehaviour script, string method, float delay_sec = 0.0f)
 	{
 		button.scriptWithMethodToInvoke = script;
 		button.methodToInvoke = method;
