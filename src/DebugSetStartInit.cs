@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 using System.IO;
-using DebugMode;
 
 /// <summary>
 /// デバッグ起動の初期化情報設定
