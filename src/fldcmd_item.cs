@@ -1,0 +1,32 @@
+// Field item command: the state the item menu shares with the map and lists (picked-up list, transfer page, selected item).
+public static class fldcmd_item
+{
+	public static short				_transfer_item_page	= 0;		// 渡す相手のページ
+	public static GUID_SUBI			drive_world_map_info;			// 地図を開いた道具
+	public static PICKUP_ITEMINFO[]	g_PickUpList		= new PICKUP_ITEMINFO[396];
+	public static int				g_PickUpListNum		= 0;
+
+	// 道具選択で今選んでいる道具番号（主キャラ・ページ・カーソルから）
+	public static int get_now_selected_itemsel_itemno()
+	{
+		CUserData ud = dq_main.SaveData.UserData;
+		int chara = dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y;
+		int index = normal_cmd.item_page_no * ToolItemListPage.FieldNumPerPage + dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemsel").pos.x;
+		return ud.PartyItemData.GetItemListNo(ud.GetPartyOrder(chara), index);
+	}
+
+	// 道具を渡す／交換する時のメッセージ番号
+	public static int get_item_exchange_mesno(int src_order, PICKUP_ITEMINFO src_item, int dst_order, int dst_index, ref int exchange)
+	{
+		CPartyItemData pd = dq_main.SaveData.UserData.PartyItemData;
+		exchange = 0;
+		if (src_order == dst_order) {
+			return 1200;
+		}
+		if (pd.GetItemListNo(dst_order, dst_index) != 0) {
+			exchange = 1;
+			return 1201;
+		}
+		return 1200;
+	}
+}
