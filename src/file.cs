@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-public static class file
+public static class @file
 {
 	static string							current_dir	= null;		// LoadFileLocal の基準ディレクトリ
 	static Dictionary<string, BG_READ_INFO>	bg_read		= new Dictionary<string, BG_READ_INFO>();
@@ -172,6 +172,7 @@ public static class file
 	public static FileBytePtr GetPackFile(FileBytePtr pack, string name, out int size)
 	{
 		FileBytePtr buff = (FileBytePtr)BytePtr.Null;
+		size = 0;
 		if (pack.isNull || !ReadFile(pack.filepath + "/" + name, ref buff, out size)) {
 			size = 0;
 			return (FileBytePtr)BytePtr.Null;
