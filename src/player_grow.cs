@@ -1,0 +1,75 @@
+// Growth of the player characters: level experience, base parameters, learned magic and the skills of the skill lines.
+// The tables are filled per character (4 characters, 5 skill lines each).
+public static class player_grow
+{
+	const int CHARA_NUM		= 4;
+	const int SKILL_LINE	= 5;
+	const int MAGIC_MAX		= 24;
+
+	static int[,]						next_exp		= new int[CHARA_NUM, 100];						// レベルごとの必要経験値
+	static int[,,]						base_param		= new int[CHARA_NUM, 100, 6];					// レベルごとの基本パラメータ
+	static USER_ACTTBL_MAGIC_INFO[,]	act_magic		= new USER_ACTTBL_MAGIC_INFO[CHARA_NUM, MAGIC_MAX];
+	static SKILL_INDEX_ID[,]			personal_skill	= new SKILL_INDEX_ID[CHARA_NUM, SKILL_LINE];
+	static LEARN_SKILL_INFO[][]			skill_learn		= new LEARN_SKILL_INFO[0][];					// スキルラインごとの習得表
+
+	public static int GetNextExp(int unit_id, int level)
+	{
+		return next_exp[unit_id, level];
+	}
+
+	public static int GetUserBaseParam(int unit_id, int level, _BASE_USERPARAM type)
+	{
+		return base_param[unit_id, level, (int)type];
+	}
+
+	// 入手魔法テーブルの i 番目（なければ null）
+	public static USER_ACTTBL_MAGIC_INFO GetUserActMagicInfo(int chara_id, int i)
+	{
+		if (chara_id < 0 || CHARA_NUM <= chara_id || i < 0 || MAGIC_MAX <= i) {
+			return null;
+		}
+		return act_magic[chara_id, i];
+	}
+
+	public static SKILL_INDEX_ID get_personal_skill_id(int chara_id, int line)
+	{
+		return personal_skill[chara_id, line];
+	}
+
+	// 装備している武器のスキルに対応するスキルポイントの要素番号（なければ固有スキル）
+	public static int get_skill_point_elemno(int chara_id, int equip_item_no)
+	{
+		SKILL_INDEX_ID skill = itemdata.GetItemSkillType(equip_item_no);
+		for (int i = 0; i < SKILL_LINE - 1; i++) {
+			if (personal_skill[chara_id, i] == skill) {
+				return i;
+			}
+		}
+		return SKILL_LINE - 1;
+	}
+
+	// スキルポイント point・レベル level で覚えている特技を list に入れ、その数を返す
+	public static int GetLearningSkill(int chara_id, SKILL_INDEX_ID skill, int point, int level, LEARN_SKILL_INFO[] list, int type, bool action_only = false)
+	{
+		int num = 0;
+		if ((int)skill < 0 || skill_learn.Length <= (int)skill) {
+			return 0;
+		}
+		foreach (LEARN_SKILL_INFO info in skill_learn[(int)skill]) {
+			if (point < info.point || num >= list.Length) {
+				continue;
+			}
+			if (action_only && info.action_id <= 0) {
+				continue;
+			}
+			list[num++] = info;
+		}
+		return num;
+	}
+
+	// 今の装備で特技が使えるか
+	public static AC_EQUIP_CHECK_ITEMRESULT CheckEnableUseSkill(int unit_id, ACTION_LIST_E action_id, int mode = 0)
+	{
+		return AC_EQUIP_CHECK_ITEMRESULT.NONE;
+	}
+}
