@@ -1,0 +1,208 @@
+// Villager (NPC) loading: the build stacks villagers are loaded into, the distance sort table, the load settings and state,
+// party NPCs, and the checks done when an NPC is built (footstep sound and lighting from the floor under it).
+using UnityEngine;
+
+public static class npcload
+{
+	public const int VILLAGER_BUILD_STACK_NUM	= 32;		// 村人のビルド用スタック数
+	const int VILLAGER_MAX					= 192;
+	const int VILLAGER_STACK_SIZE			= 0x20000;	// ビルド用スタック１つのサイズ
+	const int VILLAGER_LOAD_STACK_SIZE		= 0x40000;	// 読み込み用スタックのサイズ
+
+	// 村人ロードの設定
+	public class VILLAGE_CONFIG
+	{
+		public int		near_num			= 8;	// 読み込む近くの村人の数
+		public int		near_disp_num		= 0;	// 表示する近くの村人の数（0 はすべて）
+		public int		check_dist_count	= 30;	// 距離を調べ直す間隔（フレーム）
+		public int		load_file_num		= 1;	// 一度に読み込むファイル数
+	}
+
+	// 村人ロードの状態
+	public class NPC_LOAD_INFO
+	{
+		public bool		script_pause;
+		public bool		nowload;
+		public int		dist_check_cnt;
+		public mgCStack	LoadStack			= new mgCStack();
+	}
+
+	public static VILLAGE_CONFIG		VillageConfig			= new VILLAGE_CONFIG();
+	public static NPC_LOAD_INFO			NpcLoadInfo				= new NPC_LOAD_INFO();
+	public static MoveCheckInfo			npcMoveInfo				= new MoveCheckInfo();
+	public static VILLAGE_MEM_DATA[]	villager_build_stack	= mg_memory.NEW_TABLE<VILLAGE_MEM_DATA>(null, VILLAGER_BUILD_STACK_NUM);
+	public static VILG_SORT_STR[]		l_distsort_tbl			= new VILG_SORT_STR[VILLAGER_MAX];
+
+	// 仲間になる NPC（顔の表と同じ並び）
+	static VILLAGE_PARTYNPC_INFO[]		partynpc_tbl			= new VILLAGE_PARTYNPC_INFO[0];
+	static int[]						village_prog			= new int[64];	// 村ごとの進行番号
+
+	public static void Init()
+	{
+		VillageConfig			= new VILLAGE_CONFIG();
+		NpcLoadInfo.script_pause	= false;
+		NpcLoadInfo.nowload			= false;
+		NpcLoadInfo.dist_check_cnt	= 0;
+	}
+
+	// ビルド用・読み込み用スタックを fix_stack から取る
+	public static void AssignVillagerStack(dqCScene scene, mgCStack fix_stack)
+	{
+		for (int i = 0; i < VILLAGER_BUILD_STACK_NUM; i++) {
+			villager_build_stack[i].stack.SetBuffer(fix_stack.Alloc64(VILLAGER_STACK_SIZE), VILLAGER_STACK_SIZE);
+		}
+		NpcLoadInfo.LoadStack.SetBuffer(fix_stack.Alloc64(VILLAGER_LOAD_STACK_SIZE), VILLAGER_LOAD_STACK_SIZE);
+	}
+
+	// シーンに入る時：スタックを空にし、ソート表と状態を初期化
+	public static void InitVillagerSceneData(dqCScene scene)
+	{
+		for (int i = 0; i < VILLAGER_BUILD_STACK_NUM; i++) {
+			VILLAGE_MEM_DATA data = villager_build_stack[i];
+			data.stack_type	= 0;
+			data.not_used	= true;
+			data.chara_id	= -1;
+			data.stack.Clear();
+		}
+		Local_Village_Data();
+		NpcLoadInfo.nowload			= false;
+		NpcLoadInfo.dist_check_cnt	= 0;
+		NpcLoadInfo.LoadStack.Clear();
+	}
+
+	// 距離ソート表をクリア
+	public static void Local_Village_Data()
+	{
+		for (int i = 0; i < l_distsort_tbl.Length; i++) {
+			l_distsort_tbl[i].chara_id	= -1;
+			l_distsort_tbl[i].dist		= float.MaxValue;
+		}
+	}
+
+	// 近い順
+	public static int cmpVillageData(VILG_SORT_STR a, VILG_SORT_STR b)
+	{
+		if (a.chara_id < 0 || b.chara_id < 0) {
+			return b.chara_id.CompareTo(a.chara_id);
+		}
+		return a.dist.CompareTo(b.dist);
+	}
+
+	// 会話できる NPC の優先順（近い順）
+	public static int cmpTALK_ENABLE_NPC(TALK_ENABLE_NPC a, TALK_ENABLE_NPC b)
+	{
+		return a.dist.CompareTo(b.dist);
+	}
+
+	// キャラのビルド用スタックを空きにする
+	public static void ClearVillagerVillageBuildStack(int chara_id)
+	{
+		for (int i = 0; i < VILLAGER_BUILD_STACK_NUM; i++) {
+			VILLAGE_MEM_DATA data = villager_build_stack[i];
+			if (data.chara_id == chara_id) {
+				data.chara_id	= -1;
+				data.not_used	= true;
+				data.stack.Clear();
+			}
+		}
+	}
+
+	// 空いているビルド用スタック（遠い村人は後ろから）
+	public static VILLAGE_MEM_DATA SearchVillagerBuildStackSpaceDist(int dist)
+	{
+		for (int n = 0; n < VILLAGER_BUILD_STACK_NUM; n++) {
+			int i = (dist == 0) ? n : VILLAGER_BUILD_STACK_NUM - 1 - n;
+			VILLAGE_MEM_DATA data = villager_build_stack[i];
+			if (data.stack_type != -1 && data.not_used) {
+				return data;
+			}
+		}
+		return null;
+	}
+
+	// 読み込み中なら true
+	public static bool CheckVillagerLoad()
+	{
+		return NpcLoadInfo.nowload;
+	}
+
+	// まだビルドされていないタイプ1の村人がいれば 1
+	public static int CheckVillagerType1Stat()
+	{
+		CVillagerManager man = mloop.GetMainScene().VillagerMan;
+		for (int i = 0; i < man.GetVillagerNum(); i++) {
+			CVillage_load_stateinfo info = man.GetVillagerInfo(i);
+			if (info && info.IsCharaType() == 1 && !info.build_state) {
+				return 1;
+			}
+		}
+		return 0;
+	}
+
+	public static int GetVillagerProgNo(int village_no)
+	{
+		if (village_no < 0 || village_prog.Length <= village_no) {
+			return 0;
+		}
+		return village_prog[village_no];
+	}
+
+	public static int GetPartyNPCVillagerInfoTBLIndex(int unique_id)
+	{
+		for (int i = 0; i < partynpc_tbl.Length; i++) {
+			if (partynpc_tbl[i].unique_id == unique_id) {
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	public static VILLAGE_PARTYNPC_INFO GetPartyNPCVillagerInfo(int unique_id)
+	{
+		int idx = GetPartyNPCVillagerInfoTBLIndex(unique_id);
+		return (idx < 0) ? null : partynpc_tbl[idx];
+	}
+
+	// フィールドに置かれた動物か
+	public static bool IsPlacedAnimal(int unique_id)
+	{
+		return place_animal.GetFieldNPCAnimalType(unique_id) != 0;
+	}
+
+	// NPC の組み立てを終える
+	public static void BuildNPCSub(dqCScene scene, CVillage_load_stateinfo info, mgCStack stack, int bit)
+	{
+		info.build_state = true;
+	}
+
+	// 足元の床から足音を決める
+	public static void CheckNPCFoot(dqCScene scene, CCharacter2 chara, CVillage_load_stateinfo info)
+	{
+		chara.SetFootSeNo((int)dq_move.GetFootSoundID(scene.GetMainMap(), info.fpoly));
+	}
+
+	// 足元の床からライトを決める
+	public static void CheckNPCLight(dqCScene scene, CCharacter2 chara, CCPoly fpoly)
+	{
+		for (int id = 0; id < VILLAGER_MAX; id++) {
+			if (scene.GetCharacter(id) == chara) {
+				scene.SetMapCharaLighting(id, dq_move.GetAttrLightNo(fpoly), true);
+				return;
+			}
+		}
+	}
+
+	// 仲間の NPC がいれば会話ボタンを出しておく
+	public static void PresetNPCTalkButton(dqCScene scene)
+	{
+		AccompaniedNPC anpc = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
+		if (anpc == null) {
+			return;
+		}
+		if (0 < scene.GetPartyNPCNum()) {
+			anpc.SetDisplayNPCTalkButton(true, scene.GetPartyNPCID(0));
+		} else {
+			anpc.SetDisplayNPCTalkButton(false, -1);
+		}
+	}
+}
