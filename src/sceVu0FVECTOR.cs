@@ -16,7 +16,34 @@ public struct sceVu0FVECTOR
 		w = 0f;
 	}
 
-	public static explicit operator sceVu0FVECTOR(Vector3 v)
+	public float this[int i]
+	{
+		get {
+			switch (i) {
+			case 0:		return x;
+			case 1:		return y;
+			case 2:		return z;
+			default:	return w;
+			}
+		}
+		set {
+			switch (i) {
+			case 0:		x = value;	break;
+			case 1:		y = value;	break;
+			case 2:		z = value;	break;
+			default:	w = value;	break;
+			}
+		}
+	}
+
+	public static sceVu0FVECTOR operator -(sceVu0FVECTOR a, sceVu0FVECTOR b)
+	{
+		sceVu0FVECTOR r;
+		r.x = a.x - b.x;	r.y = a.y - b.y;	r.z = a.z - b.z;	r.w = a.w - b.w;
+		return r;
+	}
+
+	public static implicit operator sceVu0FVECTOR(Vector3 v)
 	{
 		sceVu0FVECTOR r;
 		r.x = v.x;	r.y = v.y;	r.z = v.z;	r.w = 0f;
