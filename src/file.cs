@@ -67,6 +67,16 @@ public static class @file
 		return ReadFile(path, ref buff, out size);
 	}
 
+	public static bool LoadFileLocal(string path, ref BytePtr buff, out int size)
+	{
+		FileBytePtr fp = (FileBytePtr)BytePtr.Null;
+		bool ret = LoadFileLocal(path, ref fp, out size);
+		if (ret) {
+			buff = (BytePtr)fp;
+		}
+		return ret;
+	}
+
 	public static void ChangeDir(string dir)
 	{
 		current_dir = dir;

@@ -122,11 +122,11 @@ public static class itemdata
 	}
 
 	// 戦闘のアクション ID から道具番号
-	public static int GetItemNoFromActionID(int action_id)
+	public static int GetItemNoFromActionID(ACTION_LIST_E action_id)
 	{
 		LoadItemList();
 		for (int i = 0; i < item_list.Length; i++) {
-			if (item_list[i].action_id == action_id) {
+			if (item_list[i].action_id == (int)action_id) {
 				return item_list[i].unique_no;
 			}
 		}
