@@ -6,8 +6,8 @@ public static class npcload
 {
 	public const int VILLAGER_BUILD_STACK_NUM	= 32;		// 村人のビルド用スタック数
 	const int VILLAGER_MAX					= 192;
-	const int VILLAGER_STACK_SIZE			= 0x20000;	// ビルド用スタック１つのサイズ
-	const int VILLAGER_LOAD_STACK_SIZE		= 0x40000;	// 読み込み用スタックのサイズ
+	const int VILLAGER_STACK_SIZE			= 0x20000 >> 4;	// ビルド用スタック１つのサイズ（16バイト単位）
+	const int VILLAGER_LOAD_STACK_SIZE		= 0x40000 >> 4;	// 読み込み用スタックのサイズ（16バイト単位）
 
 	// 村人ロードの設定
 	public class VILLAGE_CONFIG
