@@ -23,4 +23,13 @@ public class iSelect3overUI : StateFlowBaseTemplate<iSelect3overUI, eSelect3over
 	{
 		selectText = txt;
 	}
+
+	protected override void UpdateStatus()
+	{
+	}
+
+	protected override void Quit()
+	{
+		Destroy(gameObject);
+	}
 }
