@@ -15,18 +15,11 @@ public static class fldcmd_item
 		return ud.PartyItemData.GetItemListNo(ud.GetPartyOrder(chara), index);
 	}
 
-	// 道具を渡す／交換する時のメッセージ番号
+	// 道具を渡す時のメッセージ番号。相手の枠に道具があれば交換になる（exchange = 1）
 	public static int get_item_exchange_mesno(int src_order, PICKUP_ITEMINFO src_item, int dst_order, int dst_index, ref int exchange)
 	{
 		CPartyItemData pd = dq_main.SaveData.UserData.PartyItemData;
-		exchange = 0;
-		if (src_order == dst_order) {
-			return 1200;
-		}
-		if (pd.GetItemListNo(dst_order, dst_index) != 0) {
-			exchange = 1;
-			return 1201;
-		}
+		exchange = (src_order != dst_order && pd.GetItemListNo(dst_order, dst_index) != 0) ? 1 : 0;
 		return 1200;
 	}
 }
