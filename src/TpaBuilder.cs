@@ -4,7 +4,11 @@ using UnityEngine;
 public class TpaBuilder
 {
 	public DstObjManager dst_obj_mgr = new DstObjManager();
-	public Material renderMat = new Material(Shader.Find("Unlit/Transparent"));
+	public Material renderMat = new Material("Shader \"Hidden/TexPatternAnime\" {" +
+								"Properties { _MainTex (\"Base\", 2D) = \"white\" {} }" +
+								"SubShader { Pass { " +
+								" ZTest Always ZWrite Off Cull Off Lighting Off Fog { Mode Off } " +
+								" SetTexture [_MainTex] { combine texture } } } }");
 
 	// 名前の CRC32
 	public static uint GetCRC(string name)
