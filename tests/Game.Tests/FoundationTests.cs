@@ -4,6 +4,10 @@ using TextDataAnalyzer;
 using UnityEngine;
 using Xunit;
 
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
 public class FoundationTests
 {
 	[Fact]
