@@ -1,0 +1,5 @@
+// Battle message interface codes.
+public enum BTLIF
+{
+	NONE,
+}

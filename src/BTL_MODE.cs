@@ -1,0 +1,4 @@
+// Battle mode of the battle info.
+public enum BTL_MODE
+{
+}

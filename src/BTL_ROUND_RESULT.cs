@@ -1,0 +1,5 @@
+// Result of a battle round.
+public enum BTL_ROUND_RESULT
+{
+	NONE,
+}

@@ -1,0 +1,4 @@
+// How a battle round was won.
+public enum BTL_ROUND_WIN_TYPE
+{
+}

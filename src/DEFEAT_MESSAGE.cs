@@ -1,0 +1,4 @@
+// Kind of defeat message at battle end.
+public enum DEFEAT_MESSAGE
+{
+}

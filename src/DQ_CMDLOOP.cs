@@ -1,0 +1,4 @@
+// Result of the battle command menu loop.
+public enum DQ_CMDLOOP
+{
+}

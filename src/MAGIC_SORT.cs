@@ -1,0 +1,5 @@
+// Spell sort of an action (bit index of a resistance set).
+public enum MAGIC_SORT
+{
+	NULL,
+}

@@ -1,0 +1,4 @@
+// Sub effect kind of an action.
+public enum SUBEFFECT_TYPE
+{
+}

@@ -1,0 +1,8 @@
+// Debug pad left direction buttons.
+public enum VPS2PadLeft
+{
+	UP,
+	DOWN,
+	LEFT,
+	RIGHT,
+}

@@ -1,0 +1,25 @@
+// Kind of a recorded action result (brsC* classes).
+public enum brsACTION_TYPE
+{
+	brsACT_NOT,
+	brsACT_DAMAGE,
+	brsACT_HEAL,
+	brsACT_MP_DMG,
+	brsACT_MP_HEAL,
+	brsACT_TAME,
+	brsACT_ST_ONOFF,
+	brsACT_DEATH,
+	brsACT_REVIVAL,
+	brsACT_CALL_FAMILY,
+	brsACT_CALL_FRIEND,
+	brsACT_METAMORPHOSE,
+	brsACT_FAILED,
+	brsACT_NOACTION,
+	brsACT_NG,
+	brsACT_ESCAPE,
+	brsACT_STEAL,
+	brsACT_PARAM_UP,
+	brsACT_ETC,
+	brsACT_STATUS,
+	brsACT_VALUE,
+}
