@@ -6,6 +6,12 @@
 /// </summary>
 public class brsCTargetInfo : CppClass
 {
+    // Index of a sub-status slot.
+    public enum SUBST_INDEX
+    {
+        STATUS_BIT_EX_2,
+    }
+
     protected int m_HP;
     protected int m_MaxHPOrg;
     protected int m_MaxHP;

@@ -1,0 +1,32 @@
+// Steal result of an action: whether it stole, and the gold or item taken.
+public class brsCSteal : brsCBase
+{
+	protected bool m_Success;
+	protected int m_StealGold;
+	protected int m_StealItemNo;
+
+	public bool Success()
+	{
+		return m_Success;
+	}
+
+	public int GetStealGold()
+	{
+		return m_StealGold;
+	}
+
+	public int GetStealItemNo()
+	{
+		return m_StealItemNo;
+	}
+
+	public override brsACTION_TYPE GetType()
+	{
+		return brsACTION_TYPE.brsACT_STEAL;
+	}
+
+	public override bool Interface(brsACTION_TYPE type)
+	{
+		return type == brsACTION_TYPE.brsACT_STEAL || base.Interface(type);
+	}
+}
