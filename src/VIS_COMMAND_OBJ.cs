@@ -1,0 +1,53 @@
+// One visual command of a battle action: the acting chara, the action to play, its targets and self reactions, and message counts.
+public class VIS_COMMAND_OBJ : CppClass
+{
+	public short					unique_id;
+	public short					act_scene_id	= -1;
+	public short					unit_id			= -1;
+	public BTL_CHARA_INFO			p_chara_info;
+	public ACTION_LIST_E			action_tagid;
+	public ACTION_LIST_E			action_tagid_org;
+	public ACTION_DATA				p_action_data;
+	public int						action_count;
+	public int						action_count_max;
+	public THREATEN					threaten;
+	public bool						is_damage_action;
+	public bool						is_counter_damage_action;
+	public BTL_END_STAT				end_status;
+	public BTL_CHARA_INFO			end_status_supplier;
+	public BTL_CHECK_ACTSTS			action_result;
+	public int						use_item_no		= -1;
+	public int						status_error_action;
+	public long						status_error_info;
+	public long						status_error_info_result;
+	public ACTION_SUBSTATUS_E[]		substatus		= new ACTION_SUBSTATUS_E[2];
+	public int						tame_level;
+	public short					target_idmax;
+	public short					target_idnum;
+	public BTL_ACTION_TARGETINFO[]	target_info;
+	public short					selfreaction_max;
+	public short					selfreaction_num;
+	public BTL_ACTION_TARGETINFO[]	selfreaction_info;
+	public int						sub_bit;
+	public int						success_cnt;
+	public bool						hide_action_msg;
+	public bool						hide_damage_msg;
+	public bool						no_visual;
+	public bool						is_okobore;
+	public bool						delete_reserved;
+	public bool						need_personal_msg;
+	public bool						need_spell_sound;
+	public bool						no_spell_sound;
+	public VIS_TECH_INFO			pVisTechInfo;
+	public MSG_INFO_ACTION			msg_info_act	= new MSG_INFO_ACTION();
+	public sbyte					msg_cnt;
+	public sbyte					msg_cnt_n;
+	public sbyte					msg_cnt_ba;
+	public sbyte					msg_cnt_a;
+	public sbyte					msg_cnt_be;
+	public sbyte					msg_cnt_e;
+	public sbyte					msg_cnt_ae;
+	public sbyte					msg_cnt_aa;
+	public sbyte					msg_special_id;
+	public BTLDBG_DATAINFO			debug;
+}
