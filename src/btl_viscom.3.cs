@@ -259,4 +259,184 @@ public static partial class btl_viscom
 		}
 	
 	}
+
+	//-------------------------------------------------------------------------
+	//	結果の種類ごとに演出を書き込む
+	//-------------------------------------------------------------------------
+	public static void SetVisAction_All( ActionResultSum sum, ref ActionParam param, brsCAction result )
+	{
+		BTL_ACTION_TARGETINFO p_tgt_obj = param.pVisTarget;
+		if( p_tgt_obj ) p_tgt_obj.msg_info.could_action = true;
+
+		switch( result.GetActType() ) {
+		case brsACTION_TYPE.brsACT_DAMAGE:
+		case brsACTION_TYPE.brsACT_HEAL:
+		case brsACTION_TYPE.brsACT_MP_DMG:
+		case brsACTION_TYPE.brsACT_MP_HEAL:
+			SetVisAction_Value( sum, ref param, result );
+			break;
+		case brsACTION_TYPE.brsACT_TAME:			SetVisAction_Tame( sum, ref param, result );			break;
+		case brsACTION_TYPE.brsACT_ST_ONOFF:		SetVisAction_StatusChange( sum, ref param, result );	break;
+		case brsACTION_TYPE.brsACT_DEATH:			SetVisAction_Death( sum, ref param, result );			break;
+		case brsACTION_TYPE.brsACT_REVIVAL:		SetVisAction_Revival( sum, ref param, result );			break;
+		case brsACTION_TYPE.brsACT_CALL_FAMILY:	SetVisAction_CallFamily( sum, ref param, result );		break;
+		case brsACTION_TYPE.brsACT_CALL_FRIEND:	SetVisAction_CallFriend( sum, ref param, result );		break;
+		case brsACTION_TYPE.brsACT_METAMORPHOSE:	SetVisAction_Metamorphose( sum, ref param, result );	break;
+		case brsACTION_TYPE.brsACT_FAILED:		SetVisAction_Failed( sum, ref param, result );			break;
+		case brsACTION_TYPE.brsACT_NOACTION:		SetVisAction_NoAction( sum, ref param, result );		break;
+		case brsACTION_TYPE.brsACT_NG:			SetVisAction_NG( sum, ref param, result );				break;
+		case brsACTION_TYPE.brsACT_ESCAPE:		SetVisAction_Escape( sum, ref param, result );			break;
+		case brsACTION_TYPE.brsACT_STEAL:			SetVisAction_Steal( sum, ref param, result );			break;
+		case brsACTION_TYPE.brsACT_PARAM_UP:		SetVisAction_ParameterChange( sum, ref param, result );	break;
+		case brsACTION_TYPE.brsACT_ETC:			SetVisAction_ETC( sum, ref param, result );				break;
+		}
+	}
+
+	//	ダメージ・回復・MP の値を書き込む
+	static void SetVisAction_Value( ActionResultSum sum, ref ActionParam param, brsCAction result )
+	{
+		VIS_COMMAND_OBJ p_com_obj = param.pVisObj;
+		BTL_ACTION_TARGETINFO p_tgt_obj = param.pVisTarget;
+		if( !p_com_obj || !p_tgt_obj ) return;
+
+		brsCDamage dmg = result.GetDamageResult();
+		if( dmg ) {
+			p_tgt_obj.add_point = dmg.GetResultValue();
+			p_tgt_obj.kaishin_flag = dmg.GetKaishinFlag();
+			if( result.GetAfterInfo().IsDead() ) {
+				p_tgt_obj.reaction = BTL_DMG_REACT.DEAD;
+			}else if( dmg.GetResultValue() > 0 ) {
+				p_tgt_obj.reaction = BTL_DMG_REACT.FAINT;
+			}else{
+				p_tgt_obj.reaction = BTL_DMG_REACT.NODMG;
+			}
+			if( param.CurrentTargetType == ActionParam.AP_TARGET_TYPE.COUNTER ) {
+				p_com_obj.is_counter_damage_action = true;
+			}else{
+				p_com_obj.is_damage_action = true;
+			}
+		}else if( result.GetHealResult() ) {
+			p_tgt_obj.add_point = result.GetHealResult().GetResultValue();
+			p_tgt_obj.reaction = BTL_DMG_REACT.HEAL;
+		}else if( result.GetMpHealResult() ) {
+			p_tgt_obj.add_point = result.GetMpHealResult().GetResultValue();
+			p_tgt_obj.reaction = BTL_DMG_REACT.MP_HEAL;
+		}else if( result.GetMpDamageResult() ) {
+			p_tgt_obj.add_point = result.GetMpDamageResult().GetResultValue();
+		}
+		p_tgt_obj.msg_info.is_success = true;
+		p_com_obj.success_cnt++;
+	}
+
+	//	行動不能の結果なら、それだけの演出を作って true
+	public static bool CreateVisCommand_NoActionResult( ActionResultSum sum )
+	{
+		return CreateVisCommand_OneResult( sum, brsACTION_TYPE.brsACT_NOACTION );
+	}
+
+	//	行動できない（NG）結果なら、それだけの演出を作って true
+	public static bool CreateVisCommand_NGResult( ActionResultSum sum )
+	{
+		return CreateVisCommand_OneResult( sum, brsACTION_TYPE.brsACT_NG );
+	}
+
+	static bool CreateVisCommand_OneResult( ActionResultSum sum, brsACTION_TYPE type )
+	{
+		sum.act_rslt.GetStart();
+		brsCAction result = sum.act_rslt.Get();
+		sum.act_rslt.GetEnd();
+		if( result == null || result.GetActType() != type ) return false;
+
+		VIS_COMMAND_OBJ p_vis_obj = sum.CreateVISObj( result, 1, 0, true );
+		if( p_vis_obj == null ) return true;
+		ActionParam ap = new ActionParam( p_vis_obj, null );
+		SetVisAction_All( sum, ref ap, result );
+		return true;
+	}
+
+	//	標準：結果ごとにターゲットを作る。separate なら結果ごとに別の演出にする。反撃は別の演出。
+	public static void CreateVisCommand_Standard( ActionResultSum sum, bool separate )
+	{
+		if ( CreateVisCommand_NoActionResult( sum ) ) return;
+		if ( CreateVisCommand_NGResult( sum ) ) return;
+
+		VIS_COMMAND_OBJ p_main_obj = null;
+		brsCAction result;
+		sum.act_rslt.GetStart();
+		while( ( result = sum.act_rslt.Get() ) != null ) {
+			bool counter = result.GetCounterFlag();
+			VIS_COMMAND_OBJ p_vis_obj = p_main_obj;
+			if( counter || separate || p_vis_obj == null ) {
+				p_vis_obj = sum.CreateVISObj( result, counter ? 1 : sum.total_num, 0, true );
+				if( p_vis_obj == null ) break;
+				if( !counter ) p_main_obj = p_vis_obj;
+			}
+			BTL_ACTION_TARGETINFO p_vis_target = sum.CreateVISTarget( p_vis_obj, result );
+			if( p_vis_target == null ) continue;
+
+			ActionParam ap = new ActionParam( p_vis_obj, p_vis_target );
+			ap.CurrentTargetType = counter ? ActionParam.AP_TARGET_TYPE.COUNTER : ActionParam.AP_TARGET_TYPE.NORMAL;
+			SetVisAction_All( sum, ref ap, result );
+		}
+		sum.act_rslt.GetEnd();
+	}
+
+	//	めがんて系列：自分も倒れる。separate は標準と同じ
+	public static void CreateVisCommand_MEGANTE( ActionResultSum sum, bool separate )
+	{
+		CreateVisCommand_Standard( sum, separate );
+	}
+
+	//	特殊な演出の行動：演出は標準と同じ組み立て
+	public static void CreateVisCommand_CALL_TEAM( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_BACK( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_BASIRURA( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_CHANGE_RINRIN_LV5( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_MEGAZARU( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TENSHI_CHEESE( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_KAIONPA( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_LOVE_STORY( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TensionUp( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_MoeruStory( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TensionDown( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TensionUpContinue( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_ITETSUKU_HADOU( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_MAHOTORA( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_MAHOAGERU( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_BEHOMARA( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_ZAORIMA( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_MASTERZONE( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_RADICAL_STOME( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_NAGU_RUKANAN( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_NAGU_GOLD( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_MIND_BREAK( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_TRIPLE_SWORD( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_REPPPU_JUJINZAN( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_RIDERS_CARNIVAL( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_MACHINE_RUSH_2( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_JET_KILLER_ATTACK( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_SURA_STRIKE_2( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_TEAM_KURAYAMI_SONG( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+	public static void CreateVisCommand_OnlyEffectiveAction( ActionResultSum sum ) { CreateVisCommand_Standard( sum, false ); }
+
+	//	行動メッセージの数（行動者の１行＋ターゲットごと）
+	public static void CreateVisObjMessage( VIS_COMMAND_OBJ pVisObj, CREATE_VIS_INFO info )
+	{
+		if( !pVisObj ) return;
+		pVisObj.msg_cnt_n	= (sbyte)pVisObj.target_idnum;
+		pVisObj.msg_cnt		= (sbyte)( ( pVisObj.hide_action_msg ? 0 : 1 ) + pVisObj.msg_cnt_n );
+	}
+
+	//	行動後のメッセージ（行動後の状態）
+	public static void CreateVisObjMessage_for_AfterAction( VIS_COMMAND_OBJ pTopActionVisObj, CREATE_VIS_INFO info )
+	{
+		if( !pTopActionVisObj ) return;
+		pTopActionVisObj.msg_cnt_aa = (sbyte)( pTopActionVisObj.end_status != BTL_END_STAT.NONE ? 1 : 0 );
+	}
+
+	//	スーパーハイテンションの特別演出は一人一回だけ
+	public static bool _check_is_super_high_tension_visualsp( short scene_id )
+	{
+		return !dq_main.SaveData.GetBitFlag( save_def.SVBIT_FLG_SUPERHIGHTENSION_ONCE( scene_id ) );
+	}
 }
