@@ -7,6 +7,7 @@ public class ActionResultSum
 	public CREATE_VIS_INFO		info;
 	protected VIS_TECH_INFO		p_tech_info;
 
+	public int					msg_unique_id;
 	public ACTION_LIST_E		action_id;
 	public ACTION_LIST_E		action_id_org;
 	public int					act_info_id;
