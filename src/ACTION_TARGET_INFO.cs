@@ -1,13 +1,13 @@
-// Status bits of a battle chara's status_flag.
+// Status bits of a battle chara's status_flag (the bits of the status table).
 public enum ACTION_TARGET_INFO : long
 {
-	TAME = 1L << 0,
-	ASTRON = 1L << 1,
-	PALSY = 1L << 2,
-	SLEEP = 1L << 3,
-	SUPENSION = 1L << 4,
-	DEAD = 1L << 5,
-	CONFUSE = 1L << 6,
-	MOUSUYASU = 1L << 7,
-	MIGAWARI = 1L << 8,
+	TAME = 0x1000L,
+	ASTRON = 0x4L,
+	PALSY = 0x8L,
+	SLEEP = 0x10L,
+	SUPENSION = 0x80000L,
+	DEAD = 0x2L,
+	CONFUSE = 0x40000L,
+	MOUSUYASU = 0x20000L,
+	MIGAWARI = 0x80000000L,
 }

@@ -23,7 +23,7 @@ public class VIS_COMMAND_OBJ : CppClass
 	public ACTION_SUBSTATUS_E[]		substatus		= new ACTION_SUBSTATUS_E[2];
 	public int						tame_level;
 	public short					target_idmax;
-	public short					target_idnum;
+	public int						target_idnum;
 	public BTL_ACTION_TARGETINFO[]	target_info;
 	public short					selfreaction_max;
 	public short					selfreaction_num;
