@@ -56,3 +56,12 @@ public class GERMAN_REFER_NAME
 	public string		replacePtr;
 	public CBtlMessage.CBTLMES_NAMEINFO		replaceInfo = CBtlMessage.CBTLMES_NAMEINFO.empty;
 }
+
+// Battle message builder; CBTLMES_NAMEINFO is the name info a message refers to.
+public class CBtlMessage
+{
+	public struct CBTLMES_NAMEINFO
+	{
+		public static readonly CBTLMES_NAMEINFO empty = new CBTLMES_NAMEINFO();
+	}
+}

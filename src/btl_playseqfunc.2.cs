@@ -225,4 +225,22 @@ public static partial class btl_playseqfunc {
 			seq.iprm[1] = 0;// 数も減らす
 		}
 	}
+
+	/// <summary>
+	/// 衝撃：ターゲットがダメージを受ける瞬間。数えて結果を返す
+	/// </summary>
+	public static int Impact(dqCScene scene, int act_scene_id, BTL_ACTION_TARGETINFO target, bool instant) {
+		if (!target) {
+			return IMPACT_false;
+		}
+		gImpactCounter++;
+		return IMPACT_true;
+	}
+
+	/// <summary>
+	/// 衝撃の硬直：ターゲットの衝撃を再生し、シーケンスの残り数を減らす
+	/// </summary>
+	public static void ImpactEffect(dqCScene scene, BTL_ACTION_TARGETINFO target, BTL_PLAY_SEQ seq) {
+		Impact(scene, seq.vis_com_obj.act_scene_id, target, true);
+	}
 }

@@ -1,0 +1,4 @@
+// States of the battle command magic menu.
+public enum BattleCommandMenuMagicStatus
+{
+}

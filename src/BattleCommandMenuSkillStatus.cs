@@ -1,0 +1,4 @@
+// States of the battle command skill menu.
+public enum BattleCommandMenuSkillStatus
+{
+}

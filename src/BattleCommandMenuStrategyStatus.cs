@@ -1,0 +1,4 @@
+// States of the battle command strategy menu.
+public enum BattleCommandMenuStrategyStatus
+{
+}

@@ -1,0 +1,4 @@
+// States of the battle command tool menu.
+public enum BattleCommandMenuToolStatus
+{
+}

@@ -1,0 +1,23 @@
+// Saved monster teams: the name of each team in the list.
+using System.Collections.Generic;
+
+public class CMonsterTeamData
+{
+	protected Dictionary<int, string>	m_team_name = new Dictionary<int, string>();
+
+	public string GetTeamName(int list_id)
+	{
+		string name;
+		return m_team_name.TryGetValue(list_id, out name) ? name : string.Empty;
+	}
+
+	public string GetTeamNamePtr(int list_id)
+	{
+		return GetTeamName(list_id);
+	}
+
+	public void SetTeamName(int list_id, string name)
+	{
+		m_team_name[list_id] = name;
+	}
+}

@@ -1,0 +1,4 @@
+// Texture bank number used by a battle effect script.
+public struct TEXB
+{
+}
