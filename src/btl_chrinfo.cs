@@ -5,6 +5,13 @@ public static class btl_chrinfo
 	public enum SKILL_BIT
 	{
 		KAISHIN_UP = 1 << 0,
+		NO_MP_USE_S = 1 << 1,
+		NO_MP_USE_L = 1 << 2,
+		MPKAIFUKU_UP = 1 << 3,
+		MIKIRI = 1 << 4,
+		MITORERU_UP = 1 << 5,
+		MITORERU_UP_S = 1 << 6,
+		BONUS_JUMON = 1 << 7,
 	}
 
 	const int HERO_UNIT_ID_TOP	= 1000;	// heroes have unit ids from 1000 up
