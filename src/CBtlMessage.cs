@@ -64,4 +64,11 @@ public class CBtlMessage
 	{
 		public static readonly CBTLMES_NAMEINFO empty = new CBTLMES_NAMEINFO();
 	}
+
+	protected bool	m_okuri_cursor;		// ページ送りカーソルを出すか
+
+	public void OkuriCursorSwitch(bool on)
+	{
+		m_okuri_cursor = on;
+	}
 }

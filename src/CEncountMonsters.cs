@@ -6,10 +6,17 @@ public class CEncountMonsters
 	protected int[]	m_aMinMonsters	= new int[dq_encdat_fmt.ENC_RANGE_COUNT_C];
 	protected int[]	m_aMaxMonsters	= new int[dq_encdat_fmt.ENC_RANGE_COUNT_C];
 	protected ENCOUNT_SPECIAL_PARTY_INFO[]	m_aSpParty = new ENCOUNT_SPECIAL_PARTY_INFO[0];
+	protected ENCOUNT_TILE	m_pTile = new ENCOUNT_TILE();	// 今のタイル
 
 	public static CEncountMonsters getClassPtr()
 	{
 		return s_pThis;
+	}
+
+	// Encounter tile the battle's monsters come from.
+	public ENCOUNT_TILE TileInfo()
+	{
+		return m_pTile;
 	}
 
 	public int _getMinMonstersCount(int iRange)
