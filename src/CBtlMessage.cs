@@ -65,6 +65,7 @@ public class CBtlMessage
 		public static readonly CBTLMES_NAMEINFO empty = new CBTLMES_NAMEINFO();
 	}
 
+	public bool		ApplyEnforcePosition;	// メッセージ位置を強制する
 	protected bool	m_okuri_cursor;		// ページ送りカーソルを出すか
 
 	public void OkuriCursorSwitch(bool on)

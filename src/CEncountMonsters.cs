@@ -19,6 +19,12 @@ public class CEncountMonsters
 		return m_pTile;
 	}
 
+	// Strength (level) of the encounter tile.
+	public int GetEncLevel()
+	{
+		return m_pTile.level;
+	}
+
 	public int _getMinMonstersCount(int iRange)
 	{
 		if ( iRange < 0 || iRange >= m_aMinMonsters.Length ) return 0;
