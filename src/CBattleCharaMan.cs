@@ -1193,7 +1193,7 @@ public class CBattleCharaMan : CppClass
 		}
 		BTL_CHARA_INFO[] charaInfoPtr = this.GetCharaInfoPtr();
 		BTL_AI_PARAM ai_params = src_chr.ai_params;
-		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr((int)ai_params.action_id);
+		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(ai_params.action_id);
 		int num = 0;
 		if (ai_params.range == default(TARGET_RANGE))
 		{
