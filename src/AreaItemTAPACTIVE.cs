@@ -1,0 +1,6 @@
+// Which tap on a list item decides it: one tap or a double tap.
+public enum AreaItemTAPACTIVE
+{
+	ONCE,
+	TWICE,
+}

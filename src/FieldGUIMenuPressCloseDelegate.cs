@@ -1,0 +1,2 @@
+// Called when the field menu's close button is pressed.
+public delegate void FieldGUIMenuPressCloseDelegate();

@@ -1,0 +1,14 @@
+// States of the field top menu flow.
+public enum FieldTopMenuStatus
+{
+	Idling,
+	Init,
+	Begin,
+	WaitCommand,
+	WaitSyncFlow,
+	InitInvalidMsg,
+	WaitInvalidMsg,
+	End,
+	Finish,
+	Exit,
+}

@@ -1,0 +1,7 @@
+// Button pressed on the shop top menu.
+public enum TopMenuPressBtn
+{
+	None,
+	Buy,
+	Sell,
+}
