@@ -1,0 +1,10 @@
+// States of the FieldSuspend flow.
+public enum FieldSuspendStatus
+{
+	Idling,
+	Init,
+	Begin,
+	WaitCommand,
+	Finish,
+	Exit,
+}

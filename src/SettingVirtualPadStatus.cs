@@ -1,0 +1,10 @@
+// States of the SettingVirtualPad flow.
+public enum SettingVirtualPadStatus
+{
+	Idling,
+	Init,
+	Begin,
+	WaitCommand,
+	Finish,
+	Exit,
+}
