@@ -1,0 +1,2 @@
+// Called when a party member is decided in the party select window.
+public delegate void DecideTargetPartyCharacter();
