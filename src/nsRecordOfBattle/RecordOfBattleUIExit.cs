@@ -1,0 +1,8 @@
+// Where the battle record screen goes when it closes.
+namespace nsRecordOfBattle
+{
+	public enum RecordOfBattleUIExit
+	{
+		Field,
+	}
+}
