@@ -112,4 +112,105 @@ public class FieldCharacterTabWindow : CharacterTabWindow
             _clickMethod(index);
         }
     }
+
+
+    private ColorChanger tabColorChanger = new ColorChanger();
+
+    private int allModeBeforeIndex = -1;
+
+
+    private UIRadioButton GetTabRadioButton(int index)
+    {
+        return windowPrefabTag.prefabChildList[(int)FieldCharacterTabWindow.ListIndex.ChildList_Chara01 + index].GetComponent<UIRadioButton>();
+    }
+
+
+    // タブの種類を変える(selectable: タブでキャラを選べる)
+    public void ChangeTabKind(bool withBag, bool selectable = false)
+    {
+        InputEnabled(selectable);
+        if (!selectable)
+        {
+            SetAllTabValue(false);
+        }
+    }
+
+
+    public void Selected(int index)
+    {
+        blockDelegate = true;
+        GetTabRadioButton(index).Value = true;
+        blockDelegate = false;
+    }
+
+
+    public int GetSelectedIndex()
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            if (GetTabRadioButton(i).Value)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+
+    public void SetDisableColor()
+    {
+        SetColorFromOutside(true, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
+    }
+
+
+    // 外から暗くする(sw:false で元に戻す)
+    public void SetColorFromOutside(bool sw, float rate)
+    {
+        if (sw)
+        {
+            tabColorChanger.ChangeBrightness(GetComponentsInChildren<UIWidget>(), rate, false);
+        }
+        else
+        {
+            tabColorChanger.Revert();
+        }
+    }
+
+
+    public void ShowChar(bool show)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            windowPrefabTag.prefabChildList[(int)FieldCharacterTabWindow.ListIndex.ChildList_Chara01 + i].gameObject.SetActive(show);
+        }
+    }
+
+
+    // 全員を選んだ表示にする
+    public void EnableAllModeOn()
+    {
+        allModeBeforeIndex = GetSelectedIndex();
+        SetAllTabValue(true);
+    }
+
+
+    public void EnableAllModeOff()
+    {
+        SetAllTabValue(false);
+        if (allModeBeforeIndex >= 0)
+        {
+            Selected(allModeBeforeIndex);
+        }
+    }
+
+
+    private void SetAllTabValue(bool value)
+    {
+        blockDelegate = true;
+        for (int i = 0; i < 4; i++)
+        {
+            GetTabRadioButton(i).Value = value;
+        }
+        blockDelegate = false;
+    }
 }
