@@ -8,7 +8,7 @@ public class ListWindowBase : GUIDelayWindow
 	protected UIAreaItemPanelUtility	itemListItem;
 	protected ListUtility				utility;
 	protected ListPageData				listPageData;
-	protected CursorRecordBase			cursorRecordList = new CursorRecordBase();
+	protected CursorRecordList			cursorRecordList = new CursorRecordList();
 
 	// 現在のページのパネル
 	protected UIAreaItemPanelRadioButton	areaItemPanel;
