@@ -1,0 +1,194 @@
+// Field menu flow of the spells: shows the chosen member's spell list, picks the target member and
+// hands the spell to the menu engine, which casts it.
+using UnityEngine;
+
+public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
+{
+	public FieldMagicTopWindow windowControl;
+	public FieldMenuPartySelectWindow partySelect;
+
+	// 表示しているキャラ(パーティ順)
+	public int selectedTab;
+	// 呪文を使うキャラ(パーティ順)
+	public int playerUsingMagic;
+	public ACTION_LIST_E useMagicId;
+
+	private void Awake()
+	{
+		InitInstance(this);
+	}
+
+	public override void StartMenu()
+	{
+		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, new BackMethod(BackButton), new CloseMethod(CloseButton), new BringBackMethod(BringInBack));
+		Begin();
+	}
+
+	public override void Begin()
+	{
+		base.Begin();
+		LockInputFieldFlow();
+		windowControl.Load();
+		partySelect.Load();
+		oldStatus = FieldMagicStatus.Idling;
+		currentStatus = FieldMagicStatus.Init;
+		updateStatus = true;
+		EnableUIPanel(true);
+	}
+
+	public override void End()
+	{
+		base.End();
+		updateStatus = false;
+	}
+
+	protected override void UpdateStatus()
+	{
+		FieldCharacterTabWindow charTab = StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab;
+		switch (currentStatus)
+		{
+		case FieldMagicStatus.Init:
+			if (!windowControl.IsLoaded || !partySelect.IsLoaded) {
+				return;
+			}
+			if (!windowControl.IsCreateWindow) {
+				windowControl.CreateStart();
+			}
+			if (!partySelect.IsCreateWindow) {
+				partySelect.CreateStart();
+			}
+			selectedTab = 0;
+			charTab.ChangeTabKind(false, true);
+			charTab.Selected(selectedTab);
+			SetNextStatus(FieldMagicStatus.Begin);
+			break;
+		case FieldMagicStatus.Begin:
+			if (windowControl.IsCreateWindow && partySelect.IsCreateWindow) {
+				windowControl.Init();
+				partySelect.Init();
+				charTab.InputEnabled(true);
+				charTab.SetTapCharacterTabDelegate(TapCharacterTab);
+				windowControl.MoveWindow(true);
+				windowControl.SettingItemPanelDefault();
+				StateFlowBaseTemplate<CommonTitleBar, CommonTitleBarStatus>.Get().GetBar().EnableCommonTitleBar(true);
+				StateFlowBaseTemplate<CommonTitleBar, CommonTitleBarStatus>.Get().GetBar().SetCommonTitleBarText(61002);
+				UnlockInputFieldFlow();
+				SetNextStatus(FieldMagicStatus.WaitCommand);
+			}
+			break;
+		case FieldMagicStatus.UseMagic:
+			// メニュー側で呪文を使い終わるまで待つ
+			if (dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey())) {
+				UnlockInputFieldFlow();
+				ResetScreenBrightness();
+				windowControl.ChangeList(selectedTab);
+				SetNextStatus(FieldMagicStatus.WaitCommand);
+			}
+			break;
+		case FieldMagicStatus.Finish:
+			SetNextStatus(FieldMagicStatus.Exit);
+			break;
+		case FieldMagicStatus.Exit:
+			if (!isRunFinishDelegate) {
+				if (finishDelegate != null) {
+					finishDelegate.Invoke();
+				}
+				isRunFinishDelegate = true;
+			}
+			break;
+		}
+		ChangeNextStatus();
+	}
+
+	public void TapCharacterTab(UIRadioButton obj)
+	{
+		if (currentStatus == FieldMagicStatus.WaitCommand) {
+			selectedTab = obj.Data;
+			windowControl.ChangeList(selectedTab);
+		}
+	}
+
+	// リストの呪文が選ばれた
+	public void SettingActiveListTouch()
+	{
+		windowControl.ShowDescriptionWindow(true);
+		windowControl.ShowButtonsWindow(true);
+		windowControl.ShowWhat(false);
+		windowControl.ShowHow(true);
+	}
+
+	// 呪文を使う。だれに使うかを選ぶ
+	private void ToUseMagic()
+	{
+		if (useMagicId == ACTION_LIST_E.RULA) {
+			SendUseMagic(playerUsingMagic);
+			return;
+		}
+		windowControl.ShowWhat(false);
+		windowControl.ShowHow(false);
+		windowControl.ShowWho(true);
+		partySelect.SetDecidePartyMemberMethod(UseMagicWithSelect);
+		partySelect.SetAction(BattleCommand.Spell, useMagicId);
+		partySelect.MoveWindow(true);
+	}
+
+	// 呪文の窓のキャラ選択から
+	private void ToUseMagicWithSide()
+	{
+		SendUseMagic(selectedTab);
+	}
+
+	private void UseMagicWithSelect()
+	{
+		partySelect.MoveWindow(false);
+		SendUseMagic(partySelect.GetResult().TargetGroupListId);
+	}
+
+	private void SendUseMagic(int targetOrder)
+	{
+		LockInputFieldFlow();
+		DownScreenBrightness();
+		FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
+		param.actionCmd.fromOrderIndex = playerUsingMagic;
+		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
+		param.actionCmd.objectIndex = (int)useMagicId;
+		param.actionCmd.toOrderIndex = targetOrder;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		SetNextStatus(FieldMagicStatus.UseMagic);
+	}
+
+	protected override string GetTargetActiveKey()
+	{
+		return "k_fld_main";
+	}
+
+	public override void BackButton()
+	{
+		if (currentStatus == FieldMagicStatus.WaitCommand) {
+			Quit();
+			FieldGUIManager.GUIMenu.BackStateFlow();
+			SetNextStatus(FieldMagicStatus.Finish);
+		}
+	}
+
+	public override void CloseButton()
+	{
+		base.CloseButton();
+	}
+
+	public override void BringInBack(int type)
+	{
+		SetNextStatus(FieldMagicStatus.WaitCommand);
+	}
+
+	protected override void Quit()
+	{
+		StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab.SetTapCharacterTabDelegate(null);
+		if (partySelect.IsCreateWindow) {
+			partySelect.MoveWindowAndDestroy();
+		}
+		windowControl.MoveWindowAndDestroy();
+	}
+}

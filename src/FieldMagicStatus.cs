@@ -1,0 +1,12 @@
+// States of the field spell menu flow.
+public enum FieldMagicStatus
+{
+	Idling,
+	Init,
+	Begin,
+	WaitCommand,
+	UseMagic,
+	End,
+	Finish,
+	Exit,
+}
