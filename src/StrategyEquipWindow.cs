@@ -178,6 +178,18 @@ public class StrategyEquipWindow : ListWindowBase, IUICommonSpecification03
 		}
 	}
 
+	// 装備中のアイテム一覧
+	public ListPageData GetEquipmentListPageData()
+	{
+		return (utility != null) ? utility.ApplyCharacterEquipmentList(targetPlayerIndex) : null;
+	}
+
+	// 選んでいるアイテムの持ち物内の番号(無ければ -1)
+	public int GetSelectedItemInsideIndex()
+	{
+		return (areaItemPanel != null && areaItemPanel.selectBtnIndex >= 0) ? areaItemPanel.listItemsIndex[areaItemPanel.selectBtnIndex] : -1;
+	}
+
 	public void SetEquipmentItemList(int charIndex)
 	{
 		// Returns with nothing changed when the window control has no page data.
