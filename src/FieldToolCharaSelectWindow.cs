@@ -627,6 +627,15 @@ public class FieldToolCharaSelectWindow : ListWindowBase, IUICommonSpecification
     #endregion
 
 
+    /// <summary>
+    /// 渡す相手を一度タップしたときの処理を設定する(null で解除)
+    /// </summary>
+    public void SetOnTriggerOnceTapAction(UIAreaItemPanelRadioButton.OnActiveDelegate dlg)
+    {
+        windowPrefabTag.areaItemPanelList[(int)ListIndex.AreaItemChar].SetOnceTapDelegate(dlg);
+    }
+
+
     #region IUICommonSpecification03
 
     public void InitFontColorByRate()

@@ -504,7 +504,7 @@ public class StrategyEquipWindow : ListWindowBase, IUICommonSpecification03
 	/// </summary>
 	private void InitNoItemButtonWindow()
 	{
-		SetActionButtonLabel(windowPrefabTag.textList[1], 60309);
+		SetActionButtonText(windowPrefabTag.textList[1], 60309);
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[2], this, "PressThrough", 0f);
 	}
 
