@@ -10,8 +10,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Fld;
-using com.belsato.won;
 
 
 /**
@@ -316,8 +314,8 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 				panelTop.Init();
 				commonItem.Init();
 
-				FieldCharacterTabWindow charTab	= (StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab);
-				FieldPartyBagWindow partyBag	= (StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().partyBag);
+				charTab	= (StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab);
+				partyBag	= (StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().partyBag);
 
 				charTab		.InputEnabled	( true );
 				partyBag	.InputEnabled	( true );

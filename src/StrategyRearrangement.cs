@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using AlsalixDatas.OPlayerDefine;
-using AlsalixDatas.OGameDefine;
 
 /// <summary>
 /// フィールド作戦状態組込みコンポーネント(並び替え).
