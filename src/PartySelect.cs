@@ -164,7 +164,7 @@ public class PartySelect {
 	public void xTerm()
 	{
 		if( isAddDelegate && DrawTriggerManager.Get() != null ) {
-			DrawTriggerManager.Get().RemoveDelegate( SetUpdateParam, DrawTrg.Type.CharStatus );
+			DrawTriggerManager.Get().RemoveDelegate( SetUpdateParam, DrawTrg.Type.CharStatus, (int)DrawTrg.TypeCharStatus.CharacterTab, (int)DrawTrg.StatusParam.All );
 			isAddDelegate = false;
 		}
 
@@ -194,14 +194,14 @@ public class PartySelect {
 			tween.PlayForward();
 
 			if( DrawTriggerManager.Get() != null ) {
-				DrawTriggerManager.Get().AddDelegate( SetUpdateParam, DrawTrg.Type.CharStatus );
+				DrawTriggerManager.Get().AddDelegate( SetUpdateParam, DrawTrg.Type.CharStatus, (int)DrawTrg.TypeCharStatus.CharacterTab, (int)DrawTrg.StatusParam.All );
 				isAddDelegate = true;
 			}
 		}else {
 			tween.PlayReverse();
 			
 			if( DrawTriggerManager.Get() != null ) {
-				DrawTriggerManager.Get().RemoveDelegate( SetUpdateParam, DrawTrg.Type.CharStatus );
+				DrawTriggerManager.Get().RemoveDelegate( SetUpdateParam, DrawTrg.Type.CharStatus, (int)DrawTrg.TypeCharStatus.CharacterTab, (int)DrawTrg.StatusParam.All );
 				isAddDelegate = false;
 			}
 		}
@@ -312,7 +312,7 @@ public class PartySelect {
 			int unitId = GUIUtility.GetUnitIDByOrder( _playerInfo[i].order );
 
 			if( unitId >= 0 ) {
-				int currentHp = userData.GetHp( unitId );
+				int currentHp = userData.GetHp( unitId, GETUSER_PARAM.GETUSER_PARAM_NOW );
 				int maxHp = userData.GetHpMax( unitId );
 				float hpRate = (float)currentHp / (float)maxHp;
 				Color decideColor = NGUIGlobalSetting.GetFontColorByHpRate( hpRate );

@@ -237,7 +237,7 @@ public class StrategySkillDivideUpWindow : GUIDelayWindow
 
     private void SetDivideUpBtnText(int index, int msgID)
     {
-        this._descTag.textList[index].text = MessageManager.GetCommonMsgBody((uint)msgID, true);
+        this._descTag.textList[index].text = MessageManager.GetCommonMsgBody(msgID, true);
     }
 
     public void SetDivideUpBtnInvoke(MonoBehaviour behaviour, string funcName)
