@@ -55,7 +55,7 @@ public class FlickArea : MonoBehaviour
 		Vector3 half = _flickArea.size * 0.5f;
 		Vector3 min = cam.WorldToScreenPoint(transform.TransformPoint(_flickArea.center - half));
 		Vector3 max = cam.WorldToScreenPoint(transform.TransformPoint(_flickArea.center + half));
-		rectArea = Rect.MinMaxRect(Mathf.Min(min.x, max.x), Mathf.Min(min.y, max.y), Mathf.Max(min.x, max.x), Mathf.Max(min.y, max.y));
+		rectArea = new Rect(Mathf.Min(min.x, max.x), Mathf.Min(min.y, max.y), Mathf.Abs(max.x - min.x), Mathf.Abs(max.y - min.y));
 	}
 
 	protected bool CheckContainsPos(ref Vector2 pos)
