@@ -157,18 +157,13 @@ public class ListWindowBase : GUIDelayWindow
 		isTouchListItem = false;
 	}
 
-	public void ResetListDecision()
+	// 選択情報を消す
+	public void TwichInfoClear()
 	{
 		ResetLastTouchListItem();
 		if (itemListItem != null) {
 			itemListItem.Reset(true);
 		}
-	}
-
-	// 選択情報を消す
-	public void TwichInfoClear()
-	{
-		ResetListDecision();
 		SettingItemPanelDefault();
 	}
 
