@@ -157,13 +157,18 @@ public class ListWindowBase : GUIDelayWindow
 		isTouchListItem = false;
 	}
 
-	// 選択情報を消す
-	public void TwichInfoClear()
+	public void ResetListDecision()
 	{
 		ResetLastTouchListItem();
 		if (itemListItem != null) {
 			itemListItem.Reset(true);
 		}
+	}
+
+	// 選択情報を消す
+	public void TwichInfoClear()
+	{
+		ResetListDecision();
 		SettingItemPanelDefault();
 	}
 
