@@ -132,10 +132,10 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 		partySelect.MoveWindow(true);
 	}
 
-	// 呪文の窓のキャラ選択から
+	// 呪文の窓の横のボタンから
 	private void ToUseMagicWithSide()
 	{
-		SendUseMagic(selectedTab);
+		ToUseMagic();
 	}
 
 	private void UseMagicWithSelect()
