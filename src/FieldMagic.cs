@@ -153,7 +153,9 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
 		param.actionCmd.fromOrderIndex = playerUsingMagic;
 		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
-		param.actionCmd.objectIndex = (int)useMagicId;
+		param.actionCmd.objectIndex = playerUsingMagic;
+		param.actionCmd.logicalPageNo = windowControl.GetCurrentPageNo();
+		param.actionCmd.selectIndex = windowControl.GetCurrentSelectIndex();
 		param.actionCmd.toOrderIndex = targetOrder;
 		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
 		SetNextStatus(FieldMagicStatus.UseMagic);
