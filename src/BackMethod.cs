@@ -1,0 +1,2 @@
+// Called when a menu state is backed out of (the back button).
+public delegate void BackMethod();

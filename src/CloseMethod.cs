@@ -1,0 +1,2 @@
+// Called when a menu state is closed.
+public delegate void CloseMethod();
