@@ -103,7 +103,7 @@ public class ScriptEventObjectHandleMother
 	public string GetNowMotionName(int no)
 	{
 		CCharacter2 chara = GetChara(no);
-		CMotionControl.MotionKeyInfo info;
+		CMotionControl.MotionKeyInfo info = null;
 		if (chara == null || !chara.GetMotionManager().GetNowMotion(-1, out info)) {
 			return null;
 		}

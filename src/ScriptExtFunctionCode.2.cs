@@ -33,7 +33,7 @@ public partial class ScriptExtFunctionCode {
     else {
       int buff_size;
       BytePtr file = GetLoadBGBuff("event/fs.cfg", out buff_size);
-      if (file == null) {
+      if (!file) {
         throw new ScriptAssertException("_FLAG_SHOP: GetLoadBGBuff() fail");
       }
 

@@ -465,7 +465,7 @@ public class ScriptFunctionData
 	}
 
 	/***/
-	public mgCCamera GetActiveCamera()
+	public CCameraControl GetActiveCamera()
 	{
 		if (mEventScene == null) { return null; }
 		return mEventScene.GetActiveCamera();

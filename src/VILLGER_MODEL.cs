@@ -1,0 +1,4 @@
+// Kinds of villager model.
+public enum VILLGER_MODEL
+{
+}
