@@ -104,6 +104,10 @@ public class dqCScene : CScene {
 		NOW_SCN_NIGHT		= 1,
 		NOW_SCN_MIDNIGHT	= 2
 	}
+	// GetBGMState の値
+	public static class BGM_STATE {
+		public const int BGM_PLAY	= 1;
+	}
 
 	/// <summary>
 	/// Snapshot of the active slot filled by GetActiveBgmStatus and replayed by SetActiveBgmStatus;
