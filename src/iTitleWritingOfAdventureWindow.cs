@@ -400,7 +400,7 @@ public class iTitleWritingOfAdventureWindow : ShopDelayWindow
 
 	public void MoveCreateDeleteBtn( bool enable )
 	{
-		TweenSprite tween_sprite = windowPrefabTag.tweenList[(int)eListIndex.TweenPos_btn_02LR_pos_1];
+		UITweener tween_sprite = windowPrefabTag.tweenList[(int)eListIndex.TweenPos_btn_02LR_pos_1];
 		tween_sprite.Play( enable );
 	}
 

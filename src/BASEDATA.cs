@@ -1,0 +1,5 @@
+// Which base data set dq_main.LoadBaseDataFile2 loads.
+public enum BASEDATA
+{
+	TITLE,
+}

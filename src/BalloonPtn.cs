@@ -1,0 +1,6 @@
+// Look of a talk balloon: A normal, B active.
+public enum BalloonPtn
+{
+	A,
+	B,
+}

@@ -1,0 +1,6 @@
+// Kind of talk balloon: talk or other.
+public enum BalloonType
+{
+	Talk,
+	Other,
+}

@@ -1,0 +1,5 @@
+// How much snow lies on the map.
+public enum SnowLevel
+{
+	SNOW_NOT,
+}

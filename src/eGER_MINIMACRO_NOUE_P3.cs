@@ -1,0 +1,4 @@
+// Third parameter of the German noun mini macro.
+public enum eGER_MINIMACRO_NOUE_P3
+{
+}

@@ -1,0 +1,6 @@
+// Button pressed in the name input window.
+public enum eNameInputPressBtn
+{
+	None,
+	DesideBtn,
+}
