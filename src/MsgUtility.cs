@@ -41,9 +41,9 @@ public static class MsgUtility
 	}
 
 	// 時間:分
-	public static string GetHourMinString(long sec)
+	public static string GetHourMinString(ulong sec)
 	{
-		long min = sec / 60;
+		ulong min = sec / 60;
 		return string.Format("{0}:{1:D2}", min / 60, min % 60);
 	}
 }

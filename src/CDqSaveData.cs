@@ -1,0 +1,96 @@
+// One save record: the party, the story, the suspend point, the play time, where it was saved and
+// the short flags. Load and Save go through SaveDataAccessor to a save slot.
+using System;
+
+[Serializable]
+public class CDqSaveData : CppClass
+{
+	public const int SHORTFLAG_MAX = 256;
+
+	private bool			m_empty;								// 空データ（削除済み）
+	private int				m_fileAttr;								// 1:クリア後のデータ（★）
+	private ulong			m_playTimeSec;							// プレイ時間（秒）
+	private float			m_envTime;								// ゲーム内の時刻
+	private int				m_saveMapNo;							// セーブしたマップ
+	private CUserData		m_userData = new CUserData();
+	private CScenario		m_scenario = new CScenario();
+	private CSuspendData	m_suspendData = new CSuspendData();
+	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+
+	public bool Empty
+	{
+		get { return m_empty; }
+		set { m_empty = value; }
+	}
+
+	public int FileAttr
+	{
+		get { return m_fileAttr; }
+		set { m_fileAttr = value; }
+	}
+
+	public ulong PlayTimeSec
+	{
+		get { return m_playTimeSec; }
+		set { m_playTimeSec = value; }
+	}
+
+	public float EnvTime
+	{
+		get { return m_envTime; }
+		set { m_envTime = value; }
+	}
+
+	public int SaveMapNo
+	{
+		get { return m_saveMapNo; }
+		set { m_saveMapNo = value; }
+	}
+
+	public CUserData UserData
+	{
+		get { return m_userData; }
+	}
+
+	public CScenario Scenario
+	{
+		get { return m_scenario; }
+	}
+
+	public CSuspendData SuspendData
+	{
+		get { return m_suspendData; }
+	}
+
+	public void SetShortFlag(int no, short value)
+	{
+		m_shortFlag[no] = value;
+	}
+
+	public void CopyTo(CDqSaveData other)
+	{
+		StorageAccessor.CopyFields(this, other);
+	}
+
+	//-------------------------------------------------
+	public bool Save(eSaveCommonProcess slot, CDqSaveData backup)
+	{
+		return SaveDataAccessor.ForNormal.save(slot, this, backup);
+	}
+
+	public bool Load(eSaveCommonProcess slot)
+	{
+		CDqSaveData backup = null;
+		return Load(slot, ref backup);
+	}
+
+	public bool Load(eSaveCommonProcess slot, CDqSaveData backup)
+	{
+		return Load(slot, ref backup);
+	}
+
+	public bool Load(eSaveCommonProcess slot, ref CDqSaveData backup)
+	{
+		return SaveDataAccessor.ForNormal.load(slot, this, ref backup);
+	}
+}
