@@ -1,0 +1,4 @@
+// The alphabet keyboard window of the code input on the communication page.
+public class AlphabetInputWindow : ShopDelayWindow
+{
+}
