@@ -105,6 +105,11 @@ public class dqCScene : CScene {
 		NOW_SCN_MIDNIGHT	= 2
 	}
 
+	// GetBGMState の値
+	public static class BGM_STATE {
+		public const int BGM_PLAY = 1;
+	}
+
 	/// <summary>
 	/// Snapshot of the active slot filled by GetActiveBgmStatus and replayed by SetActiveBgmStatus;
 	/// SeStatus holds a GetBGMState result, where 1 means playing and 2 means stopped.
