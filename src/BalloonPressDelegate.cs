@@ -1,0 +1,2 @@
+// Called when a talk balloon is pressed.
+public delegate void BalloonPressDelegate();
