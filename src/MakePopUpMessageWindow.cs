@@ -16,7 +16,7 @@ public class MakePopUpMessageWindow
 	public void Make(GameObject parent, string filename)
 	{
 		GameObject prefab = NGUIResource.Instance.GetPrefabResource(NGUIResource.ReplacePath(filename));
-		mInstance = NGUITools.AddChild(parent, prefab);
+		mInstance = NGUITools.AddChild(parent, prefab, false);
 		mPrefabTag = mInstance.GetComponent<PrefabTag>();
 	}
 

@@ -14,7 +14,7 @@ public class MessageWindow2SelectButton
 	public void Make(GameObject parent, string filename)
 	{
 		GameObject prefab = NGUIResource.Instance.GetPrefabResource(NGUIResource.ReplacePath(filename));
-		mInstance = NGUITools.AddChild(parent, prefab);
+		mInstance = NGUITools.AddChild(parent, prefab, false);
 		mPrefabTag = mInstance.GetComponent<PrefabTag>();
 	}
 

@@ -8,7 +8,7 @@ public class SendPageCursor
 	public void Make(GameObject parent, string filename)
 	{
 		GameObject prefab = NGUIResource.Instance.GetPrefabResource(NGUIResource.ReplacePath(filename));
-		mInstance = NGUITools.AddChild(parent, prefab);
+		mInstance = NGUITools.AddChild(parent, prefab, false);
 	}
 
 	public void SetActive(bool active)

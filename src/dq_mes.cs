@@ -270,7 +270,7 @@ public static class dq_mes {
 			if (input.GamePad.On((uint)CTRLTYPE.LEFT) ||
 				input.GamePad.Down((uint)CTRLTYPE.LEFT) ||
 				my < 0) {
-				menuutil.KeyInputLoopStopOrder((uint)CTRLTYPE.LEFT);
+				menuutil.KeyInputLoopStopOrder(CTRLTYPE.LEFT);
 			}
 		}
 	}

@@ -29,8 +29,8 @@ public static class lang_func
     };
 
   private static SPI_TAG_PARAM[] spi_tag_baseSystemWordScript = {
-    new SPI_TAG_PARAM(value: "WJ", func: new SPI_FUNC(_baseword_Category)),
-    new SPI_TAG_PARAM(value: "W", func: new SPI_FUNC(_baseword_Keyword)),
+    new SPI_TAG_PARAM("WJ", new SPI_FUNC(_baseword_Category)),
+    new SPI_TAG_PARAM("W", new SPI_FUNC(_baseword_Keyword)),
   };
 
   public static void SetLanguageCode(eDQ_LANG_CODE lang, bool isReload = true)
