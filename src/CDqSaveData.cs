@@ -1,5 +1,6 @@
 // One save record: the party, the story, the suspend point, the play time, where it was saved and
-// the short flags. Load and Save go through SaveDataAccessor to a save slot.
+// the short flags and the campaign codes received. Load and Save go through SaveDataAccessor to a
+// save slot.
 using System;
 
 [Serializable]
@@ -16,6 +17,7 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 
 	public bool Empty
 	{
@@ -60,6 +62,11 @@ public class CDqSaveData : CppClass
 	public CSuspendData SuspendData
 	{
 		get { return m_suspendData; }
+	}
+
+	public CUsedPresentCode UsedPresentCode
+	{
+		get { return m_usedPresentCode; }
 	}
 
 	public void SetShortFlag(int no, short value)
