@@ -61,6 +61,9 @@ public class CtrlCommunication
 		mCampaignItem.LoadSaveData();
 		mCampaign = new GameObject("CampaignWrapper").AddComponent<CampaignWrapper>();
 		mCampaign.Init();
+		if (!mpAlphabetWindow.IsCreateWindow) {
+			mpAlphabetWindow.Load();
+		}
 		mStatus = eStatus.Init;
 	}
 
@@ -97,6 +100,12 @@ public class CtrlCommunication
 			break;
 
 		case eStatus.InitCodeInput:
+			if (!mpAlphabetWindow.IsCreateWindow) {
+				if (!mpAlphabetWindow.IsLoaded) {
+					break;		// キーボードのロード待ち
+				}
+				mpAlphabetWindow.CreateStart();
+			}
 			PrefabChildTag tag = mpWindow.GetTagCodeInputWindow();
 			mCodeInput.SetInput(mpAlphabetWindow.InputData);
 			mCodeInput.SetLabel(
