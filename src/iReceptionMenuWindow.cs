@@ -17,8 +17,9 @@ public class iReceptionMenuWindow : ShopDelayWindow
 
 	private eReceptionMenuPressBtn	pressBtn;		//!< 押したボタン情報
 
-	public override void Init()
+	protected override void PostCreate()
 	{
+		base.PostCreate();
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[(int)eListIndex.Invoke_High], this, "PressHighBtn", 0.0f);
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[(int)eListIndex.Invoke_Low], this, "PressLowBtn", 0.0f);
 	}
