@@ -72,6 +72,13 @@ public class CUserData : CppClass
 		return name[unit_id];
 	}
 
+	// 主人公の名前（名前入力で決めたもの）
+	public string PlayerName
+	{
+		get { return name[(int)CHARATYPE.HERO]; }
+		set { name[(int)CHARATYPE.HERO] = value; }
+	}
+
 	// ---- party
 	public void InitJoinParyChara(PTLINE mode)
 	{
