@@ -153,7 +153,7 @@ public static class StorageAccessor
 		System.Collections.Generic.List<FieldInfo> list = new System.Collections.Generic.List<FieldInfo>();
 		for (; t != null && t != typeof(object); t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) {
+				if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) {
 					continue;
 				}
 				list.Add(f);
