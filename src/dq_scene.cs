@@ -2,11 +2,11 @@
 // at the frame rate, the map's lighting and sound numbers.
 public static class dq_scene
 {
-	// the map file, or its pack (load_pak); empty when it could not be read
+	// the map file (NAME.map), or its pack (load_pak, NAME.pak); empty when it could not be read
 	public static FileBytePtr LoadMapData(ref SCN_LOADMAP_INFO2 info, bool load_bg)
 	{
 		MAP_FILE_INFO	fi		= info.file_info;
-		string			full	= fi.path + fi.fname;
+		string			full	= fi.MakePath(fi.load_pak ? "pak" : "map");
 		FileBytePtr		buff	= FileBytePtr.Null;
 		int				size;
 		bool			ret		= load_bg ? @file.LoadFileBG(full, ref buff, out size) : @file.LoadFile2(full, ref buff, out size);
