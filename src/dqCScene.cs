@@ -109,11 +109,6 @@ public class dqCScene : CScene {
 		public const int BGM_PLAY	= 1;
 	}
 
-	// GetBGMState の値
-	public static class BGM_STATE {
-		public const int BGM_PLAY = 1;
-	}
-
 	/// <summary>
 	/// Snapshot of the active slot filled by GetActiveBgmStatus and replayed by SetActiveBgmStatus;
 	/// SeStatus holds a GetBGMState result, where 1 means playing and 2 means stopped.
