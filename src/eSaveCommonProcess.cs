@@ -1,0 +1,10 @@
+// Save data slots.
+public enum eSaveCommonProcess
+{
+	Slot01,
+	Slot02,
+	Slot03,
+	SuspendSlot,
+	AutoSlot,
+	ClearDataBackupSlot,
+}
