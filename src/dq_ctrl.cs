@@ -1,0 +1,76 @@
+// The control of the player's chara on the map: its move info, view mode, stand motion, idle time and the held barrel.
+using UnityEngine;
+
+public static class dq_ctrl
+{
+	public static MAIN_CTRL_INFO	main_ctrl_info		= new MAIN_CTRL_INFO();
+	public static MAINVIEW			MainViewMode;
+	public static int				EyeViewRecoverWait;		// frames until the eye view may be left
+
+	private static bool		TorchFlag;			// the control chara holds a torch
+	private static float	NoInputTime;		// time without input (for the idle motion)
+	private static bool		ObjectAnimePause;
+	private static bool		BrokenObjCamera;
+	private static float	CtrlRotAngle;
+
+	private const string STAND_MOTION		= "立ち";
+	private const string TORCH_STAND_MOTION	= "松明立ち";
+	private static readonly string[] TexAnimeInfo = { "通常顔" };
+
+	// motion of the control chara standing
+	public static string GetStandMotion(dqCScene scene)
+	{
+		return HaveTorch() ? TORCH_STAND_MOTION : STAND_MOTION;
+	}
+
+	public static string GetTexAnimeInfo(int no)
+	{
+		return TexAnimeInfo[no];
+	}
+
+	public static bool HaveTorch()
+	{
+		return TorchFlag;
+	}
+
+	public static void ClearNoInputTime()
+	{
+		NoInputTime = 0f;
+	}
+
+	// the control direction follows the camera again
+	public static void InitCtrlRotAngle(dqCScene scene)
+	{
+		CtrlRotAngle = 0f;
+	}
+
+	public static void PauseObjectAnimeManager(bool flag)
+	{
+		ObjectAnimePause = flag;
+	}
+
+	public static void BrokenObjCameraOff()
+	{
+		BrokenObjCamera = false;
+	}
+
+	public static CTaru pGetActiveTaru()
+	{
+		return dq_taru.GetTaru();
+	}
+
+	// the held barrel goes back to its place
+	public static void ResetTaruHold()
+	{
+		CTaru taru = pGetActiveTaru();
+		if (taru != null) {
+			taru.JoroOff();
+		}
+	}
+
+	// events are sorted nearest first
+	public static int cmpEventFuncSortData(CSceneEventData a, CSceneEventData b)
+	{
+		return a.m_distance.CompareTo(b.m_distance);
+	}
+}
