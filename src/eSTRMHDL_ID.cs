@@ -3,5 +3,6 @@ public enum eSTRMHDL_ID
 {
 	STRMHDL_ID_0	= 0,
 	STRM_HDL_ID_0	= 0,
+	STRM_HDL_ID_1	= 1,	// ME
 	STRM_HDL_ID_5	= 5,
 }

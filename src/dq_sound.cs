@@ -1,0 +1,273 @@
+// The game's sound layer: system SEs, the ME stream, BGM numbers by map and time, volumes from the sound options, sound loading and the sound setting text reader.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class dq_sound
+{
+	public class MOVIE_SOUND_INFO
+	{
+		public string	name;
+		public float	vol;
+	}
+
+	public static SdSoundSystem		soundSystem;
+	public static StationedSeBank	stationedSeBank;
+	public static SND_ID			SystemSND_ID;		// bank of the system SEs
+
+	private const eSTRMHDL_ID	ME_STRM_ID	= eSTRMHDL_ID.STRM_HDL_ID_1;
+	private const float			TIME_NIGHT_BEGIN	= 18f;
+	private const float			TIME_NIGHT_END		= 6f;
+	private const float			NIGHT_BGM_VOLUME	= 0.6f;
+
+	private static bool			MeOpen;
+	private static float		MeWait;
+	private static SND_ID		LoadSoundID;
+	private static mgCStack		SoundThreadStack;
+	private static Dictionary<int, SND_FILE>	SndFileTable = new Dictionary<int, SND_FILE>();
+	private static Dictionary<int, int>			SndSetBgmNo = new Dictionary<int, int>();
+	private static Dictionary<string, MOVIE_SOUND_INFO>	MovieSoundInfo = new Dictionary<string, MOVIE_SOUND_INFO>();
+	private static float[]		PortDefVol = new float[16];
+
+	//-------------------------------------------
+	// init
+	public static void SoundPluginInit()
+	{
+		soundSystem = new SdSoundSystem();
+	}
+
+	public static void StationedSeInit()
+	{
+		GameObject obj = new GameObject("StationedSeBank");
+		Object.DontDestroyOnLoad(obj);
+		stationedSeBank = obj.AddComponent<StationedSeBank>();
+	}
+
+	public static void SoundPortVolDefCtrlInit()
+	{
+		for (int i = 0; i < PortDefVol.Length; i++) {
+			PortDefVol[i] = 1f;
+		}
+	}
+
+	public static void SoundPortVolDefCtrlSet(SND_PORT port, float vol)
+	{
+		PortDefVol[(int)port] = vol;
+	}
+
+	//-------------------------------------------
+	// volumes (the options hold 0..10)
+	public static float GetSoundVolumeBGM()
+	{
+		SvSoundOption so = dq_main.SystemSaveData.SoundOption;
+		return (so.BgmSw != 0) ? so.BgmVol / 10f : 0f;
+	}
+
+	public static float GetSoundVolumeSE()
+	{
+		SvSoundOption so = dq_main.SystemSaveData.SoundOption;
+		return (so.SeSw != 0) ? so.SeVol / 10f : 0f;
+	}
+
+	public static float GetSoundVolumeVoice()
+	{
+		return GetSoundVolumeSE();
+	}
+
+	public static float GetSystemConfigVolume(DQSND_MCRPORT port)
+	{
+		return (port == DQSND_MCRPORT.BGM) ? GetSoundVolumeBGM() : GetSoundVolumeSE();
+	}
+
+	// the options' volumes go to the ports
+	public static void SoundPortVolUpdate()
+	{
+		mloop.GetStrmManager().SetStrmVolume(ME_STRM_ID, GetSoundVolumeBGM());
+		SoundPortVoiceVolUpdate();
+	}
+
+	public static void SoundPortVoiceVolUpdate()
+	{
+	}
+
+	public static void SoundDefVolUpdate(object snd_ctrl)
+	{
+		SoundPortVolUpdate();
+	}
+
+	//-------------------------------------------
+	// system SE
+	public static SND_ID GetSystemSndID()
+	{
+		return SystemSND_ID;
+	}
+
+	public static void SystemSePlay(int se_no)
+	{
+		snd_mngr.sndSePlay(SystemSND_ID, se_no, 0);
+	}
+
+	//-------------------------------------------
+	// ME (fanfare) stream
+	public static void OpenStreamingMe(int me_no, bool loop)
+	{
+		CStrmManager sman = mloop.GetStrmManager();
+		sman.OpenStrm(ME_STRM_ID, "snd2/me/me_" + me_no.ToString("000"), loop);
+		MeOpen = true;
+		MeWait = 0f;
+	}
+
+	public static void WaitMe(float sec)
+	{
+		MeWait = sec;
+	}
+
+	public static void PlayStreamingMe(bool block_input)
+	{
+		mloop.GetStrmManager().PlayStrm(ME_STRM_ID, GetSoundVolumeBGM(), (int)(MeWait * 60f));
+	}
+
+	public static bool IsOpenStreamingMe()
+	{
+		return MeOpen;
+	}
+
+	public static bool IsNowPlayingStreamingMe(int margin = 0)
+	{
+		return MeOpen && mloop.GetStrmManager().GetRestFrame(ME_STRM_ID) > margin;
+	}
+
+	public static void CloseStreamingMe()
+	{
+		CStrmManager sman = mloop.GetStrmManager();
+		sman.StopStrm(ME_STRM_ID);
+		sman.CloseStrm(ME_STRM_ID);
+		MeOpen = false;
+	}
+
+	//-------------------------------------------
+	// BGM
+	public static void GetStreamBGMFile(out string file, int bgm_no)
+	{
+		file = "snd2/bgm/bgm_" + bgm_no.ToString("000");
+	}
+
+	public static int GetSoundSetBgmNo(int data_id)
+	{
+		int no;
+		return SndSetBgmNo.TryGetValue(data_id, out no) ? no : -1;
+	}
+
+	private static bool IsNight(float time)
+	{
+		return TIME_NIGHT_BEGIN <= time || time < TIME_NIGHT_END;
+	}
+
+	// BGM volume by the time of day
+	public static float get_time_bgmvolume(float time)
+	{
+		return IsNight(time) ? NIGHT_BGM_VOLUME : 1f;
+	}
+
+	public static bool CheckBGMVolTimeFade(int map_no)
+	{
+		DQ_MT type = dq_mapinfo.GetMapSelType(map_no);
+		return type == DQ_MT.TOWN || type == DQ_MT.CASTLE || type == DQ_MT.FIELD;
+	}
+
+	public static float CheckBGMVolTimeFadeMin(int map_no)
+	{
+		return NIGHT_BGM_VOLUME;
+	}
+
+	// the BGM changes at night
+	public static bool CheckBgmNoTime(int bgm_no)
+	{
+		return false;
+	}
+
+	public static bool ConvBgmNoMap(int map_no, float time, ref int bgm_no)
+	{
+		return false;
+	}
+
+	public static int ConvBgmNoTimeBand(int bgm_no, float time)
+	{
+		return bgm_no;
+	}
+
+	public static int ConvertIntroBGM(int bgm_no, INTRO_CHK chk)
+	{
+		return bgm_no;
+	}
+
+	//-------------------------------------------
+	// sound data
+	public static SND_FILE SearchSndDataID(int data_id)
+	{
+		SND_FILE file;
+		return SndFileTable.TryGetValue(data_id, out file) ? file : null;
+	}
+
+	public static void LoadSndFileInfo(FileBytePtr read_buff, mgCStack stack)
+	{
+		SndFileTable.Clear();
+	}
+
+	public static MOVIE_SOUND_INFO GetMovieSoundInfo(string name)
+	{
+		MOVIE_SOUND_INFO info;
+		return MovieSoundInfo.TryGetValue(name, out info) ? info : null;
+	}
+
+	// the sounds of a map
+	public static void DqSoundLoad(dqCScene scene, int map_no, int ext)
+	{
+		scene.GetSndCtrl();
+	}
+
+	//-------------------------------------------
+	// loading (done at once: the load "thread" is over when it starts)
+	public static void AllocSoundThreadStack(mgCStack stack)
+	{
+		SoundThreadStack = stack;
+	}
+
+	public static void InitSoundTranslateThread()
+	{
+		LoadSoundID = snd_def.SND_ERROR;
+	}
+
+	public static void LoadSoundStart(SND_PORT port, FileBytePtr buff, mgCStack stack, int a, int b, SND_ID id, bool c)
+	{
+		LoadSoundID = snd_mngr.sndLoadSound(port, buff);
+	}
+
+	public static bool LoadSoundSync(bool block)
+	{
+		return false;
+	}
+
+	public static SND_ID GetLoadSoundID()
+	{
+		return LoadSoundID;
+	}
+
+	public static void DeleteLoadSoundThread()
+	{
+	}
+
+	//-------------------------------------------
+	// reads the words of the next line of a setting text into word[]; returns the position after it
+	public static int GetLine(string[] word, string txt, int pos, int end_pos)
+	{
+		int eol = txt.IndexOf('\n', pos);
+		if (eol < 0 || end_pos < eol) {
+			eol = end_pos;
+		}
+		string[] w = txt.Substring(pos, eol - pos).Trim().Split(new char[] { ' ', '\t', ',' }, System.StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < word.Length; i++) {
+			word[i] = (i < w.Length) ? w[i] : "";
+		}
+		return eol + 1;
+	}
+}
