@@ -62,7 +62,7 @@ public static class dq_sound
 		return (so.BgmSw != 0) ? so.BgmVol / 10f : 0f;
 	}
 
-	public static float GetSoundVolumeSE()
+	private static float GetSoundVolumeSE()
 	{
 		SvSoundOption so = dq_main.SystemSaveData.SoundOption;
 		return (so.SeSw != 0) ? so.SeVol / 10f : 0f;
@@ -222,7 +222,7 @@ public static class dq_sound
 	// the sounds of a map
 	public static void DqSoundLoad(dqCScene scene, int map_no, int ext)
 	{
-		scene.GetSndCtrl();
+
 	}
 
 	//-------------------------------------------
