@@ -1,0 +1,316 @@
+// The game's main loop (walking, menus, events, battles on the map) run by mloop's table, and what it holds: the save data, the scene, draw info, control mode, weather, NPC followers and loading state.
+using System.Collections;
+using UnityEngine;
+
+public static class dq_main
+{
+	//-------------------------------------------
+	// rain around the camera
+	public class CRainEffect
+	{
+		private Vector3	m_pos;
+		public void Step(Vector3 cam_pos)						{ m_pos = cam_pos; }
+		public void Draw(sceVu0FVECTOR cam_pos, bool flag)		{ }
+	}
+
+	//-------------------------------------------
+	// snow around the camera, by snow level
+	public class CSnowEffect
+	{
+		private SnowLevel	m_level;
+		private bool		m_pause;
+		private bool		m_start;
+		private Vector3		m_pos;
+		private Vector3		m_ref;
+
+		public void ChangeLevel(SnowLevel level)				{ m_level = level; }
+		public void Pause(bool f)								{ m_pause = f; }
+		public void Start()										{ m_start = true; }
+		public void Step(Vector3 cam_ref, Vector3 cam_pos)
+		{
+			if (!m_start || m_pause) {
+				return;
+			}
+			m_ref = cam_ref;
+			m_pos = cam_pos;
+		}
+		public void Draw(sceVu0FVECTOR cam_pos)					{ }
+	}
+
+	//-------------------------------------------
+	// a party NPC that follows the control chara
+	public class CNpcTask
+	{
+		private CCharacter2	m_npc;
+		private CCharacter2	m_ctrl;
+		private mgCStack	m_trace_stack;
+		private int			m_trace_num;
+
+		public void SetTraceStack(mgCStack stack, int num)
+		{
+			m_trace_stack	= stack;
+			m_trace_num		= num;
+		}
+
+		public void SetNPC(CCharacter2 npc, CCharacter2 ctrl)
+		{
+			m_npc	= npc;
+			m_ctrl	= ctrl;
+		}
+
+		// keeps the NPC within move_limit of the control chara, moving at most move_rate a step
+		public void Step(COL_SELECT col, UNITY_COL_FLAG flag, float move_limit, float move_rate)
+		{
+			if (!m_npc || !m_ctrl) {
+				return;
+			}
+			Vector3 p = m_npc.GetPosition();
+			Vector3 d = m_ctrl.GetPosition() - p;
+			d.y = 0f;
+			float dist = d.magnitude;
+			if (dist <= move_limit) {
+				return;
+			}
+			m_npc.SetPosition(p + d.normalized * Mathf.Min(dist - move_limit, move_rate));
+			m_npc.SetRotation(new Vector3(0f, Mathf.Atan2(d.x, d.z), 0f));
+		}
+	}
+
+	public const int NPC_TASK_NUM = 4;
+	public const int SND_TEMP_STACK_NUM = 2;
+
+	public static CDqSaveData			SaveData		= new CDqSaveData();
+	public static CDqSaveData			PrvSaveData		= new CDqSaveData();	// the data as last saved
+	public static SysSaveDataManager	SystemSaveData	= new SysSaveDataManager();
+
+	public static LM				MainLoopMode;
+	public static bool				ExitDQMainLoop;
+	public static short				LastTalkNPCID;
+	public static CEvBoot			EvBoot			= new CEvBoot();
+	public static CThrowObjManager	DqTrowObjMan	= new CThrowObjManager();
+	public static CRainEffect		RainEffect		= new CRainEffect();
+	public static CSnowEffect		SnowEffect		= new CSnowEffect();
+	public static CNpcTask[]		NpcTask			= new CNpcTask[NPC_TASK_NUM];
+	public static float				test_stream_timing = 0.8f;
+
+	private static MAIN_DRAW_INFO		MainDrawInfo	= new MAIN_DRAW_INFO();
+	private static MoveCheckInfo		CtrlMoveInfo	= new MoveCheckInfo();
+	private static CM					MainCtrlMode;
+	private static int					ProhibitCmdOpen;
+	private static geff.CEffectMngr		FootEffect		= new geff.CEffectMngr();
+	private static dq_menu.MENUWIN_MAN	MainMesWindowMan = new dq_menu.MENUWIN_MAN();
+	private static mgCStack[]			SndTempStack	= new mgCStack[SND_TEMP_STACK_NUM];
+	private static bool					LoadingThread;
+	private static int					LoadingWait;
+	private static bool					BattleMode;
+	private static BASEDATA				BaseDataType;
+
+	//-------------------------------------------
+	// init of the statics at game start
+	public static void StaticInitAll()
+	{
+		for (int i = 0; i < NPC_TASK_NUM; i++) {
+			NpcTask[i] = new CNpcTask();
+		}
+		for (int i = 0; i < SND_TEMP_STACK_NUM; i++) {
+			SndTempStack[i] = new mgCStack();
+		}
+		ExitDQMainLoop	= false;
+		LastTalkNPCID	= 0;
+	}
+
+	public static void init_dq_main()
+	{
+		SystemSaveData.Load();
+		MainDrawInfo.MainOffBit = 0;
+		ProhibitCmdOpen = 0;
+	}
+
+	//-------------------------------------------
+	// the main loop
+	public static IEnumerator dqMainInit(InitLoopArg arg)
+	{
+		dqCScene scene = GetActiveScene();
+
+		ExitDQMainLoop	= false;
+		BattleMode		= false;
+		MainDrawInfo.MainOffBit = 0;
+
+		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
+		string map_name = dq_mapinfo.GetMapName(map_no);
+		dq_mapjump.SetMainMapNo(map_no);
+		scene.SetTime(arg.EnvTime);
+
+		SCN_LOADMAP_INFO2 info;
+		if (dq_mapjump.GetLoadMapInfo(out info, map_no)) {
+			IEnumerator it = dq_mapjump.MapJump(scene, info, map_name, true);
+			while (it.MoveNext()) {
+				yield return null;
+			}
+		}
+
+		if (0 < arg.EventNo) {
+			EvBoot.SetBootTask(1, arg.EventNo);
+		}
+		mloop.PlayTimeCount(true);
+	}
+
+	public static IEnumerator dqMainLoop()
+	{
+		dqCScene scene = GetActiveScene();
+
+		if (ExitDQMainLoop) {
+			ExitDQMainLoop = false;
+			yield return (int)LoopExitCode.NEXT;
+			yield break;
+		}
+
+		EvBoot.CheckBoot(scene);
+		DqTrowObjMan.Step(scene);
+		scene.EffectStep();
+		scene.FadeDraw();
+		scene.FadeStep();
+		mloop.GetStrmManager().Step();
+		scene.StepStreamBGM();
+
+		yield return (int)LoopExitCode.CONTINUE;
+	}
+
+	public static IEnumerator dqMainExit()
+	{
+		if (@file.ReadBGSync()) {
+			@file.BreakReadBG();
+		}
+		mloop.PlayTimeCount(false);
+		mloop.GetStrmManager().Finish();
+		snd_mngr.sndSeAllStop(SND_PORT.ALL);
+		GetActiveScene().StopBGM(0);
+		yield break;
+	}
+
+	//-------------------------------------------
+	public static dqCScene GetActiveScene()
+	{
+		return mloop.GetMainScene();
+	}
+
+	public static MAIN_DRAW_INFO GetMainDrawInfo()
+	{
+		return MainDrawInfo;
+	}
+
+	public static MoveCheckInfo GetCtrlMoveInfo()
+	{
+		return CtrlMoveInfo;
+	}
+
+	public static CM GetMainCtrlMode()
+	{
+		return MainCtrlMode;
+	}
+
+	public static void SetMainCtrlMode(CM mode)
+	{
+		MainCtrlMode = mode;
+	}
+
+	public static void SetProhibitCmdOpen(int frame)
+	{
+		ProhibitCmdOpen = frame;
+	}
+
+	public static bool IsBattleMode(bool check_load = true)
+	{
+		return BattleMode;
+	}
+
+	public static bool IsMenuMode(int mode)
+	{
+		return MainLoopMode == LM.LM_MENU;
+	}
+
+	// walking on the map: no menu, no battle, no event
+	public static bool IsWalkLoop()
+	{
+		return MainLoopMode != LM.LM_MENU && !BattleMode && MainCtrlMode != CM.CM_EVENT;
+	}
+
+	public static geff.CEffectMngr GetDqFootEffect()
+	{
+		return FootEffect;
+	}
+
+	public static dq_menu.MENUWIN_MAN GetMainMesWindowMan()
+	{
+		return MainMesWindowMan;
+	}
+
+	public static mgCStack GetSndTempStack(int no)
+	{
+		return SndTempStack[no];
+	}
+
+	public static void SetBackupSaveData(CDqSaveData backup)
+	{
+		backup.CopyTo(PrvSaveData);
+	}
+
+	//-------------------------------------------
+	// loading
+	public static void BeginLoadingThread(int wait)
+	{
+		LoadingThread	= true;
+		LoadingWait		= wait;
+		nowload.SetEnableNowLoading(true);
+	}
+
+	public static void EndLoadingThread()
+	{
+		LoadingThread = false;
+		nowload.SetEnableNowLoading(false);
+	}
+
+	// true while the background read still runs
+	public static bool dqReadBGSync()
+	{
+		return @file.ReadBGSync();
+	}
+
+	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
+	{
+		BaseDataType = type;
+		dq_battle_data.btlMonsterParam.Load(read_buff);
+	}
+
+	public static void NPCVillager_LoadWait()
+	{
+		while (dqReadBGSync()) {
+		}
+	}
+
+	public static void NPCVillager_RecoverStatus()
+	{
+		GetMainDrawInfo().SetBit(MAIN_DRAW_INFO.MAIN_NPCDRAWOFF, false);
+	}
+
+	//-------------------------------------------
+	// camera projection of the scene's active camera
+	public static void ChangeProjection(dqCScene scene)
+	{
+		scene.GetActiveCamera();
+	}
+
+	public static void scRideObjInit()
+	{
+		DqTrowObjMan.Initialize();
+	}
+
+	// debug: ride / bird
+	public static void DalrenorTest_DoRide()
+	{
+	}
+
+	public static void DalrenorTest_DoBird()
+	{
+	}
+}
