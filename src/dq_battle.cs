@@ -141,6 +141,11 @@ public static class dq_battle
 
 	//-------------------------------------------
 	// monster names: one a line, in the order of the monster parameters
+	public static void LoadMonsterName(BytePtr read_buff, bool set_param, bool ext, string dir)
+	{
+		LoadMonsterName((FileBytePtr)read_buff, set_param, ext, dir);
+	}
+
 	public static void LoadMonsterName(FileBytePtr read_buff, bool set_param, bool ext, string dir)
 	{
 		int size;

@@ -212,7 +212,7 @@ public static class dq_fieldmap
 
 	//-------------------------------------------
 	// NPC memory of a field block: the NPC's map is the block it stands in
-	public static void AllocFieldNPCMemory(VILLAGE_MEM_DATA key, mgCStack stack, int mode, out int mapf)
+	public static void AllocFieldNPCMemory(CVillage_load_stateinfo key, mgCStack stack, int mode, out int mapf)
 	{
 		mapf = field_sub.GetPlacedNPCMapID(key.vls_unique_id);
 	}

@@ -279,13 +279,11 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
-		dq_battle_data.btlMonsterParam.Load(read_buff);
 	}
 
+	// villagers are read at once: nothing is left to wait for
 	public static void NPCVillager_LoadWait()
 	{
-		while (dqReadBGSync()) {
-		}
 	}
 
 	public static void NPCVillager_RecoverStatus()
@@ -297,7 +295,6 @@ public static class dq_main
 	// camera projection of the scene's active camera
 	public static void ChangeProjection(dqCScene scene)
 	{
-		scene.GetActiveCamera();
 	}
 
 	public static void scRideObjInit()

@@ -86,7 +86,7 @@ public static class dq_mainchara
 
 	//-------------------------------------------
 	// loading
-	public static void EasyLoadChrFile(CCharacter2 chara, BytePtr load_adr, mgCStack stack, bool init = true)
+	public static void EasyLoadChrFile(CCharacter2 chara, FileBytePtr load_adr, mgCStack stack, bool init = true)
 	{
 		if (init) {
 			chara.InitChara();

@@ -129,6 +129,6 @@ public static class dq_menu
 	// the control chara is rebuilt from its new model file (after revival)
 	public static void change_control_chara(dqCScene scene, FileBytePtr read_buff)
 	{
-		dq_mainchara.EasyLoadChrFile(scene.GetControlChara(), (BytePtr)read_buff, mloop.GetMainStack());
+		dq_mainchara.EasyLoadChrFile(scene.GetControlChara(), read_buff, mloop.GetMainStack());
 	}
 }
