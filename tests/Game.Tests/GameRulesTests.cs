@@ -357,4 +357,15 @@ public class GameRulesTests
 		Assert.Equal("StackTrace:\n1: Foo.Bar () --- Foo.cs:42\n2: Baz.Qux () --- \n",
 			StackFrameUtility.GetStringForScreenDisp(st, 1));
 	}
+
+	[Fact]
+	public void AssertCore_ReportsTheFirstErrorOnly()
+	{
+		var got = new List<string>();
+		AssertCore.DumpMethod = (file, line, method, msg) => got.Add(method + ": " + msg);
+		AssertCore.Error(0, false, "hp {0}", 7);
+		AssertCore.Error(0, false, "again");
+		AssertCore.DumpMethod = null;
+		Assert.Equal(new[] { "AssertCore.Error(): hp 7" }, got);
+	}
 }
