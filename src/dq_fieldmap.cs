@@ -31,11 +31,6 @@ public static class dq_fieldmap
 
 	//-------------------------------------------
 	// names, cords, positions
-	private static string BlockPrefix(MAPBG type)
-	{
-		return "";
-	}
-
 	public static void GetFieldMapBlockName(Vector3 pos, out string name, out int x, out int y, MAPBG type)
 	{
 		x = Mathf.FloorToInt(pos.x / FIELD_BLOCK_SIZE);
@@ -44,7 +39,7 @@ public static class dq_fieldmap
 			name = null;
 			return;
 		}
-		name = BlockPrefix(type) + (char)('a' + x) + "_" + y.ToString("00");
+		name = (char)('a' + x) + "_" + y.ToString("00");
 	}
 
 	public static void GetFieldMapBlockName(Vector3 pos, out string name)
@@ -96,7 +91,7 @@ public static class dq_fieldmap
 
 	public static void GetFieldDataPath(string fname, out string path, MAPBG type)
 	{
-		path = "field/" + BlockPrefix(type) + fname;
+		path = "field/" + fname;
 	}
 
 	public static string GetFieldNPCScriptPath(int bg_mode)

@@ -21,6 +21,7 @@ public static class dq_mapinfo
 
 	private const string MAP_PATH = "map/";
 	private static List<MAP_INFO> MapTable;
+	private static int UsedEffectMap = -1;
 
 	private static List<MAP_INFO> GetTable()
 	{
@@ -162,5 +163,4 @@ public static class dq_mapinfo
 	{
 		UsedEffectMap = map_no;
 	}
-	private static int UsedEffectMap = -1;
 }

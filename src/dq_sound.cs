@@ -10,7 +10,32 @@ public static class dq_sound
 		public float	vol;
 	}
 
-	public static SdSoundSystem		soundSystem;
+	//-------------------------------------------
+	// sound banks made from sound data: a bank holds one sound
+	public class CSoundSystem
+	{
+		private Dictionary<int, byte[]>	m_bank = new Dictionary<int, byte[]>();
+		private int						m_next_id;
+
+		public int CreateSound(byte[] data, out int bank_id)
+		{
+			bank_id = m_next_id++;
+			m_bank[bank_id] = data;
+			return bank_id;
+		}
+
+		public void ClearBank(int bank_id)
+		{
+			m_bank.Remove(bank_id);
+		}
+
+		public void OnApplicationQuit()
+		{
+			m_bank.Clear();
+		}
+	}
+
+	public static CSoundSystem		soundSystem;
 	public static StationedSeBank	stationedSeBank;
 	public static SND_ID			SystemSND_ID;		// bank of the system SEs
 
@@ -32,7 +57,7 @@ public static class dq_sound
 	// init
 	public static void SoundPluginInit()
 	{
-		soundSystem = new SdSoundSystem();
+		soundSystem = new CSoundSystem();
 	}
 
 	public static void StationedSeInit()
