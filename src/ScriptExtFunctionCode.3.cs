@@ -1137,7 +1137,7 @@ public partial class ScriptExtFunctionCode
                                     System.Object obj)
     {
         // Pushes what IsHaveItem returns for the small medal item in the player's inventory.
-        int num = dq_main.SaveData.UserData.IsHaveItem(ITEM_ID.ITEM_SMALL_MEDAL);
+        int num = dq_main.SaveData.UserData.IsHaveItem((int)ITEM_ID.ITEM_SMALL_MEDAL);
         ScriptFunc.SetStack(stack++, num);
         return true;
     }
@@ -1154,7 +1154,7 @@ public partial class ScriptExtFunctionCode
 
         // Removes the given number of small medals from the inventory, not from the counter used
         // by _SMALL_MEDAL_ADD.
-        dq_main.SaveData.UserData.DeleteItem(ITEM_ID.ITEM_SMALL_MEDAL, have);
+        dq_main.SaveData.UserData.DeleteItem((int)ITEM_ID.ITEM_SMALL_MEDAL, have);
         return true;
     }
 
@@ -1405,7 +1405,7 @@ public partial class ScriptExtFunctionCode
     {
         bool onoff = ScriptFunc.GetStackBool(stack++);
         // true sets the ALLDRAW_OFF bit in the main draw info, and false clears it.
-        dq_main.GetMainDrawInfo().SetBit<int>((int)eDRAW_INFO_Key.ALLDRAW_OFF, onoff);
+        dq_main.GetMainDrawInfo().SetBit((int)eDRAW_INFO_Key.ALLDRAW_OFF, onoff);
         return true;
     }
 
