@@ -1,0 +1,4 @@
+// Animation data of a function point.
+public class CFuncAnimeData : CFuncData
+{
+}

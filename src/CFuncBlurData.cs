@@ -1,0 +1,4 @@
+// Blur data of a function point.
+public class CFuncBlurData : CFuncData
+{
+}

@@ -1,0 +1,4 @@
+// Effect data of a function point.
+public class CFuncEffectData : CFuncData
+{
+}

@@ -1,0 +1,4 @@
+// Invention data of a function point.
+public class CFuncInventData : CFuncData
+{
+}

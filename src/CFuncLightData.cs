@@ -1,0 +1,4 @@
+// Light data of a function point.
+public class CFuncLightData : CFuncData
+{
+}

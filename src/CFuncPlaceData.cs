@@ -1,0 +1,4 @@
+// Placing data of a function point.
+public class CFuncPlaceData : CFuncData
+{
+}

@@ -1,0 +1,5 @@
+// Conditions a function point is checked against: the current time of day.
+public class CFuncPointCheck : CppClass
+{
+	public float	time;
+}

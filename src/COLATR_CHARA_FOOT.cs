@@ -1,0 +1,6 @@
+// Foot attribute of a collision polygon: picks the footstep sound.
+public enum COLATR_CHARA_FOOT
+{
+	Default,
+	HeavyWood,
+}

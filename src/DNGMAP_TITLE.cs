@@ -1,0 +1,7 @@
+// Title of the town or dungeon map: where it is drawn and its text.
+public struct DNGMAP_TITLE
+{
+	public short	x;
+	public short	y;
+	public string	DisplayName;
+}

@@ -1,0 +1,5 @@
+// Mark drawn over a map event.
+public enum DRAW_MARK
+{
+	NONE,
+}

@@ -1,0 +1,4 @@
+// States of the map screen's common part (it runs no states of its own).
+public enum GUIMapCommonStatus
+{
+}

@@ -1,0 +1,6 @@
+// Which map the map screen shows.
+public enum GUIMapMode
+{
+	World,
+	TownAndDungeon,
+}

@@ -1,0 +1,7 @@
+// States of the map screen.
+public enum GUIMapStatus
+{
+	Init,
+	Update,
+	Term,
+}

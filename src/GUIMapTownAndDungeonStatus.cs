@@ -1,0 +1,25 @@
+// States of the town and dungeon map.
+public enum GUIMapTownAndDungeonStatus
+{
+	None,
+	OpenFadeOut,
+	WaitOpenFadeOut,
+	PostOpenFadeOut,
+	Load,
+	WaitLoad,
+	PostLoad,
+	Create,
+	WaitCreate,
+	PostCreate,
+	OpenFadeIn,
+	WaitOpenFadeIn,
+	PostOpenFadeIn,
+	UpdateSmallMap,
+	UpdateBigMap,
+	CloseFadeOut,
+	WaitCloseFadeOut,
+	PostCloseFadeOut,
+	CloseFadeIn,
+	WaitCloseFadeIn,
+	PostCloseFadeIn,
+}

@@ -1,0 +1,26 @@
+// States of the world map.
+public enum GUIMapWorldStatus
+{
+	None,
+	OpenFadeOut,
+	WaitOpenFadeOut,
+	PostOpenFadeOut,
+	Load,
+	WaitLoad,
+	PostLoad,
+	Create,
+	WaitCreate,
+	PostCreate,
+	OpenFadeIn,
+	WaitOpenFadeIn,
+	PostOpenFadeIn,
+	UpdateLocalMap,
+	UpdateSmallMap,
+	UpdateBigMap,
+	CloseFadeOut,
+	WaitCloseFadeOut,
+	PostCloseFadeOut,
+	CloseFadeIn,
+	WaitCloseFadeIn,
+	PostCloseFadeIn,
+}

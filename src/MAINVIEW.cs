@@ -1,0 +1,6 @@
+// Main view mode of the field.
+public enum MAINVIEW
+{
+	MAINVIEW_EYE,
+	MAINVIEW_TOPO,
+}

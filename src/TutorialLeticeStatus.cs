@@ -1,0 +1,9 @@
+// States of the Letice tutorial screen.
+public enum TutorialLeticeStatus
+{
+	Idling,
+	Init,
+	Begin,
+	WaitCommand,
+	End,
+}

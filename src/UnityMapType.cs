@@ -1,0 +1,8 @@
+// Which slot a loaded Unity map takes.
+public enum UnityMapType
+{
+	None,
+	Main,
+	Sub,
+	Battle,
+}

@@ -1,0 +1,5 @@
+// Layers of the menu parts.
+public enum eMPARTS_LAYER
+{
+	MPTS_LAYER_EXT,
+}
