@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Target of the field's any-touch relay: the touch area outside the pad passes its presses and drags here.
+public class AnyTouchInput : MonoBehaviour
+{
+}
