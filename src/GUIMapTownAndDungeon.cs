@@ -232,29 +232,29 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
                 GetPlayerInfo(out playerPos, out playerRot);
 
                 //マップデータをipx配信から受け取ったらそれから読み込む
-                this.guidmap.GetLoadFileName(ref textureName, ref iconFileName, ref this.guidmap.pGuidMapInfo);
-                this.guidmap.InitGuidMapReadBg(iconFileName);
+                guidmap.GetLoadFileName(ref textureName, ref iconFileName, ref guidmap.pGuidMapInfo);
+                guidmap.InitGuidMapReadBg(iconFileName);
 
-                if (this.guidmap.GetDQMapMode == DQMAP.DQMAP_DUNGEON)
+                if (guidmap.GetDQMapMode == DQMAP.DQMAP_DUNGEON)
                 {
                     string naviTexName = string.Empty;
 
-                    this.guidmap.ReadNaviInfo(iconFileName, playerPos, ref textureName, ref naviTexName);
+                    guidmap.ReadNaviInfo(iconFileName, playerPos, ref textureName, ref naviTexName);
                     guiMap.GetComponent<GUIMap>().FieldOff();
                     // Dungeon icons are placed before SetMapDrawItem runs SetCursorDungeon, so
                     // they use playerPos before SetActiveHosei adjusts it.
                     SetDungeonIconPos();
                 }
 
-                if (this.guidmap.GetDQMapMode == DQMAP.DQMAP_TOWN)
+                if (guidmap.GetDQMapMode == DQMAP.DQMAP_TOWN)
                 {
-                    this.guidmap.ReadTownInfo(iconFileName);
+                    guidmap.ReadTownInfo(iconFileName);
 
                     guiMap.GetComponent<GUIMap>().FieldOff();
                     SetTownIconPos();
                 }
                 //マップのタイトル文字を変更
-                this.guidmap.ReadTitleInfo();
+                guidmap.ReadTitleInfo();
                 ChangeMapTitle();
                 //マップテクスチャを変更
                 textureName += "Atlas";
