@@ -48,9 +48,26 @@ public class UnityMapManager
 		treeForceLOD = lod;
 	}
 
+	// マップの Unity オブジェクトを作る（マップのモデルはマップ名のリソース）
+	public iUnityMap MapLoad(SCN_LOADMAP_INFO2 info, bool load_bg)
+	{
+		GameObject obj = new GameObject(info.file_info.fname);
+		obj.transform.parent = mapRoot;
+		GameObject prefab = (GameObject)Resources.Load(info.file_info.fname);
+		if (prefab != null)
+		{
+			GameObject model = (GameObject)Object.Instantiate(prefab);
+			model.transform.parent = obj.transform;
+		}
+		iUnityMap map = obj.AddComponent<iUnityMap>();
+		map.Init(info.map_id);
+		map.IsBuilt = true;
+		return map;
+	}
+
 	public void Delete(iUnityMap map)
 	{
-		Component c = map as Component;
+		Component c = (object)map as Component;
 		if (c != null)
 			Object.Destroy(c.gameObject);
 	}
