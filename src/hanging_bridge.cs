@@ -1,5 +1,4 @@
 using UnityEngine;
-using mg;
 
 public static class hanging_bridge
 {
