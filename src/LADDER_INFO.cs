@@ -1,5 +1,4 @@
 using UnityEngine;
-using mgFunc;
 
 public class LADDER_INFO
 {
