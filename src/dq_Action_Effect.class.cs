@@ -1,4 +1,4 @@
-// An action effect read from actinfo: its id and the compiled judgment, success, failure, added action and actor effect scripts.
+// (Named .class.cs: dq_action_effect.cs differs only in case.) An action effect read from actinfo: its id and the compiled judgment, success, failure, added action and actor effect scripts.
 public class dq_Action_Effect : CppClass
 {
 	public int		ID;
