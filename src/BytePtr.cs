@@ -174,6 +174,14 @@ public struct BytePtr
 		return s;
 	}
 
+	// the next size bytes as a buffer of their own; the position stays
+	public BytePtr PeekBytePtr(int size)
+	{
+		byte[] b = new byte[size];
+		Array.Copy(bytes, pos, b, 0, size);
+		return new BytePtr(b);
+	}
+
 	public void Set(BytePtr p)
 	{
 		bytes = p.bytes;

@@ -7,6 +7,7 @@ using System;
 public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
+	public const int BITFLAG_MAX = 2048;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -18,6 +19,9 @@ public class CDqSaveData : CppClass
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
+	private byte[]			m_bitFlag = new byte[BITFLAG_MAX / 8];	// セーブビット (save_def.SVBIT_*)
+	private CSaveBattleData	m_battleData = new CSaveBattleData();	// 戦闘の記録
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム
 
 	public bool Empty
 	{
@@ -69,9 +73,38 @@ public class CDqSaveData : CppClass
 		get { return m_usedPresentCode; }
 	}
 
+	public CSaveBattleData BattleData
+	{
+		get { return m_battleData; }
+	}
+
+	public CMonsterTeamData MonsterTeam
+	{
+		get { return m_monsterTeam; }
+	}
+
 	public void SetShortFlag(int no, short value)
 	{
 		m_shortFlag[no] = value;
+	}
+
+	public void AddShortFlag(int no, int add)
+	{
+		m_shortFlag[no] = (short)(m_shortFlag[no] + add);
+	}
+
+	public bool GetBitFlag(int no)
+	{
+		return (m_bitFlag[no >> 3] & (1 << (no & 7))) != 0;
+	}
+
+	public void SetBitFlag(int no, bool on)
+	{
+		if (on) {
+			m_bitFlag[no >> 3] |= (byte)(1 << (no & 7));
+		} else {
+			m_bitFlag[no >> 3] &= (byte)~(1 << (no & 7));
+		}
 	}
 
 	public void CopyTo(CDqSaveData other)

@@ -22,6 +22,13 @@ public class CMapParts : CppClass
 	public Vector3 GetPosition()	{ return position; }
 	public void SetEnable(bool flag)	{ m_enable = flag; }
 	public void SetFadeFlag(bool flag)	{ m_fade = flag; }
+
+	// shows or hides the part and its node
+	public void Show(bool flag)
+	{
+		m_enable = flag;
+		if (unityNode != null) unityNode.gameObject.SetActive(flag);
+	}
 	public void SetDrawOffFlag(int bit)		{ m_drawOff |= bit; }
 	public void ResetDrawOffFlag(int bit)	{ m_drawOff &= ~bit; }
 

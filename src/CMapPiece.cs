@@ -5,4 +5,9 @@ public class CMapPiece : CppClass
 {
 	public string		name;
 	public Transform	unityNode;
+
+	public void Show(bool flag)
+	{
+		if (unityNode != null) unityNode.gameObject.SetActive(flag);
+	}
 }

@@ -11,6 +11,12 @@ public class CMonsterTeamData
 		return m_team_name.TryGetValue(list_id, out name) ? name : string.Empty;
 	}
 
+	// the caption the battle road program shows for the team: its registered name
+	public string GetTeamCaption(int list_id)
+	{
+		return GetTeamName(list_id);
+	}
+
 	public string GetTeamNamePtr(int list_id)
 	{
 		return GetTeamName(list_id);

@@ -236,6 +236,80 @@ public class CUserData : CppClass
 		return unit_param[unit_id].st_param[kind];
 	}
 
+	// max HP and MP as grown, without what the battle adds
+	public int GetHpMaxOrg(int unit_id)	{ return unit_param[unit_id].hp_max; }
+	public int GetMpMaxOrg(int unit_id)	{ return unit_param[unit_id].mp_max; }
+
+	// data[0..4]: ちから, すばやさ, みのまもり, かしこさ, うん; mode 1 adds the equipped items' values
+	public void GetCharaParam(int unit_id, int[] data, int mode, int equip)
+	{
+		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
+		for (int i = 0; i < DQ_PERSON_STATUS_PARAM.CHARA_PARAM_NUM; i++) data[i] = p.st_param[i];
+		data[4] = p.luck;
+		if (mode == 0) return;
+		int[] list = new int[CPartyItemData.EQUIP_TYPE_NUM];
+		PartyItemData.GetEquipItemNoList(unit_id, list);
+		foreach (int item_no in list) {
+			if (item_no <= 0) continue;
+			ITEM_EFFECT_VALUE ev = itemdata.GetItemEffectiveValue(item_no);
+			for (int i = 0; i < DQ_PERSON_STATUS_PARAM.CHARA_PARAM_NUM; i++) data[i] += ev.value[i];
+		}
+	}
+
+	// skill bits (btl_chrinfo.SKILL_BIT) that the points in the skill line give: the passive entries
+	// (no action) of parameter type 0 carry a bit number; list, when given, gets the learned entries
+	public void GetCharaParamSkill(int unit_id, SKILL_INDEX_ID skill, LEARN_SKILL_INFO[] list, ref int ret)
+	{
+		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
+		for (int line = 0; line < DQ_PERSON_STATUS_PARAM.SKILL_PARAM_NUM; line++) {
+			if (player_grow.get_personal_skill_id(unit_id, line) != skill) continue;
+			LEARN_SKILL_INFO[] learn = list ?? new LEARN_SKILL_INFO[128];
+			int num = player_grow.GetLearningSkill(unit_id, skill, p.skill_param[line], p.level, learn, 0);
+			for (int i = 0; i < num; i++) {
+				if (learn[i].action_id <= 0 && learn[i].para_type == 0) ret |= 1 << learn[i].para_val;
+			}
+			return;
+		}
+	}
+
+	// growth: add_val comes back as what was really added (a parameter stops at 999)
+	static int GrowUp(int now, ref int add_val)
+	{
+		int next = Math.Max(0, Math.Min(now + add_val, 999));
+		add_val = next - now;
+		return next;
+	}
+
+	public void GrowUpHpMax(int unit_id, ref int add_val, bool with_hp)
+	{
+		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
+		p.hp_max = GrowUp(p.hp_max, ref add_val);
+		if (with_hp) p.hp += add_val;
+	}
+
+	public void GrowUpMpMax(int unit_id, ref int add_val, bool with_mp)
+	{
+		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
+		p.mp_max = GrowUp(p.mp_max, ref add_val);
+		if (with_mp) p.mp += add_val;
+	}
+
+	public void GrowUpPower(int unit_id, ref int add_val)	{ GrowUpParam(unit_id, 0, ref add_val); }
+	public void GrowUpSpeed(int unit_id, ref int add_val)	{ GrowUpParam(unit_id, 1, ref add_val); }
+	public void GrowUpMamori(int unit_id, ref int add_val)	{ GrowUpParam(unit_id, 2, ref add_val); }
+	public void GrowUpWisdom(int unit_id, ref int add_val)	{ GrowUpParam(unit_id, 3, ref add_val); }
+
+	public void GrowUpLuck(int unit_id, ref int add_val)
+	{
+		unit_param[unit_id].luck = GrowUp(unit_param[unit_id].luck, ref add_val);
+	}
+
+	void GrowUpParam(int unit_id, int kind, ref int add_val)
+	{
+		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
+		p.SetCharaParam(kind, GrowUp(p.st_param[kind], ref add_val));
+	}
+
 	public int GetUseMp(int unit_id, int use_mp, int mode, int now_mp)
 	{
 		return use_mp;

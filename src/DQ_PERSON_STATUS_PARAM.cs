@@ -12,6 +12,7 @@ public class DQ_PERSON_STATUS_PARAM
 	public int		mp;
 	public int		mp_max;
 	public ushort[]	st_param = new ushort[CHARA_PARAM_NUM];
+	public int		luck;				// うん
 	public int[]	skill_param = new int[SKILL_PARAM_NUM];
 	public uint		magic_bit;			// 覚えた呪文・特技 (bit)
 	public long		status_info;		// 状態異常 (bit)
@@ -30,6 +31,7 @@ public class DQ_PERSON_STATUS_PARAM
 		for (int i = 0; i < skill_param.Length; i++) {
 			skill_param[i] = 0;
 		}
+		luck		= 0;
 		magic_bit	= 0;
 		status_info	= 0;
 	}
