@@ -102,7 +102,8 @@ public class dqCScene : CScene {
 	public enum NOW_SCN {
 		NOW_SCN_EVENING		= 0,
 		NOW_SCN_NIGHT		= 1,
-		NOW_SCN_MIDNIGHT	= 2
+		NOW_SCN_MIDNIGHT	= 2,
+		NOON				= 3		// 昼
 	}
 
 	// GetBGMState の値

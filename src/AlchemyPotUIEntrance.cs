@@ -1,0 +1,5 @@
+// Where the alchemy pot screen was opened from.
+public enum AlchemyPotUIEntrance
+{
+	FieldTopMenu,
+}

@@ -1,0 +1,6 @@
+// Where the alchemy pot screen returns to when it closes.
+public enum AlchemyPotUIExit
+{
+	Field,
+	FieldTopMenu,
+}

@@ -1,0 +1,7 @@
+// Back and close buttons shared by the field menu screens.
+public enum PressCommonButton
+{
+	None,
+	Close,
+	Back,
+}

@@ -1,0 +1,5 @@
+// Status of a sound sequence.
+public enum SND_SEQ
+{
+	STOP,
+}

@@ -1,0 +1,7 @@
+// Buttons of the bank calculator.
+public enum eBankColculatorPressBtn
+{
+	None,
+	Clear,
+	Fix,
+}

@@ -1,0 +1,6 @@
+// What the bank calculator is used for.
+public enum eBankMode
+{
+	Deposit,
+	Withdraw,
+}

@@ -1,0 +1,7 @@
+// Buttons of the bank top menu.
+public enum eBankPressBtn
+{
+	None,
+	Deposit,
+	Withdraw,
+}

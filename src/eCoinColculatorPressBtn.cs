@@ -1,0 +1,7 @@
+// Buttons of the casino token calculator.
+public enum eCoinColculatorPressBtn
+{
+	None,
+	Clear,
+	Fix,
+}

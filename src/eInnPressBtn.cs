@@ -1,0 +1,7 @@
+// Buttons of the inn top menu.
+public enum eInnPressBtn
+{
+	None,
+	Stay,
+	Rest,
+}

@@ -1,0 +1,10 @@
+// Buttons of the alchemy pot top menu.
+namespace nsAlchemyPot
+{
+	public enum TopMenuPressBtnc
+	{
+		None,
+		Recipe,
+		Free,
+	}
+}
