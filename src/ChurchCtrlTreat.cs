@@ -80,7 +80,7 @@ public class ChurchCtrlTreat
 		pTitleWindow  = titleWindow;
 		pMoneyWindow  = moneyWindow;
 		pBackCloseBtn = backCloseBtn;
-		msgPriestID   = argPriestType;
+		priestType    = argPriestType;
 		msgPriestID	  = argMsgPriestID;
 		pColorChanger = colorChanger;
 		payGoldArray  = new int[4];
