@@ -73,5 +73,11 @@ public class SystemSeCall
 		SY_CANCEL,		
 		SY_NG,
 		SY_CURSOR,
+		
+		// 画面用の名前（同じ音を鳴らす）
+		APPLY			= SY_OK,
+		NO				= SY_NG,
+		DISABLE_BUTTON	= SY_IMPOSSIBLE,	// 押せないボタン
+		SHOP_CALC_NUM	= SY_COUNT,		// 電卓の数字
 	}
 }

@@ -1,0 +1,5 @@
+// Ids of common messages that label buttons (the shop block starts at 63000).
+public enum CommonMessageID
+{
+	BtnSell = 63002,		// うる
+}

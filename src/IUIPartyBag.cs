@@ -1,0 +1,4 @@
+// Marker of a window that shows the party bag.
+public interface IUIPartyBag
+{
+}
