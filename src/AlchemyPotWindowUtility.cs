@@ -1,0 +1,5 @@
+// Helper shared by the free alchemy windows: keeps the party bag window they work on.
+public class AlchemyPotWindowUtility
+{
+	public AlchemyPotFreePartyBagWindow Window;
+}
