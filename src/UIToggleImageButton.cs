@@ -7,12 +7,10 @@ public class UIToggleImageButton : MonoBehaviour
 	public string	normalSprite;
 	public string	pressedSprite;
 
-	private bool	isPress;
 
 	// press の見た目にする（playSe：切り替えの音を鳴らす）
 	public void SetTogglePress(bool press, bool playSe)
 	{
-		isPress = press;
 		if (target != null)
 		{
 			target.spriteName = press ? pressedSprite : normalSprite;
