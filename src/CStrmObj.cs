@@ -253,7 +253,7 @@ public class CStrmObj : CppClass
 		}
 	}
 	
-	public void UpdateVol(float v)
+	public void UpdateVol(float v = -1f)
 	{
 		if (v != GetVol())
 		{
