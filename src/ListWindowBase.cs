@@ -27,6 +27,8 @@ public class ListWindowBase : GUIDelayWindow
 
 	// 最後にリストをタッチしたか
 	private bool isTouchListItem;
+	protected const int NONE_BTN = -1;			// 選ばれていない
+	protected const int PAGE_FIRST_INDEX = 0;	// ページの先頭
 
 	// 行動ボタン
 	private UILabel[]			buttonTextList;
@@ -155,6 +157,15 @@ public class ListWindowBase : GUIDelayWindow
 	protected void ResetLastTouchListItem()
 	{
 		isTouchListItem = false;
+	}
+
+	// index 番の項目が触られたことにする
+	protected void SetLastTouchListItem(int index)
+	{
+		isTouchListItem = true;
+		if (areaItemPanel != null) {
+			areaItemPanel.selectBtnIndex = index;
+		}
 	}
 
 	public void ResetListDecision()
