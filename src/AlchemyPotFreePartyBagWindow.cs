@@ -41,7 +41,7 @@ public class AlchemyPotFreePartyBagWindow : CommonItemWindow, IUIPartyBagAlchemy
 
 		// circularManager is stored here because CreateInner later hands it to the inner object.
 		circularManager = targetListManager;
-		InitItemListItem(targetAreaItemPanel);
+		InitListItem(targetAreaItemPanel);
 	}
 
 	protected void InitListItem(UIAreaItemPanelRadioButton[] targetAreaItemPanel)
