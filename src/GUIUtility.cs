@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using LBS = localize.LocalizeString_BattleSystem;
-using PAD  = PadSystem;
 
 public static class GUIUtility
 {
@@ -241,7 +239,8 @@ public static class GUIUtility
 														 usableArray,
 														 0,
 														 usableArray.Length,
-														 ACTION_TYPE.SPELL );
+														 ACTION_TYPE.SPELL,
+														 0 );
 			usableList = new ACTION_LIST_E[num];
 			CopyToActionList(usableArray, usableList, num );
 			break;
@@ -275,7 +274,8 @@ public static class GUIUtility
 						usableArray,
 						0,
 						usableArray.Length,
-						ACTION_TYPE.SKILL );
+						ACTION_TYPE.SKILL,
+						0 );
 			usableList = new ACTION_LIST_E[num];
 			CopyToActionList(usableArray, usableList, num);
 			break;

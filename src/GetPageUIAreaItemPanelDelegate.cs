@@ -1,0 +1,3 @@
+// ページのパネルをもらう
+// Gives the list panel of a page.
+public delegate UIAreaItemPanelRadioButton GetPageUIAreaItemPanelDelegate(int pageIndex);
