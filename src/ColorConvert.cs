@@ -58,6 +58,13 @@ public static class ColorConvert
 		RgbToHsv( out h, out s, out v, rgb.r, rgb.g, rgb.b );
 	}
 
+	public	static	void	HsvToRgb( out Color rgb, float h, float s, float v )
+	{
+		float	r, g, b;
+		HsvToRgb( out r, out g, out b, h, s, v );
+		rgb = new Color( r, g, b );
+	}
+
 	public	static	void	HsvToRgb( out float r, out float g, out float b, float h, float s, float v )
 	{
 		int		hi		= ( int )Mathf.Floor( h / 60.0f );

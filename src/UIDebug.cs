@@ -21,6 +21,14 @@ public static class UIDebug
 		Debug.LogWarning(msg);
 	}
 
+	// 条件が成り立たない時だけ警告
+	public static void LogWarning(bool condition, string msg)
+	{
+		if (!condition) {
+			Debug.LogWarning(msg);
+		}
+	}
+
 	public static void LogError(string msg)
 	{
 		Debug.LogError(msg);
