@@ -1,5 +1,4 @@
 using UnityEngine;
-using MagicLine;
 
 public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase {
 

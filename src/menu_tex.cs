@@ -1,5 +1,4 @@
 
-using MenuCmd = Command;
 public static class menu_tex_def
 {
 	public const string MN_TEX_NONE = null;
