@@ -105,10 +105,9 @@ public class dqCScene : CScene {
 		NOW_SCN_MIDNIGHT	= 2,
 		NOON				= 3		// 昼
 	}
-
 	// GetBGMState の値
 	public static class BGM_STATE {
-		public const int BGM_PLAY = 1;
+		public const int BGM_PLAY	= 1;
 	}
 
 	/// <summary>
