@@ -1,0 +1,8 @@
+// What the whole party does this turn, chosen on the battle top menu.
+public enum BattleMenu
+{
+	Battle,
+	Escape,
+	Threaten,
+	TeamBack,
+}

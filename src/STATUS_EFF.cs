@@ -1,0 +1,6 @@
+// Status effect forced on monsters by the battle debug menu.
+public enum STATUS_EFF
+{
+	NONE,
+	UTTORI,
+}
