@@ -108,7 +108,7 @@ public class BattleGUIMain : MonoBehaviour
 		}
 
 		BTL_CHARA_INFO btlCharaInfo = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + unit_id);
-		if (!btlCharaInfo)
+		if (btlCharaInfo == null)
 		{
 			return false;
 		}
@@ -200,7 +200,7 @@ public class BattleGUIMain : MonoBehaviour
 		return new Rect(bounds.center.x - bounds.size.x / 2, bounds.center.y - bounds.size.y / 2, bounds.size.x, bounds.size.y);
 	}
 
-	public static Rect GetMonsterScreenRectForGUI(GROUP_ID groupId, short groupListId, TARGET_RANGE range)
+	public static Rect GetMonsterScreenRectForGUI(GROUP_ID groupId, short groupListId, TARGET_RANGE range = TARGET_RANGE.ONE)
 	{
 		Rect ret = GetMonsterScreenRect(groupId, groupListId, range);
 		TouchInputEventBase.ConvertAxisUnityToGUI(ref ret, ret);

@@ -1,7 +1,4 @@
 using System;
-using Dq;
-using Dq.Util;
-using MsgUtility = Dq.ManagedSingleton.MsgUtility;
 
 //! バトルメニュー
 
@@ -977,7 +974,7 @@ public class BattleMenuProcess
     {
         SetPlayerActionText(GetCurrentPlayerOrder());
 
-        BattleCommandMenu_V2Status state = StateFlowBaseTemplate<BattleCommandMenu_V2, BattleCommandMenu_V2Status>.Get();
+        BattleCommandMenu_V2 state = StateFlowBaseTemplate<BattleCommandMenu_V2, BattleCommandMenu_V2Status>.Get();
         state.RestoreAttackHistory();
     }
 
@@ -997,7 +994,7 @@ public class BattleMenuProcess
     //!<## Tools
     public void BattleCommandTool(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate moveD,
                                     BattleMenuBaseProcess.WhenProcessEndDelegate endD,
-                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD)
+                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD = null)
     {
         CurrentCommandMenu = BattleCommand.Tools;
         _toolProcess = new BattleMenuToolProcess(this);
@@ -1010,7 +1007,7 @@ public class BattleMenuProcess
     //!<## Magic
     public void BattleCommandMagic(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate moveD,
                                     BattleMenuBaseProcess.WhenProcessEndDelegate endD,
-                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD)
+                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD = null)
     {
         CurrentCommandMenu = BattleCommand.Spell;
         _magicProcess = new BattleMenuMagicProcess(this);
@@ -1023,7 +1020,7 @@ public class BattleMenuProcess
     //!<## Skill
     public void BattleCommandSkill(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate moveD,
                                     BattleMenuBaseProcess.WhenProcessEndDelegate endD,
-                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD)
+                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD = null)
     {
         CurrentCommandMenu = BattleCommand.Ability;
         _abilityProcess = new BattleMenuAbilityProcess(this);
@@ -1050,7 +1047,7 @@ public class BattleMenuProcess
     //!<## Strategy
     public void BattleCommandStrategy(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate moveD,
                                     BattleMenuBaseProcess.WhenProcessEndDelegate endD,
-                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD)
+                                    BattleMenuBaseProcess.WhenProcessDecideDelegate decideD = null)
     {
         CurrentCommandMenu = BattleCommand.Strategy;
         _strategyProcess = new BattleMenuStrategyProcess(this);

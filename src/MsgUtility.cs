@@ -46,4 +46,19 @@ public static class MsgUtility
 		long min = sec / 60;
 		return string.Format("{0}:{1:D2}", min / 60, min % 60);
 	}
+
+	// 記号
+	public const string MarkRArrow = "\u2192";
+	public const string MarkNone = "\uFF0D";
+
+	// 作戦名 (the names follow the tactics menu's title message 61020)
+	public static string GetBattleTacticsString(PLAYER_AI_TYPE aiType)
+	{
+		return MessageManager.GetCommonMsgBody(61021 + (int)aiType, true);
+	}
+
+	public static string GetBattleTacticsString(BattleTactics tactics)
+	{
+		return GetBattleTacticsString(BattleUtility.ConvertTacticsType(tactics));
+	}
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using AlsalixDatas.OGameDefine;
-using AlsalixDatas.OPlayerDefine;
 
 public class StrategyChange : StateFieldFlowBase<StrategyChange, StrategyChangeStatus>
 {
