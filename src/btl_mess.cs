@@ -4,9 +4,9 @@ public static class btl_mess
 {
 	private const int PLAYER_UNIT_ID_BASE = 1000;
 
-	public static void GetBtlCharaName(int unit_id, out string name, bool side)
+	public static void GetBtlCharaName(int unit_id, out string name, GROUP_ABSID side)
 	{
-		if (side && unit_id >= PLAYER_UNIT_ID_BASE) {
+		if (side == GROUP_ABSID.PLAYER && unit_id >= PLAYER_UNIT_ID_BASE) {
 			name = GUIUtility.GetNameByUnitID(unit_id - PLAYER_UNIT_ID_BASE);
 		}
 		else {
@@ -20,7 +20,7 @@ public static class btl_mess
 	public static void automake_chara_name(int unit_id, BTL_CHARA_INFO info, ref string name, bool withSubId)
 	{
 		GetBtlCharaName(unit_id, out name, info.IsSide());
-		if (withSubId && !info.IsSide() && 1 <= info.monster_sub_id) {
+		if (withSubId && info.IsSide() == GROUP_ABSID.MONSTER && 1 <= info.monster_sub_id) {
 			name += (char)('A' + (info.monster_sub_id - 1));
 		}
 	}
