@@ -914,7 +914,7 @@ public partial class CMonsterAI : CppClass
 			}
 			else if ( (ACTION_LIST_E.NULL < ai_params.action_id) ) {
 				ACTION_DATA	action = getActionDataPtr( ai_params.action_id );
-				if ( action != null && action.actionType == ACTION_TYPE.USE_ITEM ) {
+				if ( action != null && action.actionType == ACTION_LIST_E_TYPE_NUM.ITEM ) {
 					// アイテム使用は一手で終わり
 					ai_params.action_count_max = ai_params.action_count;
 					return m_pCurrent.pCharInfo;	// アクションを繰り返させない

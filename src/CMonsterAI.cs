@@ -353,7 +353,7 @@ public partial class CMonsterAI : CppClass
 	/// matching record wins if ids repeat, and null comes back when none match or nothing is
 	/// loaded.
 	/// </summary>
-	public ACTION_EFFECT getActionEffectDataPtr(ACTION_EFFECT_E action_effect_id = ACTION_EFFECT_E.NONE)
+	public ACTION_EFFECT getActionEffectDataPtr(ACTION_EFFECT_E action_effect_id = ACTION_EFFECT_E.NULL)
 	{
 		for (int i = 0; i < m_cActionEffectData; i++)
 		{

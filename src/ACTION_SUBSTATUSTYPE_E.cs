@@ -1,0 +1,6 @@
+// Kinds of sub-status; NULL is none.
+public enum ACTION_SUBSTATUSTYPE_E
+{
+	NULL,
+	SKIPTURN,
+}
