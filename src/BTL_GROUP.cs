@@ -1,5 +1,5 @@
-// Battle groups as the monster AI numbers them; GROUP_0 is the party's.
-public enum BTL_GROUP
+// Battle groups as the monster AI names them; GROUP_0 is the party's.
+public static class BTL_GROUP
 {
-	GROUP_0,
+	public const GROUP_ID GROUP_0 = GROUP_ID.HEROES;
 }

@@ -360,7 +360,7 @@ public class BattleDamagePop : MonoBehaviour
             {
                 sprite.end_val = 0;
             }
-            sprite.delay = (short)GameDeltaFrame.TIMESPEED_ADJUSTRATE(25L);
+            sprite.delay = (short)GameDeltaFrame.TIMESPEED_ADJUSTRATE(25);
             sprite.wait = 0;
             sprite.step = 0;
         }
@@ -485,13 +485,13 @@ public class BattleDamagePop : MonoBehaviour
                             if (data.val <= data.end_val)
                             {
                                 data.val = data.end_val;
-                                data.wait = (short)GameDeltaFrame.TIMESPEED_ADJUSTRATE(20L);
+                                data.wait = (short)GameDeltaFrame.TIMESPEED_ADJUSTRATE(20);
                             }
                         }
                         else if (data.end_val <= data.val)
                         {
                             data.val = data.end_val;
-                            data.wait = (short)GameDeltaFrame.TIMESPEED_ADJUSTRATE(20L);
+                            data.wait = (short)GameDeltaFrame.TIMESPEED_ADJUSTRATE(20);
                         }
                     }
                 }

@@ -331,7 +331,7 @@ public partial class CMonsterAI : CppClass {
 		}
 	}
 
-	protected bool _isFoundChar(GROUP_ID groupId, short groupListId) {
+	protected bool _isFoundChar(GROUP_ID groupId, int groupListId) {
 		ACTION_CHAR_LIST curAC = m_head;
 		while( curAC.nextQueue ) {
 			curAC = curAC.nextQueue;
@@ -395,5 +395,96 @@ public partial class CMonsterAI : CppClass {
 		if( count <= 0 ) return;
 		ACTION_CHAR_LIST pList = _getMarkedChar((int)( mg_calc.mgRnd() * count ), -1);
 		if( pList != null ) _setTarget(pList);
+	}
+
+	// ---- second checks of the later actions ----
+
+	// never chosen
+	protected bool _2ndchk_not_select() {
+		return false;
+	}
+
+	// calls its own kind only while it is the last of its side
+	protected bool _2ndchk_yobi_doushu_C_forNK() {
+		return _2ndchk_yobi_doushu_B_forNK();
+	}
+
+	// confusion on a group (N) / over a reflecting one too (K)
+	protected bool _2ndchk_medapanima_forN() {
+		return _2ndchk_medapani_forP_forN();
+	}
+
+	protected bool _2ndchk_medapanima_forK() {
+		return _2ndchk_medapani_forP_forK();
+	}
+
+	// MP to a living companion with MP spent
+	protected bool _2ndchk_mahoageru_forNK() {
+		_eraseDeadTargetSide();
+		_eraseMyself();
+		_eraseIf( p => dq_monster_ai._g_getCurrentMP(p.pCharInfo) >= p.pCharInfo.sts_param.mp[0] );
+		if( _getTargetCharCount(CHAR_E.MARK) > 0 ) {
+			_chooseRandomChar();
+			return true;
+		}
+		return false;
+	}
+
+	// the whole side, while someone there is still without the status (bit)
+	private bool _2ndchk_side_status_off(long bit) {
+		_eraseDeadTargetSide();
+		_eraseStatusOn(bit);
+		if( _getTargetCharCount(CHAR_E.MARK) > 0 ) {
+			_chooseSide();
+			return true;
+		}
+		return false;
+	}
+
+	protected bool _2ndchk_pesukatore_forNK() {
+		return _2ndchk_side_status_off(1L << (int)ACTION_STATUS_E.PESUKATORE);
+	}
+
+	protected bool _2ndchk_dodesugaten_forNK() {
+		return _2ndchk_side_status_off(1L << (int)ACTION_STATUS_E.DODESUGATEN);
+	}
+
+	protected bool _2ndchk_devine_spell_forNK() {
+		_eraseDeadTargetSide();
+		_eraseStatusOn(1L << (int)ACTION_STATUS_E.DIVINE_SPELL);
+		if( _getTargetGroupCount(CHAR_E.MARK) > 0 ) {
+			_chooseRandomGroup();
+			return true;
+		}
+		return false;
+	}
+
+	// a cold smile on one whose tension is up
+	protected bool _2ndchk_cold_smile_forNK() {
+		_eraseDeadTargetSide();
+		_eraseTameLevelZero();
+		if( _getTargetCharCount(CHAR_E.MARK) > 0 ) {
+			_chooseRandomChar();
+			return true;
+		}
+		return false;
+	}
+
+	// four of its own kind in its group merge into one
+	protected bool _2ndchk_4tai_gattai_forNK() {
+		int num = 0;
+		ACTION_CHAR_LIST curAC = m_head;
+		while( curAC.nextQueue ) {
+			curAC = curAC.nextQueue;
+			if( curAC.priorityQueue == ACTION_PRIORITY.END ) break;
+			BTL_CHARA_INFO info = curAC.pCharInfo;
+			if( !info || info.GetHp() <= 0 ) continue;
+			if( info.unit_id == m_pOwn.unit_id && info.group_id == m_pOwn.group_id ) num++;
+		}
+		if( num >= 4 ) {
+			_2ndchk_jibun_1();
+			return true;
+		}
+		return false;
 	}
 }
