@@ -1,5 +1,3 @@
-using DQWorldEnum;
-
 public class MAXDMG_SEARCH : CppClass
 {
 	public int scene_id;
