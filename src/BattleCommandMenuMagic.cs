@@ -21,11 +21,19 @@ public class BattleCommandMenuMagic : StateBattleFlowBase<BattleCommandMenuMagic
 		int order = BattleCommandMenu_V2.Get().targetPlayerOrder;
 		ACTION_LIST_E id = BattleCommandMenu_V2.Get().listAndCharWindow.GetUseMagic();
 		if (btl_act.bactGetActionData(id).direction == TARGET_DIR.ENEMY) {
-			process.BattleCommandMagicAttackEnemy(ActionMoveWindow, WhenEndSelect);
+			process.BattleCommandMagicAttackEnemy(TargetMoveWindow, WhenEndSelect);
 			return;
 		}
 		process.SetUseMagic(id, GROUP_ID.HEROES, (short)order);
 		process.EndProcess();
+	}
+
+	// the target selector comes in over the list, or goes back
+	private void TargetMoveWindow(bool forward)
+	{
+		BattleCommandMenu_V2 menu = BattleCommandMenu_V2.Get();
+		menu.listAndCharWindow.MoveWindow(!forward);
+		menu.monsterSelectWindow.MoveWindow(forward);
 	}
 
 	private void WhenEndSelect()

@@ -21,11 +21,19 @@ public class BattleCommandMenuTool : StateBattleFlowBase<BattleCommandMenuTool, 
 		int order = BattleCommandMenu_V2.Get().targetPlayerOrder;
 		short id = BattleCommandMenu_V2.Get().listAndCharWindow.GetUseTool();
 		if (btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionBattleID(id)).direction == TARGET_DIR.ENEMY) {
-			process.BattleCommandToolUseEnemy(ActionMoveWindow, WhenEndSelect);
+			process.BattleCommandToolUseEnemy(TargetMoveWindow, WhenEndSelect);
 			return;
 		}
 		process.SetUseTool(id, GROUP_ID.HEROES, (short)order);
 		process.EndProcess();
+	}
+
+	// the target selector comes in over the list, or goes back
+	private void TargetMoveWindow(bool forward)
+	{
+		BattleCommandMenu_V2 menu = BattleCommandMenu_V2.Get();
+		menu.listAndCharWindow.MoveWindow(!forward);
+		menu.monsterSelectWindow.MoveWindow(forward);
 	}
 
 	private void WhenEndSelect()
