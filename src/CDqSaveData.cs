@@ -18,6 +18,8 @@ public class CDqSaveData : CppClass
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
+	[NonSerialized]
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
 
 	public bool Empty
 	{
@@ -67,6 +69,11 @@ public class CDqSaveData : CppClass
 	public CUsedPresentCode UsedPresentCode
 	{
 		get { return m_usedPresentCode; }
+	}
+
+	public CMonsterTeamData MonsterTeam
+	{
+		get { return m_monsterTeam; }
 	}
 
 	public void SetShortFlag(int no, short value)
