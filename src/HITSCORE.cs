@@ -1,10 +1,10 @@
-// Kinds of damage / recovery numbers popped over a battler.
+// Kinds of damage / recovery numbers popped over a battler (an index of the pop's texture tables).
 public enum HITSCORE
 {
 	DMG,
-	HEAL,
 	MPDMG,
-	MPHEAL,
-	TENSION,
 	COUNTER,
+	HEAL,
+	TENSION,
+	MPHEAL,
 }
