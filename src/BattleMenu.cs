@@ -2,7 +2,7 @@
 public enum BattleMenu
 {
 	Battle,
+	TeamBack,
 	Escape,
 	Threaten,
-	TeamBack,
 }
