@@ -21,7 +21,8 @@ public class CDqSaveData : CppClass
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 	private byte[]			m_bitFlag = new byte[BITFLAG_MAX / 8];	// セーブビット (save_def.SVBIT_*)
 	private CSaveBattleData	m_battleData = new CSaveBattleData();	// 戦闘の記録
-	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム
+	[NonSerialized]
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
 
 	public bool Empty
 	{
