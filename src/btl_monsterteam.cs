@@ -18,7 +18,7 @@ public static class btl_monsterteam
 	private static Dictionary<int, int[]> savedHpMp = new Dictionary<int, int[]>();
 
 	// a team monster enters the battle as scene_id of group_id
-	public static void RegistBattleCharaInfo(CBattleCharaMan man, CMonsterID monsterID, CMonsterParam monsterParam, int unit_id, int scene_id, GROUP_ID group_id, int group_list_id, TEAM_MONS_TYPE_E type)
+	public static void RegistBattleCharaInfo(CBattleCharaMan man, dq_battle_data.CMonsterID monsterID, CMonsterParam monsterParam, int unit_id, int scene_id, GROUP_ID group_id, int group_list_id, TEAM_MONS_TYPE_E type)
 	{
 		TEAM_MEMBER m = new TEAM_MEMBER();
 		m.unit_id = unit_id;
