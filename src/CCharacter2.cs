@@ -89,6 +89,12 @@ public class CCharacter2 : CCharacter
 		return RefFrame;
 	}
 
+	// the frame of that name in the model
+	public mgCFrame GetFrame(string name)
+	{
+		return RefFrame != null ? RefFrame.SearchFrame(name) : null;
+	}
+
 	public float GetHeight()
 	{
 		return m_height;

@@ -7,6 +7,7 @@ using System;
 public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
+	public const int VISITMAP_MAX = 1024;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -18,6 +19,9 @@ public class CDqSaveData : CppClass
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
+	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
+	private uint[]			m_visitMap = new uint[VISITMAP_MAX / 32];		// 訪れたマップ
+	private CUiOption		m_uiOption = new CUiOption();
 
 	public bool Empty
 	{
@@ -69,9 +73,59 @@ public class CDqSaveData : CppClass
 		get { return m_usedPresentCode; }
 	}
 
+	public CUiOption UiOption
+	{
+		get { return m_uiOption; }
+	}
+
 	public void SetShortFlag(int no, short value)
 	{
 		m_shortFlag[no] = value;
+	}
+
+	public short GetShortFlag(int no)
+	{
+		return m_shortFlag[no];
+	}
+
+	// the story's bit flags
+	public bool GetBitFlag(int no)
+	{
+		return m_scenario.GetBitFlag(no);
+	}
+
+	public void SetBitFlag(int no, bool on)
+	{
+		m_scenario.SetBitFlag(no, on);
+	}
+
+	// on/off flags of the NPCs and map parts
+	public bool GetMapFlagOnOff(int no)
+	{
+		return (m_mapFlag.PartsOnOffFlag[no >> 5] & (1u << (no & 31))) != 0;
+	}
+
+	public void SetMapFlagOnOff(int no, bool on)
+	{
+		if (on) {
+			m_mapFlag.PartsOnOffFlag[no >> 5] |= 1u << (no & 31);
+		} else {
+			m_mapFlag.PartsOnOffFlag[no >> 5] &= ~(1u << (no & 31));
+		}
+	}
+
+	public void VisitMap(int map_no, bool on)
+	{
+		if (on) {
+			m_visitMap[map_no >> 5] |= 1u << (map_no & 31);
+		} else {
+			m_visitMap[map_no >> 5] &= ~(1u << (map_no & 31));
+		}
+	}
+
+	public bool GetVisitMap(int map_no)
+	{
+		return (m_visitMap[map_no >> 5] & (1u << (map_no & 31))) != 0;
 	}
 
 	public void CopyTo(CDqSaveData other)

@@ -45,6 +45,8 @@ public class CUserData : CppClass
 	public int						Money;
 	public int						BankMoney;
 	public short[]					sell_count = new short[ITEM_KIND_MAX];
+	public CPersistItem				PersistItem = new CPersistItem();	// トヘロス・せいすい等の残り歩数
+	public UnityEngine.Vector3		ShipPosition;						// 船を停めた場所
 
 	public CUserData()
 	{
@@ -270,6 +272,18 @@ public class CUserData : CppClass
 		}
 		while (got < num && PartyItemData.GetItem(unit_id, item_no) != 0) got++;
 		return got;
+	}
+
+	// who takes a found item: special ones (mode 1) the first member in line with a free slot, else 4, the bag
+	public int CheckItemBagSpace(int item_no, int mode)
+	{
+		if (mode != 0) {
+			for (int i = 0; i < CHARA_MAX; i++) {
+				int id = GetPartyOrder(i);
+				if (id >= 0 && PartyItemData.GetItemCount(id) < CPartyItemData.ITEM_MAX) return id;
+			}
+		}
+		return CPartyItemData.HUKURO_WHO;
 	}
 
 	public void DeleteItem(int item_no, int num)

@@ -3,7 +3,7 @@ public static class ride_obj
 {
 	static bool		ride_mode	= false;	// 乗っているか
 	static bool		ride_event	= false;	// イベント中の乗り物
-	static int		ride_motion	= 0;		// 乗り物のモーション
+	static string	ride_motion	= null;		// 乗り物のモーション
 
 	public static bool IsRideMode()
 	{
@@ -19,7 +19,7 @@ public static class ride_obj
 	{
 		ride_mode	= false;
 		ride_event	= false;
-		ride_motion	= 0;
+		ride_motion	= null;
 	}
 
 	// イベント用の乗り物を外す
@@ -28,7 +28,7 @@ public static class ride_obj
 		ride_event = false;
 	}
 
-	public static void SetRideObjectMotion(dqCScene scene, int motion)
+	public static void SetRideObjectMotion(dqCScene scene, string motion)
 	{
 		ride_motion = motion;
 	}
