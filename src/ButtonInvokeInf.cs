@@ -7,4 +7,11 @@ public class ButtonInvokeInf
 	public MonoBehaviour	target;
 	public string			invoke;
 	public float			delaySecond;
+
+	public ButtonInvokeInf(MonoBehaviour target, string invoke, float delaySecond)
+	{
+		this.target = target;
+		this.invoke = invoke;
+		this.delaySecond = delaySecond;
+	}
 }

@@ -89,9 +89,13 @@ public static class dq_mainchara
 	public static void EasyLoadChrFile(CCharacter2 chara, FileBytePtr load_adr, mgCStack stack, bool init = true)
 	{
 		if (init) {
-			chara.InitChara();
+			chara.InitChara(true);
 		}
-		chara.LoadChrFile(load_adr, stack);
+		LoadChrSndInfo info = new LoadChrSndInfo();
+		info.pack = load_adr;
+		info.model_stack = stack;
+		info.motion_stack = stack;
+		chara.LoadChrFile(info);
 	}
 
 	public static IEnumerator LoadControlCharaPack1(dqCScene scene, int ctrl_id, int map_no, mgCStack stack)

@@ -64,7 +64,7 @@ public static class menu_mes
 
 	public static void SetMesAbs(CDQMes mes, int x, int y)
 	{
-		mes.SetAbsWinXY(x, y);
+		mes.SetAbsWinXY((short)x, (short)y);
 	}
 
 	// 上下キーでカーソルを動かす（範囲外の折り返しは呼び出し側）
