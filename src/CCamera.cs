@@ -1,13 +1,14 @@
 // A camera of the original: its position, the point it looks at and its roll.
 using UnityEngine;
 
-public class CCamera : CppClass
+public class CCamera : mgCCamera
 {
 	protected Vector3	m_pos;
 	protected Vector3	m_ref;
 	protected float		m_roll;
 
 	public Vector3 GetPos()				{ return m_pos; }
+	public override Vector3 GetPosition()	{ return m_pos; }
 	public Vector3 GetRef()				{ return m_ref; }
 
 	public virtual void SetPos(Vector3 pos)	{ m_pos = pos; }

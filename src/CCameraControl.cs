@@ -44,6 +44,7 @@ public class CCameraControl : CCamera
 	public Vector3 GetOffsetOfs()			{ return m_offsetOfs; }
 	public void SetOffsetOfs(Vector3 ofs)	{ m_offsetOfs = ofs; }
 	public CameraParam GetParam()			{ return m_param; }
+	public bool IsRotBackFlag()				{ return camctrl.unityControl.rot_back; }
 
 	public Vector3 GetDir()
 	{

@@ -424,7 +424,7 @@ public static class Utility
 	}
 
 	//listの再帰列挙子 ver.無理矢理GameObject.Find()を向こうに回して再帰列挙子（これこそGetComponents<T>()が既にあるからツッコミきた場合）
-	public static IEnumerable<Transform> EnumerateTransform(Transform transform)
+	public static IEnumerable<Transform> EnumerateTransform(this Transform transform)
 	{
 		if(!transform)
 		{

@@ -13,6 +13,7 @@ namespace UnityEngine
 		public static Object Load(string path) { return null; }
 		public static Object Load(string path, Type systemTypeInstance) { return null; }
 		public static void UnloadAsset(Object assetToUnload) { }
+		public static void UnloadUnusedAssets() { }
 	}
 
 	public sealed class AssetBundle : Object

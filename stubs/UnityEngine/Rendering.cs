@@ -55,6 +55,7 @@ namespace UnityEngine
 		public Material material { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
 		public Material[] sharedMaterials { get { return m_materials; } set { m_materials = value; } }
+		public Bounds bounds { get; set; }
 	}
 
 	public class MeshRenderer : Renderer { }
