@@ -413,7 +413,7 @@ public static class Utility
 	
 #endregion
 #region 【2013/05/28】ユーティリティの便利化処理（移転MarK）
-	public static T GetComponentAddIfNotHave<T>(GameObject game_object) where T : UnityEngine.Component
+	public static T GetComponentAddIfNotHave<T>(this GameObject game_object) where T : UnityEngine.Component
 	{
 		T t = game_object.GetComponent<T>();
 		if(!t)
