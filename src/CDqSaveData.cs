@@ -17,6 +17,7 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 
 	public bool Empty
@@ -72,6 +73,18 @@ public class CDqSaveData : CppClass
 	public void SetShortFlag(int no, short value)
 	{
 		m_shortFlag[no] = value;
+	}
+
+	// marks a map visited (or not)
+	public void VisitMap(int map_no, bool flag)
+	{
+		m_visitMap.Remove(map_no);
+		if (flag) m_visitMap.Add(map_no);
+	}
+
+	public bool GetVisitMap(int map_no)
+	{
+		return m_visitMap.Contains(map_no);
 	}
 
 	public void CopyTo(CDqSaveData other)

@@ -130,7 +130,7 @@ public class CMap : CppClass
 	public CMapParts GetPlaceParts(int parts_id)
 	{
 		foreach (CMapParts parts in m_partsTable) {
-			if (parts.GetPartsID() == parts_id) return parts;
+			if (parts.parts_id == parts_id) return parts;
 		}
 		return null;
 	}

@@ -18,7 +18,7 @@ public class CMapParts : CppClass
 	protected float	m_alpha = 1f;
 	protected int	m_drawOff;			// 描画しない理由のビット
 
-	public int GetPartsID()			{ return parts_id; }
+	public string GetPartsID()		{ return name; }	// the id that treasures and events name the part by
 	public Vector3 GetPosition()	{ return position; }
 	public void SetEnable(bool flag)	{ m_enable = flag; }
 	public void SetFadeFlag(bool flag)	{ m_fade = flag; }

@@ -272,6 +272,18 @@ public class CUserData : CppClass
 		return got;
 	}
 
+	// who takes a found item: on mode 1 the first member with room in his list, else (or with no
+	// room) the bag (CPartyItemData.HUKURO_WHO)
+	public int CheckItemBagSpace(int item_no, int mode)
+	{
+		if (mode == 1) {
+			for (int i = 0; i < CPartyItemData.CHARA_MAX; i++) {
+				if (PartyItemData.CountNumChara(i) < CPartyItemData.ITEM_MAX) return i;
+			}
+		}
+		return CPartyItemData.HUKURO_WHO;
+	}
+
 	public void DeleteItem(int item_no, int num)
 	{
 		PartyItemData.DeleteItem(CPartyItemData.HUKURO_WHO, (short)item_no, (short)num);
