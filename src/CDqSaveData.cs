@@ -7,7 +7,6 @@ using System;
 public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
-	public const int VISITMAP_MAX = 1024;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -18,9 +17,9 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
-	private uint[]			m_visitMap = new uint[VISITMAP_MAX / 32];		// 訪れたマップ
 	private CUiOption		m_uiOption = new CUiOption();
 
 	public bool Empty
@@ -114,18 +113,16 @@ public class CDqSaveData : CppClass
 		}
 	}
 
-	public void VisitMap(int map_no, bool on)
+	// marks a map visited (or not)
+	public void VisitMap(int map_no, bool flag)
 	{
-		if (on) {
-			m_visitMap[map_no >> 5] |= 1u << (map_no & 31);
-		} else {
-			m_visitMap[map_no >> 5] &= ~(1u << (map_no & 31));
-		}
+		m_visitMap.Remove(map_no);
+		if (flag) m_visitMap.Add(map_no);
 	}
 
 	public bool GetVisitMap(int map_no)
 	{
-		return (m_visitMap[map_no >> 5] & (1u << (map_no & 31))) != 0;
+		return m_visitMap.Contains(map_no);
 	}
 
 	public void CopyTo(CDqSaveData other)

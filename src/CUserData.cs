@@ -274,13 +274,13 @@ public class CUserData : CppClass
 		return got;
 	}
 
-	// who takes a found item: special ones (mode 1) the first member in line with a free slot, else 4, the bag
+	// who takes a found item: on mode 1 the first member with room in his list, else (or with no
+	// room) the bag (CPartyItemData.HUKURO_WHO)
 	public int CheckItemBagSpace(int item_no, int mode)
 	{
-		if (mode != 0) {
-			for (int i = 0; i < CHARA_MAX; i++) {
-				int id = GetPartyOrder(i);
-				if (id >= 0 && PartyItemData.GetItemCount(id) < CPartyItemData.ITEM_MAX) return id;
+		if (mode == 1) {
+			for (int i = 0; i < CPartyItemData.CHARA_MAX; i++) {
+				if (PartyItemData.CountNumChara(i) < CPartyItemData.ITEM_MAX) return i;
 			}
 		}
 		return CPartyItemData.HUKURO_WHO;

@@ -413,7 +413,7 @@ public static class Utility
 	
 #endregion
 #region 【2013/05/28】ユーティリティの便利化処理（移転MarK）
-	public static T GetComponentAddIfNotHave<T>(GameObject game_object) where T : UnityEngine.Component
+	public static T GetComponentAddIfNotHave<T>(this GameObject game_object) where T : UnityEngine.Component
 	{
 		T t = game_object.GetComponent<T>();
 		if(!t)
@@ -424,7 +424,7 @@ public static class Utility
 	}
 
 	//listの再帰列挙子 ver.無理矢理GameObject.Find()を向こうに回して再帰列挙子（これこそGetComponents<T>()が既にあるからツッコミきた場合）
-	public static IEnumerable<Transform> EnumerateTransform(Transform transform)
+	public static IEnumerable<Transform> EnumerateTransform(this Transform transform)
 	{
 		if(!transform)
 		{
