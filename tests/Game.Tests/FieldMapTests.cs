@@ -1,0 +1,99 @@
+// Tests of the field and maps part: the collision attributes and ground rules that walking the field rests on.
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class FieldMapTests
+{
+	static CollisionAttrData Attr(string name, int maxPoly, int encount)
+	{
+		var d = new CollisionAttrData();
+		d.SetZero();
+		d.name = name;
+		d.maxPolyIndex = maxPoly;
+		d.encountNo = encount;
+		return d;
+	}
+
+	[Fact]
+	public void CollisionAttr_HitPolygonPicksItsBlockAndBareCollidersGetTheNullAttr()
+	{
+		EngineHost.Reset();
+		var ground = new GameObject("ground");
+		var col = ground.AddComponent<MeshCollider>();
+		var attr = ground.AddComponent<CollisionAttr>();
+		attr.data = new[] { Attr("grass", 10, 1), Attr("forest", 25, 2), Attr("sand", 40, 3) };
+
+		// the first block whose polygon count lies above the hit triangle
+		Assert.Equal(1, CollisionAttr.FindData(new RaycastHit { collider = col, triangleIndex = 0 }).encountNo);
+		Assert.Equal(2, CollisionAttr.FindData(new RaycastHit { collider = col, triangleIndex = 10 }).encountNo);
+		Assert.Equal("sand", CollisionAttr.FindData(new RaycastHit { collider = col, triangleIndex = 39 }).name);
+		// past the last block: no attribute
+		Assert.Null(attr.FindData(40));
+
+		// a collider without attributes answers the shared null attribute
+		var wall = new GameObject("wall").AddComponent<BoxCollider>();
+		CollisionAttrData none = CollisionAttr.FindData(new RaycastHit { collider = wall });
+		Assert.Same(collision.NullAttr, none);
+		Assert.Equal("NullAttr", none.name);
+		Assert.Equal(0, none.encountNo);
+		Assert.Equal(COL_SELECT.NONE, none.mask);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void CollisionAttrData_CopyTakesEveryAttribute()
+	{
+		var src = Attr("water", 5, 7);
+		src.btlmap = 3;
+		src.atari = COLATR_CHARA_ATARI.WATER;
+		src.pass = COLATR_CHARA_PASS.THROWOBJ;
+		src.foot = COLATR_CHARA_FOOT.HeavyWood;
+		var dst = new CollisionAttrData();
+		dst.CopyFrom(src);
+		Assert.Equal("water", dst.name);
+		Assert.Equal(7, dst.encountNo);
+		Assert.Equal(3, dst.btlmap);
+		Assert.Equal(COLATR_CHARA_PASS.THROWOBJ, dst.pass);
+		Assert.Equal(COLATR_CHARA_FOOT.HeavyWood, dst.foot);
+		Assert.Equal((COLATR_CAMERA_ATARI)COLATR_CHARA_ATARI.WATER, dst.camAtari);
+		dst.SetZero();
+		Assert.Equal(COLATR_CHARA_ATARI.NONE, dst.atari);
+		Assert.Equal(COLATR_CHARA_FOOT.Default, dst.foot);
+	}
+
+	[Fact]
+	public void TranceNormal_MovesTheTriangleByThePresetMatrixAndCrossesItsEdges()
+	{
+		Matrix4x4 m = Matrix4x4.TRS(new Vector3(5f, 0f, 0f), Quaternion.identity, Vector3.one);
+		collision.pre_trance_normal(ref m);
+		sceVu0FVECTOR p0 = new Vector3(0f, 0f, 0f);
+		sceVu0FVECTOR p1 = new Vector3(0f, 0f, 1f);
+		sceVu0FVECTOR p2 = new Vector3(1f, 0f, 0f);
+		sceVu0FVECTOR n;
+		collision.trance_normal(ref p0, ref p1, ref p2, out n);
+		Assert.Equal(new Vector3(5f, 0f, 0f), (Vector3)p0);
+		Assert.Equal(new Vector3(6f, 0f, 0f), (Vector3)p2);
+		// a floor triangle wound this way faces up
+		Assert.Equal(new Vector3(0f, 1f, 0f), (Vector3)n);
+	}
+
+	[Fact]
+	public void FieldUtility_GroundWithoutHitIsBottomlessAndXZRulesIgnoreHeight()
+	{
+		EngineHost.Reset();
+		Vector3 p = new Vector3(3f, 7f, -2f);
+		Assert.Equal(float.NegativeInfinity, FieldUtility.GetGroundHeight(p));
+		Vector3 g = FieldUtility.GetGroundPosition(p);
+		Assert.Equal(3f, g.x);
+		Assert.Equal(-2f, g.z);
+		Assert.Equal(float.NegativeInfinity, g.y);
+
+		Assert.Equal(new Vector3(1f, 0f, 0f), FieldUtility.XZDirection(new Vector3(0f, 0f, 0f), new Vector3(4f, 9f, 0f)));
+		Assert.Equal(25f, FieldUtility.XZSqrDistance(new Vector3(0f, 100f, 0f), new Vector3(3f, -5f, 4f)));
+		Assert.Equal(5f, FieldUtility.XZLength(new Vector3(3f, 50f, 4f)));
+	}
+}
