@@ -21,6 +21,8 @@ public class CDqSaveData : CppClass
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
 	private CUiOption		m_uiOption = new CUiOption();
+	[NonSerialized]
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
 
 	public bool Empty
 	{
@@ -75,6 +77,11 @@ public class CDqSaveData : CppClass
 	public CUiOption UiOption
 	{
 		get { return m_uiOption; }
+	}
+
+	public CMonsterTeamData MonsterTeam
+	{
+		get { return m_monsterTeam; }
 	}
 
 	public void SetShortFlag(int no, short value)
