@@ -96,4 +96,34 @@ public class FieldMapTests
 		Assert.Equal(25f, FieldUtility.XZSqrDistance(new Vector3(0f, 100f, 0f), new Vector3(3f, -5f, 4f)));
 		Assert.Equal(5f, FieldUtility.XZLength(new Vector3(3f, 50f, 4f)));
 	}
+
+	[Fact]
+	public void FpPlace_AnswersItsOwnAndTheBaseClassIdAndCopiesBaseAndPlaceFields()
+	{
+		var src = new CFpPlace();
+		src.Initialize();
+		Assert.Equal((int)MG_CLASS_ID.FP_PLACE, src.Iam());
+		Assert.True(src.Interface((int)MG_CLASS_ID.FP_PLACE));
+		Assert.True(src.Interface(new CFuncPointBase().Iam()));
+		Assert.False(src.Interface(-1));
+		Assert.Equal(FP_TYPE.NOT, src.type);
+		Assert.True(src.on_flg);
+		Assert.Equal(Vector3.one, src.GetScale());
+
+		src.name = "tree01";
+		src.type = FP_TYPE.POS;
+		src.on_flg = false;
+		src.lod = 2;
+		src.SetPosition(new Vector3(1f, 2f, 3f));
+		src.SetRotation(0f, 90f, 0f);
+		var dst = new CFpPlace();
+		dst.CopyFrom(src);
+		Assert.Equal("tree01", dst.name);
+		Assert.Equal(FP_TYPE.POS, dst.type);
+		Assert.False(dst.on_flg);
+		Assert.Equal(2, dst.lod);
+		Assert.Equal(DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE, dst.place);
+		Assert.Equal(new Vector3(1f, 2f, 3f), dst.GetPosition());
+		Assert.Equal(new Vector3(0f, 90f, 0f), dst.GetRotation());
+	}
 }
