@@ -75,6 +75,16 @@ public class CDqSaveData : CppClass
 		m_shortFlag[no] = value;
 	}
 
+	public short GetShortFlag(int no)
+	{
+		return m_shortFlag[no];
+	}
+
+	public void AddShortFlag(int no, int add)
+	{
+		m_shortFlag[no] += (short)add;
+	}
+
 	// marks a map visited (or not)
 	public void VisitMap(int map_no, bool flag)
 	{
