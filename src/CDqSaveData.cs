@@ -17,6 +17,8 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();			// マップパーツのオンオフ
+	private int				m_smallMedal;							// 集めた小さなメダル
 	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 
@@ -83,6 +85,60 @@ public class CDqSaveData : CppClass
 	public void AddShortFlag(int no, int add)
 	{
 		m_shortFlag[no] += (short)add;
+	}
+
+	// a new game's record: everything empty
+	public void Initialize()
+	{
+		m_empty = false;
+		m_fileAttr = 0;
+		m_playTimeSec = 0;
+		m_envTime = 0f;
+		m_saveMapNo = 0;
+		m_userData = new CUserData();
+		m_scenario = new CScenario();
+		m_suspendData = new CSuspendData();
+		m_shortFlag = new short[SHORTFLAG_MAX];
+		m_usedPresentCode = new CUsedPresentCode();
+		m_mapFlag = new MAP_FLAG_INFO();
+		m_smallMedal = 0;
+		m_visitMap.Clear();
+	}
+
+	// the event bit flags are the scenario's
+	public bool GetBitFlag(int no)
+	{
+		return m_scenario.GetBitFlag(no);
+	}
+
+	public void SetBitFlag(int no, bool on)
+	{
+		m_scenario.SetBitFlag(no, on);
+	}
+
+	// NPC and map parts on/off flags, a bit each
+	public bool GetMapFlagOnOff(int no)
+	{
+		return (m_mapFlag.PartsOnOffFlag[no >> 5] & (1u << (no & 31))) != 0;
+	}
+
+	public void SetMapFlagOnOff(int no, bool on)
+	{
+		if (on) {
+			m_mapFlag.PartsOnOffFlag[no >> 5] |= 1u << (no & 31);
+		} else {
+			m_mapFlag.PartsOnOffFlag[no >> 5] &= ~(1u << (no & 31));
+		}
+	}
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
 	}
 
 	// marks a map visited (or not)

@@ -45,6 +45,9 @@ public class CUserData : CppClass
 	public int						Money;
 	public int						BankMoney;
 	public short[]					sell_count = new short[ITEM_KIND_MAX];
+	public CPersistItem				PersistItem = new CPersistItem();	// 効果の続くアイテム
+	public string					ShipBlock;							// 船を置いたブロック
+	public UnityEngine.Vector3		ShipPosition;						// 船の位置
 
 	public CUserData()
 	{
@@ -292,6 +295,11 @@ public class CUserData : CppClass
 	public void DeleteItem(int who, int item_no, int num)
 	{
 		PartyItemData.DeleteItem(who, (short)item_no, (short)num);
+	}
+
+	public int CountNumItemNo(int unit_id, int item_no)
+	{
+		return PartyItemData.CountNumItemNo(unit_id, item_no);
 	}
 
 	// how many of an item the party has, members and bag
