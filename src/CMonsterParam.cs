@@ -1,4 +1,3 @@
-using MathEx;
 
 public class CMonsterParam : CppClass
 {
