@@ -17,6 +17,12 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+	private CSaveBattleData		m_battleData = new CSaveBattleData();		// 戦いの記録
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム
+	private CRenkinData			m_renkinData = new CRenkinData();			// 錬金
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();
+	private CUiOption			m_uiOption = new CUiOption();				// 操作パネルの設定
 	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();			// マップパーツのオンオフ
 	private int				m_smallMedal;							// 集めた小さなメダル
 	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
@@ -72,6 +78,13 @@ public class CDqSaveData : CppClass
 		get { return m_usedPresentCode; }
 	}
 
+	public CSaveBattleData BattleData		{ get { return m_battleData; } }
+	public CMonsterTeamData MonsterTeam		{ get { return m_monsterTeam; } }
+	public CRenkinData RenkinData			{ get { return m_renkinData; } }
+	public CASINO_SAVE_DATA CasinoData		{ get { return m_casinoData; } }
+	public CFUSION_ITEM_SELL FusionShopData	{ get { return m_fusionShopData; } }
+	public CUiOption UiOption				{ get { return m_uiOption; } }
+
 	public void SetShortFlag(int no, short value)
 	{
 		m_shortFlag[no] = value;
@@ -100,6 +113,12 @@ public class CDqSaveData : CppClass
 		m_suspendData = new CSuspendData();
 		m_shortFlag = new short[SHORTFLAG_MAX];
 		m_usedPresentCode = new CUsedPresentCode();
+		m_battleData = new CSaveBattleData();
+		m_monsterTeam = new CMonsterTeamData();
+		m_renkinData = new CRenkinData();
+		m_casinoData = new CASINO_SAVE_DATA();
+		m_fusionShopData = new CFUSION_ITEM_SELL();
+		m_uiOption = new CUiOption();
 		m_mapFlag = new MAP_FLAG_INFO();
 		m_smallMedal = 0;
 		m_visitMap.Clear();
