@@ -1,5 +1,4 @@
 using System;
-using Dq;
 using Dq.Util;
 using MsgUtility = Dq.ManagedSingleton.MsgUtility;
 

@@ -1,5 +1,3 @@
-using DQDEFINE;
-using Message;
 
 public class CHK_BTLROUND_INFO : CppClass
 {

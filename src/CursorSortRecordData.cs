@@ -1,4 +1,3 @@
-using gcc;
 
 public class CursorSortRecordData : CursorRecordData
 {

@@ -1,4 +1,3 @@
-using DQWorldEnum;
 
 public class DQ_AI_THINK_PARAM
 {

@@ -1,4 +1,3 @@
-using DQWorldEnum;
 
 public class MAXDMG_SEARCH : CppClass
 {

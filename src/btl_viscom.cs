@@ -7,8 +7,6 @@
  * one through sum, or fill extra target slots for called or joined characters, or set
  * param.pVisObj to null, so later steps must use the objects these handlers leave behind.
  */
-using mcs_mcs_common_define;
-using pbattle;
 using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,3 @@
-using mzPackData;
 
 public static class dq_monster_ai
 {

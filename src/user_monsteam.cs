@@ -1,5 +1,4 @@
 using System;
-using DownloadData;
 
 public static class user_monsteam
 {
