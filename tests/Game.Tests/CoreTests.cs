@@ -1,0 +1,126 @@
+// Tests of the core and the start: the stack allocator, file and pack reading from StreamingAssets,
+// the map table.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class CoreTests
+{
+	[Fact]
+	public void Stack_AllocatesUnitsFromTheFrontUntilFullAndClearStartsOver()
+	{
+		var buff = new BytePtr(new byte[4 * 16]);
+		var stack = new mgCStack();
+		stack.Init();
+		stack.SetBuffer(buff, 4);
+
+		BytePtr a = stack.Alloc(1);
+		BytePtr b = stack.Alloc(2);
+		Assert.Equal(0, a.pos);
+		Assert.Equal(16, b.pos);
+		Assert.Same(buff.bytes, b.bytes);
+		Assert.Equal(3, stack.GetSize());
+		Assert.Equal(1, stack.GetRemain());
+		Assert.True(stack.Alloc(2).isNull);		// no room for two more units
+
+		stack.Free(b);							// frees b and what came after it
+		Assert.Equal(3, stack.GetRemain());
+		stack.Clear();
+		Assert.Equal(4, stack.GetRemain());
+		Assert.Equal(0, stack.Alloc(4).pos);
+	}
+
+	[Fact]
+	public void Stack_Alloc64AlignsAndAChildTakesTheParentsRest()
+	{
+		var parent = new mgCStack();
+		parent.Init();
+		parent.SetBuffer(new BytePtr(new byte[16 * 16]), 16);
+		parent.Alloc(1);
+		Assert.Equal(64, parent.Alloc64(1).pos);
+		Assert.Equal(11, parent.GetRemain());
+
+		var child = new mgCStack();
+		child.Init();
+		child.InheritMemory(parent);
+		Assert.Equal(11, child.GetRemain());
+		Assert.Equal(80, child.Alloc(1).pos);	// the child's memory starts where the parent's use ends
+		parent.DeleteChild();
+		Assert.Equal(0, child.GetRemain());
+
+		var free = new mgCStack();				// a stack with no buffer hands out fresh memory
+		free.Init();
+		Assert.Equal(32, free.Alloc(2).bytes.Length);
+	}
+
+	[Fact]
+	public void File_LoadFile2ReadsFromStreamingAssetsAndFailsOnAMissingFile()
+	{
+		FileBytePtr buff = FileBytePtr.Null;
+		Assert.True(@file.LoadFile2("mapinfo.txt", ref buff, out int size));
+		byte[] want = File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, "mapinfo.txt"));
+		Assert.Equal(want.Length, size);
+		Assert.Equal("mapinfo.txt", buff.filepath);
+
+		FileBytePtr none = FileBytePtr.Null;
+		Assert.False(@file.LoadFile2("no/such/file.bin", ref none, out int none_size));
+		Assert.Equal(0, none_size);
+
+		// a read in the background is done at once and kept by name until cleared
+		FileBytePtr bg = FileBytePtr.Null;
+		Assert.True(@file.LoadFileBG("mapinfo.txt", ref bg));
+		Assert.False(@file.ReadBGSync());
+		Assert.Equal(want.Length, @file.GetReadBGFile("mapinfo.txt").size);
+		@file.ClearReadBG();
+		Assert.Null(@file.GetReadBGFile("mapinfo.txt"));
+	}
+
+	[Fact]
+	public void File_APackIsAFolderItsMembersAreReadByNameOrByExtension()
+	{
+		string name = "test_" + Guid.NewGuid().ToString("N") + ".pak";
+		string dir = Path.Combine(Application.streamingAssetsPath, name);
+		Directory.CreateDirectory(dir);
+		try {
+			File.WriteAllText(Path.Combine(dir, "b.txt"), "bee");
+			File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+			File.WriteAllText(Path.Combine(dir, "c.bin"), "cc");
+
+			FileBytePtr pack = FileBytePtr.Null;
+			Assert.True(@file.LoadFile2(name, ref pack));
+			FileBytePtr b = @file.GetPackFile(pack, "b.txt", out int size);
+			Assert.Equal(3, size);
+			Assert.Equal("bee", Encoding.ASCII.GetString(((BytePtr)b).bytes));
+			Assert.True(@file.GetPackFile(pack, "none.txt", out int none).isNull);
+			Assert.Equal(0, none);
+
+			// the members of one extension, in name order, from start up to max
+			var files = new FileBytePtr[4];
+			var sizes = new int[4];
+			var names = new string[4];
+			Assert.Equal(2, @file.GetPackFileExt(pack, "txt", files, 4, sizes, names));
+			Assert.Equal(new[] { "a.txt", "b.txt" }, names[..2]);
+			Assert.Equal(new[] { 1, 3 }, sizes[..2]);
+			Assert.Equal(1, @file.GetPackFileExt(pack, "txt", files, 4, sizes, names, 1));
+			Assert.Equal("b.txt", names[0]);
+		} finally {
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void File_PathsSplitIntoFolderNameAndExtension()
+	{
+		@file.DivPathNameExt("map/e01/e01.pak", out string dir, out string fname, out string ext);
+		Assert.Equal(("map/e01/", "e01", "pak"), (dir, fname, ext));
+		Assert.Equal("map/e01/e01.info", @file.ReplaceFilename("map/e01/e01.pak", "e01.info"));
+		Assert.Equal("meswin/wa.pak", @file.FullpathToDatapath(Path.Combine(Application.streamingAssetsPath, "meswin/wa.pak")));
+		Assert.Null(@file.FullpathToDatapath("/elsewhere/wa.pak"));
+	}
+}
