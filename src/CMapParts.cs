@@ -21,13 +21,6 @@ public class CMapParts : CppClass
 	public string GetPartsID()		{ return name; }	// the id that treasures and events name the part by
 	public Vector3 GetPosition()	{ return position; }
 	public void SetEnable(bool flag)	{ m_enable = flag; }
-
-	// shows or hides the part and its model
-	public void Show(bool flag)
-	{
-		m_enable = flag;
-		if (unityNode != null) unityNode.gameObject.SetActive(flag);
-	}
 	public void SetFadeFlag(bool flag)	{ m_fade = flag; }
 	public void SetDrawOffFlag(int bit)		{ m_drawOff |= bit; }
 	public void ResetDrawOffFlag(int bit)	{ m_drawOff &= ~bit; }

@@ -5,10 +5,4 @@ public class CMapPiece : CppClass
 {
 	public string		name;
 	public Transform	unityNode;
-
-	// shows or hides the piece's model
-	public void Show(bool flag)
-	{
-		if (unityNode != null) unityNode.gameObject.SetActive(flag);
-	}
 }
