@@ -239,63 +239,6 @@ public class CUserData : CppClass
 		return unit_param[unit_id].st_param[kind];
 	}
 
-	// data[0..3]: ちから, すばやさ, みのまもり, かしこさ; data[4]: 運のよさ
-	public void GetCharaParam(int unit_id, int[] data, int mode, int equip)
-	{
-		for (int i = 0; i < DQ_PERSON_STATUS_PARAM.CHARA_PARAM_NUM; i++) {
-			data[i] = GetCharaParamOne(unit_id, i, mode, equip);
-		}
-		data[DQ_PERSON_STATUS_PARAM.CHARA_PARAM_NUM] = unit_param[unit_id].luck;
-	}
-
-	// the points of the member's skill line kind (0 when he has no such line)
-	public void GetCharaParamSkill(int unit_id, SKILL_INDEX_ID kind, object info, ref int ret)
-	{
-		int k = (int)kind;
-		ret = k < DQ_PERSON_STATUS_PARAM.SKILL_PARAM_NUM ? unit_param[unit_id].GetSkillParam(k) : 0;
-	}
-
-	public int GetHpMaxOrg(int unit_id)	{ return unit_param[unit_id].hp_max; }
-	public int GetMpMaxOrg(int unit_id)	{ return unit_param[unit_id].mp_max; }
-
-	// growth: adds to the value up to PARAM_MAX; add becomes what was really added
-	public const int PARAM_MAX = 999;
-
-	static int GrowUp(ref int value, ref int add)
-	{
-		int old = value;
-		value = Math.Min(value + add, PARAM_MAX);
-		add = value - old;
-		return value;
-	}
-
-	public void GrowUpHpMax(int unit_id, ref int add, bool with_hp)
-	{
-		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
-		GrowUp(ref p.hp_max, ref add);
-		if (with_hp) p.hp += add;
-	}
-
-	public void GrowUpMpMax(int unit_id, ref int add, bool with_mp)
-	{
-		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
-		GrowUp(ref p.mp_max, ref add);
-		if (with_mp) p.mp += add;
-	}
-
-	void GrowUpParam(int unit_id, int kind, ref int add)
-	{
-		int v = unit_param[unit_id].st_param[kind];
-		GrowUp(ref v, ref add);
-		unit_param[unit_id].st_param[kind] = (ushort)v;
-	}
-
-	public void GrowUpPower(int unit_id, ref int add)	{ GrowUpParam(unit_id, 0, ref add); }
-	public void GrowUpSpeed(int unit_id, ref int add)	{ GrowUpParam(unit_id, 1, ref add); }
-	public void GrowUpMamori(int unit_id, ref int add)	{ GrowUpParam(unit_id, 2, ref add); }
-	public void GrowUpWisdom(int unit_id, ref int add)	{ GrowUpParam(unit_id, 3, ref add); }
-	public void GrowUpLuck(int unit_id, ref int add)	{ GrowUp(ref unit_param[unit_id].luck, ref add); }
-
 	public int GetUseMp(int unit_id, int use_mp, int mode, int now_mp)
 	{
 		return use_mp;

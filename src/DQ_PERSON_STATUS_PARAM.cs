@@ -12,7 +12,6 @@ public class DQ_PERSON_STATUS_PARAM
 	public int		mp;
 	public int		mp_max;
 	public ushort[]	st_param = new ushort[CHARA_PARAM_NUM];
-	public int		luck;				// 運のよさ
 	public int[]	skill_param = new int[SKILL_PARAM_NUM];
 	public uint		magic_bit;			// 覚えた呪文・特技 (bit)
 	public long		status_info;		// 状態異常 (bit)
