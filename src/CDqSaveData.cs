@@ -17,16 +17,12 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
-	private CSaveBattleData		m_battleData = new CSaveBattleData();		// 戦いの記録
-	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム
-	private CRenkinData			m_renkinData = new CRenkinData();			// 錬金
-	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
-	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();
-	private CUiOption			m_uiOption = new CUiOption();				// 操作パネルの設定
-	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();			// マップパーツのオンオフ
-	private int				m_smallMedal;							// 集めた小さなメダル
 	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
+	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
+	private CUiOption		m_uiOption = new CUiOption();
+	[NonSerialized]
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
 
 	public bool Empty
 	{
@@ -78,12 +74,15 @@ public class CDqSaveData : CppClass
 		get { return m_usedPresentCode; }
 	}
 
-	public CSaveBattleData BattleData		{ get { return m_battleData; } }
-	public CMonsterTeamData MonsterTeam		{ get { return m_monsterTeam; } }
-	public CRenkinData RenkinData			{ get { return m_renkinData; } }
-	public CASINO_SAVE_DATA CasinoData		{ get { return m_casinoData; } }
-	public CFUSION_ITEM_SELL FusionShopData	{ get { return m_fusionShopData; } }
-	public CUiOption UiOption				{ get { return m_uiOption; } }
+	public CUiOption UiOption
+	{
+		get { return m_uiOption; }
+	}
+
+	public CMonsterTeamData MonsterTeam
+	{
+		get { return m_monsterTeam; }
+	}
 
 	public void SetShortFlag(int no, short value)
 	{
@@ -95,36 +94,7 @@ public class CDqSaveData : CppClass
 		return m_shortFlag[no];
 	}
 
-	public void AddShortFlag(int no, int add)
-	{
-		m_shortFlag[no] += (short)add;
-	}
-
-	// a new game's record: everything empty
-	public void Initialize()
-	{
-		m_empty = false;
-		m_fileAttr = 0;
-		m_playTimeSec = 0;
-		m_envTime = 0f;
-		m_saveMapNo = 0;
-		m_userData = new CUserData();
-		m_scenario = new CScenario();
-		m_suspendData = new CSuspendData();
-		m_shortFlag = new short[SHORTFLAG_MAX];
-		m_usedPresentCode = new CUsedPresentCode();
-		m_battleData = new CSaveBattleData();
-		m_monsterTeam = new CMonsterTeamData();
-		m_renkinData = new CRenkinData();
-		m_casinoData = new CASINO_SAVE_DATA();
-		m_fusionShopData = new CFUSION_ITEM_SELL();
-		m_uiOption = new CUiOption();
-		m_mapFlag = new MAP_FLAG_INFO();
-		m_smallMedal = 0;
-		m_visitMap.Clear();
-	}
-
-	// the event bit flags are the scenario's
+	// the story's bit flags
 	public bool GetBitFlag(int no)
 	{
 		return m_scenario.GetBitFlag(no);
@@ -135,7 +105,7 @@ public class CDqSaveData : CppClass
 		m_scenario.SetBitFlag(no, on);
 	}
 
-	// NPC and map parts on/off flags, a bit each
+	// on/off flags of the NPCs and map parts
 	public bool GetMapFlagOnOff(int no)
 	{
 		return (m_mapFlag.PartsOnOffFlag[no >> 5] & (1u << (no & 31))) != 0;
@@ -150,16 +120,6 @@ public class CDqSaveData : CppClass
 		}
 	}
 
-	public int GetSmallMedal()
-	{
-		return m_smallMedal;
-	}
-
-	public void AddSmallMedal(int add)
-	{
-		m_smallMedal += add;
-	}
-
 	// marks a map visited (or not)
 	public void VisitMap(int map_no, bool flag)
 	{
@@ -170,6 +130,50 @@ public class CDqSaveData : CppClass
 	public bool GetVisitMap(int map_no)
 	{
 		return m_visitMap.Contains(map_no);
+	}
+
+	//-------------------------------------------------
+	// 錬金・カジノ・合成屋・小さなメダル
+	private CRenkinData			m_renkinData = new CRenkinData();
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();
+	private int					m_smallMedal;
+
+	public CRenkinData RenkinData			{ get { return m_renkinData; } }
+	public CASINO_SAVE_DATA CasinoData		{ get { return m_casinoData; } }
+	public CFUSION_ITEM_SELL FusionShopData	{ get { return m_fusionShopData; } }
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
+	}
+
+	// a new game's record: everything empty
+	public void Initialize()
+	{
+		m_empty = false;
+		m_fileAttr = 0;
+		m_playTimeSec = 0;
+		m_envTime = 0f;
+		m_saveMapNo = 0;
+		m_userData = new CUserData();
+		m_scenario = new CScenario();
+		m_suspendData = new CSuspendData();
+		m_shortFlag = new short[SHORTFLAG_MAX];
+		m_visitMap.Clear();
+		m_usedPresentCode = new CUsedPresentCode();
+		m_mapFlag = new MAP_FLAG_INFO();
+		m_uiOption = new CUiOption();
+		m_monsterTeam = new CMonsterTeamData();
+		m_renkinData = new CRenkinData();
+		m_casinoData = new CASINO_SAVE_DATA();
+		m_fusionShopData = new CFUSION_ITEM_SELL();
+		m_smallMedal = 0;
 	}
 
 	public void CopyTo(CDqSaveData other)

@@ -1,4 +1,3 @@
-
 public class MAXDMG_SEARCH : CppClass
 {
 	public int scene_id;
