@@ -132,6 +132,50 @@ public class CDqSaveData : CppClass
 		return m_visitMap.Contains(map_no);
 	}
 
+	//-------------------------------------------------
+	// 錬金・カジノ・合成屋・小さなメダル
+	private CRenkinData			m_renkinData = new CRenkinData();
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();
+	private int					m_smallMedal;
+
+	public CRenkinData RenkinData			{ get { return m_renkinData; } }
+	public CASINO_SAVE_DATA CasinoData		{ get { return m_casinoData; } }
+	public CFUSION_ITEM_SELL FusionShopData	{ get { return m_fusionShopData; } }
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
+	}
+
+	// a new game's record: everything empty
+	public void Initialize()
+	{
+		m_empty = false;
+		m_fileAttr = 0;
+		m_playTimeSec = 0;
+		m_envTime = 0f;
+		m_saveMapNo = 0;
+		m_userData = new CUserData();
+		m_scenario = new CScenario();
+		m_suspendData = new CSuspendData();
+		m_shortFlag = new short[SHORTFLAG_MAX];
+		m_visitMap.Clear();
+		m_usedPresentCode = new CUsedPresentCode();
+		m_mapFlag = new MAP_FLAG_INFO();
+		m_uiOption = new CUiOption();
+		m_monsterTeam = new CMonsterTeamData();
+		m_renkinData = new CRenkinData();
+		m_casinoData = new CASINO_SAVE_DATA();
+		m_fusionShopData = new CFUSION_ITEM_SELL();
+		m_smallMedal = 0;
+	}
+
 	public void CopyTo(CDqSaveData other)
 	{
 		StorageAccessor.CopyFields(this, other);
