@@ -7,6 +7,7 @@ using System;
 public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
+	public const int BITFLAG_MAX = 2048;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -21,6 +22,8 @@ public class CDqSaveData : CppClass
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
 	private CUiOption		m_uiOption = new CUiOption();
+	private byte[]			m_bitFlag = new byte[BITFLAG_MAX / 8];	// セーブビット (save_def.SVBIT_*)
+	private CSaveBattleData	m_battleData = new CSaveBattleData();	// 戦闘の記録
 	[NonSerialized]
 	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
 
@@ -79,6 +82,11 @@ public class CDqSaveData : CppClass
 		get { return m_uiOption; }
 	}
 
+	public CSaveBattleData BattleData
+	{
+		get { return m_battleData; }
+	}
+
 	public CMonsterTeamData MonsterTeam
 	{
 		get { return m_monsterTeam; }
@@ -94,15 +102,23 @@ public class CDqSaveData : CppClass
 		return m_shortFlag[no];
 	}
 
-	// the story's bit flags
+	public void AddShortFlag(int no, int add)
+	{
+		m_shortFlag[no] = (short)(m_shortFlag[no] + add);
+	}
+
 	public bool GetBitFlag(int no)
 	{
-		return m_scenario.GetBitFlag(no);
+		return (m_bitFlag[no >> 3] & (1 << (no & 7))) != 0;
 	}
 
 	public void SetBitFlag(int no, bool on)
 	{
-		m_scenario.SetBitFlag(no, on);
+		if (on) {
+			m_bitFlag[no >> 3] |= (byte)(1 << (no & 7));
+		} else {
+			m_bitFlag[no >> 3] &= (byte)~(1 << (no & 7));
+		}
 	}
 
 	// on/off flags of the NPCs and map parts
@@ -165,6 +181,8 @@ public class CDqSaveData : CppClass
 		m_scenario = new CScenario();
 		m_suspendData = new CSuspendData();
 		m_shortFlag = new short[SHORTFLAG_MAX];
+		m_bitFlag = new byte[BITFLAG_MAX / 8];
+		m_battleData = new CSaveBattleData();
 		m_visitMap.Clear();
 		m_usedPresentCode = new CUsedPresentCode();
 		m_mapFlag = new MAP_FLAG_INFO();
