@@ -18,6 +18,8 @@ public class CDqSaveData : CppClass
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();		// モンスターチーム
 
 	public bool Empty
 	{
@@ -67,6 +69,22 @@ public class CDqSaveData : CppClass
 	public CUsedPresentCode UsedPresentCode
 	{
 		get { return m_usedPresentCode; }
+	}
+
+	public CASINO_SAVE_DATA CasinoData
+	{
+		get { return m_casinoData; }
+	}
+
+	public CMonsterTeamData MonsterTeam
+	{
+		get { return m_monsterTeam; }
+	}
+
+	// 新しい冒険の始めの状態に戻す
+	public void Initialize()
+	{
+		new CDqSaveData().CopyTo(this);
 	}
 
 	public void SetShortFlag(int no, short value)

@@ -1,14 +1,12 @@
-// Saved monster teams: the name of each team in the list.
-using System.Collections.Generic;
-
+// Saved monster teams: the name of each team in the list, and whether a team can be called.
 public class CMonsterTeamData
 {
-	protected Dictionary<int, string>	m_team_name = new Dictionary<int, string>();
+	protected string[]	m_team_name = new string[user_monsteam.DEF_MONSTEAM_NUM];
 
 	public string GetTeamName(int list_id)
 	{
-		string name;
-		return m_team_name.TryGetValue(list_id, out name) ? name : string.Empty;
+		string name = m_team_name[list_id];
+		return name ?? string.Empty;
 	}
 
 	public string GetTeamNamePtr(int list_id)
@@ -19,5 +17,11 @@ public class CMonsterTeamData
 	public void SetTeamName(int list_id, string name)
 	{
 		m_team_name[list_id] = name;
+	}
+
+	// 使えるチーム枠の中で、名前を登録したチームなら呼べる
+	public bool EnableCallTeam(int list_id)
+	{
+		return list_id < user_monsteam.get_now_enable_teamnum() && GetTeamName(list_id) != string.Empty;
 	}
 }

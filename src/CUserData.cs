@@ -45,6 +45,7 @@ public class CUserData : CppClass
 	public int						Money;
 	public int						BankMoney;
 	public short[]					sell_count = new short[ITEM_KIND_MAX];
+	public byte[]					got_item = new byte[ITEM_KIND_MAX];	// 一度でも手に入れたアイテム
 
 	public CUserData()
 	{
@@ -288,6 +289,17 @@ public class CUserData : CppClass
 		int n = PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, item_no);
 		for (int i = 0; i < CHARA_MAX; i++) n += PartyItemData.CountNumItemNo(i, item_no);
 		return n;
+	}
+
+	// unit_id のキャラ（CHARA_MAX はふくろ）が持っている item_no の数
+	public int CountNumItemNo(int unit_id, int item_no)
+	{
+		return PartyItemData.CountNumItemNo(unit_id, item_no);
+	}
+
+	public void SetBitGotItem(int item_no, int on)
+	{
+		got_item[item_no] = (byte)on;
 	}
 
 	public int CountNumChara(int cid)

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using message;
 
 public class iTitleTopWindow : ShopDelayWindow
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using message;
 
 public class iTitleWritingOfAdventureWindow : ShopDelayWindow
 {

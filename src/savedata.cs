@@ -6,7 +6,7 @@ public static class savedata
 	static int		renkin_level	= 0;		// 錬金釜のレベル（0 は未入手）
 
 	// プリセットに合わせてセーブデータを整える
-	public static void SaveDataCtrl(DQMSSaveData data, SVCTRL_PRESET preset)
+	public static void SaveDataCtrl(CDqSaveData data, SVCTRL_PRESET preset)
 	{
 		if (preset == SVCTRL_PRESET.BEGIN) {
 			save_bgm_no		= -1;
