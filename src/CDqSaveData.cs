@@ -7,6 +7,8 @@ using System;
 public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
+	public const int BITFLAG_MAX = 2048;
+	public const int VISITMAP_MAX = 1024;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -20,6 +22,14 @@ public class CDqSaveData : CppClass
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
 	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
 	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();		// モンスターチーム
+	private CSaveBattleData		m_battleData = new CSaveBattleData();		// 戦いの記録
+	private CRenkinData			m_renkinData = new CRenkinData();			// 錬金のレシピ
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();	// 合成アイテム消費
+	private CUiOption			m_uiOption = new CUiOption();				// 操作パネルの設定
+	private MAP_FLAG_INFO		m_mapFlag = new MAP_FLAG_INFO();			// NPC＆マップパーツオンオフフラグ
+	private uint[]				m_bitFlag = new uint[BITFLAG_MAX / 32];
+	private uint[]				m_visitMap = new uint[VISITMAP_MAX / 32];	// 訪れたマップ
+	private int					m_smallMedal;							// ちいさなメダル
 
 	public bool Empty
 	{
@@ -81,6 +91,26 @@ public class CDqSaveData : CppClass
 		get { return m_monsterTeam; }
 	}
 
+	public CSaveBattleData BattleData
+	{
+		get { return m_battleData; }
+	}
+
+	public CRenkinData RenkinData
+	{
+		get { return m_renkinData; }
+	}
+
+	public CFUSION_ITEM_SELL FusionShopData
+	{
+		get { return m_fusionShopData; }
+	}
+
+	public CUiOption UiOption
+	{
+		get { return m_uiOption; }
+	}
+
 	// 新しい冒険の始めの状態に戻す
 	public void Initialize()
 	{
@@ -90,6 +120,70 @@ public class CDqSaveData : CppClass
 	public void SetShortFlag(int no, short value)
 	{
 		m_shortFlag[no] = value;
+	}
+
+	public short GetShortFlag(int no)
+	{
+		return m_shortFlag[no];
+	}
+
+	public void AddShortFlag(int no, int add)
+	{
+		m_shortFlag[no] = (short)(m_shortFlag[no] + add);
+	}
+
+	public void SetBitFlag(int no, bool on)
+	{
+		SetBit(m_bitFlag, no, on);
+	}
+
+	public bool GetBitFlag(int no)
+	{
+		return GetBit(m_bitFlag, no);
+	}
+
+	public void SetMapFlagOnOff(int no, bool on)
+	{
+		SetBit(m_mapFlag.PartsOnOffFlag, no, on);
+	}
+
+	public bool GetMapFlagOnOff(int no)
+	{
+		return GetBit(m_mapFlag.PartsOnOffFlag, no);
+	}
+
+	public void VisitMap(int map_no, bool on)
+	{
+		SetBit(m_visitMap, map_no, on);
+	}
+
+	public bool GetVisitMap(int map_no)
+	{
+		return GetBit(m_visitMap, map_no);
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
+	}
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	static void SetBit(uint[] bits, int no, bool on)
+	{
+		if (on) {
+			bits[no >> 5] |= 1u << (no & 31);
+		} else {
+			bits[no >> 5] &= ~(1u << (no & 31));
+		}
+	}
+
+	static bool GetBit(uint[] bits, int no)
+	{
+		return (bits[no >> 5] & (1u << (no & 31))) != 0;
 	}
 
 	public void CopyTo(CDqSaveData other)

@@ -37,4 +37,12 @@ public static class message
 	{
 		return Regex.Replace(str, @"&#(\d+);?", m => ((char)int.Parse(m.Groups[1].Value)).ToString());
 	}
+
+	// 英語：先頭の文字を大文字にする
+	public static void CapSyori(ref string str)
+	{
+		if (!string.IsNullOrEmpty(str)) {
+			str = char.ToUpper(str[0]) + str.Substring(1);
+		}
+	}
 }
