@@ -20,12 +20,6 @@ public class CMonsterTeamData
 		return GetTeamName(list_id);
 	}
 
-	// 戦いで見せるチームの名前
-	public string GetTeamCaption(int list_id)
-	{
-		return GetTeamName(list_id);
-	}
-
 	public void SetTeamName(int list_id, string name)
 	{
 		m_team_name[list_id] = name;
