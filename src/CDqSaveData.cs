@@ -8,6 +8,7 @@ public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
 	public const int BITFLAG_MAX = 2048;
+	public const int VISITMAP_MAX = 1024;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -26,6 +27,16 @@ public class CDqSaveData : CppClass
 	private CSaveBattleData	m_battleData = new CSaveBattleData();	// 戦闘の記録
 	[NonSerialized]
 	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();		// モンスターチーム
+	private CSaveBattleData		m_battleData = new CSaveBattleData();		// 戦いの記録
+	private CRenkinData			m_renkinData = new CRenkinData();			// 錬金のレシピ
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();	// 合成アイテム消費
+	private CUiOption			m_uiOption = new CUiOption();				// 操作パネルの設定
+	private MAP_FLAG_INFO		m_mapFlag = new MAP_FLAG_INFO();			// NPC＆マップパーツオンオフフラグ
+	private uint[]				m_bitFlag = new uint[BITFLAG_MAX / 32];
+	private uint[]				m_visitMap = new uint[VISITMAP_MAX / 32];	// 訪れたマップ
+	private int					m_smallMedal;							// ちいさなメダル
 
 	public bool Empty
 	{
@@ -83,13 +94,40 @@ public class CDqSaveData : CppClass
 	}
 
 	public CSaveBattleData BattleData
+	public CASINO_SAVE_DATA CasinoData
 	{
-		get { return m_battleData; }
+		get { return m_casinoData; }
 	}
 
 	public CMonsterTeamData MonsterTeam
 	{
 		get { return m_monsterTeam; }
+	}
+
+	public CSaveBattleData BattleData
+	{
+		get { return m_battleData; }
+	}
+
+	public CRenkinData RenkinData
+	{
+		get { return m_renkinData; }
+	}
+
+	public CFUSION_ITEM_SELL FusionShopData
+	{
+		get { return m_fusionShopData; }
+	}
+
+	public CUiOption UiOption
+	{
+		get { return m_uiOption; }
+	}
+
+	// 新しい冒険の始めの状態に戻す
+	public void Initialize()
+	{
+		new CDqSaveData().CopyTo(this);
 	}
 
 	public void SetShortFlag(int no, short value)
@@ -107,17 +145,52 @@ public class CDqSaveData : CppClass
 		m_shortFlag[no] = (short)(m_shortFlag[no] + add);
 	}
 
-	public bool GetBitFlag(int no)
-	{
-		return (m_bitFlag[no >> 3] & (1 << (no & 7))) != 0;
-	}
-
 	public void SetBitFlag(int no, bool on)
 	{
+		SetBit(m_bitFlag, no, on);
+	}
+
+	public bool GetBitFlag(int no)
+	{
+		return GetBit(m_bitFlag, no);
+	}
+
+	public void SetMapFlagOnOff(int no, bool on)
+	{
+		SetBit(m_mapFlag.PartsOnOffFlag, no, on);
+	}
+
+	public bool GetMapFlagOnOff(int no)
+	{
+		return GetBit(m_mapFlag.PartsOnOffFlag, no);
+	}
+
+	public void VisitMap(int map_no, bool on)
+	{
+		SetBit(m_visitMap, map_no, on);
+	}
+
+	public bool GetVisitMap(int map_no)
+	{
+		return GetBit(m_visitMap, map_no);
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
+	}
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	static void SetBit(uint[] bits, int no, bool on)
+	{
 		if (on) {
-			m_bitFlag[no >> 3] |= (byte)(1 << (no & 7));
+			bits[no >> 5] |= 1u << (no & 31);
 		} else {
-			m_bitFlag[no >> 3] &= (byte)~(1 << (no & 7));
+			bits[no >> 5] &= ~(1u << (no & 31));
 		}
 	}
 
@@ -192,6 +265,9 @@ public class CDqSaveData : CppClass
 		m_casinoData = new CASINO_SAVE_DATA();
 		m_fusionShopData = new CFUSION_ITEM_SELL();
 		m_smallMedal = 0;
+	static bool GetBit(uint[] bits, int no)
+	{
+		return (bits[no >> 5] & (1u << (no & 31))) != 0;
 	}
 
 	public void CopyTo(CDqSaveData other)
