@@ -19,14 +19,7 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
-	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
-	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
-	private CUiOption		m_uiOption = new CUiOption();
-	private byte[]			m_bitFlag = new byte[BITFLAG_MAX / 8];	// セーブビット (save_def.SVBIT_*)
-	private CSaveBattleData	m_battleData = new CSaveBattleData();	// 戦闘の記録
-	[NonSerialized]
-	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
 	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
 	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();		// モンスターチーム
 	private CSaveBattleData		m_battleData = new CSaveBattleData();		// 戦いの記録
@@ -88,12 +81,6 @@ public class CDqSaveData : CppClass
 		get { return m_usedPresentCode; }
 	}
 
-	public CUiOption UiOption
-	{
-		get { return m_uiOption; }
-	}
-
-	public CSaveBattleData BattleData
 	public CASINO_SAVE_DATA CasinoData
 	{
 		get { return m_casinoData; }
@@ -194,77 +181,6 @@ public class CDqSaveData : CppClass
 		}
 	}
 
-	// on/off flags of the NPCs and map parts
-	public bool GetMapFlagOnOff(int no)
-	{
-		return (m_mapFlag.PartsOnOffFlag[no >> 5] & (1u << (no & 31))) != 0;
-	}
-
-	public void SetMapFlagOnOff(int no, bool on)
-	{
-		if (on) {
-			m_mapFlag.PartsOnOffFlag[no >> 5] |= 1u << (no & 31);
-		} else {
-			m_mapFlag.PartsOnOffFlag[no >> 5] &= ~(1u << (no & 31));
-		}
-	}
-
-	// marks a map visited (or not)
-	public void VisitMap(int map_no, bool flag)
-	{
-		m_visitMap.Remove(map_no);
-		if (flag) m_visitMap.Add(map_no);
-	}
-
-	public bool GetVisitMap(int map_no)
-	{
-		return m_visitMap.Contains(map_no);
-	}
-
-	//-------------------------------------------------
-	// 錬金・カジノ・合成屋・小さなメダル
-	private CRenkinData			m_renkinData = new CRenkinData();
-	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();
-	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();
-	private int					m_smallMedal;
-
-	public CRenkinData RenkinData			{ get { return m_renkinData; } }
-	public CASINO_SAVE_DATA CasinoData		{ get { return m_casinoData; } }
-	public CFUSION_ITEM_SELL FusionShopData	{ get { return m_fusionShopData; } }
-
-	public int GetSmallMedal()
-	{
-		return m_smallMedal;
-	}
-
-	public void AddSmallMedal(int add)
-	{
-		m_smallMedal += add;
-	}
-
-	// a new game's record: everything empty
-	public void Initialize()
-	{
-		m_empty = false;
-		m_fileAttr = 0;
-		m_playTimeSec = 0;
-		m_envTime = 0f;
-		m_saveMapNo = 0;
-		m_userData = new CUserData();
-		m_scenario = new CScenario();
-		m_suspendData = new CSuspendData();
-		m_shortFlag = new short[SHORTFLAG_MAX];
-		m_bitFlag = new byte[BITFLAG_MAX / 8];
-		m_battleData = new CSaveBattleData();
-		m_visitMap.Clear();
-		m_usedPresentCode = new CUsedPresentCode();
-		m_mapFlag = new MAP_FLAG_INFO();
-		m_uiOption = new CUiOption();
-		m_monsterTeam = new CMonsterTeamData();
-		m_renkinData = new CRenkinData();
-		m_casinoData = new CASINO_SAVE_DATA();
-		m_fusionShopData = new CFUSION_ITEM_SELL();
-		m_smallMedal = 0;
 	static bool GetBit(uint[] bits, int no)
 	{
 		return (bits[no >> 5] & (1u << (no & 31))) != 0;

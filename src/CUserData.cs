@@ -385,12 +385,6 @@ public class CUserData : CppClass
 		return n;
 	}
 
-	// unit_id のキャラ（CHARA_MAX はふくろ）が持っている item_no の数
-	public int CountNumItemNo(int unit_id, int item_no)
-	{
-		return PartyItemData.CountNumItemNo(unit_id, item_no);
-	}
-
 	public void SetBitGotItem(int item_no, int on)
 	{
 		got_item[item_no] = (byte)on;
