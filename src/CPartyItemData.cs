@@ -70,7 +70,7 @@ public class CPartyItemData
 	}
 
 	// takes num of an item from a character (not the equipped ones) or from the bag (who 4)
-	public int DeleteItem(int who, short item_no, short num)
+	public int DeleteItem(int who, int item_no, short num)
 	{
 		if (who == HUKURO_WHO) {
 			for (int i = 0; i < HUKURO_MAX; i++) {

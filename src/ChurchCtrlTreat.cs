@@ -228,8 +228,8 @@ public class ChurchCtrlTreat
 			msgPriestID + idDif,
 			MessageWindow.Style.Message,
 			MessageWindow.Position.Upper,
-			pos_is_abs: false,
-			is_msg_end:	true		// メッセージ終端とみなす
+			is_page_cursor: false,
+			is_auto_close:	true		// メッセージ終端とみなす
 		);
 		
 		treatStatus = eTreatStatus.UpdateSelectChar;
@@ -271,8 +271,8 @@ public class ChurchCtrlTreat
 			msgPriestID + 70,
 			MessageWindow.Style.MessageClick,
 			MessageWindow.Position.Upper,
-			pos_is_abs: false,
-			is_msg_end:	true		// メッセージ終端とみなす
+			is_page_cursor: false,
+			is_auto_close:	true		// メッセージ終端とみなす
 		);
 		MessageWindowUtility.FadeBg(false, pColorChanger);
 		
@@ -301,8 +301,8 @@ public class ChurchCtrlTreat
 			msgPriestID + 90,
 			MessageWindow.Style.MessageWithSelect2,
 			MessageWindow.Position.Upper,
-			pos_is_abs: false,
-			is_msg_end:	true		// メッセージ終端とみなす
+			is_page_cursor: false,
+			is_auto_close:	true		// メッセージ終端とみなす
 		);
 		MessageWindowUtility.FadeBg(false, pColorChanger);
 
@@ -372,8 +372,8 @@ public class ChurchCtrlTreat
 			msgPriestID + idDif,
 			MessageWindow.Style.MessageClick,
 			MessageWindow.Position.Upper,
-			pos_is_abs: false,
-			is_msg_end:	true		// メッセージ終端とみなす
+			is_page_cursor: false,
+			is_auto_close:	true		// メッセージ終端とみなす
 		);
 		
 		treatStatus = eTreatStatus.UpdateTreatMessage;
@@ -477,8 +477,8 @@ public class ChurchCtrlTreat
 			msgPriestID + 91,
 			MessageWindow.Style.MessageClick,
 			MessageWindow.Position.Upper,
-			pos_is_abs: false,
-			is_msg_end:	true		// メッセージ終端とみなす
+			is_page_cursor: false,
+			is_auto_close:	true		// メッセージ終端とみなす
 		);
 		
 		treatStatus = eTreatStatus.UpdateNotPayGold;

@@ -503,7 +503,7 @@ public static class MessageWindowUtility
     }
 
     public static bool MessageBox(
-        int msgNo, bool fade, 
+        int msgNo, bool fade = false, 
         MessageWindow.Style style = MessageWindow.Style.MessageClick,
         MessageWindow.Style end_style = MessageWindow.Style.None,
         MessageWindow.Position position = MessageWindow.Position.Upper,
@@ -515,7 +515,7 @@ public static class MessageWindowUtility
     }
     
     public static bool MessageBox(
-        int[] msgNo, bool fade, 
+        int[] msgNo, bool fade = false, 
         MessageWindow.Style style = MessageWindow.Style.MessageClick, 
         MessageWindow.Style end_style = MessageWindow.Style.None,
         MessageWindow.Position position = MessageWindow.Position.Upper,

@@ -51,6 +51,19 @@ public static class MsgUtility
 	public const string MarkRArrow = "\u2192";
 	public const string MarkNone = "\uFF0D";
 
+	// 無効な項目 (a list row that is not known yet: an unknown recipe, an undefeated monster)
+	public static string GetInvalidListItemString()
+	{
+		return "\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F";
+	}
+
+	// ふくろが空 : the empty-bag message of a bag tab, after the equipment ones (61693..61697);
+	// -1 (no party member) gives the plain one
+	public static int GetMsgIDPartyBagIsEmpty(int tabIndex)
+	{
+		return (tabIndex < 0) ? 61698 : 61699 + tabIndex;
+	}
+
 	// 作戦名 (the names follow the tactics menu's title message 61020)
 	public static string GetBattleTacticsString(PLAYER_AI_TYPE aiType)
 	{

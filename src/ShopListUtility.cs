@@ -178,7 +178,7 @@ public class ShopListUtility : ListUtility
         }
         else
         {
-            nHykZnsu = ItemUtility.HUKURO_SHIBORIKOMI_EXE(pDat);
+            nHykZnsu = ItemUtility.HUKURO_SHIBORIKOMI_EXE(pDat, null);
         }
 
         int arg0 = nHykZnsu / numPerPage;

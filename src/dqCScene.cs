@@ -2145,7 +2145,7 @@ public class dqCScene : CScene {
 	/// cleared, the stream is closed synchronously and reopened looping, and both numbers are set
 	/// to bgm_no.
 	/// </summary>
-	public bool LoadBGMPackTrue(int bgm_no, BytePtr pack, bool flag) {
+	public bool LoadBGMPackTrue(int bgm_no, BytePtr pack, bool flag = true) {
 		BGM_INFO		pBgm	= GetActiveBgmInfo();
 		if (flag) {
 			if (!CheckLoadBGM(bgm_no)) {
@@ -3825,7 +3825,7 @@ public class dqCScene : CScene {
 		}
 	}
 
-	public void OpenStreamBGMByBGM_INFO(bool play) {
+	public void OpenStreamBGMByBGM_INFO(bool play = true) {
 		BGM_INFO	pBgm		= GetActiveBgmInfo();
 		// OpenStreamBGM resets the slot record, so the play number is saved and put back.
 		int			prev_no		= pBgm.NowPlayBgmNo;

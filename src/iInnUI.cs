@@ -181,13 +181,13 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>, IControlPhysi
 	{
 		if(MessageWindowUtility.MessageBox(
 			mMsgNo,
-			useMessageClickIcon:false,
-			nextMessageClickIconStyle:MessageWindow.Style.MessageClick,
-			thisMessageClickIconStyle:MessageWindow.Style.Message,
+			false,
+			MessageWindow.Style.MessageClick,
+			MessageWindow.Style.Message,
 			position:MessageWindow.Position.Upper,
-			messageClick:false,
-			afterMessageClickSe:true,
-			afterMessageClickTag:true))
+			false,
+			true,
+			true))
 		{
 			SetNextStatus(eInnUIStatus.TermBegin);
 		}
@@ -275,13 +275,13 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>, IControlPhysi
 	{
 		if(MessageWindowUtility.MessageBox(
 			mMsgNo,
-			useMessageClickIcon:false,
-			nextMessageClickIconStyle:MessageWindow.Style.MessageClick,
-			thisMessageClickIconStyle:MessageWindow.Style.None,
+			false,
+			MessageWindow.Style.MessageClick,
+			MessageWindow.Style.None,
 			position:MessageWindow.Position.Upper,
-			messageClick:false,
-			afterMessageClickSe:true,
-			afterMessageClickTag:true))
+			false,
+			true,
+			true))
 		{
 			SetNextStatus(eInnUIStatus.TermCheckMoney);
 		}
@@ -426,13 +426,13 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>, IControlPhysi
 	{
 		if(MessageWindowUtility.MessageBox(
 			mMsgNo,
-			useMessageClickIcon:false,
-			nextMessageClickIconStyle:MessageWindow.Style.MessageClick,
-			thisMessageClickIconStyle:MessageWindow.Style.None,
+			false,
+			MessageWindow.Style.MessageClick,
+			MessageWindow.Style.None,
 			position:MessageWindow.Position.Upper,
-			messageClick:false,
-			afterMessageClickSe:true,
-			afterMessageClickTag:true))
+			false,
+			true,
+			true))
 		{
 			SetNextStatus(eInnUIStatus.TermFin);
 		}

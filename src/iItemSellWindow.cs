@@ -610,7 +610,7 @@ public class iItemSellWindow : ShopListDelayWindow2
             int loveID = GUIUtility.GetUnitIDByOrder(curCharId);
             UILabel itemlabel = windowPrefabTag.textList[(int)ListIndex.LabelNoItem];
             itemlabel.messageId = (int)SystemMessageID.ShopItemNoItem02;
-            SetTagItem(itemlabel, 0, menu_mes.GetDQCharacterNameID(loveID), true);
+            SetTagString(itemlabel, 0, menu_mes.GetDQCharacterNameID(loveID), true);
 
             itemlabel.color = GUIUtility.GetHPColor(loveID);
 
