@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class @file
 {
-	static string							current_dir	= null;		// LoadFileLocal, LoadFile2 の基準ディレクトリ
+	static string							current_dir	= null;		// LoadFileLocal の基準ディレクトリ
 	static Dictionary<string, BG_READ_INFO>	bg_read		= new Dictionary<string, BG_READ_INFO>();
 	static bool								bg_thread	= false;
 	static bool								bg_break	= false;
@@ -47,16 +47,15 @@ public static class @file
 		return false;
 	}
 
-	// ChangeDir の中では、そのディレクトリから読む
 	public static bool LoadFile2(string path, ref FileBytePtr buff, out int size)
 	{
-		return LoadFileLocal(path, ref buff, out size);
+		return ReadFile(path, ref buff, out size);
 	}
 
 	public static bool LoadFile2(string path, ref FileBytePtr buff)
 	{
 		int size;
-		return LoadFileLocal(path, ref buff, out size);
+		return ReadFile(path, ref buff, out size);
 	}
 
 	// カレントディレクトリから読む
