@@ -1,7 +1,7 @@
 // One record of the battle action table (btl_action_def): what an action does, to whom, and at what cost.
 public class ACTION_DATA : CppClass
 {
-	public ACTION_LIST_E_TYPE_NUM	actionType;			// 道具・呪文・特技
+	public sbyte					actionType;			// 道具・呪文・特技
 	public ACTION_EFFECT_E			effectType;			// 効果
 	public ACTION_SUBEFFECT_E		subEffectType;		// 追加効果
 	public ACTION_DAMAGE_E			damageType;			// ダメージの種類
@@ -21,7 +21,7 @@ public class ACTION_DATA : CppClass
 
 	public void Load(ref BytePtr rawData)
 	{
-		actionType		= (ACTION_LIST_E_TYPE_NUM)rawData.GetByte();
+		actionType		= (sbyte)rawData.GetByte();
 		effectType		= (ACTION_EFFECT_E)rawData.GetInt16();
 		subEffectType	= (ACTION_SUBEFFECT_E)rawData.GetInt16();
 		damageType		= (ACTION_DAMAGE_E)rawData.GetInt16();

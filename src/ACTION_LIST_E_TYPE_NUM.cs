@@ -1,7 +1,7 @@
-// Kind of a battle action: item, spell or skill.
-public enum ACTION_LIST_E_TYPE_NUM
+// Kind of a battle action: item, spell or skill (the byte of ACTION_DATA.actionType, compared as a number too).
+public static class ACTION_LIST_E_TYPE_NUM
 {
-	ITEM,
-	MAGIC,
-	SKILL,
+	public const sbyte ITEM = 0;
+	public const sbyte MAGIC = 1;
+	public const sbyte SKILL = 2;
 }

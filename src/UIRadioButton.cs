@@ -21,6 +21,7 @@ public class UIRadioButton : MonoBehaviour
 	private bool						mValue;
 	private OnPressTrueDelegate			onPressTrue;
 	private ValueChangedDelegate		valueChanged;
+	private SystemSeCall.SystemSeId		seTwiceTap = SystemSeCall.SystemSeId.DUMMY;	// sound of a tap on the button already on
 
 	public bool Value {
 		get { return mValue; }
@@ -64,6 +65,8 @@ public class UIRadioButton : MonoBehaviour
 				SystemSeCall.Play(HoldSeTrueFromFalse);
 			}
 			Value = true;
+		} else if (seTwiceTap != SystemSeCall.SystemSeId.DUMMY) {
+			SystemSeCall.Play(seTwiceTap);
 		}
 		if (onPressTrue != null) {
 			onPressTrue(this);
@@ -93,6 +96,12 @@ public class UIRadioButton : MonoBehaviour
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
 	{
 		valueChanged += method;
+	}
+
+	// the second tap sounds ok when the item can be chosen, ng when not
+	public void SetSeTwiceTap(bool sw, SystemSeCall.SystemSeId ok, SystemSeCall.SystemSeId ng)
+	{
+		seTwiceTap = sw ? ok : ng;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
