@@ -58,4 +58,65 @@ public class BattleAiTests
 		Assert.Null(header.GetPlayerAIAction(2));
 		Assert.Null(header.GetPlayerAIAction(-1));
 	}
+
+	// The shipped bin/playerai02.bin, read as playerai_data.LoadAIFile reads it: attack, medicinal herb and guard
+	// with their least scores.
+	[Fact]
+	public void PlayerAiFile_ShippedFileListsAllowScores()
+	{
+		BytePtr buff = new BytePtr();
+		int size;
+		Assert.True(file.LoadFileLocal(playerai_data_file, ref buff, out size));
+		var header = new CPlayerAIFileHeader();
+		header.Load(ref buff);
+		Assert.Equal(3, header.action_num);
+		Assert.Equal((short)ACTION_LIST_E.ATTACK, header.GetPlayerAIAction(0).ID);
+		Assert.Equal((short)ACTION_LIST_E.YAKUSOU, header.GetPlayerAIAction(1).ID);
+		Assert.Equal((short)10, header.GetPlayerAIAction(1).AllowScore);
+	}
+
+	const string playerai_data_file = "bin/playerai02.bin";	// playerai_data.AI_FILE_NAME
+
+	// The shipped btl_action_def_18.bin, read as CMonsterAI.Load reads it: each table at its header offset,
+	// actions indexed by ACTION_LIST_E.
+	[Fact]
+	public void ActionDefFile_TablesAtHeaderOffsets()
+	{
+		BytePtr buff = new BytePtr();
+		int size;
+		Assert.True(file.LoadFileLocal("btl_action_def_18.bin", ref buff, out size));
+		int pos = buff.pos;
+		var header = new ACTION_DATA_HEADER();
+		header.Load(ref buff);
+		Assert.True(header.action_num > (int)ACTION_LIST_E.YAKUSOU);
+		Assert.Equal(1, header.table_num);
+
+		buff.pos = pos + header.action_offset + (int)ACTION_LIST_E.ATTACK * 37;
+		var attack = new ACTION_DATA();
+		attack.Load(ref buff);
+		Assert.Equal(ACTION_EFFECT_E.DAMAGE, attack.effectType);
+		Assert.Equal(TARGET_DIR.ENEMY, attack.direction);
+		Assert.Equal(TARGET_RANGE.ONE, attack.range);
+		Assert.Equal(dq_monster_ai_priority_normal, attack.priority);
+		var next = new ACTION_DATA();
+		next.Load(ref buff);	// ATTACK_2 follows: all zero
+		Assert.Equal(ACTION_EFFECT_E.NULL, next.effectType);
+
+		buff.pos = pos + header.action_offset + (int)ACTION_LIST_E.YAKUSOU * 37;
+		var herb = new ACTION_DATA();
+		herb.Load(ref buff);
+		Assert.Equal(ACTION_LIST_E_TYPE_NUM.ITEM, herb.actionType);
+		Assert.Equal(ACTION_EFFECT_E.KAIFUKU, herb.effectType);
+		Assert.Equal((short)30, herb.general_parameter[0]);
+
+		buff.pos = pos + header.status_offset;
+		var sleep = new ACTION_STATUS();
+		sleep.Load(ref buff);
+		Assert.Equal(ACTION_STATUS_E.SLEEP, sleep.action_status_id);
+		Assert.Equal(ACTION_SUBSTATUSTYPE_E.SKIPTURN, sleep.action_substatustype_id);
+		Assert.Equal(RECOVER_PATTERN.A, sleep.recover_pattern_id);
+		Assert.Equal(pos + header.substatus_offset, buff.pos);
+	}
+
+	const ushort dq_monster_ai_priority_normal = 50;	// dq_monster_ai.ACTION_PRIORITY_NORMAL
 }
