@@ -21,7 +21,9 @@ public class UIRadioButton : MonoBehaviour
 	private bool						mValue;
 	private OnPressTrueDelegate			onPressTrue;
 	private ValueChangedDelegate		valueChanged;
-	private SystemSeCall.SystemSeId		seTwiceTap = SystemSeCall.SystemSeId.DUMMY;	// sound of a tap on the button already on
+	private bool						seTwiceTapEnable;	// a tap on the on button plays ok (true) or ng (false)
+	private SystemSeCall.SystemSeId		seTwiceTapOk = SystemSeCall.SystemSeId.DUMMY;
+	private SystemSeCall.SystemSeId		seTwiceTapNg = SystemSeCall.SystemSeId.DUMMY;
 
 	public bool Value {
 		get { return mValue; }
@@ -65,8 +67,11 @@ public class UIRadioButton : MonoBehaviour
 				SystemSeCall.Play(HoldSeTrueFromFalse);
 			}
 			Value = true;
-		} else if (seTwiceTap != SystemSeCall.SystemSeId.DUMMY) {
-			SystemSeCall.Play(seTwiceTap);
+		} else {
+			SystemSeCall.SystemSeId se = seTwiceTapEnable ? seTwiceTapOk : seTwiceTapNg;
+			if (se != SystemSeCall.SystemSeId.DUMMY) {
+				SystemSeCall.Play(se);
+			}
 		}
 		if (onPressTrue != null) {
 			onPressTrue(this);
@@ -98,10 +103,12 @@ public class UIRadioButton : MonoBehaviour
 		valueChanged += method;
 	}
 
-	// the second tap sounds ok when the item can be chosen, ng when not
-	public void SetSeTwiceTap(bool sw, SystemSeCall.SystemSeId ok, SystemSeCall.SystemSeId ng)
+	// the sound of a second tap on the on button: okSe when enable, else ngSe
+	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
 	{
-		seTwiceTap = sw ? ok : ng;
+		seTwiceTapEnable = enable;
+		seTwiceTapOk = okSe;
+		seTwiceTapNg = ngSe;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
