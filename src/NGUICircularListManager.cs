@@ -11,7 +11,7 @@ public class NGUICircularListManager : MonoBehaviour
 	public delegate bool IsEnableDispPageChangerDelegate();
 	public delegate void PageCounterActiveDelegate(PageCounter.PageNumberDisp pnd, int total, out bool isText, out bool isMark, out bool isOther);
 
-	public Transform[]		circularPages = new Transform[0];	// physical panels
+	public NGUICircularPage[]	circularPages = new NGUICircularPage[0];	// physical panels
 	public UILabel			pageNumberLabel;
 	public GameObject		pageMarkObject;
 	public GameObject		pageChangerObject;
@@ -37,7 +37,7 @@ public class NGUICircularListManager : MonoBehaviour
 		physicalPageNum = circularPages.Length;
 	}
 
-	public Transform GetCircularPage(int index)
+	public NGUICircularPage GetCircularPage(int index)
 	{
 		return circularPages[index];
 	}
@@ -117,7 +117,7 @@ public class NGUICircularListManager : MonoBehaviour
 		}
 	}
 
-	public void RestartInitialPanel(Transform page, int logical_page)
+	public void RestartInitialPanel(NGUICircularPage page, int logical_page)
 	{
 		int index = System.Array.IndexOf(circularPages, page);
 		if (index >= 0) {

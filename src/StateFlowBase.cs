@@ -17,6 +17,12 @@ public class StateFlowBase : MonoBehaviour, IControlTouchObject {
 	// Quitを呼んだかどうか
 	private bool isCallQuit;
 
+	// ステートを動かすかどうか（コンポーネントの有効無効）
+	public bool enableState {
+		get { return this.enabled; }
+		set { this.enabled = value; }
+	}
+
 	void Update()
 	{
 		if (this.updateStatus) {

@@ -134,6 +134,10 @@ public class UIAreaItemPanelRadioButtonBase : MonoBehaviour
 
 	private void DecideButton()
 	{
+		UIRadioButton btn = this.listItems[this.selectBtnIndex];
+		if (btn.SeTwiceTap != SystemSeCall.SystemSeId.DUMMY) {
+			SystemSeCall.Play(btn.SeTwiceTap);
+		}
 		this.OnTwiceTapTriggerActive();
 		if (this.twiceTapScriptWithMethodToInvoke != null && !string.IsNullOrEmpty(this.twiceTapMethodToInvoke)) {
 			this.twiceTapScriptWithMethodToInvoke.SendMessage(this.twiceTapMethodToInvoke);

@@ -15,6 +15,7 @@ public class UIRadioButton : MonoBehaviour
 	public TweenColor					targetTweenColor;
 	public SystemSeCall.SystemSeId		HoldSeTrueFromFalse = SystemSeCall.SystemSeId.DUMMY;
 	public bool							controlIsEnabled = true;
+	public SystemSeCall.SystemSeId		SeTwiceTap = SystemSeCall.SystemSeId.DUMMY;	// played when the row is decided
 	public int							Data;
 
 	[SerializeField]
@@ -88,6 +89,12 @@ public class UIRadioButton : MonoBehaviour
 		if (target != null) {
 			target.color = c;
 		}
+	}
+
+	// 二度タップの音：使えるならok、使えないならng
+	public void SetSeTwiceTap(bool useable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
+	{
+		SeTwiceTap = useable ? okSe : ngSe;
 	}
 
 	public void AddValueChangedDelegate(ValueChangedDelegate method)

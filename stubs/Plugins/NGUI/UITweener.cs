@@ -84,10 +84,10 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	// Jumps straight to the end of the given direction and finishes there.
-	public void PlayImmediate(bool forward)
+	public void PlayImmediate(bool isForward)
 	{
-		Play(forward);
-		mFactor = forward ? 1f : 0f;
+		Play(isForward);
+		mFactor = isForward ? 1f : 0f;
 		Sample(mFactor, true);
 		enabled = false;
 		Finished();
