@@ -61,4 +61,23 @@ public static class MsgUtility
 	{
 		return GetBattleTacticsString(BattleUtility.ConvertTacticsType(tactics));
 	}
+
+	// 作戦の説明 (the descriptions follow the names, in the same order)
+	public static string GetBattleTacticsDescpriton(PLAYER_AI_TYPE aiType)
+	{
+		return MessageManager.GetCommonMsgBody(61021 + (int)PLAYER_AI_TYPE.NULL + 1 + (int)aiType, true);
+	}
+
+	// とくぎが使えない理由：MP不足か装備 (empty when the member can use it)
+	public static string GetCantUseAbilityReasonString(int order, ACTION_LIST_E action_id)
+	{
+		int unit_id = dq_main.SaveData.UserData.GetPartyOrder(order);
+		if (!MagicSpellUtility.CheckUseActionMP(unit_id, (int)action_id)) {
+			return MessageManager.GetCommonMsgBody(60202, true);
+		}
+		if (!AbilityUtility.CheckUseActionEquip(unit_id, action_id)) {
+			return MessageManager.GetCommonMsgBody(60203, true);
+		}
+		return string.Empty;
+	}
 }
