@@ -1,0 +1,218 @@
+// Tests of the common UI part: state flows, button invokes, input buttons, circular list pages and the console-era list manager.
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class UiCommonTests
+{
+	// a screen's flow as the menus write one: Begin turns updateStatus on, End off
+	public class CountFlow : StateFlowBase
+	{
+		public int updates;
+		public int quits;
+		public override void Begin() { base.Begin(); updateStatus = true; }
+		public override void End() { updateStatus = false; }
+		protected override void UpdateStatus() { updates++; }
+		protected override void Quit() { quits++; }
+	}
+
+	public class Handler : MonoBehaviour
+	{
+		public List<string> got = new List<string>();
+		void PressTalk() { got.Add("PressTalk"); }
+	}
+
+	static T Make<T>(string name = "go") where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+	[Fact]
+	public void StateFlow_RunsUpdateStatusEachFrameFromStartMenuUntilEnd()
+	{
+		EngineHost.Reset();
+		var flow = Make<CountFlow>("flow");
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal(0, flow.updates);
+		flow.enableState = true;
+		flow.StartMenu();
+		EngineHost.RunFrame(0.016f);
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal(2, flow.updates);
+		flow.End();
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal(2, flow.updates);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void StateFlow_DisabledStateStopsUpdatesAndQuitRunsOncePerBegin()
+	{
+		EngineHost.Reset();
+		var flow = Make<CountFlow>("flow");
+		flow.StartMenu();
+		flow.enableState = false;
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal(0, flow.updates);
+		Assert.False(flow.enabled);
+
+		// the close button takes the windows down once, until the flow begins again
+		flow.CloseButton();
+		flow.CallQuit();
+		Assert.Equal(1, flow.quits);
+		Assert.True(flow.CheckQuitEnd());
+		flow.Begin();
+		flow.CallQuit();
+		Assert.Equal(2, flow.quits);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void ButtonInvoke_ClickCallsTheHandlerByName()
+	{
+		EngineHost.Reset();
+		var h = Make<Handler>("window");
+		var button = Make<UIButtonInvoke>("button");
+		UIButtonInvoke.SetInvokeParameter(button, h, "PressTalk");
+		button.SendMessage("OnClick");
+		Assert.Equal(new[] { "PressTalk" }, h.got);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void ButtonInvoke_DelayedDisabledAndUnsetCalls()
+	{
+		EngineHost.Reset();
+		var h = Make<Handler>("window");
+		var button = Make<UIButtonInvoke>("button");
+
+		// a delay waits for its time
+		UIButtonInvoke.SetInvokeParameter(button, h, "PressTalk", 0.1f);
+		button.SendMessage("OnClick");
+		Assert.Empty(h.got);
+		for (int i = 0; i < 3; i++) EngineHost.RunFrame(0.05f);
+		Assert.Single(h.got);
+
+		// a disabled button or one with no method calls nothing
+		UIButtonInvoke.SetInvokeParameter(button, h, "PressTalk");
+		button.enabled = false;
+		button.SendMessage("OnClick");
+		button.enabled = true;
+		UIButtonInvoke.SetInvokeParameter(button, h, "");
+		button.SendMessage("OnClick");
+		UIButtonInvoke.SetInvokeParameter(button, null, "PressTalk");
+		button.SendMessage("OnClick");
+		Assert.Single(h.got);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void InputButton_PassesInputUntilEveryBlockIsReleased()
+	{
+		EngineHost.Reset();
+		var b = Make<UIInputButton>("button");
+		var got = new List<string>();
+		b.ClickMethod = () => got.Add("click");
+		b.PressMethod = p => got.Add("press " + p);
+		b.SendMessage("OnPress", true);
+		b.SendMessage("OnBlockInput", true);
+		b.SendMessage("OnBlockInput", true);
+		b.SendMessage("OnClick");
+		b.SendMessage("OnBlockInput", false);
+		b.SendMessage("OnClick");
+		b.SendMessage("OnBlockInput", false);
+		b.SendMessage("OnClick");
+		Assert.Equal(new[] { "press True", "click" }, got);
+		EngineHost.Reset();
+	}
+
+	static NGUICircularListManager MakeCircular(int panels, int pages, UILabel label)
+	{
+		var man = new GameObject("list").AddComponent<NGUICircularListManager>();
+		man.circularPages = new NGUICircularPage[panels];
+		for (int i = 0; i < panels; i++) man.circularPages[i] = Make<NGUICircularPage>("page" + i);
+		man.pageNumberLabel = label;
+		man.SetPhysicalPageNum(panels);
+		man.SetLogicalPageNum(pages);
+		man.InitPageNum();
+		return man;
+	}
+
+	[Fact]
+	public void CircularList_PageTurnShowsTheNextPanelAndFillsIt()
+	{
+		EngineHost.Reset();
+		var label = Make<UILabel>("label");
+		var man = MakeCircular(2, 3, label);
+		var filled = new List<string>();
+		man.SetDelegateWhenMoveForward((o, t, p, l) => filled.Add(p + ":" + l));
+		man.MoveForward(true);
+		Assert.Equal("2/3", label.text);
+		Assert.Equal(new[] { "1:1" }, filled);
+		Assert.False(man.GetCircularPage(0).gameObject.activeSelf);
+		Assert.True(man.GetCircularPage(1).gameObject.activeSelf);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void CircularList_EndsWrapOrCallTheNoMoveDelegate()
+	{
+		EngineHost.Reset();
+		var label = Make<UILabel>("label");
+		var man = MakeCircular(2, 3, label);
+
+		// back from the first page wraps to the last
+		man.MoveBack(true);
+		Assert.Equal("3/3", label.text);
+		Assert.Equal(1, man.currentPanelIndex);
+
+		// with a no-move delegate the page stays
+		int noMove = 0;
+		man.SetDelegateWhenNoMoveForward((o, t, p, l) => noMove++);
+		man.MoveForward(true);
+		Assert.Equal(1, noMove);
+		Assert.Equal("3/3", label.text);
+
+		// restarting on a given panel and page
+		man.RestartInitialPanel(man.GetCircularPage(0), 0);
+		Assert.Equal("1/3", label.text);
+		Assert.True(man.GetCircularPage(0).gameObject.activeSelf);
+
+		// a single page does not turn
+		man.SetLogicalPageNum(1);
+		man.SetDelegateWhenNoMoveForward(null);
+		man.MoveForward(true);
+		Assert.Equal(0, man.currentPanelIndex);
+		EngineHost.Reset();
+	}
+
+	public class Entry { public int v; }
+
+	[Fact]
+	public void ListMan_WalksAddsAndRemovesByIdAndKey()
+	{
+		var man = new CListMan<Entry>();
+		man.NewList(1, (DELETE_KEY)0).v = 10;
+		man.NewList(2, (DELETE_KEY)1).v = 20;
+		man.NewList(3, (DELETE_KEY)1).v = 30;
+		Assert.Equal(3, man.GetNum());
+
+		var seen = new List<int>();
+		Assert.Equal(0, man.GetStart());
+		Assert.Equal(-1, man.GetStart());
+		int id;
+		Entry e;
+		while ((e = man.Get(out id)) != null) seen.Add(id * 100 + e.v);
+		Assert.Equal(new[] { 110, 220, 330 }, seen);
+		// past the end Back steps onto the last entry
+		man.Back();
+		Assert.Equal(30, man.Get(out id).v);
+		man.GetEnd();
+
+		man.RemoveID(1);
+		Assert.Equal(2, man.GetNum());
+		man.RemoveDeleteKey((DELETE_KEY)1);
+		Assert.Equal(0, man.GetNum());
+	}
+}
