@@ -8,6 +8,7 @@ public class CDqSaveData : CppClass
 {
 	public const int SHORTFLAG_MAX = 256;
 	public const int BITFLAG_MAX = 2048;
+	public const int VISITMAP_MAX = 1024;
 
 	private bool			m_empty;								// 空データ（削除済み）
 	private int				m_fileAttr;								// 1:クリア後のデータ（★）
@@ -18,11 +19,24 @@ public class CDqSaveData : CppClass
 	private CScenario		m_scenario = new CScenario();
 	private CSuspendData	m_suspendData = new CSuspendData();
 	private short[]			m_shortFlag = new short[SHORTFLAG_MAX];
+	private System.Collections.Generic.List<int>	m_visitMap = new System.Collections.Generic.List<int>();	// 訪れたマップ
 	private CUsedPresentCode	m_usedPresentCode = new CUsedPresentCode();	// 受け取り済みのキャンペーンコード
+	private MAP_FLAG_INFO	m_mapFlag = new MAP_FLAG_INFO();
+	private CUiOption		m_uiOption = new CUiOption();
 	private byte[]			m_bitFlag = new byte[BITFLAG_MAX / 8];	// セーブビット (save_def.SVBIT_*)
 	private CSaveBattleData	m_battleData = new CSaveBattleData();	// 戦闘の記録
 	[NonSerialized]
 	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();	// モンスターチーム (its names are not written to the save yet)
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();		// カジノのコイン
+	private CMonsterTeamData	m_monsterTeam = new CMonsterTeamData();		// モンスターチーム
+	private CSaveBattleData		m_battleData = new CSaveBattleData();		// 戦いの記録
+	private CRenkinData			m_renkinData = new CRenkinData();			// 錬金のレシピ
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();	// 合成アイテム消費
+	private CUiOption			m_uiOption = new CUiOption();				// 操作パネルの設定
+	private MAP_FLAG_INFO		m_mapFlag = new MAP_FLAG_INFO();			// NPC＆マップパーツオンオフフラグ
+	private uint[]				m_bitFlag = new uint[BITFLAG_MAX / 32];
+	private uint[]				m_visitMap = new uint[VISITMAP_MAX / 32];	// 訪れたマップ
+	private int					m_smallMedal;							// ちいさなメダル
 
 	public bool Empty
 	{
@@ -74,9 +88,15 @@ public class CDqSaveData : CppClass
 		get { return m_usedPresentCode; }
 	}
 
-	public CSaveBattleData BattleData
+	public CUiOption UiOption
 	{
-		get { return m_battleData; }
+		get { return m_uiOption; }
+	}
+
+	public CSaveBattleData BattleData
+	public CASINO_SAVE_DATA CasinoData
+	{
+		get { return m_casinoData; }
 	}
 
 	public CMonsterTeamData MonsterTeam
@@ -84,9 +104,40 @@ public class CDqSaveData : CppClass
 		get { return m_monsterTeam; }
 	}
 
+	public CSaveBattleData BattleData
+	{
+		get { return m_battleData; }
+	}
+
+	public CRenkinData RenkinData
+	{
+		get { return m_renkinData; }
+	}
+
+	public CFUSION_ITEM_SELL FusionShopData
+	{
+		get { return m_fusionShopData; }
+	}
+
+	public CUiOption UiOption
+	{
+		get { return m_uiOption; }
+	}
+
+	// 新しい冒険の始めの状態に戻す
+	public void Initialize()
+	{
+		new CDqSaveData().CopyTo(this);
+	}
+
 	public void SetShortFlag(int no, short value)
 	{
 		m_shortFlag[no] = value;
+	}
+
+	public short GetShortFlag(int no)
+	{
+		return m_shortFlag[no];
 	}
 
 	public void AddShortFlag(int no, int add)
@@ -94,18 +145,129 @@ public class CDqSaveData : CppClass
 		m_shortFlag[no] = (short)(m_shortFlag[no] + add);
 	}
 
-	public bool GetBitFlag(int no)
-	{
-		return (m_bitFlag[no >> 3] & (1 << (no & 7))) != 0;
-	}
-
 	public void SetBitFlag(int no, bool on)
 	{
+		SetBit(m_bitFlag, no, on);
+	}
+
+	public bool GetBitFlag(int no)
+	{
+		return GetBit(m_bitFlag, no);
+	}
+
+	public void SetMapFlagOnOff(int no, bool on)
+	{
+		SetBit(m_mapFlag.PartsOnOffFlag, no, on);
+	}
+
+	public bool GetMapFlagOnOff(int no)
+	{
+		return GetBit(m_mapFlag.PartsOnOffFlag, no);
+	}
+
+	public void VisitMap(int map_no, bool on)
+	{
+		SetBit(m_visitMap, map_no, on);
+	}
+
+	public bool GetVisitMap(int map_no)
+	{
+		return GetBit(m_visitMap, map_no);
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
+	}
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	static void SetBit(uint[] bits, int no, bool on)
+	{
 		if (on) {
-			m_bitFlag[no >> 3] |= (byte)(1 << (no & 7));
+			bits[no >> 5] |= 1u << (no & 31);
 		} else {
-			m_bitFlag[no >> 3] &= (byte)~(1 << (no & 7));
+			bits[no >> 5] &= ~(1u << (no & 31));
 		}
+	}
+
+	// on/off flags of the NPCs and map parts
+	public bool GetMapFlagOnOff(int no)
+	{
+		return (m_mapFlag.PartsOnOffFlag[no >> 5] & (1u << (no & 31))) != 0;
+	}
+
+	public void SetMapFlagOnOff(int no, bool on)
+	{
+		if (on) {
+			m_mapFlag.PartsOnOffFlag[no >> 5] |= 1u << (no & 31);
+		} else {
+			m_mapFlag.PartsOnOffFlag[no >> 5] &= ~(1u << (no & 31));
+		}
+	}
+
+	// marks a map visited (or not)
+	public void VisitMap(int map_no, bool flag)
+	{
+		m_visitMap.Remove(map_no);
+		if (flag) m_visitMap.Add(map_no);
+	}
+
+	public bool GetVisitMap(int map_no)
+	{
+		return m_visitMap.Contains(map_no);
+	}
+
+	//-------------------------------------------------
+	// 錬金・カジノ・合成屋・小さなメダル
+	private CRenkinData			m_renkinData = new CRenkinData();
+	private CASINO_SAVE_DATA	m_casinoData = new CASINO_SAVE_DATA();
+	private CFUSION_ITEM_SELL	m_fusionShopData = new CFUSION_ITEM_SELL();
+	private int					m_smallMedal;
+
+	public CRenkinData RenkinData			{ get { return m_renkinData; } }
+	public CASINO_SAVE_DATA CasinoData		{ get { return m_casinoData; } }
+	public CFUSION_ITEM_SELL FusionShopData	{ get { return m_fusionShopData; } }
+
+	public int GetSmallMedal()
+	{
+		return m_smallMedal;
+	}
+
+	public void AddSmallMedal(int add)
+	{
+		m_smallMedal += add;
+	}
+
+	// a new game's record: everything empty
+	public void Initialize()
+	{
+		m_empty = false;
+		m_fileAttr = 0;
+		m_playTimeSec = 0;
+		m_envTime = 0f;
+		m_saveMapNo = 0;
+		m_userData = new CUserData();
+		m_scenario = new CScenario();
+		m_suspendData = new CSuspendData();
+		m_shortFlag = new short[SHORTFLAG_MAX];
+		m_bitFlag = new byte[BITFLAG_MAX / 8];
+		m_battleData = new CSaveBattleData();
+		m_visitMap.Clear();
+		m_usedPresentCode = new CUsedPresentCode();
+		m_mapFlag = new MAP_FLAG_INFO();
+		m_uiOption = new CUiOption();
+		m_monsterTeam = new CMonsterTeamData();
+		m_renkinData = new CRenkinData();
+		m_casinoData = new CASINO_SAVE_DATA();
+		m_fusionShopData = new CFUSION_ITEM_SELL();
+		m_smallMedal = 0;
+	static bool GetBit(uint[] bits, int no)
+	{
+		return (bits[no >> 5] & (1u << (no & 31))) != 0;
 	}
 
 	public void CopyTo(CDqSaveData other)
