@@ -11,6 +11,13 @@ public class CMenuEventDriven
 		is_drive = true;
 	}
 
+	// 番号でイベント起動を記録する（sw:falseで取り消す）
+	public void Drive(int id, bool sw)
+	{
+		drive_id = (menu_drive_id.eMENU_EV_ID)id;
+		is_drive = sw;
+	}
+
 	public bool IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID id)
 	{
 		return is_drive && drive_id == id;

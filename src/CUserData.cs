@@ -356,6 +356,42 @@ public class CUserData : CppClass
 		PartyItemData.DeleteItem(who, (short)item_no, (short)num);
 	}
 
+	// ふくろの整理：種類順(HUKURO_SEIRI_CATEGORY)か名前順(HUKURO_SEIRI_NAME)に並べ、空きを後ろに詰める。並んだ種類の数を返す
+	public int SeiriHukuro(int type)
+	{
+		USER_ITEM_DATA[] hukuro = PartyItemData.GetItemAdrHukuro();
+		List<USER_ITEM_DATA> list = new List<USER_ITEM_DATA>();
+		foreach (USER_ITEM_DATA d in hukuro) {
+			if (d.item_no > 0 && d.num > 0) {
+				USER_ITEM_DATA c = new USER_ITEM_DATA();
+				c.item_no = d.item_no;
+				c.num = d.num;
+				list.Add(c);
+			}
+		}
+		Comparison<USER_ITEM_DATA> cmp;
+		if (type == (int)HUKURO_SEIRI.HUKURO_SEIRI_NAME) {
+			cmp = (a, b) => {
+				string na = string.Empty, nb = string.Empty;
+				itemdata.GetItemNameString(a.item_no, ref na, 0);
+				itemdata.GetItemNameString(b.item_no, ref nb, 0);
+				int r = string.CompareOrdinal(na, nb);
+				return (r != 0) ? r : a.item_no - b.item_no;
+			};
+		} else {
+			cmp = (a, b) => {
+				int r = itemdata.GetItemType(a.item_no) - itemdata.GetItemType(b.item_no);
+				return (r != 0) ? r : a.item_no - b.item_no;
+			};
+		}
+		list.Sort(cmp);
+		for (int i = 0; i < hukuro.Length; i++) {
+			hukuro[i].item_no = (i < list.Count) ? list[i].item_no : (short)0;
+			hukuro[i].num = (i < list.Count) ? list[i].num : (short)0;
+		}
+		return list.Count;
+	}
+
 	// how many of an item the party has, members and bag
 	public int IsHaveItem(int item_no)
 	{

@@ -61,4 +61,54 @@ public static class MsgUtility
 	{
 		return GetBattleTacticsString(BattleUtility.ConvertTacticsType(tactics));
 	}
+
+	// 状態異常の名前 (common messages, in the order of the status list)
+	private const int MSG_ID_STATUS_HEAD = 60280;
+	public static string GetDeadString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 0, true); }
+	public static string GetPoisonString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 1, true); }
+	public static string GetPoisonHighString()	{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 2, true); }
+	public static string GetParalysisString()	{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 3, true); }
+	public static string GetSleepString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 4, true); }
+	public static string GetConfuseString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 5, true); }
+	public static string GetManusaString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 6, true); }
+	public static string GetMahotonString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 7, true); }
+	public static string GetCurseEquipString()	{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 8, true); }
+
+	// まだ分からない項目
+	public static string GetInvalidListItemString()
+	{
+		return "\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F";
+	}
+
+	// ふくろ整理の選択ボタン：種類順・名前順・やめる (中国語は種類順・やめる)
+	public static readonly int[] PartyBagSortButtonMsgIDTBL = new int[] { 60406, 60407, 60402 };
+	public static readonly int[] PartyBagSortButtonMsgIDChinaTBL = new int[] { 60406, 60402 };
+
+	// スキルの名前 (SKILL_INDEX_ID順)、略称
+	private const int MSG_ID_SKILL_KIND_HEAD = 61060;
+	private const int MSG_ID_SKILL_KIND_EASY_HEAD = 61070;
+
+	public static string GetSkillKindName(int partyOrder, int skillIndex)
+	{
+		return MessageManager.GetCommonMsgBody(MSG_ID_SKILL_KIND_HEAD + (int)SkillUtility.GetSkillIndexID(partyOrder, skillIndex), true);
+	}
+
+	public static string GetEasySkillKindName(int partyOrder, int skillIndex)
+	{
+		return MessageManager.GetCommonMsgBody(MSG_ID_SKILL_KIND_EASY_HEAD + (int)SkillUtility.GetSkillIndexID(partyOrder, skillIndex), true);
+	}
+
+	// スキル line の level 番目に覚える特技の名前 (isReplace: まだ伏せる)
+	public static string GetSkillTypeNameForDivideUpList(int unitCharaID, int line, int level, bool isReplace)
+	{
+		if (isReplace) {
+			return GetInvalidListItemString();
+		}
+		LEARN_SKILL_INFO[] list = new LEARN_SKILL_INFO[128];
+		int num = player_grow.GetLearningSkill(unitCharaID, player_grow.get_personal_skill_id(unitCharaID, line), int.MaxValue, 0, list, 3);
+		if (level < 1 || num < level || list[level - 1].action_id <= 0) {
+			return MarkNone;
+		}
+		return GetActionName((ACTION_LIST_E)list[level - 1].action_id);
+	}
 }

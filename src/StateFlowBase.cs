@@ -17,6 +17,13 @@ public class StateFlowBase : MonoBehaviour, IControlTouchObject {
 	// Quitを呼んだかどうか
 	private bool isCallQuit;
 
+	// フローを動かすか (the component's enabled: Update runs only while it is on)
+	public bool enableState
+	{
+		get { return this.enabled; }
+		set { this.enabled = value; }
+	}
+
 	void Update()
 	{
 		if (this.updateStatus) {
