@@ -45,6 +45,9 @@ public class CUserData : CppClass
 	public int						Money;
 	public int						BankMoney;
 	public short[]					sell_count = new short[ITEM_KIND_MAX];
+	public CPersistItem				PersistItem = new CPersistItem();	// 効果の続くアイテム
+	public string					ShipBlock;							// 船を置いたブロック
+	public UnityEngine.Vector3		ShipPosition;						// 船の位置
 
 	public CUserData()
 	{
@@ -346,6 +349,18 @@ public class CUserData : CppClass
 		return got;
 	}
 
+	// who takes a found item: on mode 1 the first member with room in his list, else (or with no
+	// room) the bag (CPartyItemData.HUKURO_WHO)
+	public int CheckItemBagSpace(int item_no, int mode)
+	{
+		if (mode == 1) {
+			for (int i = 0; i < CPartyItemData.CHARA_MAX; i++) {
+				if (PartyItemData.CountNumChara(i) < CPartyItemData.ITEM_MAX) return i;
+			}
+		}
+		return CPartyItemData.HUKURO_WHO;
+	}
+
 	public void DeleteItem(int item_no, int num)
 	{
 		PartyItemData.DeleteItem(CPartyItemData.HUKURO_WHO, (short)item_no, (short)num);
@@ -390,6 +405,11 @@ public class CUserData : CppClass
 			hukuro[i].num = (i < list.Count) ? list[i].num : (short)0;
 		}
 		return list.Count;
+	}
+
+	public int CountNumItemNo(int unit_id, int item_no)
+	{
+		return PartyItemData.CountNumItemNo(unit_id, item_no);
 	}
 
 	// how many of an item the party has, members and bag
