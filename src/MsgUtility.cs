@@ -92,6 +92,8 @@ public static class MsgUtility
 			return MessageManager.GetCommonMsgBody(60203, true);
 		}
 		return string.Empty;
+	}
+
 	// 状態異常の名前 (common messages, in the order of the status list)
 	private const int MSG_ID_STATUS_HEAD = 60280;
 	public static string GetDeadString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 0, true); }
