@@ -104,12 +104,6 @@ public static class MsgUtility
 	public static string GetMahotonString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 7, true); }
 	public static string GetCurseEquipString()	{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 8, true); }
 
-	// まだ分からない項目
-	public static string GetInvalidListItemString()
-	{
-		return "\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F";
-	}
-
 	// ふくろ整理の選択ボタン：種類順・名前順・やめる (中国語は種類順・やめる)
 	public static readonly int[] PartyBagSortButtonMsgIDTBL = new int[] { 60406, 60407, 60402 };
 	public static readonly int[] PartyBagSortButtonMsgIDChinaTBL = new int[] { 60406, 60402 };
