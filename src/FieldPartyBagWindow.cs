@@ -63,7 +63,7 @@ public class FieldPartyBagWindow : CharacterTabWindowBase
     }
 
 
-    public void ShowBag(bool show)
+    public void ShowBag(bool show = true)
     {
         if (show)
         {
