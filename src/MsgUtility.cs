@@ -51,6 +51,19 @@ public static class MsgUtility
 	public const string MarkRArrow = "\u2192";
 	public const string MarkNone = "\uFF0D";
 
+	// 無効な項目 (a list row that is not known yet: an unknown recipe, an undefeated monster)
+	public static string GetInvalidListItemString()
+	{
+		return "\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F";
+	}
+
+	// ふくろが空 : the empty-bag message of a bag tab, after the equipment ones (61693..61697);
+	// -1 (no party member) gives the plain one
+	public static int GetMsgIDPartyBagIsEmpty(int tabIndex)
+	{
+		return (tabIndex < 0) ? 61698 : 61699 + tabIndex;
+	}
+
 	// 作戦名 (the names follow the tactics menu's title message 61020)
 	public static string GetBattleTacticsString(PLAYER_AI_TYPE aiType)
 	{
@@ -62,6 +75,23 @@ public static class MsgUtility
 		return GetBattleTacticsString(BattleUtility.ConvertTacticsType(tactics));
 	}
 
+	// 作戦の説明 (the descriptions follow the names, in the same order)
+	public static string GetBattleTacticsDescpriton(PLAYER_AI_TYPE aiType)
+	{
+		return MessageManager.GetCommonMsgBody(61021 + (int)PLAYER_AI_TYPE.NULL + 1 + (int)aiType, true);
+	}
+
+	// とくぎが使えない理由：MP不足か装備 (empty when the member can use it)
+	public static string GetCantUseAbilityReasonString(int order, ACTION_LIST_E action_id)
+	{
+		int unit_id = dq_main.SaveData.UserData.GetPartyOrder(order);
+		if (!MagicSpellUtility.CheckUseActionMP(unit_id, (int)action_id)) {
+			return MessageManager.GetCommonMsgBody(60202, true);
+		}
+		if (!AbilityUtility.CheckUseActionEquip(unit_id, action_id)) {
+			return MessageManager.GetCommonMsgBody(60203, true);
+		}
+		return string.Empty;
 	// 状態異常の名前 (common messages, in the order of the status list)
 	private const int MSG_ID_STATUS_HEAD = 60280;
 	public static string GetDeadString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 0, true); }

@@ -15,12 +15,16 @@ public class UIRadioButton : MonoBehaviour
 	public TweenColor					targetTweenColor;
 	public SystemSeCall.SystemSeId		HoldSeTrueFromFalse = SystemSeCall.SystemSeId.DUMMY;
 	public bool							controlIsEnabled = true;
+	public SystemSeCall.SystemSeId		SeTwiceTap = SystemSeCall.SystemSeId.DUMMY;	// played when the row is decided
 	public int							Data;
 
 	[SerializeField]
 	private bool						mValue;
 	private OnPressTrueDelegate			onPressTrue;
 	private ValueChangedDelegate		valueChanged;
+	private bool						seTwiceTapEnable;	// a tap on the on button plays ok (true) or ng (false)
+	private SystemSeCall.SystemSeId		seTwiceTapOk = SystemSeCall.SystemSeId.DUMMY;
+	private SystemSeCall.SystemSeId		seTwiceTapNg = SystemSeCall.SystemSeId.DUMMY;
 
 	public bool Value {
 		get { return mValue; }
@@ -64,6 +68,11 @@ public class UIRadioButton : MonoBehaviour
 				SystemSeCall.Play(HoldSeTrueFromFalse);
 			}
 			Value = true;
+		} else {
+			SystemSeCall.SystemSeId se = seTwiceTapEnable ? seTwiceTapOk : seTwiceTapNg;
+			if (se != SystemSeCall.SystemSeId.DUMMY) {
+				SystemSeCall.Play(se);
+			}
 		}
 		if (onPressTrue != null) {
 			onPressTrue(this);
@@ -90,9 +99,23 @@ public class UIRadioButton : MonoBehaviour
 		}
 	}
 
+	// 二度タップの音：使えるならok、使えないならng
+	public void SetSeTwiceTap(bool useable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
+	{
+		SeTwiceTap = useable ? okSe : ngSe;
+	}
+
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
 	{
 		valueChanged += method;
+	}
+
+	// the sound of a second tap on the on button: okSe when enable, else ngSe
+	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
+	{
+		seTwiceTapEnable = enable;
+		seTwiceTapOk = okSe;
+		seTwiceTapNg = ngSe;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
