@@ -1,4 +1,5 @@
-// Tests of the casino part: the slot machine's pattern textures (SlotMesh, as SlotController sets the bet ratio's look).
+// Tests of the casino part: starting, running and ending a casino game (casino.InitCasinoGame, CasinoGameLoop),
+// the slot machine's pattern textures (SlotMesh, as SlotController sets the bet ratio's look).
 using System;
 using UnityEngine;
 using Xunit;
@@ -88,6 +89,57 @@ public class CasinoTests
 		mesh.SetPattern(3);
 		Assert.Same(patterns[1], body.GetTexture("_MainTex"));
 		Assert.Same(patterns[1], drum1.GetTexture("_MainTex"));
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void CasinoGame_StartsRunsUntilClosedThenFadesOutAndEnds()
+	{
+		EngineHost.Reset();
+		App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+		casino.ExitCasinoGame();
+		mglib.mgInit(SCR.SCR_512_448);			// as mloop starts the drawing
+		mloop.GetMainScene().InitScene();
+		CasinoGameInfo info = new CasinoGameInfo();
+		info.m_slot_type = 2;
+
+		Assert.True(casino.InitCasinoGame(casino.CSL.SLOT, info));
+		Assert.True(casino.IsRunCasinoGame());
+		Assert.Same(info, casino.cinfo);
+		Assert.Equal(casino.CSL.SLOT, casino.CasinoGameLoop());
+		Assert.Equal(casino.CSL.SLOT, casino.CasinoGameLoop());
+
+		// the game asks to close: a fade-out, and the game ends when it is over
+		casino.Close = true;
+		casino.CSL csl = casino.CSL.SLOT;
+		int frames = 0;
+		while (csl != casino.CSL.NONE && frames < 200) {
+			csl = casino.CasinoGameLoop();
+			frames++;
+		}
+		Assert.Equal(casino.CSL.NONE, csl);
+		Assert.True(frames > 2);
+		Assert.False(casino.IsRunCasinoGame());
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void CasinoGame_NoGameLoopsToNoneAndExitIsAlwaysFalse()
+	{
+		EngineHost.Reset();
+		App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+		casino.ExitCasinoGame();
+		Assert.False(casino.IsRunCasinoGame());
+		Assert.Equal(casino.CSL.NONE, casino.CasinoGameLoop());
+		Assert.False(casino.ExitCasinoGame());
+
+		// a game ended directly (as the slot machine does) is over at once; Close is cleared by the next start
+		casino.Close = true;
+		casino.InitCasinoGame(casino.CSL.BINGO, new CasinoGameInfo());
+		Assert.False(casino.Close);
+		Assert.False(casino.ExitCasinoGame());
+		Assert.Equal(casino.CSL.NONE, casino.CasinoGame);
+		Assert.Equal(casino.CSL.NONE, casino.CasinoGameLoop());
 		EngineHost.Reset();
 	}
 }
