@@ -46,7 +46,7 @@ public static class ItemUtility
         return ret;
     }
 
-    public static int HUKURO_SHIBORIKOMI_EXE(PARTYBAG_USER_ITEM_DATA[] dst, ITEMTYPE[] targetType)
+    public static int HUKURO_SHIBORIKOMI_EXE(PARTYBAG_USER_ITEM_DATA[] dst, ITEMTYPE[] targetType = null)
     {
         int num = 0;
         CUserData userData = dq_main.SaveData.UserData;

@@ -22,9 +22,6 @@ public class UIRadioButton : MonoBehaviour
 	private bool						mValue;
 	private OnPressTrueDelegate			onPressTrue;
 	private ValueChangedDelegate		valueChanged;
-	private bool						seTwiceTapEnable;	// a tap on the on button plays ok (true) or ng (false)
-	private SystemSeCall.SystemSeId		seTwiceTapOk = SystemSeCall.SystemSeId.DUMMY;
-	private SystemSeCall.SystemSeId		seTwiceTapNg = SystemSeCall.SystemSeId.DUMMY;
 
 	public bool Value {
 		get { return mValue; }
@@ -68,11 +65,6 @@ public class UIRadioButton : MonoBehaviour
 				SystemSeCall.Play(HoldSeTrueFromFalse);
 			}
 			Value = true;
-		} else {
-			SystemSeCall.SystemSeId se = seTwiceTapEnable ? seTwiceTapOk : seTwiceTapNg;
-			if (se != SystemSeCall.SystemSeId.DUMMY) {
-				SystemSeCall.Play(se);
-			}
 		}
 		if (onPressTrue != null) {
 			onPressTrue(this);
@@ -99,12 +91,6 @@ public class UIRadioButton : MonoBehaviour
 		}
 	}
 
-	// 二度タップの音：使えるならok、使えないならng
-	public void SetSeTwiceTap(bool useable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
-	{
-		SeTwiceTap = useable ? okSe : ngSe;
-	}
-
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
 	{
 		valueChanged += method;
@@ -113,9 +99,7 @@ public class UIRadioButton : MonoBehaviour
 	// the sound of a second tap on the on button: okSe when enable, else ngSe
 	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
 	{
-		seTwiceTapEnable = enable;
-		seTwiceTapOk = okSe;
-		seTwiceTapNg = ngSe;
+		SeTwiceTap = enable ? okSe : ngSe;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
