@@ -126,4 +126,58 @@ public class FieldMapTests
 		Assert.Equal(new Vector3(1f, 2f, 3f), dst.GetPosition());
 		Assert.Equal(new Vector3(0f, 90f, 0f), dst.GetRotation());
 	}
+
+	[Fact]
+	public void GetLoadMapInfo_PointsAtTheMapsFolderFromTheMapTable()
+	{
+		int no = dq_mapinfo.SearchMapNo("f01");
+		Assert.True(no >= 0);
+		SCN_LOADMAP_INFO2 info;
+		Assert.True(dq_mapjump.GetLoadMapInfo(out info, no));
+		Assert.Equal("map/f01/", info.file_info.path);
+		Assert.Equal("f01", info.file_info.fname);
+		Assert.Equal("f01", info.map_name);
+		Assert.True(info.file_info.load_flag);
+		Assert.False(info.file_info.load_pak);
+		Assert.Equal(320, info.place_parts_num);
+		Assert.True(dq_mapinfo.IsCheckField(no));
+		Assert.Equal(1, dq_mapinfo.CheckRulaMap(dq_mapinfo.SearchMapNo("e01")));
+		// a number past the table: no map to load
+		Assert.False(dq_mapjump.GetLoadMapInfo(out info, 999));
+		Assert.Null(info);
+	}
+
+	[Fact]
+	public void WalkDistance_EachBlockOfStepsCountsDownRepelAndHolyWaterAndFlagsTheirEnd()
+	{
+		CPersistItem items = dq_main.SaveData.UserData.PersistItem;
+		items.Initialize();
+		MAIN_CTRL_INFO ctrl = dq_ctrl.main_ctrl_info;
+		ctrl.resetWalkDistance();
+		items.Toherosu = 2;
+		items.Seisui = 1;
+		int chng;
+		// under one block (56) nothing counts down
+		Assert.Equal(50f, ctrl.addWalkDistance(50f, out chng, true));
+		Assert.Equal(0, chng);
+		Assert.Equal(2, items.Toherosu);
+		// crossing the block: holy water runs out (bit 3), repel goes on
+		ctrl.addWalkDistance(10f, out chng, true);
+		Assert.Equal(1 << 3, chng);
+		Assert.Equal(1, items.Toherosu);
+		Assert.Equal(0, items.Seisui);
+		// two blocks at once: repel runs out (bit 0)
+		Assert.Equal(172f, ctrl.addWalkDistance(112f, out chng, true));
+		Assert.Equal(1 << 0, chng);
+		Assert.Equal(0, items.Toherosu);
+		// without encounters the counters stay
+		items.Shinobi = 3;
+		ctrl.addWalkDistance(200f, out chng, false);
+		Assert.Equal(0, chng);
+		Assert.Equal(3, items.Shinobi);
+		// walking back never goes below zero
+		Assert.Equal(0f, ctrl.addWalkDistance(-1000f, out chng, true));
+		ctrl.resetWalkDistance();
+		items.Initialize();
+	}
 }
