@@ -371,6 +371,32 @@ public class CUserData : CppClass
 		PartyItemData.DeleteItem(who, (short)item_no, (short)num);
 	}
 
+	// tidies the bag: the items to the front, by category (item number order) or by name
+	// (HUKURO_SEIRI); returns how many kinds it holds
+	public int SeiriHukuro(int type)
+	{
+		USER_ITEM_DATA[] bag = PartyItemData.GetItemAdrHukuro();
+		List<USER_ITEM_DATA> list = new List<USER_ITEM_DATA>();
+		foreach (USER_ITEM_DATA d in bag) {
+			if (d.item_no > 0) list.Add(d);
+		}
+		if (type == (int)HUKURO_SEIRI.HUKURO_SEIRI_NAME) {
+			list.Sort((a, b) => {
+				string na = null, nb = null;
+				itemdata.GetItemNameString(a.item_no, ref na, 0);
+				itemdata.GetItemNameString(b.item_no, ref nb, 0);
+				int c = string.CompareOrdinal(na, nb);
+				return c != 0 ? c : a.item_no.CompareTo(b.item_no);
+			});
+		} else {
+			list.Sort((a, b) => a.item_no.CompareTo(b.item_no));
+		}
+		for (int i = 0; i < bag.Length; i++) {
+			bag[i] = i < list.Count ? list[i] : new USER_ITEM_DATA();
+		}
+		return list.Count;
+	}
+
 	public int CountNumItemNo(int unit_id, int item_no)
 	{
 		return PartyItemData.CountNumItemNo(unit_id, item_no);
