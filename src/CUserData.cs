@@ -48,6 +48,7 @@ public class CUserData : CppClass
 	public CPersistItem				PersistItem = new CPersistItem();	// 効果の続くアイテム
 	public string					ShipBlock;							// 船を置いたブロック
 	public UnityEngine.Vector3		ShipPosition;						// 船の位置
+	public byte[]					got_item = new byte[ITEM_KIND_MAX];	// 一度でも手に入れたアイテム
 
 	public CUserData()
 	{
@@ -371,28 +372,38 @@ public class CUserData : CppClass
 		PartyItemData.DeleteItem(who, (short)item_no, (short)num);
 	}
 
-	// tidies the bag: the items to the front, by category (item number order) or by name
-	// (HUKURO_SEIRI); returns how many kinds it holds
+	// ふくろの整理：種類順(HUKURO_SEIRI_CATEGORY)か名前順(HUKURO_SEIRI_NAME)に並べ、空きを後ろに詰める。並んだ種類の数を返す
 	public int SeiriHukuro(int type)
 	{
-		USER_ITEM_DATA[] bag = PartyItemData.GetItemAdrHukuro();
+		USER_ITEM_DATA[] hukuro = PartyItemData.GetItemAdrHukuro();
 		List<USER_ITEM_DATA> list = new List<USER_ITEM_DATA>();
-		foreach (USER_ITEM_DATA d in bag) {
-			if (d.item_no > 0) list.Add(d);
+		foreach (USER_ITEM_DATA d in hukuro) {
+			if (d.item_no > 0 && d.num > 0) {
+				USER_ITEM_DATA c = new USER_ITEM_DATA();
+				c.item_no = d.item_no;
+				c.num = d.num;
+				list.Add(c);
+			}
 		}
+		Comparison<USER_ITEM_DATA> cmp;
 		if (type == (int)HUKURO_SEIRI.HUKURO_SEIRI_NAME) {
-			list.Sort((a, b) => {
-				string na = null, nb = null;
+			cmp = (a, b) => {
+				string na = string.Empty, nb = string.Empty;
 				itemdata.GetItemNameString(a.item_no, ref na, 0);
 				itemdata.GetItemNameString(b.item_no, ref nb, 0);
-				int c = string.CompareOrdinal(na, nb);
-				return c != 0 ? c : a.item_no.CompareTo(b.item_no);
-			});
+				int r = string.CompareOrdinal(na, nb);
+				return (r != 0) ? r : a.item_no - b.item_no;
+			};
 		} else {
-			list.Sort((a, b) => a.item_no.CompareTo(b.item_no));
+			cmp = (a, b) => {
+				int r = itemdata.GetItemType(a.item_no) - itemdata.GetItemType(b.item_no);
+				return (r != 0) ? r : a.item_no - b.item_no;
+			};
 		}
-		for (int i = 0; i < bag.Length; i++) {
-			bag[i] = i < list.Count ? list[i] : new USER_ITEM_DATA();
+		list.Sort(cmp);
+		for (int i = 0; i < hukuro.Length; i++) {
+			hukuro[i].item_no = (i < list.Count) ? list[i].item_no : (short)0;
+			hukuro[i].num = (i < list.Count) ? list[i].num : (short)0;
 		}
 		return list.Count;
 	}
@@ -408,6 +419,11 @@ public class CUserData : CppClass
 		int n = PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, item_no);
 		for (int i = 0; i < CHARA_MAX; i++) n += PartyItemData.CountNumItemNo(i, item_no);
 		return n;
+	}
+
+	public void SetBitGotItem(int item_no, int on)
+	{
+		got_item[item_no] = (byte)on;
 	}
 
 	public int CountNumChara(int cid)

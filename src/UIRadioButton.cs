@@ -15,6 +15,7 @@ public class UIRadioButton : MonoBehaviour
 	public TweenColor					targetTweenColor;
 	public SystemSeCall.SystemSeId		HoldSeTrueFromFalse = SystemSeCall.SystemSeId.DUMMY;
 	public bool							controlIsEnabled = true;
+	public SystemSeCall.SystemSeId		SeTwiceTap = SystemSeCall.SystemSeId.DUMMY;	// played when the row is decided
 	public int							Data;
 
 	[SerializeField]
@@ -102,6 +103,12 @@ public class UIRadioButton : MonoBehaviour
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
 	{
 		valueChanged += method;
+	}
+
+	// the sound of a second tap on the on button: okSe when enable, else ngSe
+	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
+	{
+		SeTwiceTap = enable ? okSe : ngSe;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
