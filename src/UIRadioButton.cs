@@ -22,7 +22,6 @@ public class UIRadioButton : MonoBehaviour
 	private bool						mValue;
 	private OnPressTrueDelegate			onPressTrue;
 	private ValueChangedDelegate		valueChanged;
-	private SystemSeCall.SystemSeId		seTwiceTap = SystemSeCall.SystemSeId.DUMMY;	// the sound of a tap on the button already on
 
 	public bool Value {
 		get { return mValue; }
@@ -66,8 +65,6 @@ public class UIRadioButton : MonoBehaviour
 				SystemSeCall.Play(HoldSeTrueFromFalse);
 			}
 			Value = true;
-		} else if (seTwiceTap != SystemSeCall.SystemSeId.DUMMY) {
-			SystemSeCall.Play(seTwiceTap);
 		}
 		if (onPressTrue != null) {
 			onPressTrue(this);
@@ -92,12 +89,6 @@ public class UIRadioButton : MonoBehaviour
 		if (target != null) {
 			target.color = c;
 		}
-	}
-
-	// the second tap decides: the OK sound when the item can be used, else the NG sound
-	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId ok_se, SystemSeCall.SystemSeId ng_se)
-	{
-		seTwiceTap = enable ? ok_se : ng_se;
 	}
 
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
