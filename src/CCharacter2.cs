@@ -19,8 +19,8 @@ public class CCharacter2 : CCharacter
 	protected bool			m_shadow = true;
 	protected float			m_sndNear;
 	protected float			m_sndFar;
-	protected int			m_sndVolMin;
-	protected int			m_sndVolMax;
+	protected float			m_sndVolMin;
+	protected float			m_sndVolMax;
 	protected bool			m_volumeControl;
 	protected float			m_height;
 	protected List<string>	m_texAnime = new List<string>();
@@ -154,7 +154,7 @@ public class CCharacter2 : CCharacter
 	public void SetSoundFarDist(float d)	{ m_sndFar = d; }
 	public void VolumeControl(bool flag)	{ m_volumeControl = flag; }
 
-	public void SetSoundDistVolMinMax(int min, int max)
+	public void SetSoundDistVolMinMax(float min, float max)
 	{
 		m_sndVolMin = min;
 		m_sndVolMax = max;

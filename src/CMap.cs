@@ -12,6 +12,7 @@ public class CMap : CppClass
 		public float	north;				// 北の向き
 		public bool		sky_flag;			// 空を描くか
 		public float	sky_height;			// 空の高さ
+		public int		sky_type;			// 空の種類
 
 		public void Initialize()
 		{
@@ -19,6 +20,7 @@ public class CMap : CppClass
 			north = 0f;
 			sky_flag = false;
 			sky_height = 0f;
+			sky_type = 0;
 		}
 
 		public void LoadMapInfo(BytePtr p, int size)

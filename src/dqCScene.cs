@@ -5698,7 +5698,7 @@ public class dqCScene : CScene {
 	// sceneに渡すnpcのid指定
 	// --------------------------------------------------------------//
 	public new int AssignChara(int id, CCharacter2 chara, string name = null) {
-		int		ret		= base.AssignChara(id, (CCharacter)chara, name);
+		int		ret		= base.AssignChara(id, chara, name);
 	
 		return ret;
 	}
