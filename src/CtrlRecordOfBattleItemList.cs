@@ -1,4 +1,3 @@
-using RecordOfBattleValueDefine;
 using System;
 using UnityEngine;
 

@@ -3,7 +3,6 @@
  * caller gets by polling UpdateCommand.
  */
 using UnityEngine;
-using Shop;
 
 /// <summary>
 /// トップメニュー

@@ -1,5 +1,4 @@
 using System.Collections;
-using gcc;
 using UnityEngine;
 
 public class FieldGUIMenu : StateMenu

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dq;
 //Rula
 [ExecuteInEditMode]
 public class FieldMagcLuraWindow : ListWindowBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dq;
 
 [ExecuteInEditMode]
 public class FieldToolCharaSelectWindow : ListWindowBase, IUICommonSpecification03, IPartyPlayerWithBagTargetSelector

@@ -1,5 +1,3 @@
-using fenvavo;
-using MessageWindowConst;
 using UnityEngine;
 
 [ExecuteInEditMode]

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 
-using menuCommonActionAndStatePacketInfo;
-using menuCommonPacketUtility;
-using Command;
 
 public static class TalkMsgManager{
 

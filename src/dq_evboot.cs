@@ -1,4 +1,3 @@
-using MathEx;
 using UnityEngine;
 
 static public class dq_evboot

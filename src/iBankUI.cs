@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using nameMessage;
-using nameNGUI;
 
 // ========================================================
 /* 銀行UI */

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UI;
-using SPSocket;
 
 public class iCoinColculatorWindow : ShopDelayWindow
 {

@@ -1,4 +1,3 @@
-using MenuBase;
 
 public class SHOPLIST_UPDATEINFO
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using mgFunc;
-using CppLibrary;
 
 [System.Serializable]
 public class mgCTexture : CppClass

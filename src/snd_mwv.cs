@@ -1,4 +1,3 @@
-using mgStdLib;
 using UnityEngine;
 
 public static class snd_mwv
