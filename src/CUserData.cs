@@ -45,6 +45,9 @@ public class CUserData : CppClass
 	public int						Money;
 	public int						BankMoney;
 	public short[]					sell_count = new short[ITEM_KIND_MAX];
+	public CPersistItem				PersistItem = new CPersistItem();	// 効果の続くアイテム
+	public string					ShipBlock;							// 船を置いたブロック
+	public UnityEngine.Vector3		ShipPosition;						// 船の位置
 	public byte[]					got_item = new byte[ITEM_KIND_MAX];	// 一度でも手に入れたアイテム
 
 	public CUserData()
@@ -347,6 +350,18 @@ public class CUserData : CppClass
 		return got;
 	}
 
+	// who takes a found item: on mode 1 the first member with room in his list, else (or with no
+	// room) the bag (CPartyItemData.HUKURO_WHO)
+	public int CheckItemBagSpace(int item_no, int mode)
+	{
+		if (mode == 1) {
+			for (int i = 0; i < CPartyItemData.CHARA_MAX; i++) {
+				if (PartyItemData.CountNumChara(i) < CPartyItemData.ITEM_MAX) return i;
+			}
+		}
+		return CPartyItemData.HUKURO_WHO;
+	}
+
 	public void DeleteItem(int item_no, int num)
 	{
 		PartyItemData.DeleteItem(CPartyItemData.HUKURO_WHO, (short)item_no, (short)num);
@@ -357,18 +372,17 @@ public class CUserData : CppClass
 		PartyItemData.DeleteItem(who, (short)item_no, (short)num);
 	}
 
+	public int CountNumItemNo(int unit_id, int item_no)
+	{
+		return PartyItemData.CountNumItemNo(unit_id, item_no);
+	}
+
 	// how many of an item the party has, members and bag
 	public int IsHaveItem(int item_no)
 	{
 		int n = PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, item_no);
 		for (int i = 0; i < CHARA_MAX; i++) n += PartyItemData.CountNumItemNo(i, item_no);
 		return n;
-	}
-
-	// unit_id のキャラ（CHARA_MAX はふくろ）が持っている item_no の数
-	public int CountNumItemNo(int unit_id, int item_no)
-	{
-		return PartyItemData.CountNumItemNo(unit_id, item_no);
 	}
 
 	// ふくろを整理する（空きは後ろへ）：種類順は道具番号、名前順は道具の名前
