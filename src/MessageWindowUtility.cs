@@ -9,7 +9,7 @@ using System.Linq;
 /// 複数の関数や状態を管理しているユーティリティクラス。
 /// 旧 CMessage へアクセスもでき、旧システムとの互換性もある。
 /// </description>
-public static class MessageWindowUtility
+public static partial class MessageWindowUtility
 {
     public enum InputResult
     {
