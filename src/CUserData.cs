@@ -421,30 +421,6 @@ public class CUserData : CppClass
 		return n;
 	}
 
-	// ふくろを整理する（空きは後ろへ）：種類順は道具番号、名前順は道具の名前
-	public int SeiriHukuro(int type)
-	{
-		List<USER_ITEM_DATA> list = new List<USER_ITEM_DATA>();
-		foreach (USER_ITEM_DATA d in PartyItemData.GetItemAdrHukuro()) {
-			if (d.item_no > 0) list.Add(d);
-		}
-		if (type == (int)HUKURO_SEIRI.HUKURO_SEIRI_NAME) {
-			list.Sort((a, b) => string.CompareOrdinal(lang_func.GetSystemWordItem(a.item_no), lang_func.GetSystemWordItem(b.item_no)));
-		} else {
-			list.Sort((a, b) => a.item_no.CompareTo(b.item_no));
-		}
-		USER_ITEM_DATA[] hukuro = PartyItemData.GetItemAdrHukuro();
-		for (int i = 0; i < hukuro.Length; i++) {
-			USER_ITEM_DATA d = new USER_ITEM_DATA();
-			if (i < list.Count) {
-				d.item_no = list[i].item_no;
-				d.num = list[i].num;
-			}
-			hukuro[i] = d;
-		}
-		return list.Count;
-	}
-
 	public void SetBitGotItem(int item_no, int on)
 	{
 		got_item[item_no] = (byte)on;
