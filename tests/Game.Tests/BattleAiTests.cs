@@ -77,46 +77,44 @@ public class BattleAiTests
 
 	const string playerai_data_file = "bin/playerai02.bin";	// playerai_data.AI_FILE_NAME
 
-	// The shipped btl_action_def_18.bin, read as CMonsterAI.Load reads it: each table at its header offset,
-	// actions indexed by ACTION_LIST_E.
+	// The monsters' AI loads btl_action_def_18.bin (CMonsterAI.Load): each table at its header offset, actions
+	// indexed by ACTION_LIST_E, effects and statuses found by id.
 	[Fact]
-	public void ActionDefFile_TablesAtHeaderOffsets()
+	public void MonsterAI_LoadsActionDefinitions()
 	{
-		BytePtr buff = new BytePtr();
-		int size;
-		Assert.True(file.LoadFileLocal("btl_action_def_18.bin", ref buff, out size));
-		int pos = buff.pos;
-		var header = new ACTION_DATA_HEADER();
-		header.Load(ref buff);
-		Assert.True(header.action_num > (int)ACTION_LIST_E.YAKUSOU);
-		Assert.Equal(1, header.table_num);
+		var ai = new CMonsterAI();
+		ai.Load(new BytePtr(), null);
 
-		buff.pos = pos + header.action_offset + (int)ACTION_LIST_E.ATTACK * 37;
-		var attack = new ACTION_DATA();
-		attack.Load(ref buff);
+		Assert.Equal(96, ai.getActionDataCount());
+		ACTION_DATA attack = ai.getActionDataPtr(ACTION_LIST_E.ATTACK);
 		Assert.Equal(ACTION_EFFECT_E.DAMAGE, attack.effectType);
 		Assert.Equal(TARGET_DIR.ENEMY, attack.direction);
 		Assert.Equal(TARGET_RANGE.ONE, attack.range);
-		Assert.Equal(dq_monster_ai_priority_normal, attack.priority);
-		var next = new ACTION_DATA();
-		next.Load(ref buff);	// ATTACK_2 follows: all zero
-		Assert.Equal(ACTION_EFFECT_E.NULL, next.effectType);
-
-		buff.pos = pos + header.action_offset + (int)ACTION_LIST_E.YAKUSOU * 37;
-		var herb = new ACTION_DATA();
-		herb.Load(ref buff);
+		Assert.Equal(dq_monster_ai.ACTION_PRIORITY_NORMAL, attack.priority);
+		ACTION_DATA herb = ai.getActionDataPtr(ACTION_LIST_E.YAKUSOU);
 		Assert.Equal(ACTION_LIST_E_TYPE_NUM.ITEM, herb.actionType);
 		Assert.Equal(ACTION_EFFECT_E.KAIFUKU, herb.effectType);
 		Assert.Equal((short)30, herb.general_parameter[0]);
+		Assert.True(ai.getActionDataPtr(ACTION_LIST_E.GUARD).priority > dq_monster_ai.ACTION_PRIORITY_NORMAL);
 
-		buff.pos = pos + header.status_offset;
-		var sleep = new ACTION_STATUS();
-		sleep.Load(ref buff);
-		Assert.Equal(ACTION_STATUS_E.SLEEP, sleep.action_status_id);
+		ACTION_STATUS sleep = ai.getActionStatusDataPtr(ACTION_STATUS_E.SLEEP);
 		Assert.Equal(ACTION_SUBSTATUSTYPE_E.SKIPTURN, sleep.action_substatustype_id);
 		Assert.Equal(RECOVER_PATTERN.A, sleep.recover_pattern_id);
-		Assert.Equal(pos + header.substatus_offset, buff.pos);
+		Assert.Equal(3, sleep.turn_count_max);
+		Assert.Equal(ACTION_SUBSTATUSTYPE_E.SKIPTURN, ai.getActionSubStatusDataPtr(ACTION_SUBSTATUS_E.UTTORI).action_substatustype_id);
 	}
 
-	const ushort dq_monster_ai_priority_normal = 50;	// dq_monster_ai.ACTION_PRIORITY_NORMAL
+	// Out-of-range and unknown ids: an action id out of 0..700 reads the NULL entry, a damage kind past the
+	// table the NONE entry, a status that no record has null.
+	[Fact]
+	public void MonsterAI_LookupsOutOfRange()
+	{
+		var ai = new CMonsterAI();
+		ai.Load(new BytePtr(), null);
+		Assert.Same(ai.getActionDataPtr(ACTION_LIST_E.NULL), ai.getActionDataPtr(ACTION_LIST_E.NONE));
+		Assert.Same(ai.getActionDataPtr(ACTION_LIST_E.NULL), ai.getActionDataPtr((ACTION_LIST_E)701));
+		Assert.Same(ai.getDamageDataPtr(ACTION_DAMAGE_E.NONE), ai.getDamageDataPtr((ACTION_DAMAGE_E)5));
+		Assert.Equal(12, ai.getDamageDataPtr(ACTION_DAMAGE_E.MERA).monster_max);
+		Assert.Null(ai.getActionStatusDataPtr(ACTION_STATUS_E.POISON));
+	}
 }
