@@ -117,4 +117,33 @@ public class BattleAiTests
 		Assert.Equal(12, ai.getDamageDataPtr(ACTION_DAMAGE_E.MERA).monster_max);
 		Assert.Null(ai.getActionStatusDataPtr(ACTION_STATUS_E.POISON));
 	}
+
+	// Attack-target markers (AttackHistory on a monster): Init hides the four party members' icons; a marker
+	// asked for a monster that is not alive in the battle stays hidden and its flags are cleared.
+	[Fact]
+	public void AttackHistory_MarkersHiddenWithoutLivingTarget()
+	{
+		UnityEngine.EngineHost.Reset();
+		var go = new UnityEngine.GameObject("AttackHistory");
+		var tag = go.AddComponent<PrefabTag>();
+		tag.otherGameObjectList = new UnityEngine.GameObject[4];
+		tag.positionList = new UnityEngine.Transform[4];
+		for (int i = 0; i < 4; i++) {
+			tag.otherGameObjectList[i] = new UnityEngine.GameObject("icon" + i);
+			tag.positionList[i] = new UnityEngine.GameObject("pos" + i).transform;
+		}
+		var history = go.AddComponent<AttackHistory>();
+
+		history.Init(GROUP_ID.MONSTERS1, 0);
+		Assert.Equal(GROUP_ID.MONSTERS1, history.groupId);
+		Assert.All(tag.otherGameObjectList, o => Assert.False(o.activeSelf));
+
+		history.StartDisp(0);
+		Assert.All(tag.otherGameObjectList, o => Assert.False(o.activeSelf));
+
+		history.Exit();
+		Assert.Equal(GROUP_ID.NONE, history.groupId);
+		Assert.Equal((short)-1, history.groupListId);
+		Assert.False(go.activeSelf);
+	}
 }
