@@ -92,6 +92,8 @@ public static class MsgUtility
 			return MessageManager.GetCommonMsgBody(60203, true);
 		}
 		return string.Empty;
+	}
+
 	// 状態異常の名前 (common messages, in the order of the status list)
 	private const int MSG_ID_STATUS_HEAD = 60280;
 	public static string GetDeadString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 0, true); }
@@ -103,12 +105,6 @@ public static class MsgUtility
 	public static string GetManusaString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 6, true); }
 	public static string GetMahotonString()		{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 7, true); }
 	public static string GetCurseEquipString()	{ return MessageManager.GetCommonMsgBody(MSG_ID_STATUS_HEAD + 8, true); }
-
-	// まだ分からない項目
-	public static string GetInvalidListItemString()
-	{
-		return "\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F\uFF1F";
-	}
 
 	// ふくろ整理の選択ボタン：種類順・名前順・やめる (中国語は種類順・やめる)
 	public static readonly int[] PartyBagSortButtonMsgIDTBL = new int[] { 60406, 60407, 60402 };

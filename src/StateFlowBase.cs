@@ -20,8 +20,6 @@ public class StateFlowBase : MonoBehaviour, IControlTouchObject {
 	// フローを動かすか (the component's enabled: Update runs only while it is on)
 	public bool enableState
 	{
-	// ステートを動かすかどうか（コンポーネントの有効無効）
-	public bool enableState {
 		get { return this.enabled; }
 		set { this.enabled = value; }
 	}

@@ -22,9 +22,6 @@ public class UIRadioButton : MonoBehaviour
 	private bool						mValue;
 	private OnPressTrueDelegate			onPressTrue;
 	private ValueChangedDelegate		valueChanged;
-	private bool						seTwiceTapEnable;	// a tap on the on button plays ok (true) or ng (false)
-	private SystemSeCall.SystemSeId		seTwiceTapOk = SystemSeCall.SystemSeId.DUMMY;
-	private SystemSeCall.SystemSeId		seTwiceTapNg = SystemSeCall.SystemSeId.DUMMY;
 
 	public bool Value {
 		get { return mValue; }
@@ -68,11 +65,6 @@ public class UIRadioButton : MonoBehaviour
 				SystemSeCall.Play(HoldSeTrueFromFalse);
 			}
 			Value = true;
-		} else {
-			SystemSeCall.SystemSeId se = seTwiceTapEnable ? seTwiceTapOk : seTwiceTapNg;
-			if (se != SystemSeCall.SystemSeId.DUMMY) {
-				SystemSeCall.Play(se);
-			}
 		}
 		if (onPressTrue != null) {
 			onPressTrue(this);
@@ -108,14 +100,6 @@ public class UIRadioButton : MonoBehaviour
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
 	{
 		valueChanged += method;
-	}
-
-	// the sound of a second tap on the on button: okSe when enable, else ngSe
-	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
-	{
-		seTwiceTapEnable = enable;
-		seTwiceTapOk = okSe;
-		seTwiceTapNg = ngSe;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
