@@ -1,0 +1,188 @@
+// Tests of the field menu part: bag sort, equipping, giving items, the battle record's item list and the menu's event record.
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class MenuTests
+{
+	// items of StreamingAssets/item/itemlist.bin: 1, 2 tools (type 6), 4, 7 weapons (type 1), 6 armour (type 2)
+	static CUserData NewParty()
+	{
+		dq_main.SaveData = new CDqSaveData();
+		return dq_main.SaveData.UserData;
+	}
+
+	static short[] BagNos(CPartyItemData pd, int n)
+	{
+		short[] nos = new short[n];
+		for (int i = 0; i < n; i++) nos[i] = pd.hukuro[i].item_no;
+		return nos;
+	}
+
+	// job: sort the bag (FieldTool sort command -> HUKURO_SEIRI_EXE)
+	[Fact]
+	public void BagSort_ByCategoryOrdersByItemTypeAndPacksTheGaps()
+	{
+		CPartyItemData pd = NewParty().PartyItemData;
+		pd.GetItemHukuro(1, 3);
+		pd.GetItemHukuro(6, 1);
+		pd.GetItemHukuro(7, 2);
+		pd.GetItemHukuro(2, 5);
+		pd.GetItemHukuro(4, 1);
+		pd.DeleteItem(CPartyItemData.HUKURO_WHO, 6, 1);	// leaves a hole
+
+		int num = ItemUtility.HUKURO_SEIRI_EXE((int)HUKURO_SEIRI.HUKURO_SEIRI_CATEGORY);
+
+		Assert.Equal(4, num);
+		Assert.Equal(new short[] { 4, 7, 1, 2, 0 }, BagNos(pd, 5));
+		Assert.Equal(2, pd.hukuro[1].num);	// counts move with their items
+		Assert.Equal(5, pd.hukuro[3].num);
+	}
+
+	[Fact]
+	public void BagSort_ByNameFallsBackToItemNumberForEqualNamesAndEmptyBagGivesZero()
+	{
+		CPartyItemData pd = NewParty().PartyItemData;
+		Assert.Equal(0, ItemUtility.HUKURO_SEIRI_EXE((int)HUKURO_SEIRI.HUKURO_SEIRI_NAME));
+		pd.GetItemHukuro(7, 1);
+		pd.GetItemHukuro(2, 1);
+		pd.GetItemHukuro(4, 1);
+		Assert.Equal(3, ItemUtility.HUKURO_SEIRI_EXE((int)HUKURO_SEIRI.HUKURO_SEIRI_NAME));
+		Assert.Equal(new short[] { 2, 4, 7, 0 }, BagNos(pd, 4));
+	}
+
+	// job: equip and unequip (StrategyEquip / equip list -> CPartyItemData)
+	[Fact]
+	public void Equip_ReplacesTheItemOfTheSameTypeAndUnequips()
+	{
+		CUserData ud = NewParty();
+		CPartyItemData pd = ud.PartyItemData;
+		pd.GetItem(0, 4);
+		pd.GetItem(0, 7);
+		pd.GetItem(0, 6);
+
+		Assert.Equal(1, pd.EquipItem(0, 0));
+		Assert.Equal(1, pd.EquipItem(0, 2));
+		Assert.Equal(1, pd.EquipItem(0, 1));	// the second weapon takes the first one's place
+		Assert.Equal(0, pd.CheckEquipListNo(0, 0));
+		Assert.Equal(1, pd.CheckEquipListNo(0, 1));
+		int[] list = new int[CPartyItemData.EQUIP_TYPE_NUM];
+		pd.GetEquipItemNoList(0, list);
+		Assert.Equal(new int[] { 7, 6, 0, 0, 0 }, list);
+
+		Assert.Equal(1, pd.RemoveEquip(0, 1));
+		Assert.Equal(0, pd.RemoveEquip(0, 1));
+		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
+	}
+
+	[Fact]
+	public void Equip_RefusesToolsAndEmptySlotsAndKeepsMarksWhenItemsAreTaken()
+	{
+		CPartyItemData pd = NewParty().PartyItemData;
+		pd.GetItem(1, 1);
+		pd.GetItem(1, 6);
+		Assert.Equal(0, pd.EquipItem(1, 0));	// a tool
+		Assert.Equal(0, pd.EquipItem(1, 5));	// nothing there
+		Assert.Equal(1, pd.EquipItem(1, 1));
+
+		// the equipped armour can't be taken; taking the tool packs the list and the mark follows
+		Assert.Equal(0, pd.DeleteItem(1, 6, 1));
+		Assert.Equal(1, pd.DeleteItem(1, 1, 1));
+		Assert.Equal(6, pd.GetItemListNo(1, 0));
+		Assert.Equal(1, pd.CheckEquipListNo(1, 0));
+	}
+
+	// job: give or swap an item (tool menu's pass -> fldcmd_item)
+	[Fact]
+	public void GiveItem_IsAnExchangeOnlyWhenTheOtherMembersSlotIsTaken()
+	{
+		CPartyItemData pd = NewParty().PartyItemData;
+		pd.GetItem(0, 1);
+		pd.GetItem(1, 2);
+		int exchange = -1;
+
+		Assert.Equal(1200, fldcmd_item.get_item_exchange_mesno(0, null, 1, 0, ref exchange));
+		Assert.Equal(1, exchange);
+		fldcmd_item.get_item_exchange_mesno(0, null, 1, 1, ref exchange);
+		Assert.Equal(0, exchange);
+		fldcmd_item.get_item_exchange_mesno(0, null, 0, 0, ref exchange);
+		Assert.Equal(0, exchange);	// within one member it is a move
+
+		// a give: taken from one member, added to the other
+		Assert.Equal(1, pd.DeleteItem(0, 1, 1));
+		Assert.Equal(1, pd.GetItem(1, 1));
+		Assert.Equal(0, pd.CountNumChara(0));
+		Assert.Equal(2, pd.CountNumChara(1));
+	}
+
+	// a common message table as the loader reads it: count, text offset, (number, size) pairs, then the texts
+	static byte[] CommonMsgTable(int num, string text)
+	{
+		byte[] str = System.Text.Encoding.UTF8.GetBytes(text + "\0");
+		var data = new System.Collections.Generic.List<byte> { 1, 0, 8, 0 };
+		data.AddRange(System.BitConverter.GetBytes((ushort)num));
+		data.AddRange(System.BitConverter.GetBytes((ushort)str.Length));
+		data.AddRange(str);
+		return data.ToArray();
+	}
+
+	// job: the battle record's item list (StrategyTop Record -> FieldRecordOfBattle -> CtrlRecordOfBattleItemList)
+	[Fact]
+	public void RecordOfBattleItems_PickACategoryThenViewItsItemsAndCloseGoesBackToTheField()
+	{
+		EngineHost.Reset();
+		CPartyItemData pd = NewParty().PartyItemData;
+		pd.GetItemHukuro(7, 1);
+		var flow = new GameObject("record").AddComponent<FieldRecordOfBattle>();
+		var window = new GameObject("itemlist").AddComponent<RecordOfBattleItemListWindow>();
+		window.dispNumLabel = new GameObject("num").AddComponent<UILabel>();
+		window.descriptionLabel = new GameObject("desc").AddComponent<UILabel>();
+		window.categoryLabel = new GameObject("cat").AddComponent<UILabel>();
+		MessageManager.SetCommonMsgBuff(CommonMsgTable(61000 + 841 + 1 * 2, "Weapons"));
+		var ctrl = new CtrlRecordOfBattleItemList(window, null);
+		ctrl.itemListStatus = nsRecordOfBattle.eRecordOfBattleItemListStatus.InitCategorySelect;
+
+		ctrl.UpdateCommand();
+		Assert.Equal(nsRecordOfBattle.eRecordOfBattleItemListStatus.UpdateCategorySelect, ctrl.itemListStatus);
+		ctrl.UpdateCommand();	// no button yet
+		Assert.Equal(nsRecordOfBattle.eRecordOfBattleItemListStatus.UpdateCategorySelect, ctrl.itemListStatus);
+
+		window.PressBtn = (nsRecordOfBattle.ItemListPressBtnc)1;	// weapons
+		ctrl.UpdateCommand();
+		Assert.Equal(1, window.SelectedCategory);
+		Assert.Equal("Weapons", window.categoryLabel.text);
+		Assert.Equal(nsRecordOfBattle.ItemListPressBtnc.None, window.PressBtn);
+		ctrl.UpdateCommand();
+		ctrl.UpdateCommand();
+		Assert.Equal(nsRecordOfBattle.eRecordOfBattleItemListStatus.UpdateItemVeiw, ctrl.itemListStatus);
+		ctrl.UpdateCommand();
+		// first in collection order is the sword not had yet
+		Assert.Equal(MsgUtility.GetInvalidListItemString(), window.descriptionLabel.text);
+		window.SetItemCollectionDispNum();
+		Assert.Equal("1/5", window.dispNumLabel.text);
+
+		flow.PressBtn = PressCommonButton.Close;
+		Assert.Equal(nsRecordOfBattle.eRecordOfBattleUIStatus.Close, ctrl.UpdateCommand());
+		EngineHost.Reset();
+	}
+
+	// the console menu's record of the event it drove (memo, flute, pad reorder close)
+	[Fact]
+	public void MenuEventDriven_RecordsTheDrivenEventUntilItIsCheckedOnce()
+	{
+		var ev = new CMenuEventDriven();
+		Assert.False(ev.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
+		ev.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO);
+		Assert.False(ev.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_YAMABIKO_HUE));
+		Assert.True(ev.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
+		Assert.True(ev.IsCheckDriveEvent_3(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
+		Assert.False(ev.IsCheckDriveEvent_3(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
+		ev.Drive((int)menu_drive_id.eMENU_EV_ID.MENUEVID_WORLD_MAP, true);
+		Assert.True(ev.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_WORLD_MAP));
+		ev.Drive((int)menu_drive_id.eMENU_EV_ID.MENUEVID_WORLD_MAP, false);
+		Assert.False(ev.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_WORLD_MAP));
+	}
+}
