@@ -91,15 +91,15 @@ public class UIRadioButton : MonoBehaviour
 		}
 	}
 
-	// 二度タップの音：使えるならok、使えないならng
-	public void SetSeTwiceTap(bool useable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
-	{
-		SeTwiceTap = useable ? okSe : ngSe;
-	}
-
 	public void AddValueChangedDelegate(ValueChangedDelegate method)
 	{
 		valueChanged += method;
+	}
+
+	// the sound of a second tap on the on button: okSe when enable, else ngSe
+	public void SetSeTwiceTap(bool enable, SystemSeCall.SystemSeId okSe, SystemSeCall.SystemSeId ngSe)
+	{
+		SeTwiceTap = enable ? okSe : ngSe;
 	}
 
 	public void SetOnPressTrueDelegate(OnPressTrueDelegate method)
