@@ -185,4 +185,66 @@ public class MenuTests
 		ev.Drive((int)menu_drive_id.eMENU_EV_ID.MENUEVID_WORLD_MAP, false);
 		Assert.False(ev.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_WORLD_MAP));
 	}
+
+	// job: cast a field spell (FieldMagicTopWindow's spell list -> MagicSpellUtility's MP rules)
+	[Fact]
+	public void FieldSpell_CastableOnlyWithTheMpItCosts()
+	{
+		CUserData ud = NewParty();
+		ud.GetUnitParamCharaID(0).SetMpMax(20);
+		ud.AddMp(0, 5);
+		var heal = new ACTION_DATA();
+		heal.usedMP = 3;
+		Assert.Equal(1, MagicSpellUtility.CheckUseActionMP(0, heal));
+		heal.usedMP = 8;
+		Assert.Equal(0, MagicSpellUtility.CheckUseActionMP(0, heal));
+		Assert.Equal(0, MagicSpellUtility.CheckUseActionMP(0, (ACTION_DATA)null));
+
+		// at 0 MP any cost is refused, and so is a free MP-raising effect
+		ud.AddMp(0, -5);
+		heal.usedMP = 1;
+		Assert.Equal(0, MagicSpellUtility.CheckUseActionMP(0, heal));
+		heal.usedMP = 0;
+		Assert.Equal(1, MagicSpellUtility.CheckUseActionMP(0, heal));
+		heal.effectType = ACTION_EFFECT_E.MAHOAGERU;
+		Assert.Equal(0, MagicSpellUtility.CheckUseActionMP(0, heal));
+	}
+
+	// job: Rula and its destination list (FieldMagcLuraWindow -> RulaDestinationListPage -> MagicSpellUtility)
+	[Fact]
+	public void RulaDestinations_ListTheVisitedMapsWithTitlesAndIcons()
+	{
+		NewParty();
+		normal_cmd._rula_map_no = new int[] { 1, 0 };
+		fldcmd_tactics._rula_map_num = 2;
+		Assert.Equal(2, MagicSpellUtility.CheckRulaDestination(0, 0));
+		Assert.Equal(1, MagicSpellUtility.GetRulaDestination(0));
+		Assert.Equal(-1, MagicSpellUtility.GetRulaDestination(2));
+		Assert.Equal(-1, MagicSpellUtility.GetRulaDestination(-1));
+		Assert.Equal("Village", MagicSpellUtility.GetRulaMapTitle(MagicSpellUtility.GetRulaDestination(0)));
+		Assert.Equal("_iconCastle", MagicSpellUtility.GetLuraIconName(0));
+		Assert.Equal("_iconCave", MagicSpellUtility.GetLuraIconName(201));
+		normal_cmd._rula_map_no = new int[0];
+		fldcmd_tactics._rula_map_num = 0;
+	}
+
+	// job: view status (the character tab's status window -> AbnormalStatusUtility)
+	[Fact]
+	public void StatusView_ShowsDeadBeforePoisonAndNothingForAHealthyMember()
+	{
+		CUserData ud = NewParty();
+		MessageManager.SetCommonMsgBuff(CommonMsgTable(61000 + 841 + 1 * 2, "Weapons"));
+		ud.GetUnitParamCharaID(2).SetHpMax(30);
+		ud.AddHp(2, 30);
+		string label = null, sprite = null;
+		Assert.False(AbnormalStatusUtility.GetDisplayFieldInfo(2, ref label, ref sprite));
+
+		ud.SetStatusInfo(2, 4194304L, 1);	// poison
+		Assert.True(AbnormalStatusUtility.GetDisplayFieldInfo(2, ref label, ref sprite));
+		Assert.Equal("_statusWindow_Abnormale", sprite);
+
+		ud.AddHp(2, -30);
+		Assert.True(AbnormalStatusUtility.GetDisplayFieldInfo(2, ref label, ref sprite));
+		Assert.Equal("_statusWindow_Dead", sprite);
+	}
 }
