@@ -215,4 +215,171 @@ public class UiCommonTests
 		man.RemoveDeleteKey((DELETE_KEY)1);
 		Assert.Equal(0, man.GetNum());
 	}
+
+	public enum TestStatus { None, Wait, Ready }
+
+	// a screen's flow with its status as the menus write one
+	public class TestFlow : StateFlowBaseTemplate<TestFlow, TestStatus>
+	{
+		public List<TestStatus> seen = new List<TestStatus>();
+		void Awake() { InitInstance(this); }
+		public override void Begin() { base.Begin(); updateStatus = true; SetNextStatus(TestStatus.Wait); }
+		protected override TestStatus GetStatusReadyToUse() { return TestStatus.Ready; }
+		protected override void UpdateStatus()
+		{
+			ChangeNextStatus();
+			seen.Add(currentStatus);
+			if (currentStatus == TestStatus.Wait) SetNextStatus(TestStatus.Ready);
+		}
+	}
+
+	[Fact]
+	public void StateFlowTemplate_SingletonStepsToTheNextStatusEachFrame()
+	{
+		EngineHost.Reset();
+		var flow = Make<TestFlow>("flow");
+		Assert.Same(flow, StateFlowBaseTemplate<TestFlow, TestStatus>.Get());
+		flow.StartMenu();
+		Assert.False(flow.IsStatusReadyToUse());
+		EngineHost.RunFrame(0.016f);
+		EngineHost.RunFrame(0.016f);
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal(new[] { TestStatus.Wait, TestStatus.Ready, TestStatus.Ready }, flow.seen);
+		Assert.True(flow.IsStatusReadyToUse());
+
+		// destroying the flow clears the singleton
+		Object.Destroy(flow.gameObject);
+		EngineHost.RunFrame(0.016f);
+		Assert.Null(StateFlowBaseTemplate<TestFlow, TestStatus>.Get());
+		EngineHost.Reset();
+	}
+
+	public class TestMenu : StateMenu
+	{
+		public List<string> got = new List<string>();
+		void Awake() { InitFlowParam(); }
+		public void Push(string name, StateFlowBase flow)
+		{
+			SetStateFlow(name, flow, () => got.Add("back " + name), () => got.Add("close " + name), t => got.Add("bring " + name + " " + t));
+		}
+		public void CloseAll() { CloseMenuFlowWindows(); }
+	}
+
+	[Fact]
+	public void StateMenu_BackButtonGoesToTheTopFlowAndBackBringsThePreviousIn()
+	{
+		EngineHost.Reset();
+		var menu = Make<TestMenu>("menu");
+		var top = Make<CountFlow>("top");
+		var sub = Make<CountFlow>("sub");
+		menu.Push("top", top);
+		menu.Push("sub", sub);
+		Assert.Equal("sub", menu.GetCurrentMenuName());
+		Assert.Same(sub, menu.GetControlInterface());
+
+		menu.CallBackButton();
+		menu.BackStateFlow();
+		Assert.Equal("top", menu.GetCurrentMenuName());
+		menu.CallCloseButton();
+		Assert.Equal(new[] { "back sub", "bring top 1", "close top" }, menu.got);
+
+		// closing takes down every flow that was registered, once each
+		menu.CloseAll();
+		menu.CloseAll();
+		Assert.Equal(1, top.quits);
+		Assert.Equal(1, sub.quits);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void StateMenu_BackWithRemoveDropsTheFlowAndAReturnTypeIsPassedOn()
+	{
+		EngineHost.Reset();
+		var menu = Make<TestMenu>("menu");
+		var top = Make<CountFlow>("top");
+		var sub = Make<CountFlow>("sub");
+		menu.Push("top", top);
+		menu.Push("sub", sub);
+		menu.BackStateFlow(StateMenu.BACKSTATE_RETURN, true);
+		Assert.Equal(new[] { "bring top 0" }, menu.got);
+		menu.CloseAll();
+		Assert.Equal(1, top.quits);
+		Assert.Equal(0, sub.quits);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void GUIWindow_StartCreatesThePrefabInstanceAndWiresItsButtons()
+	{
+		EngineHost.Reset();
+		var h = Make<Handler>("owner");
+		var prefab = new GameObject("prefab");
+		prefab.transform.localPosition = new Vector3(0f, 40f, 0f);
+		var tag = prefab.AddComponent<PrefabTag>();
+		var btn = new GameObject("btn").AddComponent<UIButtonInvoke>();
+		btn.transform.parent = prefab.transform;
+		tag.setInvokeList = new[] { btn };
+		prefab.SetActive(false);
+
+		var win = new GameObject("window").AddComponent<GUIWindow>();
+		win.windowPrefab = prefab;
+		win.invokeInf = new[] { new ButtonInvokeInf(h, "PressTalk", 0f) };
+		Assert.False(win.IsCreateWindow);
+		EngineHost.RunFrame(0.016f);
+		EngineHost.RunFrame(0.016f);
+
+		Assert.True(win.IsCreateWindow);
+		Assert.NotNull(win.windowInstance);
+		Assert.Same(win.transform, win.windowInstance.transform.parent);
+		Assert.Equal(40f, win.windowInstance.transform.localPosition.y);
+		win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		Assert.Equal(new[] { "PressTalk" }, h.got);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void ListUtility_TacticsListFillsPagesAndBlanksTheRest()
+	{
+		ListPageData data = new ListUtility().ApplyBattleTacticsList(4);
+		Assert.Equal(2, data.totalPageNum);
+		Assert.Equal(6, data.totalValidDataNum);
+		Assert.Equal(4, data.GetPage(0).totalDataNum);
+		Assert.Equal(2, data.GetPage(1).totalDataNum);
+		Assert.Equal((int)PLAYER_AI_TYPE.LIFE, data.GetPage(0).GetData(2).item_no);
+		Assert.Equal((int)PLAYER_AI_TYPE.NULL, data.GetPage(1).GetData(1).item_no);
+		Assert.Null(data.GetPage(2));
+
+		// the battle's list has no "none" row
+		ListPageData battle = new ListUtility().ApplyBattleTacticsListForBattle(5);
+		Assert.Equal(1, battle.totalPageNum);
+		Assert.Equal(5, battle.totalValidDataNum);
+	}
+
+	[Fact]
+	public void RadioButton_OneButtonOfAGroupIsOn()
+	{
+		EngineHost.Reset();
+		RadioButtonGroup.RemoveAllGroup();
+		var a = Make<UIRadioButton>("a");
+		var b = Make<UIRadioButton>("b");
+		var c = Make<UIRadioButton>("c");
+		a.radioGroup = b.radioGroup = 7;
+		RadioButtonGroup.Add(a);
+		RadioButtonGroup.Add(b);
+		var pressed = new List<string>();
+		b.SetOnPressTrueDelegate(o => pressed.Add(o.name));
+		a.SendMessage("OnClick");
+		b.SendMessage("OnClick");
+		c.SendMessage("OnClick");
+		Assert.False(a.Value);
+		Assert.True(b.Value);
+		Assert.True(c.Value);
+		b.controlIsEnabled = false;
+		a.Value = true;
+		b.SendMessage("OnClick");
+		Assert.False(b.Value);
+		Assert.Equal(new[] { "b" }, pressed);
+		RadioButtonGroup.RemoveAllGroup();
+		EngineHost.Reset();
+	}
 }
