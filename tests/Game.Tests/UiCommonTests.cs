@@ -382,4 +382,77 @@ public class UiCommonTests
 		RadioButtonGroup.RemoveAllGroup();
 		EngineHost.Reset();
 	}
+
+	public class MoveTween : UITweener
+	{
+		public float last = -1f;
+		protected override void OnUpdate(float factor, bool isFinished) { last = factor; }
+	}
+
+	static GUIDelayWindow MakeDelayWindow(Handler h, out UIPanel panel)
+	{
+		var prefab = new GameObject("prefab");
+		var tag = prefab.AddComponent<PrefabTag>();
+		var tw = prefab.AddComponent<MoveTween>();
+		tw.duration = 0.1f;
+		tw.enabled = false;
+		tag.tweenList = new UITweener[] { tw };
+		panel = Make<UIPanel>("panel");
+		var win = new GameObject("window").AddComponent<GUIDelayWindow>();
+		win.transform.parent = panel.transform;
+		win.windowPrefab = prefab;
+		win.finishedInvoke = new[] { new InvokeParam { activeScript = h, methodToInvoke = "PressTalk" } };
+		return win;
+	}
+
+	[Fact]
+	public void GUIDelayWindow_CreatesOnRequestMovesInAndIsDestroyedWhenMovedOut()
+	{
+		EngineHost.Reset();
+		var h = Make<Handler>("owner");
+		UIPanel panel;
+		var win = MakeDelayWindow(h, out panel);
+		EngineHost.RunFrame(0.016f);
+		Assert.False(win.IsCreateWindow);
+
+		win.CreateStart();
+		Assert.True(win.IsCreateWindow);
+		var inst = win.windowInstance;
+		var tw = (MoveTween)win.windowPrefabTag.tweenList[0];
+		Assert.Same(inst, tw.gameObject);
+		win.MoveWindow(true);
+		for (int i = 0; i < 8; i++) EngineHost.RunFrame(0.02f);
+		Assert.Equal(1f, tw.last);
+		Assert.Empty(h.got);
+
+		// moving out plays the tween back, then the instance goes and the finish call is made
+		win.MoveWindowAndDestroy();
+		for (int i = 0; i < 8; i++) EngineHost.RunFrame(0.02f);
+		Assert.Equal(0f, tw.last);
+		Assert.False(win.IsCreateWindow);
+		Assert.Null(win.windowInstance);
+		Assert.True(inst == null);
+		Assert.Equal(new[] { "PressTalk" }, h.got);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void GUIDelayWindow_UnderAHiddenPanelIsDestroyedAtOnce()
+	{
+		EngineHost.Reset();
+		var h = Make<Handler>("owner");
+		UIPanel panel;
+		var win = MakeDelayWindow(h, out panel);
+		EngineHost.RunFrame(0.016f);
+		win.CreateStart();
+		var inst = win.windowInstance;
+		win.MoveWindowImmediate(true);
+		Assert.Equal(1f, ((MoveTween)win.windowPrefabTag.tweenList[0]).last);
+		panel.gameObject.SetActive(false);
+		win.MoveWindowAndDestroy();
+		Assert.False(win.IsCreateWindow);
+		Assert.True(inst == null);
+		Assert.Empty(h.got);
+		EngineHost.Reset();
+	}
 }
