@@ -455,4 +455,56 @@ public class UiCommonTests
 		Assert.Empty(h.got);
 		EngineHost.Reset();
 	}
+
+	// a touch as UICamera sees it: the mouse held and the touch ray's hit on the row
+	static void Touch(GameObject row, bool down)
+	{
+		RayHitInfo.Get().ResetRayHitObject();
+		if (down) RayHitInfo.Get().SetRayHitObject(0, row, row.transform.position);
+		EngineHost.SetMouseButton(0, down, Vector3.zero);
+		EngineHost.RunFrame(0.016f);
+		EngineHost.RunFrame(0.016f);
+	}
+
+	[Fact]
+	public void ItemPanel_FirstTapSelectsARowAndASecondTapDecidesIt()
+	{
+		EngineHost.Reset();
+		// input locks left by windows of other screens
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+		Make<UICamera>("camera");
+		var panel = new GameObject("panel");
+		var rows = new UIRadioButton[3];
+		for (int i = 0; i < 3; i++) {
+			rows[i] = Make<UIRadioButton>("row" + i);
+			rows[i].transform.parent = panel.transform;
+			rows[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
+		}
+		var area = panel.AddComponent<UIAreaItemPanelRadioButton>();
+		area.listItems = rows;
+		var got = new List<string>();
+		area.SetOnceTapDelegate(() => got.Add("select " + area.selectBtnIndex));
+		area.SetTwiceTapDelegate(() => got.Add("decide " + area.selectBtnIndex));
+		EngineHost.RunFrame(0.016f);
+
+		Touch(rows[1].gameObject, true);
+		Touch(rows[1].gameObject, false);
+		Assert.True(rows[1].Value);
+		Touch(rows[2].gameObject, true);
+		Touch(rows[2].gameObject, false);
+		Touch(rows[2].gameObject, true);
+		Touch(rows[2].gameObject, false);
+		Assert.Equal(new[] { "select 1", "select 2", "decide 2" }, got);
+
+		// a row whose control is off takes no tap; in ONCE mode one tap selects and decides
+		rows[0].controlIsEnabled = false;
+		Touch(rows[0].gameObject, true);
+		Touch(rows[0].gameObject, false);
+		area.tapDecideAction = AreaItemTAPACTIVE.ONCE;
+		Touch(rows[1].gameObject, true);
+		Touch(rows[1].gameObject, false);
+		Assert.Equal(new[] { "select 1", "select 2", "decide 2", "select 1", "decide 1" }, got);
+		RayHitInfo.Get().ResetRayHitObject();
+		EngineHost.Reset();
+	}
 }
