@@ -507,4 +507,30 @@ public class UiCommonTests
 		RayHitInfo.Get().ResetRayHitObject();
 		EngineHost.Reset();
 	}
+
+	[Fact]
+	public void CursorRecord_SwapsInANewRecordAndRestoresThroughItsHandlers()
+	{
+		var rec = new CursorRecordList();
+		var got = new List<string>();
+		rec.InitCusrorRecord((p, c) => got.Add("backup " + p + "," + c), p => got.Add("page " + p), c => got.Add("cursor " + c));
+		var a = new TabedCursorRecordData();
+		var b = new CursorRecordData();
+		Assert.Null(rec.SetCursorRecordData(a));
+		// setting the same record again gives nothing back; another hands back the last one
+		Assert.Null(rec.SetCursorRecordData(a));
+		Assert.Same(a, rec.SetCursorRecordData(b));
+		Assert.Same(b, rec.GetLastCursorRecordData());
+
+		a.Set(2, 1, 3);
+		Assert.True(a.IsSet());
+		rec.BackupCursor(a.GetPage(), a.GetCursor());
+		rec.RestorePage(a.GetPage());
+		rec.RestoreCursor(a.GetCursor());
+		Assert.Equal(new[] { "backup 1,3", "page 1", "cursor 3" }, got);
+		a.Reset();
+		Assert.False(a.IsSet());
+		Assert.Equal(TabedCursorRecordData.INVALID_TAB, a.GetTab());
+		Assert.Equal(CursorRecordData.INVALID_PAGE, a.GetPage());
+	}
 }
