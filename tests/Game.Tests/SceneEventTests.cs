@@ -1,0 +1,121 @@
+// Tests of the scene and event part: the map's event script loaded from StreamingAssets and run
+// by the script machine, frame by frame, through its extension commands; events started by CEvBoot.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class SceneEventTests
+{
+	// a compiled script as RunScript reads it: header, programs, functions, code, strings
+	static byte[] Script(int[][] progs, string[] funcs, int[][] code, int magic = RS_PROG_HEADER.MAGIC)
+	{
+		var ms = new MemoryStream();
+		var w = new BinaryWriter(ms);
+		w.Write(magic); w.Write(progs.Length); w.Write(funcs.Length); w.Write(code.Length); w.Write(0);
+		foreach (int[] p in progs) { w.Write(p[0]); w.Write(p[1]); }
+		foreach (string f in funcs) { byte[] b = System.Text.Encoding.UTF8.GetBytes(f); w.Write(b.Length); w.Write(b); }
+		foreach (int[] c in code) { w.Write(c[0]); w.Write(c[1]); w.Write(c[2]); }
+		return ms.ToArray();
+	}
+
+	static void NewEvent()
+	{
+		EngineHost.Reset();
+		App.mainEvent = new EventScript();
+		dq_main.SaveData = new CDqSaveData();
+	}
+
+	[Fact]
+	public void MapScript_LoadedFromTheDefaultFile_RunsItsCommandsOverTwoFrames()
+	{
+		NewEvent();
+		// a map with no script of its own gets map/default.stb
+		Assert.Equal(1, dq_mapjump.LoadScript("map/nothing_here.stb", true));
+		Assert.Equal(1, ScriptFunc.RunEvent(1, null));
+		Assert.False(App.mainEvent.Step());					// stops at WAIT
+		Assert.True(dq_main.SaveData.GetBitFlag(10));		// _SET_FLAG 10 1
+		Assert.Equal(500, dq_main.SaveData.CasinoData.Coin);	// _CASINO_COIN 0 500
+		Assert.Equal(2, dq_main.SaveData.GetSmallMedal());	// _SMALL_MEDAL_ADD 2
+		Assert.False(App.mainEvent.mScriptData.GetLocalFlag(3));
+		Assert.True(App.mainEvent.Step());					// resumes and ends
+		Assert.True(App.mainEvent.mScriptData.GetLocalFlag(3));
+		Assert.True(App.mainEvent.Step());					// nothing left to run
+
+		// program 2 branches on _GET_FLAG
+		ScriptFunc.RunEvent(2, null);
+		Assert.True(App.mainEvent.Step());
+		Assert.True(App.mainEvent.mScriptData.GetLocalFlag(4));
+		App.mainEvent.mScriptData.SetLocalFlag(4, false);
+		dq_main.SaveData.SetBitFlag(10, false);
+		ScriptFunc.RunEvent(2, null);
+		Assert.True(App.mainEvent.Step());
+		Assert.False(App.mainEvent.mScriptData.GetLocalFlag(4));
+	}
+
+	[Fact]
+	public void LoadScript_WithoutDefaultOrWithNoProgram_RunsNothing()
+	{
+		NewEvent();
+		Assert.Equal(2, dq_mapjump.LoadScript("map/nothing_here.stb", false));
+		ScriptFunc.RunEvent(1, null);
+		Assert.True(App.mainEvent.Step());
+		dq_mapjump.LoadScript("map/default.stb", false);
+		ScriptFunc.RunEvent(99, null);						// no such program
+		Assert.True(App.mainEvent.Step());
+	}
+
+	[Fact]
+	public void ScriptMachine_RejectsBadDataAndUnknownCommands()
+	{
+		NewEvent();
+		var data = Script(new[] { new[] { 1, 0 } }, new string[0], new[] { new[] { VMCODE_T.END, 0, 0 } }, 0x1234);
+		Assert.Throws<ScriptAssertException>(() => ScriptFunc.SetEventScript(data));
+		data = Script(new[] { new[] { 1, 0 } }, new[] { "_NO_SUCH_COMMAND" }, new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } });
+		ScriptFunc.SetEventScript(data);
+		ScriptFunc.RunEvent(1, null);
+		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());
+		data = Script(new[] { new[] { 1, 0 } }, new string[0], new[] { new[] { VMCODE_T.POP, 1, 0 } });
+		ScriptFunc.SetEventScript(data);
+		ScriptFunc.RunEvent(1, null);
+		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());
+	}
+
+	[Fact]
+	public void ScriptMachine_GosubAddAndEqualDriveACommand()
+	{
+		NewEvent();
+		// var0 = 2 + 3; gosub sets local flag 7 when var0 == 5
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.PUSHI, 3, 0 }, new[] { VMCODE_T.ADD, 0, 0 }, new[] { VMCODE_T.POPV, 0, 0 },
+			new[] { VMCODE_T.GOSUB, 6, 0 }, new[] { VMCODE_T.END, 0, 0 },
+			new[] { VMCODE_T.PUSHV, 0, 0 }, new[] { VMCODE_T.PUSHI, 5, 0 }, new[] { VMCODE_T.EQ, 0, 0 }, new[] { VMCODE_T.JZ, 13, 0 },
+			new[] { VMCODE_T.PUSHI, 7, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.CALL, 0, 2 },
+			new[] { VMCODE_T.RET, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_SET_LOCAL_FLAG" }, code));
+		ScriptFunc.RunEvent(1, null);
+		Assert.True(App.mainEvent.Step());
+		Assert.True(App.mainEvent.mScriptData.GetLocalFlag(7));
+	}
+
+	[Fact]
+	public void EvBoot_SetBootTask_KeepsEachEventOnceUpToFourTasks()
+	{
+		var boot = new CEvBoot();
+		boot.SetBootTask(1, 100);
+		boot.SetBootTask(1, 100);							// the same event again is not added
+		Assert.Equal(1, boot.CountTask());
+		Assert.True(boot.CheckSameTask(1, 100));
+		boot.SetBootTask(1, 101);
+		boot.SetBootTask(1, 102);
+		boot.SetBootTask(1, 103);
+		boot.SetBootTask(1, 104);							// over four: dropped
+		Assert.Equal(4, boot.CountTask());
+		Assert.False(boot.CheckSameTask(1, 104));
+	}
+}
