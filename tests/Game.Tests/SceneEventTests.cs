@@ -118,4 +118,58 @@ public class SceneEventTests
 		Assert.Equal(4, boot.CountTask());
 		Assert.False(boot.CheckSameTask(1, 104));
 	}
+
+	[Fact]
+	public void DebugStartFile_SetsFlagsChapterCounterAndTheStartEvent()
+	{
+		dq_main.SaveData = new CDqSaveData();
+		var arg = new InitLoopArg();
+		bool was = DebugDefs.SCRIPT_DEBUG_SCRIPT_INITIAL;
+		new DebugSetStartInit().Load(arg);					// off: the file is not read
+		Assert.Equal(0, arg.EventNo);
+		DebugDefs.SCRIPT_DEBUG_SCRIPT_INITIAL = true;
+		try {
+			new DebugSetStartInit().Load(arg);
+		} finally {
+			DebugDefs.SCRIPT_DEBUG_SCRIPT_INITIAL = was;
+		}
+		Assert.True(dq_main.SaveData.Scenario.GetBitFlag(12));
+		Assert.Equal(3, dq_main.SaveData.Scenario.GetChapter(1));
+		Assert.Equal(2, dq_main.SaveData.Scenario.GetMapCounter(7));
+		Assert.Equal(150, arg.EventNo);
+	}
+
+	[Fact]
+	public void ConfigParser_ReadsQuotedAndPlainArgumentsAndSkipsComments()
+	{
+		var got = new List<string>();
+		SPI_TAG_PARAM[] tags = {
+			new SPI_TAG_PARAM("ONE", (SPI_STACK st, int n) => { for (int i = 0; i < n; i++) got.Add(strinput.spiGetStackString(st++)); return 0; }),
+		};
+		CScriptInterpreter.Analysis("/* ONE 9; */\nOTHER 1;\nONE \"a b\",2,3.5;\n  ONE 4;", tags);
+		Assert.Equal(new[] { "a b", "2", "3.5", " 4" }, got);
+	}
+
+	[Fact]
+	public void TreasureList_LoadedFromItsCfg_GivesContentsUntilTheFlagIsSet()
+	{
+		dq_main.SaveData = new CDqSaveData();
+		var fp = new FileBytePtr();
+		int size;
+		Assert.True(@file.LoadFile2("map/treasure.cfg", ref fp, out size));
+		var man = new CTreasureManager();
+		var stack = new mgCStack();
+		stack.Init();
+		man.Load(stack, fp, size);
+		CTreasure t = man.GetTreasure("d01-02");
+		Assert.Equal(30, t.item_no[0]);
+		Assert.Equal(6, t.save_flag);
+		Assert.Equal(1, t.key);
+		Assert.Null(man.GetTreasure("d09-01"));
+		// d01 has two boxes with contents; a picked one no longer counts
+		Assert.Equal(2, man.GetTreasureContentsNum("d01"));
+		dq_main.SaveData.Scenario.SetTreasureFlag(5, true);
+		Assert.Equal(1, man.GetTreasureContentsNum("d01"));
+		Assert.Equal(0, man.GetTreasureContentsNum("d02"));	// an empty box
+	}
 }
