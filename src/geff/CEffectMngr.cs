@@ -1,6 +1,3 @@
-// Manager of the effect scripts a main loop starts (by macro name, with a level and a position);
-// mloop deletes them all when a loop ends, and a level's effects can be cleared alone. The effects
-// draw nothing here: the manager keeps the list.
 // Manager of the effects a main loop starts from effect-script macros; mloop deletes them when a loop ends.
 // It keeps each effect's macro, level and script vector (nothing is drawn).
 using System.Collections.Generic;
@@ -13,31 +10,8 @@ namespace geff
 		class EFFECT
 		{
 			public string	macro;
-			public int		id;
-			public bool		loop;
 			public int		level;
 			public Vector3	vect1;
-		}
-		private List<EFFECT> effects = new List<EFFECT>();
-
-		// エフェクトスクリプトのマクロを開始する（以後の SetScriptVect1 はこのエフェクトに）
-		public void CreateEffSpt(string macro, int id, bool loop, int level)
-		{
-			effects.Add(new EFFECT { macro = macro, id = id, loop = loop, level = level });
-		}
-
-		// 最後に開始したエフェクトの座標
-		public void SetScriptVect1(Vector3 pos, int arg1, int arg2)
-		{
-			if (effects.Count > 0) {
-				effects[effects.Count - 1].vect1 = pos;
-			}
-		}
-
-		// 指定レベルのエフェクトを削除
-		public void ClearEffectFromLevel(int level)
-		{
-			effects.RemoveAll(e => e.level == level);
 		}
 
 		List<EFFECT>	m_effects = new List<EFFECT>();
@@ -71,6 +45,7 @@ namespace geff
 		}
 
 		// deletes the effects of that level and above
+		public void ClearEffectFromLevel(int level)
 		{
 			m_effects.RemoveAll(e => e.level >= level);
 		}
@@ -78,7 +53,6 @@ namespace geff
 		// 全エフェクトの削除
 		public void Delete()
 		{
-			effects.Clear();
 			m_effects.Clear();
 		}
 	}
