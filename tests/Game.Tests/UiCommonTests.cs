@@ -24,6 +24,7 @@ public class UiCommonTests
 	{
 		public List<string> got = new List<string>();
 		void PressTalk() { got.Add("PressTalk"); }
+		void CountStop() { got.Add("CountStop"); }
 	}
 
 	static T Make<T>(string name = "go") where T : Component { return new GameObject(name).AddComponent<T>(); }
@@ -532,5 +533,55 @@ public class UiCommonTests
 		Assert.False(a.IsSet());
 		Assert.Equal(TabedCursorRecordData.INVALID_TAB, a.GetTab());
 		Assert.Equal(CursorRecordData.INVALID_PAGE, a.GetPage());
+	}
+
+	static void Hold(int ms)
+	{
+		System.Threading.Thread.Sleep(ms);
+		EngineHost.RunFrame(0.016f);
+	}
+
+	[Fact]
+	public void LongPress_HoldingInTheAreaStartsThenStopsTheCount()
+	{
+		EngineHost.Reset();
+		var h = Make<Handler>("owner");
+		var lp = Make<UIButtonLongPress>("button");
+		lp.gameObject.AddComponent<BoxCollider>();
+		lp.scriptWithMethodToInvoke = h;
+		lp.methodToInvoke = "PressTalk";
+		lp.countStopMono = h;
+		lp.countStopInvoke = "CountStop";
+		lp.countUpSec = 0.02f;
+		lp.intervalSec = 1f;
+		EngineHost.RunFrame(0.016f);
+		// Start takes the collider's area; the window sets its own after
+		lp.SetArea(new Rect(0f, 0f, 100f, 100f), true);
+
+		// a press outside the area does nothing
+		UICamera.lastTouchPosition = new Vector2(500f, 500f);
+		lp.SendMessage("OnPress", true);
+		Hold(5);
+		Hold(5);
+		Assert.Empty(h.got);
+
+		UICamera.lastTouchPosition = new Vector2(10f, 10f);
+		lp.SendMessage("OnPress", true);
+		Hold(5);
+		Hold(5);
+		Assert.Equal(new[] { "PressTalk" }, h.got);
+		Hold(30);
+		Hold(5);
+		Hold(5);
+		Assert.Equal(new[] { "PressTalk", "CountStop" }, h.got);
+
+		// a release goes back to idling, and a new hold starts again
+		lp.SendMessage("OnPress", false);
+		Hold(5);
+		lp.SendMessage("OnPress", true);
+		Hold(5);
+		Hold(5);
+		Assert.Equal(new[] { "PressTalk", "CountStop", "PressTalk" }, h.got);
+		EngineHost.Reset();
 	}
 }
