@@ -180,4 +180,17 @@ public class FieldMapTests
 		ctrl.resetWalkDistance();
 		items.Initialize();
 	}
+
+	[Fact]
+	public void BridgePlank_CountsAPointOnItWithATenthOfSlackAtTheEdges()
+	{
+		var bridge = new CBridge();
+		Vector3[] plank = { new Vector3(0f, 0f, 0f), new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 4f), new Vector3(0f, 0f, 4f) };
+		Assert.True(bridge.InSquare(plank, new Vector3(5f, 3f, 2f)));		// height does not count
+		Assert.True(bridge.InSquare(plank, new Vector3(1f, 0f, 3.5f)));		// in the second half
+		Assert.True(bridge.InSquare(plank, new Vector3(10.3f, 0f, 2f)));	// just past the edge: the triangles are scaled by 1.2
+		Assert.False(bridge.InSquare(plank, new Vector3(12f, 0f, 2f)));
+		Assert.False(bridge.InSquare(plank, new Vector3(5f, 0f, -2f)));
+		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
+	}
 }
