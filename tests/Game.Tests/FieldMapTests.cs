@@ -193,4 +193,52 @@ public class FieldMapTests
 		Assert.False(bridge.InSquare(plank, new Vector3(5f, 0f, -2f)));
 		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
 	}
+
+	[Fact]
+	public void ThrownBarrel_GivesItsLootOnceSetsTheTreasureFlagAndFreesItsSlot()
+	{
+		EngineHost.Reset();
+		var appObj = new GameObject("App");
+		new GameObject("AppCameraManager").transform.parent = appObj.transform;
+		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+		appObj.AddComponent<App>();
+		App.mainEvent = new EventScript();
+		dq_mes.InitSystemMessInfo();
+		CTreasureManager treasures = ScriptFunc.GetTreasureManager();
+		var node = new CList<CTreasure>();
+		CTreasure gold = node.pGetData();
+		gold.admin_id = "taru01";
+		gold.item_type[0] = 1;		// お金
+		gold.item_no[0] = 50;
+		gold.save_flag = 3;
+		treasures.treasure_list = node;
+		dq_main.SaveData.UserData.Money = 100;
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+
+		var mgr = new CThrowObjManager();
+		Assert.Equal(0, mgr.Entry(null));
+		var taru = new CTaru();
+		var parts = new CMapParts { name = "taru01" };
+		Assert.Equal(1, mgr.Entry(new THROW_OBJARG { parts = parts, taru = taru }));
+		Assert.Equal(1, mgr.Check());
+		taru.Broken(null, 0);			// it hit the ground
+		for (int i = 0; i < 4; i++) mgr.Step(null);
+		Assert.Equal(100, dq_main.SaveData.UserData.Money);		// the pieces fly a few frames first
+		mgr.Step(null);
+		Assert.Equal(150, dq_main.SaveData.UserData.Money);
+		Assert.True(dq_main.SaveData.Scenario.GetTreasureFlag(3));
+		Assert.Equal(CTreasure.STATUS.STATUS_DESTROY, gold.status);
+		Assert.Equal(0, mgr.Check());
+
+		// the same barrel again: its flag is set, nothing more
+		var again = new CTaru();
+		mgr.Entry(new THROW_OBJARG { parts = parts, taru = again });
+		again.Broken(null, 0);
+		for (int i = 0; i < 5; i++) mgr.Step(null);
+		Assert.Equal(150, dq_main.SaveData.UserData.Money);
+		Assert.Equal(0, mgr.Check());
+		treasures.treasure_list = null;
+		App.mainEvent = null;
+		EngineHost.Reset();
+	}
 }
