@@ -241,4 +241,31 @@ public class FieldMapTests
 		App.mainEvent = null;
 		EngineHost.Reset();
 	}
+
+	[Fact]
+	public void ZoomSlider_DragsInverselyWithinTheBarAndResetsToItsFirstPlace()
+	{
+		EngineHost.Reset();
+		var barObj = new GameObject("bar");
+		barObj.transform.localScale = new Vector3(400f, 10f, 1f);
+		var bar = barObj.AddComponent<GUIScaleMapSlideBar>();
+		var buttonObj = new GameObject("button");
+		buttonObj.transform.localScale = new Vector3(40f, 40f, 1f);
+		buttonObj.transform.localPosition = new Vector3(10f, 0f, 0f);
+		var button = buttonObj.AddComponent<GUIScaleMapSlideButton>();
+		button.slideBar = bar;
+		var slider = new GameObject("slider").AddComponent<GUIScaleMapSlider>();
+		slider.slideButton = button;
+		EngineHost.RunFrame(0.02f);
+
+		button.OnDrag(new Vector2(-50f, 0f));
+		Assert.Equal(60f, slider.GetSlidePos());
+		button.OnDrag(new Vector2(-500f, 0f));		// past the right end: (400 - 40) / 2
+		Assert.Equal(180f, slider.GetSlidePos());
+		button.OnDrag(new Vector2(1000f, 0f));
+		Assert.Equal(-180f, slider.GetSlidePos());
+		slider.InitSlidePos();
+		Assert.Equal(10f, slider.GetSlidePos());
+		EngineHost.Reset();
+	}
 }
