@@ -94,6 +94,9 @@ static class Program
 		AddScript(camObj, "AppCameraManager");
 		var app = AddScript(appObj, "App");
 
+		// the debug menu's scene holds its own camera, which dbgloop looks up by name
+		if (boot.StartsWith("DBG")) new GameObject("Debug Camera").AddComponent<Camera>();
+
 		var mainObj = new GameObject("main");
 		mainObj.SetActive(false);
 		var m = AddScript(mainObj, "main");

@@ -1,5 +1,5 @@
-// Tests of the core and the start: the stack allocator, file and pack reading from StreamingAssets,
-// the map table.
+// Tests of the core and the start: the boot scene started into each loop, soft reset and quit, the
+// loop switching, the stack allocator, file and pack reading from StreamingAssets.
 using System;
 using System.IO;
 using System.Text;
@@ -122,5 +122,106 @@ public class CoreTests
 		Assert.Equal("map/e01/e01.info", @file.ReplaceFilename("map/e01/e01.pak", "e01.info"));
 		Assert.Equal("meswin/wa.pak", @file.FullpathToDatapath(Path.Combine(Application.streamingAssetsPath, "meswin/wa.pak")));
 		Assert.Null(@file.FullpathToDatapath("/elsewhere/wa.pak"));
+	}
+
+	// the boot scene as the host makes it: App with its boot loop and the camera manager under it,
+	// an AppSystemData, main; then frames run until the limit. Returns what the log printed.
+	static string Boot(DQLOOP loop, int frames, out App app, Func<int, bool> onFrame = null)
+	{
+		EngineHost.Reset();
+		var log = new StringWriter();
+		TextWriter old = Console.Out;
+		Console.SetOut(log);
+		try {
+			var sys = new GameObject("AppSystemData");
+			sys.AddComponent<AppSystemData>().systemPrefabs = new GameObject[0];
+			var appObj = new GameObject("App");
+			appObj.SetActive(false);
+			new GameObject("AppCameraManager").transform.parent = appObj.transform;
+			appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+			app = appObj.AddComponent<App>();
+			app.bootLoop = loop;
+			app.appSystemData = sys;
+			if (loop == DQLOOP.DBG_MENU) new GameObject("Debug Camera").AddComponent<Camera>();
+			new GameObject("main").AddComponent<main>();
+			appObj.SetActive(true);
+			for (int f = 0; f < frames && !EngineHost.QuitRequested; f++) {
+				if (onFrame != null && onFrame(f)) break;
+				EngineHost.RunFrame(1f / 30f);
+			}
+		} finally {
+			Console.SetOut(old);
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void Start_IntoTheTitleLoop()
+	{
+		string log = Boot(DQLOOP.TITLE, 60, out App app);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+		Assert.Same(app.transform.GetChild(0).GetComponent<AppCameraManager>(), App.cameraManager);
+	}
+
+	[Fact]
+	public void Start_IntoTheDebugMenuLoop()
+	{
+		string log = Boot(DQLOOP.DBG_MENU, 10, out App app);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(DQLOOP.DBG_MENU, mloop.GetNowLoopNo());
+	}
+
+	[Fact]
+	public void LoopSwitching_TheDebugMenuEndsIntoTheLoopSetAsNext()
+	{
+		var arg = new InitLoopArg();
+		string log = Boot(DQLOOP.DBG_MENU, 60, out App app, f => {
+			if (f == 5) {
+				mloop.NextLoop(DQLOOP.TITLE, arg);
+				dbgloop.Exit = true;			// the loop's main now answers NEXT
+			}
+			return f > 5 && mloop.GetNowLoopNo() == DQLOOP.TITLE;
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+	}
+
+	[Fact]
+	public void SoftReset_ExitThenInitStartsTheBootLoopAgain()
+	{
+		string log = Boot(DQLOOP.DBG_MENU, 60, out App app, f => {
+			if (f == 5) {
+				mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
+				dbgloop.Exit = true;
+			}
+			return f > 5 && mloop.GetNowLoopNo() == DQLOOP.TITLE;
+		});
+		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+		var sw = new StringWriter();
+		TextWriter old = Console.Out;
+		Console.SetOut(sw);
+		try {
+			app.gameObject.SendMessage("SystemReset");
+			Assert.Equal(DQLOOP.DBG_MENU, mloop.GetNowLoopNo());	// back to the boot loop
+			new GameObject("Debug Camera").AddComponent<Camera>();	// what the debug menu's scene holds (the title's load let it go)
+			for (int f = 0; f < 10; f++) EngineHost.RunFrame(1f / 30f);
+		} finally {
+			Console.SetOut(old);
+		}
+		Assert.DoesNotContain("Exception", log + sw);
+		Assert.Equal(DQLOOP.DBG_MENU, mloop.GetNowLoopNo());
+	}
+
+	[Fact]
+	public void Quit_EndsTheRunAfterTheQuitCameraIsUp()
+	{
+		string log = Boot(DQLOOP.TITLE, 60, out App app, f => {
+			if (f == 10) App.Quit();
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.True(EngineHost.QuitRequested);
+		Assert.NotNull(GameObject.Find("quitCamera"));
 	}
 }
