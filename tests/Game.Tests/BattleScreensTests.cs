@@ -67,4 +67,52 @@ public class BattleScreensTests
 		Assert.False(mngr.IsDecide(2));
 		Assert.True(mngr.IsDecide(3));
 	}
+
+	// Damage pops: a pop takes a free sprite with its value's digits, and counts the pops already on the same
+	// character; a healed amount (below zero) shows as its size.
+	[Fact]
+	public void DamagePop_SetsDigitsAndCountsPopsOnOneCharacter()
+	{
+		UnityEngine.EngineHost.Reset();
+		var pop = new UnityEngine.GameObject("BattleDamagePop").AddComponent<BattleDamagePop>();
+		pop.InitDamageScore();
+
+		pop.DQDamageScoreSet(UnityEngine.Vector3.zero, 3, 125, HITSCORE.DMG);
+		DQ_DAMAGE_SPRITE first = System.Array.Find(pop.damage_sp, d => d.flag);
+		Assert.Equal(125, first.val);
+		Assert.Equal((sbyte)3, first.use_keta);
+		Assert.Equal((sbyte)1, first.disp_flag[2]);
+		Assert.Equal((sbyte)0, first.scene_cnt);
+
+		pop.DQDamageScoreSet(UnityEngine.Vector3.zero, 3, -8, HITSCORE.HEAL);
+		DQ_DAMAGE_SPRITE second = System.Array.FindLast(pop.damage_sp, d => d.flag);
+		Assert.NotSame(first, second);
+		Assert.Equal(8, second.val);
+		Assert.Equal(HITSCORE.HEAL, second.vis_type);
+		Assert.Equal((sbyte)1, second.scene_cnt);
+		Assert.Equal(2, pop.CountSameDamageTarget(3));
+	}
+
+	// HP pops: one sprite a character (reused for the same one); it counts down from the HP by a tenth of the
+	// damage a step (at least 1) to the HP left, never below 0.
+	[Fact]
+	public void HitPointPop_CountsDownToHpLeft()
+	{
+		UnityEngine.EngineHost.Reset();
+		var pop = new UnityEngine.GameObject("BattleDamagePop").AddComponent<BattleDamagePop>();
+		pop.InitHitPointScore();
+
+		pop.DQHitPointScoreDraw(UnityEngine.Vector3.zero, 2, 40, 5);
+		DQ_HITPOINT_SPRITE hp = pop.enable_same_hitpoint(2);
+		Assert.True(hp.flag);
+		Assert.Equal(-1, hp.add);
+		Assert.Equal((short)1, hp.dmg_val);
+		Assert.Equal((short)35, hp.end_val);
+
+		pop.DQHitPointScoreDraw(UnityEngine.Vector3.zero, 2, 40, 90);
+		Assert.Same(hp, pop.enable_same_hitpoint(2));
+		Assert.Equal((short)9, hp.dmg_val);
+		Assert.Equal((short)0, hp.end_val);
+		Assert.NotSame(hp, pop.enable_same_hitpoint(1));
+	}
 }
