@@ -115,4 +115,26 @@ public class BattleScreensTests
 		Assert.Equal((short)0, hp.end_val);
 		Assert.NotSame(hp, pop.enable_same_hitpoint(1));
 	}
+
+	// The debug battle's order (BattleDebug, read by btl_cmn's encounter when EasyEncount and StartBattle are on):
+	// clearing it before an encounter leaves one monster of no set kind in the first group, the others empty.
+	[Fact]
+	public void DebugBattle_ClearOrderLeavesOneMonsterInFirstGroup()
+	{
+		BattleDebug.MonsterNo[1] = 12;
+		BattleDebug.MonsterNum[0] = 3;
+		BattleDebug.MonsterNum[2] = 4;
+		BattleDebug.MonsterActIdx[3] = 2;
+		BattleDebug.PlayerLevel = 40;
+		BattleDebug.MapName = "debug";
+
+		BattleDebug.ClearOrderParameter();
+
+		Assert.Equal(new[] { 1, 0, 0, 0 }, BattleDebug.MonsterNum);
+		Assert.All(BattleDebug.MonsterNo, n => Assert.Equal(BattleDebug.MONS_ID_INVALID, n));
+		Assert.All(BattleDebug.MonsterActIdx, n => Assert.Equal(-1, n));
+		Assert.Equal(0, BattleDebug.PlayerLevel);
+		Assert.Null(BattleDebug.MapName);
+		Assert.Equal(-1.0f, BattleDebug.FieldAngleF);
+	}
 }
