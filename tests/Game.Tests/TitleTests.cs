@@ -169,4 +169,20 @@ public class TitleTests : IDisposable
 		Assert.Equal("Field", FieldSaveInfo.GetSaveMapName(3));
 		Assert.Equal("no.77 NoName", FieldSaveInfo.GetSaveMapName(77));
 	}
+
+	// job: a new game with a name (CtrlNameInput.Init clears the save data for the new adventure)
+	[Fact]
+	public void NameInput_InitStartsTheNewAdventuresSaveData()
+	{
+		dq_main.SaveData.UserData.Money = 500;
+		dq_main.SaveData.SetShortFlag(7, 4);
+		dq_mapjump.SetMainMapNo(12);
+
+		new CtrlNameInput(null, null).Init();
+
+		Assert.Equal(0, dq_main.SaveData.UserData.Money);
+		Assert.Equal(0, dq_main.SaveData.GetShortFlag(7));
+		Assert.True(dq_main.SaveData.Scenario.GetBitFlag(21));
+		Assert.Equal(0, dq_mapjump.GetMainMapNo());
+	}
 }
