@@ -247,4 +247,24 @@ public class MenuTests
 		Assert.True(AbnormalStatusUtility.GetDisplayFieldInfo(2, ref label, ref sprite));
 		Assert.Equal("_statusWindow_Dead", sprite);
 	}
+
+	// job: allot skill points (StrategySkillDivideUp -> SkillUtility): the points left go with the member, not the place in the line
+	[Fact]
+	public void SkillPoints_RemainWithTheMemberWhateverTheirPlaceAndLinesStopAtTheLimit()
+	{
+		CUserData ud = NewParty();
+		ud.party_line = new int[] { 2, 0, 1, 3 };
+		int before = SkillUtility.GetRemainSkillPointByOrder(0);
+		SkillUtility.AddRemainSkillPoint(2, 7);
+		Assert.Equal(before + 7, SkillUtility.GetRemainSkillPointByOrder(0));
+
+		ud.party_line = new int[] { 0, 1, 2, 3 };
+		Assert.Equal(before + 7, SkillUtility.GetRemainSkillPointByOrder(2));
+		SkillUtility.AddRemainSkillPoint(2, -7);
+		Assert.Equal(before, SkillUtility.GetRemainSkillPointByOrder(2));
+
+		// a line with nothing more to learn asks for the limit
+		Assert.Equal(SkillUtility.GetLimitSkillPoint(0), SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_SWORD, 0));
+		Assert.Equal(0, SkillUtility.GetGetSkillLevel(0, 0));
+	}
 }
