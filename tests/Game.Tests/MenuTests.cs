@@ -267,4 +267,49 @@ public class MenuTests
 		Assert.Equal(SkillUtility.GetLimitSkillPoint(0), SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_SWORD, 0));
 		Assert.Equal(0, SkillUtility.GetGetSkillLevel(0, 0));
 	}
+
+	class MoveTween : UITweener
+	{
+		protected override void OnUpdate(float factor, bool isFinished) { }
+	}
+
+	static T MakeWindow<T>(string name) where T : GUIDelayWindow
+	{
+		var prefab = new GameObject(name + "_prefab");
+		var tag = prefab.AddComponent<PrefabTag>();
+		var tw = prefab.AddComponent<MoveTween>();
+		tw.duration = 0.05f;
+		tw.enabled = false;
+		tag.tweenList = new UITweener[] { tw };
+		var panel = new GameObject(name + "_panel").AddComponent<UIPanel>();
+		var win = new GameObject(name).AddComponent<T>();
+		win.transform.parent = panel.transform;
+		win.windowPrefab = prefab;
+		return win;
+	}
+
+	// job: tutorials (the help screens' TutorialFoundation page): shown on request, taken down by the close button
+	[Fact]
+	public void Tutorial_CreatesItsWindowsOnRequestAndTakesThemDownOnClose()
+	{
+		EngineHost.Reset();
+		var tut = new GameObject("tutorial").AddComponent<TutorialFoundation>();
+		tut.windowControl = MakeWindow<TutorialFoundationWindow>("howto");
+		tut.closeBtn = MakeWindow<FieldCloseButtonWindow>("close");
+		EngineHost.RunFrame(0.016f);
+		Assert.False(tut.windowControl.IsCreateWindow);
+
+		tut.createSwitch = true;
+		EngineHost.RunFrame(0.016f);
+		Assert.False(tut.createSwitch);
+		Assert.True(tut.windowControl.IsCreateWindow);
+		Assert.True(tut.closeBtn.IsCreateWindow);
+
+		tut.CloseButton();
+		tut.CloseButton();	// the windows go down once
+		for (int i = 0; i < 8; i++) EngineHost.RunFrame(0.02f);
+		Assert.False(tut.windowControl.IsCreateWindow);
+		Assert.False(tut.closeBtn.IsCreateWindow);
+		EngineHost.Reset();
+	}
 }
