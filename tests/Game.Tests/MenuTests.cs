@@ -312,4 +312,33 @@ public class MenuTests
 		Assert.False(tut.closeBtn.IsCreateWindow);
 		EngineHost.Reset();
 	}
+
+	// job: browse the bag by tabs (FieldToolCommonItemWindowsTabCtrl's tabs -> ItemUtility's narrowing)
+	[Fact]
+	public void BagTabs_ListOnlyTheTabsTypesWithTheirBagPlacesAndCountEachType()
+	{
+		CPartyItemData pd = NewParty().PartyItemData;
+		pd.GetItemHukuro(1, 3);
+		pd.GetItemHukuro(4, 1);
+		pd.GetItemHukuro(6, 1);
+		pd.GetItemHukuro(7, 2);
+		var dst = new PARTYBAG_USER_ITEM_DATA[CPartyItemData.HUKURO_MAX];
+		for (int i = 0; i < dst.Length; i++) dst[i] = new PARTYBAG_USER_ITEM_DATA();
+
+		Assert.Equal(2, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst, new ITEMTYPE[] { ITEMTYPE.ITEMTYPE_WEP }));
+		Assert.Equal(4, dst[0].item_no);
+		Assert.Equal(1, dst[0].hukuroIdx);
+		Assert.Equal(7, dst[1].item_no);
+		Assert.Equal(2, dst[1].num);
+		Assert.Equal(3, dst[1].hukuroIdx);
+		Assert.Equal(2, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst, new ITEMTYPE[] { ITEMTYPE.ITEMTYPE_DRESS, ITEMTYPE.ITEMTYPE_ITEM }));
+		Assert.Equal(0, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst, new ITEMTYPE[] { ITEMTYPE.ITEMTYPE_SHIELD }));
+		Assert.Equal(4, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst));
+
+		int[] typeNum = new int[9];
+		ItemUtility.HUKURO_SHIBORIKOMI_GET_NUM_EXE(ref typeNum);
+		Assert.Equal(2, typeNum[(int)ITEMTYPE.ITEMTYPE_WEP]);
+		Assert.Equal(1, typeNum[(int)ITEMTYPE.ITEMTYPE_DRESS]);
+		Assert.Equal(1, typeNum[(int)ITEMTYPE.ITEMTYPE_ITEM]);
+	}
 }
