@@ -9,6 +9,7 @@ public class RecordOfBattleItemListWindow : MonoBehaviour
 	public nsRecordOfBattle.ItemListPressBtnc	PressBtn = nsRecordOfBattle.ItemListPressBtnc.None;
 	public int									SelectedCategory;
 
+	public GUIDelayWindow	window;		// 一覧のウィンドウ
 	public UILabel	subTitleLabel;
 	public UILabel	categoryLabel;
 	public UILabel	descriptionLabel;
@@ -27,6 +28,10 @@ public class RecordOfBattleItemListWindow : MonoBehaviour
 
 	public void Open()
 	{
+		if (!window.IsCreateWindow) {
+			window.CreateStart();
+		}
+		windowUtil.Window = window;
 		windowUtil.Open(0);
 	}
 
