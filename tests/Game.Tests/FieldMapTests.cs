@@ -180,4 +180,92 @@ public class FieldMapTests
 		ctrl.resetWalkDistance();
 		items.Initialize();
 	}
+
+	[Fact]
+	public void BridgePlank_CountsAPointOnItWithATenthOfSlackAtTheEdges()
+	{
+		var bridge = new CBridge();
+		Vector3[] plank = { new Vector3(0f, 0f, 0f), new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 4f), new Vector3(0f, 0f, 4f) };
+		Assert.True(bridge.InSquare(plank, new Vector3(5f, 3f, 2f)));		// height does not count
+		Assert.True(bridge.InSquare(plank, new Vector3(1f, 0f, 3.5f)));		// in the second half
+		Assert.True(bridge.InSquare(plank, new Vector3(10.3f, 0f, 2f)));	// just past the edge: the triangles are scaled by 1.2
+		Assert.False(bridge.InSquare(plank, new Vector3(12f, 0f, 2f)));
+		Assert.False(bridge.InSquare(plank, new Vector3(5f, 0f, -2f)));
+		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
+	}
+
+	[Fact]
+	public void ThrownBarrel_GivesItsLootOnceSetsTheTreasureFlagAndFreesItsSlot()
+	{
+		EngineHost.Reset();
+		var appObj = new GameObject("App");
+		new GameObject("AppCameraManager").transform.parent = appObj.transform;
+		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+		appObj.AddComponent<App>();
+		App.mainEvent = new EventScript();
+		dq_mes.InitSystemMessInfo();
+		CTreasureManager treasures = ScriptFunc.GetTreasureManager();
+		var node = new CList<CTreasure>();
+		CTreasure gold = node.pGetData();
+		gold.admin_id = "taru01";
+		gold.item_type[0] = 1;		// お金
+		gold.item_no[0] = 50;
+		gold.save_flag = 3;
+		treasures.treasure_list = node;
+		dq_main.SaveData.UserData.Money = 100;
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+
+		var mgr = new CThrowObjManager();
+		Assert.Equal(0, mgr.Entry(null));
+		var taru = new CTaru();
+		var parts = new CMapParts { name = "taru01" };
+		Assert.Equal(1, mgr.Entry(new THROW_OBJARG { parts = parts, taru = taru }));
+		Assert.Equal(1, mgr.Check());
+		taru.Broken(null, 0);			// it hit the ground
+		for (int i = 0; i < 4; i++) mgr.Step(null);
+		Assert.Equal(100, dq_main.SaveData.UserData.Money);		// the pieces fly a few frames first
+		mgr.Step(null);
+		Assert.Equal(150, dq_main.SaveData.UserData.Money);
+		Assert.True(dq_main.SaveData.Scenario.GetTreasureFlag(3));
+		Assert.Equal(CTreasure.STATUS.STATUS_DESTROY, gold.status);
+		Assert.Equal(0, mgr.Check());
+
+		// the same barrel again: its flag is set, nothing more
+		var again = new CTaru();
+		mgr.Entry(new THROW_OBJARG { parts = parts, taru = again });
+		again.Broken(null, 0);
+		for (int i = 0; i < 5; i++) mgr.Step(null);
+		Assert.Equal(150, dq_main.SaveData.UserData.Money);
+		Assert.Equal(0, mgr.Check());
+		treasures.treasure_list = null;
+		App.mainEvent = null;
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void ZoomSlider_DragsInverselyWithinTheBarAndResetsToItsFirstPlace()
+	{
+		EngineHost.Reset();
+		var barObj = new GameObject("bar");
+		barObj.transform.localScale = new Vector3(400f, 10f, 1f);
+		var bar = barObj.AddComponent<GUIScaleMapSlideBar>();
+		var buttonObj = new GameObject("button");
+		buttonObj.transform.localScale = new Vector3(40f, 40f, 1f);
+		buttonObj.transform.localPosition = new Vector3(10f, 0f, 0f);
+		var button = buttonObj.AddComponent<GUIScaleMapSlideButton>();
+		button.slideBar = bar;
+		var slider = new GameObject("slider").AddComponent<GUIScaleMapSlider>();
+		slider.slideButton = button;
+		EngineHost.RunFrame(0.02f);
+
+		button.OnDrag(new Vector2(-50f, 0f));
+		Assert.Equal(60f, slider.GetSlidePos());
+		button.OnDrag(new Vector2(-500f, 0f));		// past the right end: (400 - 40) / 2
+		Assert.Equal(180f, slider.GetSlidePos());
+		button.OnDrag(new Vector2(1000f, 0f));
+		Assert.Equal(-180f, slider.GetSlidePos());
+		slider.InitSlidePos();
+		Assert.Equal(10f, slider.GetSlidePos());
+		EngineHost.Reset();
+	}
 }
