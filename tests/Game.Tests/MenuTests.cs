@@ -247,4 +247,98 @@ public class MenuTests
 		Assert.True(AbnormalStatusUtility.GetDisplayFieldInfo(2, ref label, ref sprite));
 		Assert.Equal("_statusWindow_Dead", sprite);
 	}
+
+	// job: allot skill points (StrategySkillDivideUp -> SkillUtility): the points left go with the member, not the place in the line
+	[Fact]
+	public void SkillPoints_RemainWithTheMemberWhateverTheirPlaceAndLinesStopAtTheLimit()
+	{
+		CUserData ud = NewParty();
+		ud.party_line = new int[] { 2, 0, 1, 3 };
+		int before = SkillUtility.GetRemainSkillPointByOrder(0);
+		SkillUtility.AddRemainSkillPoint(2, 7);
+		Assert.Equal(before + 7, SkillUtility.GetRemainSkillPointByOrder(0));
+
+		ud.party_line = new int[] { 0, 1, 2, 3 };
+		Assert.Equal(before + 7, SkillUtility.GetRemainSkillPointByOrder(2));
+		SkillUtility.AddRemainSkillPoint(2, -7);
+		Assert.Equal(before, SkillUtility.GetRemainSkillPointByOrder(2));
+
+		// a line with nothing more to learn asks for the limit
+		Assert.Equal(SkillUtility.GetLimitSkillPoint(0), SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_SWORD, 0));
+		Assert.Equal(0, SkillUtility.GetGetSkillLevel(0, 0));
+	}
+
+	class MoveTween : UITweener
+	{
+		protected override void OnUpdate(float factor, bool isFinished) { }
+	}
+
+	static T MakeWindow<T>(string name) where T : GUIDelayWindow
+	{
+		var prefab = new GameObject(name + "_prefab");
+		var tag = prefab.AddComponent<PrefabTag>();
+		var tw = prefab.AddComponent<MoveTween>();
+		tw.duration = 0.05f;
+		tw.enabled = false;
+		tag.tweenList = new UITweener[] { tw };
+		var panel = new GameObject(name + "_panel").AddComponent<UIPanel>();
+		var win = new GameObject(name).AddComponent<T>();
+		win.transform.parent = panel.transform;
+		win.windowPrefab = prefab;
+		return win;
+	}
+
+	// job: tutorials (the help screens' TutorialFoundation page): shown on request, taken down by the close button
+	[Fact]
+	public void Tutorial_CreatesItsWindowsOnRequestAndTakesThemDownOnClose()
+	{
+		EngineHost.Reset();
+		var tut = new GameObject("tutorial").AddComponent<TutorialFoundation>();
+		tut.windowControl = MakeWindow<TutorialFoundationWindow>("howto");
+		tut.closeBtn = MakeWindow<FieldCloseButtonWindow>("close");
+		EngineHost.RunFrame(0.016f);
+		Assert.False(tut.windowControl.IsCreateWindow);
+
+		tut.createSwitch = true;
+		EngineHost.RunFrame(0.016f);
+		Assert.False(tut.createSwitch);
+		Assert.True(tut.windowControl.IsCreateWindow);
+		Assert.True(tut.closeBtn.IsCreateWindow);
+
+		tut.CloseButton();
+		tut.CloseButton();	// the windows go down once
+		for (int i = 0; i < 8; i++) EngineHost.RunFrame(0.02f);
+		Assert.False(tut.windowControl.IsCreateWindow);
+		Assert.False(tut.closeBtn.IsCreateWindow);
+		EngineHost.Reset();
+	}
+
+	// job: browse the bag by tabs (FieldToolCommonItemWindowsTabCtrl's tabs -> ItemUtility's narrowing)
+	[Fact]
+	public void BagTabs_ListOnlyTheTabsTypesWithTheirBagPlacesAndCountEachType()
+	{
+		CPartyItemData pd = NewParty().PartyItemData;
+		pd.GetItemHukuro(1, 3);
+		pd.GetItemHukuro(4, 1);
+		pd.GetItemHukuro(6, 1);
+		pd.GetItemHukuro(7, 2);
+		var dst = new PARTYBAG_USER_ITEM_DATA[CPartyItemData.HUKURO_MAX];
+		for (int i = 0; i < dst.Length; i++) dst[i] = new PARTYBAG_USER_ITEM_DATA();
+
+		Assert.Equal(2, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst, new ITEMTYPE[] { ITEMTYPE.ITEMTYPE_WEP }));
+		Assert.Equal(4, dst[0].item_no);
+		Assert.Equal(1, dst[0].hukuroIdx);
+		Assert.Equal(7, dst[1].item_no);
+		Assert.Equal(2, dst[1].num);
+		Assert.Equal(3, dst[1].hukuroIdx);
+		Assert.Equal(2, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst, new ITEMTYPE[] { ITEMTYPE.ITEMTYPE_DRESS, ITEMTYPE.ITEMTYPE_ITEM }));
+		Assert.Equal(0, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst, new ITEMTYPE[] { ITEMTYPE.ITEMTYPE_SHIELD }));
+		Assert.Equal(4, ItemUtility.HUKURO_SHIBORIKOMI_EXE(dst));
+
+		int[] typeNum = new int[9];
+		ItemUtility.HUKURO_SHIBORIKOMI_GET_NUM_EXE(ref typeNum);
+		Assert.Equal(2, typeNum[(int)ITEMTYPE.ITEMTYPE_WEP]);
+		Assert.Equal(1, typeNum[(int)ITEMTYPE.ITEMTYPE_DRESS]);
+		Assert.Equal(1, typeNum[(int)ITEMTYPE.ITEMTYPE_ITEM]);
+	}
 }
