@@ -150,7 +150,13 @@ public static class dq_fieldmap
 		MapBGMode = type;
 		FieldLoadBG = true;
 		FldMapInfo.p_old_light_map = null;
-		yield break;
+
+		// the field's base map, read as a map of its own
+		int ret = scene.LoadMap(dq_mapjump.MAIN_MAP_ID_VAL, ref info, false);
+		while (ret != 0) {
+			yield return null;
+			ret = scene.LoadMapFromMemory(info.map_id, info);
+		}
 	}
 
 	public static IEnumerator LoadFieldBlockFix(dqCScene scene, string map_name, bool load_flag)

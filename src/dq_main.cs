@@ -132,6 +132,17 @@ public static class dq_main
 	{
 		dqCScene scene = GetActiveScene();
 
+		if (mloop.boot) {
+			// started straight into the main loop: the scene's memory as the title's init lays it, and main's debug start
+			mgCStack main_stack = mloop.GetMainStack();
+			int ssize = main_stack.GetRemain();
+			BytePtr buff = main_stack.Alloc(ssize);
+			scene.SetMainStackBuff(buff, ssize);
+			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
+			App.unityMain.Init();
+			main.instance.TestSettings();
+		}
+
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
 		MainDrawInfo.MainOffBit = 0;
@@ -140,6 +151,12 @@ public static class dq_main
 		string map_name = dq_mapinfo.GetMapName(map_no);
 		dq_mapjump.SetMainMapNo(map_no);
 		scene.SetTime(arg.EnvTime);
+
+		// the control chara (the jump puts it at the map's start)
+		IEnumerator ld = dq_mainchara.LoadControlCharaPack1(scene, scene.GetControlCharaID(), map_no, mloop.GetMainStack());
+		while (ld.MoveNext()) {
+			yield return null;
+		}
 
 		SCN_LOADMAP_INFO2 info;
 		if (dq_mapjump.GetLoadMapInfo(out info, map_no)) {

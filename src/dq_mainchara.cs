@@ -100,6 +100,9 @@ public static class dq_mainchara
 
 	public static IEnumerator LoadControlCharaPack1(dqCScene scene, int ctrl_id, int map_no, mgCStack stack)
 	{
+		if (!scene.GetControlChara()) {
+			scene.SetControlCharaID(scene.LoadChara(ctrl_id, stack, new LoadChrSndInfo()));	// -1: the first free chara
+		}
 		scene.SetCtrlCharaMode((int)dqCScene.DQ_CTRL.DQ_CTRL_MAIN);
 		yield break;
 	}

@@ -173,6 +173,21 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void Start_IntoTheMainLoopAtTheDebugStartMap()
+	{
+		string log = Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";	// a field block, as the inspector sets it
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
+		Assert.False(mloop.boot);								// the init is over: the main loop runs
+		Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
+		dqCScene scene = mloop.GetMainScene();
+		Assert.Equal(new Vector3(120f, 0f, 340f), scene.GetControlChara().GetPosition());	// map/a_1/a_1.map's start
+	}
+
+	[Fact]
 	public void LoopSwitching_TheDebugMenuEndsIntoTheLoopSetAsNext()
 	{
 		var arg = new InitLoopArg();
