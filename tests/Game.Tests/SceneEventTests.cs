@@ -172,4 +172,41 @@ public class SceneEventTests
 		Assert.Equal(1, man.GetTreasureContentsNum("d01"));
 		Assert.Equal(0, man.GetTreasureContentsNum("d02"));	// an empty box
 	}
+
+	[Fact]
+	public void VillagerTalk_TablesLoadedFromTheVtalkPacks_PickTheMessageForTheTimeOfDay()
+	{
+		NewEvent();
+		var scene = new dqCScene();
+		scene.InitScene();
+		Assert.Equal(5, scene.AssignMessage(5, new CMessage()));	// the villagers' message slot
+		var stack = new mgCStack();
+		stack.Init();
+		dq_mapjump.LoadBuildNPCMessage(scene, stack, new[] { "m01", "m01" });
+		CTalkMasIdManager man = ScriptFunc.TalkMesIdMan;
+		Assert.Equal(0, man.GetMessageCode(1, 0, 0, 0));
+		Assert.Equal(1, man.GetMessageCode(1, 0, 1, 0));
+		Assert.Equal(1, man.GetMessageCode(2, 0, 0, 0));		// from the ex table
+		Assert.Equal(-1, man.GetMessageCode(3, 0, 0, 0));
+		CMessage mes = scene.GetMessage(5);
+		Assert.Equal("Good evening, traveller.", mes.GetBuff()[1].str);
+
+		// a town with no talk files clears the table
+		dq_mapjump.LoadBuildNPCMessage(scene, stack, new[] { "m99", "m99" });
+		Assert.Equal(-1, man.GetMessageCode(1, 0, 0, 0));
+	}
+
+	[Fact]
+	public void VillagerTalkCommand_WithNoMessageInTheTable_StopsTheScript()
+	{
+		NewEvent();
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 9, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 },
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 0, 6 }, new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_VCMD_OPERATION" }, code));
+		ScriptFunc.RunEvent(1, null);
+		var e = Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());
+		Assert.Contains("9 : 0 : 0 : 0", e.Message);
+	}
 }
