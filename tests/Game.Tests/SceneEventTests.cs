@@ -209,4 +209,78 @@ public class SceneEventTests
 		var e = Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());
 		Assert.Contains("9 : 0 : 0 : 0", e.Message);
 	}
+
+	[Fact]
+	public void EvBoot_CheckBoot_StartsTheBootEventOnTheMainEvent()
+	{
+		NewEvent();
+		dq_mapjump.LoadScript("map/default.stb", false);
+		dqCScene scene = mloop.GetMainScene();
+		var boot = new CEvBoot();
+		boot.SetBootTask(1, 1);
+		Assert.True(boot.CheckBoot(scene));
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());
+		Assert.Equal(0, boot.CountTask());
+		Assert.False(App.mainEvent.Step());
+		Assert.True(dq_main.SaveData.GetBitFlag(10));
+		Assert.False(boot.CheckBoot(scene));				// nothing more to start
+	}
+
+	[Fact]
+	public void SceneClock_WrapsTheHourStepsFasterAtNightAndCountsDays()
+	{
+		var scene = new dqCScene();
+		scene.InitScene();
+		scene.SetTime(25.5f);
+		Assert.Equal(1.5f, scene.GetTime(), 3);
+		scene.SetTime(-1f);
+		Assert.Equal(23f, scene.GetTime(), 3);
+		Assert.Equal(2, scene.GetNowTimeBand());			// night
+		Assert.Equal(1, scene.GetNowTimeBandNPC());			// night counts as evening for villagers
+		scene.SetTime(18f);
+		Assert.Equal(1, scene.GetNowTimeBand());
+		scene.SetTime(12f);
+		Assert.Equal(0, scene.GetNowTimeBand());
+
+		scene.SetStepUnitTimeRate(90f);						// 0.1 hour a step by day
+		scene.TimeStepEnable(false);
+		scene.TimeStep();
+		Assert.Equal(12f, scene.GetTime(), 3);
+		scene.TimeStepEnable(true);
+		scene.TimeStep();
+		Assert.Equal(12.1f, scene.GetTime(), 3);
+		scene.SetTime(23.9f);
+		int day = scene.GetDay();
+		scene.TimeStep();									// 0.15 at night: past midnight
+		Assert.Equal(0.05f, scene.GetTime(), 3);
+		Assert.Equal(day + 1, scene.GetDay());
+	}
+
+	[Fact]
+	public void SceneFade_OutHoldsAtFullThenInClearsAfterItsFrames()
+	{
+		if (mglib.mgGetDrawManager() == null) {
+			mglib.mgInit(default(SCR));						// the frame rate the fade counts are scaled by
+		}
+		var scene = new dqCScene();
+		scene.InitScene();
+		int frames = 4 * dq_scene.getSceneFadeRate();
+		scene.FadeOut(4);
+		Assert.Equal(-1, scene.GetFadeInOut());
+		for (int i = 0; i < frames - 1; i++) {
+			scene.FadeStep();
+		}
+		Assert.False(scene.FadeCheck());
+		scene.FadeStep();
+		Assert.True(scene.FadeCheck());
+		Assert.Equal(0, scene.FadeCheck(1));				// ended: waits one more check
+		Assert.Equal(1, scene.FadeCheck(1));
+		scene.FadeIn(4);
+		Assert.False(scene.FadeCheck());
+		for (int i = 0; i < frames; i++) {
+			scene.FadeStep();
+		}
+		Assert.True(scene.FadeCheck());
+		Assert.Equal(0, scene.GetFadeInOut());
+	}
 }
