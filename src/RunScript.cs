@@ -16,6 +16,7 @@ public class RunScript
 	private int[]					mCall;
 	private int						mCallSp;
 	private int						mPc = -1;		// -1 : not running
+	private int						mRetry;			// the retry of a function called again, kept until it gives 0
 
 	public void Load(byte[] data, int stack_num, int call_num)
 	{
@@ -112,6 +113,7 @@ public class RunScript
 				mPc		= mCmd.table[i].code_pos;
 				mSp		= 0;
 				mCallSp	= 0;
+				mRetry	= 0;
 				return Exec(obj);
 			}
 		}
@@ -193,12 +195,12 @@ public class RunScript
 				if (f == null) {
 					throw new ScriptAssertException("RunScript: no function " + mCmd.func[c.a].name);
 				}
-				int retry = 0;
-				if (!f(new ScriptStack(mStack, mSp - c.b), c.b, ref retry, obj)) {
+				if (!f(new ScriptStack(mStack, mSp - c.b), c.b, ref mRetry, obj)) {
 					mPc = -1;
+					mRetry = 0;
 					return 0;
 				}
-				if (retry != 0) {
+				if (mRetry != 0) {
 					return 1;	// the same call again next frame
 				}
 				break;

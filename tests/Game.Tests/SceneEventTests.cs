@@ -12,14 +12,16 @@ using Assert = Xunit.Assert;
 public class SceneEventTests
 {
 	// a compiled script as RunScript reads it: header, programs, functions, code, strings
-	static byte[] Script(int[][] progs, string[] funcs, int[][] code, int magic = RS_PROG_HEADER.MAGIC)
+	static byte[] Script(int[][] progs, string[] funcs, int[][] code, int magic = RS_PROG_HEADER.MAGIC, string[] strs = null)
 	{
+		strs = strs ?? new string[0];
 		var ms = new MemoryStream();
 		var w = new BinaryWriter(ms);
-		w.Write(magic); w.Write(progs.Length); w.Write(funcs.Length); w.Write(code.Length); w.Write(0);
+		w.Write(magic); w.Write(progs.Length); w.Write(funcs.Length); w.Write(code.Length); w.Write(strs.Length);
 		foreach (int[] p in progs) { w.Write(p[0]); w.Write(p[1]); }
 		foreach (string f in funcs) { byte[] b = System.Text.Encoding.UTF8.GetBytes(f); w.Write(b.Length); w.Write(b); }
 		foreach (int[] c in code) { w.Write(c[0]); w.Write(c[1]); w.Write(c[2]); }
+		foreach (string t in strs) { byte[] b = System.Text.Encoding.UTF8.GetBytes(t); w.Write(b.Length); w.Write(b); }
 		return ms.ToArray();
 	}
 
@@ -282,5 +284,49 @@ public class SceneEventTests
 		}
 		Assert.True(scene.FadeCheck());
 		Assert.Equal(0, scene.GetFadeInOut());
+	}
+
+	[Fact]
+	public void FlagShopCommand_ReadsTheShopFileLoadedInTheBackground()
+	{
+		NewEvent();
+		@file.ResetReadBGFile("event/fs.cfg");
+		var flag_shop = new[] { new[] { VMCODE_T.PUSHI, 3, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.END, 0, 0 } };
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_FLAG_SHOP" }, flag_shop));
+		ScriptFunc.RunEvent(1, null);
+		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());	// the file was not loaded
+
+		var load_then_shop = new[] {
+			new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 1, 1 }, new[] { VMCODE_T.POP, 1, 0 },
+			new[] { VMCODE_T.PUSHI, 3, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_FLAG_SHOP", "_SET_LOADBG_FILE" }, load_then_shop, strs: new[] { "event/fs.cfg" }));
+		ScriptFunc.RunEvent(1, null);
+		Assert.True(App.mainEvent.Step());
+		Assert.True(@file.GetReadBGFile("event/fs.cfg").flag_);
+	}
+
+	[Fact]
+	public void MapJumpAndTitleCommands_SetTheJumpAndWaitForTheLoopToEnd()
+	{
+		NewEvent();
+		ScriptFunc.EdEventInit();
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.PUSHI, 120, 0 }, new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.CALL, 1, 0 }, new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP", "_GOTO_TITLE" }, code, strs: new[] { "t_01" }));
+		dq_main.ExitDQMainLoop = false;
+		ScriptFunc.RunEvent(1, null);
+		Assert.False(App.mainEvent.Step());
+		ED_EVENT_INFO ev = App.mainEvent.mScriptData.mEvInfo;
+		Assert.Equal("t_01", ev.in_name);
+		Assert.Equal(120, ev.in_start_event);
+		Assert.Equal(8, ev.ret);
+		Assert.True(dq_main.ExitDQMainLoop);
+		// the title command asks once, then waits frame after frame
+		dq_main.ExitDQMainLoop = false;
+		Assert.False(App.mainEvent.Step());
+		Assert.False(dq_main.ExitDQMainLoop);
 	}
 }
