@@ -329,4 +329,66 @@ public class SceneEventTests
 		Assert.False(App.mainEvent.Step());
 		Assert.False(dq_main.ExitDQMainLoop);
 	}
+
+	[Fact]
+	public void EventTextCommand_LoadsTheTextPackOfTheLanguageInTheBackground()
+	{
+		NewEvent();
+		@file.ResetReadBGFile("event/text/event_text_1.pac");
+		var code = new[] {
+			new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 1 }, new[] { VMCODE_T.POP, 1, 0 },
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 1, 1 }, new[] { VMCODE_T.POPV, 0, 0 }, new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_SET_LOADBG_FILE", "_CHECK_LOADBG_FILE" }, code, strs: new[] { "ev001.txt" }));
+		ScriptFunc.RunEvent(1, null);
+		Assert.True(App.mainEvent.Step());
+		BG_READ_INFO info = @file.GetReadBGFile("event/text/event_text_1.pac");
+		Assert.True(info.flag_);
+		var mes = new CMessage();
+		mes.SetBuff(@file.GetPackFile(info.adr, "ev001.txt").bytes);
+		Assert.Equal("Take this with you.", mes.GetBuff()[1].str);
+	}
+
+	[Fact]
+	public void PartyTalkCommands_CountTalksAndPickTheMessageOrTheInterrupt()
+	{
+		NewEvent();
+		CPartyTalkMesManager man = ScriptFunc.GetPartyTalkMesMan();
+		var fp = new FileBytePtr();
+		int size;
+		@file.LoadFile2("event/text/vtalk_cfg.pac/m01.cfg", ref fp, out size);
+		man.CreateMessageData(new mgCStack(), fp.bytes, size);
+		// _PTT_ACTIVE_FNAME "m01"; _PTT_TALK_COUNT 0 2 5; _PTT_TALK_COUNT 1 2 -> var0; _GET_PTT_MES_CODE 1 0 1 0 -> var1
+		var code = new[] {
+			new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 1 }, new[] { VMCODE_T.POP, 1, 0 },
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.PUSHI, 5, 0 }, new[] { VMCODE_T.CALL, 1, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 1, 3 }, new[] { VMCODE_T.POPV, 0, 0 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 },
+			new[] { VMCODE_T.CALL, 2, 5 }, new[] { VMCODE_T.POPV, 1, 0 }, new[] { VMCODE_T.POP, 4, 0 },
+			new[] { VMCODE_T.PUSHV, 0, 0 }, new[] { VMCODE_T.PUSHV, 1, 0 }, new[] { VMCODE_T.ADD, 0, 0 }, new[] { VMCODE_T.PUSHI, 6, 0 }, new[] { VMCODE_T.EQ, 0, 0 },
+			new[] { VMCODE_T.JZ, 31, 0 },
+			new[] { VMCODE_T.PUSHI, 20, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.CALL, 3, 2 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_PTT_ACTIVE_FNAME", "_PTT_TALK_COUNT", "_GET_PTT_MES_CODE", "_SET_LOCAL_FLAG" }, code, strs: new[] { "m01" }));
+		ScriptFunc.RunEvent(1, null);
+		Assert.True(App.mainEvent.Step());
+		Assert.Equal("m01", man.GetActiveFileName());
+		Assert.Equal(5, man.GetTalkCount(2));
+		Assert.True(App.mainEvent.mScriptData.GetLocalFlag(20));	// count 5 + message 1
+
+		// an interrupt code stands for the chapter until the map changes
+		ScriptFunc.PTT_INTERRUPT_CODE(7, (int)CPartyTalkMesManager.INTER_MODE.INTER_MODE_FLOOR, 0, 0, 0, 0);
+		Assert.Equal(-1, man.GetMessageCode(1, 0, 0, 0));
+		man.MapInit();
+		Assert.Equal(-1, man.GetInterCode());
+		Assert.Equal(-1, man.GetMessageCode(1, 0, 0, 0));		// the map's table is gone too
+		Assert.Equal(-1, man.GetTalkCount(6));
+
+		// a wrong mode stops the script
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_PTT_TALK_COUNT" },
+			new[] { new[] { VMCODE_T.PUSHI, 3, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.END, 0, 0 } }));
+		ScriptFunc.RunEvent(1, null);
+		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());
+	}
 }
