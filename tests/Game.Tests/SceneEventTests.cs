@@ -391,4 +391,35 @@ public class SceneEventTests
 		ScriptFunc.RunEvent(1, null);
 		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());
 	}
+
+	[Fact]
+	public void NpcList_BuildsAModelOnceSharesItAndFreesItWithItsLastVillager()
+	{
+		EngineHost.Reset();
+		npclist.InitializeNpcList();
+		var mem = new mgCStack();
+		mem.Init();
+		var stacks = new mgCMemory[] { mem, mem };
+		var model = new VILLAGER_DATA_STR(default(VILLGER_MODEL), "chara/n001.chr", 0, 40, 8);
+		var chr = new FileBytePtr(new byte[64]);
+		var a = new CNpcListInfo { chara_id = 40, unique_id = 7, map_id = 1 };
+		var b = new CNpcListInfo { chara_id = 41, unique_id = 8, map_id = 1 };
+		Assert.Equal(1, npclist.BuildNpcList(stacks, new CCharacter2(), a, model, chr, mem));
+		Assert.Equal(1, npclist.BuildNpcList(stacks, new CCharacter2(), b, model, chr, mem));
+		CNpcBaseList built = npclist.CheckBuildedNpcList(model);
+		Assert.Same(built, npclist.GetNpcList().pGetData());
+		Assert.Null(npclist.GetNpcList().GetNext());			// one model for both villagers
+		Assert.Equal(41, built.pGetRefList().GetNext().pGetData().chara_id);
+
+		Assert.Equal(1, npclist.DeleteNpcList(1, 7));			// by unique id: the model stays
+		Assert.NotNull(npclist.CheckBuildedNpcList(model));
+		Assert.Equal(0, npclist.DeleteNpcList(0, 99));
+		Assert.Equal(2, npclist.DeleteNpcList(2, 1));			// by map: the last one frees the model
+		Assert.Null(npclist.GetNpcList());
+		Assert.Null(npclist.CheckBuildedNpcList(model));
+		// kilobytes a villager needs: model and copy while its model is not built
+		Assert.Equal(50, npclist.CheckNeedBuildNPCSize(model));
+		Assert.Equal(41, npclist._get_npclist_needsize(model, 1));
+		Assert.Equal(9, npclist._get_npclist_needsize(model, 0));
+	}
 }
