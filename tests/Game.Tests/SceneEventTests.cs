@@ -422,4 +422,42 @@ public class SceneEventTests
 		Assert.Equal(41, npclist._get_npclist_needsize(model, 1));
 		Assert.Equal(9, npclist._get_npclist_needsize(model, 0));
 	}
+
+	[Fact]
+	public void MotionManager_PlaysLoopsBlendsAndDeletesPartMotions()
+	{
+		var man = new CMotionManager();
+		Assert.False(man.IsEnableData());
+		CMotionData data = man.CreateMotionData(0, 5, null, (DELETE_KEY)1);
+		data.key_table = new[] {
+			new MOTION_KEY { name = "wait", start_key = 0f, end_key = 10f, step = 1f },
+			new MOTION_KEY { name = "walk", start_key = 20f, end_key = 24f, step = 1f },
+		};
+		Assert.Same(data, man.SearchMotionData(0, 5));
+		Assert.Equal(MTN_ST.MTN_ST_NOT, man.GetNowMotionStatus(0));
+
+		man.SetAllMotion("walk");
+		man.StepMotion(3f);
+		Assert.Equal(0.75f, man.GetPartsMotionRate(0), 3);
+		man.StepMotion(2f);									// past the end: loops round
+		Assert.True(man.CheckMotionEnd(0));
+		Assert.Equal(0.25f, man.GetPartsMotionRate(0), 3);
+
+		man.SetChangeStep(0, 0.5f);							// blend from walk to wait over two frames
+		man.SetAllMotion(5, "wait", MTN.NO_LOOP);
+		CMotionControl.MotionInfo info;
+		man.GetNowMotionInfo(0, out info);
+		Assert.True(info.change_motion);
+		Assert.Equal("walk", info.now_motion.name);
+		man.StepMotion(2f);
+		man.GetNowMotionInfo(0, out info);
+		Assert.False(info.change_motion);
+		man.StepMotion(20f);								// no loop: holds the last frame
+		Assert.Equal(1f, man.GetPartsMotionRate(0), 3);
+		Assert.Equal(MTN_ST.MTN_ST_END, man.GetNowMotionStatus(0));
+
+		Assert.Equal(0, man.DeleteMotion((DELETE_KEY)2));
+		Assert.Equal(1, man.DeleteMotion((DELETE_KEY)1));
+		Assert.True(man.CheckMotionNot(0));
+	}
 }
