@@ -1,5 +1,6 @@
-// Control modes of the main loop.
+// Control modes of the main loop (the loop starts in CM_NORMAL: the player walks).
 public enum CM
 {
+	CM_NORMAL,
 	CM_EVENT,
 }

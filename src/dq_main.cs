@@ -166,6 +166,10 @@ public static class dq_main
 		}
 
 		EvBoot.CheckBoot(scene);
+		// the event CheckBoot started runs on a step a frame; the player walks again when it ends
+		if (MainCtrlMode == CM.CM_EVENT && App.mainEvent.Step()) {
+			MainCtrlMode = CM.CM_NORMAL;
+		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
 		scene.FadeDraw();

@@ -460,4 +460,29 @@ public class SceneEventTests
 		Assert.Equal(1, man.DeleteMotion((DELETE_KEY)1));
 		Assert.True(man.CheckMotionNot(0));
 	}
+
+	[Fact]
+	public void MainLoop_StartsTheBootEventAndRunsItFrameByFrameUntilItEnds()
+	{
+		NewEvent();
+		if (mglib.mgGetDrawManager() == null) {
+			mglib.mgInit(default(SCR));
+		}
+		mloop.GetMainScene().InitScene();
+		dq_mapjump.LoadScript("map/default.stb", false);
+		dq_main.SetMainCtrlMode(CM.CM_NORMAL);
+		dq_main.ExitDQMainLoop = false;
+		dq_main.EvBoot.Initialize();
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		frame.MoveNext();									// starts the event and runs it to its WAIT
+		Assert.Equal((int)LoopExitCode.CONTINUE, frame.Current);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());
+		Assert.True(dq_main.SaveData.GetBitFlag(10));
+		Assert.False(App.mainEvent.mScriptData.GetLocalFlag(3));
+		Assert.False(dq_main.IsWalkLoop());
+		dq_main.dqMainLoop().MoveNext();					// the next frame ends it
+		Assert.True(App.mainEvent.mScriptData.GetLocalFlag(3));
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+	}
 }
