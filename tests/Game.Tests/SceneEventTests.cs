@@ -485,4 +485,21 @@ public class SceneEventTests
 		Assert.True(App.mainEvent.mScriptData.GetLocalFlag(3));
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 	}
+
+	[Fact]
+	public void VillageModelInfo_GivesFreeSlotsFindsByUniqueIdAndFreesTheModel()
+	{
+		vill_manager.InitVillageModelInfo();
+		VILLAGE_BUILD_MODELINFO slot = vill_manager.SearchVillageModelSpace();
+		slot.unique_id	= 12;
+		slot.scene_id	= 70;
+		slot.m_chara	= new CCharacter2();
+		Assert.Same(slot, vill_manager.SearchVillageModelInfo(12));
+		Assert.NotSame(slot, vill_manager.SearchVillageModelSpace());
+		Assert.Null(vill_manager.SearchVillageModelInfo(13));
+		vill_manager.DeleteVillageModelInfo(12);
+		Assert.Null(vill_manager.SearchVillageModelInfo(12));
+		Assert.Null(slot.m_chara);
+		Assert.Same(slot, vill_manager.SearchVillageModelSpace());
+	}
 }
