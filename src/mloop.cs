@@ -291,6 +291,7 @@ public static class mloop
 				MainScene.StepSnd();
 				
 				pGPad.Update();
+				PadCtrl.Update(pGPad);
 				
 				if ( end_code != 0 ) {
 					break;
@@ -393,6 +394,7 @@ public static class mloop
 		// 先にメインループのパッドをWaitに入れておく
 		input.InitGamePad();
 		GamePad.Init(0,0);
+		PadCtrl.Initialize();
 		
 		MainScene.InitScene();
 		MainScene.FadeInit();

@@ -126,7 +126,7 @@ public class CoreTests
 
 	// the boot scene as the host makes it: App with its boot loop and the camera manager under it,
 	// an AppSystemData, main; then frames run until the limit. Returns what the log printed.
-	static string Boot(DQLOOP loop, int frames, out App app, Func<int, bool> onFrame = null)
+	internal static string Boot(DQLOOP loop, int frames, out App app, Func<int, bool> onFrame = null)
 	{
 		EngineHost.Reset();
 		var log = new StringWriter();
