@@ -17,6 +17,120 @@ public class InputJobsTests
 		EngineHost.SetKey(key, false);
 	}
 
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	// the field's GUI as its prefabs hold it: the manager with the controller, the auto-run panel and
+	// the pad window, whose prefab holds the 8-way pad, its arrows, frame, centre button and positions.
+	static VirtualPadWindow BuildFieldPad(out GameObject autoBtn)
+	{
+		EngineHost.Reset();
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;	// its Start loads the back button window
+		var ctrl = new GameObject("controller").AddComponent<FieldController>();
+		ctrl.AutoPanel = new GameObject("auto").AddComponent<AutoPanelWindow>();
+		ctrl.AutoPanel.enabled = false;
+		autoBtn = new GameObject("autoBtn");
+		autoBtn.transform.localPosition = new Vector3(100f, -50f, 0f);
+		ctrl.AutoPanel.windowInstance = autoBtn;
+		ctrl.CameraControl = new GameObject("cam").AddComponent<FieldCameraControl>();
+		fgm._controller = ctrl;
+		var held = new GameObject("held");	// parts the pad only refers to
+		held.SetActive(false);
+		var msg = new GameObject("MessageWindowManager");
+		msg.SetActive(false);
+		var mwm = msg.AddComponent<MessageWindowManager>();
+		mwm._controller = held.AddComponent<MessageWindowControl>();
+		mwm._window = held.AddComponent<MessageWindow>();
+		msg.SetActive(true);
+
+		var assets = new GameObject("assets");
+		assets.SetActive(false);	// a prefab asset runs no Awake
+		var prefab = new GameObject("pad");
+		prefab.transform.parent = assets.transform;
+		prefab.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 1f);
+		var tag = prefab.AddComponent<PrefabTag>();
+		var pad = prefab.AddComponent<VirtualPadDir8>();
+		pad.buttonBase = Child<UISprite>(prefab, "base");
+		tag.otherGameObjectList = new[] { Child<UISprite>(prefab, "frame").gameObject };
+		tag.prefabChildList = new PrefabChildTag[9];
+		for (int i = 0; i < 9; i++) {
+			tag.prefabChildList[i] = Child<PrefabChildTag>(prefab, "arrow" + i);
+			tag.prefabChildList[i].spriteList = new[] { tag.prefabChildList[i].gameObject.AddComponent<UISprite>() };
+		}
+		for (int i = 0; i < 8; i++) {
+			var dir = new GameObject("dir" + i);
+			dir.transform.parent = prefab.transform;
+			var b = Child<UIImageButton>(dir, "btn");
+			b.target = b.gameObject.AddComponent<UISprite>();
+			b.normalSprite = "n";
+			b.pressedSprite = "p";
+			pad.btnObject[i] = dir;
+		}
+		var center = Child<PrefabChildTag>(prefab, "center");
+		center.spriteList = new[] { Child<UISprite>(center.gameObject, "s0"), Child<UISprite>(center.gameObject, "s1"), Child<UISprite>(center.gameObject, "s2") };
+		center.gameObject.AddComponent<BoxCollider>();
+		center.gameObject.AddComponent<VirtualPadCenterButton>();
+		tag.positionList = new Transform[3];
+		for (int i = 0; i < 3; i++) {
+			tag.positionList[i] = new GameObject("pos" + i).transform;
+			tag.positionList[i].parent = prefab.transform;
+			tag.positionList[i].localPosition = new Vector3(-300f + 300f * i, -200f, 0f);
+		}
+
+		var win = new GameObject("joy").AddComponent<VirtualPadWindow>();
+		win.windowPrefab = prefab;
+		fgm._joyWindow = win;
+		for (int f = 0; f < 4; f++) EngineHost.RunFrame(0.02f);
+		return win;
+	}
+
+	[Fact]
+	public void VirtualPad_SpeedUpIsTheMainLoopsButtonAndAutoRunShowsOnThePanel()
+	{
+		var win = BuildFieldPad(out GameObject autoBtn);
+		Assert.True(win.Pad.IsReadyVirtualPad);
+		var pc = new CPadControl();
+		pc.Initialize();
+		win.PressSpeedUp();
+		Assert.True(pc.Btn(32));
+		Assert.True(FieldGUIManager.Controller.AutoPanel.GetPressed());
+		win.PressSpeedUp();
+		Assert.False(pc.Btn(32));
+		win.PressAutoRun();
+		Assert.True(win.Pad.isAutorun);
+		Assert.True(FieldGUIManager.Controller.AutoPanel.GetPressed());
+		Assert.False(win.Pad.collider.enabled);		// the pad hides while it runs
+		win.Pad.Show(false);						// hiding the pad stops the run
+		Assert.False(win.Pad.isAutorun);
+		Assert.False(FieldGUIManager.Controller.AutoPanel.GetPressed());
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void VirtualPad_SmallSizeMovesTowardsItsCornerAndMirrorFlipsTheAutoButton()
+	{
+		var win = BuildFieldPad(out GameObject autoBtn);
+		Transform pad = win.windowInstance.transform;
+		win.ChangeSize(2, VirtualPadWindow.VirtualPadSize.Small);
+		Assert.Equal(VirtualPadWindow.PadSmallRate, pad.localScale.x, 5);
+		float shift = (250f - 250f * VirtualPadWindow.PadSmallRate) / 2f;
+		Assert.Equal(300f + shift, pad.localPosition.x, 3);
+		Assert.Equal(-200f - shift + 23f, pad.localPosition.y, 3);
+		win.ChangeSize(0, VirtualPadWindow.VirtualPadSize.Large);
+		Assert.Equal(new Vector3(-300f, -200f, 0f), pad.localPosition);
+		Assert.Equal(1f, pad.localScale.x);
+		win.Mirror(0, VirtualPadWindow.VirtualPadSize.Large, true);
+		win.PressAutoRun();
+		win.PressAutoRun();			// the auto button goes back to its place, now mirrored
+		Assert.Equal(-100f, autoBtn.transform.localPosition.x);
+		EngineHost.Reset();
+	}
+
 	[Fact]
 	public void BackKey_PressesCloseOnTheTopWindowAndLocksInput()
 	{
