@@ -502,4 +502,32 @@ public class SceneEventTests
 		Assert.Null(slot.m_chara);
 		Assert.Same(slot, vill_manager.SearchVillageModelSpace());
 	}
+
+	static int BagCount(int item_no)
+	{
+		int n = 0;
+		foreach (USER_ITEM_DATA d in dq_main.SaveData.UserData.PartyItemData.GetItemAdrHukuro()) {
+			if (d.item_no == item_no) n += d.num;
+		}
+		return n;
+	}
+
+	[Fact]
+	public void AddItemCommand_PutsItemsInTheBagAndTakesThemOut()
+	{
+		NewEvent();
+		int bag = (int)CUserData.CHARATYPE.MAX;
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, bag, 0 }, new[] { VMCODE_T.PUSHI, 5, 0 }, new[] { VMCODE_T.PUSHI, 3, 0 }, new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.WAIT, 0, 0 },
+			new[] { VMCODE_T.PUSHI, -1, 0 }, new[] { VMCODE_T.PUSHI, 5, 0 }, new[] { VMCODE_T.PUSHI, -2, 0 }, new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_ADD_ITEM" }, code));
+		ScriptFunc.RunEvent(1, null);
+		Assert.False(App.mainEvent.Step());
+		Assert.Equal(3, BagCount(5));
+		Assert.True(App.mainEvent.Step());
+		Assert.Equal(1, BagCount(5));
+	}
 }
