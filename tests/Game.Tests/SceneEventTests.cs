@@ -530,4 +530,19 @@ public class SceneEventTests
 		Assert.True(App.mainEvent.Step());
 		Assert.Equal(1, BagCount(5));
 	}
+
+	[Fact]
+	public void BgmCancelCommand_MarksTheSceneThenStopsAndTheNextPlayOnlyClearsIt()
+	{
+		NewEvent();
+		var scene = new dqCScene();
+		scene.InitScene();
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_BGM_PALY_CANCEL" },
+			new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } }));
+		ScriptFunc.RunEvent(1, scene);
+		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());	// the command is not to be used
+		Assert.True(scene.GetBgmPlayFlag());
+		scene.PlayBGM();									// cancelled: plays nothing
+		Assert.False(scene.GetBgmPlayFlag());
+	}
 }
