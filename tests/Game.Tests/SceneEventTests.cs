@@ -545,4 +545,23 @@ public class SceneEventTests
 		scene.PlayBGM();									// cancelled: plays nothing
 		Assert.False(scene.GetBgmPlayFlag());
 	}
+
+	[Fact]
+	public void CameraModeCommand_SetsTheScenesModeAndReadsItBack()
+	{
+		NewEvent();
+		var scene = new dqCScene();
+		scene.InitScene();
+		// _CAMERA_CTRL_MODE 0 2; _CAMERA_CTRL_MODE 1 -> var0; var0 + 1 -> _CAMERA_CTRL_MODE 0 var0+1
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POPV, 0, 0 }, new[] { VMCODE_T.POP, 1, 0 },
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHV, 0, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.ADD, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_CAMERA_CTRL_MODE" }, code));
+		ScriptFunc.RunEvent(1, scene);
+		Assert.True(App.mainEvent.Step());
+		Assert.Equal(3, (int)scene.GetCameraCtrlMode());
+	}
 }
