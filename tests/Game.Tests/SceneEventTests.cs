@@ -502,4 +502,66 @@ public class SceneEventTests
 		Assert.Null(slot.m_chara);
 		Assert.Same(slot, vill_manager.SearchVillageModelSpace());
 	}
+
+	static int BagCount(int item_no)
+	{
+		int n = 0;
+		foreach (USER_ITEM_DATA d in dq_main.SaveData.UserData.PartyItemData.GetItemAdrHukuro()) {
+			if (d.item_no == item_no) n += d.num;
+		}
+		return n;
+	}
+
+	[Fact]
+	public void AddItemCommand_PutsItemsInTheBagAndTakesThemOut()
+	{
+		NewEvent();
+		int bag = (int)CUserData.CHARATYPE.MAX;
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, bag, 0 }, new[] { VMCODE_T.PUSHI, 5, 0 }, new[] { VMCODE_T.PUSHI, 3, 0 }, new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.WAIT, 0, 0 },
+			new[] { VMCODE_T.PUSHI, -1, 0 }, new[] { VMCODE_T.PUSHI, 5, 0 }, new[] { VMCODE_T.PUSHI, -2, 0 }, new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_ADD_ITEM" }, code));
+		ScriptFunc.RunEvent(1, null);
+		Assert.False(App.mainEvent.Step());
+		Assert.Equal(3, BagCount(5));
+		Assert.True(App.mainEvent.Step());
+		Assert.Equal(1, BagCount(5));
+	}
+
+	[Fact]
+	public void BgmCancelCommand_MarksTheSceneThenStopsAndTheNextPlayOnlyClearsIt()
+	{
+		NewEvent();
+		var scene = new dqCScene();
+		scene.InitScene();
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_BGM_PALY_CANCEL" },
+			new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } }));
+		ScriptFunc.RunEvent(1, scene);
+		Assert.Throws<ScriptAssertException>(() => App.mainEvent.Step());	// the command is not to be used
+		Assert.True(scene.GetBgmPlayFlag());
+		scene.PlayBGM();									// cancelled: plays nothing
+		Assert.False(scene.GetBgmPlayFlag());
+	}
+
+	[Fact]
+	public void CameraModeCommand_SetsTheScenesModeAndReadsItBack()
+	{
+		NewEvent();
+		var scene = new dqCScene();
+		scene.InitScene();
+		// _CAMERA_CTRL_MODE 0 2; _CAMERA_CTRL_MODE 1 -> var0; var0 + 1 -> _CAMERA_CTRL_MODE 0 var0+1
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POPV, 0, 0 }, new[] { VMCODE_T.POP, 1, 0 },
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHV, 0, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.ADD, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_CAMERA_CTRL_MODE" }, code));
+		ScriptFunc.RunEvent(1, scene);
+		Assert.True(App.mainEvent.Step());
+		Assert.Equal(3, (int)scene.GetCameraCtrlMode());
+	}
 }
