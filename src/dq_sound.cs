@@ -80,17 +80,17 @@ public static class dq_sound
 	}
 
 	//-------------------------------------------
-	// volumes (the options hold 0..10)
+	// volumes (the options hold 0..VOLUME_MAX)
 	public static float GetSoundVolumeBGM()
 	{
 		SvSoundOption so = dq_main.SystemSaveData.SoundOption;
-		return (so.BgmSw != 0) ? so.BgmVol / 10f : 0f;
+		return (so.BgmSw != 0) ? so.BgmVol / (float)CtrlVolumeSettings.VOLUME_MAX : 0f;
 	}
 
 	private static float GetSoundVolumeSE()
 	{
 		SvSoundOption so = dq_main.SystemSaveData.SoundOption;
-		return (so.SeSw != 0) ? so.SeVol / 10f : 0f;
+		return (so.SeSw != 0) ? so.SeVol / (float)CtrlVolumeSettings.VOLUME_MAX : 0f;
 	}
 
 	public static float GetSoundVolumeVoice()
@@ -136,6 +136,11 @@ public static class dq_sound
 	public static void OpenStreamingMe(int me_no, bool loop)
 	{
 		CStrmManager sman = mloop.GetStrmManager();
+		if (sman.GetStrmHdl(ME_STRM_ID) < 0) {	// the ME's stream, made on first use
+			sman.AssignStrmDat(ME_STRM_ID, new CStrmObj());
+			sman.AllocStrmBuff(ME_STRM_ID, new BytePtr(new byte[16]), game_stream.GetStreamSize(2, (int)eSTRM_CREATEMODE.STRM_CREATE_BGM));
+			sman.CreateStrm(ME_STRM_ID, game_stream.STREAM_DEF_CHANNEL);
+		}
 		sman.OpenStrm(ME_STRM_ID, "snd2/me/me_" + me_no.ToString("000"), loop);
 		MeOpen = true;
 		MeWait = 0f;
