@@ -380,6 +380,7 @@ public class CStrmObj : CppClass
 		if (0 <= m_delay_play)
 		{
 			m_delay_play--;
+			if (m_delay_play < 0) Play2();
 		}
 	}
 	

@@ -171,6 +171,7 @@ public static class dq_main
 		scene.FadeDraw();
 		scene.FadeStep();
 		mloop.GetStrmManager().Step();
+		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
 
 		yield return (int)LoopExitCode.CONTINUE;

@@ -224,12 +224,30 @@ public class SoundSystemTests : IDisposable
 		Assert.False(dq_sound.IsOpenStreamingMe());
 		Assert.Equal(STRM_STAT.IDLE, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_1));
 		Assert.False(GUISound.MonitorMe());		// nothing playing: nothing to watch
+	}
 
-		// the next fanfare reuses the stream, at the BGM option's volume
+	[Fact]
+	public void Fanfare_WaitedStartsAfterItsDelayAtTheBgmOptionVolume()
+	{
+		// as the casino plays one: the stream is made once and reused, the wait counted by the main loop's StepDelay
+		CStrmManager sman = mloop.GetStrmManager();
+		dq_sound.OpenStreamingMe(58, false);
+		dq_sound.CloseStreamingMe();
+		int hdl = sman.GetStrmHdl(eSTRMHDL_ID.STRM_HDL_ID_1);
 		dq_main.SystemSaveData.SoundOption.BgmVol = 2;
-		dq_sound.OpenStreamingMe(8, false);
-		dq_sound.PlayStreamingMe(false);
+		dq_sound.OpenStreamingMe(59, false);
+		Assert.Equal(hdl, sman.GetStrmHdl(eSTRMHDL_ID.STRM_HDL_ID_1));
+		dq_sound.WaitMe(0.8f);
+		dq_sound.PlayStreamingMe(true);
+		for (int i = 0; i < 48; i++) sman.StepDelay();
+		Assert.Equal(STRM_STAT.BUSY, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_1));
+		sman.StepDelay();
+		Assert.Equal(STRM_STAT.PLAY, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_1));
 		Assert.Equal((int)(0.4f * 127f), sman.GetNowVoiceLevel(eSTRMHDL_ID.STRM_HDL_ID_1));
+		// the BGM switched off silences it
+		dq_main.SystemSaveData.SoundOption.BgmSw = 0;
+		dq_sound.SoundPortVolUpdate();
+		Assert.Equal(0, sman.GetNowVoiceLevel(eSTRMHDL_ID.STRM_HDL_ID_1));
 		dq_sound.CloseStreamingMe();
 	}
 
