@@ -251,30 +251,35 @@ public class SoundSystemTests : IDisposable
 		dq_sound.CloseStreamingMe();
 	}
 
-	// job: streamed BGM through the stream manager, set up as the title does (assign, buffer, create, open, play)
+	// job: a scene's streamed BGM, set up as the title does (dq_title: stream made, handed to the manager, opened, played)
 	[Fact]
-	public void StreamedBgm_PlaysAtTheSystemVolumeAndFadesOut()
+	public void StreamedBgm_SceneOpensPlaysAtTheSystemVolumeAndFadesOut()
 	{
 		CStrmManager sman = mloop.GetStrmManager();
-		eSTRMHDL_ID id = eSTRMHDL_ID.STRM_HDL_ID_0;
-		Assert.Equal(0, sman.AssignStrmDat(id, new CStrmObj()));
-		sman.AllocStrmBuff(id, new BytePtr(new byte[16]), 1024);
-		Assert.True(sman.CreateStrm(id, 2) >= 0);
-		sman.SetStrmVolume(id, 0.5f);
-		sman.OpenStrm(id, "bgm_001", true);
-		sman.PlayStrm(id, 1f);
-		Assert.Equal(STRM_STAT.PLAY, sman.GetStatus(id));
-		Assert.Equal((int)(0.5f * 127f), sman.GetNowVoiceLevel(id));
+		var scene = new dqCScene();
+		scene.InitScene();
+		scene.InitSnd();
+		scene.InitStreamBGM(new BytePtr(new byte[16]), 16);
+		scene.CreateStreamBGM();
+		Assert.Equal(0, sman.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_0, scene.GetSceneStreamInfo(0)));
+		sman.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_0, 0.5f);
+		Assert.True(scene.OpenStreamBGM(12, false));
+		scene.PlayBGM(0, 127);
+		Assert.Equal(STRM_STAT.PLAY, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_0));
+		Assert.Equal(CStrmObj.eSTRM_FILE_STATE._STRM_FILE_SAME, scene.GetActiveBGMStream().CompareFile("snd2/bgm/bgm_012"));
+		Assert.Equal((int)(0.5f * 127f), sman.GetNowVoiceLevel(eSTRMHDL_ID.STRM_HDL_ID_0));
 
-		// a one-second fade to silence, stepped by the main loop
-		sman.SetFadeVol(id, 0f, 1f);
-		for (int i = 0; i < 31; i++) sman.Step();
-		Assert.Equal(0, sman.GetNowVoiceLevel(id));
+		// a fade to silence, stepped by the stream decode each frame
+		snd_strm.VolFadeOut(scene, 1f);
+		for (int i = 0; i < 31; i++) snd_strm.StreamDecode(null);
+		Assert.Equal(0, sman.GetNowVoiceLevel(eSTRMHDL_ID.STRM_HDL_ID_0));
 
-		sman.StopStrm(id);
-		Assert.Equal(STRM_STAT.STOP, sman.GetStatus(id));
+		scene.StopStreamBGM();
+		Assert.Equal(STRM_STAT.STOP, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_0));
 		sman.Finish();
-		Assert.Equal(STRM_STAT.ERR, sman.GetStatus(id));
+		Assert.Equal(STRM_STAT.ERR, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_0));
+		// a deleted stream opens nothing
+		Assert.False(scene.OpenStreamBGM(12, false));
 	}
 
 	[Fact]
