@@ -41,7 +41,7 @@ public static class btl_chrinfo
 	{
 		if( unit_id < 0 ) return UNIT_CATEGORY.UNKNOWN;
 		if( unit_id >= HERO_UNIT_ID_TOP ) return UNIT_CATEGORY.HERO;
-		return UNIT_CATEGORY.MONSTER_EX;
+		return UNIT_CATEGORY.MONSTER;
 	}
 
 	// Monster type of a unit (its monster id); -1 when it has no monster param.

@@ -2,7 +2,7 @@
 public static class btl_playdata
 {
 	static int		current_turn;
-	static bool		battle_play_mode;
+	static bool		battle_play_mode = true;	// a battle is played out live (the AI decides each turn)
 	static bool		battle_load_play_mode;
 
 	public static int GetCurrentTurnCnt()
