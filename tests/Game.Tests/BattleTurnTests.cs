@@ -293,4 +293,41 @@ public class BattleTurnTests
 		Assert.Equal(0, a.GetHp());
 		man.Initialize();
 	}
+
+	// Last turn's order given again (the battle menu's repeat): kept while its target lives, passed to a living
+	// monster of the same group when it fell, refused with no monster left or no action.
+	[Fact]
+	public void PlayerAI_RepeatLastTurnFindsANewTarget()
+	{
+		var ai = new CMonsterAI();
+		ai.Load(new BytePtr(), LoadMonsters());
+		dq_battle.monsterAI = ai;
+		CBattleCharaMan man = dq_battle.btlChrMan;
+		man.Initialize();
+		dq_battle_data.btlMonsterParam = LoadMonsters();
+		int id = dq_battle_data.btlMonsterParam.GetArrayData(0).unique_id;
+		BTL_CHARA_INFO a = man.MakeCharaInfoForMonster(id, GROUP_ID.MONSTERS1, 0);
+		BTL_CHARA_INFO b = man.MakeCharaInfoForMonster(id, GROUP_ID.MONSTERS1, 1);
+		BTL_CHARA_INFO hero = man.GetFreeCharaInfo();
+		hero.unit_id = 1000 + GUIUtility.GetUnitIDByOrder(0);
+		hero.group_id = GROUP_ID.HEROES;
+
+		ACTION_LIST_E act = ACTION_LIST_E.ATTACK;
+		GROUP_ID group = GROUP_ID.MONSTERS1;
+		int listId = 0;
+		Assert.False(dq_player_ai.VerifyPreTurnAction(0, ref act, ref group, ref listId));
+		Assert.Equal(0, listId);
+
+		a.alive = false;
+		Assert.False(dq_player_ai.VerifyPreTurnAction(0, ref act, ref group, ref listId));
+		Assert.Equal(GROUP_ID.MONSTERS1, group);
+		Assert.Equal(1, listId);
+
+		b.alive = false;
+		listId = 0;
+		Assert.True(dq_player_ai.VerifyPreTurnAction(0, ref act, ref group, ref listId));
+		act = ACTION_LIST_E.NULL;
+		Assert.True(dq_player_ai.VerifyPreTurnAction(0, ref act, ref group, ref listId));
+		man.Initialize();
+	}
 }
