@@ -95,6 +95,8 @@ public static class dq_menu
 		LoadMessage(stack, "menu/fld_message.txt", fld_message_data);
 		CommandText			= menu_mes.LoadIDMessageText(stack, cmd_message_data.buff, cmd_message_data.size);
 		FieldCommandText	= menu_mes.LoadIDMessageText(stack, fld_message_data.buff, fld_message_data.size);
+		FileBytePtr common = (FileBytePtr)BytePtr.Null;
+		if (lang_func.LoadFile2_Lang("menu/common_message.bin", ref common)) MessageManager.SetCommonMsgBuff(common.bytes);
 
 		MenuCtrlIF	= new CMenuPartsCtrlIF();
 		MenuDriver	= new CMenuEventDriven();
