@@ -166,7 +166,11 @@ public class CMessage : CppClass
 	{
 		m_open = true;
 		m_closeFlg = false;
-		if (m_ctrl != null) {
+		// a label's control takes no pages: its text is set whole
+		if (m_ctrl is UILabelMessageControl) {
+			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
+		}
+		else if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));
 		}
 	}

@@ -11,7 +11,7 @@ using Assert = Xunit.Assert;
 public class MessageTextTests
 {
 	// the common table is kept once set: clear it so the test's own load counts
-	static void ClearCommonMsg()
+	internal static void ClearCommonMsg()
 	{
 		typeof(MessageManager).GetField("commonMsgTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
