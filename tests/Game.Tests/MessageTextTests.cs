@@ -41,7 +41,8 @@ public class MessageTextTests
 		}
 	}
 
-	// a language with no file of its own reads the English one; a file missing in both fails
+	// a language with no file of its own reads the English one; a file missing in both fails; a language
+	// the game has no text for is set as English
 	[Fact]
 	public void LoadFile2_Lang_FallsBackToEnglishAndFailsWhenBothAreMissing()
 	{
@@ -54,9 +55,39 @@ public class MessageTextTests
 
 			FileBytePtr none = (FileBytePtr)BytePtr.Null;
 			Assert.False(lang_func.LoadFile2_Lang("menu/no_such.bin", ref none));
+
+			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_NIPPON, false);
+			Assert.Equal(eDQ_LANG_CODE.LANG_USA, lang_func.GetLanguageCode());
 		}
 		finally {
 			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		}
+	}
+
+	// job: text helpers (App's Init hangs TextReplacer.ReplaceGaiji on UILabel.ReplaceFunc): a label's text
+	// shows its accented letters and marks
+	[Fact]
+	public void Gaiji_ALabelShowsAccentedLettersOnceTheAppStarts()
+	{
+		EngineHost.Reset();
+		var sys = new GameObject("AppSystemData");
+		sys.AddComponent<AppSystemData>().systemPrefabs = new GameObject[0];
+		var appObj = new GameObject("App");
+		appObj.SetActive(false);
+		new GameObject("AppCameraManager").transform.parent = appObj.transform;
+		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+		App app = appObj.AddComponent<App>();
+		app.bootLoop = DQLOOP.TITLE;
+		app.appSystemData = sys;
+		appObj.SetActive(true);
+		EngineHost.RunFrame(1f / 30f);
+		try {
+			var label = new GameObject("label").AddComponent<UILabel>();
+			label.text = "Caf<'e> <~n>o<r_arrow><99>";
+			Assert.Equal("Café ño→”", label.text);
+		}
+		finally {
+			EngineHost.Reset();
 		}
 	}
 }
