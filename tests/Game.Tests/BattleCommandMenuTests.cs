@@ -73,4 +73,30 @@ public class BattleCommandMenuTests
 			EngineHost.Reset();
 		}
 	}
+
+	// charge records its order with its own text; an order still being input goes before the decided one,
+	// and cancelling the input brings the decided one back
+	[Fact]
+	public void CommandMenu_ChargeIsDecidedAndACancelledInputLeavesTheDecidedOrder()
+	{
+		try {
+			BattleGUIMenu gui = MakeMenus(out BattleCommandMenu_V2 cmd, out UILabel[] balloons, out UILabel current);
+			cmd.SetPlayerIndex(2, 1);
+			cmd.SendMessage("PressCharge");
+			gui.Process.SetPlayerActionText(2);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal("Psyche Up", balloons[2].text);
+
+			gui.Process.CopyInputingToDecide();
+			gui.Process.BattleCommandDefence();
+			Assert.Equal(BattleCommand.Guard, gui.Process.GetValidPlayerMovesInputing(2).command);
+			gui.Process.CancelPlayerInputCommand();
+			Assert.Equal(BattleCommand.Store, gui.Process.GetValidPlayerMovesInputing(2).command);
+			Assert.Equal(BattleCommand.Store, gui.Process.GetDecidePlayerMovesExt(2).command);
+		}
+		finally {
+			MessageTextTests.ClearCommonMsg();
+			EngineHost.Reset();
+		}
+	}
 }
