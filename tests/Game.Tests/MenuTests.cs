@@ -119,7 +119,7 @@ public class MenuTests
 	}
 
 	// a common message table as the loader reads it: count, text offset, (number, size) pairs, then the texts
-	static byte[] CommonMsgTable(int num, string text)
+	internal static byte[] CommonMsgTable(int num, string text)
 	{
 		byte[] str = System.Text.Encoding.UTF8.GetBytes(text + "\0");
 		var data = new System.Collections.Generic.List<byte> { 1, 0, 8, 0 };
