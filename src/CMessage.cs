@@ -168,6 +168,9 @@ public class CMessage : CppClass
 		m_closeFlg = false;
 		if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));
+			if (m_ctrl is UILabelMessageControl) {
+				((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));	// a label shows its text at once
+			}
 		}
 	}
 

@@ -16,22 +16,25 @@ public class TownTests
 		return go.AddComponent<UILabel>();
 	}
 
-	// the calculator prefab as both calculator windows read it: three gold boxes of three labels, fourteen buttons
-	// (back, clear, 0-9, all/max, fix) each with a collider and a button sound, and the open/close tween
-	static T Calculator<T>(out PrefabTag tag) where T : ShopDelayWindow
+	// a window made from its prefab: rows of labels (PrefabChildTag), buttons with a collider and a button sound, the move tween
+	static T Window<T>(int rows, int labels, int buttons, out PrefabTag tag, string text = "") where T : GUIDelayWindow
 	{
-		GameObject prefab = new GameObject("calc");
+		GameObject prefab = new GameObject("prefab");
 		PrefabTag t = prefab.AddComponent<PrefabTag>();
-		t.prefabChildList = new PrefabChildTag[3];
-		for (int i = 0; i < 3; i++) {
-			GameObject box = new GameObject("gold" + i);
-			box.transform.parent = prefab.transform;
-			PrefabChildTag c = box.AddComponent<PrefabChildTag>();
-			c.textList = new[] { Label(box.transform), Label(box.transform), Label(box.transform) };
+		t.prefabChildList = new PrefabChildTag[rows];
+		for (int i = 0; i < rows; i++) {
+			GameObject row = new GameObject("row" + i);
+			row.transform.parent = prefab.transform;
+			PrefabChildTag c = row.AddComponent<PrefabChildTag>();
+			c.textList = new UILabel[labels];
+			for (int j = 0; j < labels; j++) {
+				c.textList[j] = Label(row.transform);
+				c.textList[j].text = text;
+			}
 			t.prefabChildList[i] = c;
 		}
-		t.setInvokeList = new UIButtonInvoke[14];
-		for (int i = 0; i < 14; i++) {
+		t.setInvokeList = new UIButtonInvoke[buttons];
+		for (int i = 0; i < buttons; i++) {
 			GameObject btn = new GameObject("btn" + i);
 			btn.transform.parent = prefab.transform;
 			btn.AddComponent<BoxCollider>();
@@ -41,11 +44,18 @@ public class TownTests
 		UITweener tw = prefab.AddComponent<UiCommonTests.MoveTween>();
 		tw.enabled = false;
 		t.tweenList = new[] { tw };
-		T win = new GameObject("window").AddComponent<T>();
+		T win = new GameObject(typeof(T).Name).AddComponent<T>();
 		win.windowPrefab = prefab;
 		win.CreateStart();
 		tag = win.windowPrefabTag;
 		return win;
+	}
+
+	// the calculator as both calculator windows read it: three gold boxes of three labels, fourteen buttons
+	// (back, clear, 0-9, all/max, fix)
+	static T Calculator<T>(out PrefabTag tag) where T : ShopDelayWindow
+	{
+		return Window<T>(3, 3, 14, out tag);
 	}
 
 	// a tap on the calculator's button idx, as UICamera sends it
@@ -68,7 +78,6 @@ public class TownTests
 
 	static CUserData Purse(int money, int bank)
 	{
-		CommonMsg(MenuTests.CommonMsgTable((int)eMessageCommonList.GET_COMMON_MSG_63204, "Deposit"));
 		dq_main.SaveData = new CDqSaveData();
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = money;
@@ -80,6 +89,7 @@ public class TownTests
 	public void BankCalculator_DepositTypedAmountOnlyUpToTheGoldCarriedAndTheBankLimit()
 	{
 		EngineHost.Reset();
+		CommonMsg(MenuTests.CommonMsgTable((int)eMessageCommonList.GET_COMMON_MSG_63204, "Deposit"));
 		Purse(500, 99999900);
 		PrefabTag tag;
 		iBankColculatorWindow win = Calculator<iBankColculatorWindow>(out tag);
@@ -117,6 +127,7 @@ public class TownTests
 	public void BankCalculator_WithdrawAtMostTheBankMoneyAndTypingStopsAtEightDigits()
 	{
 		EngineHost.Reset();
+		CommonMsg(MenuTests.CommonMsgTable((int)eMessageCommonList.GET_COMMON_MSG_63204, "Deposit"));
 		Purse(0, 300);
 		PrefabTag tag;
 		iBankColculatorWindow win = Calculator<iBankColculatorWindow>(out tag);
@@ -187,6 +198,46 @@ public class TownTests
 		cc.AddCasinoBetCoin(-10, 0, 0);
 		Assert.Equal("0", cc._label.text);
 		Assert.True(cc.IsAllStop());
+		EngineHost.Reset();
+	}
+
+	// job: the church's treat fee (ChurchUI -> ChurchCtrlTreat.Init/Update -> the treat list with each member's fee)
+	[Fact]
+	public void ChurchTreat_ListsEachMembersFeeByLevelAndCloseLeavesTheChurch()
+	{
+		EngineHost.Reset();
+		CUserData ud = Purse(1000, 0);
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		ud.GetUnitParamCharaID(0).level = 10;
+		ud.GetUnitParamCharaID(1).level = 3;
+		FieldCharacterTab tab = new GameObject("tab").AddComponent<FieldCharacterTab>();
+		PrefabTag btnTag, treatTag, expTag;
+		tab.backCloseBtn = Window<FieldBackCloseButtonWindow>(0, 0, 0, out btnTag);
+		ChurchUI ui = new GameObject("church").AddComponent<ChurchUI>();
+		ui.gameObject.SetActive(false);		// only its buttons' presses are read here
+		tab.gameObject.SetActive(false);
+		ChurchTreatWindow treat = Window<ChurchTreatWindow>(4, 2, 0, out treatTag, "<num0>G");
+		ChurchTopExpWindow exp = Window<ChurchTopExpWindow>(0, 0, 0, out expTag);
+
+		int[] death = { 60, 10 }, poison = { 5, 5 }, curse = { 300, 90 };
+		ChurchCtrlTreat.eTreatKind[] kinds = { ChurchCtrlTreat.eTreatKind.Death, ChurchCtrlTreat.eTreatKind.Poison, ChurchCtrlTreat.eTreatKind.Curse };
+		int[][] fees = { death, poison, curse };
+		for (int k = 0; k < 3; k++) {
+			ChurchCtrlTreat ctrl = new ChurchCtrlTreat(ui, treat, exp, null, null, tab.backCloseBtn, 1, 1100, new ColorChanger());
+			ctrl.Init(kinds[k]);
+			Assert.Equal(eChurchUIStatus.None, ctrl.Update());
+			EngineHost.RunFrame(0.016f);		// the window draws its labels
+			Assert.Equal(fees[k][0] + "G", treatTag.prefabChildList[0].textList[1].text);
+			Assert.Equal(fees[k][1] + "G", treatTag.prefabChildList[1].textList[1].text);
+			Assert.False(treatTag.prefabChildList[2].gameObject.activeSelf);	// no third member
+		}
+
+		// the close button leaves the church from any step
+		ChurchCtrlTreat c = new ChurchCtrlTreat(ui, treat, exp, null, null, tab.backCloseBtn, 1, 1100, new ColorChanger());
+		c.Init(ChurchCtrlTreat.eTreatKind.Death);
+		ui.PressCloseBtn();
+		Assert.Equal(eChurchUIStatus.InitLeaveChurchMessage, c.Update());
 		EngineHost.Reset();
 	}
 }
