@@ -1,5 +1,6 @@
 // Tests of the town's money windows as their buttons call them: the bank's calculator (iBankColculatorWindow, deposit and
-// withdraw limits), the casino's token calculator (iCoinColculatorWindow, 20 gold a token) and the slot bet counter (CoinCounter).
+// withdraw limits), the church's treat fees (ChurchCtrlTreat), the casino's token calculator (iCoinColculatorWindow, 20 gold a
+// token), the slot bet counter (CoinCounter) and the slot drums (DrumController with SlotController).
 using UnityEngine;
 using Xunit;
 
@@ -238,6 +239,68 @@ public class TownTests
 		c.Init(ChurchCtrlTreat.eTreatKind.Death);
 		ui.PressCloseBtn();
 		Assert.Equal(eChurchUIStatus.InitLeaveChurchMessage, c.Update());
+		EngineHost.Reset();
+	}
+
+	static GameObject Button(string name)
+	{
+		GameObject b = new GameObject(name);
+		b.AddComponent<BoxCollider>();
+		GameObject sprite = new GameObject("sprite");
+		sprite.transform.parent = b.transform;
+		sprite.AddComponent<UISlicedSprite>();
+		return b;
+	}
+
+	// job: a slot spin (SlotController START_GAME -> DrumController.StartSpinning; each drum slows from the time the controller
+	// asks, stops on a whole tile and tells the controller; the third drum's stop ends the spin)
+	[Fact]
+	public void SlotDrums_SpinThenStopInOrderOnWholeTiles()
+	{
+		EngineHost.Reset();
+		Purse(0, 0);
+		casino.cinfo = new CasinoGameInfo();
+		DrumController[] drums = new DrumController[3];
+		for (int i = 0; i < 3; i++) {
+			drums[i] = new GameObject("Drum" + (i + 1)).AddComponent<DrumController>();
+		}
+		SlotMesh mesh = new GameObject("SlotMesh").AddComponent<SlotMesh>();
+		mesh.textures = new Texture2D[5];
+		GameObject machine = new GameObject("slot");
+		machine.SetActive(false);
+		SlotController slot = machine.AddComponent<SlotController>();
+		slot._slotUI = machine.AddComponent<SlotUI>();
+		slot._slotUI._prefabTag = machine.AddComponent<PrefabTag>();
+		slot._slotUI._upBtn = Button("up");
+		slot._slotUI._downBtn = Button("down");
+		slot._slotUI._startBtn = Button("start");
+		machine.SetActive(true);
+		EngineHost.RunFrame(0.016f);		// Start: the drums are made from Drum1-3
+		Assert.Same(slot, SlotController.Instance);
+		Assert.False(slot._slotUI._startBtn.GetComponent<BoxCollider>().enabled);
+
+		foreach (DrumController d in drums) {
+			d.StartSpinning();
+		}
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal(0.5f, slot.GetDrumSpeed(0));
+		Assert.False(slot.IsDrumFinished(0));
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		bool firstStoppedAlone = false;
+		while (!slot.IsDrumFinished(2) && clock.ElapsedMilliseconds < 6000) {
+			System.Threading.Thread.Sleep(5);
+			EngineHost.RunFrame(0.016f);
+			if (slot.IsDrumFinished(0) && !slot.IsDrumFinished(1)) {
+				firstStoppedAlone = drums[1].speed > 0f && drums[2].speed > 0f;
+			}
+		}
+		Assert.True(slot.IsDrumFinished(2));
+		Assert.True(firstStoppedAlone);		// the drums stop left to right
+		foreach (DrumController d in drums) {
+			Assert.Equal(0f, d.speed);
+			float x = d.transform.localRotation.eulerAngles.x;
+			Assert.True(Mathf.Abs(x / 22.5f - Mathf.Round(x / 22.5f)) < 0.01f, "between tiles: " + x);
+		}
 		EngineHost.Reset();
 	}
 }
