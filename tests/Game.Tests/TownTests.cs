@@ -1,6 +1,6 @@
 // Tests of the town's money windows as their buttons call them: the bank's calculator (iBankColculatorWindow, deposit and
 // withdraw limits), the church's treat fees (ChurchCtrlTreat), the casino's token calculator (iCoinColculatorWindow, 20 gold a
-// token), the slot bet counter (CoinCounter) and the slot drums (DrumController with SlotController).
+// token), the slot bet counter (CoinCounter), the slot drums (DrumController with SlotController) and the gold display (iMoneyWindow).
 using UnityEngine;
 using Xunit;
 
@@ -301,6 +301,48 @@ public class TownTests
 			float x = d.transform.localRotation.eulerAngles.x;
 			Assert.True(Mathf.Abs(x / 22.5f - Mathf.Round(x / 22.5f)) < 0.01f, "between tiles: " + x);
 		}
+		EngineHost.Reset();
+	}
+
+	// job: the gold display (iMoneyWindow, as the church's and the shops' money windows): opened it shows the party's gold,
+	// then runs a gold a frame to a new sum; a counted display (a fee or a sale) reaches the sum when its time is up
+	[Fact]
+	public void GoldDisplay_ShowsThePartysGoldAndRunsToANewSum()
+	{
+		EngineHost.Reset();
+		CommonMsg(MenuTests.CommonMsgTable(61011, "<num0>G"));
+		CUserData ud = Purse(12, 0);
+		GameObject prefab = new GameObject("money");
+		PrefabTag t = prefab.AddComponent<PrefabTag>();
+		t.textList = new[] { Label(prefab.transform), Label(prefab.transform), Label(prefab.transform) };
+		UITweener tw = prefab.AddComponent<UiCommonTests.MoveTween>();
+		tw.enabled = false;
+		t.tweenList = new[] { tw };
+		ChurchMoneyWindow win = new GameObject("window").AddComponent<ChurchMoneyWindow>();
+		win.windowPrefab = prefab;
+		win.CreateStart();
+		UILabel gold = win.windowPrefabTag.textList[0];
+		Assert.True(win.Open());
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal("12G", gold.text);
+
+		ud.Money = 10;			// a fee paid
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal("11G", gold.text);
+		Assert.False(win.IsFinishedAutoCount());
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal("10G", gold.text);
+		Assert.True(win.IsFinishedAutoCount());
+
+		// counted over no time: at the new sum at once
+		win.SetAutoFlg(false);
+		ud.Money = 500;
+		win.InitDispCount(win.GetDispMoney(), Time.realtimeSinceStartup, 0f);
+		win.UpdateDispCount();
+		Assert.True(win.IsFinishedDispCount());
+		EngineHost.RunFrame(0.016f);
+		Assert.Equal("500G", gold.text);
+		CommonMsg(null);
 		EngineHost.Reset();
 	}
 }
