@@ -172,9 +172,6 @@ public class CMessage : CppClass
 		}
 		else if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));
-			if (m_ctrl is UILabelMessageControl) {
-				((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));	// a label shows its text at once
-			}
 		}
 	}
 
