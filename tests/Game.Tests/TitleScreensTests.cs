@@ -122,4 +122,24 @@ public class TitleScreensTests
 		Assert.True((bool)isRender.Invoke(null, null));
 		UrgeSaving.SetCheckPointTime(0f);
 	}
+
+	// job: movies (CMovie over MovieControl): the movie's prefab comes from the asset bundle
+	// mv/MoviePrefab.unity3d; until it has loaded the movie counts as playing and a start is held
+	[Fact]
+	public void Movie_CountsAsPlayingWhileItsBundleLoadsAndEndsWhenDisposed()
+	{
+		typeof(App).GetProperty("assetManager").SetValue(null, new AssetManager());
+		if (dq_sound.soundSystem == null) dq_sound.SoundPluginInit();
+		var movie = new CMovie();
+		movie.Init("TAKA_N", false, false);
+		movie.Start();
+		Assert.Equal(1, movie.Step());
+		Assert.Equal(1, movie.Step());
+		Assert.Equal(-1.0, movie.GetNowTime());	// no movie texture yet
+
+		movie.Dispose();
+		Assert.Equal(0, movie.Step());
+		Assert.Equal(-1.0, movie.GetNowTime());
+		Assert.Equal(0, new CMovie().Step());		// never started
+	}
 }
