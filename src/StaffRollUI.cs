@@ -107,7 +107,7 @@ public class StaffRollUI : StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>, 
             _isFirst = false;
         }
 
-        if (_isQuit) End();
+        if (_isQuit) { End(); return; }
 
         switch (currentStatus)
         {

@@ -142,4 +142,63 @@ public class TitleScreensTests
 		Assert.Equal(-1.0, movie.GetNowTime());
 		Assert.Equal(0, new CMovie().Step());		// never started
 	}
+
+	static UILabel Label(Transform parent)
+	{
+		var l = new GameObject("label").AddComponent<UILabel>();
+		l.transform.parent = parent;
+		return l;
+	}
+
+	// job: the staff roll (StaffRollUI over StaffRollWindow, data from staffroll/staffroll.txt): once
+	// started with the ending's movie, the first fade page is shown and held as long as the movie's
+	// time stands; quitting takes the staff roll down
+	[Fact]
+	public void StaffRoll_ShowsTheFirstFadePageOnStartAndGoesOnQuit()
+	{
+		EngineHost.Reset();
+		App.SetFixedFrame(30);						// a frame rate, as the boot sets one
+		var win = MakeWindow<StaffRollWindow>(1, 0);
+		PrefabTag tag = win.windowPrefab.GetComponent<PrefabTag>();
+		tag.textList = new[] { Label(tag.transform), Label(tag.transform), Label(tag.transform) };
+		var root = new GameObject("scroll");
+		root.transform.parent = tag.transform;
+		tag.otherGameObjectList = new[] { root };
+		tag.prefabChildList = new PrefabChildTag[3];
+		for (int i = 0; i < 3; i++) {
+			tag.prefabChildList[i] = new GameObject("page").AddComponent<PrefabChildTag>();
+			tag.prefabChildList[i].transform.parent = root.transform;
+			tag.prefabChildList[i].textList = new[] { Label(tag.prefabChildList[i].transform), Label(tag.prefabChildList[i].transform) };
+		}
+		var go = new GameObject("StaffRollUI");
+		go.SetActive(false);
+		var ui = go.AddComponent<StaffRollUI>();
+		ui._staffRollWindow = win;
+		go.SetActive(true);
+		for (int i = 0; i < 5; i++) EngineHost.RunFrame(0.02f);
+		Assert.True(win.IsCreateWindow);
+		Assert.False(win.windowPrefabTag.textList[0].gameObject.activeSelf);	// nothing shown before the start
+
+		StaffRollUI.StartStaffRoll(-1, new CMovie());	// a movie whose time stands (not loaded)
+		for (int i = 0; i < 10; i++) EngineHost.RunFrame(0.02f);
+		PrefabTag shown = win.windowPrefabTag;
+		Assert.Equal("STAFF", shown.textList[0].text);
+		Assert.Equal("Executive Producer", shown.textList[1].text);
+		Assert.Equal("Producer A", shown.textList[2].text);
+		Assert.True(shown.textList[1].gameObject.activeSelf);
+
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter old = Console.Out;
+		Console.SetOut(log);
+		try {
+			StaffRollUI.QuitStaffRoll();
+			EngineHost.RunFrame(0.02f);
+			EngineHost.RunFrame(0.02f);
+		} finally {
+			Console.SetOut(old);
+		}
+		Assert.True(go == null);
+		Assert.DoesNotContain("Exception", log.ToString());
+		EngineHost.Reset();
+	}
 }
