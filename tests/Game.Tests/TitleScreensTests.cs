@@ -201,4 +201,78 @@ public class TitleScreensTests
 		Assert.DoesNotContain("Exception", log.ToString());
 		EngineHost.Reset();
 	}
+
+	// runs a test against a fresh save storage in a temporary folder
+	static void WithStorage(Action test)
+	{
+		string oldPath = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "title-screens-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		try {
+			Assert.True(SaveDataAccessor.create());
+			test();
+		} finally {
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
+			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+		}
+	}
+
+	// job: resume the auto-save from the title: the field's auto-save at a config point writes the
+	// auto slot, which the title's top menu checks and the resume loads (CtrlAdventure: slot 4)
+	[Fact]
+	public void AutoSave_AtAConfigPointIsWrittenForTheTitleToResume()
+	{
+		WithStorage(() => {
+			mglib.mgInit(SCR.SCR_512_448);			// the scene as mloop starts it
+			mloop.GetMainScene().InitScene();
+			mloop.GetMainScene().AssignCamera(CameraID.MAIN, new CCameraControl());	// as dq_title sets the cameras
+			mloop.GetMainScene().AssignCamera(CameraID.EVENT, new CCameraControl());
+			FieldSaveInfo.Load(new BytePtr(new byte[64 * 1024]), null, 1);
+			dq_main.SaveData.UserData.Money = 4321;
+			Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
+			Assert.True(SaveCommonProcess.StartSave((int)eSaveCommonProcess.AutoSlot, 1));
+			Assert.False(SaveCommonProcess.UpdateSave());
+			Assert.False(SaveCommonProcess.HasAnySaveError());
+			SaveCommonProcess.EndSave();
+
+			Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
+			var resumed = new CDqSaveData();
+			CDqSaveData backup = null;
+			Assert.True(resumed.Load((eSaveCommonProcess)4, ref backup));
+			Assert.Equal(4321, resumed.UserData.Money);
+			Assert.Equal(3, resumed.SaveMapNo);
+			Assert.Equal("f01", resumed.SuspendData.MapName);
+			Assert.Equal(new Vector3(10.5f, 0f, -4f), resumed.SuspendData.CharacterPosition);
+
+			// an unknown point writes nothing
+			Assert.False(SaveCommonProcess.StartSave((int)eSaveCommonProcess.AutoSlot, 9));
+		});
+	}
+
+	// job: the ending save (EndingSaveUI writes the picked book with SaveCommonProcess.StartSave):
+	// the book is written, the auto-save goes and the save reminder starts counting again
+	[Fact]
+	public void EndingSave_WritesTheBookDropsTheAutoSaveAndResetsTheReminder()
+	{
+		WithStorage(() => {
+			MethodInfo isRender = typeof(UrgeSaving).GetMethod("IsRender", BindingFlags.Static | BindingFlags.NonPublic);
+			UrgeSaving.Init();
+			UrgeSaving.Load();
+			UrgeSaving.SetCheckPointTime(-UrgeSaving.BEGIN_DISP_ELAPSE_TIME);
+			Assert.True((bool)isRender.Invoke(null, null));
+			Assert.True(new CDqSaveData().Save(eSaveCommonProcess.AutoSlot, null));
+
+			dq_main.SaveData.UserData.Money = 999;
+			int writeId = 1;									// the pray window's second book
+			Assert.True(SaveCommonProcess.StartSave(writeId));
+			SaveCommonProcess.EndSave();
+
+			var book = new CDqSaveData();
+			Assert.True(book.Load((eSaveCommonProcess)writeId));
+			Assert.Equal(999, book.UserData.Money);
+			Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
+			Assert.False((bool)isRender.Invoke(null, null));
+			UrgeSaving.SetCheckPointTime(0f);
+		});
+	}
 }
