@@ -275,4 +275,35 @@ public class TitleScreensTests
 			UrgeSaving.SetCheckPointTime(0f);
 		});
 	}
+
+	// the title's start checks each save file (iTitleUI.IsBrokeSaveFile, file types System, slots
+	// 1-3, Suspend, Auto, ClearData) and deletes a broken one (DeleteSaveData) before the menu
+	[Fact]
+	public void TitleStart_ABrokenSuspendFileIsFoundAndDeletedToAnEmptyRecord()
+	{
+		WithStorage(() => {
+			Type fileType = typeof(iTitleUI).GetNestedType("eSaveFile", BindingFlags.NonPublic);
+			MethodInfo isBroke = typeof(iTitleUI).GetMethod("IsBrokeSaveFile", BindingFlags.Static | BindingFlags.NonPublic);
+			MethodInfo delete = typeof(iTitleUI).GetMethod("DeleteSaveData", BindingFlags.Static | BindingFlags.NonPublic);
+			object suspend = Enum.ToObject(fileType, 4);
+			for (int i = 0; i < 7; i++) {
+				Assert.False((bool)isBroke.Invoke(null, new[] { Enum.ToObject(fileType, i) }));
+			}
+
+			Assert.True(new CDqSaveData().Save(eSaveCommonProcess.SuspendSlot, null));
+			string file = StorageAccessor.getBinaryFilenameFromSlot(eSaveCommonProcess.SuspendSlot);
+			byte[] bytes = System.IO.File.ReadAllBytes(file);
+			bytes[bytes.Length - 1] ^= 0xff;
+			System.IO.File.WriteAllBytes(file, bytes);
+			Assert.True((bool)isBroke.Invoke(null, new[] { suspend }));
+			Assert.False((bool)isBroke.Invoke(null, new[] { Enum.ToObject(fileType, 3) }));
+
+			Assert.True((bool)delete.Invoke(null, new[] { suspend }));
+			Assert.False((bool)isBroke.Invoke(null, new[] { suspend }));
+			Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.SuspendSlot));
+
+			System.IO.File.Delete(file);				// a missing file counts as broken too
+			Assert.True((bool)isBroke.Invoke(null, new[] { suspend }));
+		});
+	}
 }
