@@ -306,4 +306,23 @@ public class TitleScreensTests
 			Assert.True((bool)isBroke.Invoke(null, new[] { suspend }));
 		});
 	}
+
+	// the arena reception's branches (iBattleLoadReceptionUI.IsVictory): a rank's win is scenario
+	// bit |rank - 7| + 175, so S is bit 175 and G bit 182
+	[Fact]
+	public void Reception_RankWinsAreScenarioBitsCountedFromS()
+	{
+		CScenario sc = dq_main.SaveData.Scenario;
+		sc.SetBitFlag(175, true);
+		sc.SetBitFlag(182, true);
+		try {
+			Assert.True(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.S));
+			Assert.True(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.G));
+			Assert.False(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.A));
+			Assert.False(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.F));
+		} finally {
+			sc.SetBitFlag(175, false);
+			sc.SetBitFlag(182, false);
+		}
+	}
 }
