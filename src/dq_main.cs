@@ -117,6 +117,7 @@ public static class dq_main
 		}
 		ExitDQMainLoop	= false;
 		LastTalkNPCID	= 0;
+		dq_mapjump.SetSubMapInfo(new MapJumpMapInfo { MapID = 1 });	// interiors load beside the main map (0)
 	}
 
 	public static void init_dq_main()

@@ -1,0 +1,94 @@
+// Tests of the field part's travel: map jumps between maps, buildings, time bands.
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class FieldTravelTests
+{
+	static void Run(IEnumerator it)
+	{
+		for (int i = 0; i < 10000 && it.MoveNext(); i++) { }
+	}
+
+	static dqCScene BootAtA1()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		return mloop.GetMainScene();
+	}
+
+	[Fact]
+	public void MapJump_FromTheFieldBlockIntoATownPutsThePlayerAtItsStart()
+	{
+		dqCScene scene = BootAtA1();
+		int e01 = dq_mapinfo.SearchMapNo("e01");
+		SCN_LOADMAP_INFO2 info;
+		Assert.True(dq_mapjump.GetLoadMapInfo(out info, e01));
+		Run(dq_mapjump.MapJump(scene, info, "e01", true));
+		Assert.Equal(e01, dq_mapjump.GetMainMapNo());
+		Assert.Equal(e01, scene.GetNowMapNo());
+		Assert.Equal(new Vector3(40f, 0f, -60f), scene.GetControlChara().GetPosition());	// map/e01/e01.map's start
+		Assert.True(dq_main.SaveData.GetVisitMap(e01));
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void Interior_EnteringABuildingLoadsItAsTheSubMapAndLeavingPutsThePlayerBack()
+	{
+		dqCScene scene = BootAtA1();
+		CCharacter2 chr = scene.GetControlChara();
+		Vector3 door = chr.GetPosition();
+		Run(dq_mapjump.GotoInterior(scene, "m01", true));
+		Assert.True(dq_mapjump.InInterior());
+		Assert.Equal("m01", dq_mapjump.NowInterior);
+		Assert.Equal(dq_mapjump.SUB_MAP_ID_VAL, scene.GetMainMapID());
+		Assert.Equal(dq_mapinfo.SearchMapNo("m01"), scene.GetNowSubMapNo());
+
+		// a second door while inside: nothing happens
+		Run(dq_mapjump.GotoInterior(scene, "e01", true));
+		Assert.Equal("m01", dq_mapjump.NowInterior);
+
+		chr.SetPosition(new Vector3(1f, 0f, 1f));		// walked about inside
+		dq_mapjump.ExitInterior(scene, false);
+		Assert.False(dq_mapjump.InInterior());
+		Assert.Equal(string.Empty, dq_mapjump.NowInterior);
+		Assert.Equal(dq_mapjump.MAIN_MAP_ID_VAL, scene.GetMainMapID());
+		Assert.Equal(door, chr.GetPosition());
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void TimeBand_DayEveningNightByTheHourAndTheClockRunsFasterOutsideTheDay()
+	{
+		dqCScene scene = BootAtA1();
+		scene.SetTime(5.9f);
+		Assert.Equal(2, scene.GetNowTimeBand());
+		scene.SetTime(6f);
+		Assert.Equal(0, scene.GetNowTimeBand());
+		scene.SetTime(17f);
+		Assert.Equal(1, scene.GetNowTimeBand());
+		scene.SetTime(19f);
+		Assert.Equal(2, scene.GetNowTimeBand());
+		scene.SetTime(-1f);								// wraps into the day
+		Assert.Equal(23f, scene.GetTime());
+		scene.SetTime(25.5f);
+		Assert.Equal(1.5f, scene.GetTime(), 4);
+
+		scene.SetStepUnitTimeRate(900f);				// one step = 1 hour
+		scene.TimeStepEnable(true);
+		scene.SetTime(10f);
+		scene.TimeStep();
+		Assert.Equal(11f, scene.GetTime(), 3);
+		scene.SetTime(20f);
+		scene.TimeStep();
+		Assert.Equal(21.5f, scene.GetTime(), 3);
+		EngineHost.Reset();
+	}
+}
