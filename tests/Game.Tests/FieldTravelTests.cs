@@ -91,4 +91,26 @@ public class FieldTravelTests
 		Assert.Equal(21.5f, scene.GetTime(), 3);
 		EngineHost.Reset();
 	}
+
+	[Fact]
+	public void FieldControls_TheSettingsRulaRequestIsTakenWhenTheMapOpens()
+	{
+		EngineHost.Reset();
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;	// its Start loads the back button window
+		var rula = new ShortcutLoura();
+		Assert.Equal(0, rula.CheckLouraWindowStatus());		// not started: running
+		fgm.InitShortcutLoura();
+		Assert.True(fgm.IsRequestShortcutLoura());
+		rula.StartShortcutLoura();
+		Assert.Equal(0, rula.CheckLouraWindowStatus());		// waiting for the window
+
+		fgm.OpenMap(GUIMapMode.TownAndDungeon, GUIMapEntrance.Field);
+		Assert.Equal(GUIMapMode.TownAndDungeon, GUIMap.gMapMode);
+		Assert.Equal(GUIMapEntrance.Field, GUIMap.gMapEntrance);
+		Assert.False(fgm.IsRequestShortcutLoura());
+		Assert.False(fgm.TryOpenMap);
+		Assert.Equal(1, rula.CheckLouraWindowStatus());		// the request was taken
+		EngineHost.Reset();
+	}
 }
