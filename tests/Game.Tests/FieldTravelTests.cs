@@ -113,4 +113,30 @@ public class FieldTravelTests
 		Assert.Equal(1, rula.CheckLouraWindowStatus());		// the request was taken
 		EngineHost.Reset();
 	}
+
+	[Fact]
+	public void BattleMap_GoingFromTheFieldMakesItTheSubMapAndUnknownMapsOrASecondGoAreRefused()
+	{
+		dqCScene scene = BootAtA1();
+		CCharacter2 chr = scene.GetControlChara();
+		Vector3 at = chr.GetPosition();
+		dq_mapjump.GotoBtlMap(scene, 999, false);		// no such map
+		Assert.False(dq_mapjump.InInterior());
+
+		int b01 = dq_mapinfo.SearchMapNo("b01");
+		dq_mapjump.GotoBtlMap(scene, b01, false);
+		Assert.True(dq_mapjump.InInterior());
+		Assert.Equal("b01", dq_mapjump.NowInterior);
+		Assert.Equal(b01, dq_mapjump.GetSubMapNo());
+		Assert.Equal(dq_mapjump.SUB_MAP_ID_VAL, scene.GetMainMapID());
+		dq_mapjump.GotoBtlMap(scene, dq_mapinfo.SearchMapNo("e01"), false);
+		Assert.Equal("b01", dq_mapjump.NowInterior);
+
+		chr.SetPosition(Vector3.zero);
+		dq_mapjump.ExitInterior(scene, false);
+		Assert.False(dq_mapjump.InInterior());
+		Assert.Equal(dq_mapjump.MAIN_MAP_ID_VAL, scene.GetMainMapID());
+		Assert.Equal(at, chr.GetPosition());
+		EngineHost.Reset();
+	}
 }
