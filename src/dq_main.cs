@@ -187,6 +187,17 @@ public static class dq_main
 		// the event CheckBoot started runs on a step a frame; the player walks again when it ends
 		if (MainCtrlMode == CM.CM_EVENT && App.mainEvent.Step()) {
 			MainCtrlMode = CM.CM_NORMAL;
+			// the event asked for a map jump (_MAP_JUMP: ret 8): that map, then its start event
+			ED_EVENT_INFO ev = App.mainEvent.mScriptData.mEvInfo;
+			SCN_LOADMAP_INFO2 info;
+			if (ev.ret == 8 && dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo(ev.in_name))) {
+				ev.ret = 0;
+				IEnumerator it = dq_mapjump.MapJump(scene, info, ev.in_name, true);
+				while (it.MoveNext()) {
+					yield return null;
+				}
+				EvBoot.SetBootTask(1, ev.in_start_event);
+			}
 		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();

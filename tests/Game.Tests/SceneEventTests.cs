@@ -487,6 +487,28 @@ public class SceneEventTests
 	}
 
 	[Fact]
+	public void MainLoop_AnEventThatRunsMapJump_MovesThePlayerToThatMapWhenItEnds()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		dqCScene scene = mloop.GetMainScene();
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		Assert.Equal((int)LoopExitCode.CONTINUE, frame.Current);
+		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
+		Assert.Equal(new Vector3(40f, 0f, -60f), scene.GetControlChara().GetPosition());	// map/e01/e01.map's start
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+	}
+
+	[Fact]
 	public void VillageModelInfo_GivesFreeSlotsFindsByUniqueIdAndFreesTheModel()
 	{
 		vill_manager.InitVillageModelInfo();
