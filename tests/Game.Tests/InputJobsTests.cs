@@ -26,9 +26,9 @@ public class InputJobsTests
 
 	// the field's GUI as its prefabs hold it: the manager with the controller, the auto-run panel and
 	// the pad window, whose prefab holds the 8-way pad, its arrows, frame, centre button and positions.
-	static VirtualPadWindow BuildFieldPad(out GameObject autoBtn)
+	static VirtualPadWindow BuildFieldPad(out GameObject autoBtn, bool reset = true)
 	{
-		EngineHost.Reset();
+		if (reset) EngineHost.Reset();
 		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;	// its Start loads the back button window
 		var ctrl = new GameObject("controller").AddComponent<FieldController>();
@@ -87,6 +87,89 @@ public class InputJobsTests
 		fgm._joyWindow = win;
 		for (int f = 0; f < 4; f++) EngineHost.RunFrame(0.02f);
 		return win;
+	}
+
+	// the field at a_1 with its GUI: the pad taken by InitControl, then let go as StartControl does.
+	// The GUI windows InitControl waits for (button panel, small message, money, accompanied NPCs)
+	// are taken as loaded: it is set at the step that takes the pad, as FieldNGUI's Start runs it.
+	static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		var win = BuildFieldPad(out GameObject autoBtn, false);
+		var fgm = FieldGUIManager.Get();
+		var step = typeof(FieldGUIManager).GetField("_initControlStep", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		step.SetValue(fgm, System.Enum.Parse(step.FieldType, "Loading"));
+		while (!fgm.IsInitControl) fgm.InitControl();
+		VirtualPadDir8 pad = FieldGUIManager.GUIPad;
+		Assert.Same(win.Pad, pad);
+		Assert.False(pad.enabled);			// blocked until control starts
+		pad.BlockInput(false);
+		new GameObject("ui").AddComponent<UICamera>();
+		UICamera.fallThrough = pad.gameObject;	// NGUI's raycast would hit the pad's collider
+		origin = pad.transform.position;		// the pad's centre on the screen, as the pad works it out
+		TouchInputEventBase.AdjustPos(ref origin, true);
+		TouchInputEventBase.ConvertAxisGUIToUnity(ref origin, origin);
+		TouchInputEventBase.ConvertBaseToRealPos(ref origin, origin);
+		return pad;
+	}
+
+	// the pad updates before the UI camera sends the touch: it sees it the frame after
+	static void Touch(bool down, Vector2 pos)
+	{
+		EngineHost.SetMouseButton(0, down, pos);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+	}
+
+	static string ArrowSprite(VirtualPadDir8 pad, int dir) { return pad.btnObject[dir].GetComponentInChildren<UIImageButton>().target.spriteName; }
+
+	[Fact]
+	public void VirtualPad_PressingAndDraggingRightGivesTheMainLoopTheRightDirection()
+	{
+		VirtualPadDir8 pad = BootFieldWithPad(out Vector2 origin);
+		Vector3 start = mloop.GetMainScene().GetControlChara().GetPosition();
+		Touch(true, origin);
+		Touch(true, origin + new Vector2(300f, 0f));
+		Assert.True(pad.isOperating);
+		Assert.Equal(new Vector2(1f, 0f), pad.direction);
+		Assert.Equal("p", ArrowSprite(pad, 4));		// the right arrow lights
+		dq_ctrl_ext.GetCtrlInputVolume(out float mx, out float my, false);	// what the main loop reads
+		Assert.Equal(1f, mx);
+		Assert.Equal(0f, my);
+		// nothing in the main loop moves the control character by the pad yet
+		Assert.Equal(start, mloop.GetMainScene().GetControlChara().GetPosition());
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void VirtualPad_DeadZoneEightDirectionsAndReleaseStops()
+	{
+		VirtualPadDir8 pad = BootFieldWithPad(out Vector2 origin);
+		Touch(true, origin);
+		float dead = 40f * TouchInputEventBase.ConvertRatio_GUIBaseToRealScreen.x / 2f;
+		Touch(true, origin + new Vector2(dead * 0.9f, 0f));	// inside the dead zone: no direction
+		Assert.True(pad.isOperating);
+		Assert.Equal(Vector2.zero, pad.direction);
+		Vector2 r = TouchInputEventBase.ConvertRatio_GUIBaseToRealScreen;
+		Touch(true, origin + new Vector2(-300f * r.x, 300f * r.y));	// up-left on the base screen: the diagonal arrow
+		Assert.Equal(-0.7071f, pad.direction.x, 3);
+		Assert.Equal(0.7071f, pad.direction.y, 3);
+		Assert.Equal("p", ArrowSprite(pad, 7));
+		Assert.Equal("n", ArrowSprite(pad, 4));
+		Touch(true, origin + new Vector2(-300f * r.x, 100f * r.y));	// 18 degrees above left: still left
+		Assert.Equal("p", ArrowSprite(pad, 0));
+		Assert.Equal("n", ArrowSprite(pad, 7));
+		Touch(true, origin + new Vector2(0f, -300f));		// down
+		Assert.Equal("p", ArrowSprite(pad, 2));
+		Touch(false, origin + new Vector2(0f, -300f));		// let go: it stops
+		Assert.False(pad.isOperating);
+		Assert.Equal(Vector2.zero, pad.direction);
+		Assert.Equal("n", ArrowSprite(pad, 2));
+		EngineHost.Reset();
 	}
 
 	[Fact]
