@@ -198,6 +198,18 @@ public static class dq_main
 				}
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
+			// into a building (_GOTO_INTERIOR: ret 4) or back out (_GOTO_OUTSIDE: ret 7), then its start event
+			if (ev.ret == 4 || ev.ret == 7) {
+				IEnumerator it = ev.ret == 4 ? dq_mapjump.GotoInterior(scene, ev.in_name, true) : null;
+				while (it != null && it.MoveNext()) {
+					yield return null;
+				}
+				if (ev.ret == 7) {
+					dq_mapjump.ExitInterior(scene);
+				}
+				ev.ret = 0;
+				EvBoot.SetBootTask(1, ev.in_start_event);
+			}
 		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();

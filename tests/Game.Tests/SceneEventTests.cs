@@ -509,6 +509,42 @@ public class SceneEventTests
 	}
 
 	[Fact]
+	public void MainLoop_EventsThatGoIntoABuildingAndOut_LoadItAsTheSubMapAndPutThePlayerBack()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		dqCScene scene = mloop.GetMainScene();
+		Vector3 door = scene.GetControlChara().GetPosition();
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 1, 0 }, new[] { VMCODE_T.CALL, 1, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		// event 1 goes into m01 with event 2 as its start event; event 2 goes back out
+		byte[] stb = Script(new[] { new[] { 1, 0 }, new[] { 2, 6 } }, new[] { "_GOTO_INTERIOR", "_GOTO_OUTSIDE" }, code, strs: new[] { "m01", "a_1" });
+		dq_main.EvBoot.SetBootTask(1, 1);
+		foreach (int ev in new[] { 1, 2 }) {
+			ScriptFunc.SetEventScript(stb);		// entering loads the building's own map script
+			var frame = dq_main.dqMainLoop();
+			for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+			Assert.Equal((int)LoopExitCode.CONTINUE, frame.Current);
+			if (ev == 1) {
+				Assert.Equal("m01", dq_mapjump.NowInterior);
+				Assert.Equal(dq_mapjump.SUB_MAP_ID_VAL, scene.GetMainMapID());
+				Assert.Equal(dq_mapinfo.SearchMapNo("m01"), scene.GetNowSubMapNo());
+				scene.GetControlChara().SetPosition(new Vector3(1f, 0f, 1f));	// walked about inside
+			}
+		}
+		Assert.False(dq_mapjump.InInterior());
+		Assert.Equal(dq_mapjump.MAIN_MAP_ID_VAL, scene.GetMainMapID());
+		Assert.Equal(door, scene.GetControlChara().GetPosition());
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+	}
+
+	[Fact]
 	public void VillageModelInfo_GivesFreeSlotsFindsByUniqueIdAndFreesTheModel()
 	{
 		vill_manager.InitVillageModelInfo();
