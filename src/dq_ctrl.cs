@@ -68,6 +68,27 @@ public static class dq_ctrl
 		}
 	}
 
+	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
+	// by the map's move rate; a wall of STOPSLIP stops it
+	public static void CtrlCharaWalk(dqCScene scene)
+	{
+		float mx, my;
+		dq_ctrl_ext.GetCtrlInputVolume(out mx, out my, false);
+		float vol = Mathf.Min(1f, new Vector2(mx, my).magnitude);
+		CCharacter2 chara = scene.GetControlChara();
+		NoInputTime = (vol == 0f) ? NoInputTime + Time.deltaTime : 0f;
+		if (vol == 0f || !chara) {
+			return;
+		}
+		float speed = (vol < 0.5f ? ConstDef.PlayerWalkSpeed : ConstDef.PlayerRunSpeed) * dq_move.dqCtrlMapMoveRate(scene.GetNowMapNo());
+		Vector3 old = chara.GetPosition();
+		Vector3 velo = new Vector3(mx, 0f, my).normalized * speed * Time.deltaTime;
+		Vector3 pos = old + velo;
+		dq_move.UnityMoveCheckSlipHitPoly(COL_SELECT.CHARA, UNITY_COL_FLAG.Map, ref pos, old, velo, dq_main.GetCtrlMoveInfo().width);
+		chara.SetPosition(pos);
+		chara.SetRotation(new Vector3(0f, Mathf.Atan2(mx, my), 0f));
+	}
+
 	// events are sorted nearest first
 	public static int cmpEventFuncSortData(CSceneEventData a, CSceneEventData b)
 	{

@@ -199,6 +199,9 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
+		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
+			dq_ctrl.CtrlCharaWalk(scene);
+		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
 		scene.FadeDraw();

@@ -140,8 +140,33 @@ public class InputJobsTests
 		dq_ctrl_ext.GetCtrlInputVolume(out float mx, out float my, false);	// what the main loop reads
 		Assert.Equal(1f, mx);
 		Assert.Equal(0f, my);
-		// nothing in the main loop moves the control character by the pad yet
-		Assert.Equal(start, mloop.GetMainScene().GetControlChara().GetPosition());
+		// the main loop's walk step moves the control character right (+x) while the pad is held
+		Touch(true, origin + new Vector2(300f, 0f));
+		Vector3 now = mloop.GetMainScene().GetControlChara().GetPosition();
+		Assert.True(now.x > start.x);
+		Assert.Equal(start.z, now.z, 3);
+		EngineHost.Reset();
+	}
+
+	// the walk step's rules: no input no move; under half tilt walk speed, over it run speed (per second, by the map's rate)
+	[Fact]
+	public void Walk_NoInputStaysWalkUnderHalfTiltRunOver()
+	{
+		VirtualPadDir8 pad = BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		CCharacter2 chara = scene.GetControlChara();
+		float rate = dq_move.dqCtrlMapMoveRate(scene.GetNowMapNo());
+		var tilt = typeof(VirtualPadDir8).GetField("directionValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		float Frame(Vector2 dir)
+		{
+			tilt.SetValue(pad, dir);		// the stick's tilt, as the drag sets it
+			Vector3 p = chara.GetPosition();
+			EngineHost.RunFrame(1f / 30f);
+			return (chara.GetPosition() - p).magnitude;
+		}
+		Assert.Equal(0f, Frame(Vector2.zero));
+		Assert.Equal(ConstDef.PlayerWalkSpeed * rate / 30f, Frame(new Vector2(0.3f, 0f)), 3);
+		Assert.Equal(ConstDef.PlayerRunSpeed * rate / 30f, Frame(new Vector2(0f, 1f)), 3);
 		EngineHost.Reset();
 	}
 
