@@ -187,21 +187,19 @@ public static class dq_main
 		// the event CheckBoot started runs on a step a frame; the player walks again when it ends
 		if (MainCtrlMode == CM.CM_EVENT && App.mainEvent.Step()) {
 			MainCtrlMode = CM.CM_NORMAL;
-			// the event asked for a map jump (_MAP_JUMP: ret 8): that map, then its start event
+			// the event asked for another map: _MAP_JUMP (ret 8) to that map, _GOTO_INTERIOR (ret 4)
+			// into a building, _GOTO_OUTSIDE (ret 7) back out; then that map's start event
 			ED_EVENT_INFO ev = App.mainEvent.mScriptData.mEvInfo;
 			SCN_LOADMAP_INFO2 info;
+			IEnumerator jump = null;
 			if (ev.ret == 8 && dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo(ev.in_name))) {
 				ev.ret = 0;
-				IEnumerator it = dq_mapjump.MapJump(scene, info, ev.in_name, true);
-				while (it.MoveNext()) {
-					yield return null;
-				}
-				EvBoot.SetBootTask(1, ev.in_start_event);
+				jump = dq_mapjump.MapJump(scene, info, ev.in_name, true);
+			} else if (ev.ret == 4) {
+				jump = dq_mapjump.GotoInterior(scene, ev.in_name, true);
 			}
-			// into a building (_GOTO_INTERIOR: ret 4) or back out (_GOTO_OUTSIDE: ret 7), then its start event
-			if (ev.ret == 4 || ev.ret == 7) {
-				IEnumerator it = ev.ret == 4 ? dq_mapjump.GotoInterior(scene, ev.in_name, true) : null;
-				while (it != null && it.MoveNext()) {
+			if (jump != null || ev.ret == 7) {
+				while (jump != null && jump.MoveNext()) {
 					yield return null;
 				}
 				if (ev.ret == 7) {
