@@ -83,7 +83,14 @@ public class CMessage : CppClass
 	public void AbsFukidashiPosSet(int pos)	{ m_fukidashi = pos; }
 	public void SetCursorGyou(int gyou)	{ m_cursorGyou = gyou; NowCursorGyou = gyou; }
 	public void SetDrawSpeed(float speed)	{ m_drawSpeed = speed; }
-	public void SetDQWinCP(float x, float y)	{ m_winCP = new Vector2(x, y); }
+	// the window's place as screen ratios: the window is put there
+	public void SetDQWinCP(float x, float y)
+	{
+		m_winCP = new Vector2(x, y);
+		if (m_ctrl != null) {
+			m_ctrl.SetPos(MessageWindow.CalcPos(new Vector3(x, y, 0f)));
+		}
+	}
 	public void SetIconFontDisp(bool disp, bool freePos)	{ m_iconFont = disp; IsIconFreePosMode = freePos; }
 	public void ClearIconFont()			{ m_iconFont = false; }
 

@@ -8,10 +8,12 @@ namespace UnityEngine
 
 	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 
+	// assets of the Resources folders: none are built in; the host puts in those a run needs (EngineHost.AddResource)
 	public static class Resources
 	{
-		public static Object Load(string path) { return null; }
-		public static Object Load(string path, Type systemTypeInstance) { return null; }
+		internal static System.Collections.Generic.Dictionary<string, Object> s_assets = new System.Collections.Generic.Dictionary<string, Object>();
+		public static Object Load(string path) { Object o; return path != null && s_assets.TryGetValue(path, out o) ? o : null; }
+		public static Object Load(string path, Type systemTypeInstance) { Object o = Load(path); return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null; }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static void UnloadUnusedAssets() { }
 	}

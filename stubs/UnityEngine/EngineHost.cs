@@ -24,6 +24,7 @@ namespace UnityEngine
 
 		public static void SetKey(KeyCode key, bool down) { Input.Set(key, down); }
 		public static void SetMouseButton(int button, bool down, Vector3 position) { Input.SetMouse(button, down, position); }
+		public static void AddResource(string path, Object asset) { Resources.s_assets[path] = asset; }
 
 		public static void RunFrame(float deltaTime)
 		{
@@ -70,6 +71,7 @@ namespace UnityEngine
 			s_coroutines.Clear();
 			s_invokes.Clear();
 			s_pendingDestroy.Clear();
+			Resources.s_assets.Clear();
 			s_pendingLevel = null;
 			Application.s_loadedLevelName = "";
 			QuitRequested = false;

@@ -1,0 +1,161 @@
+// Tests of the message jobs as the screens run them: the message window that the system scene holds
+// (MessageWindowManager with its MessageWindowControl and MessageWindow, the window's parts from their
+// prefabs), message boxes through MessageWindowUtility and MsgUtil, and the talk tables of the screens.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class MessageTextJobsTests
+{
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+	}
+
+	static TweenPosition Tween(GameObject go)
+	{
+		TweenPosition tw = go.AddComponent<TweenPosition>();
+		tw.blockInputOnPlay = TweenPosition.BlockInputOnPlay.None;
+		tw.enabled = false;
+		return tw;
+	}
+
+	// a button prefab of n buttons, each with a label and a collider
+	static GameObject Buttons(string name, int n)
+	{
+		GameObject prefab = new GameObject(name);
+		PrefabTag tag = prefab.AddComponent<PrefabTag>();
+		tag.textList = new UILabel[n];
+		tag.setInvokeList = new UIButtonInvoke[n];
+		for (int i = 0; i < n; i++) {
+			tag.textList[i] = Add<UILabel>(prefab, "label" + i);
+			tag.setInvokeList[i] = Add<UIButtonInvoke>(prefab, "button" + i);
+			tag.setInvokeList[i].gameObject.AddComponent<BoxCollider>();
+		}
+		return prefab;
+	}
+
+	static void ClearTalkTables()
+	{
+		typeof(TalkMsgManager).GetField("_setMsgBuff", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		TalkMsgManager.Exit();
+	}
+
+	// the message window of the system scene, its prefabs put where NGUIResource loads them from;
+	// the menu's message files loaded as the title does
+	internal static MessageWindowManager MakeMessageWindow()
+	{
+		EngineHost.Reset();
+		MessageTextTests.ClearCommonMsg();
+		ClearTalkTables();
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		dq_menu.DQCommandLoad(null, 0, 0, 0);
+
+		// the window: frame, collider, message label, name tab, send cursor places, its click
+		GameObject win = new GameObject("MessageWindowPrefab");
+		PrefabTag tag = win.AddComponent<PrefabTag>();
+		UISprite frame = Add<UISprite>(win, "frame");
+		frame.transform.localScale = new Vector3(MessageWindow.WIDTH, MessageWindow.HEIGHT, 1f);
+		tag.otherGameObjectList = new[] { frame.gameObject, Add<BoxCollider>(win, "collider").gameObject };
+		tag.textList = new[] { Add<UILabel>(win, "message") };
+		tag.tweenList = new UITweener[] { Tween(win) };
+		tag.positionList = new[] { win.transform, Add<Transform>(win, "cursor_jp"), Add<Transform>(win, "cursor") };
+		tag.setInvokeList = new[] { Add<UIButtonInvoke>(win, "click") };
+		PrefabChildTag nameTab = Add<PrefabChildTag>(win, "nametab");
+		nameTab.textList = new[] { Add<UILabel>(nameTab.gameObject, "name") };
+		nameTab.otherGameObjectList = new[] { nameTab.gameObject };
+		tag.prefabChildList = new[] { nameTab };
+		EngineHost.AddResource("NGUI/Common/MessageWindow", win);
+
+		// the pop-up under it that holds the choice buttons
+		GameObject sub = new GameObject("MessageWindow2");
+		PrefabTag subTag = sub.AddComponent<PrefabTag>();
+		subTag.positionList = new[] { Add<Transform>(sub, "buttons") };
+		subTag.tweenList = new UITweener[] { Tween(sub) };
+		subTag.otherGameObjectList = new[] { Add<UISprite>(sub, "subframe").gameObject };
+		EngineHost.AddResource("NGUI/Common/MessageWindow2", sub);
+		EngineHost.AddResource("NGUI/Common/Select2Button", Buttons("Select2Button", 2));
+		EngineHost.AddResource("NGUI/Common/Select3Button", Buttons("Select3Button", 3));
+		EngineHost.AddResource("NGUI/Common/SendingCursor", new GameObject("SendingCursor"));
+
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
+		System.Collections.IEnumerator load = NGUIResidentResource.Load();
+		while (load.MoveNext()) { }
+
+		// the manager as the scene holds it
+		GameObject root = new GameObject("MessageWindowManager");
+		root.SetActive(false);
+		MessageWindowManager mgr = root.AddComponent<MessageWindowManager>();
+		mgr._controller = root.AddComponent<MessageWindowControl>();
+		mgr._window = Add<MessageWindow>(root, "MessageWindow");
+		mgr._window.windowPrefabFilename = "Common/MessageWindow";
+		mgr._window.select2ButtonFilename = "Common/Select2Button";
+		mgr._window.select3ButtonFilename = "Common/Select3Button";
+		root.SetActive(true);
+		for (int i = 0; i < 3 && !MessageWindowManager.IsMessageWindowUsable(); i++) {
+			EngineHost.RunFrame(1f / 30f);
+		}
+		// the utility keeps one CMessage on the manager's control for the whole run
+		MessageWindowUtility.GetCMessage().SetControl(mgr.Controller);
+		return mgr;
+	}
+
+	internal static void FreeMessageWindow(MessageWindowManager mgr)
+	{
+		if (mgr != null) {
+			UICamera.UnlockInput(mgr._window.gameObject.name);
+		}
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		ClearTalkTables();
+		MessageTextTests.ClearCommonMsg();
+		EngineHost.Reset();
+	}
+
+	static void Tap(GameObject buttons, int index)
+	{
+		buttons.GetComponent<PrefabTag>().setInvokeList[index].SendMessage("OnClick");
+	}
+
+	// job: message boxes from the screens (a screen's step calls MessageWindowUtility.MessageBox each frame
+	// until it answers): the box opens on screen with the shop's talk, the yes/no buttons come with the text,
+	// a tap on yes closes it and the box answers Yes
+	[Fact]
+	public void MessageBox_YesNo_OpensTheWindowWithItsButtonsAndAnswersTheTappedOne()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			Assert.True(MessageWindowManager.IsMessageWindowUsable());
+			TalkMsgManager.Init(TalkMsgManager.PlaceID.Shop);
+			MessageWindowUtility.SetTagValue(0, 24);
+			Assert.False(MessageWindowUtility.MessageBox(10000, false, MessageWindow.Style.MessageWithSelect2));
+			EngineHost.RunFrame(1f / 30f);
+
+			MessageWindow win = mgr.WindowControl;
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal("It's 24 gold a night. Will you stay?", win.GetLabelText());
+			Assert.Equal(MessageWindow.GetPosFromPosition(MessageWindow.Position.Upper), win.GetMessageWindowPosition());
+			GameObject select2 = win.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+			Assert.True(select2.activeSelf);
+			Assert.Equal("Yes", select2.GetComponent<PrefabTag>().textList[0].text);
+			Assert.False(MessageWindowUtility.MessageBox(10000, false, MessageWindow.Style.MessageWithSelect2));
+
+			Tap(select2, 0);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(MessageWindowUtility.MessageBox(10000, false, MessageWindow.Style.MessageWithSelect2));
+			Assert.Equal(MessageWindowUtility.InputResult.Yes, MessageWindowUtility.GetMessageBoxResult());
+			Assert.False(MessageWindowManager.IsOpened());
+			Assert.True(MessageWindowUtility.IsWindowClosed());
+			Assert.Equal(MessageWindow.GetPosFromPosition(MessageWindow.Position.OutOfScreen), win.GetMessageWindowPosition());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+}
