@@ -35,6 +35,7 @@ public class AppCameraManager : MonoBehaviour
 		}
 		if (menuBgCamera == null) {
 			menuBgCamera = CreateCamera("MenuBgCamera", 9);
+			menuBgCamera.gameObject.AddComponent<UICamera>().enabled = false;	// the title's UI input, turned on by TitleNGUI
 			menuBgCamera.gameObject.SetActive(false);
 		}
 	}

@@ -140,9 +140,9 @@ public static class dq_main
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
-			App.unityMain.Init();
 			main.instance.TestSettings();
 		}
+		App.unityMain.Init();		// the Unity-side buffers, as each loop's init makes them (the title's exit let its own go)
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;

@@ -88,6 +88,7 @@ public static class dq_menu
 		DQCmdEnv.texb_no	= (short)texb_menu;
 		DQCmdEnv.texb_num	= (short)texb_num;
 		DQCmdEnv.texb_sys_no	= (short)texb_gaiji;
+		DQCmdEnv.m_scene	= mloop.GetMainScene();		// the scene the menus fade and play sound in
 
 		LoadMessage(stack, "menu/cmd_message.txt", cmd_message_data);
 		LoadMessage(stack, "menu/cmd_shoptalk_message.txt", cmd_shoptalk_message_data);

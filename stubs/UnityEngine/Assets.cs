@@ -18,9 +18,12 @@ namespace UnityEngine
 		public static void UnloadUnusedAssets() { }
 	}
 
+	// a bundle holds the main asset that the host put in for its path (EngineHost.AddAssetBundle); none are built in
 	public sealed class AssetBundle : Object
 	{
-		public Object mainAsset { get { return null; } }
+		internal static System.Collections.Generic.Dictionary<string, Object> s_built = new System.Collections.Generic.Dictionary<string, Object>();
+		internal Object m_main;
+		public Object mainAsset { get { return m_main; } }
 		public Object Load(string name, Type type) { return null; }
 		public Object[] LoadAll(Type type) { return new Object[0]; }
 		public void Unload(bool unloadAllLoadedObjects) { m_destroyed = true; }
@@ -39,6 +42,8 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
+			Object built;
+			if (AssetBundle.s_built.TryGetValue(Path.GetFullPath(path), out built)) { assetBundle = new AssetBundle { m_main = built }; return; }
 			if (url.Contains("://") && !url.StartsWith("file://")) error = "no network: " + url;
 			else if (!File.Exists(path)) error = "file not found: " + path;
 			else bytes = File.ReadAllBytes(path);
@@ -47,7 +52,7 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public AssetBundle assetBundle { get { return null; } }
+		public AssetBundle assetBundle { get; private set; }
 		public ThreadPriority threadPriority { get; set; } = ThreadPriority.Normal;
 		public void Dispose() { }
 	}

@@ -21,6 +21,7 @@ namespace UnityEngine
 
 		public static bool QuitRequested { get; set; }
 		public static int FrameCount { get; private set; }
+		public static void AddAssetBundle(string path, Object mainAsset) { AssetBundle.s_built[System.IO.Path.GetFullPath(path)] = mainAsset; }
 
 		public static void SetKey(KeyCode key, bool down) { Input.Set(key, down); }
 		public static void SetMouseButton(int button, bool down, Vector3 position) { Input.SetMouse(button, down, position); }
@@ -76,6 +77,7 @@ namespace UnityEngine
 			Application.s_loadedLevelName = "";
 			QuitRequested = false;
 			FrameCount = 0;
+			AssetBundle.s_built.Clear();
 			Time.Reset();
 			Input.Reset();
 		}
@@ -323,6 +325,8 @@ namespace UnityEngine
 				}
 		}
 
+		static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		static object Remap(Dictionary<Object, Object> map, object v)
 		{
 			Object o = v as Object;
@@ -339,6 +343,15 @@ namespace UnityEngine
 			{
 				IList n = (IList)Activator.CreateInstance(v.GetType());
 				foreach (object e in l) n.Add(Remap(map, e));
+				return n;
+			}
+			// a serializable class of the game's is copied with the object, as its fields are saved with it
+			Type t = v == null ? null : v.GetType();
+			if (t != null && t.IsClass && t.IsSerializable && t.Assembly != typeof(object).Assembly)
+			{
+				object n = s_memberwiseClone.Invoke(v, null);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsNotSerialized) f.SetValue(n, Remap(map, f.GetValue(v)));
 				return n;
 			}
 			return v;

@@ -1,0 +1,258 @@
+// Tests of the title's jobs as the program runs them: the boot into the TITLE loop, the title scene's
+// objects (TitleNGUI with TitleGUIManager and TitlePrefabs) and the iTitleUI prefab with its windows,
+// built as the scene and prefabs would hold them; then dq_title runs the title through to the main loop.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class TitleJobsTests : IDisposable
+{
+	const string TITLE_UI = "NGUI/Field/Title/iTitleUI";
+	readonly string oldPath;
+	readonly string dir;
+	GameObject assets;
+	StringWriter log = new StringWriter();
+
+	public TitleJobsTests()
+	{
+		oldPath = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+		dir = Path.Combine(Path.GetTempPath(), "title-jobs-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+	}
+
+	public void Dispose()
+	{
+		MessageTextJobsTests.FreeMessageWindow(msgWin);
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
+		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+	}
+
+	// a prefab's parts: every list of the tag gets n parts (child tags one level down)
+	static void Fill(Component tag, int n, int depth)
+	{
+		foreach (FieldInfo f in tag.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			Type et = f.FieldType.GetElementType();
+			if (et == null || !(typeof(Component).IsAssignableFrom(et) || et == typeof(GameObject))) continue;
+			if (et == typeof(PrefabChildTag) && depth == 0) continue;
+			if (et == typeof(ListItemTag) || et == typeof(UIAreaItemPanelRadioButton) || et == typeof(NGUICircularListManager) || et == typeof(ColorSetGroup)) continue;
+			int len = et == typeof(PrefabChildTag) ? (depth > 1 ? Math.Min(n, 8) : 1) : et == typeof(TweenPlayBase) ? Math.Min(n, 8) : n;
+			Array a = Array.CreateInstance(et, len);
+			for (int i = 0; i < len; i++) {
+				var go = new GameObject(f.Name + i);
+				go.transform.parent = tag.transform;
+				object v;
+				if (et == typeof(GameObject)) v = go;
+				else if (et == typeof(Transform)) v = go.transform;
+				else if (et == typeof(UITweener)) {
+					v = Tween<TweenSprite>(go);
+					Tween<TweenColor>(go);
+					go.AddComponent<UISprite>();
+				}
+				else if (et == typeof(TweenPlayBase)) {
+					var d = go.AddComponent<TweenDelayPlay>();
+					d.delayPlayTweenList = new TweenDelayPlay.TweenList[8];
+					for (int k = 0; k < 8; k++) {
+						var t = new GameObject("delay" + k);
+						t.transform.parent = go.transform;
+						d.delayPlayTweenList[k] = new TweenDelayPlay.TweenList { tween = Tween<TweenColor>(t) };
+					}
+					v = d;
+				}
+				else if (et == typeof(PrefabChildTag)) {
+					var c = go.AddComponent<PrefabChildTag>();
+					Fill(c, 8, depth - 1);
+					v = c;
+				}
+				else {
+					v = go.AddComponent(et);
+					if (et == typeof(UIButtonInvoke)) go.AddComponent<BoxCollider>();
+				}
+				a.SetValue(v, i);
+			}
+			f.SetValue(tag, a);
+		}
+	}
+
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static ButtonInvokeInf Inf(MonoBehaviour target, string method) { return new ButtonInvokeInf(target, method, 0f); }
+
+	static T Tween<T>(GameObject go) where T : UITweener
+	{
+		T tw = go.AddComponent<T>();
+		tw.duration = 0.6f;
+		tw.enabled = false;
+		return tw;
+	}
+
+	// a window of the title prefab and its own prefab (kept in the asset holder, so it does not run)
+	T Window<T>(GameObject ui, int n, string name = null) where T : GUIDelayWindow
+	{
+		var prefab = new GameObject(name ?? typeof(T).Name + "_prefab");
+		prefab.transform.parent = assets.transform;
+		Fill(prefab.AddComponent<PrefabTag>(), n, 2);
+		var win = new GameObject(typeof(T).Name);
+		win.transform.parent = ui.transform;
+		T w = win.AddComponent<T>();
+		w.windowPrefab = prefab;
+		return w;
+	}
+
+	// what the iTitleUI prefab holds: the screen and its windows
+	GameObject TitlePrefab()
+	{
+		var ui = new GameObject("iTitleUI");
+		ui.transform.parent = assets.transform;
+		ui.AddComponent<UIPanel>();
+		var t = ui.AddComponent<iTitleUI>();
+		t.mTopMenu = Window<iTitleTopWindow>(ui, 8);
+		UIButtonInvoke[] top = t.mTopMenu.windowPrefab.GetComponent<PrefabTag>().prefabChildList[0].setInvokeList;
+		Part<UISprite>(top[3].gameObject, "Sprite (_sound)");
+		Part<UISprite>(top[4].gameObject, "Sprite (_crown)");
+		t.mTopMenu.invokeInf = new[] { new ButtonInvokeInf(t.mTopMenu, "PressStartBtn", 0f) };	// the tap-to-start button
+		t.mCloseBtn = Window<iCloseBtnWindow>(ui, 4);
+		t.mBackBtn = Window<iBackBtnWindow>(ui, 4);
+		t.mAdvWindow = Window<iTitleWritingOfAdventureWindow>(ui, 27, "WritingOfAdventure");
+		Part<UISprite>(t.mAdvWindow.windowPrefab, "_arrowBig");
+		t.mAdvWindow.invokeInf = new[] { Inf(t.mAdvWindow, "Press01Btn"), Inf(t.mAdvWindow, "Press02Btn"), Inf(t.mAdvWindow, "Press03Btn"),
+			Inf(t.mAdvWindow, "PressCreateAdventureBtn"), Inf(t.mAdvWindow, "PressDeleteAdventureBtn") };
+		t.mNameInputWindow = Window<iNameInputWindow>(ui, 4);
+		t.mVolumeSettingsWindow = Window<VolumeSettingsWindow>(ui, 8);
+		t.mCommunicationWindow = Window<CommunicationWindow>(ui, 8);
+		t.mDaltalorLogoWindow = Window<iDaltalorLogoWindow>(ui, 4);
+		t.mLicenseWindow = Window<iLicenseWindow>(ui, 4);
+		t.mAlphabetInputWindow = Window<AlphabetInputWindow>(ui, 4);
+		return ui;
+	}
+
+	// what the TitleNGUI scene holds once it is loaded
+	void TitleScene()
+	{
+		var scene = new GameObject("TitleNGUI");
+		scene.SetActive(false);
+		scene.AddComponent<TitleNGUI>();
+		scene.AddComponent<TitleGUIManager>();
+		var prefabs = scene.AddComponent<TitlePrefabs>();
+		prefabs.titleUIPath = TITLE_UI;
+		prefabs.titleRoot = new GameObject("UIRoot");
+		prefabs.titleRoot.transform.parent = scene.transform;
+		scene.SetActive(true);
+	}
+
+	static eTitleUIStatus Status()
+	{
+		iTitleUI ui = StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>.Get();
+		return ui == null ? eTitleUIStatus.None : (eTitleUIStatus)typeof(StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>)
+			.GetField("currentStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
+	}
+
+	static iTitleUI UI() { return StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>.Get(); }
+
+	static void Tap(GUIDelayWindow win, int button)
+	{
+		win.windowPrefabTag.setInvokeList[button].SendMessage("OnClick");
+	}
+
+	void Frames(int n, Func<bool> until = null)
+	{
+		TextWriter old = Console.Out;
+		Console.SetOut(log);
+		try {
+			for (int i = 0; i < n && (until == null || !until()); i++) EngineHost.RunFrame(1f / 30f);
+		} finally {
+			Console.SetOut(old);
+		}
+	}
+
+	MessageWindowManager msgWin;
+
+	// the boot scene (as CoreTests.Boot builds it) started into TITLE with the system scene's message
+	// window; once the title's GUI scene is loaded, its objects are put in
+	void BootTitle()
+	{
+		msgWin = MessageTextJobsTests.MakeMessageWindow();
+		assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject.DontDestroyOnLoad(assets);
+		EngineHost.AddResource(TITLE_UI, TitlePrefab());
+		var movie = new GameObject("MoviePrefab");		// the movie bundle's prefab: the movie texture on a quad
+		movie.transform.parent = assets.transform;
+		movie.AddComponent<MeshRenderer>();
+		movie.AddComponent<MMT.MobileMovieTexture>();
+		EngineHost.AddAssetBundle(Path.Combine(Application.streamingAssetsPath, "mv/MoviePrefab.unity3d"), movie);
+
+		var sys = new GameObject("AppSystemData");
+		sys.AddComponent<AppSystemData>().systemPrefabs = new GameObject[0];
+		var appObj = new GameObject("App");
+		appObj.SetActive(false);
+		new GameObject("AppCameraManager").transform.parent = appObj.transform;
+		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+		App app = appObj.AddComponent<App>();
+		app.bootLoop = DQLOOP.TITLE;
+		app.appSystemData = sys;
+		new GameObject("main").AddComponent<main>();
+		appObj.SetActive(true);
+		Frames(120, () => Application.loadedLevelName == "TitleNGUI");
+		TitleScene();
+	}
+
+	// runs the title from the boot: waits out the BGM's start (it counts on the wall clock:
+	// dqCScene.PlayBGMWaitStep), taps to start, picks the top menu's button, and then lets the
+	// screen's step act on each status until the loop is in MAIN and its init is over
+	void RunTitle(int topButton, Action<eTitleUIStatus> step)
+	{
+		BootTitle();
+		bool waited = false;
+		Frames(1200, () => {
+			if (mloop.GetNowLoopNo() == DQLOOP.MAIN) return true;
+			eTitleUIStatus st = Status();
+			if (st == eTitleUIStatus.InitTitle && !waited) { waited = true; System.Threading.Thread.Sleep(300); }
+			if (st == eTitleUIStatus.UpdateTitle) Tap(UI().mTopMenu, 0);
+			if (st == eTitleUIStatus.UpdateTopMenu) UI().mTopMenu.windowPrefabTag.prefabChildList[0].setInvokeList[topButton].SendMessage("OnClick");
+			if (st != eTitleUIStatus.None) step(st);
+			return false;
+		});
+		Frames(30);		// the main loop's init
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
+	}
+
+	// a slot's button once the book window is open and still
+	static void PickBook(int button)
+	{
+		iTitleWritingOfAdventureWindow adv = UI().mAdvWindow;
+		if (adv.IsOpen && !adv.IsMove && adv.PressBtn == eAdventurePressBtn.None) Tap(adv, button);
+	}
+
+	static void SaveSlot(eSaveCommonProcess slot, int money, string map)
+	{
+		var data = new CDqSaveData();
+		data.UserData.Money = money;
+		data.SaveMapNo = dq_mapinfo.SearchMapNo(map);
+		Assert.True(data.Save(slot, null));
+	}
+
+	// job: the title top menu (dq_title.DqTitleLoop → TitleGUIManager.OpenTitle → iTitleUI): logos,
+	// attract movie, tap to start, "continue the adventure", the second book picked; the title ends
+	// with LOAD and dq_title starts the main loop at the book's save place
+	[Fact]
+	public void TopMenu_ContinueFromASlotEntersTheMainLoopAtItsSavePlace()
+	{
+		SaveDataAccessor.create();
+		SaveSlot(eSaveCommonProcess.Slot02, 321, "a_1");
+		RunTitle(1, st => { if (st == eTitleUIStatus.UpdateAdventure) PickBook(1); });
+		Assert.Equal(321, dq_main.SaveData.UserData.Money);
+		Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
+	}
+}
