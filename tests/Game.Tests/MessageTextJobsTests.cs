@@ -92,11 +92,11 @@ public class MessageTextJobsTests
 		GameObject root = new GameObject("MessageWindowManager");
 		root.SetActive(false);
 		MessageWindowManager mgr = root.AddComponent<MessageWindowManager>();
-		mgr._controller = root.AddComponent<MessageWindowControl>();
 		mgr._window = Add<MessageWindow>(root, "MessageWindow");
 		mgr._window.windowPrefabFilename = "Common/MessageWindow";
 		mgr._window.select2ButtonFilename = "Common/Select2Button";
 		mgr._window.select3ButtonFilename = "Common/Select3Button";
+		mgr._controller = root.AddComponent<MessageWindowControl>();	// steps after the window has taken its clicks
 		root.SetActive(true);
 		for (int i = 0; i < 3 && !MessageWindowManager.IsMessageWindowUsable(); i++) {
 			EngineHost.RunFrame(1f / 30f);

@@ -128,6 +128,7 @@ public class TitleJobsTests : IDisposable
 		t.mAdvWindow.invokeInf = new[] { Inf(t.mAdvWindow, "Press01Btn"), Inf(t.mAdvWindow, "Press02Btn"), Inf(t.mAdvWindow, "Press03Btn"),
 			Inf(t.mAdvWindow, "PressCreateAdventureBtn"), Inf(t.mAdvWindow, "PressDeleteAdventureBtn") };
 		t.mNameInputWindow = Window<iNameInputWindow>(ui, 4);
+		t.mNameInputWindow.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList[0].AddComponent<UIInput>();
 		t.mVolumeSettingsWindow = Window<VolumeSettingsWindow>(ui, 8);
 		t.mCommunicationWindow = Window<CommunicationWindow>(ui, 8);
 		t.mDaltalorLogoWindow = Window<iDaltalorLogoWindow>(ui, 4);
@@ -181,6 +182,7 @@ public class TitleJobsTests : IDisposable
 	// window; once the title's GUI scene is loaded, its objects are put in
 	void BootTitle()
 	{
+		typeof(NGUIResource).GetProperty("Instance").SetValue(null, null);	// the UI loader starts empty, as in a fresh run
 		msgWin = MessageTextJobsTests.MakeMessageWindow();
 		assets = new GameObject("assets");
 		assets.SetActive(false);
@@ -254,5 +256,47 @@ public class TitleJobsTests : IDisposable
 		RunTitle(1, st => { if (st == eTitleUIStatus.UpdateAdventure) PickBook(1); });
 		Assert.Equal(321, dq_main.SaveData.UserData.Money);
 		Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
+	}
+
+	// a message box waiting for its answer gets a tap: the window for a click box, yes (or no) for a choice
+	int openFrames;
+	string lastText;
+	void Answer(bool yes = true)
+	{
+		MessageWindow w = msgWin.WindowControl;
+		string text = MessageWindowManager.IsOpened() ? w.GetLabelText() : null;
+		openFrames = text != null && text == lastText ? openFrames + 1 : 0;
+		lastText = text;
+		if (openFrames != 5) return;		// one tap a box, once it is up
+		if (w.WindowStyle == MessageWindow.Style.MessageClick) w.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		if (w.WindowStyle != MessageWindow.Style.MessageWithSelect2) return;
+		GameObject select2 = w.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+		if (select2.activeInHierarchy) select2.GetComponent<PrefabTag>().setInvokeList[yes ? 0 : 1].SendMessage("OnClick");
+	}
+
+	// job: a new game with a name: "continue", "new adventure", the name typed and decided and
+	// confirmed, an empty book picked, SaveCommonProcess.StartSave writes it; the title ends with
+	// CREATE and dq_title starts the main loop at the opening map e01
+	[Fact]
+	public void TopMenu_NewGameNamedAndSavedToAnEmptyBookEntersTheOpening()
+	{
+		int picks = 0, typing = 0;
+		RunTitle(1, st => {
+			if (st != eTitleUIStatus.UpdateAdventure) return;
+			Answer();
+			iNameInputWindow name = UI().mNameInputWindow;
+			typing = name.IsOpen && !name.IsMove && UI().mCloseBtn.IsOpen ? typing + 1 : 0;
+			if (typing == 45) {		// typed in a second and a half, the message window has gone
+				name.windowPrefabTag.otherGameObjectList[0].GetComponent<UIInput>().text = "Hero";
+				Tap(name, 0);
+			}
+			iTitleWritingOfAdventureWindow adv = UI().mAdvWindow;
+			if (adv.IsOpen && !adv.IsMove && adv.PressBtn == eAdventurePressBtn.None) Tap(adv, picks++ == 0 ? 3 : 0);
+		});
+		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
+		Assert.Equal("Hero", dq_main.SaveData.UserData.PlayerName);
+		var book = new CDqSaveData();
+		Assert.True(book.Load(eSaveCommonProcess.Slot01));
+		Assert.Equal("Hero", book.UserData.PlayerName);
 	}
 }
