@@ -212,12 +212,12 @@ public class TitleJobsTests : IDisposable
 	// runs the title from the boot: waits out the BGM's start (it counts on the wall clock:
 	// dqCScene.PlayBGMWaitStep), taps to start, picks the top menu's button, and then lets the
 	// screen's step act on each status until the loop is in MAIN and its init is over
-	void RunTitle(int topButton, Action<eTitleUIStatus> step)
+	void RunTitle(int topButton, Action<eTitleUIStatus> step, Func<bool> until = null)
 	{
 		BootTitle();
 		bool waited = false;
 		Frames(1200, () => {
-			if (mloop.GetNowLoopNo() == DQLOOP.MAIN) return true;
+			if (until != null ? until() : mloop.GetNowLoopNo() == DQLOOP.MAIN) return true;
 			eTitleUIStatus st = Status();
 			if (st == eTitleUIStatus.InitTitle && !waited) { waited = true; System.Threading.Thread.Sleep(300); }
 			if (st == eTitleUIStatus.UpdateTitle) Tap(UI().mTopMenu, 0);
@@ -225,6 +225,8 @@ public class TitleJobsTests : IDisposable
 			if (st != eTitleUIStatus.None) step(st);
 			return false;
 		});
+		Assert.DoesNotContain("Exception", log.ToString());
+		if (until != null) return;
 		Frames(30);		// the main loop's init
 		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
@@ -298,5 +300,44 @@ public class TitleJobsTests : IDisposable
 		var book = new CDqSaveData();
 		Assert.True(book.Load(eSaveCommonProcess.Slot01));
 		Assert.Equal("Hero", book.UserData.PlayerName);
+	}
+
+	// job: resume the suspend save: the top menu's "resume" (shown as the suspend file exists), yes to
+	// the question; the title ends with LOAD and dq_title starts the main loop at the suspend's map
+	[Fact]
+	public void TopMenu_ResumeTheSuspendSaveEntersTheMainLoopWhereItStopped()
+	{
+		SaveDataAccessor.create();
+		var data = new CDqSaveData();
+		data.UserData.Money = 77;
+		data.SuspendData.SuspendFlag = true;
+		data.SuspendData.MapName = "a_1";
+		Assert.True(data.Save(eSaveCommonProcess.SuspendSlot, null));
+		RunTitle(0, st => { if (st == eTitleUIStatus.UpdateAdventure) Answer(); });
+		Assert.Equal(77, dq_main.SaveData.UserData.Money);
+		Assert.True(dq_main.SaveData.SuspendData.SuspendFlag);
+		Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
+	}
+
+	// job: delete a book: "continue", the delete button, the second book picked, yes to the question;
+	// the book is erased and the title is back at its top menu
+	[Fact]
+	public void TopMenu_DeleteABookErasesItAndReturnsToTheTopMenu()
+	{
+		SaveDataAccessor.create();
+		SaveSlot(eSaveCommonProcess.Slot01, 10, "a_1");
+		SaveSlot(eSaveCommonProcess.Slot02, 20, "a_1");
+		int picks = 0;
+		bool gone = false;
+		RunTitle(1, st => {
+			if (st != eTitleUIStatus.UpdateAdventure) return;
+			Answer();
+			iTitleWritingOfAdventureWindow adv = UI().mAdvWindow;
+			if (adv.IsOpen && !adv.IsMove && adv.PressBtn == eAdventurePressBtn.None && picks < 2) Tap(adv, picks++ == 0 ? 4 : 1);
+			gone |= !SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot02);
+		}, () => gone && Status() == eTitleUIStatus.UpdateTopMenu);
+		Assert.Equal(eTitleUIStatus.UpdateTopMenu, Status());
+		Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot02));
+		Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01));
 	}
 }
