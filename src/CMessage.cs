@@ -177,6 +177,10 @@ public class CMessage : CppClass
 		if (m_ctrl is UILabelMessageControl) {
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
 		}
+		// a text-only control keeps the made text for its caller to read
+		else if (m_ctrl is TempMessageControl) {
+			((TempMessageControl)m_ctrl).Text = new string[] { ReplaceTag(text) };
+		}
 		else if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));
 		}

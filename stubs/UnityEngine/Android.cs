@@ -8,7 +8,9 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
 		public void Call(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
+		public T CallStatic<T>(string methodName, params object[] args) { object a; return s_answers.TryGetValue(methodName, out a) ? (T)a : Answer<T>(); }
+		// what the device answers to a static call, as the host sets it (EngineHost.SetJavaAnswer); others answer defaults
+		internal static System.Collections.Generic.Dictionary<string, object> s_answers = new System.Collections.Generic.Dictionary<string, object>();
 		public void CallStatic(string methodName, params object[] args) { }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(); }
 		public IntPtr GetRawObject() { return IntPtr.Zero; }

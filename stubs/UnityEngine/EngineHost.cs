@@ -22,6 +22,7 @@ namespace UnityEngine
 		public static bool QuitRequested { get; set; }
 		public static int FrameCount { get; private set; }
 		public static void AddAssetBundle(string path, Object mainAsset) { AssetBundle.s_built[System.IO.Path.GetFullPath(path)] = mainAsset; }
+		public static void SetJavaAnswer(string method, object answer) { AndroidJavaObject.s_answers[method] = answer; }
 
 		public static void SetKey(KeyCode key, bool down) { Input.Set(key, down); }
 		public static void SetMouseButton(int button, bool down, Vector3 position) { Input.SetMouse(button, down, position); }
@@ -78,6 +79,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			FrameCount = 0;
 			AssetBundle.s_built.Clear();
+			AndroidJavaObject.s_answers.Clear();
 			Time.Reset();
 			Input.Reset();
 		}

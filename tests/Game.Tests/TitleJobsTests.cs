@@ -34,7 +34,7 @@ public class TitleJobsTests : IDisposable
 	}
 
 	// a prefab's parts: every list of the tag gets n parts (child tags one level down)
-	static void Fill(Component tag, int n, int depth)
+	internal static void Fill(Component tag, int n, int depth)
 	{
 		foreach (FieldInfo f in tag.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 			Type et = f.FieldType.GetElementType();
