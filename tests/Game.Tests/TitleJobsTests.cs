@@ -28,6 +28,7 @@ public class TitleJobsTests : IDisposable
 
 	public void Dispose()
 	{
+		mloop.GetMainScene().ResetFade();		// the title leaves the screen faded out
 		MessageTextJobsTests.FreeMessageWindow(msgWin);
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 		if (Directory.Exists(dir)) Directory.Delete(dir, true);
@@ -122,6 +123,7 @@ public class TitleJobsTests : IDisposable
 		Part<UISprite>(top[4].gameObject, "Sprite (_crown)");
 		t.mTopMenu.invokeInf = new[] { new ButtonInvokeInf(t.mTopMenu, "PressStartBtn", 0f) };	// the tap-to-start button
 		t.mCloseBtn = Window<iCloseBtnWindow>(ui, 4);
+		t.mCloseBtn.invokeInf = new[] { Inf(t.mCloseBtn, "PressCloseBtn") };
 		t.mBackBtn = Window<iBackBtnWindow>(ui, 4);
 		t.mAdvWindow = Window<iTitleWritingOfAdventureWindow>(ui, 27, "WritingOfAdventure");
 		Part<UISprite>(t.mAdvWindow.windowPrefab, "_arrowBig");
@@ -221,7 +223,7 @@ public class TitleJobsTests : IDisposable
 			eTitleUIStatus st = Status();
 			if (st == eTitleUIStatus.InitTitle && !waited) { waited = true; System.Threading.Thread.Sleep(300); }
 			if (st == eTitleUIStatus.UpdateTitle) Tap(UI().mTopMenu, 0);
-			if (st == eTitleUIStatus.UpdateTopMenu) UI().mTopMenu.windowPrefabTag.prefabChildList[0].setInvokeList[topButton].SendMessage("OnClick");
+			if (st == eTitleUIStatus.UpdateTopMenu && topButton >= 0) UI().mTopMenu.windowPrefabTag.prefabChildList[0].setInvokeList[topButton].SendMessage("OnClick");
 			if (st != eTitleUIStatus.None) step(st);
 			return false;
 		});
@@ -339,5 +341,26 @@ public class TitleJobsTests : IDisposable
 		Assert.Equal(eTitleUIStatus.UpdateTopMenu, Status());
 		Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot02));
 		Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01));
+	}
+
+	// job: the licence page, the portal link and the notice page from the top menu: the licence
+	// window opens and its close button brings the menu back; the portal app is not on the device, so
+	// its store page is opened; the notice page is opened by its address
+	[Fact]
+	public void TopMenu_LicencePagePortalAndNoticeEachReturnToTheMenu()
+	{
+		var buttons = new System.Collections.Generic.Queue<int>(new[] { 5, 6, 7 });
+		bool licence = false;
+		RunTitle(-1, st => {
+			if (st == eTitleUIStatus.UpdateTopMenu && buttons.Count > 0) UI().mTopMenu.windowPrefabTag.prefabChildList[0].setInvokeList[buttons.Dequeue()].SendMessage("OnClick");
+			if (st == eTitleUIStatus.UpdateLicense && UI().mLicenseWindow.IsOpen && !UI().mCloseBtn.IsMove) {
+				licence = true;
+				Tap(UI().mCloseBtn, 0);
+			}
+		}, () => buttons.Count == 0 && Status() == eTitleUIStatus.UpdateTopMenu);
+		Assert.True(licence);
+		Assert.False(UI().mLicenseWindow.IsOpen);
+		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", log.ToString());
+		Assert.Contains("OpenURL http://www.publisher.example/dqsp/dq8/attention", log.ToString());
 	}
 }
