@@ -363,4 +363,18 @@ public class TitleJobsTests : IDisposable
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", log.ToString());
 		Assert.Contains("OpenURL http://www.publisher.example/dqsp/dq8/attention", log.ToString());
 	}
+
+	// a book saved at map 8 before anything else was done (no suspend) starts the opening instead
+	[Fact]
+	public void TopMenu_ContinueABookOfTheGameStartBeginsTheOpening()
+	{
+		SaveDataAccessor.create();
+		var data = new CDqSaveData();
+		data.UserData.Money = 5;
+		data.SaveMapNo = 8;
+		Assert.True(data.Save(eSaveCommonProcess.Slot01, null));
+		RunTitle(1, st => { if (st == eTitleUIStatus.UpdateAdventure) PickBook(0); });
+		Assert.Equal(5, dq_main.SaveData.UserData.Money);
+		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
+	}
 }
