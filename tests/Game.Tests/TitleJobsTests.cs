@@ -377,4 +377,20 @@ public class TitleJobsTests : IDisposable
 		Assert.Equal(5, dq_main.SaveData.UserData.Money);
 		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
 	}
+
+	// with an automatic record kept, "continue" first asks whether to give it up; yes goes on to the books
+	[Fact]
+	public void TopMenu_ContinueWithAnAutoRecordAsksFirstThenLoadsTheBook()
+	{
+		SaveDataAccessor.create();
+		SaveSlot(eSaveCommonProcess.AutoSlot, 1, "a_1");
+		SaveSlot(eSaveCommonProcess.Slot03, 33, "a_1");
+		bool asked = false;
+		RunTitle(1, st => {
+			if (st == eTitleUIStatus.AutoSavedataEraseConfirm) { asked = true; Answer(); }
+			if (st == eTitleUIStatus.UpdateAdventure) PickBook(2);
+		});
+		Assert.True(asked);
+		Assert.Equal(33, dq_main.SaveData.UserData.Money);
+	}
 }
