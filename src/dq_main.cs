@@ -132,6 +132,7 @@ public static class dq_main
 	public static IEnumerator dqMainInit(InitLoopArg arg)
 	{
 		dqCScene scene = GetActiveScene();
+		dq_menu.GetCmdEnvInfo().m_scene = scene;	// the menus (inn, church) work on the main scene
 
 		if (mloop.boot) {
 			// started straight into the main loop: the scene's memory as the title's init lays it, and main's debug start
@@ -142,6 +143,11 @@ public static class dq_main
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
 			App.unityMain.Init();
 			main.instance.TestSettings();
+			// the UI's common resources (and the captured background the town's windows show), as the title loads them
+			IEnumerator ui = App.LoadResidentUI();
+			while (ui.MoveNext()) {
+				yield return null;
+			}
 		}
 
 		ExitDQMainLoop	= false;

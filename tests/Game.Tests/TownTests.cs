@@ -18,7 +18,7 @@ public class TownTests
 	}
 
 	// a window made from its prefab: rows of labels (PrefabChildTag), buttons with a collider and a button sound, the move tween
-	static T Window<T>(int rows, int labels, int buttons, out PrefabTag tag, string text = "") where T : GUIDelayWindow
+	internal static T Window<T>(int rows, int labels, int buttons, out PrefabTag tag, string text = "", bool create = true) where T : GUIDelayWindow
 	{
 		GameObject prefab = new GameObject("prefab");
 		PrefabTag t = prefab.AddComponent<PrefabTag>();
@@ -47,8 +47,11 @@ public class TownTests
 		t.tweenList = new[] { tw };
 		T win = new GameObject(typeof(T).Name).AddComponent<T>();
 		win.windowPrefab = prefab;
-		win.CreateStart();
-		tag = win.windowPrefabTag;
+		tag = t;
+		if (create) {
+			win.CreateStart();
+			tag = win.windowPrefabTag;
+		}
 		return win;
 	}
 

@@ -1,0 +1,208 @@
+// Tests of the town's jobs that start with a message box: resting at the inn (iInnUI -> CtrlRest), selling (CtrlTopMenu ->
+// CtrlSell), saving at the church (ChurchCtrlPray). The message window is built as its prefabs hold it.
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class TownJobsTests
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	// a prefab asset under an inactive holder (it runs no Awake), loaded by the UI loader as a Resources load
+	static GameObject Prefab(GameObject assets, string path)
+	{
+		GameObject go = new GameObject(path);
+		go.transform.parent = assets.transform;
+		string real = NGUIResource.ReplacePath(path);
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, real);
+		object mgr = typeof(NGUIResource).GetField("resourceManager", Any).GetValue(NGUIResource.Instance);
+		IDictionary dic = (IDictionary)mgr.GetType().GetField("resourceDic", Any).GetValue(mgr);
+		object res = dic[real];
+		res.GetType().GetField("body").SetValue(res, go);
+		return go;
+	}
+
+	static PrefabTag Buttons(GameObject prefab, int n)
+	{
+		PrefabTag tag = prefab.AddComponent<PrefabTag>();
+		tag.textList = new UILabel[n];
+		tag.setInvokeList = new UIButtonInvoke[n];
+		for (int i = 0; i < n; i++) {
+			tag.textList[i] = Child<UILabel>(prefab, "label" + i);
+			tag.setInvokeList[i] = Child<UIButtonInvoke>(prefab, "btn" + i);
+			tag.setInvokeList[i].gameObject.AddComponent<BoxCollider>();
+		}
+		return tag;
+	}
+
+	// the message window as the system scene holds it (MessageWindowManager, the window with its control) and its prefabs:
+	// the frame, label, collider and tap of the window, the pop-up sub window, the choice buttons and the page cursor
+	internal static MessageWindow MessageWindows()
+	{
+		typeof(MsgUtil.MessageBox).GetField("_isOpen", Any).SetValue(null, false);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
+		IEnumerator boot = NGUIResidentResource.Load();
+		while (boot.MoveNext()) { }
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject sub = Prefab(assets, "Common/MessageWindow2");
+		PrefabTag subTag = sub.AddComponent<PrefabTag>();
+		subTag.tweenList = new UITweener[] { sub.AddComponent<TweenPosition>() };
+		subTag.otherGameObjectList = new[] { Child<UISprite>(sub, "frame").gameObject };
+		subTag.positionList = new[] { new GameObject("pos").transform };
+		subTag.positionList[0].parent = sub.transform;
+		Buttons(Prefab(assets, "Common/Select2"), 2);
+		Buttons(Prefab(assets, "Common/Select3"), 3);
+		Prefab(assets, "Common/SendingCursor");
+
+		GameObject prefab = new GameObject("MessageWindowPrefab");
+		prefab.transform.parent = assets.transform;
+		PrefabTag tag = prefab.AddComponent<PrefabTag>();
+		UISprite frame = Child<UISprite>(prefab, "frame");
+		frame.transform.localScale = new Vector3(MessageWindow.WIDTH, MessageWindow.HEIGHT, 1f);
+		BoxCollider col = Child<BoxCollider>(prefab, "collider");
+		tag.otherGameObjectList = new[] { frame.gameObject, col.gameObject };
+		tag.textList = new[] { Child<UILabel>(prefab, "message") };
+		tag.setInvokeList = new[] { col.gameObject.AddComponent<UIButtonInvoke>() };
+		tag.positionList = new Transform[3];
+		for (int i = 0; i < 3; i++) {
+			tag.positionList[i] = new GameObject("pos" + i).transform;
+			tag.positionList[i].parent = prefab.transform;
+		}
+		tag.tweenList = new UITweener[] { prefab.AddComponent<TweenPosition>() };
+		PrefabChildTag nameTab = Child<PrefabChildTag>(prefab, "tab");
+		nameTab.textList = new[] { Child<UILabel>(nameTab.gameObject, "name") };
+		nameTab.otherGameObjectList = new[] { new GameObject("tabframe") };
+		tag.prefabChildList = new[] { nameTab };
+
+		GameObject sys = new GameObject("MessageWindowManager");
+		sys.SetActive(false);
+		MessageWindowManager mwm = sys.AddComponent<MessageWindowManager>();
+		MessageWindow win = Child<MessageWindow>(sys, "MessageWindow");
+		win.windowPrefab = prefab;
+		win.select2ButtonFilename = "Common/Select2";
+		win.select3ButtonFilename = "Common/Select3";
+		mwm._window = win;
+		mwm._controller = win.gameObject.AddComponent<MessageWindowControl>();
+		sys.SetActive(true);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		EngineHost.RunFrame(1f / 30f);		// Start: the window is made once its prefabs are loaded
+		MessageWindowUtility.GetCMessage().SetControl(mwm.Controller);
+		Assert.True(MessageWindowManager.IsMessageWindowUsable());
+		return win;
+	}
+
+	// a tap on the open message window, or on choice 0 (yes) / 1 (no) of its buttons
+	internal static void TapMessage(MessageWindow win, int button = -1)
+	{
+		if (button < 0) {
+			win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+			return;
+		}
+		string name = win.WindowStyle == MessageWindow.Style.MessageWithSelect3 ? "Common/Select3" : "Common/Select2";
+		foreach (PrefabTag t in win.GetComponentsInChildren<PrefabTag>(true)) {
+			if (t.name.StartsWith(name) && t.setInvokeList != null) {
+				t.setInvokeList[button].SendMessage("OnClick");
+			}
+		}
+	}
+
+	// the field at a_1 as the main loop runs it, with the field GUI's manager and the character tab of the menus
+	static FieldCharacterTab BootTown()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;	// its Start loads the field's windows
+		GameObject tabObj = new GameObject("tab");
+		tabObj.SetActive(false);
+		FieldCharacterTab tab = tabObj.AddComponent<FieldCharacterTab>();
+		PrefabTag t;
+		tab.characterTabStatus = TownTests.Window<FieldCharacterTabPlayerStatusWindow>(0, 0, 0, out t, create: false);
+		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(0, 0, 0, out t, create: false);
+		tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 0, out t, create: false);
+		tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 0, out t, create: false);
+		tab.partyBag = TownTests.Window<FieldPartyBagWindow>(0, 0, 0, out t);
+		foreach (GUIDelayWindow w in new GUIDelayWindow[] { tab.characterTabStatus, tab.characterTab, tab.backCloseBtn, tab.closeBtn, tab.partyBag }) {
+			w.transform.parent = tabObj.transform;
+		}
+		tabObj.SetActive(true);
+		tab.enabled = false;	// its windows are not drawn here
+		return tab;
+	}
+
+	// job: rest at the inn (the inn's prefab: iInnUI with its top menu, gold and close windows). The greeting box, the top
+	// menu's rest button, the rest box: the fee for each living member is paid and HP/MP are restored, then the inn closes.
+	[Fact]
+	public void Inn_RestPaysForEachLivingMemberAndRestoresHpAndMp()
+	{
+		BootTown();
+		MessageWindow msg = MessageWindows();
+		TalkTables(10020, "Rest for <num0>G?");
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = 100;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
+		p0.hp_max = 30; p0.hp = 5; p0.mp_max = 10; p0.mp = 1;
+		p1.hp_max = 20; p1.hp = 0;		// dead: no fee, not raised
+		dq_shop.shop_menu_info.id = 1;		// 6 gold a head
+		dq_shop.shop_menu_info.now_mode = 0;
+
+		GameObject innObj = new GameObject("inn");
+		innObj.SetActive(false);
+		iInnUI inn = innObj.AddComponent<iInnUI>();
+		PrefabTag t;
+		inn.topMenu = TownTests.Window<iInnTopMenu>(0, 0, 2, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "stay"), Child<UILabel>(t.gameObject, "rest") };
+		inn.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		inn.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		innObj.SetActive(true);
+
+		for (int f = 0; f < 20 && !inn.topMenu.IsOpen; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			TapMessage(msg);
+		}
+		Assert.True(inn.topMenu.IsOpen);
+		Assert.Equal(100, ud.Money);
+		inn.topMenu.PressRestBtn();
+		for (int f = 0; f < 60 && innObj != null; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (MessageWindowManager.IsOpened()) TapMessage(msg);
+		}
+		Assert.True(innObj == null);		// the inn closed itself
+		Assert.Equal(100 - 6, ud.Money);
+		Assert.Equal(30, p0.hp);
+		Assert.Equal(10, p0.mp);
+		Assert.Equal(0, p1.hp);
+		ReleaseLocks();
+		EngineHost.Reset();
+	}
+
+	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
+	internal static void TalkTables(int num, string text)
+	{
+		dq_menu.cmd_shoptalk_message_data.buff = new BytePtr(MenuTests.CommonMsgTable(num, text));
+		dq_menu.mc_talk_message_data.buff = new BytePtr(MenuTests.CommonMsgTable(num, text));
+		typeof(TalkMsgManager).GetField("_setMsgBuff", Any).SetValue(null, false);
+		TalkMsgManager.SetMsgBuff();
+	}
+
+	static void ReleaseLocks() { while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test"); }
+}
