@@ -52,6 +52,9 @@ public class TownJobsTests
 	internal static MessageWindow MessageWindows()
 	{
 		typeof(MsgUtil.MessageBox).GetField("_isOpen", Any).SetValue(null, false);
+		FileBytePtr common = (FileBytePtr)BytePtr.Null;		// the common messages (the choice buttons' yes/no), as the menu's loader reads them
+		Assert.True(lang_func.LoadFile2_Lang("menu/common_message.bin", ref common));
+		MessageManager.SetCommonMsgBuff(common.bytes);
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
 		IEnumerator boot = NGUIResidentResource.Load();
 		while (boot.MoveNext()) { }
@@ -193,6 +196,70 @@ public class TownJobsTests
 		Assert.Equal(0, p1.hp);
 		ReleaseLocks();
 		EngineHost.Reset();
+	}
+
+	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
+	// sound runs out, the record is written to the slot, and yes to going on leaves the church
+	[Fact]
+	public void ChurchPray_YesThenASlotWritesTheRecordThereAndGoingOnLeavesTheChurch()
+	{
+		string oldPath = System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "church-" + System.Guid.NewGuid().ToString("N"));
+		System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		try {
+			FieldCharacterTab tab = BootTown();
+			MessageWindow msg = MessageWindows();
+			dq_main.SaveData.UserData.Money = 4321;
+			GameObject uiObj = new GameObject("church");
+			uiObj.SetActive(false);		// only its buttons' presses are read here
+			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+			PrefabTag t, tt;
+			ChurchPrayWindow pray = TownTests.Window<ChurchPrayWindow>(3, 3, 0, out t, create: false);
+			UITweener[] tw = new UITweener[4];
+			for (int i = 0; i < 4; i++) {
+				tw[i] = t.gameObject.AddComponent<UiCommonTests.MoveTween>();
+				tw[i].enabled = false;
+			}
+			t.tweenList = tw;
+			t.tweenSpecialPlayList = new TweenPlayBase[3];
+			for (int i = 0; i < 3; i++) {
+				t.tweenSpecialPlayList[i] = t.prefabChildList[i].gameObject.AddComponent<TweenDelayPlay>();
+			}
+			pray.CreateStart();
+			ChurchTitleWindow title = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out tt);
+			tab.backCloseBtn.CreateStart();
+			ChurchCtrlPray ctrl = new ChurchCtrlPray(ui, pray, title, tab.backCloseBtn, 0, 1000, new ColorChanger());
+			ctrl.Init();
+
+			eChurchUIStatus ret = eChurchUIStatus.None;
+			bool picked = false;
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (ret == eChurchUIStatus.None && clock.ElapsedMilliseconds < 5000) {
+				ret = ctrl.Update();
+				EngineHost.RunFrame(1f / 30f);
+				if (pray.IsOpen && !picked) {
+					pray.PressSlot1Btn();
+					picked = true;
+				}
+				if (MessageWindowManager.IsOpened()) {
+					TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+				}
+				if (dq_sound.IsOpenStreamingMe()) {
+					dq_sound.CloseStreamingMe();	// the save fanfare has run out (the stand-in's streams never end by themselves)
+				}
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.Equal(eChurchUIStatus.InitLeaveChurchMessage, ret);
+			CDqSaveData saved = new CDqSaveData();
+			Assert.True(saved.Load(eSaveCommonProcess.Slot02));
+			Assert.Equal(4321, saved.UserData.Money);
+			Assert.False(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
+		} finally {
+			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
+			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			ReleaseLocks();
+			EngineHost.Reset();
+		}
 	}
 
 	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
