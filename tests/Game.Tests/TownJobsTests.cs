@@ -262,6 +262,58 @@ public class TownJobsTests
 		}
 	}
 
+	// job: paying the church's fee (ChurchCtrlTreat, cure poison): the second member picked, yes to the fee; after the
+	// healing fanfare the poison is gone, the fee is paid and the gold display counts down to the new sum
+	[Fact]
+	public void ChurchTreat_CuringPoisonPaysTheFeeAndClearsThePoison()
+	{
+		FieldCharacterTab tab = BootTown();
+		MessageWindow msg = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = 100;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		ud.SetStatusInfo(1, 0x200000L, 1);		// poisoned
+		GameObject uiObj = new GameObject("church");
+		uiObj.SetActive(false);
+		ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+		PrefabTag t;
+		ChurchTreatWindow treat = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, "<num0>G");
+		ChurchTopExpWindow exp = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t);
+		ChurchMoneyWindow money = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		money.CreateStart();
+		money.Open();
+		tab.backCloseBtn.CreateStart();
+		ChurchCtrlTreat ctrl = new ChurchCtrlTreat(ui, treat, exp, null, money, tab.backCloseBtn, 1, 1100, new ColorChanger());
+		ctrl.Init(ChurchCtrlTreat.eTreatKind.Poison);
+
+		eChurchUIStatus ret = eChurchUIStatus.None;
+		bool picked = false;
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (ret == eChurchUIStatus.None && clock.ElapsedMilliseconds < 8000) {
+			ret = ctrl.Update();
+			EngineHost.RunFrame(1f / 30f);
+			if (!picked && MessageWindowManager.IsOpened()) {
+				treat.PressMember1Btn();
+				picked = true;
+			}
+			else if (MessageWindowManager.IsOpened()) {
+				TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+			}
+			if (dq_sound.IsOpenStreamingMe()) {
+				dq_sound.CloseStreamingMe();	// the healing fanfare has run out
+			}
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.Equal(eChurchUIStatus.InitTopMenu, ret);
+		Assert.Equal(95, ud.Money);
+		Assert.Equal(95, money.GetDispMoney());
+		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		ReleaseLocks();
+		EngineHost.Reset();
+	}
+
 	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
 	internal static void TalkTables(int num, string text)
 	{
