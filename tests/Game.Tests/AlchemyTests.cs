@@ -1,4 +1,6 @@
-// Tests of the alchemy part: the recipe table and hints (renkin_recipe5_touch.bin, rkn.txt) and brewing while walking (CRenkinData).
+// Tests of the alchemy part: opening the pot from the strategy menu, the recipe table and hints (renkin_recipe5_touch.bin,
+// rkn.txt) and brewing while walking (CRenkinData).
+using UnityEngine;
 using Xunit;
 
 namespace GameTests;
@@ -19,6 +21,64 @@ public class AlchemyTests
 		inf.recipe_item_no[0] = a;
 		inf.recipe_item_no[1] = b;
 		return inf;
+	}
+
+	// job: open the pot from the strategy menu (the pot button's invoke -> StrategyTop.PressAlchemyPot -> FieldAlchemyPot):
+	// the pot's screen is made from its prefab under its root, entered from the field menu; its top menu (CtrlAlchemyPotTop)
+	// hands on free mixing, and the close button closes it. The pot level has no writer: the debug switch lets it in.
+	[Fact]
+	public void OpenPot_FromTheStrategyMenuMakesThePotScreenAndItsTopMenuLeadsToMixing()
+	{
+		FieldCharacterTab tab = TownJobsTests.BootTown();
+		DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = true;
+		try {
+			PrefabTag t;
+			FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
+			typeof(StateMenu).GetMethod("InitFlowParam", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(FieldGUIManager.GUIMenu, null);	// the flow table, as Open makes it
+			CommonOther other = new GameObject("other").AddComponent<CommonOther>();
+			other.currentTimeWindow = TownTests.Window<CommonCurrentTime>(0, 0, 0, out t, create: false);
+			other.batteryWindow = TownTests.Window<CommonBattery>(0, 0, 0, out t, create: false);
+			other.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+			GameObject topObj = new GameObject("strategy");
+			topObj.SetActive(false);
+			StrategyTop top = topObj.AddComponent<StrategyTop>();
+			top.windowControl = TownTests.Window<StrategyTopMenuWindow>(0, 0, 0, out t);
+			topObj.SetActive(true);
+			FieldAlchemyPot pot = new GameObject("pot").AddComponent<FieldAlchemyPot>();
+			GameObject assets = new GameObject("assets");
+			assets.SetActive(false);
+			TownJobsTests.Prefab(assets, "Renkin/AlchemyPot").AddComponent<AlchemyPot>();
+			GameObject subObj = new GameObject("submenus");
+			subObj.SetActive(false);
+			SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
+			sub.alchemyPotRoot = new GameObject("alchemyRoot");
+			sub.alchemyPotPrefabPath = "Renkin/AlchemyPot";
+			subObj.SetActive(true);
+
+			top.SendMessage("PressAlchemyPot");
+			for (int f = 0; f < 3; f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.Equal(FieldMenuCommand.Main.AlchemyPot, FieldGUIManager.GUIMenu.GetMenuCommand());
+			Assert.True(pot.enableState);
+			Assert.NotNull(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPot>());
+			Assert.Equal(AlchemyPotUIEntrance.FieldTopMenu, AlchemyPotUI.GetAlchemyPotUIEntrance());
+
+			tab.backCloseBtn.CreateStart();
+			AlchemyPotTopWindow menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out t);
+			CtrlAlchemyPotTop ctrl = new CtrlAlchemyPotTop(menu, tab.backCloseBtn);
+			ctrl.InitCommand();
+			Assert.True(menu.IsOpen);
+			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.None, ctrl.UpdateCommand());
+			menu.PressFreeBtn();
+			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.LoadFreeAlchemy, ctrl.UpdateCommand());
+			pot.CloseButton();
+			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.Close, ctrl.UpdateCommand());
+		} finally {
+			DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = false;
+			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+			EngineHost.Reset();
+		}
 	}
 
 	[Fact]

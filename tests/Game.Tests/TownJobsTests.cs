@@ -21,7 +21,7 @@ public class TownJobsTests
 	}
 
 	// a prefab asset under an inactive holder (it runs no Awake), loaded by the UI loader as a Resources load
-	static GameObject Prefab(GameObject assets, string path)
+	internal static GameObject Prefab(GameObject assets, string path)
 	{
 		GameObject go = new GameObject(path);
 		go.transform.parent = assets.transform;
@@ -123,7 +123,7 @@ public class TownJobsTests
 	}
 
 	// the field at a_1 as the main loop runs it, with the field GUI's manager and the character tab of the menus
-	static FieldCharacterTab BootTown()
+	internal static FieldCharacterTab BootTown()
 	{
 		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
