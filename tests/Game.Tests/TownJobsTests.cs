@@ -314,6 +314,132 @@ public class TownJobsTests
 		EngineHost.Reset();
 	}
 
+	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
+	// price and count labels and icon) turned by the circular list, the description, the no-item label, the buttons and tweens
+	static T SellWindow<T>() where T : GUIDelayWindow
+	{
+		PrefabTag t;
+		T win = TownTests.Window<T>(3, 1, 3, out t, create: false);
+		GameObject prefab = t.gameObject;
+		UITweener[] tw = { prefab.AddComponent<UiCommonTests.MoveTween>(), prefab.AddComponent<UiCommonTests.MoveTween>() };
+		tw[0].enabled = tw[1].enabled = false;
+		t.prefabChildList[2].tweenList = tw;
+		t.textList = new[] { Child<UILabel>(prefab, "noitem") };
+		NGUICircularListManager list = Child<NGUICircularListManager>(prefab, "list");
+		list.pageNumberLabel = Child<UILabel>(prefab, "page");
+		list.circularPages = new NGUICircularPage[2];
+		t.areaItemPanelList = new UIAreaItemPanelRadioButton[2];
+		for (int p = 0; p < 2; p++) {
+			list.circularPages[p] = Child<NGUICircularPage>(list.gameObject, "panel" + p);
+			UIAreaItemPanelRadioButton area = list.circularPages[p].gameObject.AddComponent<UIAreaItemPanelRadioButton>();
+			area.descriptionTag = Child<DescriptionTag>(area.gameObject, "desc");
+			area.descriptionTag.textList = new[] { Child<UILabel>(area.descriptionTag.gameObject, "text") };
+			area.descriptionTag.tweenList = new UITweener[] { area.descriptionTag.gameObject.AddComponent<UiCommonTests.MoveTween>() };
+			area.listItems = new UIRadioButton[6];
+			for (int r = 0; r < 6; r++) {
+				UIRadioButton row = Child<UIRadioButton>(area.gameObject, "row" + r);
+				ListItemTag tag = row.gameObject.AddComponent<ListItemTag>();
+				tag.textList = new[] { Child<UILabel>(row.gameObject, "name"), Child<UILabel>(row.gameObject, "gold"), Child<UILabel>(row.gameObject, "num") };
+				tag.spriteList = new[] { Child<UISprite>(row.gameObject, "icon") };
+				row.targetTweenColor = row.gameObject.AddComponent<TweenColor>();		// the cursor's blink
+				row.targetTweenColor.enabled = false;
+				area.listItems[r] = row;
+			}
+			t.areaItemPanelList[p] = area;
+		}
+		t.circularList = new[] { list };
+		CommonItemWindow bag = win as CommonItemWindow;
+		if (bag != null) {
+			// the bag's item type tabs (five, each a position, tween and tap) and its use button child
+			PrefabChildTag tabs = Child<PrefabChildTag>(t.prefabChildList[0].gameObject, "tabs");
+			t.prefabChildList[0].prefabChildList = new[] { tabs };
+			tabs.positionList = new Transform[5];
+			tabs.tweenList = new UITweener[5];
+			tabs.setInvokeList = new UIButtonInvoke[5];
+			for (int i = 0; i < 5; i++) {
+				tabs.positionList[i] = Child<UISprite>(tabs.gameObject, "tab" + i).transform;
+				tabs.tweenList[i] = tabs.positionList[i].gameObject.AddComponent<UiCommonTests.MoveTween>();
+				tabs.tweenList[i].enabled = false;
+				tabs.setInvokeList[i] = tabs.positionList[i].gameObject.AddComponent<UIButtonInvoke>();
+			}
+			PrefabChildTag use = t.prefabChildList[1];
+			use.textList = new[] { Child<UILabel>(use.gameObject, "l0"), Child<UILabel>(use.gameObject, "l1") };
+			use.tweenList = new UITweener[3];
+			use.setInvokeList = new UIButtonInvoke[3];
+			for (int i = 0; i < 3; i++) {
+				use.tweenList[i] = use.gameObject.AddComponent<UiCommonTests.MoveTween>();
+				use.tweenList[i].enabled = false;
+				use.setInvokeList[i] = Child<UIButtonInvoke>(use.gameObject, "use" + i);
+			}
+			use.setInvokeList[2].gameObject.AddComponent<UIRadioButton>();
+			bag.tabCtrl = win.gameObject.AddComponent<FieldToolCommonItemWindowsTabCtrl>();
+		}
+		win.CreateStart();
+		return win;
+	}
+
+	// job: sell (the shop's top menu -> CtrlTopMenu LoadSell -> CtrlSell): the who-sells box, the hero's list, the sell button
+	// on the first item, yes to the price; the item leaves the hero, the price is added and the gold display counts to it
+	[Fact]
+	public void Sell_TheHerosItemForItsPriceAndTheGoldDisplayCountsToTheNewSum()
+	{
+		FieldCharacterTab tab = BootTown();
+		MessageWindow msg = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = 10;
+		ud.JoinPartyChara(0);
+		ud.GetItem(0, 1, 1);
+		int price = shop_cmd_func.GetItemShopSellMoney(1, 1);
+		Assert.True(price > 0);
+		PrefabTag t;
+		iTopMenuWindow topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		iCloseBtnWindow close = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		CtrlTopMenu top = new CtrlTopMenu(topMenu, close);
+		top.InitCommand();
+		topMenu.Open();
+		Assert.Equal(eShopUIStatus.None, top.UpdateCommand());
+		topMenu.PressSellBtn();
+		Assert.Equal(eShopUIStatus.LoadSell, top.UpdateCommand());
+
+		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(4, 4, 4, out t, create: false);
+		foreach (PrefabChildTag row in t.prefabChildList) {
+			row.gameObject.AddComponent<UIRadioButton>();
+		}
+		tab.characterTab.CreateStart();
+		iItemSellWindow sell = SellWindow<iItemSellWindow>();
+		iItemSellBagWindow bag = SellWindow<iItemSellBagWindow>();
+		iIncDecWindow incDec = TownTests.Window<iIncDecWindow>(0, 0, 0, out t, create: false);	// one item: no count asked
+		iMoneyWindow money = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		money.CreateStart();
+		money.Open();
+		iBackBtnWindow back = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
+		iBackCloseBtnWindow backClose = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		CtrlSell ctrl = new CtrlSell(sell, bag, incDec, money, back, backClose);
+		ctrl.Init();
+
+		eShopUIStatus ret = eShopUIStatus.None;
+		bool pressed = false;
+		for (int f = 0; f < 200 && ret == eShopUIStatus.None; f++) {
+			ret = ctrl.Update();
+			EngineHost.RunFrame(1f / 30f);
+			if (!pressed && sell.IsOpen) {
+				sell.PressSellBtn();
+				pressed = true;
+			}
+			if (MessageWindowManager.IsOpened()) {
+				TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+			}
+		}
+		Assert.True(pressed);
+		Assert.Equal(10 + price, ud.Money);
+		Assert.Equal(10 + price, money.GetDispMoney());
+		Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
+		Assert.Equal(eShopUIStatus.MsgElse, ret);		// nothing left to sell: back to the shop's menu
+		ReleaseLocks();
+		EngineHost.Reset();
+	}
+
 	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
 	internal static void TalkTables(int num, string text)
 	{
