@@ -214,17 +214,7 @@ public class TownJobsTests
 			uiObj.SetActive(false);		// only its buttons' presses are read here
 			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
 			PrefabTag t, tt;
-			ChurchPrayWindow pray = TownTests.Window<ChurchPrayWindow>(3, 3, 0, out t, create: false);
-			UITweener[] tw = new UITweener[4];
-			for (int i = 0; i < 4; i++) {
-				tw[i] = t.gameObject.AddComponent<UiCommonTests.MoveTween>();
-				tw[i].enabled = false;
-			}
-			t.tweenList = tw;
-			t.tweenSpecialPlayList = new TweenPlayBase[3];
-			for (int i = 0; i < 3; i++) {
-				t.tweenSpecialPlayList[i] = t.prefabChildList[i].gameObject.AddComponent<TweenDelayPlay>();
-			}
+			ChurchPrayWindow pray = PrayWindow();
 			pray.CreateStart();
 			ChurchTitleWindow title = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out tt);
 			tab.backCloseBtn.CreateStart();
@@ -257,6 +247,95 @@ public class TownJobsTests
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			ReleaseLocks();
+			EngineHost.Reset();
+		}
+	}
+
+	// the prayer window as its prefab holds it: three save slot rows (name, time, place), four move tweens, a slot light each
+	static ChurchPrayWindow PrayWindow()
+	{
+		PrefabTag t;
+		ChurchPrayWindow pray = TownTests.Window<ChurchPrayWindow>(3, 3, 0, out t, create: false);
+		UITweener[] tw = new UITweener[4];
+		for (int i = 0; i < 4; i++) {
+			tw[i] = t.gameObject.AddComponent<UiCommonTests.MoveTween>();
+			tw[i].enabled = false;
+		}
+		t.tweenList = tw;
+		t.tweenSpecialPlayList = new TweenPlayBase[3];
+		for (int i = 0; i < 3; i++) {
+			t.tweenSpecialPlayList[i] = t.prefabChildList[i].gameObject.AddComponent<TweenDelayPlay>();
+		}
+		return pray;
+	}
+
+	// job: back to the title from the church (ChurchUI: greeting, top menu's pray, a slot written, no to going on, the
+	// farewell, the fade): the church asks the menu's end action to go to the title and closes itself
+	[Fact]
+	public void ChurchUI_SavingThenNotGoingOnAsksForTheTitleAndClosesTheChurch()
+	{
+		string oldPath = System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "church-" + System.Guid.NewGuid().ToString("N"));
+		System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		try {
+			FieldCharacterTab tab = BootTown();
+			MessageWindow msg = MessageWindows();
+			CUserData ud = dq_main.SaveData.UserData;
+			ud.JoinPartyChara(0);
+			dq_menu.GetCmdArgInfo().Initialize();
+			PrefabTag t;
+			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
+			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
+			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
+			GameObject uiObj = new GameObject("church");
+			uiObj.SetActive(false);
+			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
+			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
+			t.textList = new UILabel[4];
+			for (int i = 0; i < 4; i++) t.textList[i] = Child<UILabel>(t.gameObject, "exp" + i);
+			ui.moneyWindow = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+			t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+			ui.titleWindow = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out t, create: false);
+			t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
+			ui.prayWindow = PrayWindow();
+			ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, create: false);
+			uiObj.SetActive(true);
+
+			int choices = 0;
+			bool prayed = false, picked = false;
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (uiObj != null && clock.ElapsedMilliseconds < 8000) {
+				EngineHost.RunFrame(1f / 30f);
+				if (uiObj == null) break;
+				if (!prayed && ui.topMenuWindow.IsOpen) {
+					ui.topMenuWindow.PressPrayBtn();
+					prayed = true;
+				}
+				if (!picked && ui.prayWindow.IsOpen) {
+					ui.prayWindow.PressSlot0Btn();
+					picked = true;
+				}
+				if (MessageWindowManager.IsOpened()) {
+					if (msg.WindowStyle == MessageWindow.Style.MessageWithSelect2) {
+						TapMessage(msg, choices++ < 2 ? 0 : 1);	// pray: yes, write: yes, go on: no
+					} else {
+						TapMessage(msg);
+					}
+				}
+				if (dq_sound.IsOpenStreamingMe()) {
+					dq_sound.CloseStreamingMe();	// the save fanfare has run out
+				}
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(uiObj == null);		// the church closed itself
+			Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE, dq_menu.GetCmdArgInfo().endact);
+			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
+		} finally {
+			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
+			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			dq_menu.GetCmdArgInfo().Initialize();
 			ReleaseLocks();
 			EngineHost.Reset();
 		}
