@@ -76,8 +76,7 @@ public class AlchemyTests
 			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.Close, ctrl.UpdateCommand());
 		} finally {
 			DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = false;
-			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-			EngineHost.Reset();
+			TownJobsTests.Done();
 		}
 	}
 

@@ -130,6 +130,7 @@ public class TownJobsTests
 			return false;
 		});
 		Assert.DoesNotContain("Exception", log);
+		dq_main.SaveData = new CDqSaveData();		// a new record: no party or items left by other tests
 		FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;	// its Start loads the field's windows
 		GameObject tabObj = new GameObject("tab");
@@ -194,8 +195,7 @@ public class TownJobsTests
 		Assert.Equal(30, p0.hp);
 		Assert.Equal(10, p0.mp);
 		Assert.Equal(0, p1.hp);
-		ReleaseLocks();
-		EngineHost.Reset();
+		Done();
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -213,7 +213,7 @@ public class TownJobsTests
 			GameObject uiObj = new GameObject("church");
 			uiObj.SetActive(false);		// only its buttons' presses are read here
 			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
-			PrefabTag t, tt;
+			PrefabTag tt;
 			ChurchPrayWindow pray = PrayWindow();
 			pray.CreateStart();
 			ChurchTitleWindow title = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out tt);
@@ -247,8 +247,7 @@ public class TownJobsTests
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
-			ReleaseLocks();
-			EngineHost.Reset();
+			Done();
 		}
 	}
 
@@ -336,8 +335,7 @@ public class TownJobsTests
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
 			dq_menu.GetCmdArgInfo().Initialize();
-			ReleaseLocks();
-			EngineHost.Reset();
+			Done();
 		}
 	}
 
@@ -389,8 +387,7 @@ public class TownJobsTests
 		Assert.Equal(95, ud.Money);
 		Assert.Equal(95, money.GetDispMoney());
 		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
-		ReleaseLocks();
-		EngineHost.Reset();
+		Done();
 	}
 
 	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
@@ -515,8 +512,7 @@ public class TownJobsTests
 		Assert.Equal(10 + price, money.GetDispMoney());
 		Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
 		Assert.Equal(eShopUIStatus.MsgElse, ret);		// nothing left to sell: back to the shop's menu
-		ReleaseLocks();
-		EngineHost.Reset();
+		Done();
 	}
 
 	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
@@ -528,5 +524,17 @@ public class TownJobsTests
 		TalkMsgManager.SetMsgBuff();
 	}
 
-	static void ReleaseLocks() { while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test"); }
+	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects
+	internal static void Done()
+	{
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+		typeof(MessageManager).GetField("commonMsgTable", Any).SetValue(null, null);
+		typeof(TalkMsgManager).GetField("_setMsgBuff", Any).SetValue(null, false);
+		System.Array.Clear((System.Array)typeof(TalkMsgManager).GetField("_msgData", Any).GetValue(null));
+		TalkMsgManager.Exit();
+		dq_menu.cmd_shoptalk_message_data.buff = BytePtr.Null;
+		dq_menu.mc_talk_message_data.buff = BytePtr.Null;
+		mloop.GetMainScene().ResetFade();		// the rest's and the farewell's fade-outs
+		EngineHost.Reset();
+	}
 }
