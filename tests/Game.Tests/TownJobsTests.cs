@@ -155,19 +155,52 @@ public class TownJobsTests
 	[Fact]
 	public void Inn_RestPaysForEachLivingMemberAndRestoresHpAndMp()
 	{
+		CUserData ud = InnParty(100);
+		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
+		Assert.True(RestAtTheInn());		// the inn closed itself
+		Assert.Equal(100 - 6, ud.Money);
+		Assert.Equal(30, p0.hp);
+		Assert.Equal(10, p0.mp);
+		Assert.Equal(0, p1.hp);
+		Done();
+	}
+
+	// the inn's fee is for every living member: with less gold the inn says so and closes, nothing paid, nobody rested
+	[Fact]
+	public void Inn_TooLittleGoldPaysNothingAndRestsNobody()
+	{
+		CUserData ud = InnParty(5);
+		Assert.True(RestAtTheInn());
+		Assert.Equal(5, ud.Money);
+		Assert.Equal(5, ud.GetUnitParamCharaID(0).hp);
+		Assert.Equal(1, ud.GetUnitParamCharaID(0).mp);
+		Done();
+	}
+
+	// the field, the message window and a party: the hero hurt, the second member dead; the inn of 6 gold a head
+	static CUserData InnParty(int money)
+	{
 		BootTown();
-		MessageWindow msg = MessageWindows();
+		msgWin = MessageWindows();
 		TalkTables(10020, "Rest for <num0>G?");
 		CUserData ud = dq_main.SaveData.UserData;
-		ud.Money = 100;
+		ud.Money = money;
 		ud.JoinPartyChara(0);
 		ud.JoinPartyChara(1);
 		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
 		p0.hp_max = 30; p0.hp = 5; p0.mp_max = 10; p0.mp = 1;
 		p1.hp_max = 20; p1.hp = 0;		// dead: no fee, not raised
-		dq_shop.shop_menu_info.id = 1;		// 6 gold a head
+		dq_shop.shop_menu_info.id = 1;
 		dq_shop.shop_menu_info.now_mode = 0;
+		return ud;
+	}
 
+	static MessageWindow msgWin;
+
+	// the inn's prefab (iInnUI with its top menu, gold and close windows): the greeting read, the rest button pressed and
+	// every box read; true once the inn has closed itself
+	static bool RestAtTheInn()
+	{
 		GameObject innObj = new GameObject("inn");
 		innObj.SetActive(false);
 		iInnUI inn = innObj.AddComponent<iInnUI>();
@@ -181,21 +214,15 @@ public class TownJobsTests
 
 		for (int f = 0; f < 20 && !inn.topMenu.IsOpen; f++) {
 			EngineHost.RunFrame(1f / 30f);
-			TapMessage(msg);
+			TapMessage(msgWin);
 		}
 		Assert.True(inn.topMenu.IsOpen);
-		Assert.Equal(100, ud.Money);
 		inn.topMenu.PressRestBtn();
 		for (int f = 0; f < 60 && innObj != null; f++) {
 			EngineHost.RunFrame(1f / 30f);
-			if (MessageWindowManager.IsOpened()) TapMessage(msg);
+			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
 		}
-		Assert.True(innObj == null);		// the inn closed itself
-		Assert.Equal(100 - 6, ud.Money);
-		Assert.Equal(30, p0.hp);
-		Assert.Equal(10, p0.mp);
-		Assert.Equal(0, p1.hp);
-		Done();
+		return innObj == null;
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -344,25 +371,55 @@ public class TownJobsTests
 	[Fact]
 	public void ChurchTreat_CuringPoisonPaysTheFeeAndClearsThePoison()
 	{
-		FieldCharacterTab tab = BootTown();
-		MessageWindow msg = MessageWindows();
+		ChurchMoneyWindow money;
+		CUserData ud = PoisonedParty();
+		Assert.Equal(eChurchUIStatus.InitTopMenu, CurePoison(true, out money));
+		Assert.Equal(95, ud.Money);
+		Assert.Equal(95, money.GetDispMoney());
+		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		Done();
+	}
+
+	// no to the fee: back to the church's menu with the gold kept and the poison left
+	[Fact]
+	public void ChurchTreat_RefusingTheFeeKeepsTheGoldAndThePoison()
+	{
+		ChurchMoneyWindow money;
+		CUserData ud = PoisonedParty();
+		Assert.Equal(eChurchUIStatus.InitTopMenu, CurePoison(false, out money));
+		Assert.Equal(100, ud.Money);
+		Assert.Equal(0x200000L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		Done();
+	}
+
+	static CUserData PoisonedParty()
+	{
+		BootTown();
+		msgWin = MessageWindows();
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = 100;
 		ud.JoinPartyChara(0);
 		ud.JoinPartyChara(1);
 		ud.SetStatusInfo(1, 0x200000L, 1);		// poisoned
+		return ud;
+	}
+
+	// the church's treat windows (list, experience, gold) and ChurchCtrlTreat for poison: the second member picked, the fee
+	// answered; the church state it hands back
+	static eChurchUIStatus CurePoison(bool pay, out ChurchMoneyWindow money)
+	{
 		GameObject uiObj = new GameObject("church");
 		uiObj.SetActive(false);
 		ChurchUI ui = uiObj.AddComponent<ChurchUI>();
 		PrefabTag t;
 		ChurchTreatWindow treat = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, "<num0>G");
 		ChurchTopExpWindow exp = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t);
-		ChurchMoneyWindow money = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+		money = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
 		money.CreateStart();
 		money.Open();
-		tab.backCloseBtn.CreateStart();
-		ChurchCtrlTreat ctrl = new ChurchCtrlTreat(ui, treat, exp, null, money, tab.backCloseBtn, 1, 1100, new ColorChanger());
+		FieldCharacterTab.Get().backCloseBtn.CreateStart();
+		ChurchCtrlTreat ctrl = new ChurchCtrlTreat(ui, treat, exp, null, money, FieldCharacterTab.Get().backCloseBtn, 1, 1100, new ColorChanger());
 		ctrl.Init(ChurchCtrlTreat.eTreatKind.Poison);
 
 		eChurchUIStatus ret = eChurchUIStatus.None;
@@ -376,18 +433,14 @@ public class TownJobsTests
 				picked = true;
 			}
 			else if (MessageWindowManager.IsOpened()) {
-				TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+				TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? (pay ? 0 : 1) : -1);
 			}
 			if (dq_sound.IsOpenStreamingMe()) {
 				dq_sound.CloseStreamingMe();	// the healing fanfare has run out
 			}
 			System.Threading.Thread.Sleep(5);
 		}
-		Assert.Equal(eChurchUIStatus.InitTopMenu, ret);
-		Assert.Equal(95, ud.Money);
-		Assert.Equal(95, money.GetDispMoney());
-		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
-		Done();
+		return ret;
 	}
 
 	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
@@ -459,12 +512,7 @@ public class TownJobsTests
 	[Fact]
 	public void Sell_TheHerosItemForItsPriceAndTheGoldDisplayCountsToTheNewSum()
 	{
-		FieldCharacterTab tab = BootTown();
-		MessageWindow msg = MessageWindows();
-		CUserData ud = dq_main.SaveData.UserData;
-		ud.Money = 10;
-		ud.JoinPartyChara(0);
-		ud.GetItem(0, 1, 1);
+		CUserData ud = SellParty(10);
 		int price = shop_cmd_func.GetItemShopSellMoney(1, 1);
 		Assert.True(price > 0);
 		PrefabTag t;
@@ -477,6 +525,44 @@ public class TownJobsTests
 		topMenu.PressSellBtn();
 		Assert.Equal(eShopUIStatus.LoadSell, top.UpdateCommand());
 
+		iMoneyWindow money;
+		Assert.Equal(eShopUIStatus.MsgElse, SellTheFirstItem(out money));	// nothing left to sell: back to the shop's menu
+		Assert.Equal(10 + price, ud.Money);
+		Assert.Equal(10 + price, money.GetDispMoney());
+		Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
+		Done();
+	}
+
+	// a sale that would take the gold past 99999999 is refused: the item is kept, the gold unchanged
+	[Fact]
+	public void Sell_RefusedWhenTheGoldWouldPassTheLimit()
+	{
+		CUserData ud = SellParty(99999998);
+		iMoneyWindow money;
+		Assert.Equal(eShopUIStatus.MsgElse, SellTheFirstItem(out money));
+		Assert.Equal(99999998, ud.Money);
+		Assert.Equal(1, ud.PartyItemData.CountNumItemNo(0, 1));
+		Done();
+	}
+
+	// the hero with one item 1
+	static CUserData SellParty(int money)
+	{
+		BootTown();
+		msgWin = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = money;
+		ud.JoinPartyChara(0);
+		ud.GetItem(0, 1, 1);
+		return ud;
+	}
+
+	// the sell screen's windows as their prefabs hold them and CtrlSell: the hero's list, the sell button on its first item,
+	// yes to the price; the state it hands back to the shop
+	static eShopUIStatus SellTheFirstItem(out iMoneyWindow money)
+	{
+		PrefabTag t;
+		FieldCharacterTab tab = FieldCharacterTab.Get();
 		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(4, 4, 4, out t, create: false);
 		foreach (PrefabChildTag row in t.prefabChildList) {
 			row.gameObject.AddComponent<UIRadioButton>();
@@ -485,7 +571,7 @@ public class TownJobsTests
 		iItemSellWindow sell = SellWindow<iItemSellWindow>();
 		iItemSellBagWindow bag = SellWindow<iItemSellBagWindow>();
 		iIncDecWindow incDec = TownTests.Window<iIncDecWindow>(0, 0, 0, out t, create: false);	// one item: no count asked
-		iMoneyWindow money = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		money = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
 		money.CreateStart();
 		money.Open();
@@ -504,15 +590,11 @@ public class TownJobsTests
 				pressed = true;
 			}
 			if (MessageWindowManager.IsOpened()) {
-				TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+				TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
 			}
 		}
 		Assert.True(pressed);
-		Assert.Equal(10 + price, ud.Money);
-		Assert.Equal(10 + price, money.GetDispMoney());
-		Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
-		Assert.Equal(eShopUIStatus.MsgElse, ret);		// nothing left to sell: back to the shop's menu
-		Done();
+		return ret;
 	}
 
 	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
