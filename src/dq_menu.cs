@@ -128,9 +128,12 @@ public static class dq_menu
 		return !dq_main.IsBattleMode() && dq_main.GetMainCtrlMode() != CM.CM_EVENT;
 	}
 
-	// the control chara is rebuilt from its new model file (after revival)
+	// the control chara is rebuilt from its new model file (after revival); with no file read (another member revived) it stays
 	public static void change_control_chara(dqCScene scene, FileBytePtr read_buff)
 	{
+		if (!read_buff) {
+			return;
+		}
 		dq_mainchara.EasyLoadChrFile(scene.GetControlChara(), read_buff, mloop.GetMainStack());
 	}
 }

@@ -373,7 +373,7 @@ public class TownJobsTests
 	{
 		ChurchMoneyWindow money;
 		CUserData ud = PoisonedParty();
-		Assert.Equal(eChurchUIStatus.InitTopMenu, CurePoison(true, out money));
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Poison, true, out money));
 		Assert.Equal(95, ud.Money);
 		Assert.Equal(95, money.GetDispMoney());
 		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
@@ -386,9 +386,28 @@ public class TownJobsTests
 	{
 		ChurchMoneyWindow money;
 		CUserData ud = PoisonedParty();
-		Assert.Equal(eChurchUIStatus.InitTopMenu, CurePoison(false, out money));
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Poison, false, out money));
 		Assert.Equal(100, ud.Money);
 		Assert.Equal(0x200000L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		Done();
+	}
+
+	// reviving the second member: the fee by level, the member back with full HP, the hero walking the field untouched
+	[Fact]
+	public void ChurchTreat_RevivingAMemberPaysByLevelAndLeavesTheHerosModel()
+	{
+		ChurchMoneyWindow money;
+		CUserData ud = PoisonedParty();
+		DQ_PERSON_STATUS_PARAM p1 = ud.GetUnitParamCharaID(1);
+		p1.level = 10;
+		p1.hp_max = 40;
+		p1.hp = 0;
+		CCharacter2 hero = mloop.GetMainScene().GetControlChara();
+		Vector3 at = hero.GetPosition();
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Death, true, out money));
+		Assert.Equal(100 - 60, ud.Money);
+		Assert.Equal(40, p1.hp);
+		Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
 		Done();
 	}
 
@@ -404,9 +423,9 @@ public class TownJobsTests
 		return ud;
 	}
 
-	// the church's treat windows (list, experience, gold) and ChurchCtrlTreat for poison: the second member picked, the fee
-	// answered; the church state it hands back
-	static eChurchUIStatus CurePoison(bool pay, out ChurchMoneyWindow money)
+	// the church's treat windows (list, experience, gold) and ChurchCtrlTreat: the second member picked, the fee answered;
+	// the church state it hands back
+	static eChurchUIStatus Treat(ChurchCtrlTreat.eTreatKind kind, bool pay, out ChurchMoneyWindow money)
 	{
 		GameObject uiObj = new GameObject("church");
 		uiObj.SetActive(false);
@@ -420,7 +439,7 @@ public class TownJobsTests
 		money.Open();
 		FieldCharacterTab.Get().backCloseBtn.CreateStart();
 		ChurchCtrlTreat ctrl = new ChurchCtrlTreat(ui, treat, exp, null, money, FieldCharacterTab.Get().backCloseBtn, 1, 1100, new ColorChanger());
-		ctrl.Init(ChurchCtrlTreat.eTreatKind.Poison);
+		ctrl.Init(kind);
 
 		eChurchUIStatus ret = eChurchUIStatus.None;
 		bool picked = false;
