@@ -1,5 +1,6 @@
-// Tests of the town's jobs that start with a message box: resting at the inn (iInnUI -> CtrlRest), selling (CtrlTopMenu ->
-// CtrlSell), saving at the church (ChurchCtrlPray). The message window is built as its prefabs hold it.
+// Tests of the town's jobs that start with a message box: resting at the inn (iInnUI -> CtrlRest), banking (iBankUI ->
+// CtrlColculator), selling (CtrlTopMenu -> CtrlSell), the church's fees, saving and return to the title (ChurchUI,
+// ChurchCtrlTreat, ChurchCtrlPray). The message window and the screens' windows are built as their prefabs hold them.
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
@@ -614,6 +615,52 @@ public class TownJobsTests
 		}
 		Assert.True(pressed);
 		return ret;
+	}
+
+	// job: deposit at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and calculator
+	// windows; the deposit button, 120 typed and fixed on the calculator, CtrlColculator): the gold moves into the bank
+	[Fact]
+	public void Bank_DepositTheTypedGoldMovesItIntoTheBank()
+	{
+		BootTown();
+		MessageWindow msg = MessageWindows();
+		TalkTables(11020, "You have <num0>G here.");
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = 500;
+		ud.BankMoney = 30;
+		GameObject bankObj = new GameObject("bank");
+		bankObj.SetActive(false);
+		iBankUI bank = bankObj.AddComponent<iBankUI>();
+		PrefabTag t, calc = null;
+		bank.topMenu = TownTests.Window<iBankTopMenuWindow>(0, 0, 2, out t, create: false);
+		bank.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		bank.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		bank.colculatorWindow = TownTests.Window<iBankColculatorWindow>(3, 3, 14, out calc, create: false);
+		bank.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t, create: false);
+		bankObj.SetActive(true);
+
+		bool typed = false;
+		for (int f = 0; f < 120 && bankObj != null; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (bankObj == null) break;
+			if (bank.topMenu.IsOpen) {
+				bank.topMenu.PressDepositBtn();		// a tap once the menu is up (its opening clears presses)
+			}
+			if (!typed && bank.colculatorWindow.IsOpen) {
+				PrefabTag keys = bank.colculatorWindow.windowPrefabTag;
+				foreach (int key in new[] { 2 + 1, 2 + 2, 2 + 0, 13 }) {		// 1, 2, 0, fix
+					keys.setInvokeList[key].SendMessage("OnClick");
+				}
+				typed = true;
+			}
+			if (MessageWindowManager.IsOpened()) TapMessage(msg);
+		}
+		Assert.True(typed);
+		Assert.True(bankObj == null);		// the bank closed itself
+		Assert.Equal(380, ud.Money);
+		Assert.Equal(150, ud.BankMoney);
+		Done();
 	}
 
 	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
