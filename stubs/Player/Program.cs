@@ -3,6 +3,7 @@
 // manager under App), adding the components by their class names as a scene names its scripts,
 // then runs the engine's player loop frame by frame until Application.Quit or the frame limit.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -52,6 +53,7 @@ static class Program
 
 		Console.WriteLine($"[player] boot loop {boot}, up to {frames} frames");
 		string lastLoop = null;
+		LoopLog.Wrap(game.GetType("mloop"));
 		for (int f = 0; f < frames && !EngineHost.QuitRequested; f++) {
 			foreach (var t in taps) {
 				if (t.frame == f) EngineHost.SetMouseButton(0, true, t.pos);
@@ -68,11 +70,14 @@ static class Program
 				Console.WriteLine($"[player] frame {f}: {e}");
 				return 1;
 			}
+			if (f == 0) Console.WriteLine($"[player] frame 0: App {(ReadStatic("App", "instance") != null ? "started (Awake, Start: mloop.MainLoop_Start)" : "missing")}");
 			string loop = CallStatic("mloop", "GetNowLoopNo")?.ToString();
 			if (loop != lastLoop) {
 				Console.WriteLine($"[player] frame {f}: loop {lastLoop ?? "-"} -> {loop}");
 				lastLoop = loop;
 			}
+			foreach (var line in LoopLog.Lines) Console.WriteLine($"[player] frame {f}: {line}");
+			LoopLog.Lines.Clear();
 		}
 		Console.WriteLine(EngineHost.QuitRequested ? $"[player] quit at frame {EngineHost.FrameCount}" : $"[player] frame limit reached ({frames})");
 		return 0;
@@ -124,6 +129,43 @@ static class Program
 
 	static void SetField(object o, string name, object value) => o.GetType().GetField(name).SetValue(o, value);
 
+	static object ReadStatic(string className, string field) =>
+		game.GetType(className)?.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+
 	static object CallStatic(string className, string method) =>
 		game.GetType(className)?.GetMethod(method, BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes)?.Invoke(null, null);
+}
+
+// Logs each loop's init, main and exit: mloop's tables of loop routines are wrapped, each
+// entry calling the game's routine unchanged.
+class LoopLog
+{
+	Delegate inner;
+	string name, phase;
+	static LoopLog current;
+	public static readonly List<string> Lines = new List<string>();
+
+	public static void Wrap(Type mloop)
+	{
+		foreach (var (table, method) in new[] { ("LoopInit", "Init"), ("LoopMain", "Main"), ("LoopExit", "Exit") }) {
+			var arr = (Array)mloop.GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			for (int i = 0; i < arr.Length; i++) {
+				var d = (Delegate)arr.GetValue(i);
+				if (d == null) continue;
+				var log = new LoopLog { inner = d, name = Enum.GetName(mloop.Assembly.GetType("DQLOOP"), i) ?? i.ToString(), phase = method };
+				arr.SetValue(Delegate.CreateDelegate(d.GetType(), log, typeof(LoopLog).GetMethod(method)), i);
+			}
+		}
+	}
+
+	void Say()
+	{
+		if (current == this) return;
+		current = this;
+		Lines.Add($"loop {name} {phase.ToLowerInvariant()}");
+	}
+
+	public IEnumerator Init(object arg) { Say(); return (IEnumerator)inner.DynamicInvoke(arg); }
+	public IEnumerator Main() { Say(); return (IEnumerator)inner.DynamicInvoke(); }
+	public IEnumerator Exit() { Say(); return (IEnumerator)inner.DynamicInvoke(); }
 }
