@@ -2,4 +2,5 @@
 public enum LM
 {
 	LM_MENU,
+	LM_WALK,		// walking on the map (the main loop outside the field menu)
 }

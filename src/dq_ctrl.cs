@@ -69,7 +69,7 @@ public static class dq_ctrl
 	}
 
 	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
-	// by the map's move rate; a wall of STOPSLIP stops it
+	// by the map's move rate, up the pad being the main camera's forward; a wall of STOPSLIP stops it
 	public static void CtrlCharaWalk(dqCScene scene)
 	{
 		float mx, my;
@@ -82,11 +82,14 @@ public static class dq_ctrl
 		}
 		float speed = (vol < 0.5f ? ConstDef.PlayerWalkSpeed : ConstDef.PlayerRunSpeed) * dq_move.dqCtrlMapMoveRate(scene.GetNowMapNo());
 		Vector3 old = chara.GetPosition();
-		Vector3 velo = new Vector3(mx, 0f, my).normalized * speed * Time.deltaTime;
+		CCameraControl cam = scene.GetCamera(CameraID.MAIN);
+		Vector3 fwd = cam ? cam.GetDir() : Vector3.forward;
+		float yaw = (fwd.x == 0f && fwd.z == 0f) ? 0f : Mathf.Atan2(fwd.x, fwd.z);
+		Vector3 velo = Quaternion.Euler(0f, yaw * Mathf.Rad2Deg, 0f) * new Vector3(mx, 0f, my).normalized * speed * Time.deltaTime;
 		Vector3 pos = old + velo;
 		dq_move.UnityMoveCheckSlipHitPoly(COL_SELECT.CHARA, UNITY_COL_FLAG.Map, ref pos, old, velo, dq_main.GetCtrlMoveInfo().width);
 		chara.SetPosition(pos);
-		chara.SetRotation(new Vector3(0f, Mathf.Atan2(mx, my), 0f));
+		chara.SetRotation(new Vector3(0f, Mathf.Atan2(velo.x, velo.z), 0f));
 	}
 
 	// events are sorted nearest first

@@ -140,12 +140,22 @@ public static class dq_main
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
+			// the cameras as the title's init assigns them
+			CCameraControl cam = new CCameraControl();
+			scene.AssignCamera(CameraID.MAIN, cam);
+			scene.SetActiveCamera(CameraID.MAIN);
+			scene.SetBeforeCamera(CameraID.MAIN);
+			cam.ControlOn();
+			CCameraControl ev_cam = new CCameraControl();
+			scene.AssignCamera(CameraID.EVENT, ev_cam);
+			ev_cam.ControlOn();
 			App.unityMain.Init();
 			main.instance.TestSettings();
 		}
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
+		MainLoopMode	= LM.LM_WALK;
 		MainDrawInfo.MainOffBit = 0;
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
@@ -209,7 +219,13 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
-		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
+		// the field menu's button asks for the menu; while it is open the loop is in menu mode
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL) {
+			fgm.OpenMenu();
+		}
+		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
+		if (IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
 		DqTrowObjMan.Step(scene);

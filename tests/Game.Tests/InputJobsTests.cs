@@ -92,7 +92,7 @@ public class InputJobsTests
 	// the field at a_1 with its GUI: the pad taken by InitControl, then let go as StartControl does.
 	// The GUI windows InitControl waits for (button panel, small message, money, accompanied NPCs)
 	// are taken as loaded: it is set at the step that takes the pad, as FieldNGUI's Start runs it.
-	static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
+	internal static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
 	{
 		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
