@@ -151,6 +151,7 @@ public static class dq_main
 			ev_cam.ControlOn();
 			App.unityMain.Init();
 			main.instance.TestSettings();
+			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 		}
 
 		ExitDQMainLoop	= false;
@@ -339,9 +340,11 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
+	// the base data: the navi map tables
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
+		guidmap.LoadNaviMapInfoFile((FileBytePtr)read_buff, stack);
 	}
 
 	// villagers are read at once: nothing is left to wait for

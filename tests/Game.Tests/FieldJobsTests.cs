@@ -55,4 +55,46 @@ public class FieldJobsTests
 		Assert.Equal(Mathf.PI / 2f, chara.GetRotation().y, 3);	// and faces that way
 		EngineHost.Reset();
 	}
+
+	// the navi tables come with the base data at the start; the town map names its files after the town
+	// and reads its marks and its title from them, as the map window's create step does
+	[Fact]
+	public void NaviMap_TheBaseDataTellsTownsAndDungeonsAndTheTownMapReadsItsMarksAndTitle()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		int e01 = dq_mapinfo.SearchMapNo("e01"), d01 = dq_mapinfo.SearchMapNo("d01");
+		Assert.Equal(1, guidmap.IsEnableOpenNaviMap(e01));
+		Assert.Equal(2, guidmap.IsEnableOpenNaviMap(d01));
+		Assert.Equal(0, guidmap.IsEnableOpenNaviMap(dq_mapinfo.SearchMapNo("a_1")));
+		Assert.True(guidmap.CheckOpenNaviMap(d01));		// its save flag lets the dungeon map show
+		Assert.False(guidmap.CheckOpenNaviMap(e01));
+
+		dqCScene scene = mloop.GetMainScene();
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, e01);
+		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
+		while (jump.MoveNext()) { }
+		guidmap.Init();
+		guidmap.InitGuidMapEach(scene);
+		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
+		string tex = string.Empty, icons = string.Empty;
+		guidmap.GetLoadFileName(ref tex, ref icons, ref guidmap.pGuidMapInfo);
+		Assert.Equal("menu/navi_frm/e01_navi.pak", icons);
+		Assert.Equal("Texture/GUIMap/navi_e01", tex);
+		guidmap.InitGuidMapReadBg(icons);
+		Assert.True(guidmap.ReadTownInfo(icons));
+		Assert.Equal(2, guidmap.GetTownMarkNum);
+		TOWN_MARK_INFO church = guidmap.GetTownMarkInfo(1);
+		Assert.Equal("church", guidmap.GetTownNaviMarkInfo(church.id).name);
+		Assert.Equal(new[] { -56, -124 }, new[] { (int)church.xy[0], (int)church.xy[1] });	// from the map's centre (256, 224)
+		Assert.Equal(Mathf.PI / 2f, guidmap.GetTownMapInfo.MapNorthRot, 4);
+		guidmap.ReadTitleInfo();
+		Assert.Equal("Town", guidmap.DngTitleInfo.DisplayName);
+		guidmap.Init();
+		EngineHost.Reset();
+	}
 }
