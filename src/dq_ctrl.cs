@@ -69,7 +69,8 @@ public static class dq_ctrl
 	}
 
 	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
-	// by the map's move rate, up the pad being the main camera's forward; a wall of STOPSLIP stops it
+	// by the map's move rate, up the pad being the main camera's forward; a wall of STOPSLIP stops it;
+	// then the encounter tile and the walk distance
 	public static void CtrlCharaWalk(dqCScene scene)
 	{
 		float mx, my;
@@ -90,6 +91,10 @@ public static class dq_ctrl
 		dq_move.UnityMoveCheckSlipHitPoly(COL_SELECT.CHARA, UNITY_COL_FLAG.Map, ref pos, old, velo, dq_main.GetCtrlMoveInfo().width);
 		chara.SetPosition(pos);
 		chara.SetRotation(new Vector3(0f, Mathf.Atan2(velo.x, velo.z), 0f));
+		// the encounter tile under the feet, and the steps that count down repel and holy water where encounters are
+		int chng;
+		main_ctrl_info.CheckEncTile(scene, pos);
+		main_ctrl_info.addWalkDistance(new Vector2(pos.x - old.x, pos.z - old.z).magnitude, out chng, main_ctrl_info.field_encflag);
 	}
 
 	// events are sorted nearest first

@@ -158,6 +158,7 @@ public static class dq_main
 		BattleMode		= false;
 		MainLoopMode	= LM.LM_WALK;
 		MainDrawInfo.MainOffBit = 0;
+		dq_ctrl.main_ctrl_info.Initialize();
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);

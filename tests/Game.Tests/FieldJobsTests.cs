@@ -97,4 +97,27 @@ public class FieldJobsTests
 		guidmap.Init();
 		EngineHost.Reset();
 	}
+
+	// the walk step looks up the encounter tile and counts the steps: on the world field a block of
+	// 56 walked counts the repel down
+	[Fact]
+	public void Walk_OnTheWorldFieldEachBlockWalkedCountsDownTheRepel()
+	{
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		CCharacter2 chara = mloop.GetMainScene().GetControlChara();
+		CPersistItem items = dq_main.SaveData.UserData.PersistItem;
+		MAIN_CTRL_INFO ctrl = dq_ctrl.main_ctrl_info;
+		items.Initialize();
+		items.Toherosu = 2;
+		ctrl.resetWalkDistance();
+		Step(chara, pad, new Vector2(1f, 0f), out Vector3 moved);
+		Assert.True(ctrl.field_encflag);						// a_1 is world field
+		Assert.Equal(moved.magnitude, ctrl.getWalkDist(), 3);
+		Assert.Equal(0, ctrl.GetEncountTileNo());				// no tile under the feet: none appear
+		for (int i = 0; i < 3000 && ctrl.getWalkDist() < 56f; i++) Step(chara, pad, new Vector2(1f, 0f), out moved);
+		Assert.Equal(1, items.Toherosu);
+		items.Initialize();
+		ctrl.resetWalkDistance();
+		EngineHost.Reset();
+	}
 }
