@@ -221,10 +221,17 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
-		// the field menu's button asks for the menu; while it is open the loop is in menu mode
+		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
+		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
 		FieldGUIManager fgm = FieldGUIManager.Get();
 		if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL) {
 			fgm.OpenMenu();
+		} else if (fgm && fgm.TryOpenMap && MainCtrlMode == CM.CM_NORMAL) {
+			guidmap.InitGuidMapEach(scene);
+			DQMAP mode = guidmap.GetDQMapMode;
+			bool local = mode == DQMAP.DQMAP_TOWN || mode == DQMAP.DQMAP_DUNGEON || mode == DQMAP.DQMAP_DUNGEON_NOMAP;
+			fgm.OpenMap(local ? GUIMapMode.TownAndDungeon : GUIMapMode.World, GUIMapEntrance.Field);
+			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (IsWalkLoop()) {

@@ -120,4 +120,64 @@ public class FieldJobsTests
 		ctrl.resetWalkDistance();
 		EngineHost.Reset();
 	}
+
+	// the map button in a town: the main loop opens the town map window (its prefab as the UI resource holds it)
+	[Fact]
+	public void MapButton_InATownTheMainLoopOpensTheTownMapWindow()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
+		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
+		while (jump.MoveNext()) { }
+
+		// the map window's prefab, loaded as a UI resource, and where the sub menus put it
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("GUIMap");
+		prefab.transform.parent = assets.transform;
+		var map = prefab.AddComponent<GUIMap>();
+		map.mapCommon = new GameObject("common").AddComponent<GUIMapCommon>();
+		map.mapCommon.transform.parent = prefab.transform;
+		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
+		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
+		NGUIResource.CreateInstance();
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", flags).GetValue(NGUIResource.Instance);
+		string path = NGUIResource.ReplacePath("GUIMap");
+		res.Load(path);
+		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", flags).GetValue(res))[path];
+		entry.GetType().GetField("body").SetValue(entry, prefab);
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.guiMapRoot = new GameObject("UI Root");
+		subs.guiMapPrefabPath = "GUIMap";
+
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		typeof(FieldGUIManager).GetMethod("TopToMap", flags).Invoke(fgm, null);	// the button's delegate
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(fgm.TryOpenMap);
+		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
+		Assert.Equal(GUIMapMode.TownAndDungeon, GUIMap.gMapMode);
+		GUIMap opened = subs.guiMapRoot.GetComponentInChildren<GUIMap>();
+		Assert.NotNull(opened);
+		Assert.Equal(GUIMapEntrance.Field, opened.mapEntrance);
+		// its first frames: the map starts (the field's GUI hidden) and the town map fades the field out
+		var cam = new GameObject("ConvMapPosCamera").AddComponent<Camera>();
+		cam.transform.parent = new GameObject("FieldNGUI").transform;
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter was = System.Console.Out;
+		System.Console.SetOut(log);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+		System.Console.SetOut(was);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.True(TouchGameUtility.mapWindowOpened);
+		Assert.Same(opened.mapCommon.mapTownAndDungeon, opened.mapCommon.mapDetail);
+
+		res.Unload(path);
+		TouchGameUtility.mapWindowOpened = false;
+		guidmap.Init();
+		EngineHost.Reset();
+	}
 }
