@@ -94,6 +94,23 @@ public class FieldJobsTests
 		Assert.Equal(Mathf.PI / 2f, guidmap.GetTownMapInfo.MapNorthRot, 4);
 		guidmap.ReadTitleInfo();
 		Assert.Equal("Town", guidmap.DngTitleInfo.DisplayName);
+
+		// a dungeon: its map's .nav pack gives the map picture by its line number, and the title that line's
+		dq_mapjump.GetLoadMapInfo(out info, d01);
+		jump = dq_mapjump.MapJump(scene, info, "d01", true);
+		while (jump.MoveNext()) { }
+		guidmap.Init();
+		guidmap.InitGuidMapEach(scene);
+		Assert.Equal(DQMAP.DQMAP_DUNGEON, guidmap.GetDQMapMode);
+		guidmap.GetLoadFileName(ref tex, ref icons, ref guidmap.pGuidMapInfo);
+		Assert.Equal("map/d01/d01.nav", icons);
+		string navi = string.Empty;
+		guidmap.InitGuidMapReadBg(icons);
+		Assert.True(guidmap.ReadNaviInfo(icons, scene.GetControlChara().GetPosition(), ref tex, ref navi));
+		Assert.Equal("d01naviline1", navi);
+		Assert.Equal("Texture/GUIMap/navi_d011", tex);
+		guidmap.ReadTitleInfo();
+		Assert.Equal("Cave", guidmap.DngTitleInfo.DisplayName);
 		guidmap.Init();
 		EngineHost.Reset();
 	}
