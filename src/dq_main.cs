@@ -348,11 +348,15 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables
+	// the base data: the navi map tables and the maps' world positions
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
 		guidmap.LoadNaviMapInfoFile((FileBytePtr)read_buff, stack);
+		FileBytePtr buff = (FileBytePtr)read_buff;
+		if (@file.LoadFile2("bin/world_pos.bin", ref buff)) {
+			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
+		}
 	}
 
 	// villagers are read at once: nothing is left to wait for

@@ -138,18 +138,11 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
-	// the map button in a town: the main loop opens the town map window (its prefab as the UI resource holds it)
-	[Fact]
-	public void MapButton_InATownTheMainLoopOpensTheTownMapWindow()
-	{
-		InputJobsTests.BootFieldWithPad(out Vector2 origin);
-		dqCScene scene = mloop.GetMainScene();
-		SCN_LOADMAP_INFO2 info;
-		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
-		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
-		while (jump.MoveNext()) { }
+	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
-		// the map window's prefab, loaded as a UI resource, and where the sub menus put it
+	// the map window's prefab, loaded as a UI resource, and the sub menus' root it goes under
+	static SubMenuPrefabs MapWindowPrefab(out NGUIResourceManagerForResource res)
+	{
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
 		var prefab = new GameObject("GUIMap");
@@ -160,26 +153,52 @@ public class FieldJobsTests
 		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
 		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
 		NGUIResource.CreateInstance();
-		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", flags).GetValue(NGUIResource.Instance);
+		res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
 		string path = NGUIResource.ReplacePath("GUIMap");
 		res.Load(path);
-		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", flags).GetValue(res))[path];
+		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
 		entry.GetType().GetField("body").SetValue(entry, prefab);
 		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 		subs.guiMapRoot = new GameObject("UI Root");
 		subs.guiMapPrefabPath = "GUIMap";
+		return subs;
+	}
 
+	static GUIMap PressMapButton(SubMenuPrefabs subs)
+	{
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		typeof(FieldGUIManager).GetMethod("TopToMap", flags).Invoke(fgm, null);	// the button's delegate
+		typeof(FieldGUIManager).GetMethod("TopToMap", Hidden).Invoke(fgm, null);	// the button's delegate
 		EngineHost.RunFrame(1f / 30f);
 		Assert.False(fgm.TryOpenMap);
+		GUIMap opened = subs.guiMapRoot.GetComponentInChildren<GUIMap>();
+		Assert.Equal(GUIMapEntrance.Field, opened.mapEntrance);
+		return opened;
+	}
+
+	static void CloseMapWindow(NGUIResourceManagerForResource res)
+	{
+		res.Unload(NGUIResource.ReplacePath("GUIMap"));
+		TouchGameUtility.mapWindowOpened = false;
+		guidmap.Init();
+		EngineHost.Reset();
+	}
+
+	// the map button in a town: the main loop opens the town map window
+	[Fact]
+	public void MapButton_InATownTheMainLoopOpensTheTownMapWindow()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
+		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
+		while (jump.MoveNext()) { }
+		SubMenuPrefabs subs = MapWindowPrefab(out NGUIResourceManagerForResource res);
+
+		GUIMap opened = PressMapButton(subs);
 		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
 		Assert.Equal(GUIMapMode.TownAndDungeon, GUIMap.gMapMode);
-		GUIMap opened = subs.guiMapRoot.GetComponentInChildren<GUIMap>();
-		Assert.NotNull(opened);
-		Assert.Equal(GUIMapEntrance.Field, opened.mapEntrance);
-		// its first frames: the map starts (the field's GUI hidden) and the town map fades the field out
+		// its first frames: the map starts (the field's GUI hidden) and the town map takes over
 		var cam = new GameObject("ConvMapPosCamera").AddComponent<Camera>();
 		cam.transform.parent = new GameObject("FieldNGUI").transform;
 		var log = new System.IO.StringWriter();
@@ -191,10 +210,24 @@ public class FieldJobsTests
 		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.True(TouchGameUtility.mapWindowOpened);
 		Assert.Same(opened.mapCommon.mapTownAndDungeon, opened.mapCommon.mapDetail);
+		CloseMapWindow(res);
+	}
 
-		res.Unload(path);
-		TouchGameUtility.mapWindowOpened = false;
-		guidmap.Init();
-		EngineHost.Reset();
+	// on the field the world map opens, its points the flagged maps of the world position table
+	[Fact]
+	public void MapButton_OnTheFieldOpensTheWorldMapWithTheShownMapsPoints()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		SubMenuPrefabs subs = MapWindowPrefab(out NGUIResourceManagerForResource res);
+		PressMapButton(subs);
+		Assert.Equal(DQMAP.DQMAP_FIELD, guidmap.GetDQMapMode);
+		Assert.Equal(GUIMapMode.World, GUIMap.gMapMode);
+		Assert.Equal(2, guidmap.GetSaveWorldPointNum);			// m01 is not shown yet
+		WORLDPOS_INFO_CONV town = guidmap.GetSaveWorldPoint()[0];
+		Assert.Equal(0, town.map_no);
+		Assert.Equal(-347.143, town.pos[0], 0.01);				// field x -20000 on the map, from its centre
+		Assert.Equal(-194.955, town.pos[1], 0.01);
+		Assert.Equal(2, guidmap.GetSaveWorldPoint()[1].map_no);
+		CloseMapWindow(res);
 	}
 }
