@@ -140,13 +140,25 @@ public static class dq_main
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
+			// the cameras as the title's init assigns them
+			CCameraControl cam = new CCameraControl();
+			scene.AssignCamera(CameraID.MAIN, cam);
+			scene.SetActiveCamera(CameraID.MAIN);
+			scene.SetBeforeCamera(CameraID.MAIN);
+			cam.ControlOn();
+			CCameraControl ev_cam = new CCameraControl();
+			scene.AssignCamera(CameraID.EVENT, ev_cam);
+			ev_cam.ControlOn();
 			App.unityMain.Init();
 			main.instance.TestSettings();
+			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 		}
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
+		MainLoopMode	= LM.LM_WALK;
 		MainDrawInfo.MainOffBit = 0;
+		dq_ctrl.main_ctrl_info.Initialize();
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -209,7 +221,20 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
-		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
+		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
+		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL) {
+			fgm.OpenMenu();
+		} else if (fgm && fgm.TryOpenMap && MainCtrlMode == CM.CM_NORMAL) {
+			guidmap.InitGuidMapEach(scene);
+			DQMAP mode = guidmap.GetDQMapMode;
+			bool local = mode == DQMAP.DQMAP_TOWN || mode == DQMAP.DQMAP_DUNGEON || mode == DQMAP.DQMAP_DUNGEON_NOMAP;
+			fgm.OpenMap(local ? GUIMapMode.TownAndDungeon : GUIMapMode.World, GUIMapEntrance.Field);
+			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
+		}
+		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
+		if (IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
 		DqTrowObjMan.Step(scene);
@@ -323,9 +348,15 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
+	// the base data: the navi map tables and the maps' world positions
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
+		guidmap.LoadNaviMapInfoFile((FileBytePtr)read_buff, stack);
+		FileBytePtr buff = (FileBytePtr)read_buff;
+		if (@file.LoadFile2("bin/world_pos.bin", ref buff)) {
+			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
+		}
 	}
 
 	// villagers are read at once: nothing is left to wait for

@@ -1,0 +1,233 @@
+// Tests of the field part's jobs as the main loop runs them: the walk loop and the menu, the walk by the camera.
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class FieldJobsTests
+{
+	static readonly System.Reflection.FieldInfo Tilt = typeof(VirtualPadDir8).GetField("directionValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+	// a frame with the stick tilted, as the drag sets it
+	static float Step(CCharacter2 chara, VirtualPadDir8 pad, Vector2 tilt, out Vector3 moved)
+	{
+		Tilt.SetValue(pad, tilt);
+		Vector3 p = chara.GetPosition();
+		EngineHost.RunFrame(1f / 30f);
+		moved = chara.GetPosition() - p;
+		return moved.magnitude;
+	}
+
+	[Fact]
+	public void WalkLoop_TheMainLoopWalksOutsideTheFieldMenuAndNotWhileItIsOpen()
+	{
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		CCharacter2 chara = mloop.GetMainScene().GetControlChara();
+		Assert.True(dq_main.IsWalkLoop());
+		Assert.True(Step(chara, pad, new Vector2(1f, 0f), out _) > 0f);
+
+		TouchGameUtility.fieldMenuOpened = true;		// FieldGUIMenu.Open
+		Assert.Equal(0f, Step(chara, pad, new Vector2(1f, 0f), out _));
+		Assert.True(dq_main.IsMenuMode(0));
+		Assert.False(dq_main.IsWalkLoop());
+
+		TouchGameUtility.fieldMenuOpened = false;		// closed again
+		Assert.True(Step(chara, pad, new Vector2(1f, 0f), out _) > 0f);
+		Assert.True(dq_main.IsWalkLoop());
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void Walk_UpOnThePadGoesWhereTheMainCameraLooks()
+	{
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		CCharacter2 chara = scene.GetControlChara();
+		CCameraControl cam = scene.GetCamera(CameraID.MAIN);
+		Vector3 at = chara.GetPosition();
+		cam.SetPos(at + new Vector3(-10f, 5f, 0f));		// behind the player, looking along +x
+		cam.SetRef(at);
+		Step(chara, pad, new Vector2(0f, 1f), out Vector3 moved);
+		Assert.True(moved.x > 0f);
+		Assert.Equal(0f, moved.z, 3);
+		Assert.Equal(Mathf.PI / 2f, chara.GetRotation().y, 3);	// and faces that way
+		EngineHost.Reset();
+	}
+
+	// the navi tables come with the base data at the start; the town map names its files after the town
+	// and reads its marks and its title from them, as the map window's create step does
+	[Fact]
+	public void NaviMap_TheBaseDataTellsTownsAndDungeonsAndTheTownMapReadsItsMarksAndTitle()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		int e01 = dq_mapinfo.SearchMapNo("e01"), d01 = dq_mapinfo.SearchMapNo("d01");
+		Assert.Equal(1, guidmap.IsEnableOpenNaviMap(e01));
+		Assert.Equal(2, guidmap.IsEnableOpenNaviMap(d01));
+		Assert.Equal(0, guidmap.IsEnableOpenNaviMap(dq_mapinfo.SearchMapNo("a_1")));
+		Assert.True(guidmap.CheckOpenNaviMap(d01));		// its save flag lets the dungeon map show
+		Assert.False(guidmap.CheckOpenNaviMap(e01));
+
+		dqCScene scene = mloop.GetMainScene();
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, e01);
+		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
+		while (jump.MoveNext()) { }
+		guidmap.Init();
+		guidmap.InitGuidMapEach(scene);
+		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
+		string tex = string.Empty, icons = string.Empty;
+		guidmap.GetLoadFileName(ref tex, ref icons, ref guidmap.pGuidMapInfo);
+		Assert.Equal("menu/navi_frm/e01_navi.pak", icons);
+		Assert.Equal("Texture/GUIMap/navi_e01", tex);
+		guidmap.InitGuidMapReadBg(icons);
+		Assert.True(guidmap.ReadTownInfo(icons));
+		Assert.Equal(2, guidmap.GetTownMarkNum);
+		TOWN_MARK_INFO church = guidmap.GetTownMarkInfo(1);
+		Assert.Equal("church", guidmap.GetTownNaviMarkInfo(church.id).name);
+		Assert.Equal(new[] { -56, -124 }, new[] { (int)church.xy[0], (int)church.xy[1] });	// from the map's centre (256, 224)
+		Assert.Equal(Mathf.PI / 2f, guidmap.GetTownMapInfo.MapNorthRot, 4);
+		guidmap.ReadTitleInfo();
+		Assert.Equal("Town", guidmap.DngTitleInfo.DisplayName);
+
+		// a dungeon: its map's .nav pack gives the map picture by its line number, and the title that line's
+		dq_mapjump.GetLoadMapInfo(out info, d01);
+		jump = dq_mapjump.MapJump(scene, info, "d01", true);
+		while (jump.MoveNext()) { }
+		guidmap.Init();
+		guidmap.InitGuidMapEach(scene);
+		Assert.Equal(DQMAP.DQMAP_DUNGEON, guidmap.GetDQMapMode);
+		guidmap.GetLoadFileName(ref tex, ref icons, ref guidmap.pGuidMapInfo);
+		Assert.Equal("map/d01/d01.nav", icons);
+		string navi = string.Empty;
+		guidmap.InitGuidMapReadBg(icons);
+		Assert.True(guidmap.ReadNaviInfo(icons, scene.GetControlChara().GetPosition(), ref tex, ref navi));
+		Assert.Equal("d01naviline1", navi);
+		Assert.Equal("Texture/GUIMap/navi_d011", tex);
+		guidmap.ReadTitleInfo();
+		Assert.Equal("Cave", guidmap.DngTitleInfo.DisplayName);
+		guidmap.Init();
+		EngineHost.Reset();
+	}
+
+	// the walk step looks up the encounter tile and counts the steps: on the world field a block of
+	// 56 walked counts the repel down
+	[Fact]
+	public void Walk_OnTheWorldFieldEachBlockWalkedCountsDownTheRepel()
+	{
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		CCharacter2 chara = mloop.GetMainScene().GetControlChara();
+		CPersistItem items = dq_main.SaveData.UserData.PersistItem;
+		MAIN_CTRL_INFO ctrl = dq_ctrl.main_ctrl_info;
+		items.Initialize();
+		items.Toherosu = 2;
+		ctrl.resetWalkDistance();
+		Step(chara, pad, new Vector2(1f, 0f), out Vector3 moved);
+		Assert.True(ctrl.field_encflag);						// a_1 is world field
+		Assert.Equal(moved.magnitude, ctrl.getWalkDist(), 3);
+		Assert.Equal(0, ctrl.GetEncountTileNo());				// no tile under the feet: none appear
+		for (int i = 0; i < 3000 && ctrl.getWalkDist() < 56f; i++) Step(chara, pad, new Vector2(1f, 0f), out moved);
+		Assert.Equal(1, items.Toherosu);
+		items.Initialize();
+		ctrl.resetWalkDistance();
+		EngineHost.Reset();
+	}
+
+	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+	// the map window's prefab, loaded as a UI resource, and the sub menus' root it goes under
+	static SubMenuPrefabs MapWindowPrefab(out NGUIResourceManagerForResource res)
+	{
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("GUIMap");
+		prefab.transform.parent = assets.transform;
+		var map = prefab.AddComponent<GUIMap>();
+		map.mapCommon = new GameObject("common").AddComponent<GUIMapCommon>();
+		map.mapCommon.transform.parent = prefab.transform;
+		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
+		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
+		NGUIResource.CreateInstance();
+		res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
+		string path = NGUIResource.ReplacePath("GUIMap");
+		res.Load(path);
+		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
+		entry.GetType().GetField("body").SetValue(entry, prefab);
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.guiMapRoot = new GameObject("UI Root");
+		subs.guiMapPrefabPath = "GUIMap";
+		return subs;
+	}
+
+	static GUIMap PressMapButton(SubMenuPrefabs subs)
+	{
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		typeof(FieldGUIManager).GetMethod("TopToMap", Hidden).Invoke(fgm, null);	// the button's delegate
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(fgm.TryOpenMap);
+		GUIMap opened = subs.guiMapRoot.GetComponentInChildren<GUIMap>();
+		Assert.Equal(GUIMapEntrance.Field, opened.mapEntrance);
+		return opened;
+	}
+
+	static void CloseMapWindow(NGUIResourceManagerForResource res)
+	{
+		res.Unload(NGUIResource.ReplacePath("GUIMap"));
+		TouchGameUtility.mapWindowOpened = false;
+		guidmap.Init();
+		EngineHost.Reset();
+	}
+
+	// the map button in a town: the main loop opens the town map window
+	[Fact]
+	public void MapButton_InATownTheMainLoopOpensTheTownMapWindow()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
+		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
+		while (jump.MoveNext()) { }
+		SubMenuPrefabs subs = MapWindowPrefab(out NGUIResourceManagerForResource res);
+
+		GUIMap opened = PressMapButton(subs);
+		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
+		Assert.Equal(GUIMapMode.TownAndDungeon, GUIMap.gMapMode);
+		// its first frames: the map starts (the field's GUI hidden) and the town map takes over
+		var cam = new GameObject("ConvMapPosCamera").AddComponent<Camera>();
+		cam.transform.parent = new GameObject("FieldNGUI").transform;
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter was = System.Console.Out;
+		System.Console.SetOut(log);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+		System.Console.SetOut(was);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.True(TouchGameUtility.mapWindowOpened);
+		Assert.Same(opened.mapCommon.mapTownAndDungeon, opened.mapCommon.mapDetail);
+		CloseMapWindow(res);
+	}
+
+	// on the field the world map opens, its points the flagged maps of the world position table
+	[Fact]
+	public void MapButton_OnTheFieldOpensTheWorldMapWithTheShownMapsPoints()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		SubMenuPrefabs subs = MapWindowPrefab(out NGUIResourceManagerForResource res);
+		PressMapButton(subs);
+		Assert.Equal(DQMAP.DQMAP_FIELD, guidmap.GetDQMapMode);
+		Assert.Equal(GUIMapMode.World, GUIMap.gMapMode);
+		Assert.Equal(2, guidmap.GetSaveWorldPointNum);			// m01 is not shown yet
+		WORLDPOS_INFO_CONV town = guidmap.GetSaveWorldPoint()[0];
+		Assert.Equal(0, town.map_no);
+		Assert.Equal(-347.143, town.pos[0], 0.01);				// field x -20000 on the map, from its centre
+		Assert.Equal(-194.955, town.pos[1], 0.01);
+		Assert.Equal(2, guidmap.GetSaveWorldPoint()[1].map_no);
+		CloseMapWindow(res);
+	}
+}
