@@ -335,4 +335,31 @@ public class InputJobsTests
 		pc.Update(pad);
 		Assert.False(pc.Btn(3));
 	}
+
+	// job: tap anywhere to advance (the event's _ANY_TAP_WAIT, run by the main loop, waits until the
+	// FieldNGUI scene's GameInputManager, NGUI's generic handler, hears a click anywhere on the screen)
+	[Fact]
+	public void AnyTapWait_TheMainLoopsEventWaitsUntilATapAnywhere()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		new GameObject("GameInputManager").AddComponent<GameInputManager>();
+		new GameObject("ui").AddComponent<UICamera>();
+		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_ANY_TAP_WAIT" }, code));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// still waiting
+		EngineHost.SetMouseButton(0, true, new Vector3(10f, 10f, 0f));
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, new Vector3(10f, 10f, 0f));
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// a press alone goes on waiting; the click is heard after the loop's step
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		Assert.False(GameInputManager.Get().IsAnywhereClick());		// a click lasts one input update
+		EngineHost.Reset();
+	}
 }
