@@ -209,13 +209,20 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
-		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
+		// a casino game (casino.InitCasinoGame) is played in its GUI scene in place of the walk; its loop
+		// fades out and ends it once the game asks to close, and steps the fade itself
+		bool casino_game = casino.IsRunCasinoGame();
+		if (casino_game) {
+			casino.CasinoGameLoop();
+		} else if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
 		scene.FadeDraw();
-		scene.FadeStep();
+		if (!casino_game) {
+			scene.FadeStep();
+		}
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();

@@ -142,4 +142,115 @@ public class CasinoTests
 		Assert.Equal(casino.CSL.NONE, casino.CasinoGameLoop());
 		EngineHost.Reset();
 	}
+
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static GameObject Button(GameObject parent, string name)
+	{
+		GameObject b = Part<BoxCollider>(parent, name).gameObject;
+		Part<UISlicedSprite>(b, "sprite");
+		return b;
+	}
+
+	// the Slot GUI scene as it holds its objects: the root (CasinoNGUI, set up as its Start leaves it), the
+	// message window it moves, the drums, the machine's mesh and the SlotRoot prefab's controller and parts
+	static SlotController SlotScene()
+	{
+		var held = new GameObject("held");
+		held.SetActive(false);
+		var msg = new GameObject("MessageWindowManager");
+		msg.SetActive(false);
+		var mwm = msg.AddComponent<MessageWindowManager>();
+		mwm._controller = held.AddComponent<MessageWindowControl>();
+		mwm._window = held.AddComponent<MessageWindow>();
+		msg.SetActive(true);
+		new GameObject("MessageWindowRoot");
+		var root = new GameObject("Slot");
+		root.SetActive(false);
+		CasinoNGUI ngui = root.AddComponent<CasinoNGUI>();
+		ngui._kind = CasinoNGUI.Kind.Slot;
+		ngui.enabled = false;		// its Start loads the SlotRoot prefab, built here
+		root.SetActive(true);
+		App.GUIRoot = ngui;
+		for (int i = 0; i < 3; i++) {
+			new GameObject("Drum" + (i + 1)).AddComponent<DrumController>();
+		}
+		new GameObject("SlotMesh").AddComponent<SlotMesh>().textures = new Texture2D[5];
+		string[] lights = { "_7_L_2", "_7_c_1", "_7_R_2", "grid56", "grid54", "grid55", "cube13", "cube12", "cube11", "cube10",
+			"cube9", "cube8", "cube7", "lamp01__v0_1", "lamp02__v0_1", "lamp03__v0_1", "lamp04__v0_1", "lamp05__v0_1" };
+		foreach (string l in lights) {
+			new GameObject("slot01:" + l).AddComponent<Renderer>();
+		}
+
+		var machine = new GameObject("SlotRoot");
+		machine.SetActive(false);
+		SlotController slot = machine.AddComponent<SlotController>();
+		slot._uiCamera = Part<Camera>(machine, "camera");
+		slot._slotUI = machine.AddComponent<SlotUI>();
+		slot._slotUI._prefabTag = machine.AddComponent<PrefabTag>();
+		var coin = Part<PrefabChildTag>(machine, "coin");
+		coin.spriteList = new UISprite[] { coin.gameObject.AddComponent<UISprite>() };
+		slot._slotUI._prefabTag.prefabChildList = new[] { coin };
+		slot._slotUI._upBtn = Button(machine, "up");
+		slot._slotUI._downBtn = Button(machine, "down");
+		slot._slotUI._startBtn = Button(machine, "start");
+		slot._message = machine.AddComponent<SlotMessage>();
+		slot._message._frameSprite = Part<UISprite>(machine, "frame");
+		slot._message._centerBarSprite = Part<UISprite>(machine, "bar");
+		slot._message._upperLabel = Part<UILabel>(machine, "upper");
+		slot._message._lowerLabel = Part<UILabel>(machine, "lower");
+		slot._message._bigLabel = Part<UILabel>(machine, "big");
+		slot._message._coinLabel = Part<UILabel>(machine, "coins");
+		slot._message._betLabel = Part<UILabel>(machine, "bet");
+		slot._coinCounter = machine.AddComponent<CoinCounter>();
+		slot._coinCounter._label = Part<UILabel>(machine, "counter");
+		slot._lightController = machine.AddComponent<LightController>();
+		slot._closeBtn = Part<BoxCollider>(machine, "close").gameObject;
+		slot._closeBtn.SetActive(false);
+		machine.SetActive(true);
+		return slot;
+	}
+
+	// job: a casino game, started with casino.InitCasinoGame (as the command that opens a machine would: nothing in
+	// src calls it), is played in its GUI scene while the main loop runs the casino loop; the back key closes the
+	// machine, the main loop fades out and ends the game
+	[Fact]
+	public void SlotGame_TheMainLoopRunsItUntilTheBackKeyClosesTheMachineAndTheFadeEndsIt()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		casino.ExitCasinoGame();
+		dq_main.SaveData.CasinoData.Coin = 35;
+		CasinoGameInfo info = new CasinoGameInfo();
+		info.m_slot_type = 13;				// 20:1000, 10 tokens a line
+		Assert.True(casino.InitCasinoGame(casino.CSL.SLOT, info));
+		new GameObject("ui").AddComponent<UICamera>();
+		SlotController slot = SlotScene();
+		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(10, slot.bet_ratio);
+		Assert.True(slot._closeBtn.activeSelf);		// ready to bet
+		Assert.True(slot._slotUI._upBtn.GetComponent<BoxCollider>().enabled);
+		slot.gameObject.SendMessage("BetPlusOne");	// the up button's message
+		Assert.Equal(25, CasinoCommon.Coin);
+
+		EngineHost.SetKey(KeyCode.Escape, true);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetKey(KeyCode.Escape, false);
+		EngineHost.RunFrame(1f / 30f);			// let go: the slot on top of the back-key stack closes
+		Assert.True(casino.Close);
+		Assert.False(slot._slotUI._upBtn.GetComponent<BoxCollider>().enabled);
+		Assert.True(casino.IsRunCasinoGame());		// fading out
+		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(casino.IsRunCasinoGame());
+		Assert.Equal(35, dq_main.SaveData.CasinoData.Coin);		// the save keeps the tokens of the last spin
+		App.GUIRoot = null;
+		EngineHost.Reset();
+	}
 }
