@@ -37,6 +37,7 @@ namespace UnityEngine
 	{
 		List<AnimationState> m_states = new List<AnimationState>();
 		string m_playing;
+		float m_start;
 		public bool playAutomatically { get; set; } = true;
 		public AnimationCullingType cullingType { get; set; }
 		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
@@ -44,11 +45,12 @@ namespace UnityEngine
 		public void RemoveClip(AnimationClip clip) { m_states.RemoveAll(s => s.clip == clip); }
 		public void RemoveClip(string clipName) { m_states.RemoveAll(s => s.name == clipName); }
 		public bool Play() { return m_states.Count > 0 && Play(m_states[0].name); }
-		public bool Play(string animation) { if (this[animation] == null) return false; m_playing = animation; this[animation].time = 0f; return true; }
+		public bool Play(string animation) { if (this[animation] == null) return false; m_playing = animation; m_start = Time.time; this[animation].time = 0f; return true; }
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public bool isPlaying { get { return m_playing != null; } }
-		public bool IsPlaying(string name) { return m_playing == name; }
+		// a clip that does not loop plays until its length has passed (up to the frame it ends in)
+		public bool isPlaying { get { return m_playing != null && (this[m_playing].wrapMode == WrapMode.Loop || Time.time - m_start <= this[m_playing].length); } }
+		public bool IsPlaying(string name) { return m_playing == name && isPlaying; }
 		public void Stop() { m_playing = null; }
 		public void Stop(string name) { if (m_playing == name) m_playing = null; }
 		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0f; }

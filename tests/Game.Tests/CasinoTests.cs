@@ -1,6 +1,7 @@
 // Tests of the casino part: starting, running and ending a casino game (casino.InitCasinoGame, CasinoGameLoop),
 // the slot machine's pattern textures (SlotMesh, as SlotController sets the bet ratio's look).
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -251,6 +252,132 @@ public class CasinoTests
 		Assert.False(casino.IsRunCasinoGame());
 		Assert.Equal(35, dq_main.SaveData.CasinoData.Coin);		// the save keeps the tokens of the last spin
 		App.GUIRoot = null;
+		EngineHost.Reset();
+	}
+
+	static GameObject Model(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<Renderer>();
+		return go;
+	}
+
+	// the Bingo GUI scene's machine as the BingoRoot prefab holds it: the machine, its card UI, message,
+	// the crane slime with its clips, the boards, lights and the ball and tile prefabs
+	static BingoMachine BingoScene()
+	{
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		foreach (string n in new[] { "kanban:aka__n1", "kanban:ao__n1", "kanban:murasaki__n1", "ball_nullb", "null117", "body_in:ef01", "body_in:ef02", "4BINGO" }) {
+			new GameObject(n);
+		}
+		foreach (string n in new[] { "0start", "1reach", "2reach", "3reach" }) {
+			GameObject board = new GameObject(n);
+			board.AddComponent<UISprite>();
+			board.AddComponent<TweenDelayPlay>();
+		}
+		GameObject hit = new GameObject("HitNumber");
+		hit.AddComponent<PrefabTag>().tweenList = new UITweener[5];
+		for (int i = 0; i < 5; i++) {
+			hit.GetComponent<PrefabTag>().tweenList[i] = hit.AddComponent<UiCommonTests.MoveTween>();
+		}
+		hit.AddComponent<Animation>();
+		new GameObject("HitNumberBG").AddComponent<UISprite>();
+		new GameObject("Number").AddComponent<UISprite>();
+
+		var machineObj = new GameObject("BingoRoot");
+		machineObj.SetActive(false);
+		BingoMachine machine = machineObj.AddComponent<BingoMachine>();
+		machine._orthoCamera = Part<Camera>(machineObj, "ortho");
+		machine._persCamera = Part<Camera>(machineObj, "pers");
+		machine._messageWindowCamera = Part<Camera>(machineObj, "msg");
+		machine._closeBtn = Part<BoxCollider>(machineObj, "close").gameObject;
+		machine.hat_light_prefab = Model("hat");
+		machine.hat_light_prefab.transform.parent = assets.transform;
+		for (int i = 0; i < machine.hat_lights.Length; i++) {
+			machine.hat_lights[i] = new GameObject("hat" + i);
+		}
+		machine.ballPrefabs = new GameObject[24];
+		BingoUI ui = Part<BingoUI>(machineObj, "ui");
+		ui._prefabTag = ui.gameObject.AddComponent<PrefabTag>();
+		ui.tilePrefabs = new GameObject[24];
+		for (int i = 0; i < 24; i++) {
+			machine.ballPrefabs[i] = new GameObject("ball" + (i + 1));
+			machine.ballPrefabs[i].transform.parent = assets.transform;
+			ui.tilePrefabs[i] = new GameObject("tile" + (i + 1));
+			ui.tilePrefabs[i].transform.parent = assets.transform;
+		}
+		ui.flippedPrefab = Model("flipped");
+		ui.flippedPrefab.transform.parent = assets.transform;
+		for (int i = 0; i < ui.emphasis.Length; i++) {
+			ui.emphasis[i] = new GameObject("emphasis" + i);
+		}
+		foreach (string b in new[] { "up", "down", "start" }) {
+			GameObject btn = Button(ui.gameObject, b);
+			Part<UILabel>(btn, "label");
+			btn.AddComponent<UIRepeatButton>();
+			if (b == "up") ui._upBtn = btn; else if (b == "down") ui._downBtn = btn; else ui._startBtn = btn;
+		}
+		machine._bingoUI = ui;
+		BingoMessage msg = Part<BingoMessage>(machineObj, "message");
+		msg._frameSprite = Part<UISprite>(msg.gameObject, "frame");
+		msg._centerBarSprite = Part<UISprite>(msg.gameObject, "bar");
+		msg._upperLabel = Part<UILabel>(msg.gameObject, "upper");
+		msg._lowerLabel = Part<UILabel>(msg.gameObject, "lower");
+		msg._bigLabel = Part<UILabel>(msg.gameObject, "big");
+		msg._coinLabel = Part<UILabel>(msg.gameObject, "coins");
+		msg._betLabel = Part<UILabel>(msg.gameObject, "bet");
+		machine._message = msg;
+		machine._slime = Part<BingoSlime>(machineObj, "slime");
+		machine._slime._crane = new GameObject("crane");
+		Animation anim = machine._slime._crane.AddComponent<Animation>();
+		foreach (string clip in new[] { "待ち", "下がり", "下がり待ち", "上がり", "上がり待ち", "落とす01", "落とす02" }) {
+			anim.AddClip(new AnimationClip { length = 0.2f }, clip);
+		}
+		machineObj.SetActive(true);
+		return machine;
+	}
+
+	// job: bingo (CasinoNGUI Bingo scene, BingoMachine): the game started for bingo, a bet placed with the up
+	// button and the start button; the crane fetches the first ball, it is shown and marked on the card
+	[Fact]
+	public void Bingo_BetAndStartThenTheCraneDrawsTheFirstBallOntoTheCard()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		casino.ExitCasinoGame();
+		eDQ_LANG_CODE lang = lang_func.GetLanguageCode();
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_KAN, false);	// boards from the atlas: the English ones take textures from bundles
+		dq_main.SaveData.CasinoData.Coin = 8;
+		Assert.True(casino.InitCasinoGame(casino.CSL.BINGO, new CasinoGameInfo()));
+		new GameObject("ui").AddComponent<UICamera>();
+		SlotScene();		// the root and the message window; the slot's own parts are not used
+		UnityEngine.Object.Destroy(SlotController.Instance.gameObject);
+		BingoMachine bingo = BingoScene();
+		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(100, bingo.bet_max);
+		Assert.True(bingo._closeBtn.activeSelf);
+		Assert.False(bingo._bingoUI._startBtn.GetComponent<BoxCollider>().enabled);	// nothing bet yet
+
+		bingo.gameObject.SendMessage("PlusBetButton");		// the buttons' messages
+		bingo.gameObject.SendMessage("PlusBetButton");		// 10 would be more than the 8 tokens held
+		Assert.True(bingo._bingoUI._startBtn.GetComponent<BoxCollider>().enabled);
+		Assert.False(bingo._bingoUI._upBtn.GetComponent<BoxCollider>().enabled);
+		bingo.gameObject.SendMessage("StartButton");
+		Assert.False(bingo._closeBtn.activeSelf);			// no leaving while the balls are drawn
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (bingo.lottery_cnt < 1 && clock.ElapsedMilliseconds < 5000) {
+			System.Threading.Thread.Sleep(5);
+			EngineHost.RunFrame(1f / 30f);
+		}
+		Assert.Equal(1, bingo.lottery_cnt);				// the first ball is in, the crane goes for the next
+		Assert.Equal(2, bingo._bingoUI.GetComponentsInChildren<Renderer>().Length);	// the free centre and the ball's number turned
+		Assert.Equal(1, bingo._bingoUI.transform.Cast<Transform>().Count(t => t.name.StartsWith("tile") && t.localPosition.x == 168f));	// the ball in the history
+		casino.ExitCasinoGame();
+		App.GUIRoot = null;
+		lang_func.SetLanguageCode(lang, false);
 		EngineHost.Reset();
 	}
 }
