@@ -362,4 +362,40 @@ public class InputJobsTests
 		Assert.False(GameInputManager.Get().IsAnywhereClick());		// a click lasts one input update
 		EngineHost.Reset();
 	}
+
+	// job: input locks: while a fanfare plays the game's input manager (NGUI's generic handler) holds an
+	// input lock, so a tap goes unheard; the lock goes when the fanfare is closed
+	[Fact]
+	public void InputLock_HeldWhileAFanfarePlaysSoATapGoesUnheard()
+	{
+		EngineHost.Reset();
+		ReleaseLocks();
+		mloop.GetStrmManager().Finish();
+		mloop.GetStrmManager().Initialize();
+		snd_strm.InitStream(40);
+		new GameObject("GameInputManager").AddComponent<GameInputManager>();
+		new GameObject("ui").AddComponent<UICamera>();
+		EngineHost.RunFrame(1f / 30f);
+		GUISound.PlayMeLimit(52, 0.5f);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(1, UICamera.GetLockCount());
+		EngineHost.SetMouseButton(0, true, Vector3.zero);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, Vector3.zero);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(GameInputManager.Get().IsAnywhereClick());
+		Assert.False(GameInputManager.Get().IsAnywherePress());
+
+		for (int f = 0; f < 30 && GUISound.MonitorMe(); f++) EngineHost.RunFrame(1f / 30f);	// as the inn watches it
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(0, UICamera.GetLockCount());
+		// the manager told not to block: no lock while one plays
+		GameInputManager.Get().SetMeInputBlock(false);
+		GUISound.PlayMeLimit(52, 0.5f);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(0, UICamera.GetLockCount());
+		dq_sound.CloseStreamingMe();
+		GUISound.MonitorMe();
+		EngineHost.Reset();
+	}
 }
