@@ -375,6 +375,7 @@ public class CasinoTests
 		Assert.Equal(1, bingo.lottery_cnt);				// the first ball is in, the crane goes for the next
 		Assert.Equal(2, bingo._bingoUI.GetComponentsInChildren<Renderer>().Length);	// the free centre and the ball's number turned
 		Assert.Equal(1, bingo._bingoUI.transform.Cast<Transform>().Count(t => t.name.StartsWith("tile") && t.localPosition.x == 168f));	// the ball in the history
+		UICamera.PopInterface(bingo);
 		casino.ExitCasinoGame();
 		App.GUIRoot = null;
 		lang_func.SetLanguageCode(lang, false);

@@ -345,6 +345,7 @@ public class InputJobsTests
 			if (f == 0) main.instance.dbgStartMap = "a_1";
 			return false;
 		}));
+		ReleaseLocks();		// left by windows of other screens
 		new GameObject("GameInputManager").AddComponent<GameInputManager>();
 		new GameObject("ui").AddComponent<UICamera>();
 		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
