@@ -173,6 +173,7 @@ public class App : MonoBehaviour
 		Utility.CalcUseScreenRect();
 		ImageEffectManager.Create(instance.transform);
 		cameraManager = GetComponentInChildren<AppCameraManager>();
+		UICamera.physicalButtons = new UICameraPhysicalButtons();
 		soundPlace = new GameObject("SoundPlace");
 		DontDestroyOnLoad(soundPlace);
 		// Each non-null system prefab is cloned under this persistent object and keeps the

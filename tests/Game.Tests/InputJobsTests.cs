@@ -399,4 +399,33 @@ public class InputJobsTests
 		GUISound.MonitorMe();
 		EngineHost.Reset();
 	}
+
+	// job: the back key from the start: App hands NGUI's back-key stack to a PhysicalButtonManager; a window
+	// on top takes the key (its close), and with none the quit dialog (a system prefab's flow) opens and the game ends
+	[Fact]
+	public void BackKey_TheTopWindowClosesElseTheQuitDialogEndsTheGame()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		ReleaseLocks();
+		new GameObject("ui").AddComponent<UICamera>();
+		new GameObject("QuitDialog").AddComponent<QuitDialogFlow>();
+		var win = new GameObject("close").AddComponent<iCloseBtnWindow>();
+		UICamera.PushInterface(win);		// as iCloseBtnWindow.Open does
+		TapKey(KeyCode.Escape);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(1, UICamera.GetLockCount());	// the window pressed its close
+		Assert.False(EngineHost.QuitRequested);
+		UICamera.PopInterface(win);
+		TapKey(KeyCode.Escape);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(EngineHost.QuitRequested);		// not while input is locked
+		ReleaseLocks();
+		TapKey(KeyCode.Escape);
+		for (int f = 0; f < 10 && !EngineHost.QuitRequested; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(EngineHost.QuitRequested);
+		EngineHost.Reset();
+	}
 }

@@ -56,11 +56,26 @@ public class UICamera : MonoBehaviour
 	// No screen fade takes input here.
 	public static bool IsFadeBlockInput() { return false; }
 
-	public static void PushInterface(Component target) { mInterfaces.Push(target); }
+	// The project's UICamera handed its back-key stack and key check to the game's PhysicalButtonManager;
+	// the game hands it in here (this assembly can't see it). Without one the stack is kept here.
+	public interface IPhysicalButtons
+	{
+		void Push(Component target);
+		void Pop(Component target);
+		void Check();
+	}
+	public static IPhysicalButtons physicalButtons;
+
+	public static void PushInterface(Component target)
+	{
+		if (physicalButtons != null) physicalButtons.Push(target);
+		else mInterfaces.Push(target);
+	}
 
 	public static void PopInterface(Component target)
 	{
-		if (mInterfaces.Count > 0) mInterfaces.Pop();
+		if (physicalButtons != null) physicalButtons.Pop(target);
+		else if (mInterfaces.Count > 0) mInterfaces.Pop();
 	}
 
 	public static bool Raycast(Vector3 inPos, ref RaycastHit hit) { return false; }
@@ -78,7 +93,8 @@ public class UICamera : MonoBehaviour
 
 		if (genericEventHandler != null) genericEventHandler.SendMessage("OnBeginInputUpdate", SendMessageOptions.DontRequireReceiver);
 
-		if (Input.GetKeyUp(KeyCode.Escape) && mInterfaces.Count > 0 && mInterfaces.Peek() != null)
+		if (physicalButtons != null) physicalButtons.Check();
+		else if (Input.GetKeyUp(KeyCode.Escape) && mInterfaces.Count > 0 && mInterfaces.Peek() != null)
 			mInterfaces.Peek().SendMessage("OnClickPhysicalBackButton", SendMessageOptions.DontRequireReceiver);
 
 		Vector2 pos = Input.mousePosition;
