@@ -255,6 +255,33 @@ public class CasinoTests
 		EngineHost.Reset();
 	}
 
+	[Fact]
+	public void SlotGame_TooFewTokensForTheMachineATapLeaves()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		casino.ExitCasinoGame();
+		dq_main.SaveData.CasinoData.Coin = 5;
+		CasinoGameInfo info = new CasinoGameInfo();
+		info.m_slot_type = 12;				// 100 tokens a line
+		casino.InitCasinoGame(casino.CSL.SLOT, info);
+		new GameObject("ui").AddComponent<UICamera>();
+		SlotController slot = SlotScene();
+		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(100, slot.bet_ratio);
+		Assert.False(casino.Close);
+		EngineHost.SetMouseButton(0, true, Vector3.zero);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, Vector3.zero);
+		Assert.True(casino.Close);
+		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(casino.IsRunCasinoGame());
+		App.GUIRoot = null;
+		EngineHost.Reset();
+	}
+
 	static GameObject Model(string name)
 	{
 		GameObject go = new GameObject(name);
