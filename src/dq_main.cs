@@ -221,10 +221,15 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
+		// a casino game (casino.InitCasinoGame) is played in its GUI scene in place of the walk; its loop
+		// fades out and ends it once the game asks to close, and steps the fade itself
+		bool casino_game = casino.IsRunCasinoGame();
 		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
 		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL) {
+		if (casino_game) {
+			casino.CasinoGameLoop();
+		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL) {
 			fgm.OpenMenu();
 		} else if (fgm && fgm.TryOpenMap && MainCtrlMode == CM.CM_NORMAL) {
 			guidmap.InitGuidMapEach(scene);
@@ -234,13 +239,15 @@ public static class dq_main
 			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
-		if (IsWalkLoop()) {
+		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
 		scene.FadeDraw();
-		scene.FadeStep();
+		if (!casino_game) {
+			scene.FadeStep();
+		}
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
