@@ -24,14 +24,13 @@ public class FieldMenuCommand : MenuCommandBase
 		TransferAction,     //!< 譲渡アクション
 		TalkAction,         //!< トークコマンド
 	}
-	[StructLayout(LayoutKind.Explicit)]
 	public struct MCParam {
-		[FieldOffset(0)]	public MCType type;				//!< (rw) MCType型
+		public MCType type;				//!< (rw) MCType型
 
-		[FieldOffset(ParamTop)] public MCCommand command;           //!< (rw) 各コマンド情報
-        [FieldOffset(ParamTop)] public MCAction actionCmd;          //!< (rw) アクションコマンド情報
-		[FieldOffset(ParamTop)] public MCTransferAction transferActionCmd;		//!< (rw) 譲渡アクションコマンド情報
-        [FieldOffset(ParamTop)] public MCTalkAction talkActionCmd;  //!< (rw) トークアクションコマンド情報
+		public MCCommand command;           //!< (rw) 各コマンド情報
+        public MCAction actionCmd;          //!< (rw) アクションコマンド情報
+		public MCTransferAction transferActionCmd;		//!< (rw) 譲渡アクションコマンド情報
+        public MCTalkAction talkActionCmd;  //!< (rw) トークアクションコマンド情報
 
 		public void CopyTo( ref MCParam setParam ) {
 			setParam.type = type;

@@ -140,6 +140,7 @@ public static class dq_main
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
+			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			App.unityMain.Init();
 			main.instance.TestSettings();
 		}
@@ -212,6 +213,15 @@ public static class dq_main
 		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
+		// the field's menu button opens the menu while the player may act
+		FieldGUIManager gui = FieldGUIManager.Get();
+		if (gui != null && gui.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL && !BattleMode && ProhibitCmdOpen <= 0) {
+			dq_menu.OpenFieldMenu();
+		}
+		if (0 < ProhibitCmdOpen) {
+			ProhibitCmdOpen--;
+		}
+		dq_menu.MenuStep();
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
 		scene.FadeDraw();

@@ -122,6 +122,61 @@ public static class dq_menu
 		return menu_mes.GetMesStringData(FieldCommandText, mes_id);
 	}
 
+	//-------------------------------------------
+	// the field menu, opened from the field's menu button: the screens start, the top control takes the keys
+	public static void OpenFieldMenu()
+	{
+		FieldGUIManager.Get().OpenMenu();
+		MenuCtrlIF.SetActiveKey("k_fld_main", true);
+	}
+
+	// each main-loop frame: the OK (49) and cancel (50) that the screens press work on the active control
+	public static void MenuStep()
+	{
+		if (MenuCtrlIF == null) return;
+		CPadControl pad = mloop.GetMainPadCtrl();
+		CUserData ud = dq_main.SaveData.UserData;
+		// the party order was changed: the menu closes
+		if (MenuDriver.IsCheckDriveEvent_3(menu_drive_id.eMENU_EV_ID.MENUEVID_MENU_CLOSE)) {
+			FieldGUIManager.GUIMenu.StartCloseMenu();
+		}
+		switch (MenuCtrlIF.GetActiveKeyName()) {
+		case "k_fld_main":
+			if (!pad.Btn(49)) {
+				MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_BEGIN);	// the top waits for a command
+			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.Tool) {
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			}
+			break;
+		case "k_fld_itemsel":
+			if (pad.Btn(50)) {
+				MenuCtrlIF.SetActiveKey("k_fld_main", true);
+			} else if (pad.Btn(49) && (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y == FieldMenuCommand.Sub.Use) {
+				// an item for one member asks whom
+				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(fldcmd_item.get_now_selected_itemsel_itemno()));
+				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
+			}
+			break;
+		case "k_fld_itemcmd_target_sel":
+			if (pad.Btn(50)) {
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			} else if (pad.Btn(49)) {
+				int item_no = fldcmd_item.get_now_selected_itemsel_itemno();
+				int user = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_item_main").pos.y);
+				int target = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_itemcmd_target_sel").pos.y);
+				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(item_no));
+				if (act.effectType == ACTION_EFFECT_E.KAIFUKU) {
+					ud.AddHp(target, act.general_parameter[0]);
+				}
+				if (itemdata.IsItemSpend(item_no)) {
+					ud.PartyItemData.DeleteItem(user, item_no, 1);
+				}
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			}
+			break;
+		}
+	}
+
 	// the party can talk unless an event or battle runs
 	public static bool IsCheckPartyTalkEnable()
 	{

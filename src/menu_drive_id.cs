@@ -8,5 +8,6 @@ public class menu_drive_id
 		MENUEVID_SKILL_SEED,
 		MENUEVID_MORI_MEMO,
 		MENUEVID_WORLD_MAP,
+		MENUEVID_MENU_CLOSE,	// 並び替えでメニューを閉じる (Drive(5))
 	}
 }

@@ -1,0 +1,157 @@
+// Tests of the field menu's jobs run from the field: the menu opened by the menu button through the
+// main loop, a top command picked, and what the menu engine does with the keys the screens press.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class MenuJobsTests
+{
+	// a window as its prefab holds it: labels, buttons with colliders, tweens, positions, other objects and child parts
+	static T Win<T>(string name, int n = 12) where T : GUIDelayWindow
+	{
+		var prefab = new GameObject(name + "_prefab");
+		var tag = prefab.AddComponent<PrefabTag>();
+		Fill(tag, prefab, n);
+		tag.prefabChildList = new PrefabChildTag[n];
+		for (int i = 0; i < n; i++) {
+			var c = Child(prefab, "child" + i).AddComponent<PrefabChildTag>();
+			Fill(c, c.gameObject, 4);
+			tag.prefabChildList[i] = c;
+		}
+		var panel = new GameObject(name + "_panel").AddComponent<UIPanel>();
+		var win = new GameObject(name).AddComponent<T>();
+		win.transform.parent = panel.transform;
+		win.windowPrefab = prefab;
+		return win;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static void Fill(dynamic tag, GameObject go, int n)
+	{
+		var tw = go.AddComponent<UiCommonTests.MoveTween>();
+		tw.enabled = false;
+		var texts = new UILabel[n];
+		var invokes = new UIButtonInvoke[n];
+		var tweens = new UITweener[n];
+		var pos = new Transform[n];
+		var others = new GameObject[n];
+		var sprites = new UISprite[n];
+		for (int i = 0; i < n; i++) {
+			texts[i] = Child(go, "label" + i).AddComponent<UILabel>();
+			var b = Child(go, "btn" + i);
+			b.AddComponent<BoxCollider>();
+			invokes[i] = b.AddComponent<UIButtonInvoke>();
+			tweens[i] = tw;
+			pos[i] = Child(go, "pos" + i).transform;
+			others[i] = Child(go, "other" + i);
+			sprites[i] = Child(go, "sprite" + i).AddComponent<UISprite>();
+		}
+		tag.textList = texts;
+		tag.setInvokeList = invokes;
+		tag.tweenList = tweens;
+		tag.positionList = pos;
+		tag.otherGameObjectList = others;
+		if (tag is PrefabChildTag) tag.spriteList = sprites;
+	}
+
+	static T Flow<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	// the field at a_1 with the field menu's scene objects: the menu, its top, the character tab, title bar and the rest
+	static FieldGUIManager BootFieldMenu()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
+		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
+		bg.AddComponent<UICamera>();
+		App.captureNGUI = CapturedBgNGUI.CreateInstance(app.gameObject, "CapturedBg");
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;
+		fgm._guiMenu = Flow<FieldGUIMenu>("FieldGUIMenu");
+		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
+		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
+		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
+		tab.backCloseBtn = Win<FieldBackCloseButtonWindow>("backclose");
+		tab.closeBtn = Win<FieldCloseButtonWindow>("close");
+		tab.partyBag = Win<FieldPartyBagWindow>("bag");
+		Flow<CommonTitleBar>("CommonTitleBar").titleBar = Win<CommonTitleScreen>("title");
+		var other = Flow<CommonOther>("CommonOther");
+		other.currentTimeWindow = Win<CommonCurrentTime>("time");
+		other.batteryWindow = Win<CommonBattery>("battery");
+		other.moneyWindow = Win<iMoneyWindow>("money");
+		Flow<FieldTopMenu>("FieldTopMenu").windowControl = Win<FieldTopMenuWindow>("top");
+		Flow<TalkPartyMember>("TalkPartyMember").enableState = false;	// a screen waits off until picked
+		EngineHost.RunFrame(1f / 30f);
+		return fgm;
+	}
+
+	static void Frames(int n)
+	{
+		var log = new System.IO.StringWriter();
+		var old = System.Console.Out;
+		System.Console.SetOut(log);
+		try { for (int i = 0; i < n; i++) EngineHost.RunFrame(1f / 30f); } finally { System.Console.SetOut(old); }
+		Assert.True(!log.ToString().Contains("Exception"), log.ToString());
+	}
+
+	static FieldGUIManager OpenFieldMenu()
+	{
+		FieldGUIManager fgm = BootFieldMenu();
+		// the menu button's press (ButtonPanelWindow.PressMenuDelegate)
+		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
+		Frames(13);
+		return fgm;
+	}
+
+	// job: open the field menu and pick a top command (menu button -> main loop -> FieldGUIManager.OpenMenu
+	// -> FieldGUIMenu.Open -> FieldTopMenu; a press waits for the menu engine's top key, then branches)
+	[Fact]
+	public void FieldMenu_TheMenuButtonOpensItAndAPickedCommandStartsItsScreen()
+	{
+		FieldGUIManager fgm = OpenFieldMenu();
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.False(fgm.TryOpenMenu);
+		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		FieldTopMenu top = FieldTopMenu.Get();
+		Assert.True(top.IsReady);
+
+		top.SendMessage("PressPartyTalk");
+		Assert.Equal(FieldMenuCommand.Main.TalkParty, FieldGUIManager.GUIMenu.GetMenuCommand());
+		Assert.False(TalkPartyMember.Get().enableState);
+		Frames(2);
+		Assert.True(TalkPartyMember.Get().enableState);
+		EngineHost.Reset();
+	}
+
+	// a pick waits while the menu engine is on another control, and goes on when it is back on the top
+	[Fact]
+	public void FieldMenu_APickWaitsUntilTheEngineIsBackOnTheTopControl()
+	{
+		OpenFieldMenu();
+		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_itemsel", true);
+		FieldTopMenu.Get().SendMessage("PressPartyTalk");
+		Frames(3);
+		Assert.False(TalkPartyMember.Get().enableState);
+		mloop.GetMainPadCtrl().SetBtnRequest(50, true);	// cancel: back to the top
+		Frames(3);
+		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		Assert.True(TalkPartyMember.Get().enableState);
+		EngineHost.Reset();
+	}
+}
