@@ -87,6 +87,7 @@ public class MenuJobsTests
 		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
 		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
 		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
+		tab.characterTabStatus.tabWindow = tab.characterTab;
 		tab.backCloseBtn = Win<FieldBackCloseButtonWindow>("backclose");
 		tab.closeBtn = Win<FieldCloseButtonWindow>("close");
 		tab.partyBag = Win<FieldPartyBagWindow>("bag");
@@ -152,6 +153,56 @@ public class MenuJobsTests
 		Frames(3);
 		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 		Assert.True(TalkPartyMember.Get().enableState);
+		EngineHost.Reset();
+	}
+
+	// the keys the tool screen sets before its OK (FieldTool.SetPS2MainCharacterID, SetPS2SelectItemID,
+	// SetPS2ActionCommand, SetPS2UseTargetCharacterID), then FieldMenuCommand's OK
+	static void ToolKeysAndOk(string key, int x, int y)
+	{
+		MKEY_CTRL_ENV env = dq_menu.GetMenuCtrlIF().GetEnvOrder(key);
+		env.pos.x = (short)x;
+		env.pos.y = (short)y;
+		FieldMenuCommand.Get().SendBtnCmdOK2();
+		Frames(2);
+	}
+
+	// job: use an item on a party member (tool screen's use -> FieldMenuCommand OK -> the menu engine:
+	// the item's action asks whom, then heals the one picked; the item is used up)
+	[Fact]
+	public void ItemUse_AHerbAsksWhomThenHealsThatMemberAndIsUsedUp()
+	{
+		OpenFieldMenu();
+		// the action table, as dqCScene.LoadDQNPC loads the battle data on a map with battles (nothing calls it yet)
+		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		ud.GetUnitParamCharaID(1).SetHpMax(100);
+		ud.AddHp(1, 50);
+		ud.PartyItemData.GetItem(0, 1);		// a herb (item 1: action YAKUSOU, heals 30)
+		ud.PartyItemData.GetItem(0, 1);
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
+		FieldMenuCommand.Get().SendBtnCmdOK2();	// FieldTopMenu.BranchFlow's OK for the tool screen
+		Frames(2);
+		Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemcmd_target_sel"));
+		Assert.Equal(50, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+
+		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		Assert.Equal(80, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(1, ud.PartyItemData.CountNumChara(0));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+
+		// the heal stops at the most HP
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		Assert.Equal(100, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
 		EngineHost.Reset();
 	}
 }
