@@ -38,6 +38,13 @@ public class CharacterTabWindow : CharacterTabWindowBase
 		this.ResetCharacterTabDefaultColor();
 	}
 
+	// the tabs move with the status window they ride on, and go down with it
+	public override void MoveWindowAndDestroy()
+	{
+		base.MoveWindowAndDestroy();
+		this.DestroyWindow();
+	}
+
 	public override void Dispose()
 	{
 		base.Dispose();

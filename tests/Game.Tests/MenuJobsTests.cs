@@ -38,8 +38,6 @@ public class MenuJobsTests
 
 	static void Fill(dynamic tag, GameObject go, int n)
 	{
-		var tw = go.AddComponent<UiCommonTests.MoveTween>();
-		tw.enabled = false;
 		var texts = new UILabel[n];
 		var invokes = new UIButtonInvoke[n];
 		var tweens = new UITweener[n];
@@ -51,7 +49,9 @@ public class MenuJobsTests
 			var b = Child(go, "btn" + i);
 			b.AddComponent<BoxCollider>();
 			invokes[i] = b.AddComponent<UIButtonInvoke>();
-			tweens[i] = tw;
+			tweens[i] = go.AddComponent<UiCommonTests.MoveTween>();
+			tweens[i].enabled = false;
+			tweens[i].duration = 0.05f;
 			pos[i] = Child(go, "pos" + i).transform;
 			others[i] = Child(go, "other" + i);
 			sprites[i] = Child(go, "sprite" + i).AddComponent<UISprite>();
@@ -88,6 +88,7 @@ public class MenuJobsTests
 		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
 		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
 		tab.characterTabStatus.tabWindow = tab.characterTab;
+		foreach (PrefabChildTag c in tab.characterTab.windowPrefab.GetComponent<PrefabTag>().prefabChildList) c.gameObject.AddComponent<UIRadioButton>();	// the member tabs
 		tab.backCloseBtn = Win<FieldBackCloseButtonWindow>("backclose");
 		tab.closeBtn = Win<FieldCloseButtonWindow>("close");
 		tab.partyBag = Win<FieldPartyBagWindow>("bag");
@@ -114,6 +115,8 @@ public class MenuJobsTests
 	static FieldGUIManager OpenFieldMenu()
 	{
 		FieldGUIManager fgm = BootFieldMenu();
+		dq_main.SaveData = new CDqSaveData();
+		TouchGameUtility.fieldMenuOpened = false;	// a menu left open by another test
 		// the menu button's press (ButtonPanelWindow.PressMenuDelegate)
 		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
 		Frames(13);
@@ -203,6 +206,37 @@ public class MenuJobsTests
 		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
 		Assert.Equal(100, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
+		EngineHost.Reset();
+	}
+
+	// job: party order (strategy top's order button -> StrategyRearrangement: the members picked one by one
+	// into the new line; the last pick sets the line and the menu engine closes the menu)
+	[Fact]
+	public void PartyOrder_PickedOneByOneBecomesTheLineAndTheMenuCloses()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 3; i++) ud.JoinPartyChara(i);
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		var order = Flow<StrategyRearrangement>("StrategyRearrangement");
+		order.windowControl = Win<StrategyRearrangementWindow>("order");
+		order.enableState = false;
+		StrategyTop.Get().windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
+		StrategyTop.Get().SendMessage("PressRearrangement");
+		Frames(3);
+		Assert.True(order.windowControl.IsCreateWindow);
+
+		foreach (int pick in new[] { 2, 0 }) {
+			order.windowControl.windowPrefabTag.setInvokeList[pick].SendMessage("OnClick");
+			Frames(2);
+		}
+		Assert.Equal(new[] { 0, 1, 2, -1 }, ud.party_line);	// not yet: one left
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		order.windowControl.windowPrefabTag.setInvokeList[1].SendMessage("OnClick");
+		Frames(2);
+		Assert.Equal(new[] { 2, 0, 1, -1 }, ud.party_line);
+		Frames(10);
+		Assert.False(TouchGameUtility.fieldMenuOpened);
 		EngineHost.Reset();
 	}
 }

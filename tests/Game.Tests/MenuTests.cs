@@ -118,6 +118,13 @@ public class MenuTests
 		Assert.Equal(2, pd.CountNumChara(1));
 	}
 
+	// the common table is kept once set (a booted main loop loads the menu's): a test's own replaces it
+	internal static void SetCommonMsg(byte[] table)
+	{
+		typeof(MessageManager).GetField("commonMsgTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		MessageManager.SetCommonMsgBuff(table);
+	}
+
 	// a common message table as the loader reads it: count, text offset, (number, size) pairs, then the texts
 	internal static byte[] CommonMsgTable(int num, string text)
 	{
@@ -141,7 +148,7 @@ public class MenuTests
 		window.dispNumLabel = new GameObject("num").AddComponent<UILabel>();
 		window.descriptionLabel = new GameObject("desc").AddComponent<UILabel>();
 		window.categoryLabel = new GameObject("cat").AddComponent<UILabel>();
-		MessageManager.SetCommonMsgBuff(CommonMsgTable(61000 + 841 + 1 * 2, "Weapons"));
+		SetCommonMsg(CommonMsgTable(61000 + 841 + 1 * 2, "Weapons"));
 		var ctrl = new CtrlRecordOfBattleItemList(window, null);
 		ctrl.itemListStatus = nsRecordOfBattle.eRecordOfBattleItemListStatus.InitCategorySelect;
 
@@ -233,7 +240,7 @@ public class MenuTests
 	public void StatusView_ShowsDeadBeforePoisonAndNothingForAHealthyMember()
 	{
 		CUserData ud = NewParty();
-		MessageManager.SetCommonMsgBuff(CommonMsgTable(61000 + 841 + 1 * 2, "Weapons"));
+		SetCommonMsg(CommonMsgTable(61000 + 841 + 1 * 2, "Weapons"));
 		ud.GetUnitParamCharaID(2).SetHpMax(30);
 		ud.AddHp(2, 30);
 		string label = null, sprite = null;
