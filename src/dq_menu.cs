@@ -60,6 +60,7 @@ public static class dq_menu
 	private static object			FieldCommandText;	// id → string of the field command messages
 	private static CMenuPartsCtrlIF	MenuCtrlIF;
 	private static CMenuEventDriven	MenuDriver;
+	private static bool				FieldMenuOpen;		// the field menu was open at the last step
 
 	public static DQ_CMDARG GetCmdArgInfo()
 	{
@@ -136,6 +137,13 @@ public static class dq_menu
 		if (MenuCtrlIF == null) return;
 		CPadControl pad = mloop.GetMainPadCtrl();
 		CUserData ud = dq_main.SaveData.UserData;
+		// the field menu has closed: what its command asked for at the end
+		if (FieldMenuOpen && !TouchGameUtility.fieldMenuOpened && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE) {
+			DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_NONE;
+			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
+			dq_main.ExitDQMainLoop = true;
+		}
+		FieldMenuOpen = TouchGameUtility.fieldMenuOpened;
 		// the party order was changed: the menu closes
 		if (MenuDriver.IsCheckDriveEvent_3(menu_drive_id.eMENU_EV_ID.MENUEVID_MENU_CLOSE)) {
 			FieldGUIManager.GUIMenu.StartCloseMenu();

@@ -239,4 +239,22 @@ public class MenuJobsTests
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		EngineHost.Reset();
 	}
+
+	// job: return to title (strategy top's button -> FieldReturnTitle: the title asked for, the menu closes,
+	// then the menu engine ends the main loop into the title loop)
+	[Fact]
+	public void ReturnToTitle_TheMenuClosesThenTheMainLoopGoesToTheTitle()
+	{
+		OpenFieldMenu();
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		Flow<FieldReturnTitle>("FieldReturnTitle").enableState = false;
+		StrategyTop.Get().windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
+		StrategyTop.Get().SendMessage("PressReturnToTitle");
+		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
+		Frames(12);
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
+		EngineHost.Reset();
+	}
 }
