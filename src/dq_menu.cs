@@ -160,9 +160,28 @@ public static class dq_menu
 			if (pad.Btn(50)) {
 				MenuCtrlIF.SetActiveKey("k_fld_main", true);
 			} else if (pad.Btn(49) && (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y == FieldMenuCommand.Sub.Use) {
+				int item_no = fldcmd_item.get_now_selected_itemsel_itemno();
+				if (369 <= item_no && item_no <= 371) {
+					// モリーのメモ: the memo screen, as an event the menu drives
+					field_use_item.morimemo = item_no - 369;
+					if (FieldTool.Get() != null) {
+						FieldTool.Get().SetStartMenuEventDrivenBegin();
+					}
+					MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO);
+					MorryMemo.Get().enableState = true;
+					MorryMemo.Get().StartMenu();
+					MenuCtrlIF.SetActiveKey("k_fld_itemcmd_use", true);
+					break;
+				}
 				// an item for one member asks whom
-				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(fldcmd_item.get_now_selected_itemsel_itemno()));
+				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(item_no));
 				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
+			}
+			break;
+		case "k_fld_itemcmd_use":
+			// back to the item list when the event the item drove is over
+			if (MorryMemo.Get() == null || !MorryMemo.Get().enableState || MorryMemo.Get().IsStatusExit()) {
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
 			}
 			break;
 		case "k_fld_itemcmd_target_sel":

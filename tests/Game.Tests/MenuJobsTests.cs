@@ -91,6 +91,9 @@ public class MenuJobsTests
 		foreach (PrefabChildTag c in tab.characterTab.windowPrefab.GetComponent<PrefabTag>().prefabChildList) c.gameObject.AddComponent<UIRadioButton>();	// the member tabs
 		tab.backCloseBtn = Win<FieldBackCloseButtonWindow>("backclose");
 		tab.closeBtn = Win<FieldCloseButtonWindow>("close");
+		tab.closeBtn.windowPrefab.AddComponent<UIButtonInvoke>();
+		tab.closeBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
+		tab.backCloseBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressBack", 0f), new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
 		tab.partyBag = Win<FieldPartyBagWindow>("bag");
 		Flow<CommonTitleBar>("CommonTitleBar").titleBar = Win<CommonTitleScreen>("title");
 		var other = Flow<CommonOther>("CommonOther");
@@ -255,6 +258,38 @@ public class MenuJobsTests
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
+		EngineHost.Reset();
+	}
+
+	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
+	// MorryMemo shows that memo; the back button takes it down and the engine is back on the item list)
+	[Fact]
+	public void Memo_UsingAMemoItemShowsThatMemoAndBackReturnsToTheItems()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.PartyItemData.GetItem(0, 370);	// the second memo
+		var memo = Flow<MorryMemo>("MorryMemo");
+		memo.memoWindow = Win<MorryMemoWindow>("memo");
+		memo.enableState = false;
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
+		FieldMenuCommand.Get().SendBtnCmdOK2();
+		Frames(2);
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Frames(2);
+		Assert.Equal(1, field_use_item.morimemo);
+		Assert.True(dq_menu.GetMenuDriver().IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
+		Assert.True(memo.memoWindow.IsCreateWindow);
+		Assert.Equal("k_fld_itemcmd_use", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+
+		memo.BackButton();
+		Frames(6);
+		Assert.False(memo.memoWindow.IsCreateWindow);
+		Assert.True(memo.IsStatusExit());
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 		EngineHost.Reset();
 	}
 }
