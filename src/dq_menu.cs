@@ -178,6 +178,11 @@ public static class dq_menu
 				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
 			}
 			break;
+		case "k_fld_item_hukuroseiri_select":
+			// the bag sorted in the order the tool screen asked (HUKURO_SEIRI), then back to the item list
+			ud.SeiriHukuro(MenuCtrlIF.GetEnvOrder("k_fld_item_hukuroseiri_select").pos.y);
+			MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			break;
 		case "k_fld_itemcmd_use":
 			// back to the item list when the event the item drove is over
 			if (MorryMemo.Get() == null || !MorryMemo.Get().enableState || MorryMemo.Get().IsStatusExit()) {

@@ -292,4 +292,23 @@ public class MenuJobsTests
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 		EngineHost.Reset();
 	}
+
+	// job: sort the bag (tool screen's sort -> FieldTool.RunSortCmd activates the bag-sort control with the
+	// order -> the menu engine sorts and is back on the item list)
+	[Fact]
+	public void BagSort_TheSortControlSortsTheBagAndReturnsToTheItemList()
+	{
+		OpenFieldMenu();
+		CPartyItemData pd = dq_main.SaveData.UserData.PartyItemData;
+		pd.GetItemHukuro(7, 1);
+		pd.GetItemHukuro(2, 1);
+		pd.GetItemHukuro(4, 1);
+		CMenuPartsCtrlIF sub = dq_menu.GetMenuCtrlIF();
+		sub.GetEnvOrder("k_fld_item_hukuroseiri_select").pos.y = (short)HUKURO_SEIRI.HUKURO_SEIRI_CATEGORY;
+		sub.SetActiveKey("k_fld_item_hukuroseiri_select", false);
+		Frames(2);
+		Assert.Equal(new short[] { 4, 7, 2 }, new[] { pd.hukuro[0].item_no, pd.hukuro[1].item_no, pd.hukuro[2].item_no });
+		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+		EngineHost.Reset();
+	}
 }
