@@ -159,7 +159,9 @@ public static class dq_menu
 		case "k_fld_itemsel":
 			if (pad.Btn(50)) {
 				MenuCtrlIF.SetActiveKey("k_fld_main", true);
-			} else if (pad.Btn(49) && (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y == FieldMenuCommand.Sub.Use) {
+			} else if (pad.Btn(49) && (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y != FieldMenuCommand.Sub.Use) {
+				ItemCommand(ud, (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y);
+			} else if (pad.Btn(49)) {
 				int item_no = fldcmd_item.get_now_selected_itemsel_itemno();
 				if (369 <= item_no && item_no <= 371) {
 					// モリーのメモ: the memo screen, as an event the menu drives
@@ -205,6 +207,35 @@ public static class dq_menu
 				}
 				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
 			}
+			break;
+		}
+	}
+
+	// equip, remove or pass the item picked in the item list (member, page and cursor as the tool screen set them)
+	private static void ItemCommand(CUserData ud, FieldMenuCommand.Sub cmd)
+	{
+		CPartyItemData pd = ud.PartyItemData;
+		int unit = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_item_main").pos.y);
+		int no = normal_cmd.item_page_no * ToolItemListPage.FieldNumPerPage + MenuCtrlIF.GetEnvOrder("k_fld_itemsel").pos.x;
+		switch (cmd) {
+		case FieldMenuCommand.Sub.Equip:
+			pd.EquipItem(unit, no);
+			break;
+		case FieldMenuCommand.Sub.Remove:
+			pd.RemoveEquip(unit, no);
+			break;
+		case FieldMenuCommand.Sub.Transfer:
+			// to the other member's place: a give, or an exchange when that place holds an item
+			int dst = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_itemcmd_transfer").pos.y);
+			int dst_no = fldcmd_item._transfer_item_page * ToolItemListPage.FieldNumPerPage + MenuCtrlIF.GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x;
+			if (pd.CheckEquipListNo(unit, no) != 0 || pd.CheckEquipListNo(dst, dst_no) != 0) {
+				break;
+			}
+			short item_no = pd.item[unit][no].item_no;
+			pd.item[unit][no].item_no = pd.item[dst][dst_no].item_no;
+			pd.item[dst][dst_no].item_no = item_no;
+			pd.PackItem(unit);
+			pd.PackItem(dst);
 			break;
 		}
 	}

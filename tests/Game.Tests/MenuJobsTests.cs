@@ -167,6 +167,8 @@ public class MenuJobsTests
 	static void ToolKeysAndOk(string key, int x, int y)
 	{
 		MKEY_CTRL_ENV env = dq_menu.GetMenuCtrlIF().GetEnvOrder(key);
+		normal_cmd.item_page_no = 0;			// the first page of both lists
+		fldcmd_item._transfer_item_page = 0;
 		env.pos.x = (short)x;
 		env.pos.y = (short)y;
 		FieldMenuCommand.Get().SendBtnCmdOK2();
@@ -309,6 +311,62 @@ public class MenuJobsTests
 		Frames(2);
 		Assert.Equal(new short[] { 4, 7, 2 }, new[] { pd.hukuro[0].item_no, pd.hukuro[1].item_no, pd.hukuro[2].item_no });
 		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+		EngineHost.Reset();
+	}
+
+	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
+	static CPartyItemData ToolList(FieldMenuCommand.Sub cmd)
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_itemsel", true);
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)cmd;
+		return ud.PartyItemData;
+	}
+
+	// job: equip and unequip (tool screen's equip / remove -> FieldTool.RunEquipCmd, RunRemoveCmd -> the menu engine)
+	[Fact]
+	public void EquipFromTheToolList_EquipsThePickedItemAndRemoveTakesItOff()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Equip);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 4);	// a weapon
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.Equal(1, pd.CheckEquipListNo(0, 1));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Remove;
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
+		EngineHost.Reset();
+	}
+
+	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):
+	// to an empty place it is a give, to a taken one an exchange; an equipped item stays
+	[Fact]
+	public void PassFromTheToolList_GivesToAnEmptyPlaceExchangesWithATakenOne()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Transfer);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 2);
+		pd.GetItem(1, 7);
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd_transfer").pos.y = 1;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 5;
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(new[] { 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1) });
+		Assert.Equal(new[] { 7, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 0;
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(7, pd.GetItemListNo(0, 0));
+		Assert.Equal(new[] { 2, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
+
+		pd.EquipItem(0, 0);
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(7, pd.GetItemListNo(0, 0));
 		EngineHost.Reset();
 	}
 }
