@@ -8,8 +8,16 @@ namespace GameTests;
 
 using Assert = Xunit.Assert;
 
-public class MenuJobsTests
+public class MenuJobsTests : System.IDisposable
 {
+	// what a test leaves: the engine's objects, an open menu, the common table the main loop loaded
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		TouchGameUtility.fieldMenuOpened = false;
+		typeof(MessageManager).GetField("commonMsgTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
 	// a window as its prefab holds it: labels, buttons with colliders, tweens, positions, other objects and child parts
 	static T Win<T>(string name, int n = 12) where T : GUIDelayWindow
 	{
@@ -119,7 +127,6 @@ public class MenuJobsTests
 	{
 		FieldGUIManager fgm = BootFieldMenu();
 		dq_main.SaveData = new CDqSaveData();
-		TouchGameUtility.fieldMenuOpened = false;	// a menu left open by another test
 		// the menu button's press (ButtonPanelWindow.PressMenuDelegate)
 		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
 		Frames(13);
@@ -143,7 +150,6 @@ public class MenuJobsTests
 		Assert.False(TalkPartyMember.Get().enableState);
 		Frames(2);
 		Assert.True(TalkPartyMember.Get().enableState);
-		EngineHost.Reset();
 	}
 
 	// a pick waits while the menu engine is on another control, and goes on when it is back on the top
@@ -159,7 +165,6 @@ public class MenuJobsTests
 		Frames(3);
 		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 		Assert.True(TalkPartyMember.Get().enableState);
-		EngineHost.Reset();
 	}
 
 	// the keys the tool screen sets before its OK (FieldTool.SetPS2MainCharacterID, SetPS2SelectItemID,
@@ -211,7 +216,6 @@ public class MenuJobsTests
 		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
 		Assert.Equal(100, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
-		EngineHost.Reset();
 	}
 
 	// job: party order (strategy top's order button -> StrategyRearrangement: the members picked one by one
@@ -242,7 +246,6 @@ public class MenuJobsTests
 		Assert.Equal(new[] { 2, 0, 1, -1 }, ud.party_line);
 		Frames(10);
 		Assert.False(TouchGameUtility.fieldMenuOpened);
-		EngineHost.Reset();
 	}
 
 	// job: return to title (strategy top's button -> FieldReturnTitle: the title asked for, the menu closes,
@@ -260,7 +263,6 @@ public class MenuJobsTests
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
-		EngineHost.Reset();
 	}
 
 	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
@@ -292,7 +294,6 @@ public class MenuJobsTests
 		Assert.False(memo.memoWindow.IsCreateWindow);
 		Assert.True(memo.IsStatusExit());
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
-		EngineHost.Reset();
 	}
 
 	// job: sort the bag (tool screen's sort -> FieldTool.RunSortCmd activates the bag-sort control with the
@@ -311,7 +312,6 @@ public class MenuJobsTests
 		Frames(2);
 		Assert.Equal(new short[] { 4, 7, 2 }, new[] { pd.hukuro[0].item_no, pd.hukuro[1].item_no, pd.hukuro[2].item_no });
 		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
-		EngineHost.Reset();
 	}
 
 	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
@@ -341,7 +341,6 @@ public class MenuJobsTests
 		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Remove;
 		ToolKeysAndOk("k_fld_itemsel", 1, 0);
 		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
-		EngineHost.Reset();
 	}
 
 	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):
@@ -367,6 +366,5 @@ public class MenuJobsTests
 		pd.EquipItem(0, 0);
 		ToolKeysAndOk("k_fld_itemsel", 0, 0);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
-		EngineHost.Reset();
 	}
 }
