@@ -149,6 +149,7 @@ public static class dq_main
 			CCameraControl ev_cam = new CCameraControl();
 			scene.AssignCamera(CameraID.EVENT, ev_cam);
 			ev_cam.ControlOn();
+			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			App.unityMain.Init();
 			main.instance.TestSettings();
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
@@ -229,8 +230,8 @@ public static class dq_main
 		FieldGUIManager fgm = FieldGUIManager.Get();
 		if (casino_game) {
 			casino.CasinoGameLoop();
-		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL) {
-			fgm.OpenMenu();
+		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL && !BattleMode && ProhibitCmdOpen <= 0) {
+			dq_menu.OpenFieldMenu();
 		} else if (fgm && fgm.TryOpenMap && MainCtrlMode == CM.CM_NORMAL) {
 			guidmap.InitGuidMapEach(scene);
 			DQMAP mode = guidmap.GetDQMapMode;
@@ -242,6 +243,10 @@ public static class dq_main
 		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
+		if (0 < ProhibitCmdOpen) {
+			ProhibitCmdOpen--;
+		}
+		dq_menu.MenuStep();
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
 		scene.FadeDraw();

@@ -60,6 +60,7 @@ public static class dq_menu
 	private static object			FieldCommandText;	// id → string of the field command messages
 	private static CMenuPartsCtrlIF	MenuCtrlIF;
 	private static CMenuEventDriven	MenuDriver;
+	private static bool				FieldMenuOpen;		// the field menu was open at the last step
 
 	public static DQ_CMDARG GetCmdArgInfo()
 	{
@@ -120,6 +121,123 @@ public static class dq_menu
 	public static string GetFieldCommandString(int mes_id)
 	{
 		return menu_mes.GetMesStringData(FieldCommandText, mes_id);
+	}
+
+	//-------------------------------------------
+	// the field menu, opened from the field's menu button: the screens start, the top control takes the keys
+	public static void OpenFieldMenu()
+	{
+		FieldGUIManager.Get().OpenMenu();
+		MenuCtrlIF.SetActiveKey("k_fld_main", true);
+	}
+
+	// each main-loop frame: the OK (49) and cancel (50) that the screens press work on the active control
+	public static void MenuStep()
+	{
+		if (MenuCtrlIF == null) return;
+		CPadControl pad = mloop.GetMainPadCtrl();
+		CUserData ud = dq_main.SaveData.UserData;
+		// the field menu has closed: what its command asked for at the end
+		if (FieldMenuOpen && !TouchGameUtility.fieldMenuOpened && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE) {
+			DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_NONE;
+			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
+			dq_main.ExitDQMainLoop = true;
+		}
+		FieldMenuOpen = TouchGameUtility.fieldMenuOpened;
+		// the party order was changed: the menu closes
+		if (MenuDriver.IsCheckDriveEvent_3(menu_drive_id.eMENU_EV_ID.MENUEVID_MENU_CLOSE)) {
+			FieldGUIManager.GUIMenu.StartCloseMenu();
+		}
+		switch (MenuCtrlIF.GetActiveKeyName()) {
+		case "k_fld_main":
+			if (!pad.Btn(49)) {
+				MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_BEGIN);	// the top waits for a command
+			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.Tool) {
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			}
+			break;
+		case "k_fld_itemsel":
+			if (pad.Btn(50)) {
+				MenuCtrlIF.SetActiveKey("k_fld_main", true);
+			} else if (pad.Btn(49) && (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y != FieldMenuCommand.Sub.Use) {
+				ItemCommand(ud, (FieldMenuCommand.Sub)MenuCtrlIF.GetEnvOrder("k_fld_itemcmd").pos.y);
+			} else if (pad.Btn(49)) {
+				int item_no = fldcmd_item.get_now_selected_itemsel_itemno();
+				if (369 <= item_no && item_no <= 371) {
+					// モリーのメモ: the memo screen, as an event the menu drives
+					field_use_item.morimemo = item_no - 369;
+					if (FieldTool.Get() != null) {
+						FieldTool.Get().SetStartMenuEventDrivenBegin();
+					}
+					MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO);
+					MorryMemo.Get().enableState = true;
+					MorryMemo.Get().StartMenu();
+					MenuCtrlIF.SetActiveKey("k_fld_itemcmd_use", true);
+					break;
+				}
+				// an item for one member asks whom
+				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(item_no));
+				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
+			}
+			break;
+		case "k_fld_item_hukuroseiri_select":
+			// the bag sorted in the order the tool screen asked (HUKURO_SEIRI), then back to the item list
+			ud.SeiriHukuro(MenuCtrlIF.GetEnvOrder("k_fld_item_hukuroseiri_select").pos.y);
+			MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			break;
+		case "k_fld_itemcmd_use":
+			// back to the item list when the event the item drove is over
+			if (MorryMemo.Get() == null || !MorryMemo.Get().enableState || MorryMemo.Get().IsStatusExit()) {
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			}
+			break;
+		case "k_fld_itemcmd_target_sel":
+			if (pad.Btn(50)) {
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			} else if (pad.Btn(49)) {
+				int item_no = fldcmd_item.get_now_selected_itemsel_itemno();
+				int user = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_item_main").pos.y);
+				int target = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_itemcmd_target_sel").pos.y);
+				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(item_no));
+				if (act.effectType == ACTION_EFFECT_E.KAIFUKU) {
+					ud.AddHp(target, act.general_parameter[0]);
+				}
+				if (itemdata.IsItemSpend(item_no)) {
+					ud.PartyItemData.DeleteItem(user, item_no, 1);
+				}
+				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			}
+			break;
+		}
+	}
+
+	// equip, remove or pass the item picked in the item list (member, page and cursor as the tool screen set them)
+	private static void ItemCommand(CUserData ud, FieldMenuCommand.Sub cmd)
+	{
+		CPartyItemData pd = ud.PartyItemData;
+		int unit = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_item_main").pos.y);
+		int no = normal_cmd.item_page_no * ToolItemListPage.FieldNumPerPage + MenuCtrlIF.GetEnvOrder("k_fld_itemsel").pos.x;
+		switch (cmd) {
+		case FieldMenuCommand.Sub.Equip:
+			pd.EquipItem(unit, no);
+			break;
+		case FieldMenuCommand.Sub.Remove:
+			pd.RemoveEquip(unit, no);
+			break;
+		case FieldMenuCommand.Sub.Transfer:
+			// to the other member's place: a give, or an exchange when that place holds an item
+			int dst = ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_itemcmd_transfer").pos.y);
+			int dst_no = fldcmd_item._transfer_item_page * ToolItemListPage.FieldNumPerPage + MenuCtrlIF.GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x;
+			if (pd.CheckEquipListNo(unit, no) != 0 || pd.CheckEquipListNo(dst, dst_no) != 0) {
+				break;
+			}
+			short item_no = pd.item[unit][no].item_no;
+			pd.item[unit][no].item_no = pd.item[dst][dst_no].item_no;
+			pd.item[dst][dst_no].item_no = item_no;
+			pd.PackItem(unit);
+			pd.PackItem(dst);
+			break;
+		}
 	}
 
 	// the party can talk unless an event or battle runs
