@@ -141,6 +141,15 @@ public static class dq_main
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
 			App.unityMain.Init();
+			// the cameras as the title's init sets them
+			CCameraControl main_camera = new CCameraControl();
+			scene.AssignCamera(CameraID.MAIN, main_camera);
+			scene.SetActiveCamera(CameraID.MAIN);
+			scene.SetBeforeCamera(CameraID.MAIN);
+			main_camera.ControlOn();
+			CCameraControl event_camera = new CCameraControl();
+			scene.AssignCamera(CameraID.EVENT, event_camera);
+			event_camera.ControlOn();
 			main.instance.TestSettings();
 		}
 

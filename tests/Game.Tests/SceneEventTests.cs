@@ -12,7 +12,7 @@ using Assert = Xunit.Assert;
 public class SceneEventTests
 {
 	// a compiled script as RunScript reads it: header, programs, functions, code, strings
-	static byte[] Script(int[][] progs, string[] funcs, int[][] code, int magic = RS_PROG_HEADER.MAGIC, string[] strs = null)
+	internal static byte[] Script(int[][] progs, string[] funcs, int[][] code, int magic = RS_PROG_HEADER.MAGIC, string[] strs = null)
 	{
 		strs = strs ?? new string[0];
 		var ms = new MemoryStream();

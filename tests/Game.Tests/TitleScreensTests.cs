@@ -203,7 +203,7 @@ public class TitleScreensTests
 	}
 
 	// runs a test against a fresh save storage in a temporary folder
-	static void WithStorage(Action test)
+	internal static void WithStorage(Action test)
 	{
 		string oldPath = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
 		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "title-screens-" + Guid.NewGuid().ToString("N"));

@@ -1,0 +1,51 @@
+// Tests of the scene and event jobs run from the main loop: event script commands that reach the save.
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class SceneEventJobsTests
+{
+	// job: auto save (an event's _AUTO_SAVE n starts the save of the auto slot with n as the event to
+	// resume with; _AUTO_SAVE 0 waits for it to end): booted into the field, an event takes the party to the
+	// town e01 whose start event, run by the main loop, writes the auto slot that the title resumes from
+	[Fact]
+	public void AutoSaveCommand_WritesTheAutoSlotWithTheMapAndTheEventToResume()
+	{
+		TitleScreensTests.WithStorage(() => {
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) main.instance.dbgStartMap = "a_1";
+				return false;
+			}));
+			dq_main.SaveData.UserData.Money = 77;
+			// event 1 takes the party to e01 with event 2 as its start event; event 2 saves
+			var code = new[] {
+				new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.CALL, 1, 3 }, new[] { VMCODE_T.POP, 3, 0 },
+				new[] { VMCODE_T.END, 0, 0 },
+				new[] { VMCODE_T.PUSHI, 7, 0 }, new[] { VMCODE_T.CALL, 0, 1 }, new[] { VMCODE_T.POP, 1, 0 },
+				new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 0, 1 }, new[] { VMCODE_T.POP, 1, 0 },
+				new[] { VMCODE_T.END, 0, 0 },
+			};
+			byte[] stb = SceneEventTests.Script(new[] { new[] { 1, 0 }, new[] { 2, 6 } }, new[] { "_AUTO_SAVE", "_MAP_JUMP" }, code, strs: new[] { "e01" });
+			dq_main.EvBoot.SetBootTask(1, 1);
+			foreach (int ev in new[] { 1, 2 }) {
+				Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
+				ScriptFunc.SetEventScript(stb);		// the jump loads the town's own map script
+				var frame = dq_main.dqMainLoop();
+				for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+			}
+			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+
+			Assert.Equal("e01", dq_mapjump.GetNowMapName());
+			var saved = new CDqSaveData();
+			CDqSaveData backup = null;
+			Assert.True(saved.Load(eSaveCommonProcess.AutoSlot, ref backup));
+			Assert.Equal(77, saved.UserData.Money);
+			Assert.Equal("e01", saved.SuspendData.MapName);
+			Assert.Equal(7, saved.SuspendData.ResumeEventNo);
+			EngineHost.Reset();
+		});
+	}
+}
