@@ -155,6 +155,9 @@ public class CMessage : CppClass
 		if (m_ctrl != null) {
 			m_ctrl.Reset();
 		}
+		if (m_ctrl is TempMessageControl) {
+			((TempMessageControl)m_ctrl).Text = null;	// a new window: its pages start again
+		}
 		AddPage(text);
 	}
 
@@ -176,6 +179,14 @@ public class CMessage : CppClass
 		// a label's control takes no pages: its text is set whole
 		if (m_ctrl is UILabelMessageControl) {
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
+		}
+		// a temporary control shows nothing: it keeps the made pages for the caller to read (Text)
+		else if (m_ctrl is TempMessageControl) {
+			TempMessageControl temp = (TempMessageControl)m_ctrl;
+			string[] pages = temp.Text ?? new string[0];
+			System.Array.Resize(ref pages, pages.Length + 1);
+			pages[pages.Length - 1] = ReplaceTag(text);
+			temp.Text = pages;
 		}
 		else if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));

@@ -158,4 +158,60 @@ public class MessageTextJobsTests
 			FreeMessageWindow(mgr);
 		}
 	}
+
+	// job: text made through a TempMessageControl (the skill points screen reads each line's points as
+	// CMessage makes them from the common table): the skill list of the first member shows the points
+	// of each line, "max" for a finished line
+	[Fact]
+	public void SkillPointsScreen_ShowsTheLinesPointsMadeThroughATempMessageControl()
+	{
+		EngineHost.Reset();
+		dq_main.SaveData = new CDqSaveData();
+		dq_main.SaveData.UserData.party_line = new int[] { 0, 1, 2, 3 };
+		MessageTextTests.ClearCommonMsg();
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		try {
+			// the window as the scene holds it: the labels and the five list rows that PostCreate finds by name
+			GameObject prefab = new GameObject("Skill(Clone)");
+			PrefabTag tag = prefab.AddComponent<PrefabTag>();
+			tag.textList = new[] { Add<UILabel>(prefab, "name"), Add<UILabel>(prefab, "point") };
+			tag.tweenList = new UITweener[] { Tween(prefab) };
+			foreach (string name in new[] { "ItemWindow", "Panel_Description", "IncreaseAndDecrease", "Skill_End_Btn", "win_01" }) {
+				Add<Transform>(prefab, name);
+			}
+			for (int i = 1; i <= 5; i++) {
+				ListItemTag row = Add<ListItemTag>(prefab, "skill_list_0" + i);
+				row.spriteList = new[] { Add<UISprite>(row.gameObject, "icon") };
+				row.textList = new UILabel[4];
+				for (int j = 0; j < 4; j++) {
+					row.textList[j] = Add<UILabel>(row.gameObject, "text" + j);
+				}
+			}
+			var win = new GameObject("SkillWindow").AddComponent<StrategySkillDivideUpWindow>();
+			prefab.transform.parent = win.transform;
+			win.windowInstance = prefab;
+			win.windowPrefabTag = tag;
+			win.CreateStart();
+
+			var kinds = new SkillKindRecord[5];
+			for (int i = 0; i < 5; i++) {
+				kinds[i] = new SkillKindRecord { originalPoint = i * 4 };
+			}
+			kinds[2].isMax = true;
+			win.SetSkillRecords(new[] { new SkillRecord { afterSkillPoint = 9, records = kinds } });
+			win.TargetPlayerIndex = 0;
+			win.MoveWindow(true);
+
+			ListItemTag[] rows = prefab.GetComponentsInChildren<ListItemTag>(true);
+			Assert.Equal("4", rows[1].textList[3].text);
+			Assert.Equal("100 (max)", rows[2].textList[3].text);
+			Assert.Equal("9", tag.textList[1].text);
+		}
+		finally {
+			MessageTextTests.ClearCommonMsg();
+			ClearTalkTables();
+			EngineHost.Reset();
+		}
+	}
 }
