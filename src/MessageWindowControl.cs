@@ -19,6 +19,7 @@ public class MessageWindowControl : MonoBehaviour, IMessageControl
 	private MessageWindow.InputStyle _inputStyle = MessageWindow.InputStyle.None;
 	private CloseDelegate _closeDelegate;
 	private bool _opened;
+	private bool _inputTaken;
 	private bool _playSendPageSe = true;
 	private bool _playCloseSe = true;
 	private int _pageNum;
@@ -57,19 +58,26 @@ public class MessageWindowControl : MonoBehaviour, IMessageControl
 		bool drawn = WindowControl.IsDrawAllText();
 		WindowControl.SetSendingCursorDisp(drawn && WindowControl.GetBufferMessageNum() > 0);
 
-		if (!_enableInput || !WindowControl.IsInput) {
+		// the window holds a tap as input until its lock is let go: each tap is taken once
+		if (!WindowControl.IsInput) {
+			_inputTaken = false;
+		}
+		if (!_enableInput || !WindowControl.IsInput || _inputTaken) {
 			return;
 		}
+		_inputTaken = true;
 		_inputStyle = WindowControl.InputType;
 		if (!drawn) {
 			// タップで残りを一度に表示
 			if (WindowControl.CanPageSkip()) {
 				DrawCount = MessageWindow.DRAW_COUNT_MAX;
 			}
+			_inputStyle = MessageWindow.InputStyle.None;	// the tap is used up
 			return;
 		}
 		if (WindowControl.GetBufferMessageNum() > 0) {
 			GoNextPage();
+			_inputStyle = MessageWindow.InputStyle.None;
 			return;
 		}
 		switch (_inputStyle) {

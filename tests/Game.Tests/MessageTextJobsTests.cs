@@ -159,6 +159,53 @@ public class MessageTextJobsTests
 		}
 	}
 
+	// the box's branches: a click box of two pages sends the first page on a tap and answers Window on the
+	// tap after the last page (counting the taps); a yes/no box answers No from its right button
+	[Fact]
+	public void MessageBox_PagesOnEachTapAndAnswersNoFromTheRightButton()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			MessageWindow win = mgr.WindowControl;
+			UIButtonInvoke click = win.windowPrefabTag.setInvokeList[0];
+			string[] pages = { "The door is locked.", "It needs a key." };
+			Assert.False(MessageWindowUtility.MessageBox(pages, false));
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal("The door is locked.", win.GetLabelText());
+			Assert.True(MessageWindowUtility.HasNextMessage());
+
+			click.SendMessage("OnClick");
+			for (int i = 0; i < 3; i++) {
+				EngineHost.RunFrame(1f / 30f);
+				Assert.False(MessageWindowUtility.MessageBox(pages, false));
+			}
+			Assert.Equal("It needs a key.", win.GetLabelText());
+			Assert.True(MessageWindowManager.IsOpened());
+
+			click.SendMessage("OnClick");
+			bool answered = false;
+			for (int i = 0; i < 3 && !answered; i++) {
+				EngineHost.RunFrame(1f / 30f);
+				answered = MessageWindowUtility.MessageBox(pages, false);
+			}
+			Assert.True(answered);
+			Assert.True(MessageWindowUtility.IsMessageClick(1));
+			Assert.Equal(MessageWindowUtility.InputResult.Window, MessageWindowUtility.GetMessageBoxResult());
+			Assert.False(MessageWindowManager.IsOpened());
+
+			Assert.False(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
+			EngineHost.RunFrame(1f / 30f);
+			Tap(win.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject, 1);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
+			Assert.Equal(MessageWindowUtility.InputResult.No, MessageWindowUtility.GetMessageBoxResult());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
 	// job: text made through a TempMessageControl (the skill points screen reads each line's points as
 	// CMessage makes them from the common table): the skill list of the first member shows the points
 	// of each line, "max" for a finished line
