@@ -150,12 +150,14 @@ public static class dq_main
 			CCameraControl event_camera = new CCameraControl();
 			scene.AssignCamera(CameraID.EVENT, event_camera);
 			event_camera.ControlOn();
+			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
 			main.instance.TestSettings();
 		}
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
 		MainDrawInfo.MainOffBit = 0;
+		dq_mes.InitSystemMessInfo();
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -222,6 +224,7 @@ public static class dq_main
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
 		DqTrowObjMan.Step(scene);
+		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		scene.EffectStep();
 		scene.FadeDraw();
 		scene.FadeStep();

@@ -49,13 +49,15 @@ public class MessageTextJobsTests
 
 	// the message window of the system scene, its prefabs put where NGUIResource loads them from;
 	// the menu's message files loaded as the title does
-	internal static MessageWindowManager MakeMessageWindow()
+	internal static MessageWindowManager MakeMessageWindow(bool alone = true)
 	{
-		EngineHost.Reset();
-		MessageTextTests.ClearCommonMsg();
-		ClearTalkTables();
-		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
-		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		if (alone) {
+			EngineHost.Reset();
+			MessageTextTests.ClearCommonMsg();
+			ClearTalkTables();
+			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+			dq_menu.DQCommandLoad(null, 0, 0, 0);
+		}
 
 		// the window: frame, collider, message label, name tab, send cursor places, its click
 		GameObject win = new GameObject("MessageWindowPrefab");
@@ -98,7 +100,7 @@ public class MessageTextJobsTests
 		mgr._window.select2ButtonFilename = "Common/Select2Button";
 		mgr._window.select3ButtonFilename = "Common/Select3Button";
 		root.SetActive(true);
-		for (int i = 0; i < 3 && !MessageWindowManager.IsMessageWindowUsable(); i++) {
+		for (int i = 0; i < 3 && alone && !MessageWindowManager.IsMessageWindowUsable(); i++) {
 			EngineHost.RunFrame(1f / 30f);
 		}
 		// the utility keeps one CMessage on the manager's control for the whole run
@@ -200,6 +202,42 @@ public class MessageTextJobsTests
 			EngineHost.RunFrame(1f / 30f);
 			Assert.True(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
 			Assert.Equal(MessageWindowUtility.InputResult.No, MessageWindowUtility.GetMessageBoxResult());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
+	// queued "you got" message in the system message that the word-table load assigned to the scene)
+	[Fact]
+	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
+	{
+		MessageWindowManager mgr = null;
+		try {
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+					mgr = MakeMessageWindow(false);
+				}
+				return false;
+			}));
+			var node = new CList<CTreasure>();
+			CTreasure gold = node.pGetData();
+			gold.admin_id = "taru01";
+			gold.item_type[0] = 1;		// お金
+			gold.item_no[0] = 50;
+			gold.save_flag = 3;
+			ScriptFunc.GetTreasureManager().treasure_list = node;
+			dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+			var taru = new CTaru();
+			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
+			taru.Broken(null, 0);
+			for (int i = 0; i < 8; i++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
 		}
 		finally {
 			FreeMessageWindow(mgr);
