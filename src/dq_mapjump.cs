@@ -378,6 +378,7 @@ public static class dq_mapjump
 		}
 
 		LoadMapScript(map_name);
+		LoadBuildNPCMessage(scene, mloop.GetMainStack(), new string[] { map_name, map_name });
 		cNaviWin.fst_move = 0;
 
 		// インテリア初期化

@@ -48,4 +48,28 @@ public class SceneEventJobsTests
 			EngineHost.Reset();
 		});
 	}
+
+	// job: the villagers' talk tables (a map jump loads the town's tables from the vtalk packs, which the
+	// villagers' talk commands read): an event takes the party from the field into the town e01
+	[Fact]
+	public void MapJump_IntoAVillage_LoadsItsVillagerTalkTables()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Assert.Equal(-1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		Assert.Equal("e01", dq_mapjump.GetNowMapName());
+		Assert.Equal(0, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
+		Assert.Equal(1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 1, 0));	// in the evening
+		EngineHost.Reset();
+	}
 }
