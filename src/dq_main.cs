@@ -225,6 +225,7 @@ public static class dq_main
 		}
 		DqTrowObjMan.Step(scene);
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
+		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		scene.EffectStep();
 		scene.FadeDraw();
 		scene.FadeStep();

@@ -379,6 +379,7 @@ public static class dq_mapjump
 
 		LoadMapScript(map_name);
 		LoadBuildNPCMessage(scene, mloop.GetMainStack(), new string[] { map_name, map_name });
+		ScriptFunc.GetPartyTalkMesMan().MapInit();
 		cNaviWin.fst_move = 0;
 
 		// インテリア初期化

@@ -49,8 +49,9 @@ public class SceneEventJobsTests
 		});
 	}
 
-	// job: the villagers' talk tables (a map jump loads the town's tables from the vtalk packs, which the
-	// villagers' talk commands read): an event takes the party from the field into the town e01
+	// job: the talk tables on a map change (a map jump loads the town's villager tables from the vtalk packs,
+	// which the villagers' talk commands read, and ends the party talk's interrupt): an event takes the
+	// party from the field into the town e01; a walked interrupt ends after its distance
 	[Fact]
 	public void MapJump_IntoAVillage_LoadsItsVillagerTalkTables()
 	{
@@ -59,6 +60,8 @@ public class SceneEventJobsTests
 			return false;
 		}));
 		Assert.Equal(-1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
+		CPartyTalkMesManager ptt = ScriptFunc.GetPartyTalkMesMan();
+		ScriptFunc.PTT_INTERRUPT_CODE(7, (int)CPartyTalkMesManager.INTER_MODE.INTER_MODE_FLOOR, 0, 0, 0, 0);
 		var code = new[] {
 			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
 			new[] { VMCODE_T.END, 0, 0 },
@@ -70,6 +73,16 @@ public class SceneEventJobsTests
 		Assert.Equal("e01", dq_mapjump.GetNowMapName());
 		Assert.Equal(0, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
 		Assert.Equal(1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 1, 0));	// in the evening
+		Assert.Equal(-1, ptt.GetInterCode());
+
+		CCharacter2 hero = mloop.GetMainScene().GetControlChara();
+		ScriptFunc.PTT_INTERRUPT_CODE(8, (int)CPartyTalkMesManager.INTER_MODE.INTER_MODE_STEPS, hero.GetPosition().x, hero.GetPosition().y, hero.GetPosition().z, 5f);
+		hero.SetPosition(hero.GetPosition() + new Vector3(3f, 0f, 0f));
+		dq_main.dqMainLoop().MoveNext();
+		Assert.Equal(8, ptt.GetInterCode());
+		hero.SetPosition(hero.GetPosition() + new Vector3(0f, 0f, 3f));
+		dq_main.dqMainLoop().MoveNext();
+		Assert.Equal(-1, ptt.GetInterCode());
 		EngineHost.Reset();
 	}
 }
