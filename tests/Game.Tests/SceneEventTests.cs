@@ -469,6 +469,7 @@ public class SceneEventTests
 			mglib.mgInit(default(SCR));
 		}
 		mloop.GetMainScene().InitScene();
+		dq_mes.InitSystemMessInfo();						// as dqMainInit does
 		dq_mapjump.LoadScript("map/default.stb", false);
 		dq_main.SetMainCtrlMode(CM.CM_NORMAL);
 		dq_main.ExitDQMainLoop = false;
