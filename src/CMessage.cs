@@ -140,7 +140,10 @@ public class CMessage : CppClass
 			}
 			if (m_tagColor[i] != null) sb.Replace("<color" + i + ">", m_tagColor[i]);
 		}
-		return sb.ToString();
+		// the hero's name (<hero>) as the player named him
+		string dq_text;
+		dq_mes.ConvertStringDQ(sb.ToString(), out dq_text);
+		return dq_text.TrimEnd('\0');
 	}
 
 	// ---- making the window

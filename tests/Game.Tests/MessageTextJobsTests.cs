@@ -208,6 +208,25 @@ public class MessageTextJobsTests
 		}
 	}
 
+	// job: the hero's name put into text (CMessage makes every text through dq_mes.ConvertStringDQ): a box
+	// that names the hero shows the name the player gave him
+	[Fact]
+	public void MessageText_PutsTheHerosNameForItsTag()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			dq_main.SaveData = new CDqSaveData();
+			dq_main.SaveData.UserData.PlayerName = "Eight";
+			MessageWindowUtility.Open(new[] { "<hero> opened the chest.", "<Cap><hero>'s bag is full." });
+			Assert.Equal("Eight opened the chest.", mgr.WindowControl.GetLabelText());
+			mgr.Controller.GoNextPage();
+			Assert.Equal("Eight's bag is full.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
 	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
 	// queued "you got" message in the system message that the word-table load assigned to the scene)
 	[Fact]
