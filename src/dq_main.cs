@@ -151,6 +151,7 @@ public static class dq_main
 			ev_cam.ControlOn();
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			App.unityMain.Init();
+			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
 			main.instance.TestSettings();
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 		}
@@ -160,6 +161,7 @@ public static class dq_main
 		MainLoopMode	= LM.LM_WALK;
 		MainDrawInfo.MainOffBit = 0;
 		dq_ctrl.main_ctrl_info.Initialize();
+		dq_mes.InitSystemMessInfo();
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -248,6 +250,8 @@ public static class dq_main
 		}
 		dq_menu.MenuStep();
 		DqTrowObjMan.Step(scene);
+		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
+		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		scene.EffectStep();
 		scene.FadeDraw();
 		if (!casino_game) {
