@@ -163,7 +163,8 @@ public static class dq_sound
 
 	public static bool IsNowPlayingStreamingMe(int margin = 0)
 	{
-		return MeOpen && mloop.GetStrmManager().GetRestFrame(ME_STRM_ID) > margin;
+		CStrmManager sman = mloop.GetStrmManager();
+		return MeOpen && sman.GetStatus(ME_STRM_ID) != STRM_STAT.STOP && sman.GetRestFrame(ME_STRM_ID) > margin;
 	}
 
 	public static void CloseStreamingMe()

@@ -1,11 +1,16 @@
 // Sound streams (BGM, music effects, voices): handles with their file, status, volume and fades, stepped by StreamDecode every frame.
-// Nothing is output here; the state is what the game reads back.
+// Nothing is output here; the state is what the game reads back. A stream's data is its file under StreamingAssets (the
+// stream's name is its path there): ADPCM, 16 bytes for 28 samples of each channel at STRM_RATE, no header. Its size gives
+// the frames it lasts; a stream not looped stops when they have played. A missing file has no data and stops at once.
+// snd2/me/me_052 (the inn's fanfare) is a placeholder: 5488 zero bytes, silence of 3 frames in two channels.
+using System.IO;
 using UnityEngine;
 
 public static class snd_strm
 {
 	public const float	BASE_FPS	= 30f;		// フェード時間の基準フレームレート
 	const int			STRM_MAX	= 8;
+	const int			STRM_RATE	= 48000;	// 再生周波数
 
 	// ストリームバッファの情報
 	public class BUFF_INFO
@@ -29,6 +34,9 @@ public static class snd_strm
 	static STRM_STAT[]	status			= new STRM_STAT[STRM_MAX];
 	static string[]		open_file		= new string[STRM_MAX];
 	static bool[]		loop			= new bool[STRM_MAX];
+	static int[]		channels		= new int[STRM_MAX];
+	static int[]		data_frame		= new int[STRM_MAX];	// データの長さ（フレーム）
+	static int[]		play_frame		= new int[STRM_MAX];	// 再生したフレーム
 	static float[]		vol				= new float[STRM_MAX];
 	static float[]		def_vol			= new float[STRM_MAX];
 	static float[]		fade_vol		= new float[STRM_MAX];
@@ -90,6 +98,7 @@ public static class snd_strm
 			SndStreamFlag[i]	= 1;
 			status[i]			= STRM_STAT.IDLE;
 			open_file[i]		= null;
+			channels[i]			= channel;
 			vol[i]				= 1f;
 			def_vol[i]			= 1f;
 			fade_vol[i]			= 1f;
@@ -123,6 +132,9 @@ public static class snd_strm
 		}
 		open_file[hdl]	= name;
 		loop[hdl]		= false;
+		string path		= Path.Combine(Application.streamingAssetsPath, name);
+		long size		= File.Exists(path) ? new FileInfo(path).Length : 0;
+		data_frame[hdl]	= (int)System.Math.Ceiling(size * BASE_FPS / ADPCM_BUFF_SIZE(channels[hdl], 1, STRM_RATE));
 		status[hdl]		= STRM_STAT.STOP;
 		return 0;
 	}
@@ -148,7 +160,8 @@ public static class snd_strm
 	public static void PlayStream(int hdl)
 	{
 		if (IsHandle(hdl) && open_file[hdl] != null && play_enable) {
-			status[hdl] = STRM_STAT.PLAY;
+			status[hdl]		= STRM_STAT.PLAY;
+			play_frame[hdl]	= 0;
 		}
 	}
 
@@ -291,10 +304,13 @@ public static class snd_strm
 		return true;
 	}
 
-	// 毎フレームのストリーム処理（フェードを進める）
+	// 毎フレームのストリーム処理（再生フレームを数え、データの終わりで止める。フェードを進める）
 	public static void StreamDecode(object arg)
 	{
 		for (int i = 0; i < STRM_MAX; i++) {
+			if (SndStreamFlag[i] != 0 && status[i] == STRM_STAT.PLAY && !loop[i] && ++play_frame[i] >= data_frame[i]) {
+				status[i] = STRM_STAT.STOP;
+			}
 			if (SndStreamFlag[i] == 0 || fade_step[i] == 0f) {
 				continue;
 			}

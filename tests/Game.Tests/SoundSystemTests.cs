@@ -226,6 +226,29 @@ public class SoundSystemTests : IDisposable
 		Assert.False(GUISound.MonitorMe());		// nothing playing: nothing to watch
 	}
 
+	// job: a fanfare with no time limit (the inn's: its data lasts three frames) ends when its data has played, counted by
+	// the stream decode of each frame, and MonitorMe closes it; one with no data ends at once
+	[Fact]
+	public void Fanfare_WithoutALimitEndsWhenItsDataHasPlayed()
+	{
+		CStrmManager sman = mloop.GetStrmManager();
+		GUISound.PlayMe(52);
+		for (int f = 0; f < 2; f++) {
+			snd_strm.StreamDecode(null);
+			Assert.True(GUISound.MonitorMe());
+		}
+		snd_strm.StreamDecode(null);
+		Assert.Equal(STRM_STAT.STOP, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_1));
+		Assert.False(GUISound.MonitorMe());
+		Assert.False(GUISound.IsPlayMe());
+		Assert.False(dq_sound.IsOpenStreamingMe());
+
+		GUISound.PlayMe(7);
+		Assert.True(GUISound.MonitorMe());
+		snd_strm.StreamDecode(null);
+		Assert.False(GUISound.MonitorMe());
+	}
+
 	[Fact]
 	public void Fanfare_WaitedStartsAfterItsDelayAtTheBgmOptionVolume()
 	{
@@ -263,7 +286,7 @@ public class SoundSystemTests : IDisposable
 		scene.CreateStreamBGM();
 		Assert.Equal(0, sman.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_0, scene.GetSceneStreamInfo(0)));
 		sman.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_0, 0.5f);
-		Assert.True(scene.OpenStreamBGM(12, false));
+		Assert.True(scene.OpenStreamBGM(12, true));		// looped, as PlayBGM opens it: it plays on with no data
 		scene.PlayBGM(0, 127);
 		Assert.Equal(STRM_STAT.PLAY, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_0));
 		Assert.Equal(CStrmObj.eSTRM_FILE_STATE._STRM_FILE_SAME, scene.GetActiveBGMStream().CompareFile("snd2/bgm/bgm_012"));
