@@ -83,7 +83,14 @@ public class CMessage : CppClass
 	public void AbsFukidashiPosSet(int pos)	{ m_fukidashi = pos; }
 	public void SetCursorGyou(int gyou)	{ m_cursorGyou = gyou; NowCursorGyou = gyou; }
 	public void SetDrawSpeed(float speed)	{ m_drawSpeed = speed; }
-	public void SetDQWinCP(float x, float y)	{ m_winCP = new Vector2(x, y); }
+	// the window's place as screen ratios: the window is put there
+	public void SetDQWinCP(float x, float y)
+	{
+		m_winCP = new Vector2(x, y);
+		if (m_ctrl != null) {
+			m_ctrl.SetPos(MessageWindow.CalcPos(new Vector3(x, y, 0f)));
+		}
+	}
 	public void SetIconFontDisp(bool disp, bool freePos)	{ m_iconFont = disp; IsIconFreePosMode = freePos; }
 	public void ClearIconFont()			{ m_iconFont = false; }
 
@@ -133,7 +140,10 @@ public class CMessage : CppClass
 			}
 			if (m_tagColor[i] != null) sb.Replace("<color" + i + ">", m_tagColor[i]);
 		}
-		return sb.ToString();
+		// the hero's name (<hero>) as the player named him
+		string dq_text;
+		dq_mes.ConvertStringDQ(sb.ToString(), out dq_text);
+		return dq_text.TrimEnd('\0');
 	}
 
 	// ---- making the window
@@ -147,6 +157,9 @@ public class CMessage : CppClass
 	{
 		if (m_ctrl != null) {
 			m_ctrl.Reset();
+		}
+		if (m_ctrl is TempMessageControl) {
+			((TempMessageControl)m_ctrl).Text = null;	// a new window: its pages start again
 		}
 		AddPage(text);
 	}
@@ -169,6 +182,14 @@ public class CMessage : CppClass
 		// a label's control takes no pages: its text is set whole
 		if (m_ctrl is UILabelMessageControl) {
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
+		}
+		// a temporary control shows nothing: it keeps the made pages for the caller to read (Text)
+		else if (m_ctrl is TempMessageControl) {
+			TempMessageControl temp = (TempMessageControl)m_ctrl;
+			string[] pages = temp.Text ?? new string[0];
+			System.Array.Resize(ref pages, pages.Length + 1);
+			pages[pages.Length - 1] = ReplaceTag(text);
+			temp.Text = pages;
 		}
 		else if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));

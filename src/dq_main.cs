@@ -141,8 +141,20 @@ public static class dq_main
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
+			// the cameras as the title's init assigns them
+			CCameraControl cam = new CCameraControl();
+			scene.AssignCamera(CameraID.MAIN, cam);
+			scene.SetActiveCamera(CameraID.MAIN);
+			scene.SetBeforeCamera(CameraID.MAIN);
+			cam.ControlOn();
+			CCameraControl ev_cam = new CCameraControl();
+			scene.AssignCamera(CameraID.EVENT, ev_cam);
+			ev_cam.ControlOn();
+			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			App.unityMain.Init();
+			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
 			main.instance.TestSettings();
+			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 			// the UI's common resources (and the captured background the town's windows show), as the title loads them
 			IEnumerator ui = App.LoadResidentUI();
 			while (ui.MoveNext()) {
@@ -152,7 +164,10 @@ public static class dq_main
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
+		MainLoopMode	= LM.LM_WALK;
 		MainDrawInfo.MainOffBit = 0;
+		dq_ctrl.main_ctrl_info.Initialize();
+		dq_mes.InitSystemMessInfo();
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -215,13 +230,39 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
-		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
+		// a casino game (casino.InitCasinoGame) is played in its GUI scene in place of the walk; its loop
+		// fades out and ends it once the game asks to close, and steps the fade itself
+		bool casino_game = casino.IsRunCasinoGame();
+		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
+		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		if (casino_game) {
+			casino.CasinoGameLoop();
+		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL && !BattleMode && ProhibitCmdOpen <= 0) {
+			dq_menu.OpenFieldMenu();
+		} else if (fgm && fgm.TryOpenMap && MainCtrlMode == CM.CM_NORMAL) {
+			guidmap.InitGuidMapEach(scene);
+			DQMAP mode = guidmap.GetDQMapMode;
+			bool local = mode == DQMAP.DQMAP_TOWN || mode == DQMAP.DQMAP_DUNGEON || mode == DQMAP.DQMAP_DUNGEON_NOMAP;
+			fgm.OpenMap(local ? GUIMapMode.TownAndDungeon : GUIMapMode.World, GUIMapEntrance.Field);
+			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
+		}
+		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
+		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
 		}
+		if (0 < ProhibitCmdOpen) {
+			ProhibitCmdOpen--;
+		}
+		dq_menu.MenuStep();
 		DqTrowObjMan.Step(scene);
+		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
+		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		scene.EffectStep();
 		scene.FadeDraw();
-		scene.FadeStep();
+		if (!casino_game) {
+			scene.FadeStep();
+		}
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
@@ -329,9 +370,15 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
+	// the base data: the navi map tables and the maps' world positions
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
+		guidmap.LoadNaviMapInfoFile((FileBytePtr)read_buff, stack);
+		FileBytePtr buff = (FileBytePtr)read_buff;
+		if (@file.LoadFile2("bin/world_pos.bin", ref buff)) {
+			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
+		}
 	}
 
 	// villagers are read at once: nothing is left to wait for

@@ -47,7 +47,11 @@ public class AlchemyTests
 			FieldAlchemyPot pot = new GameObject("pot").AddComponent<FieldAlchemyPot>();
 			GameObject assets = new GameObject("assets");
 			assets.SetActive(false);
-			TownJobsTests.Prefab(assets, "Renkin/AlchemyPot").AddComponent<AlchemyPot>();
+			GameObject screen = new GameObject("AlchemyPot");		// the pot screen's prefab, as the UI loader finds it
+			screen.transform.parent = assets.transform;
+			screen.AddComponent<AlchemyPot>();
+			EngineHost.AddResource("NGUI/Renkin/AlchemyPot", screen);
+			NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Renkin/AlchemyPot");
 			GameObject subObj = new GameObject("submenus");
 			subObj.SetActive(false);
 			SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
@@ -76,6 +80,7 @@ public class AlchemyTests
 			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.Close, ctrl.UpdateCommand());
 		} finally {
 			DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = false;
+			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
 			TownJobsTests.Done();
 		}
 	}

@@ -1,7 +1,6 @@
 // Tests of the town's jobs that start with a message box: resting at the inn (iInnUI -> CtrlRest), banking (iBankUI ->
 // CtrlColculator), selling (CtrlTopMenu -> CtrlSell), the church's fees, saving and return to the title (ChurchUI,
 // ChurchCtrlTreat, ChurchCtrlPray). The message window and the screens' windows are built as their prefabs hold them.
-using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -21,106 +20,33 @@ public class TownJobsTests
 		return go.AddComponent<T>();
 	}
 
-	// a prefab asset under an inactive holder (it runs no Awake), loaded by the UI loader as a Resources load
-	internal static GameObject Prefab(GameObject assets, string path)
-	{
-		GameObject go = new GameObject(path);
-		go.transform.parent = assets.transform;
-		string real = NGUIResource.ReplacePath(path);
-		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, real);
-		object mgr = typeof(NGUIResource).GetField("resourceManager", Any).GetValue(NGUIResource.Instance);
-		IDictionary dic = (IDictionary)mgr.GetType().GetField("resourceDic", Any).GetValue(mgr);
-		object res = dic[real];
-		res.GetType().GetField("body").SetValue(res, go);
-		return go;
-	}
-
-	static PrefabTag Buttons(GameObject prefab, int n)
-	{
-		PrefabTag tag = prefab.AddComponent<PrefabTag>();
-		tag.textList = new UILabel[n];
-		tag.setInvokeList = new UIButtonInvoke[n];
-		for (int i = 0; i < n; i++) {
-			tag.textList[i] = Child<UILabel>(prefab, "label" + i);
-			tag.setInvokeList[i] = Child<UIButtonInvoke>(prefab, "btn" + i);
-			tag.setInvokeList[i].gameObject.AddComponent<BoxCollider>();
-		}
-		return tag;
-	}
-
-	// the message window as the system scene holds it (MessageWindowManager, the window with its control) and its prefabs:
-	// the frame, label, collider and tap of the window, the pop-up sub window, the choice buttons and the page cursor
+	// the message window as the system scene holds it (MessageWindowManager, the window with its control, its prefabs),
+	// made as the message tests make it, over the field already booted
 	internal static MessageWindow MessageWindows()
 	{
 		typeof(MsgUtil.MessageBox).GetField("_isOpen", Any).SetValue(null, false);
 		FileBytePtr common = (FileBytePtr)BytePtr.Null;		// the common messages (the choice buttons' yes/no), as the menu's loader reads them
 		Assert.True(lang_func.LoadFile2_Lang("menu/common_message.bin", ref common));
 		MessageManager.SetCommonMsgBuff(common.bytes);
-		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
-		IEnumerator boot = NGUIResidentResource.Load();
-		while (boot.MoveNext()) { }
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject sub = Prefab(assets, "Common/MessageWindow2");
-		PrefabTag subTag = sub.AddComponent<PrefabTag>();
-		subTag.tweenList = new UITweener[] { sub.AddComponent<TweenPosition>() };
-		subTag.otherGameObjectList = new[] { Child<UISprite>(sub, "frame").gameObject };
-		subTag.positionList = new[] { new GameObject("pos").transform };
-		subTag.positionList[0].parent = sub.transform;
-		Buttons(Prefab(assets, "Common/Select2"), 2);
-		Buttons(Prefab(assets, "Common/Select3"), 3);
-		Prefab(assets, "Common/SendingCursor");
-
-		GameObject prefab = new GameObject("MessageWindowPrefab");
-		prefab.transform.parent = assets.transform;
-		PrefabTag tag = prefab.AddComponent<PrefabTag>();
-		UISprite frame = Child<UISprite>(prefab, "frame");
-		frame.transform.localScale = new Vector3(MessageWindow.WIDTH, MessageWindow.HEIGHT, 1f);
-		BoxCollider col = Child<BoxCollider>(prefab, "collider");
-		tag.otherGameObjectList = new[] { frame.gameObject, col.gameObject };
-		tag.textList = new[] { Child<UILabel>(prefab, "message") };
-		tag.setInvokeList = new[] { col.gameObject.AddComponent<UIButtonInvoke>() };
-		tag.positionList = new Transform[3];
-		for (int i = 0; i < 3; i++) {
-			tag.positionList[i] = new GameObject("pos" + i).transform;
-			tag.positionList[i].parent = prefab.transform;
-		}
-		tag.tweenList = new UITweener[] { prefab.AddComponent<TweenPosition>() };
-		PrefabChildTag nameTab = Child<PrefabChildTag>(prefab, "tab");
-		nameTab.textList = new[] { Child<UILabel>(nameTab.gameObject, "name") };
-		nameTab.otherGameObjectList = new[] { new GameObject("tabframe") };
-		tag.prefabChildList = new[] { nameTab };
-
-		GameObject sys = new GameObject("MessageWindowManager");
-		sys.SetActive(false);
-		MessageWindowManager mwm = sys.AddComponent<MessageWindowManager>();
-		MessageWindow win = Child<MessageWindow>(sys, "MessageWindow");
-		win.windowPrefab = prefab;
-		win.select2ButtonFilename = "Common/Select2";
-		win.select3ButtonFilename = "Common/Select3";
-		mwm._window = win;
-		mwm._controller = win.gameObject.AddComponent<MessageWindowControl>();
-		sys.SetActive(true);
+		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow(false);
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		EngineHost.RunFrame(1f / 30f);		// Start: the window is made once its prefabs are loaded
-		MessageWindowUtility.GetCMessage().SetControl(mwm.Controller);
 		Assert.True(MessageWindowManager.IsMessageWindowUsable());
-		return win;
+		return mgr.WindowControl;
 	}
 
-	// a tap on the open message window, or on choice 0 (yes) / 1 (no) of its buttons
+	// a tap on the open message window, or on choice 0 (yes) / 1 (no) of its buttons, once the window has let the last go
 	internal static void TapMessage(MessageWindow win, int button = -1)
 	{
+		if (win.IsInput) {
+			return;		// the last tap is still held
+		}
 		if (button < 0) {
 			win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
 			return;
 		}
-		string name = win.WindowStyle == MessageWindow.Style.MessageWithSelect3 ? "Common/Select3" : "Common/Select2";
-		foreach (PrefabTag t in win.GetComponentsInChildren<PrefabTag>(true)) {
-			if (t.name.StartsWith(name) && t.setInvokeList != null) {
-				t.setInvokeList[button].SendMessage("OnClick");
-			}
-		}
+		int set = win.WindowStyle == MessageWindow.Style.MessageWithSelect3 ? 1 : 0;		// the choice buttons under the pop-up
+		win.popUpWindowPrefabTag.positionList[0].GetChild(set).GetComponent<PrefabTag>().setInvokeList[button].SendMessage("OnClick");
 	}
 
 	// the field at a_1 as the main loop runs it, with the field GUI's manager and the character tab of the menus
@@ -183,7 +109,6 @@ public class TownJobsTests
 	{
 		BootTown();
 		msgWin = MessageWindows();
-		TalkTables(10020, "Rest for <num0>G?");
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = money;
 		ud.JoinPartyChara(0);
@@ -344,7 +269,7 @@ public class TownJobsTests
 					ui.prayWindow.PressSlot0Btn();
 					picked = true;
 				}
-				if (MessageWindowManager.IsOpened()) {
+				if (MessageWindowManager.IsOpened() && !msg.IsInput) {
 					if (msg.WindowStyle == MessageWindow.Style.MessageWithSelect2) {
 						TapMessage(msg, choices++ < 2 ? 0 : 1);	// pray: yes, write: yes, go on: no
 					} else {
@@ -624,7 +549,6 @@ public class TownJobsTests
 	{
 		BootTown();
 		MessageWindow msg = MessageWindows();
-		TalkTables(11020, "You have <num0>G here.");
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = 500;
 		ud.BankMoney = 30;
@@ -661,15 +585,6 @@ public class TownJobsTests
 		Assert.Equal(380, ud.Money);
 		Assert.Equal(150, ud.BankMoney);
 		Done();
-	}
-
-	// the church's and the shops' talk tables as the menu's loader leaves them, handed to the talk manager
-	internal static void TalkTables(int num, string text)
-	{
-		dq_menu.cmd_shoptalk_message_data.buff = new BytePtr(MenuTests.CommonMsgTable(num, text));
-		dq_menu.mc_talk_message_data.buff = new BytePtr(MenuTests.CommonMsgTable(num, text));
-		typeof(TalkMsgManager).GetField("_setMsgBuff", Any).SetValue(null, false);
-		TalkMsgManager.SetMsgBuff();
 	}
 
 	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects

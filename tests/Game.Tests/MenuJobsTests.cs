@@ -1,0 +1,370 @@
+// Tests of the field menu's jobs run from the field: the menu opened by the menu button through the
+// main loop, a top command picked, and what the menu engine does with the keys the screens press.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class MenuJobsTests : System.IDisposable
+{
+	// what a test leaves: the engine's objects, an open menu, the common table the main loop loaded
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		TouchGameUtility.fieldMenuOpened = false;
+		typeof(MessageManager).GetField("commonMsgTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
+	// a window as its prefab holds it: labels, buttons with colliders, tweens, positions, other objects and child parts
+	static T Win<T>(string name, int n = 12) where T : GUIDelayWindow
+	{
+		var prefab = new GameObject(name + "_prefab");
+		var tag = prefab.AddComponent<PrefabTag>();
+		Fill(tag, prefab, n);
+		tag.prefabChildList = new PrefabChildTag[n];
+		for (int i = 0; i < n; i++) {
+			var c = Child(prefab, "child" + i).AddComponent<PrefabChildTag>();
+			Fill(c, c.gameObject, 4);
+			tag.prefabChildList[i] = c;
+		}
+		var panel = new GameObject(name + "_panel").AddComponent<UIPanel>();
+		var win = new GameObject(name).AddComponent<T>();
+		win.transform.parent = panel.transform;
+		win.windowPrefab = prefab;
+		return win;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static void Fill(dynamic tag, GameObject go, int n)
+	{
+		var texts = new UILabel[n];
+		var invokes = new UIButtonInvoke[n];
+		var tweens = new UITweener[n];
+		var pos = new Transform[n];
+		var others = new GameObject[n];
+		var sprites = new UISprite[n];
+		for (int i = 0; i < n; i++) {
+			texts[i] = Child(go, "label" + i).AddComponent<UILabel>();
+			var b = Child(go, "btn" + i);
+			b.AddComponent<BoxCollider>();
+			invokes[i] = b.AddComponent<UIButtonInvoke>();
+			tweens[i] = go.AddComponent<UiCommonTests.MoveTween>();
+			tweens[i].enabled = false;
+			tweens[i].duration = 0.05f;
+			pos[i] = Child(go, "pos" + i).transform;
+			others[i] = Child(go, "other" + i);
+			sprites[i] = Child(go, "sprite" + i).AddComponent<UISprite>();
+		}
+		tag.textList = texts;
+		tag.setInvokeList = invokes;
+		tag.tweenList = tweens;
+		tag.positionList = pos;
+		tag.otherGameObjectList = others;
+		if (tag is PrefabChildTag) tag.spriteList = sprites;
+	}
+
+	static T Flow<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	// the field at a_1 with the field menu's scene objects: the menu, its top, the character tab, title bar and the rest
+	static FieldGUIManager BootFieldMenu()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
+		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
+		bg.AddComponent<UICamera>();
+		App.captureNGUI = CapturedBgNGUI.CreateInstance(app.gameObject, "CapturedBg");
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;
+		fgm._guiMenu = Flow<FieldGUIMenu>("FieldGUIMenu");
+		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
+		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
+		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
+		tab.characterTabStatus.tabWindow = tab.characterTab;
+		foreach (PrefabChildTag c in tab.characterTab.windowPrefab.GetComponent<PrefabTag>().prefabChildList) c.gameObject.AddComponent<UIRadioButton>();	// the member tabs
+		tab.backCloseBtn = Win<FieldBackCloseButtonWindow>("backclose");
+		tab.closeBtn = Win<FieldCloseButtonWindow>("close");
+		tab.closeBtn.windowPrefab.AddComponent<UIButtonInvoke>();
+		tab.closeBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
+		tab.backCloseBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressBack", 0f), new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
+		tab.partyBag = Win<FieldPartyBagWindow>("bag");
+		Flow<CommonTitleBar>("CommonTitleBar").titleBar = Win<CommonTitleScreen>("title");
+		var other = Flow<CommonOther>("CommonOther");
+		other.currentTimeWindow = Win<CommonCurrentTime>("time");
+		other.batteryWindow = Win<CommonBattery>("battery");
+		other.moneyWindow = Win<iMoneyWindow>("money");
+		Flow<FieldTopMenu>("FieldTopMenu").windowControl = Win<FieldTopMenuWindow>("top");
+		Flow<TalkPartyMember>("TalkPartyMember").enableState = false;	// a screen waits off until picked
+		EngineHost.RunFrame(1f / 30f);
+		return fgm;
+	}
+
+	static void Frames(int n)
+	{
+		var log = new System.IO.StringWriter();
+		var old = System.Console.Out;
+		System.Console.SetOut(log);
+		try { for (int i = 0; i < n; i++) EngineHost.RunFrame(1f / 30f); } finally { System.Console.SetOut(old); }
+		Assert.True(!log.ToString().Contains("Exception"), log.ToString());
+	}
+
+	static FieldGUIManager OpenFieldMenu()
+	{
+		FieldGUIManager fgm = BootFieldMenu();
+		dq_main.SaveData = new CDqSaveData();
+		// the menu button's press (ButtonPanelWindow.PressMenuDelegate)
+		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
+		Frames(13);
+		return fgm;
+	}
+
+	// job: open the field menu and pick a top command (menu button -> main loop -> FieldGUIManager.OpenMenu
+	// -> FieldGUIMenu.Open -> FieldTopMenu; a press waits for the menu engine's top key, then branches)
+	[Fact]
+	public void FieldMenu_TheMenuButtonOpensItAndAPickedCommandStartsItsScreen()
+	{
+		FieldGUIManager fgm = OpenFieldMenu();
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.False(fgm.TryOpenMenu);
+		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		FieldTopMenu top = FieldTopMenu.Get();
+		Assert.True(top.IsReady);
+
+		top.SendMessage("PressPartyTalk");
+		Assert.Equal(FieldMenuCommand.Main.TalkParty, FieldGUIManager.GUIMenu.GetMenuCommand());
+		Assert.False(TalkPartyMember.Get().enableState);
+		Frames(2);
+		Assert.True(TalkPartyMember.Get().enableState);
+	}
+
+	// a pick waits while the menu engine is on another control, and goes on when it is back on the top
+	[Fact]
+	public void FieldMenu_APickWaitsUntilTheEngineIsBackOnTheTopControl()
+	{
+		OpenFieldMenu();
+		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_itemsel", true);
+		FieldTopMenu.Get().SendMessage("PressPartyTalk");
+		Frames(3);
+		Assert.False(TalkPartyMember.Get().enableState);
+		mloop.GetMainPadCtrl().SetBtnRequest(50, true);	// cancel: back to the top
+		Frames(3);
+		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		Assert.True(TalkPartyMember.Get().enableState);
+	}
+
+	// the keys the tool screen sets before its OK (FieldTool.SetPS2MainCharacterID, SetPS2SelectItemID,
+	// SetPS2ActionCommand, SetPS2UseTargetCharacterID), then FieldMenuCommand's OK
+	static void ToolKeysAndOk(string key, int x, int y)
+	{
+		MKEY_CTRL_ENV env = dq_menu.GetMenuCtrlIF().GetEnvOrder(key);
+		normal_cmd.item_page_no = 0;			// the first page of both lists
+		fldcmd_item._transfer_item_page = 0;
+		env.pos.x = (short)x;
+		env.pos.y = (short)y;
+		FieldMenuCommand.Get().SendBtnCmdOK2();
+		Frames(2);
+	}
+
+	// job: use an item on a party member (tool screen's use -> FieldMenuCommand OK -> the menu engine:
+	// the item's action asks whom, then heals the one picked; the item is used up)
+	[Fact]
+	public void ItemUse_AHerbAsksWhomThenHealsThatMemberAndIsUsedUp()
+	{
+		OpenFieldMenu();
+		// the action table, as dqCScene.LoadDQNPC loads the battle data on a map with battles (nothing calls it yet)
+		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		ud.GetUnitParamCharaID(1).SetHpMax(100);
+		ud.AddHp(1, 50);
+		ud.PartyItemData.GetItem(0, 1);		// a herb (item 1: action YAKUSOU, heals 30)
+		ud.PartyItemData.GetItem(0, 1);
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
+		FieldMenuCommand.Get().SendBtnCmdOK2();	// FieldTopMenu.BranchFlow's OK for the tool screen
+		Frames(2);
+		Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemcmd_target_sel"));
+		Assert.Equal(50, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+
+		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		Assert.Equal(80, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(1, ud.PartyItemData.CountNumChara(0));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+
+		// the heal stops at the most HP
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		Assert.Equal(100, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
+	}
+
+	// job: party order (strategy top's order button -> StrategyRearrangement: the members picked one by one
+	// into the new line; the last pick sets the line and the menu engine closes the menu)
+	[Fact]
+	public void PartyOrder_PickedOneByOneBecomesTheLineAndTheMenuCloses()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 3; i++) ud.JoinPartyChara(i);
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		var order = Flow<StrategyRearrangement>("StrategyRearrangement");
+		order.windowControl = Win<StrategyRearrangementWindow>("order");
+		order.enableState = false;
+		StrategyTop.Get().windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
+		StrategyTop.Get().SendMessage("PressRearrangement");
+		Frames(3);
+		Assert.True(order.windowControl.IsCreateWindow);
+
+		foreach (int pick in new[] { 2, 0 }) {
+			order.windowControl.windowPrefabTag.setInvokeList[pick].SendMessage("OnClick");
+			Frames(2);
+		}
+		Assert.Equal(new[] { 0, 1, 2, -1 }, ud.party_line);	// not yet: one left
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		order.windowControl.windowPrefabTag.setInvokeList[1].SendMessage("OnClick");
+		Frames(2);
+		Assert.Equal(new[] { 2, 0, 1, -1 }, ud.party_line);
+		Frames(10);
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
+	// job: return to title (strategy top's button -> FieldReturnTitle: the title asked for, the menu closes,
+	// then the menu engine ends the main loop into the title loop)
+	[Fact]
+	public void ReturnToTitle_TheMenuClosesThenTheMainLoopGoesToTheTitle()
+	{
+		OpenFieldMenu();
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		Flow<FieldReturnTitle>("FieldReturnTitle").enableState = false;
+		StrategyTop.Get().windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
+		StrategyTop.Get().SendMessage("PressReturnToTitle");
+		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
+		Frames(12);
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
+	}
+
+	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
+	// MorryMemo shows that memo; the back button takes it down and the engine is back on the item list)
+	[Fact]
+	public void Memo_UsingAMemoItemShowsThatMemoAndBackReturnsToTheItems()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.PartyItemData.GetItem(0, 370);	// the second memo
+		var memo = Flow<MorryMemo>("MorryMemo");
+		memo.memoWindow = Win<MorryMemoWindow>("memo");
+		memo.enableState = false;
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
+		FieldMenuCommand.Get().SendBtnCmdOK2();
+		Frames(2);
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Frames(2);
+		Assert.Equal(1, field_use_item.morimemo);
+		Assert.True(dq_menu.GetMenuDriver().IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
+		Assert.True(memo.memoWindow.IsCreateWindow);
+		Assert.Equal("k_fld_itemcmd_use", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+
+		memo.BackButton();
+		Frames(6);
+		Assert.False(memo.memoWindow.IsCreateWindow);
+		Assert.True(memo.IsStatusExit());
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+	}
+
+	// job: sort the bag (tool screen's sort -> FieldTool.RunSortCmd activates the bag-sort control with the
+	// order -> the menu engine sorts and is back on the item list)
+	[Fact]
+	public void BagSort_TheSortControlSortsTheBagAndReturnsToTheItemList()
+	{
+		OpenFieldMenu();
+		CPartyItemData pd = dq_main.SaveData.UserData.PartyItemData;
+		pd.GetItemHukuro(7, 1);
+		pd.GetItemHukuro(2, 1);
+		pd.GetItemHukuro(4, 1);
+		CMenuPartsCtrlIF sub = dq_menu.GetMenuCtrlIF();
+		sub.GetEnvOrder("k_fld_item_hukuroseiri_select").pos.y = (short)HUKURO_SEIRI.HUKURO_SEIRI_CATEGORY;
+		sub.SetActiveKey("k_fld_item_hukuroseiri_select", false);
+		Frames(2);
+		Assert.Equal(new short[] { 4, 7, 2 }, new[] { pd.hukuro[0].item_no, pd.hukuro[1].item_no, pd.hukuro[2].item_no });
+		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+	}
+
+	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
+	static CPartyItemData ToolList(FieldMenuCommand.Sub cmd)
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_itemsel", true);
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)cmd;
+		return ud.PartyItemData;
+	}
+
+	// job: equip and unequip (tool screen's equip / remove -> FieldTool.RunEquipCmd, RunRemoveCmd -> the menu engine)
+	[Fact]
+	public void EquipFromTheToolList_EquipsThePickedItemAndRemoveTakesItOff()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Equip);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 4);	// a weapon
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.Equal(1, pd.CheckEquipListNo(0, 1));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Remove;
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
+	}
+
+	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):
+	// to an empty place it is a give, to a taken one an exchange; an equipped item stays
+	[Fact]
+	public void PassFromTheToolList_GivesToAnEmptyPlaceExchangesWithATakenOne()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Transfer);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 2);
+		pd.GetItem(1, 7);
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd_transfer").pos.y = 1;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 5;
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(new[] { 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1) });
+		Assert.Equal(new[] { 7, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
+
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 0;
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(7, pd.GetItemListNo(0, 0));
+		Assert.Equal(new[] { 2, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
+
+		pd.EquipItem(0, 0);
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(7, pd.GetItemListNo(0, 0));
+	}
+}

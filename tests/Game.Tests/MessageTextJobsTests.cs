@@ -1,0 +1,321 @@
+// Tests of the message jobs as the screens run them: the message window that the system scene holds
+// (MessageWindowManager with its MessageWindowControl and MessageWindow, the window's parts from their
+// prefabs), message boxes through MessageWindowUtility and MsgUtil, and the talk tables of the screens.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class MessageTextJobsTests
+{
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+	}
+
+	static TweenPosition Tween(GameObject go)
+	{
+		TweenPosition tw = go.AddComponent<TweenPosition>();
+		tw.blockInputOnPlay = TweenPosition.BlockInputOnPlay.None;
+		tw.enabled = false;
+		return tw;
+	}
+
+	// a button prefab of n buttons, each with a label and a collider
+	static GameObject Buttons(string name, int n)
+	{
+		GameObject prefab = new GameObject(name);
+		PrefabTag tag = prefab.AddComponent<PrefabTag>();
+		tag.textList = new UILabel[n];
+		tag.setInvokeList = new UIButtonInvoke[n];
+		for (int i = 0; i < n; i++) {
+			tag.textList[i] = Add<UILabel>(prefab, "label" + i);
+			tag.setInvokeList[i] = Add<UIButtonInvoke>(prefab, "button" + i);
+			tag.setInvokeList[i].gameObject.AddComponent<BoxCollider>();
+		}
+		return prefab;
+	}
+
+	static void ClearTalkTables()
+	{
+		typeof(TalkMsgManager).GetField("_setMsgBuff", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		TalkMsgManager.Exit();
+	}
+
+	// the message window of the system scene, its prefabs put where NGUIResource loads them from;
+	// the menu's message files loaded as the title does
+	internal static MessageWindowManager MakeMessageWindow(bool alone = true)
+	{
+		if (alone) {
+			EngineHost.Reset();
+			MessageTextTests.ClearCommonMsg();
+			ClearTalkTables();
+			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+			dq_menu.DQCommandLoad(null, 0, 0, 0);
+		}
+
+		// the window: frame, collider, message label, name tab, send cursor places, its click
+		GameObject win = new GameObject("MessageWindowPrefab");
+		PrefabTag tag = win.AddComponent<PrefabTag>();
+		UISprite frame = Add<UISprite>(win, "frame");
+		frame.transform.localScale = new Vector3(MessageWindow.WIDTH, MessageWindow.HEIGHT, 1f);
+		tag.otherGameObjectList = new[] { frame.gameObject, Add<BoxCollider>(win, "collider").gameObject };
+		tag.textList = new[] { Add<UILabel>(win, "message") };
+		tag.tweenList = new UITweener[] { Tween(win) };
+		tag.positionList = new[] { win.transform, Add<Transform>(win, "cursor_jp"), Add<Transform>(win, "cursor") };
+		tag.setInvokeList = new[] { Add<UIButtonInvoke>(win, "click") };
+		PrefabChildTag nameTab = Add<PrefabChildTag>(win, "nametab");
+		nameTab.textList = new[] { Add<UILabel>(nameTab.gameObject, "name") };
+		nameTab.otherGameObjectList = new[] { nameTab.gameObject };
+		tag.prefabChildList = new[] { nameTab };
+		EngineHost.AddResource("NGUI/Common/MessageWindow", win);
+
+		// the pop-up under it that holds the choice buttons
+		GameObject sub = new GameObject("MessageWindow2");
+		PrefabTag subTag = sub.AddComponent<PrefabTag>();
+		subTag.positionList = new[] { Add<Transform>(sub, "buttons") };
+		subTag.tweenList = new UITweener[] { Tween(sub) };
+		subTag.otherGameObjectList = new[] { Add<UISprite>(sub, "subframe").gameObject };
+		EngineHost.AddResource("NGUI/Common/MessageWindow2", sub);
+		EngineHost.AddResource("NGUI/Common/Select2Button", Buttons("Select2Button", 2));
+		EngineHost.AddResource("NGUI/Common/Select3Button", Buttons("Select3Button", 3));
+		EngineHost.AddResource("NGUI/Common/SendingCursor", new GameObject("SendingCursor"));
+
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
+		System.Collections.IEnumerator load = NGUIResidentResource.Load();
+		while (load.MoveNext()) { }
+
+		// the manager as the scene holds it
+		GameObject root = new GameObject("MessageWindowManager");
+		root.SetActive(false);
+		MessageWindowManager mgr = root.AddComponent<MessageWindowManager>();
+		mgr._controller = root.AddComponent<MessageWindowControl>();
+		mgr._window = Add<MessageWindow>(root, "MessageWindow");
+		mgr._window.windowPrefabFilename = "Common/MessageWindow";
+		mgr._window.select2ButtonFilename = "Common/Select2Button";
+		mgr._window.select3ButtonFilename = "Common/Select3Button";
+		root.SetActive(true);
+		for (int i = 0; i < 3 && alone && !MessageWindowManager.IsMessageWindowUsable(); i++) {
+			EngineHost.RunFrame(1f / 30f);
+		}
+		// the utility keeps one CMessage on the manager's control for the whole run
+		MessageWindowUtility.GetCMessage().SetControl(mgr.Controller);
+		return mgr;
+	}
+
+	internal static void FreeMessageWindow(MessageWindowManager mgr)
+	{
+		if (mgr != null) {
+			UICamera.UnlockInput(mgr._window.gameObject.name);
+		}
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		ClearTalkTables();
+		MessageTextTests.ClearCommonMsg();
+		EngineHost.Reset();
+	}
+
+	static void Tap(GameObject buttons, int index)
+	{
+		buttons.GetComponent<PrefabTag>().setInvokeList[index].SendMessage("OnClick");
+	}
+
+	// job: message boxes from the screens (a screen's step calls MessageWindowUtility.MessageBox each frame
+	// until it answers): the box opens on screen with the shop's talk, the yes/no buttons come with the text,
+	// a tap on yes closes it and the box answers Yes
+	[Fact]
+	public void MessageBox_YesNo_OpensTheWindowWithItsButtonsAndAnswersTheTappedOne()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			Assert.True(MessageWindowManager.IsMessageWindowUsable());
+			TalkMsgManager.Init(TalkMsgManager.PlaceID.Shop);
+			MessageWindowUtility.SetTagValue(0, 24);
+			Assert.False(MessageWindowUtility.MessageBox(10000, false, MessageWindow.Style.MessageWithSelect2));
+			EngineHost.RunFrame(1f / 30f);
+
+			MessageWindow win = mgr.WindowControl;
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal("It's 24 gold a night. Will you stay?", win.GetLabelText());
+			Assert.Equal(MessageWindow.GetPosFromPosition(MessageWindow.Position.Upper), win.GetMessageWindowPosition());
+			GameObject select2 = win.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+			Assert.True(select2.activeSelf);
+			Assert.Equal("Yes", select2.GetComponent<PrefabTag>().textList[0].text);
+			Assert.False(MessageWindowUtility.MessageBox(10000, false, MessageWindow.Style.MessageWithSelect2));
+
+			Tap(select2, 0);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(MessageWindowUtility.MessageBox(10000, false, MessageWindow.Style.MessageWithSelect2));
+			Assert.Equal(MessageWindowUtility.InputResult.Yes, MessageWindowUtility.GetMessageBoxResult());
+			Assert.False(MessageWindowManager.IsOpened());
+			Assert.True(MessageWindowUtility.IsWindowClosed());
+			Assert.Equal(MessageWindow.GetPosFromPosition(MessageWindow.Position.OutOfScreen), win.GetMessageWindowPosition());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// the box's branches: a click box of two pages sends the first page on a tap and answers Window on the
+	// tap after the last page (counting the taps); a yes/no box answers No from its right button
+	[Fact]
+	public void MessageBox_PagesOnEachTapAndAnswersNoFromTheRightButton()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			MessageWindow win = mgr.WindowControl;
+			UIButtonInvoke click = win.windowPrefabTag.setInvokeList[0];
+			string[] pages = { "The door is locked.", "It needs a key." };
+			Assert.False(MessageWindowUtility.MessageBox(pages, false));
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal("The door is locked.", win.GetLabelText());
+			Assert.True(MessageWindowUtility.HasNextMessage());
+
+			click.SendMessage("OnClick");
+			for (int i = 0; i < 3; i++) {
+				EngineHost.RunFrame(1f / 30f);
+				Assert.False(MessageWindowUtility.MessageBox(pages, false));
+			}
+			Assert.Equal("It needs a key.", win.GetLabelText());
+			Assert.True(MessageWindowManager.IsOpened());
+
+			click.SendMessage("OnClick");
+			bool answered = false;
+			for (int i = 0; i < 3 && !answered; i++) {
+				EngineHost.RunFrame(1f / 30f);
+				answered = MessageWindowUtility.MessageBox(pages, false);
+			}
+			Assert.True(answered);
+			Assert.True(MessageWindowUtility.IsMessageClick(1));
+			Assert.Equal(MessageWindowUtility.InputResult.Window, MessageWindowUtility.GetMessageBoxResult());
+			Assert.False(MessageWindowManager.IsOpened());
+
+			Assert.False(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
+			EngineHost.RunFrame(1f / 30f);
+			Tap(win.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject, 1);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
+			Assert.Equal(MessageWindowUtility.InputResult.No, MessageWindowUtility.GetMessageBoxResult());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: the hero's name put into text (CMessage makes every text through dq_mes.ConvertStringDQ): a box
+	// that names the hero shows the name the player gave him
+	[Fact]
+	public void MessageText_PutsTheHerosNameForItsTag()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			dq_main.SaveData = new CDqSaveData();
+			dq_main.SaveData.UserData.PlayerName = "Eight";
+			MessageWindowUtility.Open(new[] { "<hero> opened the chest.", "<Cap><hero>'s bag is full." });
+			Assert.Equal("Eight opened the chest.", mgr.WindowControl.GetLabelText());
+			mgr.Controller.GoNextPage();
+			Assert.Equal("Eight's bag is full.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
+	// queued "you got" message in the system message that the word-table load assigned to the scene)
+	[Fact]
+	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
+	{
+		MessageWindowManager mgr = null;
+		try {
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+					mgr = MakeMessageWindow(false);
+				}
+				return false;
+			}));
+			var node = new CList<CTreasure>();
+			CTreasure gold = node.pGetData();
+			gold.admin_id = "taru01";
+			gold.item_type[0] = 1;		// お金
+			gold.item_no[0] = 50;
+			gold.save_flag = 3;
+			ScriptFunc.GetTreasureManager().treasure_list = node;
+			dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+			var taru = new CTaru();
+			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
+			taru.Broken(null, 0);
+			for (int i = 0; i < 8; i++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: text made through a TempMessageControl (the skill points screen reads each line's points as
+	// CMessage makes them from the common table): the skill list of the first member shows the points
+	// of each line, "max" for a finished line
+	[Fact]
+	public void SkillPointsScreen_ShowsTheLinesPointsMadeThroughATempMessageControl()
+	{
+		EngineHost.Reset();
+		dq_main.SaveData = new CDqSaveData();
+		dq_main.SaveData.UserData.party_line = new int[] { 0, 1, 2, 3 };
+		MessageTextTests.ClearCommonMsg();
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		try {
+			// the window as the scene holds it: the labels and the five list rows that PostCreate finds by name
+			GameObject prefab = new GameObject("Skill(Clone)");
+			PrefabTag tag = prefab.AddComponent<PrefabTag>();
+			tag.textList = new[] { Add<UILabel>(prefab, "name"), Add<UILabel>(prefab, "point") };
+			tag.tweenList = new UITweener[] { Tween(prefab) };
+			foreach (string name in new[] { "ItemWindow", "Panel_Description", "IncreaseAndDecrease", "Skill_End_Btn", "win_01" }) {
+				Add<Transform>(prefab, name);
+			}
+			for (int i = 1; i <= 5; i++) {
+				ListItemTag row = Add<ListItemTag>(prefab, "skill_list_0" + i);
+				row.spriteList = new[] { Add<UISprite>(row.gameObject, "icon") };
+				row.textList = new UILabel[4];
+				for (int j = 0; j < 4; j++) {
+					row.textList[j] = Add<UILabel>(row.gameObject, "text" + j);
+				}
+			}
+			var win = new GameObject("SkillWindow").AddComponent<StrategySkillDivideUpWindow>();
+			prefab.transform.parent = win.transform;
+			win.windowInstance = prefab;
+			win.windowPrefabTag = tag;
+			win.CreateStart();
+
+			var kinds = new SkillKindRecord[5];
+			for (int i = 0; i < 5; i++) {
+				kinds[i] = new SkillKindRecord { originalPoint = i * 4 };
+			}
+			kinds[2].isMax = true;
+			win.SetSkillRecords(new[] { new SkillRecord { afterSkillPoint = 9, records = kinds } });
+			win.TargetPlayerIndex = 0;
+			win.MoveWindow(true);
+
+			ListItemTag[] rows = prefab.GetComponentsInChildren<ListItemTag>(true);
+			Assert.Equal("4", rows[1].textList[3].text);
+			Assert.Equal("100 (max)", rows[2].textList[3].text);
+			Assert.Equal("9", tag.textList[1].text);
+		}
+		finally {
+			MessageTextTests.ClearCommonMsg();
+			ClearTalkTables();
+			EngineHost.Reset();
+		}
+	}
+}
