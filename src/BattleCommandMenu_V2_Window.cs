@@ -65,8 +65,12 @@ public class BattleCommandMenu_V2_Window : GUIDelayWindow
 		GUIUtility.SetUIWidgetColor(widgets, Color.white);
 	}
 
+	// at battle start the window is not built yet: the command menu's Begin sets the text again
 	public void SetCharacterCurrentActionText(string text)
 	{
+		if (!this.IsCreateWindow) {
+			return;
+		}
 		UILabel label = this.windowPrefabTag.textList[(int)ListIndex.Text_CurrentAction];
 		this.SetLabelText(label, text);
 	}

@@ -45,13 +45,14 @@ public class BattleGUIMenu : StateMenu
 		}
 	}
 
-	// battle start / end: the flows start empty and the party's input anew
+	// battle start / end: the flows start empty, the party's input anew and the enemy names' window is built
 	public void EnableUpdateGUI(bool sw)
 	{
 		this.updateGUIMenu = sw;
 		this.ResetFlowParam();
 		if (sw) {
 			this.Process.InitPlayerPartyInput();
+			StateFlowBaseTemplate<BattleMonsterName, BattleMonsterNameStatus>.Get().StartMenu();
 		}
 	}
 

@@ -40,6 +40,7 @@ public class BattleCommandMenuTests
 		cmd = new GameObject("BattleCommandMenu_V2").AddComponent<BattleCommandMenu_V2>();
 		cmd.windowControl = MakeWindow<BattleCommandMenu_V2_Window>("CommandWindow", new[] { "CurrentAction" });
 		current = cmd.windowControl.windowPrefabTag.textList[0];
+		new GameObject("BattleMonsterName").AddComponent<BattleMonsterName>().windowControl = MakeWindow<BattleMonsterNameWindow>("NameWindow", new string[0]);
 		gui.EnableUpdateGUI(true);
 		balloons = new UILabel[4];
 		for (int i = 0; i < 4; i++) balloons[i] = new GameObject("balloon" + i).AddComponent<UILabel>();

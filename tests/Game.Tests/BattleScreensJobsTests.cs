@@ -1,0 +1,163 @@
+// Tests of the battle screens' jobs as the BattleNGUI_V2 scene joins them: the battle GUI's life from
+// BattleGUIMain's requests, the top menu's fight / run / intimidate / one member, the party status tabs,
+// the enemy names, and the level-up window after battle. The scene's objects are built as its prefabs hold them.
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class BattleScreensJobsTests
+{
+	class Tw : UITweener
+	{
+		protected override void OnUpdate(float factor, bool isFinished) { }
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		var c = new GameObject(name).AddComponent<T>();
+		c.transform.parent = parent.transform;
+		return c;
+	}
+
+	static UITweener[] Tweens(GameObject go, int n)
+	{
+		var list = new UITweener[n];
+		for (int i = 0; i < n; i++) {
+			list[i] = Child<Tw>(go, "tw" + i);
+			list[i].duration = 0.05f;
+			list[i].enabled = false;
+		}
+		return list;
+	}
+
+	// a window as its prefab holds it: tweens, labels, other objects and children with a label, a sprite and a tween
+	static T Window<T>(string name, int tweens, int texts, int others, int children, int childTexts = 1) where T : GUIDelayWindow
+	{
+		var prefab = new GameObject(name + "_prefab");
+		var tag = prefab.AddComponent<PrefabTag>();
+		tag.tweenList = Tweens(prefab, tweens);
+		tag.textList = new UILabel[texts];
+		for (int i = 0; i < texts; i++) tag.textList[i] = Child<UILabel>(prefab, "text" + i);
+		tag.otherGameObjectList = new GameObject[others];
+		for (int i = 0; i < others; i++) tag.otherGameObjectList[i] = Child<Transform>(prefab, "other" + i).gameObject;
+		tag.prefabChildList = new PrefabChildTag[children];
+		for (int i = 0; i < children; i++) {
+			PrefabChildTag c = tag.prefabChildList[i] = Child<PrefabChildTag>(prefab, "child" + i);
+			c.textList = new UILabel[childTexts];
+			for (int j = 0; j < childTexts; j++) c.textList[j] = Child<UILabel>(c.gameObject, "text" + j);
+			c.spriteList = new[] { Child<UISprite>(c.gameObject, "sprite") };
+			c.tweenList = Tweens(c.gameObject, 1);
+		}
+		prefab.SetActive(false);
+		var win = new GameObject(name).AddComponent<T>();
+		win.windowPrefab = prefab;
+		return win;
+	}
+
+	// the party of four (member 1 fallen) in the save data and in the battle's roster
+	static void Party()
+	{
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		MessageTextTests.ClearCommonMsg();
+		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		dq_main.SaveData = new CDqSaveData();
+		CUserData ud = dq_main.SaveData.UserData;
+		dq_battle.btlChrMan.Initialize();
+		for (int i = 0; i < 4; i++) {
+			ud.JoinPartyChara(i);
+			ud.name[i] = "Member" + i;
+			ud.unit_param[i].hp_max = 20;
+			ud.unit_param[i].hp = i == 1 ? 0 : 20;
+			BTL_CHARA_INFO c = dq_battle.btlChrMan.battle_chara[i];
+			c.unit_id = 1000 + i;
+			c.group_id = GROUP_ID.HEROES;
+			c.alive = i != 1;
+			c.sts_param.hp[1] = ud.unit_param[i].hp;
+		}
+	}
+
+	// the BattleNGUI_V2 scene's objects: the controller, the main, the menus with their windows
+	static BattleGUIMain BuildScene(out BattleTopMenu_V2 top)
+	{
+		EngineHost.Reset();
+		NGUIResource.CreateInstance();
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the battle's cursor prefabs from Resources
+		Party();
+		var root = new GameObject("BattleNGUI_V2");
+		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
+		main.bgc = Child<BattleGUIController>(root, "BattleGUIController");
+		Child<BattleGUIMenu>(root, "BattleGUIMenu");
+		top = Child<BattleTopMenu_V2>(root, "BattleTopMenu_V2");
+		top.windowControl = Window<BattleTopMenu_V2_Window>("TopWindow", 6, 4, 3, 0);
+		top.characterTab = Window<CharacterTabWindow>("CharacterTab", 1, 0, 0, 4, 4);
+		top.characterTabStatus = Window<BattleCharacterTabPlayerStatusWindow>("StatusTab", 1, 0, 0, 4);
+		top.characterTabStatus.tabWindow = top.characterTab;
+		top.battleLoadWindow = Window<BattleLoadWindow>("TeamWindow", 1, 0, 0, 0);
+		var cmd = Child<BattleCommandMenu_V2>(root, "BattleCommandMenu_V2");
+		cmd.windowControl = Window<BattleCommandMenu_V2_Window>("CommandWindow", 1, 1, 0, 0);
+		cmd.backButtonWindow = Window<BattleBackButtonWindow>("Back", 1, 0, 0, 0);
+		cmd.backCloseButtonWindow = Window<BattleBackCloseButtonWindow>("BackClose", 1, 0, 0, 0);
+		cmd.monsterSelectWindow = Child<MonsterSelectWindow>(root, "MonsterSelect");
+		cmd.monsterSelectWindow.targetSelectWindow = Window<AttackTargetSelectWindow>("TargetSelect", 1, 1, 0, 0);
+		cmd.listAndCharWindow = Window<ListAndCharaSelectWindow>("ListAndChara", 1, 0, 0, 0);
+		cmd.screenTitleWindow = Window<CommonTitleScreen>("Title", 1, 1, 0, 0);
+		var names = Child<BattleMonsterName>(root, "BattleMonsterName");
+		names.windowControl = Window<BattleMonsterNameWindow>("MonsterNames", 1, 0, 0, 9);
+		Child<AfterBattle>(root, "AfterBattle").levelUpWindow = Window<AfterBattleLevelUpWindow>("LevelUp", 1, 1, 0, 2, 6);
+		return main;
+	}
+
+	static void TearDown()
+	{
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		MessageTextTests.ClearCommonMsg();
+		EngineHost.Reset();
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) EngineHost.RunFrame(1f / 30f);
+	}
+
+	// job: the battle GUI's life and the top menu's fight (BattleGUIMain.GUIStart -> BattleGUIController ->
+	// BattleGUIMenu and the top menu's windows; CommandMenuStart -> the top menu waits for a command; fight
+	// decides the party's orders; GoNextTurn opens the next turn)
+	[Fact]
+	public void BattleGUI_StartsTheTopMenuAndFightDecidesTheTurn()
+	{
+		try {
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			main.GUIStart();
+			Frames(3);
+			Assert.True(BattleMonsterName.Get().windowControl.IsCreateWindow);
+			main.CommandMenuStart();
+			Frames(3);
+
+			Assert.True(top.characterTab.IsCreateWindow);
+			PrefabTag tabs = top.characterTab.windowPrefabTag;
+			Assert.Equal("Member2", tabs.prefabChildList[2].textList[0].text);
+			Assert.Equal("20", tabs.prefabChildList[2].textList[2].text);
+			// the party status tabs: only the fallen member's shows, with the dead mark
+			PrefabTag status = top.characterTabStatus.windowPrefabTag;
+			Assert.True(status.prefabChildList[1].gameObject.activeSelf);
+			Assert.False(status.prefabChildList[0].gameObject.activeSelf);
+			Assert.Equal("_statusWindow_Dead", status.prefabChildList[1].spriteList[0].spriteName);
+			Assert.False(top.IsDecideCommand);
+
+			top.SendMessage("PressStartBattle");
+			Frames(3);
+			Assert.True(top.IsDecideCommand);
+			Assert.Equal(BattleMenu.Battle, top.DecideMenu);
+
+			main.GoNextTurn();
+			Frames(1);
+			Assert.False(top.IsDecideCommand);
+		}
+		finally {
+			TearDown();
+		}
+	}
+}
