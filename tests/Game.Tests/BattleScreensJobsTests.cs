@@ -36,7 +36,10 @@ public class BattleScreensJobsTests
 	// a window as its prefab holds it: tweens, labels, other objects and children with a label, a sprite and a tween
 	static T Window<T>(string name, int tweens, int texts, int others, int children, int childTexts = 1) where T : GUIDelayWindow
 	{
+		var assets = new GameObject("assets");
+		assets.SetActive(false);	// a prefab asset runs nothing
 		var prefab = new GameObject(name + "_prefab");
+		prefab.transform.parent = assets.transform;
 		var tag = prefab.AddComponent<PrefabTag>();
 		tag.tweenList = Tweens(prefab, tweens);
 		tag.textList = new UILabel[texts];
@@ -51,7 +54,6 @@ public class BattleScreensJobsTests
 			c.spriteList = new[] { Child<UISprite>(c.gameObject, "sprite") };
 			c.tweenList = Tweens(c.gameObject, 1);
 		}
-		prefab.SetActive(false);
 		var win = new GameObject(name).AddComponent<T>();
 		win.windowPrefab = prefab;
 		return win;
@@ -97,7 +99,7 @@ public class BattleScreensJobsTests
 		top.characterTabStatus.tabWindow = top.characterTab;
 		top.battleLoadWindow = Window<BattleLoadWindow>("TeamWindow", 1, 0, 0, 0);
 		var cmd = Child<BattleCommandMenu_V2>(root, "BattleCommandMenu_V2");
-		cmd.windowControl = Window<BattleCommandMenu_V2_Window>("CommandWindow", 1, 1, 0, 0);
+		cmd.windowControl = Window<BattleCommandMenu_V2_Window>("CommandWindow", 9, 1, 0, 0);
 		cmd.backButtonWindow = Window<BattleBackButtonWindow>("Back", 1, 0, 0, 0);
 		cmd.backCloseButtonWindow = Window<BattleBackCloseButtonWindow>("BackClose", 1, 0, 0, 0);
 		cmd.monsterSelectWindow = Child<MonsterSelectWindow>(root, "MonsterSelect");
@@ -155,6 +157,69 @@ public class BattleScreensJobsTests
 			main.GoNextTurn();
 			Frames(1);
 			Assert.False(top.IsDecideCommand);
+		}
+		finally {
+			TearDown();
+		}
+	}
+
+	// the top menu up and waiting for a command
+	static BattleTopMenu_V2 TopMenuWaiting()
+	{
+		BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+		main.GUIStart();
+		Frames(3);
+		main.CommandMenuStart();
+		Frames(3);
+		return top;
+	}
+
+	// job: command one member (the member's tab -> BattleCommandMenu_V2 for that member and those after
+	// him -> his order; the last one's end brings the top menu back, and fight keeps his order, the
+	// others fight by their tactics)
+	[Fact]
+	public void TopMenu_OneMemberIsCommandedAndFightKeepsHisOrder()
+	{
+		try {
+			BattleTopMenu_V2 top = TopMenuWaiting();
+			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+			top.SendMessage("PressChangeActionP4");
+			Frames(4);
+			Assert.Equal(3, cmd.targetPlayerOrder);
+			Assert.True(cmd.monsterSelectWindow.IsCreateWindow);
+
+			cmd.SendMessage("PressDefense");
+			Frames(6);					// the command window moves out and hands back to the top menu
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			Assert.Equal(BattleCommand.Guard, process.GetDecidePlayerMovesExt(3).command);
+			Assert.False(top.IsDecideCommand);
+
+			top.SendMessage("PressStartBattle");
+			Frames(3);
+			Assert.True(top.IsDecideCommand);
+			Assert.Equal(BattleCommand.Guard, process.GetDecidePlayerMovesExt(3).command);
+			Assert.Equal(BattleCommand.Strategy, process.GetDecidePlayerMovesExt(0).command);
+		}
+		finally {
+			TearDown();
+		}
+	}
+
+	// job: run and intimidate: the choice is the party's, decided only once the windows have moved out
+	[Theory]
+	[InlineData("PressRun", BattleMenu.Escape)]
+	[InlineData("PressThreaten", BattleMenu.Threaten)]
+	public void TopMenu_RunAndIntimidateDecideAfterTheWindowsMoveOut(string button, BattleMenu want)
+	{
+		try {
+			BattleTopMenu_V2 top = TopMenuWaiting();
+			top.SendMessage(button);
+			Frames(1);
+			Assert.False(top.IsDecideCommand);
+			Frames(4);
+			Assert.True(top.IsDecideCommand);
+			Assert.Equal(want, top.DecideMenu);
+			Assert.Equal(BattleCommand.Strategy, BattleGUIMenu.Get().Process.GetDecidePlayerMovesExt(2).command);
 		}
 		finally {
 			TearDown();
