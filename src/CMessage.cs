@@ -17,7 +17,7 @@ public class CMessage : CppClass
 		SMALL,
 	}
 
-	public const int TAG_MAX = 10;
+	public const int TAG_MAX = 12;			// <str0>..<str11>: the level-up window uses 0..11
 
 	public int		AutoCloseCnt;			// 自動で閉じるまでのフレーム (0:閉じない)
 	public bool		DrawOkuri = true;		// 送りマークを描く

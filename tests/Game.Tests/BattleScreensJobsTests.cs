@@ -225,4 +225,54 @@ public class BattleScreensJobsTests
 			TearDown();
 		}
 	}
+
+	// job: the level-up window after battle (BattleGUIMain.LevelUpStart -> BattleGUIController -> AfterBattle:
+	// each member's window in turn, a tap goes on; after the last the flow exits, which the battle reads)
+	[Fact]
+	public void AfterBattle_ShowsEachMemberInTurnAndExitsAfterTheLast()
+	{
+		try {
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			AfterBattle after = AfterBattle.Get();
+			main.LevelUpStart();
+			Frames(3);
+			Assert.True(after.levelUpWindow.IsCreateWindow);
+			Assert.False(main.IsLevelUpFlowEnd());
+			for (int i = 0; i < 3; i++) {
+				after.SendMessage("PressNext");
+				Frames(3);
+				Assert.False(main.IsLevelUpFlowEnd());
+			}
+			after.SendMessage("PressNext");
+			Frames(4);
+			Assert.True(main.IsLevelUpFlowEnd());
+		}
+		finally {
+			TearDown();
+		}
+	}
+
+	// the window's values: before = now less what the levels added; a value that grew shows green
+	[Fact]
+	public void LevelUpWindow_ShowsTheGainsInGreen()
+	{
+		try {
+			EngineHost.Reset();
+			Party();
+			AfterBattleLevelUpWindow win = Window<AfterBattleLevelUpWindow>("LevelUp", 1, 1, 0, 2, 6);
+			win.CreateStart();
+			var up = new CUserData.LEVELUP_INFO();
+			up.hpmp[0] = 5;
+			up.param[2] = 2;
+			win.Prepare(2, new System.Collections.Generic.List<CUserData.LEVELUP_INFO> { up });
+			UILabel[] after = win.windowPrefabTag.prefabChildList[1].textList;
+			Assert.Equal(Color.green, after[0].color);		// max HP
+			Assert.Equal(Color.white, after[1].color);		// max MP
+			Assert.Equal(Color.green, after[4].color);		// defence
+			Assert.Equal(Color.white, after[5].color);
+		}
+		finally {
+			TearDown();
+		}
+	}
 }
