@@ -89,4 +89,58 @@ public class UiCommonJobsTests
 		Assert.True(other.CheckQuitEnd() && bar.CheckQuitEnd());
 		EngineHost.Reset();
 	}
+
+	static void Touch(bool down, Vector2 pos)
+	{
+		EngineHost.SetMouseButton(0, down, pos);
+		EngineHost.RunFrame(0.016f);
+	}
+
+	// job: the flick over the tabs (FlickTabArea, read by the skill-point tabs as FlickArea.Result): a press that
+	// starts inside the table's box and is let go 5 or more pixels aside flicks that way; the box follows the
+	// table entry asked for, and mirroring flips the child colliders
+	[Fact]
+	public void FlickTabArea_FlicksFromInsideItsTableBoxAndFollowsTheEntryAskedFor()
+	{
+		EngineHost.Reset();
+		App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+		Camera cam = App.cameraManager.menuCamera = Child<Camera>(App.cameraManager.gameObject, "MenuCamera");
+		cam.orthographic = true;
+		cam.transform.localPosition = new Vector3(0f, 0f, -10f);
+		new GameObject("UICamera").AddComponent<UICamera>();
+		new GameObject("GameInputManager").AddComponent<GameInputManager>();
+		var go = new GameObject("tabs");
+		go.AddComponent<BoxCollider>();
+		var flick = go.AddComponent<FlickTabArea>();
+		flick.colliderTable = new[] {
+			new FlickTabArea.BoxParam { center = new Vector3(-2f, 0f, 0f), size = new Vector3(2f, 2f, 0f) },
+			new FlickTabArea.BoxParam { center = new Vector3(2f, 0f, 0f), size = new Vector3(2f, 2f, 0f) },
+		};
+		EngineHost.RunFrame(0.016f);
+		flick.SetFlickAreaCollider(0);
+		EngineHost.RunFrame(0.016f);
+		Vector2 left = cam.WorldToScreenPoint(new Vector3(-2f, 0f, 0f));
+		Vector2 right = cam.WorldToScreenPoint(new Vector3(2f, 0f, 0f));
+
+		var got = new System.Collections.Generic.List<FlickArea.FlickDirection>();
+		Touch(true, left);
+		Touch(false, left + new Vector2(6f, 0f));
+		got.Add(flick.Result);
+		Touch(true, left);
+		Touch(false, left + new Vector2(-3f, 0f));			// too short
+		got.Add(flick.Result);
+		Touch(true, right);								// outside entry 0's box
+		Touch(false, right + new Vector2(-20f, 0f));
+		got.Add(flick.Result);
+		flick.SetFlickAreaCollider(1);
+		EngineHost.RunFrame(0.016f);
+		Touch(true, right);
+		Touch(false, right + new Vector2(-20f, 0f));
+		got.Add(flick.Result);
+		Assert.Equal(new[] { FlickArea.FlickDirection.Right, FlickArea.FlickDirection.None, FlickArea.FlickDirection.None, FlickArea.FlickDirection.Left }, got);
+
+		flick.IsMirror = true;
+		Assert.Equal(-2f, go.GetComponent<BoxCollider>().center.x);
+		EngineHost.Reset();
+	}
 }
