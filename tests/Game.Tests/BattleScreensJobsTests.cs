@@ -115,6 +115,7 @@ public class BattleScreensJobsTests
 	static void TearDown()
 	{
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		dq_battle.monsterAI = new CMonsterAI();
 		MessageTextTests.ClearCommonMsg();
 		EngineHost.Reset();
 	}
@@ -176,9 +177,10 @@ public class BattleScreensJobsTests
 
 	// job: command one member (the member's tab -> BattleCommandMenu_V2 for that member and those after
 	// him -> his order; the last one's end brings the top menu back, and fight keeps his order, the
-	// others fight by their tactics)
+	// others fight by their tactics); job: repeat last turn's orders (GoNextTurn: the decided orders are
+	// the next turn's input)
 	[Fact]
-	public void TopMenu_OneMemberIsCommandedAndFightKeepsHisOrder()
+	public void TopMenu_OneMemberIsCommandedFightKeepsHisOrderAndTheNextTurnRepeatsIt()
 	{
 		try {
 			BattleTopMenu_V2 top = TopMenuWaiting();
@@ -199,6 +201,18 @@ public class BattleScreensJobsTests
 			Assert.True(top.IsDecideCommand);
 			Assert.Equal(BattleCommand.Guard, process.GetDecidePlayerMovesExt(3).command);
 			Assert.Equal(BattleCommand.Strategy, process.GetDecidePlayerMovesExt(0).command);
+
+			var param = new CMonsterParam();		// the battle's action table, as the battle loads it
+			param.Init();
+			param.Load(new BytePtr());
+			dq_battle.monsterAI.Load(new BytePtr(), param);
+			BattleGUIMain.Instance.GoNextTurn();
+			Frames(1);
+			BattlePlayerCommand again = process.GetValidPlayerMovesInputing(3);
+			Assert.True(again.isSetted);
+			Assert.Equal(BattleCommand.Guard, again.command);
+			Assert.Equal(BattleTactics.MeireiSasero, again.operation);
+			Assert.Equal(BattleCommand.Strategy, process.GetValidPlayerMovesInputing(0).command);
 		}
 		finally {
 			TearDown();

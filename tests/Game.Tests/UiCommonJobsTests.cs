@@ -107,6 +107,7 @@ public class UiCommonJobsTests
 		Camera cam = App.cameraManager.menuCamera = Child<Camera>(App.cameraManager.gameObject, "MenuCamera");
 		cam.orthographic = true;
 		cam.transform.localPosition = new Vector3(0f, 0f, -10f);
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// locks left by other screens
 		new GameObject("UICamera").AddComponent<UICamera>();
 		new GameObject("GameInputManager").AddComponent<GameInputManager>();
 		var go = new GameObject("tabs");
