@@ -355,4 +355,75 @@ public class BattleScreensJobsTests
 		RayHitInfo.Get().ResetRayHitObject();
 		EngineHost.Reset();
 	}
+
+	// the common messages: number -> text, as the table's reader parses it
+	static byte[] MsgTable(params (int num, string text)[] msgs)
+	{
+		var head = new System.Collections.Generic.List<byte>();
+		var body = new System.Collections.Generic.List<byte>();
+		head.AddRange(System.BitConverter.GetBytes((ushort)msgs.Length));
+		head.AddRange(System.BitConverter.GetBytes((ushort)(4 + 4 * msgs.Length)));
+		foreach (var m in msgs) {
+			byte[] str = System.Text.Encoding.UTF8.GetBytes(m.text + "\0");
+			head.AddRange(System.BitConverter.GetBytes((ushort)m.num));
+			head.AddRange(System.BitConverter.GetBytes((ushort)str.Length));
+			body.AddRange(str);
+		}
+		head.AddRange(body);
+		return head.ToArray();
+	}
+
+	// a monster of the battle: its roster entry and its character in the scene
+	static void Monster(int slot, GROUP_ID group, int listId, bool alive, float x)
+	{
+		BTL_CHARA_INFO c = dq_battle.btlChrMan.battle_chara[slot];
+		c.unit_id = 100;
+		c.group_id = group;
+		c.group_list_id = (short)listId;
+		c.alive = alive;
+		c.sts_param.hp[1] = alive ? 10 : 0;
+		c.scene_id = (short)(40 + slot);
+		c.mons_dat = new MONSTER_DATA();
+		var chr = new CCharacter2();
+		chr.SetPosition(x, 0f, 30f);
+		mloop.GetMainScene().AssignChara(40 + slot, chr);
+	}
+
+	// job: enemy names with their counts (the top menu's Begin -> BattleMonsterNameWindow): one plate a living
+	// group, the group's living count after its name, laid out for the number of groups
+	[Fact]
+	public void EnemyNames_OnePlateALivingGroupWithItsCount()
+	{
+		try {
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			MessageTextTests.ClearCommonMsg();
+			MessageManager.SetCommonMsgBuff(MsgTable((62020, "<str0>"), (62021, "<str1>")));
+			App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+			App.cameraManager.SystemInit();
+			mglib.mgInit(SCR.SCR_512_448);
+			mloop.GetMainScene().InitScene();
+			Monster(4, GROUP_ID.MONSTERS1, 0, true, -10f);
+			Monster(5, GROUP_ID.MONSTERS1, 1, true, -8f);
+			Monster(6, GROUP_ID.MONSTERS1, 2, false, -6f);
+			Monster(7, GROUP_ID.MONSTERS2, 0, true, 10f);
+			var font = new GameObject("font").AddComponent<UIFont>();	// the plates' labels' font
+			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
+			main.GUIStart();
+			Frames(3);
+			main.CommandMenuStart();
+			Frames(3);
+
+			PrefabChildTag[] plates = BattleMonsterName.Get().windowControl.windowPrefabTag.prefabChildList;
+			Assert.Equal(new[] { false, true, true, false }, System.Array.ConvertAll(plates[..4], p => p.gameObject.activeSelf));
+			Assert.EndsWith(" 2", plates[1].textList[0].text);		// left: the first group, two living
+			Assert.EndsWith(" 1", plates[2].textList[0].text);
+			Assert.Equal(400f, plates[1].transform.localPosition.y);
+			Assert.True(plates[1].transform.localPosition.x < plates[2].transform.localPosition.x);
+		}
+		finally {
+			for (int id = 44; id < 48; id++) mloop.GetMainScene().DeleteChara(id);
+			dq_battle.btlChrMan.Initialize();
+			TearDown();
+		}
+	}
 }
