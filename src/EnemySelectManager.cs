@@ -50,11 +50,11 @@ public class EnemySelectManager : MonoBehaviour
 			UITwiceTapMonster row = GetRow(num);
 			row.MonsterGroupId = info.group_id;
 			row.MonsterGroupListId = info.group_list_id;
-			areaItemPanel.ListItemEnable(num, true);
+			areaItemPanel.DisableListbaseItem(num, true);
 			num++;
 		}
 		for (int i = num; i < areaItemPanel.listItems.Length; i++) {
-			areaItemPanel.ListItemEnable(i, false);
+			areaItemPanel.DisableListbaseItem(i, false);
 		}
 		areaItemPanel.SetOnceTapDelegate(WhenTapMonster);
 		areaItemPanel.SetTwiceTapDelegate(WhenDecideMonster);
@@ -103,7 +103,7 @@ public class EnemySelectManager : MonoBehaviour
 				break;
 			}
 		}
-		areaItemPanel.SetFirstActiveRadioButton(select);
+		areaItemPanel.selectBtnIndex = areaItemPanel.SetFirstActiveRadioButton(select);
 		WhenTapMonster();
 	}
 

@@ -8,10 +8,12 @@ namespace UnityEngine
 
 	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 
+	// the project's Resources folder: only what the host placed there (EngineHost.AddResource)
 	public static class Resources
 	{
-		public static Object Load(string path) { return null; }
-		public static Object Load(string path, Type systemTypeInstance) { return null; }
+		internal static readonly System.Collections.Generic.Dictionary<string, Object> s_assets = new System.Collections.Generic.Dictionary<string, Object>();
+		public static Object Load(string path) { Object o; s_assets.TryGetValue(path, out o); return o; }
+		public static Object Load(string path, Type systemTypeInstance) { return Load(path); }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static void UnloadUnusedAssets() { }
 	}

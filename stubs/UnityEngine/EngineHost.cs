@@ -76,7 +76,11 @@ namespace UnityEngine
 			FrameCount = 0;
 			Time.Reset();
 			Input.Reset();
+			Resources.s_assets.Clear();
 		}
+
+		// an asset of the project's Resources folder (a prefab the code loads by path)
+		public static void AddResource(string path, Object asset) { Resources.s_assets[path] = asset; }
 
 		static void ForEachStarted(string message)
 		{

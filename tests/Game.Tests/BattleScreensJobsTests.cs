@@ -17,9 +17,9 @@ public class BattleScreensJobsTests
 
 	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		var c = new GameObject(name).AddComponent<T>();
-		c.transform.parent = parent.transform;
-		return c;
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
 	}
 
 	static UITweener[] Tweens(GameObject go, int n)
@@ -75,6 +75,7 @@ public class BattleScreensJobsTests
 			ud.unit_param[i].hp = i == 1 ? 0 : 20;
 			BTL_CHARA_INFO c = dq_battle.btlChrMan.battle_chara[i];
 			c.unit_id = 1000 + i;
+			c.scene_id = (short)i;
 			c.group_id = GROUP_ID.HEROES;
 			c.alive = i != 1;
 			c.sts_param.hp[1] = ud.unit_param[i].hp;
@@ -89,9 +90,19 @@ public class BattleScreensJobsTests
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the battle's cursor prefabs from Resources
 		Party();
 		var root = new GameObject("BattleNGUI_V2");
+		root.SetActive(false);		// the scene's objects wake up with their fields set
 		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
 		main.bgc = Child<BattleGUIController>(root, "BattleGUIController");
-		Child<BattleGUIMenu>(root, "BattleGUIMenu");
+		var select = Child<EnemySelectManager>(root, "EnemySelectManager");
+		select.areaItemPanel = select.gameObject.AddComponent<UIAreaItemPanelRadioButton>();
+		select.areaItemPanel.listItems = new UIRadioButton[4];
+		for (int i = 0; i < 4; i++) {
+			select.areaItemPanel.listItems[i] = Child<UIRadioButton>(select.gameObject, "row" + i);
+			select.areaItemPanel.listItems[i].gameObject.AddComponent<UITwiceTapMonster>();
+			select.areaItemPanel.listItems[i].gameObject.AddComponent<BoxCollider>();
+			select.areaItemPanel.listItems[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
+		}
+		Child<BattleGUIMenu>(root, "BattleGUIMenu").enemySelectManager = select;
 		top = Child<BattleTopMenu_V2>(root, "BattleTopMenu_V2");
 		top.windowControl = Window<BattleTopMenu_V2_Window>("TopWindow", 6, 4, 3, 0);
 		top.characterTab = Window<CharacterTabWindow>("CharacterTab", 1, 0, 0, 4, 4);
@@ -103,12 +114,16 @@ public class BattleScreensJobsTests
 		cmd.backButtonWindow = Window<BattleBackButtonWindow>("Back", 1, 0, 0, 0);
 		cmd.backCloseButtonWindow = Window<BattleBackCloseButtonWindow>("BackClose", 1, 0, 0, 0);
 		cmd.monsterSelectWindow = Child<MonsterSelectWindow>(root, "MonsterSelect");
-		cmd.monsterSelectWindow.targetSelectWindow = Window<AttackTargetSelectWindow>("TargetSelect", 1, 1, 0, 0);
+		cmd.monsterSelectWindow.targetSelectWindow = Window<AttackTargetSelectWindow>("TargetSelect", 1, 5, 0, 0);
+		cmd.monsterSelectWindow.attackHistroyRoot = Child<Transform>(root, "histories").gameObject;
+		cmd.monsterSelectWindow.prefabTag = cmd.monsterSelectWindow.gameObject.AddComponent<PrefabTag>();
+		cmd.monsterSelectWindow.prefabTag.tweenList = Tweens(cmd.monsterSelectWindow.gameObject, 2);
 		cmd.listAndCharWindow = Window<ListAndCharaSelectWindow>("ListAndChara", 1, 0, 0, 0);
 		cmd.screenTitleWindow = Window<CommonTitleScreen>("Title", 1, 1, 0, 0);
 		var names = Child<BattleMonsterName>(root, "BattleMonsterName");
 		names.windowControl = Window<BattleMonsterNameWindow>("MonsterNames", 1, 0, 0, 9);
 		Child<AfterBattle>(root, "AfterBattle").levelUpWindow = Window<AfterBattleLevelUpWindow>("LevelUp", 1, 1, 0, 2, 6);
+		root.SetActive(true);
 		return main;
 	}
 
@@ -421,6 +436,82 @@ public class BattleScreensJobsTests
 			Assert.True(plates[1].transform.localPosition.x < plates[2].transform.localPosition.x);
 		}
 		finally {
+			for (int id = 44; id < 48; id++) mloop.GetMainScene().DeleteChara(id);
+			dq_battle.btlChrMan.Initialize();
+			TearDown();
+		}
+	}
+
+	// a prefab of the Resources folder that the code loads by path: a PrefabTag with tweens, icons and positions
+	static void ResourcePrefab(string path, int tweens, int others)
+	{
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject(path);
+		prefab.transform.parent = assets.transform;
+		var tag = prefab.AddComponent<PrefabTag>();
+		tag.tweenList = Tweens(prefab, tweens);
+		tag.otherGameObjectList = new GameObject[others];
+		tag.positionList = new Transform[others];
+		for (int i = 0; i < others; i++) {
+			tag.otherGameObjectList[i] = Child<UISprite>(prefab, "icon" + i).gameObject;
+			tag.positionList[i] = Child<Transform>(prefab, "pos" + i);
+		}
+		EngineHost.AddResource(path, prefab);
+	}
+
+	// job: pick a target monster (command menu's attack -> EnemySelectManager's rows, one a living monster ->
+	// MonsterSelectWindow's cursor on the tapped one -> a second tap decides: the order aims at it and its
+	// marker shows the member)
+	[Fact]
+	public void PickTarget_AttackTapsAMonsterThenDecidesIt()
+	{
+		try {
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			ResourcePrefab("NGUI/Battle/BattleMonstrSelector", 5, 0);
+			ResourcePrefab("NGUI/Battle/PlayerSymbol", 0, 4);
+			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+			new GameObject("camera").AddComponent<UICamera>();
+			var param = new CMonsterParam();
+			param.Init();
+			param.Load(new BytePtr());
+			dq_battle.monsterAI.Load(new BytePtr(), param);
+			App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+			App.cameraManager.SystemInit();
+			mglib.mgInit(SCR.SCR_512_448);
+			mloop.GetMainScene().InitScene();
+			Monster(4, GROUP_ID.MONSTERS1, 0, true, -10f);
+			Monster(5, GROUP_ID.MONSTERS1, 1, true, -8f);
+			Monster(7, GROUP_ID.MONSTERS2, 0, true, 10f);
+			var font = new GameObject("font").AddComponent<UIFont>();
+			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
+			main.GUIStart();
+			Frames(3);
+			main.CommandMenuStart();
+			Frames(3);
+			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+			top.SendMessage("PressChangeActionP1");
+			Frames(4);
+
+			cmd.SendMessage("PressAttack");
+			Frames(1);
+			UIRadioButton[] rows = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems;
+			Assert.Equal(new[] { true, true, true, false }, System.Array.ConvertAll(rows, r => r.GetComponent<BoxCollider>().enabled));
+			Tap(rows[1].gameObject);
+			Assert.Equal(GROUP_ID.MONSTERS1, rows[1].GetComponent<UITwiceTapMonster>().MonsterGroupId);
+			Assert.Single(cmd.monsterSelectWindow.GetComponentsInChildren<BattleMonsterSelecter>());
+			Tap(rows[1].gameObject);
+			Frames(2);
+
+			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetValidPlayerMovesInputing(0);
+			Assert.Equal(BattleCommand.Attack, order.command);
+			Assert.Equal(GROUP_ID.MONSTERS1, order.targetGroupId);
+			Assert.Equal((short)1, order.targetGroupListId);
+			AttackHistory marker = cmd.monsterSelectWindow.attackHistroyRoot.GetComponentInChildren<AttackHistory>();
+			Assert.Equal((short)1, marker.groupListId);
+		}
+		finally {
+			RayHitInfo.Get().ResetRayHitObject();
 			for (int id = 44; id < 48; id++) mloop.GetMainScene().DeleteChara(id);
 			dq_battle.btlChrMan.Initialize();
 			TearDown();
