@@ -1,6 +1,7 @@
 using System.Collections;
 
-// The UI resources that stay loaded for the whole run: sets up the UI loader once at start.
+// The UI resources that stay loaded for the whole run: sets up the UI loader once at start and loads the
+// menu backgrounds that BackGroundUI waits for.
 public static class NGUIResidentResource
 {
 	// how the UI windows load their prefabs
@@ -11,6 +12,8 @@ public static class NGUIResidentResource
 	public static IEnumerator Load()
 	{
 		NGUIResource.CreateInstance();
+		NGUIResource.Instance.Load(BackGroundUI.DEFAULT_PREFAB_PATH);
+		NGUIResource.Instance.Load(BackGroundUI.PARTYTALK_PREFAB_PATH);
 		yield return null;
 		IsLoaded = true;
 	}

@@ -144,4 +144,55 @@ public class UiCommonJobsTests
 		Assert.Equal(-2f, go.GetComponent<BoxCollider>().center.x);
 		EngineHost.Reset();
 	}
+
+	// job: the menu background (BackGroundUI in the scene; the resident UI load brings its atlases; the world
+	// map, towns and scripts show it with DispStart): built once its atlas is in, shown, a solid colour, made to
+	// follow another transform, taken down with DispEnd
+	[Fact]
+	public void Background_BuiltFromTheResidentAtlasShownFollowingAndTakenDown()
+	{
+		EngineHost.Reset();
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
+		try {
+			App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+			Camera cam = App.cameraManager.menuBgCamera = Child<Camera>(App.cameraManager.gameObject, "MenuBgCamera");
+			var assets = new GameObject("assets");
+			assets.SetActive(false);
+			foreach (string path in new[] { BackGroundUI.DEFAULT_PREFAB_PATH, BackGroundUI.PARTYTALK_PREFAB_PATH }) {
+				GameObject atlas = Child<UIAtlas>(assets, path).gameObject;
+				EngineHost.AddResource(path, atlas);
+			}
+			var load = NGUIResidentResource.Load();		// as App.LoadResidentUI at the title
+			while (load.MoveNext()) { }
+			var panel = new GameObject("BackGroundPanel").AddComponent<UIPanel>();
+			var bg = Child<BackGroundUI>(panel.gameObject, "BackGroundUI");
+			bg._panel = panel;
+			EngineHost.RunFrame(0.016f);
+			Assert.True(BackGroundUI.IsPrepareEnd());
+			UISprite sprite = bg.GetComponentInChildren<UISprite>();
+			Assert.Equal(new Vector3(640f, 1136f, 1f), sprite.transform.localScale);
+
+			BackGroundUI.DispStart(true, BackGroundUI.DEFAULT_PREFAB_PATH);
+			BackGroundUI.Instance.SetSolidColor(Color.black);
+			Assert.True(panel.gameObject.activeSelf);
+			Assert.Equal(CameraClearFlags.SolidColor, cam.clearFlags);
+			Assert.Equal(0, cam.cullingMask);
+			var target = new GameObject("target").transform;
+			target.localPosition = new Vector3(10f, -20f, 5f);
+			bg.transform.localPosition = new Vector3(0f, 0f, 3f);
+			BackGroundUI.BackGroundUITransformSync = target;
+			BackGroundUI.MoveSyncFlg = true;
+			EngineHost.RunFrame(0.016f);
+			Assert.Equal(new Vector3(10f, -20f, 3f), bg.transform.localPosition);
+
+			BackGroundUI.DispEnd();
+			Assert.False(panel.gameObject.activeSelf);
+			Assert.Equal(CameraClearFlags.Depth, cam.clearFlags);
+			Assert.Equal(1 << 19, cam.cullingMask);
+		}
+		finally {
+			NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+			EngineHost.Reset();
+		}
+	}
 }
