@@ -97,6 +97,7 @@ public static class dq_menu
 		FieldCommandText	= menu_mes.LoadIDMessageText(stack, fld_message_data.buff, fld_message_data.size);
 		FileBytePtr common = (FileBytePtr)BytePtr.Null;
 		if (lang_func.LoadFile2_Lang("menu/common_message.bin", ref common)) MessageManager.SetCommonMsgBuff(common.bytes);
+		MessageManager.LoadActionDescMsg();		// the actions' descriptions that the spell and skill lists show
 
 		MenuCtrlIF	= new CMenuPartsCtrlIF();
 		MenuDriver	= new CMenuEventDriven();

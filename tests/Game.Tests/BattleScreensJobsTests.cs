@@ -372,7 +372,7 @@ public class BattleScreensJobsTests
 	}
 
 	// the common messages: number -> text, as the table's reader parses it
-	static byte[] MsgTable(params (int num, string text)[] msgs)
+	internal static byte[] MsgTable(params (int num, string text)[] msgs)
 	{
 		var head = new System.Collections.Generic.List<byte>();
 		var body = new System.Collections.Generic.List<byte>();

@@ -195,4 +195,38 @@ public class UiCommonJobsTests
 			EngineHost.Reset();
 		}
 	}
+
+	// job: description texts (DescriptionMsg, as the field spell list shows them: FieldMagicTopWindow's
+	// SetDescriptionMagic): the action's description (read with the menu's messages) and its MP cost, or the
+	// MP-short text when the caster lacks it
+	[Fact]
+	public void Description_SpellShowsItsDescriptionAndCostOrTheMpShortText()
+	{
+		EngineHost.Reset();
+		try {
+			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+			MessageTextTests.ClearCommonMsg();
+			dq_menu.DQCommandLoad(null, 0, 0, 0);
+			MessageTextTests.ClearCommonMsg();
+			MessageManager.SetCommonMsgBuff(BattleScreensJobsTests.MsgTable((60207, "<str0> (<num0> MP)"), (60208, "<str0> Not enough MP: <num0>")));
+			var param = new CMonsterParam();			// the battle's action table, with the costs
+			param.Init();
+			param.Load(new BytePtr());
+			dq_battle.monsterAI.Load(new BytePtr(), param);
+			dq_main.SaveData = new CDqSaveData();
+			dq_main.SaveData.UserData.JoinPartyChara(0);
+			int cost = btl_act.bactGetActionData(ACTION_LIST_E.ATTACK).usedMP;
+			var label = new GameObject("description").AddComponent<UILabel>();
+
+			DescriptionMsg.Spell(DescriptionMsg.AddLabel(label), ACTION_LIST_E.ATTACK, 0);
+			Assert.Equal("Strikes one enemy with the weapon in hand. (" + cost + " MP)", label.text);
+			DescriptionMsg.SpellMpNotEnough(DescriptionMsg.AddLabel(label), ACTION_LIST_E.ATTACK, 0);
+			Assert.Equal("Strikes one enemy with the weapon in hand. Not enough MP: " + cost, label.text);
+		}
+		finally {
+			dq_battle.monsterAI = new CMonsterAI();
+			MessageTextTests.ClearCommonMsg();
+			EngineHost.Reset();
+		}
+	}
 }
