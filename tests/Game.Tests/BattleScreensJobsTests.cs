@@ -83,14 +83,15 @@ public class BattleScreensJobsTests
 	}
 
 	// the BattleNGUI_V2 scene's objects: the controller, the main, the menus with their windows
-	static BattleGUIMain BuildScene(out BattleTopMenu_V2 top)
+	static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true)
 	{
-		EngineHost.Reset();
+		if (reset) EngineHost.Reset();
 		NGUIResource.CreateInstance();
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the battle's cursor prefabs from Resources
 		Party();
 		var root = new GameObject("BattleNGUI_V2");
 		root.SetActive(false);		// the scene's objects wake up with their fields set
+		root.AddComponent<BattleNGUI>();
 		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
 		main.bgc = Child<BattleGUIController>(root, "BattleGUIController");
 		var select = Child<EnemySelectManager>(root, "EnemySelectManager");
@@ -514,6 +515,92 @@ public class BattleScreensJobsTests
 			RayHitInfo.Get().ResetRayHitObject();
 			for (int id = 44; id < 48; id++) mloop.GetMainScene().DeleteChara(id);
 			dq_battle.btlChrMan.Initialize();
+			TearDown();
+		}
+	}
+
+	static GameObject Prefab(GameObject assets, string name, int tweens, int texts, int others, int positions, int buttons)
+	{
+		var prefab = new GameObject(name);
+		prefab.transform.parent = assets.transform;
+		var tag = prefab.AddComponent<PrefabTag>();
+		tag.tweenList = new UITweener[tweens];
+		for (int i = 0; i < tweens; i++) {
+			tag.tweenList[i] = Child<TweenPosition>(prefab, "tw" + i);
+			tag.tweenList[i].enabled = false;
+		}
+		tag.textList = new UILabel[texts];
+		for (int i = 0; i < texts; i++) tag.textList[i] = Child<UILabel>(prefab, "text" + i);
+		tag.otherGameObjectList = new GameObject[others];
+		for (int i = 0; i < others; i++) tag.otherGameObjectList[i] = Child<UISprite>(prefab, "other" + i).gameObject;
+		tag.positionList = new Transform[positions];
+		for (int i = 0; i < positions; i++) tag.positionList[i] = Child<Transform>(prefab, "pos" + i);
+		tag.setInvokeList = new UIButtonInvoke[buttons];
+		for (int i = 0; i < buttons; i++) tag.setInvokeList[i] = Child<UIButtonInvoke>(prefab, "button" + i);
+		return prefab;
+	}
+
+	// the message window of the system scene, as its prefabs hold it; it builds itself once the resident UI is in
+	static void MessageWindowScene()
+	{
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		EngineHost.AddResource("NGUI/Common/MessageWindow2", Prefab(assets, "sub", 1, 0, 1, 1, 0));
+		EngineHost.AddResource("NGUI/Common/Select2", Prefab(assets, "select2", 0, 2, 0, 0, 2));
+		EngineHost.AddResource("NGUI/Common/Select3", Prefab(assets, "select3", 0, 3, 0, 0, 3));
+		EngineHost.AddResource("NGUI/Common/SendingCursor", new GameObject("cursor"));
+		GameObject winPrefab = Prefab(assets, "MessageWindow", 5, 1, 2, 3, 0);
+		winPrefab.GetComponent<PrefabTag>().otherGameObjectList[1].AddComponent<BoxCollider>();
+		PrefabChildTag tab = Child<PrefabChildTag>(winPrefab, "tab");
+		tab.textList = new[] { Child<UILabel>(tab.gameObject, "name") };
+		tab.otherGameObjectList = new[] { Child<UISprite>(tab.gameObject, "tab").gameObject };
+		winPrefab.GetComponent<PrefabTag>().prefabChildList = new[] { tab };
+
+		new GameObject("MessageWindowRoot");
+		var sys = new GameObject("MessageWindowManager");
+		sys.SetActive(false);
+		var mwm = sys.AddComponent<MessageWindowManager>();
+		mwm._controller = sys.AddComponent<MessageWindowControl>();
+		mwm._window = Child<MessageWindow>(sys, "MessageWindow");
+		mwm._window.windowPrefab = winPrefab;
+		mwm._window.select2ButtonFilename = "Common/Select2";
+		mwm._window.select3ButtonFilename = "Common/Select3";
+		sys.SetActive(true);
+	}
+
+	// job: the battle GUI's life as the scene's root: App.LoadGUIScene(Battle) asks for the BattleNGUI_V2 scene;
+	// its root BattleNGUI becomes App's GUI root once the message window is up, and DestroyGUI takes it down
+	[Fact]
+	public void BattleGUI_SceneRootRegistersWhenTheMessageWindowIsUpAndIsDestroyedWithTheGUI()
+	{
+		try {
+			CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) global::main.instance.dbgStartMap = "a_1";
+				return false;
+			});
+			NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
+			var load = NGUIResidentResource.Load();		// as the title's LoadResidentUI
+			while (load.MoveNext()) { }
+			MessageWindowScene();
+			UICamera.LockInput("test");
+			UICamera.LockInput("test");
+
+			App.LoadGUIScene(App.GUIScene.Battle);
+			Assert.Equal(0, UICamera.GetLockCount());		// entering battle drops the input locks
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top, false);
+			GameObject root = main.transform.parent.gameObject;
+			Assert.False(App.isLoadedGUI);
+			Frames(4);
+
+			Assert.True(MessageWindowManager.IsMessageWindowUsable());
+			Assert.True(App.isLoadedGUI);
+			Assert.Equal("MessageWindowRoot", MessageWindowManager.Instance._window.transform.parent.name);	// moved under the scene's UI
+			App.DestroyGUI();
+			Frames(1);
+			Assert.True(root == null);
+			Assert.Null(App.GUIRoot);
+		}
+		finally {
 			TearDown();
 		}
 	}
