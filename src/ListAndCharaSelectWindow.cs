@@ -28,9 +28,9 @@ public class ListAndCharaSelectWindow : GUIDelayWindow
 		for (int i = 0; i < this.windowPrefabTag.textList.Length; i++) {
 			bool valid = i < names.Length;
 			this.SetLabelText(this.windowPrefabTag.textList[i], valid ? names[i] : MsgUtility.MarkNone);
-			panel.ListItemEnable(i, valid);
+			panel.DisableListbaseItem(i, valid);
 		}
-		panel.SetFirstActiveRadioButton(select);
+		panel.selectBtnIndex = panel.SetFirstActiveRadioButton(select);
 	}
 
 	public void InitCharacterToolSelect(int order)

@@ -91,7 +91,6 @@ public class BattleScreensJobsTests
 		Party();
 		var root = new GameObject("BattleNGUI_V2");
 		root.SetActive(false);		// the scene's objects wake up with their fields set
-		root.AddComponent<BattleNGUI>();
 		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
 		main.bgc = Child<BattleGUIController>(root, "BattleGUIController");
 		var select = Child<EnemySelectManager>(root, "EnemySelectManager");
@@ -589,6 +588,7 @@ public class BattleScreensJobsTests
 			Assert.Equal(0, UICamera.GetLockCount());		// entering battle drops the input locks
 			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top, false);
 			GameObject root = main.transform.parent.gameObject;
+			root.AddComponent<BattleNGUI>();					// the scene's root
 			Assert.False(App.isLoadedGUI);
 			Frames(4);
 
@@ -601,6 +601,55 @@ public class BattleScreensJobsTests
 			Assert.Null(App.GUIRoot);
 		}
 		finally {
+			TearDown();
+		}
+	}
+
+	// job: the command menu's tactics (BattleCommandMenu_V2 -> the list window with the tactics, the member's
+	// present one lit -> a tapped one, tapped again, is his order)
+	[Fact]
+	public void CommandMenu_TacticsListLightsThePresentOneAndTheChosenOneIsTheOrder()
+	{
+		try {
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+			new GameObject("camera").AddComponent<UICamera>();
+			dq_main.SaveData.UserData.SetTactics(3, (int)PLAYER_AI_TYPE.LIFE);
+			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+			var strategy = cmd.strategyCommandMenu = Child<BattleCommandMenuStrategy>(cmd.gameObject.transform.parent.gameObject, "Strategy");
+			PrefabTag list = cmd.listAndCharWindow.windowPrefab.GetComponent<PrefabTag>();	// the list window's prefab: five rows
+			var panel = Child<UIAreaItemPanelRadioButton>(list.gameObject, "panel");
+			panel.listItems = new UIRadioButton[5];
+			list.textList = new UILabel[5];
+			for (int i = 0; i < 5; i++) {
+				panel.listItems[i] = Child<UIRadioButton>(panel.gameObject, "row" + i);
+				panel.listItems[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
+				list.textList[i] = panel.listItems[i].gameObject.AddComponent<UILabel>();
+			}
+			panel.twiceTapScriptWithMethodToInvoke = strategy;
+			panel.twiceTapMethodToInvoke = "PressDecide";
+			list.areaItemPanelList = new[] { panel };
+			main.GUIStart();
+			Frames(3);
+			main.CommandMenuStart();
+			Frames(3);
+			top.SendMessage("PressChangeActionP4");
+			Frames(4);
+
+			cmd.SendMessage("PressStrategy");
+			Frames(1);
+			UIRadioButton[] rows = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems;
+			Assert.True(rows[(int)PLAYER_AI_TYPE.LIFE].Value);
+			Tap(rows[4].gameObject);
+			Tap(rows[4].gameObject);
+			Frames(2);
+
+			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetDecidePlayerMovesExt(3);
+			Assert.Equal(BattleCommand.Strategy, order.command);
+			Assert.Equal(BattleUtility.ConvertTacticsType(PLAYER_AI_TYPE.TENSION), order.operation);
+		}
+		finally {
+			RayHitInfo.Get().ResetRayHitObject();
 			TearDown();
 		}
 	}
