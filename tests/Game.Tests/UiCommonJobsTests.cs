@@ -162,6 +162,9 @@ public class UiCommonJobsTests
 				GameObject atlas = Child<UIAtlas>(assets, path).gameObject;
 				EngineHost.AddResource(path, atlas);
 			}
+			foreach (string path in new[] { BackGroundUI.DEFAULT_PREFAB_PATH, BackGroundUI.PARTYTALK_PREFAB_PATH }) {
+				if (NGUIResource.Instance != null && NGUIResource.Instance.IsLoaded(path)) NGUIResource.Instance.Unload(path);	// left by other tests
+			}
 			var load = NGUIResidentResource.Load();		// as App.LoadResidentUI at the title
 			while (load.MoveNext()) { }
 			var panel = new GameObject("BackGroundPanel").AddComponent<UIPanel>();
