@@ -99,6 +99,7 @@ public static class dq_menu
 		FileBytePtr common = (FileBytePtr)BytePtr.Null;
 		if (lang_func.LoadFile2_Lang("menu/common_message.bin", ref common)) MessageManager.SetCommonMsgBuff(common.bytes);
 		TalkMsgManager.SetMsgBuff();	// the church and shop talk tables that the screens' message boxes read
+		MessageManager.LoadActionDescMsg();		// the actions' descriptions that the spell and skill lists show
 
 		MenuCtrlIF	= new CMenuPartsCtrlIF();
 		MenuDriver	= new CMenuEventDriven();
