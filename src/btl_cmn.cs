@@ -214,7 +214,7 @@ public static class btl_cmn
 		int map_no      = dq_mapjump.GetMainMapNo();
 		
 		//タイルNO取得
-		int tile_no     = GetEncountTileNo();
+		int tile_no     = dq_ctrl.main_ctrl_info.GetEncountTileNo();
 		
 		if(ScriptFunc.IsPartyTalkMode())
 			return false;

@@ -69,7 +69,7 @@ public static class dq_ctrl
 	}
 
 	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
-	// by the map's move rate; a wall of STOPSLIP stops it
+	// by the map's move rate; a wall of STOPSLIP stops it. The steps count toward an encounter
 	public static void CtrlCharaWalk(dqCScene scene)
 	{
 		float mx, my;
@@ -87,6 +87,24 @@ public static class dq_ctrl
 		dq_move.UnityMoveCheckSlipHitPoly(COL_SELECT.CHARA, UNITY_COL_FLAG.Map, ref pos, old, velo, dq_main.GetCtrlMoveInfo().width);
 		chara.SetPosition(pos);
 		chara.SetRotation(new Vector3(0f, Mathf.Atan2(mx, my), 0f));
+		CheckWalkEncount(scene, (pos - old).magnitude, pos);
+	}
+
+	// the steps walked add up; a block of them (addWalkDistance's 56) ended on the encounter tile under the feet,
+	// on a map that boots encounters while monsters may appear: a random encounter
+	static bool CheckWalkEncount(dqCScene scene, float dist, Vector3 pos)
+	{
+		int chng;
+		int block = (int)(main_ctrl_info.getWalkDist() / 56.0f);
+		main_ctrl_info.addWalkDistance(dist, out chng, true);
+		main_ctrl_info.CheckEncTile(scene, pos);
+		if (block == (int)(main_ctrl_info.getWalkDist() / 56.0f) || !scene.GetEncountFlag()) {
+			return false;
+		}
+		if (!dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()) || main_ctrl_info.GetEncountTileNo() <= 0) {
+			return false;
+		}
+		return btl_cmn.RandomEncount();
 	}
 
 	// events are sorted nearest first

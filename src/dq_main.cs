@@ -1,5 +1,6 @@
 // The game's main loop (walking, menus, events, battles on the map) run by mloop's table, and what it holds: the save data, the scene, draw info, control mode, weather, NPC followers and loading state.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public static class dq_main
@@ -146,6 +147,7 @@ public static class dq_main
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
+		dq_ctrl.main_ctrl_info.Initialize();
 		MainDrawInfo.MainOffBit = 0;
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
@@ -211,6 +213,15 @@ public static class dq_main
 		}
 		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
 			dq_ctrl.CtrlCharaWalk(scene);
+			btl_cmn.DebugEncount();
+			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk
+			if (btl_cmn.IsRunBattle()) {
+				BattleMode = true;
+				dq_battle.BtlResult.Clear();
+				App.LoadGUIScene(App.GUIScene.Battle);
+			}
+		} else if (BattleMode && 0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
+			ExitBattle();
 		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();
@@ -221,6 +232,33 @@ public static class dq_main
 		scene.StepStreamBGM();
 
 		yield return (int)LoopExitCode.CONTINUE;
+	}
+
+	// the battle won: each living member gains its experience (a level up where it reaches one), the party its
+	// gold, the bag each defeated kind's drop item if its roll comes up; the encounter ends and the field's screens come back
+	public static void ExitBattle()
+	{
+		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+		CUserData ud = SaveData.UserData;
+		for (int i = 0; i < 4; i++) {
+			if (ud.CheckCharaNowParty(i) && 0 < ud.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW)) {
+				ud.AddExp(i, result.exp);
+				ud.LevelUp(i, null);
+			}
+		}
+		ud.Money += result.gold;
+		for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
+			bool rate_0p;
+			int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);
+			if (0 < item_no) {
+				result.item[result.item_cnt++] = item_no;
+				ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)item_no, 1);
+			}
+		}
+		btl_cmn.PostEncount();
+		btl_cmn.PreCheckSymbolEncount();
+		BattleMode = false;
+		App.LoadGUIScene(App.GUIScene.Field);
 	}
 
 	public static IEnumerator dqMainExit()

@@ -1,7 +1,10 @@
 // Growth of the player characters: level experience, base parameters, learned magic and the skills of the skill lines.
-// The tables are filled per character (4 characters, 5 skill lines each).
+// The tables are filled per character (4 characters, 5 skill lines each); level experience and base parameters are
+// read from GROW_FILE when first asked for.
 public static class player_grow
 {
+	// a line: キャラ レベル 次のレベルまでの経験値 HP MP ちから すばやさ みのまもり かしこさ
+	const string GROW_FILE	= "bin/player_grow.txt";
 	const int CHARA_NUM		= 4;
 	const int SKILL_LINE	= 5;
 	const int MAGIC_MAX		= 24;
@@ -12,13 +15,43 @@ public static class player_grow
 	static SKILL_INDEX_ID[,]			personal_skill	= new SKILL_INDEX_ID[CHARA_NUM, SKILL_LINE];
 	static LEARN_SKILL_INFO[][]			skill_learn		= new LEARN_SKILL_INFO[0][];					// スキルラインごとの習得表
 
+	static bool grow_loaded	= false;
+
+	static void LoadGrowTable()
+	{
+		if (grow_loaded) {
+			return;
+		}
+		grow_loaded = true;
+		FileBytePtr read = (FileBytePtr)BytePtr.Null;
+		int size;
+		if (!@file.LoadFile2(GROW_FILE, ref read, out size)) {
+			return;
+		}
+		byte[] text = new byte[size];
+		read.byteptr.GetByteArray(text);
+		foreach (string line in System.Text.Encoding.UTF8.GetString(text).Split('\n')) {
+			string[] v = line.Split(new char[] { ' ', '\t', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
+			if (v.Length < 9) {
+				continue;
+			}
+			int unit = int.Parse(v[0]), lv = int.Parse(v[1]);
+			next_exp[unit, lv] = int.Parse(v[2]);
+			for (int i = 0; i < 6; i++) {
+				base_param[unit, lv, i] = int.Parse(v[3 + i]);
+			}
+		}
+	}
+
 	public static int GetNextExp(int unit_id, int level)
 	{
+		LoadGrowTable();
 		return next_exp[unit_id, level];
 	}
 
 	public static int GetUserBaseParam(int unit_id, int level, _BASE_USERPARAM type)
 	{
+		LoadGrowTable();
 		return base_param[unit_id, level, (int)type];
 	}
 

@@ -1,0 +1,185 @@
+// Tests of the battle jobs as the main loop joins them: a random encounter from the walk, leaving the won battle
+// with its spoils, the level up by the growth table.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class BattleJobsTests
+{
+	const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	// the field at a_1 with the pad held up (the field GUI's pad, as its prefab holds it), on ground whose polygon
+	// holds encounter tile 101 and battle map 3, most of a block of steps already walked
+	static void WalkOnEncounterTile()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;
+		var pad = new GameObject("pad").AddComponent<VirtualPadDir8>();
+		pad.enabled = false;
+		typeof(FieldGUIManager).GetField("_joy", Priv).SetValue(fgm, pad);
+		typeof(VirtualPadDir8).GetField("directionValue", Priv).SetValue(pad, new Vector2(0f, 1f));
+		MoveCheckInfo foot = dq_ctrl.main_ctrl_info.g_MoveInfo;
+		foot.foot = true;
+		foot.fpoly.attr.encountNo = 101;
+		foot.fpoly.attr.btlmap = 3;
+		dq_ctrl.main_ctrl_info.resetWalkDistance();
+		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out int chng, true);
+		btl_cmn.PreCheckSymbolEncount();
+	}
+
+	// what the walk and the battle leave in statics
+	static void Clear()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.ZeroClear();
+		dq_ctrl.main_ctrl_info.resetWalkDistance();
+		dq_battle.btlChrMan.Initialize();
+		dq_battle.BtlResult.Clear();
+		EngineHost.Reset();
+	}
+
+	// Walking: the step that ends the block on the encounter tile starts a random encounter with that tile and its
+	// battle map; the main loop leaves the walk for the battle's screens, and the walk stops.
+	[Fact]
+	public void Encounter_TheWalkOnAnEncounterTileStartsTheBattle()
+	{
+		WalkOnEncounterTile();
+		dqCScene scene = mloop.GetMainScene();
+		Assert.False(btl_cmn.IsRunBattle());
+		EngineHost.RunFrame(1f / 30f);
+
+		Assert.True(btl_cmn.IsRunBattle());
+		Assert.Equal(btl_cmn.ENCOUNT_TYPE.RANDOM, btl_cmn.GetEncountType());
+		Assert.Equal(101, btl_cmn.GetEncountTileNo());
+		Assert.Equal(3, btl_cmn.GetBattleMapNo());
+		Assert.True(dq_main.IsBattleMode());
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("BattleNGUI_V2", Application.loadedLevelName);
+		Vector3 pos = scene.GetControlChara().GetPosition();
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(pos, scene.GetControlChara().GetPosition());
+		Clear();
+	}
+
+	// The encounter's rules: no encounter before the block ends, nor on ground with no tile, nor while monsters
+	// may not appear (the scene's flag).
+	[Fact]
+	public void Encounter_NeedsTheBlocksEndATileAndTheSceneFlag()
+	{
+		WalkOnEncounterTile();
+		dq_ctrl.main_ctrl_info.resetWalkDistance();
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(btl_cmn.IsRunBattle());
+
+		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out int chng, true);
+		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 0;
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(btl_cmn.IsRunBattle());
+
+		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out chng, true);
+		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 101;
+		mloop.GetMainScene().SetEncountFlag(false);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(btl_cmn.IsRunBattle());
+		Assert.False(dq_main.IsBattleMode());
+		mloop.GetMainScene().SetEncountFlag(true);
+		Clear();
+	}
+
+	// Leaving the won battle: when its monsters have all fallen, each living member gains the experience, the party
+	// the gold, the bag the drop its roll gives; the encounter ends, the walk and the field's screens come back.
+	[Fact]
+	public void Battle_WonGivesExperienceGoldAndDropThenBackToTheField()
+	{
+		WalkOnEncounterTile();
+		EngineHost.RunFrame(1f / 30f);
+		Assert.True(dq_main.IsBattleMode());
+		// the battle's monster, made from its table as the battle sets it up, falls in a round
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		dq_battle.btlChrMan.Initialize();
+		BTL_MONSTER_PARAM p0 = param.GetArrayData(2);	// the wolf: its item 1 drops at a rate of 1 in 1
+		BTL_CHARA_INFO mon = dq_battle.btlChrMan.MakeCharaInfoForMonster(p0.unique_id, GROUP_ID.MONSTERS1, 0);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		user_param.PlayerLevelUp(0, 1);
+		user_param.PlayerLevelUp(1, 1);
+		ud.AddHp(1, -999);								// fallen in the battle
+		int money = ud.Money;
+		EngineHost.RunFrame(1f / 30f);
+		Assert.True(dq_main.IsBattleMode());			// a monster still stands
+		mon.Die(ACTION_LIST_E.ATTACK, null);
+		EngineHost.RunFrame(1f / 30f);
+
+		Assert.False(dq_main.IsBattleMode());
+		Assert.False(btl_cmn.IsRunBattle());
+		Assert.Equal((uint)p0.exp, ud.GetUnitParamCharaID(0).GetExp());
+		Assert.Equal(0u, ud.GetUnitParamCharaID(1).GetExp());
+		Assert.Equal(money + p0.gold, ud.Money);
+		CHK_BTLROUND_INFO r = dq_battle.BtlResult.GetResult();
+		Assert.Equal(1, r.item_cnt);
+		Assert.Equal(1, r.item[0]);
+		Assert.Equal(1, ud.IsHaveItem(1));
+		Assert.Equal(1, ud.GetLevel(0, 0));
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Clear();
+	}
+
+	// Level up as the debug battle order sets it (BattleDebug.SettingEnvironment, run by the main loop's debug
+	// encounter): each member is rebuilt from level 1 by the growth table to the level asked for.
+	[Fact]
+	public void LevelUp_TheDebugOrderRaisesThePartyByTheGrowthTable()
+	{
+		WalkOnEncounterTile();
+		typeof(VirtualPadDir8).GetField("directionValue", Priv).SetValue(FieldGUIManager.GUIPad, Vector2.zero);
+		BattleDebug.OrderEncount = true;
+		BattleDebug.StartBattle = true;
+		BattleDebug.PlayerLevel = 3;
+		EngineHost.RunFrame(1f / 30f);
+		BattleDebug.PlayerLevel = 0;
+
+		Assert.Equal(btl_cmn.ENCOUNT_TYPE.DEBUG, btl_cmn.GetEncountType());
+		DQ_PERSON_STATUS_PARAM p = dq_main.SaveData.UserData.GetUnitParamCharaID(0);
+		Assert.Equal(3, p.GetLevel());
+		Assert.Equal(30u, p.GetExp());			// what level 2 needed to go on
+		Assert.Equal(32, p.GetHpMax());
+		Assert.Equal(32, dq_main.SaveData.UserData.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(new[] { 14, 9, 8, 7 }, p.st_param.Take(4).Select(v => (int)v));
+		Assert.Equal(3, dq_main.SaveData.UserData.GetLevel(3, 0));
+		btl_cmn.PostEncount();
+		Clear();
+	}
+
+	// The growth rules: experience over several levels raises each in turn with its gains, up to where the table's
+	// experience is not reached.
+	[Fact]
+	public void LevelUp_ExperienceRaisesEachLevelItReaches()
+	{
+		user_param.PlayerLevelUp(2, 1);
+		CUserData ud = dq_main.SaveData.UserData;
+		var info = new System.Collections.Generic.List<CUserData.LEVELUP_INFO>();
+		ud.AddExp(2, 99);
+		ud.LevelUp(2, info);
+		Assert.Equal(new[] { 2, 3, 4 }, info.Select(i => (int)i.level));
+		Assert.Equal(3, (int)info[0].hpmp[1]);
+		ud.AddExp(2, 1);
+		ud.LevelUp(2, info);
+		Assert.Equal(5, ud.GetLevel(2, 0));		// 100 reaches level 4 and, as level 4 asks 100, level 5
+		Assert.Equal(16 + 4 * 6, ud.GetHpMax(2));
+	}
+}
