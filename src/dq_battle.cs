@@ -140,6 +140,112 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
+	// a frame of the decided round: the chara whose turn the monster AI hands out plays its action, and its
+	// results become the playback (VisCom); its last action done, the turn goes on to the next
+	public static VIS_COMMAND VisCom = new VIS_COMMAND();
+
+	public static void StepRound()
+	{
+		BTL_CHARA_INFO c = monsterAI.getActionCharacter();
+		if (c == null) {
+			return;
+		}
+		VisCom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(VisCom, PlayAction(c, null), new CREATE_VIS_INFO(), null);
+		if (c.ai_params.action_count >= c.ai_params.action_count_max) {
+			monsterAI.nextActionChara();
+		}
+	}
+
+	//-------------------------------------------
+	// a turn of the round: the acting chara's action on each living chara of its target (one chara for a single
+	// range, else its whole group), applied through BTL_TARGET_INFO and recorded, a result a target, for
+	// btl_viscom.CreateVisCommand: DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it;
+	// a target it brings to 0 HP dies, a death result follows), KAIFUKU gives general_parameter[0] HP,
+	// MP_SUB / MP_ADD take / give it in MP; any other effect is recorded as ETC
+	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
+	{
+		brsCActionResult rslt = new brsCActionResult();
+		BTL_AI_PARAM ai = actor.ai_params;
+		ACTION_DATA data = ai.p_action_data;
+		var targets = new System.Collections.Generic.List<BTL_CHARA_INFO>();
+		foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
+			if (c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp()
+			 && (ai.range != TARGET_RANGE.ONE || c.group_list_id == ai.target_group_list_id)) {
+				targets.Add(c);
+			}
+		}
+		BTL_TARGET_INFO tgt = new BTL_TARGET_INFO();
+		for (int i = 0; i < targets.Count; i++) {
+			BTL_CHARA_INFO c = targets[i];
+			brsCAction act = NewActionResult(rslt, actor, c, targets.Count, i);
+			tgt.SetCharaInfo(c);
+			int add = 0;
+			switch (data.effectType) {
+			case ACTION_EFFECT_E.DAMAGE:
+				act.InitData(brsACTION_TYPE.brsACT_DAMAGE, stack);
+				tgt.AddHp(-System.Math.Max(0, dq_monster_ai._g_getCurrentPower(actor) / 2 - tgt.GetNowDefensePts() / 4), ref add);
+				break;
+			case ACTION_EFFECT_E.KAIFUKU:
+				act.InitData(brsACTION_TYPE.brsACT_HEAL, stack);
+				tgt.AddHp(data.general_parameter[0], ref add);
+				break;
+			case ACTION_EFFECT_E.MP_SUB:
+				act.InitData(brsACTION_TYPE.brsACT_MP_DMG, stack);
+				tgt.AddMp(-data.general_parameter[0], ref add);
+				break;
+			case ACTION_EFFECT_E.MP_ADD:
+				act.InitData(brsACTION_TYPE.brsACT_MP_HEAL, stack);
+				tgt.AddMp(data.general_parameter[0], ref add);
+				break;
+			default:
+				act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
+				break;
+			}
+			brsCValue val = act.GetDamageResult() ?? act.GetHealResult() ?? (brsCValue)act.GetMpDamageResult() ?? act.GetMpHealResult();
+			if (val != null) {
+				val.SetOriginValue(System.Math.Abs(add));
+				val.SetResultValue(System.Math.Abs(add));
+			}
+			SetTargetInfo(act.GetAfterInfo(), c);
+			act.CheckEffective();
+			if (data.effectType == ACTION_EFFECT_E.DAMAGE && c.GetHp() <= 0) {
+				brsCAction death = NewActionResult(rslt, actor, c, targets.Count, i);
+				death.InitData(brsACTION_TYPE.brsACT_DEATH, stack);
+				tgt.Die(ai.action_id, null);
+				SetTargetInfo(death.GetAfterInfo(), c);
+				death.GetAfterInfo().Dead();
+				death.CheckEffective();
+			}
+		}
+		return rslt;
+	}
+
+	static brsCAction NewActionResult(brsCActionResult rslt, BTL_CHARA_INFO actor, BTL_CHARA_INFO c, int num, int i)
+	{
+		brsCAction act = rslt.NewList(rslt.GetNum(), (DELETE_KEY)0);
+		act.SetActId_CallNum(actor.ai_params.action_id, 1);
+		act.SetInfoID(actor.scene_id, c.scene_id);
+		act.SetUnitID(actor.unit_id, c.unit_id);
+		act.SetTargetGroupNum(num, i);
+		act.SetGroupActNum(1, 0);
+		SetTargetInfo(act.GetActorInfo(), actor);
+		SetTargetInfo(act.GetBeforeInfo(), c);
+		return act;
+	}
+
+	// the snapshot of a chara that a result keeps
+	static void SetTargetInfo(brsCTargetInfo dst, BTL_CHARA_INFO c)
+	{
+		dst.SetHP(c.GetHp(), c.sts_param.hp[0]);
+		dst.SetMP(c.GetMp(), c.sts_param.mp[0]);
+		dst.SetStatus(c.ai_params.status_flag);
+		dst.SetDefPts(c.sts_param.defence[1]);
+		dst.SetAgiPts(c.sts_param.agility[1]);
+		dst.SetActionCnt(c.ai_params.action_count, c.ai_params.action_count_max);
+	}
+
+	//-------------------------------------------
 	// monster names: one a line, in the order of the monster parameters
 	public static void LoadMonsterName(BytePtr read_buff, bool set_param, bool ext, string dir)
 	{

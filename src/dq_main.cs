@@ -220,8 +220,12 @@ public static class dq_main
 				dq_battle.BtlResult.Clear();
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
-		} else if (BattleMode && 0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
-			ExitBattle();
+		} else if (BattleMode) {
+			// the battle: a turn of its round a frame, until its monsters have all fallen
+			dq_battle.StepRound();
+			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
+				ExitBattle();
+			}
 		}
 		DqTrowObjMan.Step(scene);
 		scene.EffectStep();

@@ -17,6 +17,7 @@ public class BattleJobsTests
 	// holds encounter tile 101 and battle map 3, most of a block of steps already walked
 	static void WalkOnEncounterTile()
 	{
+		btl_cmn.PreCheckSymbolEncount();
 		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
 			return false;
@@ -36,9 +37,24 @@ public class BattleJobsTests
 		btl_cmn.PreCheckSymbolEncount();
 	}
 
+	// a frame of the player loop; the main loop's exceptions land in the log (and would end its coroutine)
+	static void Frame()
+	{
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter old = System.Console.Out;
+		System.Console.SetOut(log);
+		try {
+			EngineHost.RunFrame(1f / 30f);
+		} finally {
+			System.Console.SetOut(old);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// what the walk and the battle leave in statics
 	static void Clear()
 	{
+		dq_ctrl.main_ctrl_info.Initialize();
 		btl_cmn.PreCheckSymbolEncount();
 		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.ZeroClear();
 		dq_ctrl.main_ctrl_info.resetWalkDistance();
@@ -55,17 +71,17 @@ public class BattleJobsTests
 		WalkOnEncounterTile();
 		dqCScene scene = mloop.GetMainScene();
 		Assert.False(btl_cmn.IsRunBattle());
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 
 		Assert.True(btl_cmn.IsRunBattle());
 		Assert.Equal(btl_cmn.ENCOUNT_TYPE.RANDOM, btl_cmn.GetEncountType());
 		Assert.Equal(101, btl_cmn.GetEncountTileNo());
 		Assert.Equal(3, btl_cmn.GetBattleMapNo());
 		Assert.True(dq_main.IsBattleMode());
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.Equal("BattleNGUI_V2", Application.loadedLevelName);
 		Vector3 pos = scene.GetControlChara().GetPosition();
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.Equal(pos, scene.GetControlChara().GetPosition());
 		Clear();
 	}
@@ -77,41 +93,38 @@ public class BattleJobsTests
 	{
 		WalkOnEncounterTile();
 		dq_ctrl.main_ctrl_info.resetWalkDistance();
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.False(btl_cmn.IsRunBattle());
 
 		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out int chng, true);
 		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 0;
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.False(btl_cmn.IsRunBattle());
 
 		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out chng, true);
 		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 101;
 		mloop.GetMainScene().SetEncountFlag(false);
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.False(btl_cmn.IsRunBattle());
 		Assert.False(dq_main.IsBattleMode());
 		mloop.GetMainScene().SetEncountFlag(true);
 		Clear();
 	}
 
-	// Leaving the won battle: when its monsters have all fallen, each living member gains the experience, the party
+	// The battle's round and leaving it won: a turn a frame plays the decided actions; when its monsters have all
+	// fallen, each living member gains the experience, the party
 	// the gold, the bag the drop its roll gives; the encounter ends, the walk and the field's screens come back.
 	[Fact]
 	public void Battle_WonGivesExperienceGoldAndDropThenBackToTheField()
 	{
 		WalkOnEncounterTile();
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.True(dq_main.IsBattleMode());
-		// the battle's monster, made from its table as the battle sets it up, falls in a round
-		var param = new CMonsterParam();
-		param.Init();
-		param.Load(new BytePtr());
-		dq_battle_data.btlMonsterParam = param;
-		dq_battle.monsterAI.Load(new BytePtr(), param);
-		dq_battle.btlChrMan.Initialize();
-		BTL_MONSTER_PARAM p0 = param.GetArrayData(2);	// the wolf: its item 1 drops at a rate of 1 in 1
-		BTL_CHARA_INFO mon = dq_battle.btlChrMan.MakeCharaInfoForMonster(p0.unique_id, GROUP_ID.MONSTERS1, 0);
+		// the battle's fighters, made as the battle sets them up: the hero's blow fells the wolf (its item 1 drops
+		// at a rate of 1 in 1)
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.sts_param.power[1] = 200;
+		BTL_MONSTER_PARAM p0 = dq_battle_data.btlMonsterParam.GetArrayData(2);
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
 		ud.JoinPartyChara(0);
@@ -120,10 +133,11 @@ public class BattleJobsTests
 		user_param.PlayerLevelUp(1, 1);
 		ud.AddHp(1, -999);								// fallen in the battle
 		int money = ud.Money;
-		EngineHost.RunFrame(1f / 30f);
-		Assert.True(dq_main.IsBattleMode());			// a monster still stands
-		mon.Die(ACTION_LIST_E.ATTACK, null);
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
+		Assert.True(dq_main.IsBattleMode());			// a monster still stands: no round decided yet
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		for (int i = 0; i < 4 && dq_main.IsBattleMode(); i++) Frame();	// a turn a frame
+		Assert.Equal(0, mon.GetHp());
 
 		Assert.False(dq_main.IsBattleMode());
 		Assert.False(btl_cmn.IsRunBattle());
@@ -135,7 +149,7 @@ public class BattleJobsTests
 		Assert.Equal(1, r.item[0]);
 		Assert.Equal(1, ud.IsHaveItem(1));
 		Assert.Equal(1, ud.GetLevel(0, 0));
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		Assert.Equal("FieldNGUI", Application.loadedLevelName);
 		Clear();
 	}
@@ -150,7 +164,7 @@ public class BattleJobsTests
 		BattleDebug.OrderEncount = true;
 		BattleDebug.StartBattle = true;
 		BattleDebug.PlayerLevel = 3;
-		EngineHost.RunFrame(1f / 30f);
+		Frame();
 		BattleDebug.PlayerLevel = 0;
 
 		Assert.Equal(btl_cmn.ENCOUNT_TYPE.DEBUG, btl_cmn.GetEncountType());
@@ -181,5 +195,102 @@ public class BattleJobsTests
 		ud.LevelUp(2, info);
 		Assert.Equal(5, ud.GetLevel(2, 0));		// 100 reaches level 4 and, as level 4 asks 100, level 5
 		Assert.Equal(16 + 4 * 6, ud.GetHpMax(2));
+	}
+
+	// a hero and a monster of the roster, the hero's order given: an attack on the monster
+	static BTL_CHARA_INFO Fighters(out BTL_CHARA_INFO mon)
+	{
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		CBattleCharaMan man = dq_battle.btlChrMan;
+		man.Initialize();
+		mon = man.MakeCharaInfoForMonster(param.GetArrayData(2).unique_id, GROUP_ID.MONSTERS1, 0);
+		BTL_CHARA_INFO hero = man.GetFreeCharaInfo();
+		hero.unit_id = 1000;
+		hero.scene_id = 5;
+		hero.group_id = GROUP_ID.HEROES;
+		hero.group_list_id = 0;
+		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 20;
+		hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;	// orders given by hand
+		hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ATTACK);
+		hero.ai_params.target_group_id = GROUP_ID.MONSTERS1;
+		hero.ai_params.range = TARGET_RANGE.ONE;
+		hero.ai_params.action_count = hero.ai_params.action_count_max = 1;
+		return hero;
+	}
+
+	// A turn of the round: the hero's attack is applied to the monster and recorded (damage, then its death);
+	// CreateVisCommand turns the results into the playback of the blow with the target's reaction.
+	[Fact]
+	public void Round_AnAttackIsRecordedAndTurnedIntoPlayback()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		int hp = mon.GetHp();
+		hero.sts_param.power[1] = (short)(hp * 2 + mon.sts_param.defence[1] / 4 + 2);	// one point over its HP
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+
+		rslt.GetStart();
+		brsCAction dmg = rslt.Get(), death = rslt.Get();
+		rslt.GetEnd();
+		Assert.Equal(2, rslt.GetNum());
+		Assert.Equal(hp, dmg.GetDamageResult().GetValue());
+		Assert.Equal(hp, dmg.GetBeforeInfo().GetHP());
+		Assert.Equal(0, dmg.GetAfterInfo().GetHP());
+		Assert.True(dmg.IsEffectiveAction());
+		Assert.Equal(mon.unit_id, dmg.GetTargetUnitID());
+		Assert.NotNull(death.GetDeathResult());
+		Assert.True(death.GetAfterInfo().IsDead());
+		Assert.Equal(1, dq_battle.BtlResult.GetDefeatedCount());
+
+		var viscom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(viscom, rslt, new CREATE_VIS_INFO(), null);
+		VIS_COMMAND_OBJ obj = viscom.GetVISCOMMAND(0);
+		Assert.Equal(1000, obj.unit_id);
+		Assert.Equal(ACTION_LIST_E.ATTACK, obj.action_tagid);
+		Assert.Equal(mon.unit_id, obj.target_info[0].target_unit_id);
+		Assert.Equal(hp, obj.target_info[0].add_point);
+		Assert.Equal(BTL_DMG_REACT.FAINT, obj.target_info[0].reaction);	// felled by the blow
+		Assert.True(0 < obj.msg_cnt);
+		Assert.Null(viscom.GetVISCOMMAND(1));
+		Clear();
+	}
+
+	// The round's rules: a blow that leaves HP is recorded without a death and on a whole group hits each living
+	// one; a healing action gives its HP, as much as the HP max takes.
+	[Fact]
+	public void Round_GroupBlowsHealsAndOtherEffects()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		BTL_CHARA_INFO mon2 = dq_battle.btlChrMan.MakeCharaInfoForMonster(mon.unit_id, GROUP_ID.MONSTERS1, 1);
+		hero.sts_param.power[1] = (short)(mon.sts_param.defence[1] / 4 * 2 + 4);	// 2 damage
+		hero.ai_params.range = TARGET_RANGE.GROUP;
+		int hp = mon.GetHp();
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		Assert.Equal(2, rslt.GetNum());
+		rslt.GetStart();
+		for (brsCAction a = rslt.Get(); a != null; a = rslt.Get()) {
+			Assert.Equal(2, a.GetDamageResult().GetValue());
+			Assert.Null(a.GetDeathResult());
+		}
+		rslt.GetEnd();
+		Assert.Equal(hp - 2, mon.GetHp());
+
+		hero.sts_param.hp[1] = 5;
+		hero.ai_params.action_id = ACTION_LIST_E.YAKUSOU;
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.YAKUSOU);
+		hero.ai_params.target_group_id = GROUP_ID.HEROES;
+		hero.ai_params.range = TARGET_RANGE.ONE;
+		rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		brsCAction heal = rslt.Get();
+		rslt.GetEnd();
+		Assert.Equal(brsACTION_TYPE.brsACT_HEAL, heal.GetActType());
+		Assert.Equal(15, heal.GetHealResult().GetValue());		// the herb's 30, up to the HP max
+		Assert.Equal(20, hero.GetHp());
+		Clear();
 	}
 }
