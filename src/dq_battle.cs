@@ -176,6 +176,25 @@ public static class dq_battle
 			}
 		}
 		BTL_TARGET_INFO tgt = new BTL_TARGET_INFO();
+		// the party's flight, its check passed when the round was decided (else the actor ends RUNAWAY_NG): the
+		// actor's whole side escapes, and the round's result is ESCAPE
+		if (ai.action_id == ACTION_LIST_E.RUNAWAY_P && ai.end_status != BTL_END_STAT.RUNAWAY_NG) {
+			targets.Clear();
+			foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
+				if (c.IsSide() == actor.IsSide() && btlChrMan.IsValidCharaInfo(c)) {
+					targets.Add(c);
+				}
+			}
+			for (int i = 0; i < targets.Count; i++) {
+				brsCAction act = NewActionResult(rslt, actor, targets[i], targets.Count, i);
+				act.InitData(brsACTION_TYPE.brsACT_ESCAPE, stack);
+				tgt.SetCharaInfo(targets[i]);
+				tgt.Escape(ai.action_id, null);
+				SetTargetInfo(act.GetAfterInfo(), targets[i]);
+			}
+			BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			return rslt;
+		}
 		for (int i = 0; i < targets.Count; i++) {
 			BTL_CHARA_INFO c = targets[i];
 			brsCAction act = NewActionResult(rslt, actor, c, targets.Count, i);

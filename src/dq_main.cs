@@ -221,9 +221,13 @@ public static class dq_main
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
 		} else if (BattleMode) {
-			// the battle: a turn of its round a frame, until its monsters have all fallen
+			// the battle: a turn of its round a frame, until its monsters have all fallen or the party has fled
 			dq_battle.StepRound();
+			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
+				result.result = BTL_ROUND_RESULT.WIN;
+			}
+			if (result.result != BTL_ROUND_RESULT.NONE) {
 				ExitBattle();
 			}
 		}
@@ -238,25 +242,27 @@ public static class dq_main
 		yield return (int)LoopExitCode.CONTINUE;
 	}
 
-	// the battle won: each living member gains its experience (a level up where it reaches one), the party its
-	// gold, the bag each defeated kind's drop item if its roll comes up; the encounter ends and the field's screens come back
+	// the battle over: won, each living member gains its experience (a level up where it reaches one), the party
+	// its gold, the bag each defeated kind's drop item if its roll comes up; the encounter ends and the field's screens come back
 	public static void ExitBattle()
 	{
 		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 		CUserData ud = SaveData.UserData;
-		for (int i = 0; i < 4; i++) {
-			if (ud.CheckCharaNowParty(i) && 0 < ud.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW)) {
-				ud.AddExp(i, result.exp);
-				ud.LevelUp(i, null);
+		if (result.result == BTL_ROUND_RESULT.WIN) {
+			for (int i = 0; i < 4; i++) {
+				if (ud.CheckCharaNowParty(i) && 0 < ud.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW)) {
+					ud.AddExp(i, result.exp);
+					ud.LevelUp(i, null);
+				}
 			}
-		}
-		ud.Money += result.gold;
-		for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
-			bool rate_0p;
-			int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);
-			if (0 < item_no) {
-				result.item[result.item_cnt++] = item_no;
-				ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)item_no, 1);
+			ud.Money += result.gold;
+			for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
+				bool rate_0p;
+				int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);
+				if (0 < item_no) {
+					result.item[result.item_cnt++] = item_no;
+					ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)item_no, 1);
+				}
 			}
 		}
 		btl_cmn.PostEncount();

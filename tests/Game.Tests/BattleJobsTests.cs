@@ -293,4 +293,30 @@ public class BattleJobsTests
 		Assert.Equal(20, hero.GetHp());
 		Clear();
 	}
+
+	// Whole-party flight: the hero's RUNAWAY_P is kept when the round is decided and, no monster able to act, it
+	// always works: the monster loses its turn; the hero's turn has the party escape, and the main loop leaves
+	// the battle with its result ESCAPE and no spoils.
+	[Fact]
+	public void Flee_ThePartyRunsAndTheBattleEndsWithoutSpoils()
+	{
+		WalkOnEncounterTile();
+		Frame();
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.ai_params.action_id = ACTION_LIST_E.RUNAWAY_P;
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.RUNAWAY_P);
+		mon.ai_params.status_flag |= (long)ACTION_TARGET_INFO.SLEEP;
+		int money = dq_main.SaveData.UserData.Money;
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		Assert.Equal(0, mon.ai_params.action_count_max);
+		Assert.Equal(1, hero.ai_params.action_count_max);
+		Frame();
+
+		Assert.False(dq_main.IsBattleMode());
+		Assert.Equal(BTL_ROUND_RESULT.ESCAPE, btl_ext_func.GetBattleResult());
+		Assert.True(hero.IsExtinct());
+		Assert.True(0 < mon.GetHp());
+		Assert.Equal(money, dq_main.SaveData.UserData.Money);
+		Clear();
+	}
 }
