@@ -14,6 +14,12 @@ public class brsCCallFamily : brsCBase
 		return m_CallUnitInfo[no];
 	}
 
+	public void SetCallResult(bool success, CALL_UNIT_INFO info)
+	{
+		m_Success = success;
+		m_CallUnitInfo[0] = info;
+	}
+
 	public override brsACTION_TYPE GetType()
 	{
 		return brsACTION_TYPE.brsACT_CALL_FAMILY;

@@ -162,7 +162,8 @@ public static class dq_battle
 	// range, else its whole group), applied through BTL_TARGET_INFO and recorded, a result a target, for
 	// btl_viscom.CreateVisCommand: DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it;
 	// a target it brings to 0 HP dies, a death result follows), KAIFUKU gives general_parameter[0] HP,
-	// MP_SUB / MP_ADD take / give it in MP; any other effect is recorded as ETC
+	// MP_SUB / MP_ADD take / give it in MP; any other effect is recorded as ETC (the party's flight and the call
+	// of the same kind below)
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
 		brsCActionResult rslt = new brsCActionResult();
@@ -193,6 +194,17 @@ public static class dq_battle
 				SetTargetInfo(act.GetAfterInfo(), targets[i]);
 			}
 			BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			return rslt;
+		}
+		// a call of the same kind (family): general_parameter[0] more of the actor's kind join its group, as room
+		// allows, and take their turns in the round
+		if (data.effectType == ACTION_EFFECT_E.DOUSHU_NAKAMA_YOBI) {
+			brsCAction act = NewActionResult(rslt, actor, actor, 1, 0);
+			act.InitData(brsACTION_TYPE.brsACT_CALL_FAMILY, stack);
+			CALL_UNIT_INFO info = new CALL_UNIT_INFO(actor.unit_id, actor.group_id, data.general_parameter[0], false, false, 0, new BTL_CHARA_INFO[8]);
+			tgt.SetCharaInfo(actor);
+			act.GetCallFamilyResult().SetCallResult(tgt.CallFamily(ai.action_id, info) && 0 < info.result_num, info);
+			SetTargetInfo(act.GetAfterInfo(), actor);
 			return rslt;
 		}
 		for (int i = 0; i < targets.Count; i++) {

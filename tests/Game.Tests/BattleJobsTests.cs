@@ -319,4 +319,41 @@ public class BattleJobsTests
 		Assert.Equal(money, dq_main.SaveData.UserData.Money);
 		Clear();
 	}
+
+	// Reinforcements: in the decided round a monster's call of its own kind (YOBI_DOUSHU_2: one more, by its
+	// table) brings one more of its kind into the battle, recorded as a call with the called chara, who takes a
+	// turn in the round; the playback shows the call.
+	[Fact]
+	public void Reinforcements_AMonstersCallBringsOneMoreOfItsKind()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		mon.ai_params.action_id = ACTION_LIST_E.YOBI_DOUSHU_2;
+		mon.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.YOBI_DOUSHU_2);
+		brsCActionResult rslt = dq_battle.PlayAction(mon, null);
+
+		rslt.GetStart();
+		brsCCallFamily call = rslt.Get().GetCallFamilyResult();
+		rslt.GetEnd();
+		Assert.True(call.Success());
+		BTL_CHARA_INFO called = call.GetCallUnitInfo(0).call_chara[0];
+		Assert.Equal(1, call.GetCallUnitInfo(0).result_num);
+		Assert.Equal(mon.unit_id, called.unit_id);
+		Assert.Equal(2, dq_battle.btlChrMan.GetAliveMonsters().Count());
+		var turns = new System.Collections.Generic.List<BTL_CHARA_INFO>();
+		for (BTL_CHARA_INFO c = dq_battle.monsterAI.getActionCharacter(); c != null; c = dq_battle.monsterAI.getActionCharacter()) {
+			turns.Add(c);
+			c.ai_params.action_count = c.ai_params.action_count_max;
+			dq_battle.monsterAI.nextActionChara();
+		}
+		Assert.Contains(called, turns);
+
+		var viscom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(viscom, rslt, new CREATE_VIS_INFO(), null);
+		VIS_COMMAND_OBJ o = viscom.GetVISCOMMAND(0);
+		Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, o.action_tagid);
+		Assert.Equal(BTL_DMG_REACT.CALL, o.target_info[0].reaction);
+		Assert.True(0 < o.msg_cnt);
+		Clear();
+	}
 }
