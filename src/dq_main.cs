@@ -218,6 +218,7 @@ public static class dq_main
 			if (btl_cmn.IsRunBattle()) {
 				BattleMode = true;
 				dq_battle.BtlResult.Clear();
+				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
 		} else if (BattleMode) {

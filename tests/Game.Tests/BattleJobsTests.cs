@@ -64,13 +64,14 @@ public class BattleJobsTests
 	}
 
 	// Walking: the step that ends the block on the encounter tile starts a random encounter with that tile and its
-	// battle map; the main loop leaves the walk for the battle's screens, and the walk stops.
+	// battle map; the main loop leaves the walk for the battle's screens (the battle's conditions reset), and the walk stops.
 	[Fact]
 	public void Encounter_TheWalkOnAnEncounterTileStartsTheBattle()
 	{
 		WalkOnEncounterTile();
 		dqCScene scene = mloop.GetMainScene();
 		Assert.False(btl_cmn.IsRunBattle());
+		dq_battle_cond.btlConditionMan.IncrementKenjaNum();	// left from the last battle
 		Frame();
 
 		Assert.True(btl_cmn.IsRunBattle());
@@ -78,6 +79,7 @@ public class BattleJobsTests
 		Assert.Equal(101, btl_cmn.GetEncountTileNo());
 		Assert.Equal(3, btl_cmn.GetBattleMapNo());
 		Assert.True(dq_main.IsBattleMode());
+		Assert.Equal(0, dq_battle_cond.btlConditionMan.GetKenjaNum());	// the battle's conditions start afresh
 		Frame();
 		Assert.Equal("BattleNGUI_V2", Application.loadedLevelName);
 		Vector3 pos = scene.GetControlChara().GetPosition();
