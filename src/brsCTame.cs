@@ -26,6 +26,12 @@ public class brsCTame : brsCValue
 		return m_TensionVolume;
 	}
 
+	public void SetTameResult(bool fail, int volume)
+	{
+		m_TameFail = fail;
+		m_TensionVolume = volume;
+	}
+
 	public SUPER_HIGH_TENSION GetSHTensionStatus()
 	{
 		return m_SHTension;

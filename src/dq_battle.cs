@@ -162,7 +162,7 @@ public static class dq_battle
 	// range, else its whole group), applied through BTL_TARGET_INFO and recorded, a result a target, for
 	// btl_viscom.CreateVisCommand: DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it;
 	// a target it brings to 0 HP dies, a death result follows), KAIFUKU gives general_parameter[0] HP,
-	// MP_SUB / MP_ADD take / give it in MP; any other effect is recorded as ETC (the party's flight and the call
+	// MP_SUB / MP_ADD take / give it in MP, TAMEKEI raises the tension by it; any other effect is recorded as ETC (the party's flight and the call
 	// of the same kind below)
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
@@ -229,11 +229,16 @@ public static class dq_battle
 				act.InitData(brsACTION_TYPE.brsACT_MP_HEAL, stack);
 				tgt.AddMp(data.general_parameter[0], ref add);
 				break;
+			case ACTION_EFFECT_E.TAMEKEI:
+				act.InitData(brsACTION_TYPE.brsACT_TAME, stack);
+				tgt.AddTame(data.general_parameter[0], ref add);
+				act.GetTameResult().SetTameResult(add == 0, tgt.GetTensionVolume());
+				break;
 			default:
 				act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
 				break;
 			}
-			brsCValue val = act.GetDamageResult() ?? act.GetHealResult() ?? (brsCValue)act.GetMpDamageResult() ?? act.GetMpHealResult();
+			brsCValue val = act.GetDamageResult() ?? act.GetHealResult() ?? (brsCValue)act.GetMpDamageResult() ?? act.GetMpHealResult() ?? (brsCValue)act.GetTameResult();
 			if (val != null) {
 				val.SetOriginValue(System.Math.Abs(add));
 				val.SetResultValue(System.Math.Abs(add));
@@ -271,6 +276,7 @@ public static class dq_battle
 		dst.SetHP(c.GetHp(), c.sts_param.hp[0]);
 		dst.SetMP(c.GetMp(), c.sts_param.mp[0]);
 		dst.SetStatus(c.ai_params.status_flag);
+		dst.SetTame(c.GetTameLevel());
 		dst.SetDefPts(c.sts_param.defence[1]);
 		dst.SetAgiPts(c.sts_param.agility[1]);
 		dst.SetActionCnt(c.ai_params.action_count, c.ai_params.action_count_max);

@@ -262,7 +262,7 @@ public class BattleJobsTests
 	}
 
 	// The round's rules: a blow that leaves HP is recorded without a death and on a whole group hits each living
-	// one; a healing action gives its HP, as much as the HP max takes.
+	// one; a healing action gives its HP, as much as the HP max takes; charging raises the tension a step.
 	[Fact]
 	public void Round_GroupBlowsHealsAndOtherEffects()
 	{
@@ -293,6 +293,17 @@ public class BattleJobsTests
 		Assert.Equal(brsACTION_TYPE.brsACT_HEAL, heal.GetActType());
 		Assert.Equal(15, heal.GetHealResult().GetValue());		// the herb's 30, up to the HP max
 		Assert.Equal(20, hero.GetHp());
+
+		hero.ai_params.action_id = ACTION_LIST_E.ACCMULATE;		// charging: one step of tension on itself
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ACCMULATE);
+		rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		brsCTame tame = rslt.Get().GetTameResult();
+		rslt.GetEnd();
+		Assert.Equal(1, tame.GetValue());
+		Assert.False(tame.GetTameFailFlag());
+		Assert.Equal(1, hero.GetTameLevel());
+		Assert.Equal(hero.GetTensionVolume(), tame.GetTensionVolume());
 		Clear();
 	}
 
