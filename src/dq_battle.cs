@@ -158,29 +158,22 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
-	// a turn of the round: the acting chara's action on each living chara of its target (one chara for a single
-	// range, else its whole group), applied through BTL_TARGET_INFO and recorded, a result a target, for
-	// btl_viscom.CreateVisCommand: DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it;
-	// a target it brings to 0 HP dies, a death result follows), KAIFUKU gives general_parameter[0] HP,
-	// MP_SUB / MP_ADD take / give it in MP, TAMEKEI raises the tension by it; any other effect is recorded as ETC (the party's flight and the call
-	// of the same kind below)
+	// a turn of the round: the acting chara's action, applied through BTL_TARGET_INFO and recorded, a result a
+	// target, for btl_viscom.CreateVisCommand. The party's flight and a call of the same kind work on the actor's
+	// side; any other action works on each living chara of its target (one for a single range, else its group):
+	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it; a target it brings to 0 HP
+	// dies, a death result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
+	// MP, TAMEKEI raises the tension by it; any other effect is recorded as ETC
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
 		brsCActionResult rslt = new brsCActionResult();
 		BTL_AI_PARAM ai = actor.ai_params;
 		ACTION_DATA data = ai.p_action_data;
 		var targets = new System.Collections.Generic.List<BTL_CHARA_INFO>();
-		foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
-			if (c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp()
-			 && (ai.range != TARGET_RANGE.ONE || c.group_list_id == ai.target_group_list_id)) {
-				targets.Add(c);
-			}
-		}
 		BTL_TARGET_INFO tgt = new BTL_TARGET_INFO();
 		// the party's flight, its check passed when the round was decided (else the actor ends RUNAWAY_NG): the
 		// actor's whole side escapes, and the round's result is ESCAPE
 		if (ai.action_id == ACTION_LIST_E.RUNAWAY_P && ai.end_status != BTL_END_STAT.RUNAWAY_NG) {
-			targets.Clear();
 			foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
 				if (c.IsSide() == actor.IsSide() && btlChrMan.IsValidCharaInfo(c)) {
 					targets.Add(c);
@@ -206,6 +199,12 @@ public static class dq_battle
 			act.GetCallFamilyResult().SetCallResult(tgt.CallFamily(ai.action_id, info) && 0 < info.result_num, info);
 			SetTargetInfo(act.GetAfterInfo(), actor);
 			return rslt;
+		}
+		foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
+			if (c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp()
+			 && (ai.range != TARGET_RANGE.ONE || c.group_list_id == ai.target_group_list_id)) {
+				targets.Add(c);
+			}
 		}
 		for (int i = 0; i < targets.Count; i++) {
 			BTL_CHARA_INFO c = targets[i];
@@ -238,7 +237,7 @@ public static class dq_battle
 				act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
 				break;
 			}
-			brsCValue val = act.GetDamageResult() ?? act.GetHealResult() ?? (brsCValue)act.GetMpDamageResult() ?? act.GetMpHealResult() ?? (brsCValue)act.GetTameResult();
+			brsCValue val = (brsCValue)act.GetDamageResult() ?? act.GetHealResult() ?? act.GetMpDamageResult() ?? act.GetMpHealResult() ?? (brsCValue)act.GetTameResult();
 			if (val != null) {
 				val.SetOriginValue(System.Math.Abs(add));
 				val.SetResultValue(System.Math.Abs(add));
