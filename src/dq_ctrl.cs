@@ -92,19 +92,16 @@ public static class dq_ctrl
 
 	// the steps walked add up; a block of them (addWalkDistance's 56) ended on the encounter tile under the feet,
 	// on a map that boots encounters while monsters may appear: a random encounter
-	static bool CheckWalkEncount(dqCScene scene, float dist, Vector3 pos)
+	static void CheckWalkEncount(dqCScene scene, float dist, Vector3 pos)
 	{
 		int chng;
 		int block = (int)(main_ctrl_info.getWalkDist() / 56.0f);
 		main_ctrl_info.addWalkDistance(dist, out chng, true);
 		main_ctrl_info.CheckEncTile(scene, pos);
-		if (block == (int)(main_ctrl_info.getWalkDist() / 56.0f) || !scene.GetEncountFlag()) {
-			return false;
+		if (block != (int)(main_ctrl_info.getWalkDist() / 56.0f) && scene.GetEncountFlag()
+		 && dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()) && 0 < main_ctrl_info.GetEncountTileNo()) {
+			btl_cmn.RandomEncount();
 		}
-		if (!dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()) || main_ctrl_info.GetEncountTileNo() <= 0) {
-			return false;
-		}
-		return btl_cmn.RandomEncount();
 	}
 
 	// events are sorted nearest first
