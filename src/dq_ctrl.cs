@@ -70,7 +70,7 @@ public static class dq_ctrl
 
 	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
 	// by the map's move rate, up the pad being the main camera's forward; a wall of STOPSLIP stops it;
-	// then the encounter tile and the walk distance
+	// then the encounter tile and the walk distance, which count toward an encounter
 	public static void CtrlCharaWalk(dqCScene scene)
 	{
 		float mx, my;
@@ -91,10 +91,22 @@ public static class dq_ctrl
 		dq_move.UnityMoveCheckSlipHitPoly(COL_SELECT.CHARA, UNITY_COL_FLAG.Map, ref pos, old, velo, dq_main.GetCtrlMoveInfo().width);
 		chara.SetPosition(pos);
 		chara.SetRotation(new Vector3(0f, Mathf.Atan2(velo.x, velo.z), 0f));
-		// the encounter tile under the feet, and the steps that count down repel and holy water where encounters are
+		CheckWalkEncount(scene, new Vector2(pos.x - old.x, pos.z - old.z).magnitude, pos);
+	}
+
+	// the encounter tile under the feet, and the steps that count down repel and holy water where encounters are;
+	// a block of them (addWalkDistance's 56) ended on an encounter tile, on a map that boots encounters while
+	// monsters may appear: a random encounter
+	static void CheckWalkEncount(dqCScene scene, float dist, Vector3 pos)
+	{
 		int chng;
+		int block = (int)(main_ctrl_info.getWalkDist() / 56.0f);
 		main_ctrl_info.CheckEncTile(scene, pos);
-		main_ctrl_info.addWalkDistance(new Vector2(pos.x - old.x, pos.z - old.z).magnitude, out chng, main_ctrl_info.field_encflag);
+		main_ctrl_info.addWalkDistance(dist, out chng, main_ctrl_info.field_encflag);
+		if (block != (int)(main_ctrl_info.getWalkDist() / 56.0f) && scene.GetEncountFlag()
+		 && dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()) && 0 < main_ctrl_info.GetEncountTileNo()) {
+			btl_cmn.RandomEncount();
+		}
 	}
 
 	// events are sorted nearest first
