@@ -1,5 +1,6 @@
 // The game's main loop (walking, menus, events, battles on the map) run by mloop's table, and what it holds: the save data, the scene, draw info, control mode, weather, NPC followers and loading state.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public static class dq_main
@@ -250,6 +251,24 @@ public static class dq_main
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
+			btl_cmn.DebugEncount();
+			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk
+			if (btl_cmn.IsRunBattle()) {
+				BattleMode = true;
+				dq_battle.BtlResult.Clear();
+				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
+				App.LoadGUIScene(App.GUIScene.Battle);
+			}
+		} else if (BattleMode) {
+			// the battle: a turn of its round a frame, until its monsters have all fallen or the party has fled
+			dq_battle.StepRound();
+			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
+				result.result = BTL_ROUND_RESULT.WIN;
+			}
+			if (result.result != BTL_ROUND_RESULT.NONE) {
+				ExitBattle();
+			}
 		}
 		if (0 < ProhibitCmdOpen) {
 			ProhibitCmdOpen--;
@@ -268,6 +287,35 @@ public static class dq_main
 		scene.StepStreamBGM();
 
 		yield return (int)LoopExitCode.CONTINUE;
+	}
+
+	// the battle over: won, each living member gains its experience (a level up where it reaches one), the party
+	// its gold, the bag each defeated kind's drop item if its roll comes up; the encounter ends and the field's screens come back
+	public static void ExitBattle()
+	{
+		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+		CUserData ud = SaveData.UserData;
+		if (result.result == BTL_ROUND_RESULT.WIN) {
+			for (int i = 0; i < 4; i++) {
+				if (ud.CheckCharaNowParty(i) && 0 < ud.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW)) {
+					ud.AddExp(i, result.exp);
+					ud.LevelUp(i, null);
+				}
+			}
+			ud.Money += result.gold;
+			for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
+				bool rate_0p;
+				int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);
+				if (0 < item_no) {
+					result.item[result.item_cnt++] = item_no;
+					ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)item_no, 1);
+				}
+			}
+		}
+		btl_cmn.PostEncount();
+		btl_cmn.PreCheckSymbolEncount();
+		BattleMode = false;
+		App.LoadGUIScene(App.GUIScene.Field);
 	}
 
 	public static IEnumerator dqMainExit()
