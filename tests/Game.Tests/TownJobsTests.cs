@@ -21,13 +21,10 @@ public class TownJobsTests
 	}
 
 	// the message window as the system scene holds it (MessageWindowManager, the window with its control, its prefabs),
-	// made as the message tests make it, over the field already booted
+	// made as the message tests make it, over the field already booted (whose start loaded the menu's message tables)
 	internal static MessageWindow MessageWindows()
 	{
 		typeof(MsgUtil.MessageBox).GetField("_isOpen", Any).SetValue(null, false);
-		FileBytePtr common = (FileBytePtr)BytePtr.Null;		// the common messages (the choice buttons' yes/no), as the menu's loader reads them
-		Assert.True(lang_func.LoadFile2_Lang("menu/common_message.bin", ref common));
-		MessageManager.SetCommonMsgBuff(common.bytes);
 		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow(false);
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		EngineHost.RunFrame(1f / 30f);		// Start: the window is made once its prefabs are loaded
