@@ -35,7 +35,7 @@ public class AppCameraManager : MonoBehaviour
 		}
 		if (menuBgCamera == null) {
 			menuBgCamera = CreateCamera("MenuBgCamera", 9);
-			menuBgCamera.gameObject.AddComponent<UICamera>().enabled = false;	// the title's UI input, turned on by TitleNGUI
+			menuBgCamera.gameObject.AddComponent<UICamera>();	// the menus' background takes taps (the field's flows turn it off)
 			menuBgCamera.gameObject.SetActive(false);
 		}
 	}

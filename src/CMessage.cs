@@ -17,7 +17,7 @@ public class CMessage : CppClass
 		SMALL,
 	}
 
-	public const int TAG_MAX = 10;
+	public const int TAG_MAX = 12;			// <str0>..<str11>: the level-up window uses 0..11
 
 	public int		AutoCloseCnt;			// 自動で閉じるまでのフレーム (0:閉じない)
 	public bool		DrawOkuri = true;		// 送りマークを描く
@@ -140,7 +140,10 @@ public class CMessage : CppClass
 			}
 			if (m_tagColor[i] != null) sb.Replace("<color" + i + ">", m_tagColor[i]);
 		}
-		return sb.ToString();
+		// the hero's name (<hero>) as the player named him
+		string dq_text;
+		dq_mes.ConvertStringDQ(sb.ToString(), out dq_text);
+		return dq_text.TrimEnd('\0');
 	}
 
 	// ---- making the window
@@ -154,6 +157,9 @@ public class CMessage : CppClass
 	{
 		if (m_ctrl != null) {
 			m_ctrl.Reset();
+		}
+		if (m_ctrl is TempMessageControl) {
+			((TempMessageControl)m_ctrl).Text = null;	// a new window: its pages start again
 		}
 		AddPage(text);
 	}
@@ -177,9 +183,13 @@ public class CMessage : CppClass
 		if (m_ctrl is UILabelMessageControl) {
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
 		}
-		// a text-only control keeps the made text for its caller to read
+		// a temporary control shows nothing: it keeps the made pages for the caller to read (Text)
 		else if (m_ctrl is TempMessageControl) {
-			((TempMessageControl)m_ctrl).Text = new string[] { ReplaceTag(text) };
+			TempMessageControl temp = (TempMessageControl)m_ctrl;
+			string[] pages = temp.Text ?? new string[0];
+			System.Array.Resize(ref pages, pages.Length + 1);
+			pages[pages.Length - 1] = ReplaceTag(text);
+			temp.Text = pages;
 		}
 		else if (m_ctrl != null) {
 			m_ctrl.AddPage(ReplaceTag(text));

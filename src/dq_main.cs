@@ -1,5 +1,6 @@
 // The game's main loop (walking, menus, events, battles on the map) run by mloop's table, and what it holds: the save data, the scene, draw info, control mode, weather, NPC followers and loading state.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public static class dq_main
@@ -132,6 +133,8 @@ public static class dq_main
 	public static IEnumerator dqMainInit(InitLoopArg arg)
 	{
 		dqCScene scene = GetActiveScene();
+		dq_menu.GetCmdEnvInfo().m_scene = scene;	// the menus (inn, church) work on the main scene
+		App.unityMain.Init();		// the Unity-side buffers, as each loop's init makes them (the title's exit let its own go)
 
 		if (mloop.boot) {
 			// started straight into the main loop: the scene's memory as the title's init lays it, and main's debug start
@@ -140,13 +143,32 @@ public static class dq_main
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
 			scene.SetReadStack(mloop.AlignAddress(buff + (ssize - 200000) * 16), 199936);
+			// the cameras as the title's init assigns them
+			CCameraControl cam = new CCameraControl();
+			scene.AssignCamera(CameraID.MAIN, cam);
+			scene.SetActiveCamera(CameraID.MAIN);
+			scene.SetBeforeCamera(CameraID.MAIN);
+			cam.ControlOn();
+			CCameraControl ev_cam = new CCameraControl();
+			scene.AssignCamera(CameraID.EVENT, ev_cam);
+			ev_cam.ControlOn();
+			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
+			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
 			main.instance.TestSettings();
+			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
+			// the UI's common resources (and the captured background the town's windows show), as the title loads them
+			IEnumerator ui = App.LoadResidentUI();
+			while (ui.MoveNext()) {
+				yield return null;
+			}
 		}
-		App.unityMain.Init();		// the Unity-side buffers, as each loop's init makes them (the title's exit let its own go)
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
+		MainLoopMode	= LM.LM_WALK;
 		MainDrawInfo.MainOffBit = 0;
+		dq_ctrl.main_ctrl_info.Initialize();
+		dq_mes.InitSystemMessInfo();
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -209,18 +231,91 @@ public static class dq_main
 				EvBoot.SetBootTask(1, ev.in_start_event);
 			}
 		}
-		if (MainCtrlMode == CM.CM_NORMAL && !BattleMode) {
-			dq_ctrl.CtrlCharaWalk(scene);
+		// a casino game (casino.InitCasinoGame) is played in its GUI scene in place of the walk; its loop
+		// fades out and ends it once the game asks to close, and steps the fade itself
+		bool casino_game = casino.IsRunCasinoGame();
+		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
+		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		if (casino_game) {
+			casino.CasinoGameLoop();
+		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL && !BattleMode && ProhibitCmdOpen <= 0) {
+			dq_menu.OpenFieldMenu();
+		} else if (fgm && fgm.TryOpenMap && MainCtrlMode == CM.CM_NORMAL) {
+			guidmap.InitGuidMapEach(scene);
+			DQMAP mode = guidmap.GetDQMapMode;
+			bool local = mode == DQMAP.DQMAP_TOWN || mode == DQMAP.DQMAP_DUNGEON || mode == DQMAP.DQMAP_DUNGEON_NOMAP;
+			fgm.OpenMap(local ? GUIMapMode.TownAndDungeon : GUIMapMode.World, GUIMapEntrance.Field);
+			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
 		}
+		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
+		if (!casino_game && IsWalkLoop()) {
+			dq_ctrl.CtrlCharaWalk(scene);
+			btl_cmn.DebugEncount();
+			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk
+			if (btl_cmn.IsRunBattle()) {
+				BattleMode = true;
+				dq_battle.BtlResult.Clear();
+				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
+				App.LoadGUIScene(App.GUIScene.Battle);
+			}
+		} else if (BattleMode) {
+			// the battle: a turn of its round a frame, until its monsters have all fallen or the party has fled
+			dq_battle.StepRound();
+			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
+				result.result = BTL_ROUND_RESULT.WIN;
+			}
+			if (result.result != BTL_ROUND_RESULT.NONE) {
+				ExitBattle();
+			}
+		}
+		if (0 < ProhibitCmdOpen) {
+			ProhibitCmdOpen--;
+		}
+		dq_menu.MenuStep();
 		DqTrowObjMan.Step(scene);
+		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
+		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		scene.EffectStep();
 		scene.FadeDraw();
-		scene.FadeStep();
+		if (!casino_game) {
+			scene.FadeStep();
+		}
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
 
 		yield return (int)LoopExitCode.CONTINUE;
+	}
+
+	// the battle over: won, each living member gains its experience (a level up where it reaches one), the party
+	// its gold, the bag each defeated kind's drop item if its roll comes up; the encounter ends and the field's screens come back
+	public static void ExitBattle()
+	{
+		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+		CUserData ud = SaveData.UserData;
+		if (result.result == BTL_ROUND_RESULT.WIN) {
+			for (int i = 0; i < 4; i++) {
+				if (ud.CheckCharaNowParty(i) && 0 < ud.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW)) {
+					ud.AddExp(i, result.exp);
+					ud.LevelUp(i, null);
+				}
+			}
+			ud.Money += result.gold;
+			for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
+				bool rate_0p;
+				int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);
+				if (0 < item_no) {
+					result.item[result.item_cnt++] = item_no;
+					ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)item_no, 1);
+				}
+			}
+		}
+		btl_cmn.PostEncount();
+		btl_cmn.PreCheckSymbolEncount();
+		BattleMode = false;
+		App.LoadGUIScene(App.GUIScene.Field);
 	}
 
 	public static IEnumerator dqMainExit()
@@ -323,9 +418,15 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
+	// the base data: the navi map tables and the maps' world positions
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
+		guidmap.LoadNaviMapInfoFile((FileBytePtr)read_buff, stack);
+		FileBytePtr buff = (FileBytePtr)read_buff;
+		if (@file.LoadFile2("bin/world_pos.bin", ref buff)) {
+			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
+		}
 	}
 
 	// villagers are read at once: nothing is left to wait for

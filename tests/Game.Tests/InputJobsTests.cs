@@ -92,7 +92,7 @@ public class InputJobsTests
 	// the field at a_1 with its GUI: the pad taken by InitControl, then let go as StartControl does.
 	// The GUI windows InitControl waits for (button panel, small message, money, accompanied NPCs)
 	// are taken as loaded: it is set at the step that takes the pad, as FieldNGUI's Start runs it.
-	static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
+	internal static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
 	{
 		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
@@ -334,5 +334,98 @@ public class InputJobsTests
 		pc.Initialize();
 		pc.Update(pad);
 		Assert.False(pc.Btn(3));
+	}
+
+	// job: tap anywhere to advance (the event's _ANY_TAP_WAIT, run by the main loop, waits until the
+	// FieldNGUI scene's GameInputManager, NGUI's generic handler, hears a click anywhere on the screen)
+	[Fact]
+	public void AnyTapWait_TheMainLoopsEventWaitsUntilATapAnywhere()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		ReleaseLocks();		// left by windows of other screens
+		new GameObject("GameInputManager").AddComponent<GameInputManager>();
+		new GameObject("ui").AddComponent<UICamera>();
+		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_ANY_TAP_WAIT" }, code));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// still waiting
+		EngineHost.SetMouseButton(0, true, new Vector3(10f, 10f, 0f));
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, new Vector3(10f, 10f, 0f));
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// a press alone goes on waiting; the click is heard after the loop's step
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		Assert.False(GameInputManager.Get().IsAnywhereClick());		// a click lasts one input update
+		EngineHost.Reset();
+	}
+
+	// job: input locks: while a fanfare plays the game's input manager (NGUI's generic handler) holds an
+	// input lock, so a tap goes unheard; the lock goes when the fanfare is closed
+	[Fact]
+	public void InputLock_HeldWhileAFanfarePlaysSoATapGoesUnheard()
+	{
+		EngineHost.Reset();
+		ReleaseLocks();
+		mloop.GetStrmManager().Finish();
+		mloop.GetStrmManager().Initialize();
+		snd_strm.InitStream(40);
+		new GameObject("GameInputManager").AddComponent<GameInputManager>();
+		new GameObject("ui").AddComponent<UICamera>();
+		EngineHost.RunFrame(1f / 30f);
+		GUISound.PlayMeLimit(52, 0.5f);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(1, UICamera.GetLockCount());
+		EngineHost.SetMouseButton(0, true, Vector3.zero);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, Vector3.zero);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(GameInputManager.Get().IsAnywhereClick());
+		Assert.False(GameInputManager.Get().IsAnywherePress());
+
+		for (int f = 0; f < 30 && GUISound.MonitorMe(); f++) EngineHost.RunFrame(1f / 30f);	// as the inn watches it
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(0, UICamera.GetLockCount());
+		// the manager told not to block: no lock while one plays
+		GameInputManager.Get().SetMeInputBlock(false);
+		GUISound.PlayMeLimit(52, 0.5f);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(0, UICamera.GetLockCount());
+		dq_sound.CloseStreamingMe();
+		GUISound.MonitorMe();
+		EngineHost.Reset();
+	}
+
+	// job: the back key from the start: App hands NGUI's back-key stack to a PhysicalButtonManager; a window
+	// on top takes the key (its close), and with none the quit dialog (a system prefab's flow) opens and the game ends
+	[Fact]
+	public void BackKey_TheTopWindowClosesElseTheQuitDialogEndsTheGame()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		ReleaseLocks();
+		new GameObject("ui").AddComponent<UICamera>();
+		new GameObject("QuitDialog").AddComponent<QuitDialogFlow>();
+		var win = new GameObject("close").AddComponent<iCloseBtnWindow>();
+		UICamera.PushInterface(win);		// as iCloseBtnWindow.Open does
+		TapKey(KeyCode.Escape);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(1, UICamera.GetLockCount());	// the window pressed its close
+		Assert.False(EngineHost.QuitRequested);
+		UICamera.PopInterface(win);
+		TapKey(KeyCode.Escape);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(EngineHost.QuitRequested);		// not while input is locked
+		ReleaseLocks();
+		TapKey(KeyCode.Escape);
+		for (int f = 0; f < 10 && !EngineHost.QuitRequested; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(EngineHost.QuitRequested);
+		EngineHost.Reset();
 	}
 }

@@ -49,13 +49,15 @@ public class MessageTextJobsTests
 
 	// the message window of the system scene, its prefabs put where NGUIResource loads them from;
 	// the menu's message files loaded as the title does
-	internal static MessageWindowManager MakeMessageWindow()
+	internal static MessageWindowManager MakeMessageWindow(bool alone = true)
 	{
-		EngineHost.Reset();
-		MessageTextTests.ClearCommonMsg();
-		ClearTalkTables();
-		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
-		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		if (alone) {
+			EngineHost.Reset();
+			MessageTextTests.ClearCommonMsg();
+			ClearTalkTables();
+			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+			dq_menu.DQCommandLoad(null, 0, 0, 0);
+		}
 
 		// the window: frame, collider, message label, name tab, send cursor places, its click
 		GameObject win = new GameObject("MessageWindowPrefab");
@@ -92,13 +94,13 @@ public class MessageTextJobsTests
 		GameObject root = new GameObject("MessageWindowManager");
 		root.SetActive(false);
 		MessageWindowManager mgr = root.AddComponent<MessageWindowManager>();
+		mgr._controller = root.AddComponent<MessageWindowControl>();
 		mgr._window = Add<MessageWindow>(root, "MessageWindow");
 		mgr._window.windowPrefabFilename = "Common/MessageWindow";
 		mgr._window.select2ButtonFilename = "Common/Select2Button";
 		mgr._window.select3ButtonFilename = "Common/Select3Button";
-		mgr._controller = root.AddComponent<MessageWindowControl>();	// steps after the window has taken its clicks
 		root.SetActive(true);
-		for (int i = 0; i < 3 && !MessageWindowManager.IsMessageWindowUsable(); i++) {
+		for (int i = 0; i < 3 && alone && !MessageWindowManager.IsMessageWindowUsable(); i++) {
 			EngineHost.RunFrame(1f / 30f);
 		}
 		// the utility keeps one CMessage on the manager's control for the whole run
@@ -156,6 +158,164 @@ public class MessageTextJobsTests
 		}
 		finally {
 			FreeMessageWindow(mgr);
+		}
+	}
+
+	// the box's branches: a click box of two pages sends the first page on a tap and answers Window on the
+	// tap after the last page (counting the taps); a yes/no box answers No from its right button
+	[Fact]
+	public void MessageBox_PagesOnEachTapAndAnswersNoFromTheRightButton()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			MessageWindow win = mgr.WindowControl;
+			UIButtonInvoke click = win.windowPrefabTag.setInvokeList[0];
+			string[] pages = { "The door is locked.", "It needs a key." };
+			Assert.False(MessageWindowUtility.MessageBox(pages, false));
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal("The door is locked.", win.GetLabelText());
+			Assert.True(MessageWindowUtility.HasNextMessage());
+
+			click.SendMessage("OnClick");
+			for (int i = 0; i < 3; i++) {
+				EngineHost.RunFrame(1f / 30f);
+				Assert.False(MessageWindowUtility.MessageBox(pages, false));
+			}
+			Assert.Equal("It needs a key.", win.GetLabelText());
+			Assert.True(MessageWindowManager.IsOpened());
+
+			click.SendMessage("OnClick");
+			bool answered = false;
+			for (int i = 0; i < 3 && !answered; i++) {
+				EngineHost.RunFrame(1f / 30f);
+				answered = MessageWindowUtility.MessageBox(pages, false);
+			}
+			Assert.True(answered);
+			Assert.True(MessageWindowUtility.IsMessageClick(1));
+			Assert.Equal(MessageWindowUtility.InputResult.Window, MessageWindowUtility.GetMessageBoxResult());
+			Assert.False(MessageWindowManager.IsOpened());
+
+			Assert.False(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
+			EngineHost.RunFrame(1f / 30f);
+			Tap(win.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject, 1);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(MessageWindowUtility.MessageBox("Rest here?", false, MessageWindow.Style.MessageWithSelect2));
+			Assert.Equal(MessageWindowUtility.InputResult.No, MessageWindowUtility.GetMessageBoxResult());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: the hero's name put into text (CMessage makes every text through dq_mes.ConvertStringDQ): a box
+	// that names the hero shows the name the player gave him
+	[Fact]
+	public void MessageText_PutsTheHerosNameForItsTag()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			dq_main.SaveData = new CDqSaveData();
+			dq_main.SaveData.UserData.PlayerName = "Eight";
+			MessageWindowUtility.Open(new[] { "<hero> opened the chest.", "<Cap><hero>'s bag is full." });
+			Assert.Equal("Eight opened the chest.", mgr.WindowControl.GetLabelText());
+			mgr.Controller.GoNextPage();
+			Assert.Equal("Eight's bag is full.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
+	// queued "you got" message in the system message that the word-table load assigned to the scene)
+	[Fact]
+	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
+	{
+		MessageWindowManager mgr = null;
+		try {
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+					mgr = MakeMessageWindow(false);
+				}
+				return false;
+			}));
+			var node = new CList<CTreasure>();
+			CTreasure gold = node.pGetData();
+			gold.admin_id = "taru01";
+			gold.item_type[0] = 1;		// お金
+			gold.item_no[0] = 50;
+			gold.save_flag = 3;
+			ScriptFunc.GetTreasureManager().treasure_list = node;
+			dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+			var taru = new CTaru();
+			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
+			taru.Broken(null, 0);
+			for (int i = 0; i < 8; i++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: text made through a TempMessageControl (the skill points screen reads each line's points as
+	// CMessage makes them from the common table): the skill list of the first member shows the points
+	// of each line, "max" for a finished line
+	[Fact]
+	public void SkillPointsScreen_ShowsTheLinesPointsMadeThroughATempMessageControl()
+	{
+		EngineHost.Reset();
+		dq_main.SaveData = new CDqSaveData();
+		dq_main.SaveData.UserData.party_line = new int[] { 0, 1, 2, 3 };
+		MessageTextTests.ClearCommonMsg();
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		try {
+			// the window as the scene holds it: the labels and the five list rows that PostCreate finds by name
+			GameObject prefab = new GameObject("Skill(Clone)");
+			PrefabTag tag = prefab.AddComponent<PrefabTag>();
+			tag.textList = new[] { Add<UILabel>(prefab, "name"), Add<UILabel>(prefab, "point") };
+			tag.tweenList = new UITweener[] { Tween(prefab) };
+			foreach (string name in new[] { "ItemWindow", "Panel_Description", "IncreaseAndDecrease", "Skill_End_Btn", "win_01" }) {
+				Add<Transform>(prefab, name);
+			}
+			for (int i = 1; i <= 5; i++) {
+				ListItemTag row = Add<ListItemTag>(prefab, "skill_list_0" + i);
+				row.spriteList = new[] { Add<UISprite>(row.gameObject, "icon") };
+				row.textList = new UILabel[4];
+				for (int j = 0; j < 4; j++) {
+					row.textList[j] = Add<UILabel>(row.gameObject, "text" + j);
+				}
+			}
+			var win = new GameObject("SkillWindow").AddComponent<StrategySkillDivideUpWindow>();
+			prefab.transform.parent = win.transform;
+			win.windowInstance = prefab;
+			win.windowPrefabTag = tag;
+			win.CreateStart();
+
+			var kinds = new SkillKindRecord[5];
+			for (int i = 0; i < 5; i++) {
+				kinds[i] = new SkillKindRecord { originalPoint = i * 4 };
+			}
+			kinds[2].isMax = true;
+			win.SetSkillRecords(new[] { new SkillRecord { afterSkillPoint = 9, records = kinds } });
+			win.TargetPlayerIndex = 0;
+			win.MoveWindow(true);
+
+			ListItemTag[] rows = prefab.GetComponentsInChildren<ListItemTag>(true);
+			Assert.Equal("4", rows[1].textList[3].text);
+			Assert.Equal("100 (max)", rows[2].textList[3].text);
+			Assert.Equal("9", tag.textList[1].text);
+		}
+		finally {
+			MessageTextTests.ClearCommonMsg();
+			ClearTalkTables();
+			EngineHost.Reset();
 		}
 	}
 }

@@ -92,7 +92,7 @@ public class TitleJobsTests : IDisposable
 	static T Tween<T>(GameObject go) where T : UITweener
 	{
 		T tw = go.AddComponent<T>();
-		tw.duration = 0.6f;
+		tw.duration = 0.1f;
 		tw.enabled = false;
 		return tw;
 	}
@@ -150,6 +150,7 @@ public class TitleJobsTests : IDisposable
 		prefabs.titleUIPath = TITLE_UI;
 		prefabs.titleRoot = new GameObject("UIRoot");
 		prefabs.titleRoot.transform.parent = scene.transform;
+		new GameObject("MessageWindowRoot").transform.parent = prefabs.titleRoot.transform;	// where the message window goes
 		scene.SetActive(true);
 	}
 

@@ -1,0 +1,372 @@
+// Tests of the battle jobs as the main loop joins them: a random encounter from the walk, leaving the won battle
+// with its spoils, the level up by the growth table.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class BattleJobsTests
+{
+	const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	// the field at a_1 with the pad held up (the field GUI's pad, as its prefab holds it), on ground whose polygon
+	// holds encounter tile 101 and battle map 3, most of a block of steps already walked
+	static void WalkOnEncounterTile()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;
+		var pad = new GameObject("pad").AddComponent<VirtualPadDir8>();
+		pad.enabled = false;
+		typeof(FieldGUIManager).GetField("_joy", Priv).SetValue(fgm, pad);
+		typeof(VirtualPadDir8).GetField("directionValue", Priv).SetValue(pad, new Vector2(0f, 1f));
+		MoveCheckInfo foot = dq_ctrl.main_ctrl_info.g_MoveInfo;
+		foot.foot = true;
+		foot.fpoly.attr.encountNo = 101;
+		foot.fpoly.attr.btlmap = 3;
+		dq_ctrl.main_ctrl_info.resetWalkDistance();
+		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out int chng, true);
+		btl_cmn.PreCheckSymbolEncount();
+	}
+
+	// a frame of the player loop; the main loop's exceptions land in the log (and would end its coroutine)
+	static void Frame()
+	{
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter old = System.Console.Out;
+		System.Console.SetOut(log);
+		try {
+			EngineHost.RunFrame(1f / 30f);
+		} finally {
+			System.Console.SetOut(old);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	// what the walk and the battle leave in statics
+	static void Clear()
+	{
+		dq_ctrl.main_ctrl_info.Initialize();
+		btl_cmn.PreCheckSymbolEncount();
+		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.ZeroClear();
+		dq_ctrl.main_ctrl_info.resetWalkDistance();
+		dq_battle.btlChrMan.Initialize();
+		dq_battle.BtlResult.Clear();
+		EngineHost.Reset();
+	}
+
+	// Walking: the step that ends the block on the encounter tile starts a random encounter with that tile and its
+	// battle map; the main loop leaves the walk for the battle's screens (the battle's conditions reset), and the walk stops.
+	[Fact]
+	public void Encounter_TheWalkOnAnEncounterTileStartsTheBattle()
+	{
+		WalkOnEncounterTile();
+		dqCScene scene = mloop.GetMainScene();
+		Assert.False(btl_cmn.IsRunBattle());
+		dq_battle_cond.btlConditionMan.IncrementKenjaNum();	// left from the last battle
+		Frame();
+
+		Assert.True(btl_cmn.IsRunBattle());
+		Assert.Equal(btl_cmn.ENCOUNT_TYPE.RANDOM, btl_cmn.GetEncountType());
+		Assert.Equal(101, btl_cmn.GetEncountTileNo());
+		Assert.Equal(3, btl_cmn.GetBattleMapNo());
+		Assert.True(dq_main.IsBattleMode());
+		Assert.Equal(0, dq_battle_cond.btlConditionMan.GetKenjaNum());	// the battle's conditions start afresh
+		Frame();
+		Assert.Equal("BattleNGUI_V2", Application.loadedLevelName);
+		Vector3 pos = scene.GetControlChara().GetPosition();
+		Frame();
+		Assert.Equal(pos, scene.GetControlChara().GetPosition());
+		Clear();
+	}
+
+	// The encounter's rules: no encounter before the block ends, nor on ground with no tile, nor while monsters
+	// may not appear (the scene's flag).
+	[Fact]
+	public void Encounter_NeedsTheBlocksEndATileAndTheSceneFlag()
+	{
+		WalkOnEncounterTile();
+		dq_ctrl.main_ctrl_info.resetWalkDistance();
+		Frame();
+		Assert.False(btl_cmn.IsRunBattle());
+
+		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out int chng, true);
+		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 0;
+		Frame();
+		Assert.False(btl_cmn.IsRunBattle());
+
+		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out chng, true);
+		dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 101;
+		mloop.GetMainScene().SetEncountFlag(false);
+		Frame();
+		Assert.False(btl_cmn.IsRunBattle());
+		Assert.False(dq_main.IsBattleMode());
+		mloop.GetMainScene().SetEncountFlag(true);
+		Clear();
+	}
+
+	// The battle's round and leaving it won: a turn a frame plays the decided actions; when its monsters have all
+	// fallen, each living member gains the experience, the party
+	// the gold, the bag the drop its roll gives; the encounter ends, the walk and the field's screens come back.
+	[Fact]
+	public void Battle_WonGivesExperienceGoldAndDropThenBackToTheField()
+	{
+		WalkOnEncounterTile();
+		Frame();
+		Assert.True(dq_main.IsBattleMode());
+		// the battle's fighters, made as the battle sets them up: the hero's blow fells the wolf (its item 1 drops
+		// at a rate of 1 in 1)
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.sts_param.power[1] = 200;
+		BTL_MONSTER_PARAM p0 = dq_battle_data.btlMonsterParam.GetArrayData(2);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		user_param.PlayerLevelUp(0, 1);
+		user_param.PlayerLevelUp(1, 1);
+		ud.AddHp(1, -999);								// fallen in the battle
+		int money = ud.Money;
+		Frame();
+		Assert.True(dq_main.IsBattleMode());			// a monster still stands: no round decided yet
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		for (int i = 0; i < 4 && dq_main.IsBattleMode(); i++) Frame();	// a turn a frame
+		Assert.Equal(0, mon.GetHp());
+
+		Assert.False(dq_main.IsBattleMode());
+		Assert.False(btl_cmn.IsRunBattle());
+		Assert.Equal((uint)p0.exp, ud.GetUnitParamCharaID(0).GetExp());
+		Assert.Equal(0u, ud.GetUnitParamCharaID(1).GetExp());
+		Assert.Equal(money + p0.gold, ud.Money);
+		CHK_BTLROUND_INFO r = dq_battle.BtlResult.GetResult();
+		Assert.Equal(1, r.item_cnt);
+		Assert.Equal(1, r.item[0]);
+		Assert.Equal(1, ud.IsHaveItem(1));
+		Assert.Equal(1, ud.GetLevel(0, 0));
+		Frame();
+		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Clear();
+	}
+
+	// Level up as the debug battle order sets it (BattleDebug.SettingEnvironment, run by the main loop's debug
+	// encounter): each member is rebuilt from level 1 by the growth table to the level asked for.
+	[Fact]
+	public void LevelUp_TheDebugOrderRaisesThePartyByTheGrowthTable()
+	{
+		WalkOnEncounterTile();
+		typeof(VirtualPadDir8).GetField("directionValue", Priv).SetValue(FieldGUIManager.GUIPad, Vector2.zero);
+		BattleDebug.OrderEncount = true;
+		BattleDebug.StartBattle = true;
+		BattleDebug.PlayerLevel = 3;
+		Frame();
+		BattleDebug.PlayerLevel = 0;
+
+		Assert.Equal(btl_cmn.ENCOUNT_TYPE.DEBUG, btl_cmn.GetEncountType());
+		DQ_PERSON_STATUS_PARAM p = dq_main.SaveData.UserData.GetUnitParamCharaID(0);
+		Assert.Equal(3, p.GetLevel());
+		Assert.Equal(30u, p.GetExp());			// what level 2 needed to go on
+		Assert.Equal(32, p.GetHpMax());
+		Assert.Equal(32, dq_main.SaveData.UserData.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(new[] { 14, 9, 8, 7 }, p.st_param.Take(4).Select(v => (int)v));
+		Assert.Equal(3, dq_main.SaveData.UserData.GetLevel(3, 0));
+		btl_cmn.PostEncount();
+		Clear();
+	}
+
+	// The growth rules: experience over several levels raises each in turn with its gains, up to where the table's
+	// experience is not reached.
+	[Fact]
+	public void LevelUp_ExperienceRaisesEachLevelItReaches()
+	{
+		user_param.PlayerLevelUp(2, 1);
+		CUserData ud = dq_main.SaveData.UserData;
+		var info = new System.Collections.Generic.List<CUserData.LEVELUP_INFO>();
+		ud.AddExp(2, 99);
+		ud.LevelUp(2, info);
+		Assert.Equal(new[] { 2, 3, 4 }, info.Select(i => (int)i.level));
+		Assert.Equal(3, (int)info[0].hpmp[1]);
+		ud.AddExp(2, 1);
+		ud.LevelUp(2, info);
+		Assert.Equal(5, ud.GetLevel(2, 0));		// 100 reaches level 4 and, as level 4 asks 100, level 5
+		Assert.Equal(16 + 4 * 6, ud.GetHpMax(2));
+	}
+
+	// a hero and a monster of the roster, the hero's order given: an attack on the monster
+	static BTL_CHARA_INFO Fighters(out BTL_CHARA_INFO mon)
+	{
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		CBattleCharaMan man = dq_battle.btlChrMan;
+		man.Initialize();
+		mon = man.MakeCharaInfoForMonster(param.GetArrayData(2).unique_id, GROUP_ID.MONSTERS1, 0);
+		BTL_CHARA_INFO hero = man.GetFreeCharaInfo();
+		hero.unit_id = 1000;
+		hero.scene_id = 5;
+		hero.group_id = GROUP_ID.HEROES;
+		hero.group_list_id = 0;
+		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 20;
+		hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;	// orders given by hand
+		hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ATTACK);
+		hero.ai_params.target_group_id = GROUP_ID.MONSTERS1;
+		hero.ai_params.range = TARGET_RANGE.ONE;
+		hero.ai_params.action_count = hero.ai_params.action_count_max = 1;
+		return hero;
+	}
+
+	// A turn of the round: the hero's attack is applied to the monster and recorded (damage, then its death);
+	// CreateVisCommand turns the results into the playback of the blow with the target's reaction.
+	[Fact]
+	public void Round_AnAttackIsRecordedAndTurnedIntoPlayback()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		int hp = mon.GetHp();
+		hero.sts_param.power[1] = (short)(hp * 2 + mon.sts_param.defence[1] / 4 + 2);	// one point over its HP
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+
+		rslt.GetStart();
+		brsCAction dmg = rslt.Get(), death = rslt.Get();
+		rslt.GetEnd();
+		Assert.Equal(2, rslt.GetNum());
+		Assert.Equal(hp, dmg.GetDamageResult().GetValue());
+		Assert.Equal(hp, dmg.GetBeforeInfo().GetHP());
+		Assert.Equal(0, dmg.GetAfterInfo().GetHP());
+		Assert.True(dmg.IsEffectiveAction());
+		Assert.Equal(mon.unit_id, dmg.GetTargetUnitID());
+		Assert.NotNull(death.GetDeathResult());
+		Assert.True(death.GetAfterInfo().IsDead());
+		Assert.Equal(1, dq_battle.BtlResult.GetDefeatedCount());
+
+		var viscom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(viscom, rslt, new CREATE_VIS_INFO(), null);
+		VIS_COMMAND_OBJ obj = viscom.GetVISCOMMAND(0);
+		Assert.Equal(1000, obj.unit_id);
+		Assert.Equal(ACTION_LIST_E.ATTACK, obj.action_tagid);
+		Assert.Equal(mon.unit_id, obj.target_info[0].target_unit_id);
+		Assert.Equal(hp, obj.target_info[0].add_point);
+		Assert.Equal(BTL_DMG_REACT.FAINT, obj.target_info[0].reaction);	// felled by the blow
+		Assert.True(0 < obj.msg_cnt);
+		Assert.Null(viscom.GetVISCOMMAND(1));
+		Clear();
+	}
+
+	// The round's rules: a blow that leaves HP is recorded without a death and on a whole group hits each living
+	// one; a healing action gives its HP, as much as the HP max takes; charging raises the tension a step.
+	[Fact]
+	public void Round_GroupBlowsHealsAndOtherEffects()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		BTL_CHARA_INFO mon2 = dq_battle.btlChrMan.MakeCharaInfoForMonster(mon.unit_id, GROUP_ID.MONSTERS1, 1);
+		hero.sts_param.power[1] = (short)(mon.sts_param.defence[1] / 4 * 2 + 4);	// 2 damage
+		hero.ai_params.range = TARGET_RANGE.GROUP;
+		int hp = mon.GetHp();
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		Assert.Equal(2, rslt.GetNum());
+		rslt.GetStart();
+		for (brsCAction a = rslt.Get(); a != null; a = rslt.Get()) {
+			Assert.Equal(2, a.GetDamageResult().GetValue());
+			Assert.Null(a.GetDeathResult());
+		}
+		rslt.GetEnd();
+		Assert.Equal(hp - 2, mon.GetHp());
+
+		hero.sts_param.hp[1] = 5;
+		hero.ai_params.action_id = ACTION_LIST_E.YAKUSOU;
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.YAKUSOU);
+		hero.ai_params.target_group_id = GROUP_ID.HEROES;
+		hero.ai_params.range = TARGET_RANGE.ONE;
+		rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		brsCAction heal = rslt.Get();
+		rslt.GetEnd();
+		Assert.Equal(brsACTION_TYPE.brsACT_HEAL, heal.GetActType());
+		Assert.Equal(15, heal.GetHealResult().GetValue());		// the herb's 30, up to the HP max
+		Assert.Equal(20, hero.GetHp());
+
+		hero.ai_params.action_id = ACTION_LIST_E.ACCMULATE;		// charging: one step of tension on itself
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ACCMULATE);
+		rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		brsCTame tame = rslt.Get().GetTameResult();
+		rslt.GetEnd();
+		Assert.Equal(1, tame.GetValue());
+		Assert.False(tame.GetTameFailFlag());
+		Assert.Equal(1, hero.GetTameLevel());
+		Assert.Equal(hero.GetTensionVolume(), tame.GetTensionVolume());
+		Clear();
+	}
+
+	// Whole-party flight: the hero's RUNAWAY_P is kept when the round is decided and, no monster able to act, it
+	// always works: the monster loses its turn; the hero's turn has the party escape, and the main loop leaves
+	// the battle with its result ESCAPE and no spoils.
+	[Fact]
+	public void Flee_ThePartyRunsAndTheBattleEndsWithoutSpoils()
+	{
+		WalkOnEncounterTile();
+		Frame();
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.ai_params.action_id = ACTION_LIST_E.RUNAWAY_P;
+		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.RUNAWAY_P);
+		mon.ai_params.status_flag |= (long)ACTION_TARGET_INFO.SLEEP;
+		int money = dq_main.SaveData.UserData.Money;
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		Assert.Equal(0, mon.ai_params.action_count_max);
+		Assert.Equal(1, hero.ai_params.action_count_max);
+		Frame();
+
+		Assert.False(dq_main.IsBattleMode());
+		Assert.Equal(BTL_ROUND_RESULT.ESCAPE, btl_ext_func.GetBattleResult());
+		Assert.True(hero.IsExtinct());
+		Assert.True(0 < mon.GetHp());
+		Assert.Equal(money, dq_main.SaveData.UserData.Money);
+		Clear();
+	}
+
+	// Reinforcements: in the decided round a monster's call of its own kind (YOBI_DOUSHU_2: one more, by its
+	// table) brings one more of its kind into the battle, recorded as a call with the called chara, who takes a
+	// turn in the round; the playback shows the call.
+	[Fact]
+	public void Reinforcements_AMonstersCallBringsOneMoreOfItsKind()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		mon.ai_params.action_id = ACTION_LIST_E.YOBI_DOUSHU_2;
+		mon.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.YOBI_DOUSHU_2);
+		brsCActionResult rslt = dq_battle.PlayAction(mon, null);
+
+		rslt.GetStart();
+		brsCCallFamily call = rslt.Get().GetCallFamilyResult();
+		rslt.GetEnd();
+		Assert.True(call.Success());
+		BTL_CHARA_INFO called = call.GetCallUnitInfo(0).call_chara[0];
+		Assert.Equal(1, call.GetCallUnitInfo(0).result_num);
+		Assert.Equal(mon.unit_id, called.unit_id);
+		Assert.Equal(2, dq_battle.btlChrMan.GetAliveMonsters().Count());
+		var turns = new System.Collections.Generic.List<BTL_CHARA_INFO>();
+		for (BTL_CHARA_INFO c = dq_battle.monsterAI.getActionCharacter(); c != null; c = dq_battle.monsterAI.getActionCharacter()) {
+			turns.Add(c);
+			c.ai_params.action_count = c.ai_params.action_count_max;
+			dq_battle.monsterAI.nextActionChara();
+		}
+		Assert.Contains(called, turns);
+
+		var viscom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(viscom, rslt, new CREATE_VIS_INFO(), null);
+		VIS_COMMAND_OBJ o = viscom.GetVISCOMMAND(0);
+		Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, o.action_tagid);
+		Assert.Equal(BTL_DMG_REACT.CALL, o.target_info[0].reaction);
+		Assert.True(0 < o.msg_cnt);
+		Clear();
+	}
+}

@@ -1,0 +1,600 @@
+// Tests of the town's jobs that start with a message box: resting at the inn (iInnUI -> CtrlRest), banking (iBankUI ->
+// CtrlColculator), selling (CtrlTopMenu -> CtrlSell), the church's fees, saving and return to the title (ChurchUI,
+// ChurchCtrlTreat, ChurchCtrlPray). The message window and the screens' windows are built as their prefabs hold them.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class TownJobsTests
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	// the message window as the system scene holds it (MessageWindowManager, the window with its control, its prefabs),
+	// made as the message tests make it, over the field already booted (whose start loaded the menu's message tables)
+	internal static MessageWindow MessageWindows()
+	{
+		typeof(MsgUtil.MessageBox).GetField("_isOpen", Any).SetValue(null, false);
+		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow(false);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		EngineHost.RunFrame(1f / 30f);		// Start: the window is made once its prefabs are loaded
+		Assert.True(MessageWindowManager.IsMessageWindowUsable());
+		return mgr.WindowControl;
+	}
+
+	// a tap on the open message window, or on choice 0 (yes) / 1 (no) of its buttons, once the window has let the last go
+	internal static void TapMessage(MessageWindow win, int button = -1)
+	{
+		if (win.IsInput) {
+			return;		// the last tap is still held
+		}
+		if (button < 0) {
+			win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+			return;
+		}
+		int set = win.WindowStyle == MessageWindow.Style.MessageWithSelect3 ? 1 : 0;		// the choice buttons under the pop-up
+		win.popUpWindowPrefabTag.positionList[0].GetChild(set).GetComponent<PrefabTag>().setInvokeList[button].SendMessage("OnClick");
+	}
+
+	// the field at a_1 as the main loop runs it, with the field GUI's manager and the character tab of the menus
+	internal static FieldCharacterTab BootTown()
+	{
+		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		dq_main.SaveData = new CDqSaveData();		// a new record: no party or items left by other tests
+		FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;	// its Start loads the field's windows
+		GameObject tabObj = new GameObject("tab");
+		tabObj.SetActive(false);
+		FieldCharacterTab tab = tabObj.AddComponent<FieldCharacterTab>();
+		PrefabTag t;
+		tab.characterTabStatus = TownTests.Window<FieldCharacterTabPlayerStatusWindow>(0, 0, 0, out t, create: false);
+		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(0, 0, 0, out t, create: false);
+		tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 0, out t, create: false);
+		tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 0, out t, create: false);
+		tab.partyBag = TownTests.Window<FieldPartyBagWindow>(0, 0, 0, out t);
+		foreach (GUIDelayWindow w in new GUIDelayWindow[] { tab.characterTabStatus, tab.characterTab, tab.backCloseBtn, tab.closeBtn, tab.partyBag }) {
+			w.transform.parent = tabObj.transform;
+		}
+		tabObj.SetActive(true);
+		tab.enabled = false;	// its windows are not drawn here
+		return tab;
+	}
+
+	// job: rest at the inn (the inn's prefab: iInnUI with its top menu, gold and close windows). The greeting box, the top
+	// menu's rest button, the rest box: the fee for each living member is paid and HP/MP are restored, then the inn closes.
+	[Fact]
+	public void Inn_RestPaysForEachLivingMemberAndRestoresHpAndMp()
+	{
+		CUserData ud = InnParty(100);
+		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
+		Assert.True(RestAtTheInn());		// the inn closed itself
+		Assert.Equal(100 - 6, ud.Money);
+		Assert.Equal(30, p0.hp);
+		Assert.Equal(10, p0.mp);
+		Assert.Equal(0, p1.hp);
+		Done();
+	}
+
+	// the inn's fee is for every living member: with less gold the inn says so and closes, nothing paid, nobody rested
+	[Fact]
+	public void Inn_TooLittleGoldPaysNothingAndRestsNobody()
+	{
+		CUserData ud = InnParty(5);
+		Assert.True(RestAtTheInn());
+		Assert.Equal(5, ud.Money);
+		Assert.Equal(5, ud.GetUnitParamCharaID(0).hp);
+		Assert.Equal(1, ud.GetUnitParamCharaID(0).mp);
+		Done();
+	}
+
+	// the field, the message window and a party: the hero hurt, the second member dead; the inn of 6 gold a head
+	static CUserData InnParty(int money)
+	{
+		BootTown();
+		msgWin = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = money;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
+		p0.hp_max = 30; p0.hp = 5; p0.mp_max = 10; p0.mp = 1;
+		p1.hp_max = 20; p1.hp = 0;		// dead: no fee, not raised
+		dq_shop.shop_menu_info.id = 1;
+		dq_shop.shop_menu_info.now_mode = 0;
+		return ud;
+	}
+
+	static MessageWindow msgWin;
+
+	// the inn's prefab (iInnUI with its top menu, gold and close windows): the greeting read, the rest button pressed and
+	// every box read; true once the inn has closed itself
+	static bool RestAtTheInn()
+	{
+		GameObject innObj = new GameObject("inn");
+		innObj.SetActive(false);
+		iInnUI inn = innObj.AddComponent<iInnUI>();
+		PrefabTag t;
+		inn.topMenu = TownTests.Window<iInnTopMenu>(0, 0, 2, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "stay"), Child<UILabel>(t.gameObject, "rest") };
+		inn.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		inn.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		innObj.SetActive(true);
+
+		for (int f = 0; f < 20 && !inn.topMenu.IsOpen; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			TapMessage(msgWin);
+		}
+		Assert.True(inn.topMenu.IsOpen);
+		inn.topMenu.PressRestBtn();
+		for (int f = 0; f < 60 && innObj != null; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+		}
+		return innObj == null;
+	}
+
+	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
+	// sound runs out, the record is written to the slot, and yes to going on leaves the church
+	[Fact]
+	public void ChurchPray_YesThenASlotWritesTheRecordThereAndGoingOnLeavesTheChurch()
+	{
+		string oldPath = System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "church-" + System.Guid.NewGuid().ToString("N"));
+		System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		try {
+			FieldCharacterTab tab = BootTown();
+			MessageWindow msg = MessageWindows();
+			dq_main.SaveData.UserData.Money = 4321;
+			GameObject uiObj = new GameObject("church");
+			uiObj.SetActive(false);		// only its buttons' presses are read here
+			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+			PrefabTag tt;
+			ChurchPrayWindow pray = PrayWindow();
+			pray.CreateStart();
+			ChurchTitleWindow title = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out tt);
+			tab.backCloseBtn.CreateStart();
+			ChurchCtrlPray ctrl = new ChurchCtrlPray(ui, pray, title, tab.backCloseBtn, 0, 1000, new ColorChanger());
+			ctrl.Init();
+
+			eChurchUIStatus ret = eChurchUIStatus.None;
+			bool picked = false;
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (ret == eChurchUIStatus.None && clock.ElapsedMilliseconds < 5000) {
+				ret = ctrl.Update();
+				EngineHost.RunFrame(1f / 30f);
+				if (pray.IsOpen && !picked) {
+					pray.PressSlot1Btn();
+					picked = true;
+				}
+				if (MessageWindowManager.IsOpened()) {
+					TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+				}
+				if (dq_sound.IsOpenStreamingMe()) {
+					dq_sound.CloseStreamingMe();	// the save fanfare has run out (the stand-in's streams never end by themselves)
+				}
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.Equal(eChurchUIStatus.InitLeaveChurchMessage, ret);
+			CDqSaveData saved = new CDqSaveData();
+			Assert.True(saved.Load(eSaveCommonProcess.Slot02));
+			Assert.Equal(4321, saved.UserData.Money);
+			Assert.False(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
+		} finally {
+			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
+			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			Done();
+		}
+	}
+
+	// the prayer window as its prefab holds it: three save slot rows (name, time, place), four move tweens, a slot light each
+	static ChurchPrayWindow PrayWindow()
+	{
+		PrefabTag t;
+		ChurchPrayWindow pray = TownTests.Window<ChurchPrayWindow>(3, 3, 0, out t, create: false);
+		UITweener[] tw = new UITweener[4];
+		for (int i = 0; i < 4; i++) {
+			tw[i] = t.gameObject.AddComponent<UiCommonTests.MoveTween>();
+			tw[i].enabled = false;
+		}
+		t.tweenList = tw;
+		t.tweenSpecialPlayList = new TweenPlayBase[3];
+		for (int i = 0; i < 3; i++) {
+			t.tweenSpecialPlayList[i] = t.prefabChildList[i].gameObject.AddComponent<TweenDelayPlay>();
+		}
+		return pray;
+	}
+
+	// job: back to the title from the church (ChurchUI: greeting, top menu's pray, a slot written, no to going on, the
+	// farewell, the fade): the church asks the menu's end action to go to the title and closes itself
+	[Fact]
+	public void ChurchUI_SavingThenNotGoingOnAsksForTheTitleAndClosesTheChurch()
+	{
+		string oldPath = System.Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "church-" + System.Guid.NewGuid().ToString("N"));
+		System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		try {
+			FieldCharacterTab tab = BootTown();
+			MessageWindow msg = MessageWindows();
+			CUserData ud = dq_main.SaveData.UserData;
+			ud.JoinPartyChara(0);
+			dq_menu.GetCmdArgInfo().Initialize();
+			PrefabTag t;
+			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
+			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
+			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
+			GameObject uiObj = new GameObject("church");
+			uiObj.SetActive(false);
+			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
+			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
+			t.textList = new UILabel[4];
+			for (int i = 0; i < 4; i++) t.textList[i] = Child<UILabel>(t.gameObject, "exp" + i);
+			ui.moneyWindow = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+			t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+			ui.titleWindow = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out t, create: false);
+			t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
+			ui.prayWindow = PrayWindow();
+			ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, create: false);
+			uiObj.SetActive(true);
+
+			int choices = 0;
+			bool prayed = false, picked = false;
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (uiObj != null && clock.ElapsedMilliseconds < 8000) {
+				EngineHost.RunFrame(1f / 30f);
+				if (uiObj == null) break;
+				if (!prayed && ui.topMenuWindow.IsOpen) {
+					ui.topMenuWindow.PressPrayBtn();
+					prayed = true;
+				}
+				if (!picked && ui.prayWindow.IsOpen) {
+					ui.prayWindow.PressSlot0Btn();
+					picked = true;
+				}
+				if (MessageWindowManager.IsOpened() && !msg.IsInput) {
+					if (msg.WindowStyle == MessageWindow.Style.MessageWithSelect2) {
+						TapMessage(msg, choices++ < 2 ? 0 : 1);	// pray: yes, write: yes, go on: no
+					} else {
+						TapMessage(msg);
+					}
+				}
+				if (dq_sound.IsOpenStreamingMe()) {
+					dq_sound.CloseStreamingMe();	// the save fanfare has run out
+				}
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(uiObj == null);		// the church closed itself
+			Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE, dq_menu.GetCmdArgInfo().endact);
+			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
+		} finally {
+			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
+			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			dq_menu.GetCmdArgInfo().Initialize();
+			Done();
+		}
+	}
+
+	// job: paying the church's fee (ChurchCtrlTreat, cure poison): the second member picked, yes to the fee; after the
+	// healing fanfare the poison is gone, the fee is paid and the gold display counts down to the new sum
+	[Fact]
+	public void ChurchTreat_CuringPoisonPaysTheFeeAndClearsThePoison()
+	{
+		ChurchMoneyWindow money;
+		CUserData ud = PoisonedParty();
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Poison, true, out money));
+		Assert.Equal(95, ud.Money);
+		Assert.Equal(95, money.GetDispMoney());
+		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		Done();
+	}
+
+	// no to the fee: back to the church's menu with the gold kept and the poison left
+	[Fact]
+	public void ChurchTreat_RefusingTheFeeKeepsTheGoldAndThePoison()
+	{
+		ChurchMoneyWindow money;
+		CUserData ud = PoisonedParty();
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Poison, false, out money));
+		Assert.Equal(100, ud.Money);
+		Assert.Equal(0x200000L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		Done();
+	}
+
+	// reviving the second member: the fee by level, the member back with full HP, the hero walking the field untouched
+	[Fact]
+	public void ChurchTreat_RevivingAMemberPaysByLevelAndLeavesTheHerosModel()
+	{
+		ChurchMoneyWindow money;
+		CUserData ud = PoisonedParty();
+		DQ_PERSON_STATUS_PARAM p1 = ud.GetUnitParamCharaID(1);
+		p1.level = 10;
+		p1.hp_max = 40;
+		p1.hp = 0;
+		CCharacter2 hero = mloop.GetMainScene().GetControlChara();
+		Vector3 at = hero.GetPosition();
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Death, true, out money));
+		Assert.Equal(100 - 60, ud.Money);
+		Assert.Equal(40, p1.hp);
+		Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
+		Done();
+	}
+
+	static CUserData PoisonedParty()
+	{
+		BootTown();
+		msgWin = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = 100;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		ud.SetStatusInfo(1, 0x200000L, 1);		// poisoned
+		return ud;
+	}
+
+	// the church's treat windows (list, experience, gold) and ChurchCtrlTreat: the second member picked, the fee answered;
+	// the church state it hands back
+	static eChurchUIStatus Treat(ChurchCtrlTreat.eTreatKind kind, bool pay, out ChurchMoneyWindow money)
+	{
+		GameObject uiObj = new GameObject("church");
+		uiObj.SetActive(false);
+		ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+		PrefabTag t;
+		ChurchTreatWindow treat = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, "<num0>G");
+		ChurchTopExpWindow exp = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t);
+		money = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		money.CreateStart();
+		money.Open();
+		FieldCharacterTab.Get().backCloseBtn.CreateStart();
+		ChurchCtrlTreat ctrl = new ChurchCtrlTreat(ui, treat, exp, null, money, FieldCharacterTab.Get().backCloseBtn, 1, 1100, new ColorChanger());
+		ctrl.Init(kind);
+
+		eChurchUIStatus ret = eChurchUIStatus.None;
+		bool picked = false;
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (ret == eChurchUIStatus.None && clock.ElapsedMilliseconds < 8000) {
+			ret = ctrl.Update();
+			EngineHost.RunFrame(1f / 30f);
+			if (!picked && MessageWindowManager.IsOpened()) {
+				treat.PressMember1Btn();
+				picked = true;
+			}
+			else if (MessageWindowManager.IsOpened()) {
+				TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? (pay ? 0 : 1) : -1);
+			}
+			if (dq_sound.IsOpenStreamingMe()) {
+				dq_sound.CloseStreamingMe();	// the healing fanfare has run out
+			}
+			System.Threading.Thread.Sleep(5);
+		}
+		return ret;
+	}
+
+	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
+	// price and count labels and icon) turned by the circular list, the description, the no-item label, the buttons and tweens
+	static T SellWindow<T>() where T : GUIDelayWindow
+	{
+		PrefabTag t;
+		T win = TownTests.Window<T>(3, 1, 3, out t, create: false);
+		GameObject prefab = t.gameObject;
+		UITweener[] tw = { prefab.AddComponent<UiCommonTests.MoveTween>(), prefab.AddComponent<UiCommonTests.MoveTween>() };
+		tw[0].enabled = tw[1].enabled = false;
+		t.prefabChildList[2].tweenList = tw;
+		t.textList = new[] { Child<UILabel>(prefab, "noitem") };
+		NGUICircularListManager list = Child<NGUICircularListManager>(prefab, "list");
+		list.pageNumberLabel = Child<UILabel>(prefab, "page");
+		list.circularPages = new NGUICircularPage[2];
+		t.areaItemPanelList = new UIAreaItemPanelRadioButton[2];
+		for (int p = 0; p < 2; p++) {
+			list.circularPages[p] = Child<NGUICircularPage>(list.gameObject, "panel" + p);
+			UIAreaItemPanelRadioButton area = list.circularPages[p].gameObject.AddComponent<UIAreaItemPanelRadioButton>();
+			area.descriptionTag = Child<DescriptionTag>(area.gameObject, "desc");
+			area.descriptionTag.textList = new[] { Child<UILabel>(area.descriptionTag.gameObject, "text") };
+			area.descriptionTag.tweenList = new UITweener[] { area.descriptionTag.gameObject.AddComponent<UiCommonTests.MoveTween>() };
+			area.listItems = new UIRadioButton[6];
+			for (int r = 0; r < 6; r++) {
+				UIRadioButton row = Child<UIRadioButton>(area.gameObject, "row" + r);
+				ListItemTag tag = row.gameObject.AddComponent<ListItemTag>();
+				tag.textList = new[] { Child<UILabel>(row.gameObject, "name"), Child<UILabel>(row.gameObject, "gold"), Child<UILabel>(row.gameObject, "num") };
+				tag.spriteList = new[] { Child<UISprite>(row.gameObject, "icon") };
+				row.targetTweenColor = row.gameObject.AddComponent<TweenColor>();		// the cursor's blink
+				row.targetTweenColor.enabled = false;
+				area.listItems[r] = row;
+			}
+			t.areaItemPanelList[p] = area;
+		}
+		t.circularList = new[] { list };
+		CommonItemWindow bag = win as CommonItemWindow;
+		if (bag != null) {
+			// the bag's item type tabs (five, each a position, tween and tap) and its use button child
+			PrefabChildTag tabs = Child<PrefabChildTag>(t.prefabChildList[0].gameObject, "tabs");
+			t.prefabChildList[0].prefabChildList = new[] { tabs };
+			tabs.positionList = new Transform[5];
+			tabs.tweenList = new UITweener[5];
+			tabs.setInvokeList = new UIButtonInvoke[5];
+			for (int i = 0; i < 5; i++) {
+				tabs.positionList[i] = Child<UISprite>(tabs.gameObject, "tab" + i).transform;
+				tabs.tweenList[i] = tabs.positionList[i].gameObject.AddComponent<UiCommonTests.MoveTween>();
+				tabs.tweenList[i].enabled = false;
+				tabs.setInvokeList[i] = tabs.positionList[i].gameObject.AddComponent<UIButtonInvoke>();
+			}
+			PrefabChildTag use = t.prefabChildList[1];
+			use.textList = new[] { Child<UILabel>(use.gameObject, "l0"), Child<UILabel>(use.gameObject, "l1") };
+			use.tweenList = new UITweener[3];
+			use.setInvokeList = new UIButtonInvoke[3];
+			for (int i = 0; i < 3; i++) {
+				use.tweenList[i] = use.gameObject.AddComponent<UiCommonTests.MoveTween>();
+				use.tweenList[i].enabled = false;
+				use.setInvokeList[i] = Child<UIButtonInvoke>(use.gameObject, "use" + i);
+			}
+			use.setInvokeList[2].gameObject.AddComponent<UIRadioButton>();
+			bag.tabCtrl = win.gameObject.AddComponent<FieldToolCommonItemWindowsTabCtrl>();
+		}
+		win.CreateStart();
+		return win;
+	}
+
+	// job: sell (the shop's top menu -> CtrlTopMenu LoadSell -> CtrlSell): the who-sells box, the hero's list, the sell button
+	// on the first item, yes to the price; the item leaves the hero, the price is added and the gold display counts to it
+	[Fact]
+	public void Sell_TheHerosItemForItsPriceAndTheGoldDisplayCountsToTheNewSum()
+	{
+		CUserData ud = SellParty(10);
+		int price = shop_cmd_func.GetItemShopSellMoney(1, 1);
+		Assert.True(price > 0);
+		PrefabTag t;
+		iTopMenuWindow topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		iCloseBtnWindow close = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		CtrlTopMenu top = new CtrlTopMenu(topMenu, close);
+		top.InitCommand();
+		topMenu.Open();
+		Assert.Equal(eShopUIStatus.None, top.UpdateCommand());
+		topMenu.PressSellBtn();
+		Assert.Equal(eShopUIStatus.LoadSell, top.UpdateCommand());
+
+		iMoneyWindow money;
+		Assert.Equal(eShopUIStatus.MsgElse, SellTheFirstItem(out money));	// nothing left to sell: back to the shop's menu
+		Assert.Equal(10 + price, ud.Money);
+		Assert.Equal(10 + price, money.GetDispMoney());
+		Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
+		Done();
+	}
+
+	// a sale that would take the gold past 99999999 is refused: the item is kept, the gold unchanged
+	[Fact]
+	public void Sell_RefusedWhenTheGoldWouldPassTheLimit()
+	{
+		CUserData ud = SellParty(99999998);
+		iMoneyWindow money;
+		Assert.Equal(eShopUIStatus.MsgElse, SellTheFirstItem(out money));
+		Assert.Equal(99999998, ud.Money);
+		Assert.Equal(1, ud.PartyItemData.CountNumItemNo(0, 1));
+		Done();
+	}
+
+	// the hero with one item 1
+	static CUserData SellParty(int money)
+	{
+		BootTown();
+		msgWin = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = money;
+		ud.JoinPartyChara(0);
+		ud.GetItem(0, 1, 1);
+		return ud;
+	}
+
+	// the sell screen's windows as their prefabs hold them and CtrlSell: the hero's list, the sell button on its first item,
+	// yes to the price; the state it hands back to the shop
+	static eShopUIStatus SellTheFirstItem(out iMoneyWindow money)
+	{
+		PrefabTag t;
+		FieldCharacterTab tab = FieldCharacterTab.Get();
+		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(4, 4, 4, out t, create: false);
+		foreach (PrefabChildTag row in t.prefabChildList) {
+			row.gameObject.AddComponent<UIRadioButton>();
+		}
+		tab.characterTab.CreateStart();
+		iItemSellWindow sell = SellWindow<iItemSellWindow>();
+		iItemSellBagWindow bag = SellWindow<iItemSellBagWindow>();
+		iIncDecWindow incDec = TownTests.Window<iIncDecWindow>(0, 0, 0, out t, create: false);	// one item: no count asked
+		money = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		money.CreateStart();
+		money.Open();
+		iBackBtnWindow back = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
+		iBackCloseBtnWindow backClose = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		CtrlSell ctrl = new CtrlSell(sell, bag, incDec, money, back, backClose);
+		ctrl.Init();
+
+		eShopUIStatus ret = eShopUIStatus.None;
+		bool pressed = false;
+		for (int f = 0; f < 200 && ret == eShopUIStatus.None; f++) {
+			ret = ctrl.Update();
+			EngineHost.RunFrame(1f / 30f);
+			if (!pressed && sell.IsOpen) {
+				sell.PressSellBtn();
+				pressed = true;
+			}
+			if (MessageWindowManager.IsOpened()) {
+				TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+			}
+		}
+		Assert.True(pressed);
+		return ret;
+	}
+
+	// job: deposit at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and calculator
+	// windows; the deposit button, 120 typed and fixed on the calculator, CtrlColculator): the gold moves into the bank
+	[Fact]
+	public void Bank_DepositTheTypedGoldMovesItIntoTheBank()
+	{
+		BootTown();
+		MessageWindow msg = MessageWindows();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.Money = 500;
+		ud.BankMoney = 30;
+		GameObject bankObj = new GameObject("bank");
+		bankObj.SetActive(false);
+		iBankUI bank = bankObj.AddComponent<iBankUI>();
+		PrefabTag t, calc = null;
+		bank.topMenu = TownTests.Window<iBankTopMenuWindow>(0, 0, 2, out t, create: false);
+		bank.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		bank.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		bank.colculatorWindow = TownTests.Window<iBankColculatorWindow>(3, 3, 14, out calc, create: false);
+		bank.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t, create: false);
+		bankObj.SetActive(true);
+
+		bool typed = false;
+		for (int f = 0; f < 120 && bankObj != null; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (bankObj == null) break;
+			if (bank.topMenu.IsOpen) {
+				bank.topMenu.PressDepositBtn();		// a tap once the menu is up (its opening clears presses)
+			}
+			if (!typed && bank.colculatorWindow.IsOpen) {
+				PrefabTag keys = bank.colculatorWindow.windowPrefabTag;
+				foreach (int key in new[] { 2 + 1, 2 + 2, 2 + 0, 13 }) {		// 1, 2, 0, fix
+					keys.setInvokeList[key].SendMessage("OnClick");
+				}
+				typed = true;
+			}
+			if (MessageWindowManager.IsOpened()) TapMessage(msg);
+		}
+		Assert.True(typed);
+		Assert.True(bankObj == null);		// the bank closed itself
+		Assert.Equal(380, ud.Money);
+		Assert.Equal(150, ud.BankMoney);
+		Done();
+	}
+
+	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects
+	internal static void Done()
+	{
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+		typeof(MessageManager).GetField("commonMsgTable", Any).SetValue(null, null);
+		typeof(TalkMsgManager).GetField("_setMsgBuff", Any).SetValue(null, false);
+		System.Array.Clear((System.Array)typeof(TalkMsgManager).GetField("_msgData", Any).GetValue(null));
+		TalkMsgManager.Exit();
+		dq_menu.cmd_shoptalk_message_data.buff = BytePtr.Null;
+		dq_menu.mc_talk_message_data.buff = BytePtr.Null;
+		mloop.GetMainScene().ResetFade();		// the rest's and the farewell's fade-outs
+		EngineHost.Reset();
+	}
+}
