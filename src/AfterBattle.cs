@@ -54,7 +54,7 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
 			SetNextStatus(AfterBattleStatus.Begin);
 			break;
 		case AfterBattleStatus.Begin:
-			levelUpWindow.Prepare(partyOrder, new List<CUserData.LEVELUP_INFO>());
+			levelUpWindow.Prepare(partyOrder, dq_main.BattleLevelUp[GUIUtility.GetUnitIDByOrder(partyOrder)]);
 			levelUpWindow.MoveWindow(true);
 			SetNextStatus(AfterBattleStatus.WaitCommand);
 			break;

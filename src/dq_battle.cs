@@ -141,20 +141,21 @@ public static class dq_battle
 
 	//-------------------------------------------
 	// a frame of the decided round: the chara whose turn the monster AI hands out plays its action, and its
-	// results become the playback (VisCom); its last action done, the turn goes on to the next
+	// results become the playback (VisCom); its last action done, the turn goes on to the next. False: the round is over
 	public static VIS_COMMAND VisCom = new VIS_COMMAND();
 
-	public static void StepRound()
+	public static bool StepRound()
 	{
 		BTL_CHARA_INFO c = monsterAI.getActionCharacter();
 		if (c == null) {
-			return;
+			return false;
 		}
 		VisCom = new VIS_COMMAND();
 		btl_viscom.CreateVisCommand(VisCom, PlayAction(c, null), new CREATE_VIS_INFO(), null);
 		if (c.ai_params.action_count >= c.ai_params.action_count_max) {
 			monsterAI.nextActionChara();
 		}
+		return true;
 	}
 
 	//-------------------------------------------

@@ -104,6 +104,10 @@ public static class dq_main
 	private static bool					LoadingThread;
 	private static int					LoadingWait;
 	private static bool					BattleMode;
+	private static BattleGUIMain		BattleGUI;		// the battle GUI started
+	private static bool					RoundOn;		// a decided round is being played
+	private static bool					LevelUpFlow;	// won: the level-up window is up
+	public static System.Collections.Generic.List<CUserData.LEVELUP_INFO>[] BattleLevelUp = { new(), new(), new(), new() };	// the last win's level ups, by unit
 	private static BASEDATA				BaseDataType;
 
 	//-------------------------------------------
@@ -254,13 +258,30 @@ public static class dq_main
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
 		} else if (BattleMode) {
-			// the battle: a turn of its round a frame, until its monsters have all fallen or the party has fled
-			dq_battle.StepRound();
+			// the battle: its GUI (once the scene is up) starts and asks for the party's orders; decided, the round
+			// is decided and played a turn a frame, then the next turn's orders are asked for; until its monsters
+			// have all fallen (the level-up window first, if any) or the party has fled
+			BattleGUIMain gui = BattleGUIMain.Instance;
+			if (LevelUpFlow) {
+				if (gui.IsLevelUpFlowEnd()) {
+					LeaveBattle();
+				}
+			} else if (gui && gui != BattleGUI) {
+				BattleGUI = gui;
+				gui.GUIStart();
+			} else if (gui && !RoundOn && !gui.IsCommandMenuStarted()) {
+				gui.CommandMenuStart();
+			} else if (gui && !RoundOn && BattleTopMenu_V2.Get().IsDecideCommand) {
+				DecideRound();
+			} else if ((!gui || RoundOn) && !dq_battle.StepRound() && gui) {
+				RoundOn = false;
+				gui.GoNextTurn();
+			}
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
 				result.result = BTL_ROUND_RESULT.WIN;
 			}
-			if (result.result != BTL_ROUND_RESULT.NONE) {
+			if (result.result != BTL_ROUND_RESULT.NONE && BattleMode && !LevelUpFlow) {
 				ExitBattle();
 			}
 		}
@@ -283,17 +304,49 @@ public static class dq_main
 		yield return (int)LoopExitCode.CONTINUE;
 	}
 
-	// the battle over: won, each living member gains its experience (a level up where it reaches one), the party
-	// its gold, the bag each defeated kind's drop item if its roll comes up; the encounter ends and the field's screens come back
+	// the round decided: the party's orders into the roster (fight: each member's command, or his tactics for the
+	// AI; run / intimidate: the whole party's), then the monster AI's turn order and actions
+	static void DecideRound()
+	{
+		BattleMenuProcess process = BattleGUIMenu.Get().Process;
+		BattleMenu menu = process.GetPartyMoves();
+		for (int i = 0; i < GUIUtility.GetCurrentPartyPlayerNum(); i++) {
+			if (!BattleGUIMain.CanAction(i)) {
+				continue;
+			}
+			BattlePlayerCommand cmd = process.GetDecidePlayerMovesExt(i);
+			BTL_AI_PARAM ai = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + GUIUtility.GetUnitIDByOrder(i)).ai_params;
+			ai.playerAIType = (menu == BattleMenu.Battle) ? BattleUtility.ConvertTacticsType(cmd.operation) : PLAYER_AI_TYPE.NULL;
+			ai.action_id = (menu == BattleMenu.Escape) ? ACTION_LIST_E.RUNAWAY_P : (menu == BattleMenu.Threaten) ? ACTION_LIST_E.THREATEN_P : cmd.command switch {
+				BattleCommand.Attack	=> BattleUtility.GetAttackActionID(i),
+				BattleCommand.Guard		=> ACTION_LIST_E.GUARD,
+				BattleCommand.Store		=> ACTION_LIST_E.ACCMULATE,
+				BattleCommand.Tools		=> (ACTION_LIST_E)itemdata.GetActionBattleID(cmd.subject),
+				BattleCommand.Strategy	=> ACTION_LIST_E.NULL,
+				_						=> (ACTION_LIST_E)cmd.subject,	// spell, skill
+			};
+			ai.p_action_data = dq_battle.monsterAI.getActionDataPtr(ai.action_id);
+			ai.range = ai.p_action_data.range;
+			ai.target_group_id = cmd.targetGroupId;
+			ai.target_group_list_id = cmd.targetGroupListId;
+		}
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		RoundOn = true;
+	}
+
+	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
+	// the level-up window), the party its gold, the bag each defeated kind's drop item if its roll comes up; then
+	// the level-up window where a member went up and the battle's GUI is there, else the field at once
 	public static void ExitBattle()
 	{
 		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 		CUserData ud = SaveData.UserData;
 		if (result.result == BTL_ROUND_RESULT.WIN) {
 			for (int i = 0; i < 4; i++) {
+				BattleLevelUp[i].Clear();
 				if (ud.CheckCharaNowParty(i) && 0 < ud.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW)) {
 					ud.AddExp(i, result.exp);
-					ud.LevelUp(i, null);
+					ud.LevelUp(i, BattleLevelUp[i]);
 				}
 			}
 			ud.Money += result.gold;
@@ -306,9 +359,20 @@ public static class dq_main
 				}
 			}
 		}
+		LevelUpFlow = result.result == BTL_ROUND_RESULT.WIN && BattleGUIMain.Instance && BattleLevelUp.Any(l => 0 < l.Count);
+		if (LevelUpFlow) {
+			BattleGUIMain.Instance.LevelUpStart();
+			return;
+		}
+		LeaveBattle();
+	}
+
+	// the encounter ends and the field's screens come back
+	static void LeaveBattle()
+	{
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
-		BattleMode = false;
+		BattleMode = RoundOn = LevelUpFlow = false;
 		App.LoadGUIScene(App.GUIScene.Field);
 	}
 

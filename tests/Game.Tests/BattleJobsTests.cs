@@ -15,7 +15,7 @@ public class BattleJobsTests
 
 	// the field at a_1 with the pad held up (the field GUI's pad, as its prefab holds it), on ground whose polygon
 	// holds encounter tile 101 and battle map 3, most of a block of steps already walked
-	static void WalkOnEncounterTile()
+	internal static void WalkOnEncounterTile()
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
@@ -38,7 +38,7 @@ public class BattleJobsTests
 	}
 
 	// a frame of the player loop; the main loop's exceptions land in the log (and would end its coroutine)
-	static void Frame()
+	internal static void Frame()
 	{
 		var log = new System.IO.StringWriter();
 		System.IO.TextWriter old = System.Console.Out;
@@ -52,7 +52,7 @@ public class BattleJobsTests
 	}
 
 	// what the walk and the battle leave in statics
-	static void Clear()
+	internal static void Clear()
 	{
 		dq_ctrl.main_ctrl_info.Initialize();
 		btl_cmn.PreCheckSymbolEncount();

@@ -83,7 +83,7 @@ public class BattleScreensJobsTests
 	}
 
 	// the BattleNGUI_V2 scene's objects: the controller, the main, the menus with their windows
-	static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true)
+	internal static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true)
 	{
 		if (reset) EngineHost.Reset();
 		NGUIResource.CreateInstance();
@@ -127,7 +127,7 @@ public class BattleScreensJobsTests
 		return main;
 	}
 
-	static void TearDown()
+	internal static void TearDown()
 	{
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		dq_battle.monsterAI = new CMonsterAI();

@@ -1,0 +1,118 @@
+// Tests of the battle as the main loop joins its screens to its rules: from an encounter in the walk the battle
+// GUI starts and asks for the party's orders; the top menu's choice decides and plays the round; a win shows
+// the level-up window before the field comes back.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class BattleRoundJoinTests
+{
+	// the walk's encounter, then the battle scene's objects, the party of four (member 1 fallen) and a monster,
+	// and the frames in which the GUI starts and the top menu waits for a command
+	static BattleTopMenu_V2 EncounterWithTheBattleScene(out BTL_CHARA_INFO mon)
+	{
+		BattleJobsTests.WalkOnEncounterTile();
+		BattleJobsTests.Frame();		// the encounter
+		BattleJobsTests.Frame();		// the battle's scene is loaded
+		typeof(VirtualPadDir8).GetField("directionValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(FieldGUIManager.GUIPad, Vector2.zero);	// the pad let go: no walk after the battle
+		BattleGUIMain main = BattleScreensJobsTests.BuildScene(out BattleTopMenu_V2 top, false);
+		for (int i = 0; i < 4; i++) {				// the members as the battle sets them up: a place each, their HP max
+			dq_battle.btlChrMan.battle_chara[i].group_list_id = (short)i;
+			dq_battle.btlChrMan.battle_chara[i].sts_param.hp[0] = 20;
+		}
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		mon = dq_battle.btlChrMan.MakeCharaInfoForMonster(param.GetArrayData(2).unique_id, GROUP_ID.MONSTERS1, 0);
+		mon.scene_id = 44;							// its character in the scene, under its name plate
+		mon.mons_dat = new MONSTER_DATA();
+		var chr = new CCharacter2();
+		chr.SetPosition(0f, 0f, 30f);
+		mloop.GetMainScene().AssignChara(44, chr);
+		var font = new GameObject("font").AddComponent<UIFont>();	// the name plates' labels' font
+		foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
+		for (int i = 0; i < 6; i++) BattleJobsTests.Frame();
+		Assert.True(main.IsCommandMenuStarted());
+		Assert.True(top.characterTab.IsCreateWindow);
+		Assert.False(top.IsDecideCommand);
+		return top;
+	}
+
+	// fight: the hero's order (attack the monster, as the command menu leaves it) and the others' tactics decide
+	// the round; its turns play, the hero's blow fells the monster; the win's experience raises the hero a level,
+	// which the level-up window shows, member after member; then the field
+	[Fact]
+	public void Fight_TheRoundPlaysTheMonsterFallsTheLevelUpShowsThenTheField()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon);
+			dq_battle.btlChrMan.battle_chara[0].sts_param.power[1] = 200;
+			CUserData ud = dq_main.SaveData.UserData;
+			user_param.PlayerLevelUp(0, 1);
+			ud.AddExp(0, player_grow.GetNextExp(0, 1) - 1);		// one point short of level 2
+			int hpMax = ud.GetHpMax(0);
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Attack, 0, GROUP_ID.MONSTERS1, 0);
+			process.SetPlayerMovesFlag(0, true);
+
+			top.SendMessage("PressStartBattle");
+			AfterBattle after = AfterBattle.Get();
+			for (int i = 0; i < 20 && !after.levelUpWindow.IsCreateWindow; i++) BattleJobsTests.Frame();
+
+			Assert.Equal(0, mon.GetHp());
+			Assert.Equal(BTL_ROUND_RESULT.WIN, btl_ext_func.GetBattleResult());
+			Assert.True(dq_main.IsBattleMode());				// the level-up window first
+			Assert.Equal(2, ud.GetLevel(0, 0));
+			BattleJobsTests.Frame();
+			UILabel[] shown = after.levelUpWindow.windowPrefabTag.prefabChildList[1].textList;
+			Assert.Equal(Color.green, shown[0].color);			// the hero's max HP grew
+			Assert.True(hpMax < ud.GetHpMax(0));
+			for (int i = 0; i < 4; i++) {
+				Assert.True(dq_main.IsBattleMode());
+				after.SendMessage("PressNext");
+				for (int f = 0; f < 4 && dq_main.IsBattleMode(); f++) BattleJobsTests.Frame();
+			}
+			Assert.False(dq_main.IsBattleMode());
+			BattleJobsTests.Frame();
+			Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		}
+		finally {
+			mloop.GetMainScene().DeleteChara(44);
+			dq_main.SaveData = new CDqSaveData();		// no spoils left for the next battle's tests
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+
+	// run: the party's flight decides the round (the monster asleep, it always works): the battle ends as an
+	// escape, without spoils
+	[Fact]
+	public void Run_TheBattleEndsAsAnEscapeWithoutSpoils()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon);
+			mon.ai_params.status_flag |= (long)ACTION_TARGET_INFO.SLEEP;
+			int money = dq_main.SaveData.UserData.Money;
+
+			top.SendMessage("PressRun");
+			for (int i = 0; i < 10 && dq_main.IsBattleMode(); i++) BattleJobsTests.Frame();
+
+			Assert.False(dq_main.IsBattleMode());
+			Assert.Equal(BTL_ROUND_RESULT.ESCAPE, btl_ext_func.GetBattleResult());
+			Assert.True(0 < mon.GetHp());
+			Assert.Equal(money, dq_main.SaveData.UserData.Money);
+		}
+		finally {
+			mloop.GetMainScene().DeleteChara(44);
+			dq_main.SaveData = new CDqSaveData();		// no spoils left for the next battle's tests
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+}
