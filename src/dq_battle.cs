@@ -113,6 +113,58 @@ public static class dq_battle
 		OrderEncountList = list;
 	}
 
+	// the encounter's roster: the party's members in their order (unit 1000 + chara id, scene id the chara id,
+	// HP and MP from the save data), then the monsters of the ordered list (the scout's; the debug order's), else
+	// a single or multi group of the encounter, picked by its appear rate: each group's monsters in its places
+	public static void SetupBattleChara()
+	{
+		btlChrMan.Initialize();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int order = 0; order < 4; order++) {
+			int id = ud.GetPartyOrder(order);
+			if (!ud.CheckCharaNowParty(id)) {
+				continue;
+			}
+			BTL_CHARA_INFO c = btlChrMan.GetFreeCharaInfo();
+			c.unit_id = c.first_unit_id = c.begin_unit_id = 1000 + id;
+			c.scene_id = (short)id;
+			c.group_id = GROUP_ID.HEROES;
+			c.group_list_id = (short)order;
+			c.sts_param.hp[1] = ud.GetHp(id, GETUSER_PARAM.GETUSER_PARAM_NOW);
+			c.sts_param.mp[1] = (short)ud.GetMp(id, GETUSER_PARAM.GETUSER_PARAM_NOW);
+			c.alive = 0 < c.sts_param.hp[1];
+			c.ResetStatus(true);
+		}
+		ENCOUNT_MONSTER_LIST list = OrderEncountList;
+		if (list == null) {
+			list = new ENCOUNT_MONSTER_LIST();
+			if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.DEBUG) {
+				BattleDebug.SettingBattleMonster(list);
+			} else {
+				const int mode = CEncountGroup.RETRIEVE_MULTI | CEncountGroup.RETRIEVE_SINGLE;
+				int roll = 0;
+				for (CEncountGroup p = CEncountGroup.first(); p != null; p = p.next()) {
+					roll += p.getAppearRate(mode);
+				}
+				roll = (0 < roll) ? Conversion.rand() % roll : -1;
+				for (CEncountGroup p = CEncountGroup.first(); p != null && 0 <= roll; p = p.next()) {
+					if ((roll -= p.getAppearRate(mode)) < 0) {
+						p.appear();
+						list.groupCount = 1;
+						list.info[0].monsterID = p.getMonsterID();
+						list.info[0].monsterCount = p.getMonsterCount();
+					}
+				}
+			}
+		}
+		for (int g = 0; g < list.groupCount; g++) {
+			for (int n = 0; n < list.info[g].monsterCount; n++) {
+				btlChrMan.MakeCharaInfoForMonster(list.info[g].monsterID, GROUP_ID.MONSTERS1 + g, n);
+			}
+		}
+		btlChrMan.AdjustForBeginBattle();
+	}
+
 	// monster parameters are used as they are written
 	public static int AdjustMonsterParam(int param)
 	{

@@ -261,6 +261,7 @@ public static class dq_main
 				BattleMode = true;
 				dq_battle.BtlResult.Clear();
 				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
+				dq_battle.SetupBattleChara();
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
 		} else if (BattleMode) {

@@ -88,6 +88,57 @@ public class BattleJobsTests
 		Clear();
 	}
 
+	// The walk's encounter builds the roster: the party's members from the save data, and the monsters of the
+	// encounter group that its appear rate picked (here the only one: a single group of monster 2's kind); the
+	// hero's blow then fells the monster in the round
+	[Fact]
+	public void Encounter_TheRosterHoldsThePartyAndThePickedMonsters()
+	{
+		WalkOnEncounterTile();
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		int mons = param.GetArrayData(2).unique_id;
+		CEncountGroup.release();
+		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)mons })._create(true);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		user_param.PlayerLevelUp(0, 1);
+		user_param.PlayerLevelUp(1, 1);
+		ud.AddHp(1, -999);								// fallen before the battle
+		try {
+			Frame();
+			Assert.True(dq_main.IsBattleMode());
+			BTL_CHARA_INFO[] roster = dq_battle.btlChrMan.GetCharaInfoPtr();
+			BTL_CHARA_INFO hero = roster.First(c => c.unit_id == 1000);
+			Assert.Equal(new[] { 1000, 1001 }, roster.Where(c => c.group_id == GROUP_ID.HEROES).Select(c => c.unit_id));
+			Assert.Equal(ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW), hero.GetHp());
+			Assert.False(roster.First(c => c.unit_id == 1001).IsAlive());
+			BTL_CHARA_INFO mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+			Assert.Equal(mons, mon.unit_id);
+			Assert.Equal(GROUP_ID.MONSTERS1, mon.group_id);
+
+			hero.sts_param.power[1] = 200;
+			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
+			hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
+			hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ATTACK);
+			hero.ai_params.target_group_id = GROUP_ID.MONSTERS1;
+			hero.ai_params.range = TARGET_RANGE.ONE;
+			dq_battle.monsterAI.decideMonsterAction(roster);
+			for (int i = 0; i < 4 && dq_main.IsBattleMode(); i++) Frame();
+			Assert.Equal(0, mon.GetHp());
+			Assert.Equal(BTL_ROUND_RESULT.WIN, btl_ext_func.GetBattleResult());
+		} finally {
+			CEncountGroup.release();
+			dq_main.SaveData = new CDqSaveData();
+			Clear();
+		}
+	}
+
 	// The encounter's rules: no encounter before the block ends, nor on ground with no tile, nor while monsters
 	// may not appear (the scene's flag).
 	[Fact]
