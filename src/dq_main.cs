@@ -348,6 +348,15 @@ public static class dq_main
 	{
 		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 		CUserData ud = SaveData.UserData;
+		// the party's HP and MP, as the battle left them, go back to the save data
+		for (int order = 0; order < 4; order++) {
+			BTL_CHARA_INFO c = dq_battle.btlChrMan.GetPartyCharaInfoPtrByOrder(order);
+			int id = ud.GetPartyOrder(order);
+			if (c != null && ud.CheckCharaNowParty(id)) {
+				ud.AddHp(id, c.GetHp() - ud.GetHp(id, GETUSER_PARAM.GETUSER_PARAM_NOW));
+				ud.AddMp(id, c.GetMp() - ud.GetMp(id, GETUSER_PARAM.GETUSER_PARAM_NOW));
+			}
+		}
 		if (result.result == BTL_ROUND_RESULT.WIN) {
 			for (int i = 0; i < 4; i++) {
 				BattleLevelUp[i].Clear();

@@ -123,6 +123,7 @@ public class BattleJobsTests
 			Assert.Equal(GROUP_ID.MONSTERS1, mon.group_id);
 
 			hero.sts_param.power[1] = 200;
+			hero.sts_param.hp[1] -= 1;						// hurt in the battle: the save data takes it back
 			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
 			hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
 			hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ATTACK);
@@ -132,6 +133,7 @@ public class BattleJobsTests
 			for (int i = 0; i < 4 && dq_main.IsBattleMode(); i++) Frame();
 			Assert.Equal(0, mon.GetHp());
 			Assert.Equal(BTL_ROUND_RESULT.WIN, btl_ext_func.GetBattleResult());
+			Assert.Equal(hero.GetHp(), ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		} finally {
 			CEncountGroup.release();
 			dq_main.SaveData = new CDqSaveData();
