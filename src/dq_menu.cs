@@ -157,6 +157,16 @@ public static class dq_menu
 				MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_BEGIN);	// the top waits for a command
 			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.Tool) {
 				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.Magic) {
+				// the spell screen's use (FieldMagic): the user's field spell at the list place, on the member picked
+				FieldMenuCommand.RecordMenuCommand rec = null;
+				FieldMenuCommand.Get().GetCurrentCommand(ref rec);
+				FieldMenuCommand.MCAction c = rec.param.actionCmd;
+				ACTION_LIST_E spell = GUIUtility.GetUsableMagicList(c.fromOrderIndex, ACTION_RADIUS.FIELD)[c.logicalPageNo * 12 + c.selectIndex];
+				CastHeal(ud, ud.GetPartyOrder(c.fromOrderIndex), ud.GetPartyOrder(c.toOrderIndex), spell);
+				FieldMenuCommand.Get().SendRemoveCommand();
+			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.HpFull) {
+				HpFull(ud);
 			}
 			break;
 		case "k_fld_itemsel":
@@ -211,6 +221,37 @@ public static class dq_menu
 				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
 			}
 			break;
+		}
+	}
+
+	// a heal spell cast: the user's MP for the target's HP (false: not a heal, or too little MP)
+	private static bool CastHeal(CUserData ud, int user, int target, ACTION_LIST_E spell)
+	{
+		ACTION_DATA act = btl_act.bactGetActionData(spell);
+		if (act.effectType != ACTION_EFFECT_E.KAIFUKU || ud.GetMp(user, GETUSER_PARAM.GETUSER_PARAM_NOW) < act.usedMP) {
+			return false;
+		}
+		ud.AddMp(user, -act.usedMP);
+		ud.AddHp(target, act.general_parameter[0]);
+		return true;
+	}
+
+	// HP full (the strategy screen's): the members' field heal spells, while their MP lasts, on each living member short of HP
+	private static void HpFull(CUserData ud)
+	{
+		for (bool cast = true; cast; ) {
+			cast = false;
+			for (int i = 0; i < 4 && !cast; i++) {
+				int target = ud.GetPartyOrder(i);
+				if (target < 0 || ud.GetHp(target, GETUSER_PARAM.GETUSER_PARAM_NOW) == 0 || ud.GetHp(target, GETUSER_PARAM.GETUSER_PARAM_NOW) >= ud.GetHpMax(target)) {
+					continue;
+				}
+				for (int j = 0; j < 4 && !cast; j++) {
+					foreach (ACTION_LIST_E spell in GUIUtility.GetUsableMagicList(j, ACTION_RADIUS.FIELD)) {
+						cast = cast || CastHeal(ud, ud.GetPartyOrder(j), target, spell);
+					}
+				}
+			}
 		}
 	}
 

@@ -4,6 +4,7 @@
 public static class player_grow
 {
 	// a line: キャラ レベル 次のレベルまでの経験値 HP MP ちから すばやさ みのまもり かしこさ
+	// or a learned spell: キャラ 入手魔法テーブルの番号 アクションID レベル ビット番号
 	const string GROW_FILE	= "bin/player_grow.txt";
 	const int CHARA_NUM		= 4;
 	const int SKILL_LINE	= 5;
@@ -32,6 +33,12 @@ public static class player_grow
 		read.byteptr.GetByteArray(text);
 		foreach (string line in System.Text.Encoding.UTF8.GetString(text).Split('\n')) {
 			string[] v = line.Split(new char[] { ' ', '\t', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
+			if (v.Length == 5) {
+				USER_ACTTBL_MAGIC_INFO m = act_magic[int.Parse(v[0]), int.Parse(v[1])] = new USER_ACTTBL_MAGIC_INFO();
+				m.action_tag_id = short.Parse(v[2]);
+				m.level = short.Parse(v[3]);
+				m.bit_no = short.Parse(v[4]);
+			}
 			if (v.Length < 9) {
 				continue;
 			}
@@ -61,6 +68,7 @@ public static class player_grow
 		if (chara_id < 0 || CHARA_NUM <= chara_id || i < 0 || MAGIC_MAX <= i) {
 			return null;
 		}
+		LoadGrowTable();
 		return act_magic[chara_id, i];
 	}
 

@@ -218,6 +218,55 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
 	}
 
+	// the party: members 0-2, member 0 at 50 of 100 HP (1 down), member 2 at level 1 with the heal spell that
+	// player_grow.txt gives it there (action 96 of the action table: heals 30 for 3 MP) and 8 MP
+	static CUserData HealParty(int hp)
+	{
+		OpenFieldMenu();
+		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 3; i++) ud.JoinPartyChara(i);
+		user_param.PlayerLevelUp(2, 1);
+		ud.GetUnitParamCharaID(0).SetHpMax(100);
+		ud.AddHp(0, hp);
+		return ud;
+	}
+
+	// job: a field heal spell (spell screen's use -> FieldMagic.SendUseMagic's command and OK -> the menu engine:
+	// the user's field spell at the list place, its MP for the picked member's HP; back on the top key)
+	[Fact]
+	public void FieldMagic_AHealSpellHealsThePickedMemberForItsMp()
+	{
+		CUserData ud = HealParty(50);
+		var param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
+		param.actionCmd.fromOrderIndex = 2;
+		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
+		param.actionCmd.toOrderIndex = 0;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		Frames(2);
+		Assert.Equal(80, ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(5, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+	}
+
+	// job: HP full (strategy top's button -> StrategyHPFull's OK -> the menu engine): the heal spells cast while
+	// the MP lasts, on the living member short of HP; the down one is left
+	[Fact]
+	public void HpFull_HealsWithTheMembersSpellsWhileTheirMpLasts()
+	{
+		CUserData ud = HealParty(10);
+		var hpFull = Flow<StrategyHPFull>("StrategyHPFull");
+		hpFull.enableState = false;
+		Flow<StrategyTop>("StrategyTop").SendMessage("PressHPFull");
+		Frames(4);
+		Assert.Equal(70, ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(2, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(0, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
+	}
+
 	// job: party order (strategy top's order button -> StrategyRearrangement: the members picked one by one
 	// into the new line; the last pick sets the line and the menu engine closes the menu)
 	[Fact]
