@@ -224,6 +224,11 @@ public static class dq_battle
 		ACTION_DATA data = ai.p_action_data;
 		var targets = new System.Collections.Generic.List<BTL_CHARA_INFO>();
 		BTL_TARGET_INFO tgt = new BTL_TARGET_INFO();
+		// the action's MP is spent; an item used goes from its holder's items
+		actor.sts_param.mp[1] -= (short)actor.GetUseMp(data.usedMP);
+		if (0 < actor.sts_param.use_item_no) {
+			dq_main.SaveData.UserData.DeleteItem(actor.sts_param.use_item_who, actor.sts_param.use_item_no, 1);
+		}
 		// the party's flight, its check passed when the round was decided (else the actor ends RUNAWAY_NG): the
 		// actor's whole side escapes, and the round's result is ESCAPE
 		if (ai.action_id == ACTION_LIST_E.RUNAWAY_P && ai.end_status != BTL_END_STAT.RUNAWAY_NG) {

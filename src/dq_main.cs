@@ -322,7 +322,11 @@ public static class dq_main
 				continue;
 			}
 			BattlePlayerCommand cmd = process.GetDecidePlayerMovesExt(i);
-			BTL_AI_PARAM ai = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + GUIUtility.GetUnitIDByOrder(i)).ai_params;
+			BTL_CHARA_INFO chara = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + GUIUtility.GetUnitIDByOrder(i));
+			BTL_AI_PARAM ai = chara.ai_params;
+			// the item ordered, from the user's items (none else: the tactics' AI may pick one)
+			chara.sts_param.use_item_no = (short)((menu == BattleMenu.Battle && cmd.command == BattleCommand.Tools) ? cmd.subject : -1);
+			chara.sts_param.use_item_who = (short)GUIUtility.GetUnitIDByOrder(i);
 			ai.playerAIType = (menu == BattleMenu.Battle) ? BattleUtility.ConvertTacticsType(cmd.operation) : PLAYER_AI_TYPE.NULL;
 			ai.action_id = (menu == BattleMenu.Escape) ? ACTION_LIST_E.RUNAWAY_P : (menu == BattleMenu.Threaten) ? ACTION_LIST_E.THREATEN_P : cmd.command switch {
 				BattleCommand.Attack	=> BattleUtility.GetAttackActionID(i),

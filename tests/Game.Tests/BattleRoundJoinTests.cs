@@ -90,6 +90,43 @@ public class BattleRoundJoinTests
 		}
 	}
 
+	// item and spell orders as the command menu sets them (aimed at the user): the herb heals the hero and is used
+	// up from the bag; member 2's heal spell (action 96) heals it for 3 MP
+	[Fact]
+	public void ItemAndSpellOrders_HealTheirUsersTheHerbUsedUpTheMpSpent()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon);
+			mon.sts_param.power[1] = 0;				// its blows do no harm
+			CUserData ud = dq_main.SaveData.UserData;
+			ud.PartyItemData.GetItem(0, 1);			// a herb (item 1: action YAKUSOU, heals 30)
+			user_param.PlayerLevelUp(2, 1);			// member 2's heal spell
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.battle_chara[0], healer = dq_battle.btlChrMan.battle_chara[2];
+			hero.sts_param.hp[0] = healer.sts_param.hp[0] = 100;
+			hero.sts_param.hp[1] = healer.sts_param.hp[1] = 10;
+			healer.sts_param.mp[1] = 8;
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Tools, 1, GROUP_ID.HEROES, 0);
+			process.SetPlayerMovesFlag(0, true);
+			process.SetPlayerMoves(2, BattleTactics.MeireiSasero, BattleCommand.Spell, 96, GROUP_ID.HEROES, 2);
+			process.SetPlayerMovesFlag(2, true);
+
+			top.SendMessage("PressStartBattle");
+			for (int i = 0; i < 20 && (healer.sts_param.mp[1] == 8 || hero.sts_param.hp[1] == 10); i++) BattleJobsTests.Frame();
+
+			Assert.Equal(40, hero.sts_param.hp[1]);
+			Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
+			Assert.Equal(40, healer.sts_param.hp[1]);
+			Assert.Equal(5, healer.sts_param.mp[1]);
+		}
+		finally {
+			mloop.GetMainScene().DeleteChara(44);
+			dq_main.SaveData = new CDqSaveData();
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+
 	// run: the party's flight decides the round (the monster asleep, it always works): the battle ends as an
 	// escape, without spoils
 	[Fact]
