@@ -18,10 +18,13 @@ public static class dq_battle
 			m_steal_num = 0;
 		}
 
-		// a monster died: count it by its unit id, and add its exp and gold
+		// a monster died: count it by its unit id, and add its exp and gold (one that fled only counts)
 		public void Add(BTL_CHARA_INFO info, ACTION_LIST_E cause_action_id, BTL_CHARA_INFO caused_by)
 		{
 			m_defeated++;
+			if (info.extinction) {
+				return;
+			}
 			int i = 0;
 			for (; i < m_result.defeat_unit_id.Length; i++) {
 				if (m_result.defeat_unit_num[i] == 0 || m_result.defeat_unit_id[i] == info.unit_id) {
@@ -230,10 +233,12 @@ public static class dq_battle
 			dq_main.SaveData.UserData.DeleteItem(actor.sts_param.use_item_who, actor.sts_param.use_item_no, 1);
 		}
 		// the party's flight, its check passed when the round was decided (else the actor ends RUNAWAY_NG): the
-		// actor's whole side escapes, and the round's result is ESCAPE
-		if (ai.action_id == ACTION_LIST_E.RUNAWAY_P && ai.end_status != BTL_END_STAT.RUNAWAY_NG) {
+		// actor's whole side escapes, and the round's result is ESCAPE; a monster scared off by the party's
+		// intimidation (RUNAWAY_M) escapes alone
+		bool scared = ai.action_id == ACTION_LIST_E.RUNAWAY_M;
+		if (scared || ai.action_id == ACTION_LIST_E.RUNAWAY_P && ai.end_status != BTL_END_STAT.RUNAWAY_NG) {
 			foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
-				if (c.IsSide() == actor.IsSide() && btlChrMan.IsValidCharaInfo(c)) {
+				if ((scared ? c == actor : c.IsSide() == actor.IsSide()) && btlChrMan.IsValidCharaInfo(c)) {
 					targets.Add(c);
 				}
 			}
@@ -244,7 +249,9 @@ public static class dq_battle
 				tgt.Escape(ai.action_id, null);
 				SetTargetInfo(act.GetAfterInfo(), targets[i]);
 			}
-			BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			if (!scared) {
+				BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			}
 			return rslt;
 		}
 		// a call of the same kind (family): general_parameter[0] more of the actor's kind join its group, as room

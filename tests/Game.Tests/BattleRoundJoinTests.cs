@@ -152,4 +152,34 @@ public class BattleRoundJoinTests
 			BattleScreensJobsTests.TearDown();
 		}
 	}
+
+	// intimidate: the party's threat (the battle table's rates: every monster flees) scares the monster off; it
+	// escapes and the battle ends, without spoils
+	[Fact]
+	public void Intimidate_TheMonsterFleesAndTheBattleEnds()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon);
+			BATTLE_TABLE.THREAT_RATE[] rates = dq_battle.monsterAI.getBattleTablePtr().aThreatRate;
+			for (int i = 0; i < rates.Length; i++) {
+				rates[i].result = new BATTLE_TABLE.THREAT_RATE_RESULT[2];
+				rates[i].result[0].runaway = rates[i].result[1].runaway = 100;
+			}
+			mon.sts_param.gold = 5;
+			int money = dq_main.SaveData.UserData.Money;
+
+			top.SendMessage("PressThreaten");
+			for (int i = 0; i < 10 && dq_main.IsBattleMode(); i++) BattleJobsTests.Frame();
+
+			Assert.False(dq_main.IsBattleMode());
+			Assert.True(mon.extinction);					// it fled
+			Assert.Equal(money, dq_main.SaveData.UserData.Money);
+		}
+		finally {
+			mloop.GetMainScene().DeleteChara(44);
+			dq_main.SaveData = new CDqSaveData();
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
 }
