@@ -387,9 +387,12 @@ public static class dq_main
 		LeaveBattle();
 	}
 
-	// the encounter ends and the field's screens come back
+	// the encounter ends: the battle's GUI is asked to end, and the field's screens come back
 	static void LeaveBattle()
 	{
+		if (BattleGUIMain.Instance) {
+			BattleGUIMain.Instance.bgc.Request(BattleGUIController.Req.EndBattleGUI);
+		}
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
 		BattleMode = RoundOn = LevelUpFlow = false;

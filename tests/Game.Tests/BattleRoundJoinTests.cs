@@ -128,7 +128,7 @@ public class BattleRoundJoinTests
 	}
 
 	// run: the party's flight decides the round (the monster asleep, it always works): the battle ends as an
-	// escape, without spoils
+	// escape, without spoils; the battle's GUI ended before the field's came
 	[Fact]
 	public void Run_TheBattleEndsAsAnEscapeWithoutSpoils()
 	{
@@ -136,9 +136,14 @@ public class BattleRoundJoinTests
 			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon);
 			mon.ai_params.status_flag |= (long)ACTION_TARGET_INFO.SLEEP;
 			int money = dq_main.SaveData.UserData.Money;
+			BattleGUIMenu menu = BattleGUIMenu.Get();
+			FieldInfo updating = typeof(BattleGUIMenu).GetField("updateGUIMenu", BindingFlags.NonPublic | BindingFlags.Instance);
+			Assert.True((bool)updating.GetValue(menu));
 
 			top.SendMessage("PressRun");
 			for (int i = 0; i < 10 && dq_main.IsBattleMode(); i++) BattleJobsTests.Frame();
+			BattleJobsTests.Frame();
+			Assert.False((bool)updating.GetValue(menu));
 
 			Assert.False(dq_main.IsBattleMode());
 			Assert.Equal(BTL_ROUND_RESULT.ESCAPE, btl_ext_func.GetBattleResult());
