@@ -297,6 +297,46 @@ public class MenuJobsTests : System.IDisposable
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 	}
 
+	// job: tactics (strategy top's change button -> StrategyChange: member 0's button, a tactics picked from the
+	// list and decided becomes its tactics)
+	[Fact]
+	public void Tactics_PickedFromTheListBecomesTheMembersTactics()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 2; i++) ud.JoinPartyChara(i);
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		var change = Flow<StrategyChange>("StrategyChange");
+		change.windowControl = Win<StrategyChangeTopWindow>("tactics", 4);
+		change.changeWindowControl = Win<StrategyChangeWindow>("list");
+		PrefabTag list = change.changeWindowControl.windowPrefab.GetComponent<PrefabTag>();	// the list: six rows
+		var panel = Child(list.gameObject, "panel").AddComponent<UIAreaItemPanelRadioButton>();
+		panel.listItems = new UIRadioButton[6];
+		list.listItemTagList = new ListItemTag[6];
+		for (int r = 0; r < 6; r++) {
+			panel.listItems[r] = Child(panel.gameObject, "row" + r).AddComponent<UIRadioButton>();
+			list.listItemTagList[r] = panel.listItems[r].gameObject.AddComponent<ListItemTag>();
+			list.listItemTagList[r].textList = new[] { panel.listItems[r].gameObject.AddComponent<UILabel>() };
+			list.listItemTagList[r].spriteList = new[] { panel.listItems[r].gameObject.AddComponent<UISprite>() };
+		}
+		panel.listItemsOpt = new int[6];
+		panel.listItemsIndex = new int[6];
+		list.areaItemPanelList = new[] { panel };
+		StrategyTop.Get().windowControl.CreateStart();
+		StrategyTop.Get().SendMessage("PressChange");
+		Frames(3);
+		Assert.True(change.changeWindowControl.IsCreateWindow);
+
+		change.SendMessage("PressChangeOfIndex0");
+		Frames(2);
+		panel = change.changeWindowControl.windowPrefabTag.areaItemPanelList[0];	// the list on screen
+		panel.selectBtnIndex = 4;
+		change.SendMessage("PressDecide");
+		Frames(2);
+		Assert.Equal((PLAYER_AI_TYPE)panel.listItemsOpt[4], GUIUtility.GetTacticsByOrder(0));
+		Assert.NotEqual(GUIUtility.GetTacticsByOrder(1), GUIUtility.GetTacticsByOrder(0));
+	}
+
 	// job: return to title (strategy top's button -> FieldReturnTitle: the title asked for, the menu closes,
 	// then the menu engine ends the main loop into the title loop)
 	[Fact]
