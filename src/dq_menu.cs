@@ -153,11 +153,12 @@ public static class dq_menu
 		}
 		switch (MenuCtrlIF.GetActiveKeyName()) {
 		case "k_fld_main":
+			FieldMenuCommand.Main main_cmd = (FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x;
 			if (!pad.Btn(49)) {
 				MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_BEGIN);	// the top waits for a command
-			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.Tool) {
+			} else if (main_cmd == FieldMenuCommand.Main.Tool) {
 				MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
-			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.Magic) {
+			} else if (main_cmd == FieldMenuCommand.Main.Magic) {
 				// the spell screen's use (FieldMagic): the user's field spell at the list place, on the member picked
 				FieldMenuCommand.RecordMenuCommand rec = null;
 				FieldMenuCommand.Get().GetCurrentCommand(ref rec);
@@ -165,7 +166,7 @@ public static class dq_menu
 				ACTION_LIST_E spell = GUIUtility.GetUsableMagicList(c.fromOrderIndex, ACTION_RADIUS.FIELD)[c.logicalPageNo * 12 + c.selectIndex];
 				CastHeal(ud, ud.GetPartyOrder(c.fromOrderIndex), ud.GetPartyOrder(c.toOrderIndex), spell);
 				FieldMenuCommand.Get().SendRemoveCommand();
-			} else if ((FieldMenuCommand.Main)MenuCtrlIF.GetEnvOrder("k_fld_main").pos.x == FieldMenuCommand.Main.HpFull) {
+			} else if (main_cmd == FieldMenuCommand.Main.HpFull) {
 				HpFull(ud);
 			}
 			break;
