@@ -12,6 +12,7 @@ public static class dq_ctrl
 	private static bool		ObjectAnimePause;
 	private static bool		BrokenObjCamera;
 	private static float	CtrlRotAngle;
+	private static CTaru	ActiveTaru = new CTaru();	// the barrel the control chara lifts and throws
 
 	private const string STAND_MOTION		= "立ち";
 	private const string TORCH_STAND_MOTION	= "松明立ち";
@@ -54,9 +55,10 @@ public static class dq_ctrl
 		BrokenObjCamera = false;
 	}
 
+	// dq_taru.GetTaru (first commit) gives none: the control's own barrel then
 	public static CTaru pGetActiveTaru()
 	{
-		return dq_taru.GetTaru();
+		return dq_taru.GetTaru() ?? ActiveTaru;
 	}
 
 	// the held barrel goes back to its place

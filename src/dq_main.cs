@@ -531,9 +531,10 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 	}
 
-	// debug: ride / bird
+	// debug: ride / bird (the panther button: the party rides)
 	public static void DalrenorTest_DoRide()
 	{
+		ride_obj.SetRideMode(mloop.GetMainScene(), true);
 	}
 
 	public static void DalrenorTest_DoBird()

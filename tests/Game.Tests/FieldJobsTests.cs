@@ -230,4 +230,101 @@ public class FieldJobsTests
 		Assert.Equal(2, guidmap.GetSaveWorldPoint()[1].map_no);
 		CloseMapWindow(res);
 	}
+
+	static void BootA1()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+	}
+
+	// an event of the given script commands (no arguments) run by the main loop
+	static void RunEvent(params string[] funcs)
+	{
+		var code = new System.Collections.Generic.List<int[]>();
+		for (int i = 0; i < funcs.Length; i++) {
+			code.Add(new[] { VMCODE_T.CALL, i, 0 });
+			code.Add(new[] { VMCODE_T.POP, 0, 0 });
+		}
+		code.Add(new[] { VMCODE_T.END, 0, 0 });
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, funcs, code.ToArray()));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+	}
+
+	// job: barrels: an event's _TARU_INIT (the held barrel's watering can off, thrown barrels forgotten)
+	// run by the main loop: a barrel thrown before it gives no loot when it breaks afterwards
+	[Fact]
+	public void TaruInit_AnEventForgetsTheThrownBarrelSoItsLootIsNotGiven()
+	{
+		BootA1();
+		var node = new CList<CTreasure>();
+		CTreasure gold = node.pGetData();
+		gold.admin_id = "taru01";
+		gold.item_type[0] = 1;		// お金
+		gold.item_no[0] = 50;
+		gold.save_flag = 3;
+		ScriptFunc.GetTreasureManager().treasure_list = node;
+		dq_main.SaveData.UserData.Money = 100;
+		var taru = new CTaru();
+		Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
+		RunEvent("_TARU_INIT", "_RESET_TARU_HOLD");
+		Assert.Equal(0, dq_main.DqTrowObjMan.Check());
+		Assert.Equal((int)CTaru.BRL.BRL_NONE, dq_main.DqTrowObjMan.GetObjStatus());	// the held barrel is whole
+		taru.Broken(null, 0);
+		for (int i = 0; i < 8; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(100, dq_main.SaveData.UserData.Money);
+		Assert.False(dq_main.SaveData.Scenario.GetTreasureFlag(3));
+		ScriptFunc.GetTreasureManager().treasure_list = null;
+		EngineHost.Reset();
+	}
+
+	// the field GUI's parts that the manager shows and hides, as its prefabs hold them
+	static void FieldGUIParts(FieldGUIManager fgm)
+	{
+		var held = new GameObject("parts");
+		held.SetActive(false);		// not started: no window loads
+		FieldGUIManager.Controller.ButtonPanel = held.AddComponent<ButtonPanelWindow>();
+		FieldGUIManager.Controller.CameraControl.upperCameraPanel = held.AddComponent<GUIDelayWindow>();
+		FieldGUIManager.Controller.CameraControl.lowerCameraPanel = held.AddComponent<CameraLowerPanelWindow>();
+		fgm._guiBalloon = new GameObject("balloon").AddComponent<TalkBalloonControl>();
+		fgm._guiBalloon.enabled = false;
+		fgm._guiSmallMsg = held.AddComponent<FieldGUISmallMessage>();
+		fgm._guiSmallMsg.panelBase = held.AddComponent<UIPanel>();
+		fgm._backButton = held.AddComponent<BackButtonWindow>();
+	}
+
+	// job: rides and landing: the panther button puts the party on its ride, and the field's controls
+	// taken up again are the ride's, with the landing button; landing is a pad button for that frame;
+	// an event's _SET_RIDE_MODE 0 takes the party off, and the controls are the walk's again
+	[Fact]
+	public void Ride_ThePantherButtonRidesLandingIsPressedAndAnEventTakesThePartyOff()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		FieldGUIParts(fgm);
+		ButtonPanelWindow panel = FieldGUIManager.Controller.ButtonPanel;
+		fgm.EndControl();
+		typeof(FieldGUIManager).GetMethod("PressKillerPanther", Hidden).Invoke(fgm, null);	// the buttons' delegates
+		Assert.True(ride_obj.IsRideMode());
+		fgm.AfterPressKillerPanther();
+		fgm.StartControl();
+		Assert.Equal(FieldControllerType.KillerPanther, FieldGUIManager.Controller.Type);
+		Assert.True(panel.IsEnabled(ButtonPanelWindow.BtnIndex.Landing));
+
+		typeof(FieldGUIManager).GetMethod("PressLanding", Hidden).Invoke(fgm, null);
+		Assert.True(mloop.GetMainPadCtrl().Btn(31));
+		EngineHost.RunFrame(1f / 30f);
+		Assert.False(mloop.GetMainPadCtrl().Btn(31));		// for one frame
+
+		RunEvent("_SET_RIDE_MODE");		// no argument: 0
+		Assert.False(ride_obj.IsRideMode());
+		fgm.EndControl();
+		fgm.StartControl();
+		Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
+		EngineHost.Reset();
+	}
 }
