@@ -327,4 +327,47 @@ public class FieldJobsTests
 		Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
 		EngineHost.Reset();
 	}
+
+	// job: help: the help button opens the help window (its prefab, loaded as a UI resource, under the
+	// sub menus' root); it hides the field's GUI while open, a second press opens no other, and the
+	// back key closes it and gives the field back
+	[Fact]
+	public void Help_TheHelpButtonOpensTheHelpWindowAndTheBackKeyClosesIt()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		FieldGUIParts(fgm);
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("Tutorial");
+		prefab.transform.parent = assets.transform;
+		var help = prefab.AddComponent<TutorialLetice>();
+		help.windowControl = MenuJobsTests.Win<TutorialLeticeWindow>("helpWindow");
+		help.closeBtn = MenuJobsTests.Win<FieldCloseButtonWindow>("helpClose");
+		NGUIResource.CreateInstance();
+		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
+		string path = NGUIResource.ReplacePath("Tutorial");
+		res.Load(path);
+		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
+		entry.GetType().GetField("body").SetValue(entry, prefab);
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.tutorialRoot = new GameObject("UI Root");
+		subs.tutorialPrefabPath = "Tutorial";
+
+		typeof(FieldGUIManager).GetMethod("PressHelp", Hidden).Invoke(fgm, null);	// the button's delegate
+		TutorialLetice opened = TutorialLetice.Get();
+		Assert.Same(subs.tutorialRoot.transform, opened.transform.parent);
+		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.True(help.windowControl.IsCreateWindow);
+		typeof(FieldGUIManager).GetMethod("PressHelp", Hidden).Invoke(fgm, null);
+		Assert.Single(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
+
+		opened.OnClickPhysicalBackButton();
+		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.Empty(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
+		res.Unload(path);
+		EngineHost.Reset();
+	}
 }

@@ -19,7 +19,7 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// a window as its prefab holds it: labels, buttons with colliders, tweens, positions, other objects and child parts
-	static T Win<T>(string name, int n = 12) where T : GUIDelayWindow
+	internal static T Win<T>(string name, int n = 12) where T : GUIDelayWindow
 	{
 		var prefab = new GameObject(name + "_prefab");
 		var tag = prefab.AddComponent<PrefabTag>();
