@@ -107,9 +107,21 @@ public class CMap : CppClass
 	}
 
 	// ---- parts
-	// the placing is over: the table of parts is fixed
+	// the placing is over: the parts are the nodes of the Unity map's model (their child nodes the
+	// pieces), numbered in order, and the table of parts is fixed
 	public void PlacePartsEnd()
 	{
+		if (unityMap != null) {
+			foreach (Transform model in unityMap.transform) {
+				foreach (Transform node in model) {
+					CMapParts parts = new CMapParts { parts_id = m_parts.Count, name = node.name, position = Conversion.ToDQ8Pos(node.position), unityNode = node };
+					foreach (Transform piece in node) {
+						parts.pieces.Add(new CMapPiece { name = piece.name, unityNode = piece });
+					}
+					m_parts.Add(parts);
+				}
+			}
+		}
 		m_partsTable = m_parts.ToArray();
 	}
 

@@ -370,4 +370,60 @@ public class FieldJobsTests
 		res.Unload(path);
 		EngineHost.Reset();
 	}
+
+	// job: the hanging bridge (nothing in the first commit creates a CBridge: driven from the class, with
+	// the map it looks in): the town's model holds a bridge part whose "hasi" piece has the bones b1..b7;
+	// the map load places it; the bridge set up on it takes the player standing on a plank (fitted to its
+	// height), swings while someone is on it, and stops and lets go of the part when they are off
+	[Fact]
+	public void Bridge_PlacedWithTheMapCarriesThePlayerSwingsAndComesToRest()
+	{
+		BootA1();
+		dqCScene scene = mloop.GetMainScene();
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var model = new GameObject("e01");
+		model.transform.parent = assets.transform;
+		var part = new GameObject("hb01");
+		part.transform.parent = model.transform;
+		var hasi = new GameObject("hasi");
+		hasi.transform.parent = part.transform;
+		for (int i = 0; i < 7; i++) {
+			var b = new GameObject("b" + (i + 1));
+			b.transform.parent = hasi.transform;
+			b.transform.localPosition = new Vector3(i * 1.6f, 0f, 0f);	// 160 apart in map units
+		}
+		EngineHost.AddResource(info.file_info.fname, model);
+		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
+		while (jump.MoveNext()) { }
+		CMap map = scene.GetMap(scene.GetMainMapID());
+		CMapParts placed = map.GetPlaceParts("hb01");
+		Assert.NotNull(placed.SearchPiece("hasi"));
+
+		var bridge = new CBridge();
+		bridge.SetUp(map, "hb01", scene);
+		BRIDGEINFO[] inf = hanging_bridge.g_hb_bridgeInfo;
+		inf[0].pos = new Vector3(400f, 5f, 0f);		// on the third plank, a little above it
+		inf[0].swing = true;
+		inf[0].swing_amp = 1f;
+		scene.GetControlChara().SetPosition(inf[0].pos);
+		bridge.OnChara(inf, 1, scene);
+		Assert.True(inf[0].on);
+		Assert.Equal(Conversion.ToDQ8PosY(0.04155f), inf[0].pos.y, 3);		// on the plank
+		Assert.Equal(CBridge.BRG_MOVE, bridge.GetStatus());
+		Transform b4 = placed.unityNode.Find("hasi").Find("b4");
+		bridge.Update();
+		Assert.NotEqual(0f, b4.localPosition.y);		// the plank moves under the feet
+
+		inf[0].pos = new Vector3(2000f, 0f, 0f);	// off the bridge
+		bridge.OnChara(inf, 1, scene);
+		Assert.False(inf[0].on);
+		for (int i = 0; i < 3000 && bridge.GetStatus() == CBridge.BRG_MOVE; i++) bridge.Update();
+		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
+		Assert.Equal(new Vector3(4.8f, 0f, 0f), b4.localPosition);		// let go: back in place
+		inf[0].on = false;
+		EngineHost.Reset();
+	}
 }
