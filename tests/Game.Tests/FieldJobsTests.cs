@@ -426,4 +426,54 @@ public class FieldJobsTests
 		inf[0].on = false;
 		EngineHost.Reset();
 	}
+
+	// job: glitter (CKira, sparkles from the chara's hands; nothing in the first commit sets one up: driven
+	// from the class): the glitter particles (a resource) hang under the chara, shown and emitting while
+	// on, and hidden again when off and no particle lives
+	[Fact]
+	public void Glitter_OnTheCharaEmitsWhileOnAndHidesWhenOff()
+	{
+		BootA1();
+		CCharacter2 chara = mloop.GetMainScene().GetControlChara();
+		chara.unityCharacter = new GameObject("hero").AddComponent<UnityCharacter>();	// its model
+		var prefab = new GameObject("GlitterParticleSystem");
+		prefab.AddComponent<ParticleSystem>();
+		EngineHost.AddResource("WeatherParticleSystems/GlitterParticleSystem", prefab);
+		var kira = new CKira();
+		kira.Setup(chara, null, BytePtr.Null, 0);
+		Transform glitter = chara.unityCharacter.transform.Find("GlitterParticleSystem");
+		Assert.False(glitter.gameObject.activeSelf);
+		kira.On();
+		kira.Step();
+		kira.Draw();
+		Assert.True(glitter.gameObject.activeSelf);
+		Assert.True(glitter.GetComponent<ParticleSystem>().enableEmission);
+		kira.Off();
+		kira.Step();
+		kira.Draw();
+		Assert.False(glitter.gameObject.activeSelf);
+		Assert.False(glitter.GetComponent<ParticleSystem>().enableEmission);
+		EngineHost.Reset();
+	}
+
+	// job: sky and weather, as a map's prefab holds them and the engine's frames run them: the sky turns
+	// by its angular velocity each frame; the weather particles keep a distance in front of the camera
+	[Fact]
+	public void SkyAndWeather_TheSkyTurnsEachFrameAndTheWeatherFollowsTheCamera()
+	{
+		EngineHost.Reset();
+		var sky = new GameObject("sky").AddComponent<SkyRotator>();
+		sky.angularVelocity = Quaternion.Euler(0f, 2f, 0f);
+		var cam = new GameObject("camera").transform;
+		cam.position = new Vector3(10f, 1f, 0f);
+		cam.rotation = Quaternion.Euler(0f, 90f, 0f);		// looking along +x
+		var rain = new GameObject("rain").AddComponent<WeatherParticleSystem>();
+		rain.complianceTarget = cam;
+		for (int i = 0; i < 3; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(6f, sky.transform.localEulerAngles.y, 3);
+		Assert.Equal(18f, rain.transform.position.x, 3);		// 8 ahead
+		Assert.Equal(5f, rain.transform.position.y, 3);			// 4 above
+		Assert.Equal(0f, rain.transform.position.z, 3);
+		EngineHost.Reset();
+	}
 }
