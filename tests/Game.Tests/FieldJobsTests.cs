@@ -239,13 +239,16 @@ public class FieldJobsTests
 		}));
 	}
 
-	// an event of the given script commands (no arguments) run by the main loop
+	// an event of the given script commands run by the main loop; a command named "NAME n" gets n
 	static void RunEvent(params string[] funcs)
 	{
 		var code = new System.Collections.Generic.List<int[]>();
 		for (int i = 0; i < funcs.Length; i++) {
-			code.Add(new[] { VMCODE_T.CALL, i, 0 });
-			code.Add(new[] { VMCODE_T.POP, 0, 0 });
+			string[] w = funcs[i].Split(' ');
+			funcs[i] = w[0];
+			if (1 < w.Length) code.Add(new[] { VMCODE_T.PUSHI, int.Parse(w[1]), 0 });
+			code.Add(new[] { VMCODE_T.CALL, i, w.Length - 1 });
+			code.Add(new[] { VMCODE_T.POP, w.Length - 1, 0 });
 		}
 		code.Add(new[] { VMCODE_T.END, 0, 0 });
 		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, funcs, code.ToArray()));
@@ -320,7 +323,7 @@ public class FieldJobsTests
 		EngineHost.RunFrame(1f / 30f);
 		Assert.False(mloop.GetMainPadCtrl().Btn(31));		// for one frame
 
-		RunEvent("_SET_RIDE_MODE");		// no argument: 0
+		RunEvent("_SET_RIDE_MODE 0");
 		Assert.False(ride_obj.IsRideMode());
 		fgm.EndControl();
 		fgm.StartControl();
