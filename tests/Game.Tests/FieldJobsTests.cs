@@ -479,4 +479,49 @@ public class FieldJobsTests
 		Assert.Equal(0f, rain.transform.position.z, 3);
 		EngineHost.Reset();
 	}
+
+	static TexPatternAnime.PatternData EyePattern(Texture2D eyes, int sx, int wait)
+	{
+		return new TexPatternAnime.PatternData { srcTex = eyes, srcTexName = "eyes", dstTexName = "face", sx = sx, sw = 16, sh = 8, dx = 20, dy = 20, dw = 16, dh = 8, wait = wait };
+	}
+
+	// job: texture animation (TexPatternAnime, a model's pattern animation; nothing in the first commit
+	// builds one: no pattern data reader, CHRINFO_TPA.tpa never set: driven from the class): a blink of two
+	// patterns, open for 3 steps then shut, bound to the model's face texture, which then shows the
+	// animation's own render texture; it asks to be drawn again only when a pattern's wait is over, and
+	// unbound the face shows its own texture again
+	[Fact]
+	public void TexAnime_ABlinkBoundToTheFaceAsksForADrawWhenItsPatternsWaitIsOver()
+	{
+		BootA1();
+		var face = new Texture2D { name = "face", width = 64, height = 64 };
+		var eyes = new Texture2D { name = "eyes", width = 32, height = 32 };
+		var model = new GameObject("model").AddComponent<MeshRenderer>();
+		model.material.SetTexture("_MainTex", face);
+		var blink = new TexPatternAnime.AnimeData { crc = TpaBuilder.GetCRC("blink") };
+		blink.Regist(new System.Collections.Generic.List<TexPatternAnime.PatternData> { EyePattern(eyes, 0, 3), EyePattern(eyes, 16, 1) });
+		var tpa = new TexPatternAnime();
+		tpa.RegistAnimData(new System.Collections.Generic.List<TexPatternAnime.AnimeData> { blink });
+		tpa.Bind(new Renderer[] { model });
+		DstObjManager.DstObj dst = App.tpaBuilder.dst_obj_mgr.Get(TpaBuilder.GetCRC("face"), model);
+		Assert.Same(dst.renderTex, model.material.GetTexture("_MainTex"));
+		Assert.Equal(2, dst.refCount);
+
+		tpa.Enable("blink");
+		Assert.True(tpa.Check(0));
+		tpa.Draw();				// the open eyes
+		Assert.True(dst.renderTex.IsCreated());
+		Assert.False(tpa.need_draw);
+		tpa.Step(1f);
+		tpa.Step(1f);
+		Assert.False(tpa.need_draw);
+		tpa.Step(1f);
+		Assert.True(tpa.need_draw);	// the shut eyes are due
+		tpa.Draw();
+		tpa.Disable("blink");
+		Assert.False(tpa.Check(0));
+		tpa.Unbind();
+		Assert.Same(face, model.material.GetTexture("_MainTex"));
+		EngineHost.Reset();
+	}
 }
