@@ -297,6 +297,7 @@ public static class dq_main
 		}
 		dq_menu.MenuStep();
 		DqTrowObjMan.Step(scene);
+		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		scene.EffectStep();

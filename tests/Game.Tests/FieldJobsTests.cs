@@ -524,4 +524,54 @@ public class FieldJobsTests
 		Assert.Same(face, model.material.GetTexture("_MainTex"));
 		EngineHost.Reset();
 	}
+
+	static CFuncPoint X05Box(string name, float x)
+	{
+		var fp = new CFuncPoint { name = name, type = FP_TYPE.POS };
+		fp.SetPosition(new Vector3(x, 0f, 0f));
+		fp.SetScale(10f, 50f, 50f);
+		return fp;
+	}
+
+	// job: the dark castle's shifting floors (x05map; the map table has no map 435 that the map jump
+	// starts them for, so the test starts them as that jump does): its floors are cached and the first
+	// two shown; the main loop checks each frame where the player is against the light map's boxes
+	// (its map file holds them; nothing reads map function points, so the test puts them in): walked
+	// from the left box through the reset box out past the right one, the floors move on by one:
+	// the floor left behind is hidden and the next one is built and shown
+	[Fact]
+	public void DarkCastle_WalkingThroughTheResetBoxMovesTheFloorsOnByOne()
+	{
+		BootA1();
+		dqCScene scene = mloop.GetMainScene();
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
+		try {
+			var init = x05map.InitMapAnkokuMajyo(scene);
+			for (int i = 0; i < 100 && init.MoveNext(); i++) EngineHost.RunFrame(1f / 30f);
+			int[] floor = new int[5];
+			for (int i = 0; i < 5; i++) floor[i] = scene.GetMapID("x05i0" + (i + 2));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[0]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
+			Assert.False(scene.IsActive(SCNID.MAP, floor[2]));
+			CFuncPointMngr boxes = x05map.GetX05MapLight().FuncPointMngr;
+			boxes.table.Add(X05Box("lft_0", -100f));
+			boxes.table.Add(X05Box("rst_1", 0f));
+			boxes.table.Add(X05Box("rht_0", 100f));
+			CCharacter2 chr = scene.GetControlChara();
+			foreach (float x in new[] { -100f, 0f, 100f, 300f }) {
+				chr.SetPosition(new Vector3(x, 0f, 0f));
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.False(scene.IsActive(SCNID.MAP, floor[0]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[2]));
+			var sd = new CSuspendData();
+			x05map.WriteSuspendData(sd);
+			Assert.Equal(1, sd.x05_chara_prog);
+		}
+		finally {
+			x05map.EndAnkokuMajyoFunc(scene, 0);
+			EngineHost.Reset();
+		}
+	}
 }
