@@ -574,4 +574,33 @@ public class FieldJobsTests
 			EngineHost.Reset();
 		}
 	}
+
+	// job: weather (the map's rain or snow, UnityWeatherEffect; nothing in the first commit sets one up:
+	// driven from the class): its particles (a resource) go under the map root, hidden; a frame it is drawn
+	// in, the map manager shows it, in front of the active camera; a frame it is not drawn in, it is hidden
+	[Fact]
+	public void Weather_ShownInFrontOfTheCameraOnlyInTheFramesItIsDrawn()
+	{
+		BootA1();
+		var prefab = new GameObject("Rain");
+		prefab.AddComponent<WeatherParticleSystem>();
+		EngineHost.AddResource("WeatherParticleSystems/Rain", prefab);
+		Camera cam = App.cameraManager.GetActiveUnityCamera();
+		cam.transform.position = new Vector3(0f, 2f, 0f);
+		System.Type type = typeof(App).Assembly.GetType("UnityWeatherEffect");
+		object weather = System.Activator.CreateInstance(type);
+		type.GetMethod("Setup").Invoke(weather, new object[] { "WeatherParticleSystems/Rain" });
+		var rain = (WeatherParticleSystem)type.GetField("weather").GetValue(weather);
+		Assert.Same(App.unityMain.mapManager.mapRoot, rain.transform.parent);
+		Assert.False(rain.gameObject.activeSelf);
+		type.GetField("visible").SetValue(weather, true);
+		type.GetMethod("Draw").Invoke(weather, null);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.True(rain.gameObject.activeSelf);
+		Assert.Same(cam.transform, rain.complianceTarget);
+		EngineHost.RunFrame(1f / 30f);			// not drawn
+		Assert.False(rain.gameObject.activeSelf);
+		type.GetMethod("Cleanup").Invoke(weather, null);
+		EngineHost.Reset();
+	}
 }
