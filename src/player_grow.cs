@@ -1,6 +1,8 @@
 // Growth of the player characters: level experience, base parameters, learned magic and the skills of the skill lines.
 // The tables are filled per character (4 characters, 5 skill lines each); level experience and base parameters are
-// read from GROW_FILE when first asked for.
+// read from GROW_FILE when first asked for, the skill lines from btl_file.SKILL_INFO_TXT: LEARN_SKILL_INFO records,
+// SKILL_LEVEL_NUM a skill in SKILL_INDEX_ID order (the layout is ours); a skill's first record names the member whose
+// next line it is.
 public static class player_grow
 {
 	// a line: キャラ レベル 次のレベルまでの経験値 HP MP ちから すばやさ みのまもり かしこさ
@@ -9,6 +11,7 @@ public static class player_grow
 	const int CHARA_NUM		= 4;
 	const int SKILL_LINE	= 5;
 	const int MAGIC_MAX		= 24;
+	const int SKILL_LEVEL_NUM	= 10;
 
 	static int[,]						next_exp		= new int[CHARA_NUM, 100];						// レベルごとの必要経験値
 	static int[,,]						base_param		= new int[CHARA_NUM, 100, 6];					// レベルごとの基本パラメータ
@@ -17,6 +20,34 @@ public static class player_grow
 	static LEARN_SKILL_INFO[][]			skill_learn		= new LEARN_SKILL_INFO[0][];					// スキルラインごとの習得表
 
 	static bool grow_loaded	= false;
+	static bool skill_loaded	= false;
+
+	static void LoadSkillTable()
+	{
+		if (skill_loaded) {
+			return;
+		}
+		skill_loaded = true;
+		FileBytePtr read = (FileBytePtr)BytePtr.Null;
+		int size;
+		if (!@file.LoadFile2(btl_file.SKILL_INFO_TXT, ref read, out size)) {
+			return;
+		}
+		BytePtr p = read.byteptr;
+		int[] line_num = new int[CHARA_NUM];
+		skill_learn = new LEARN_SKILL_INFO[size / 8 / SKILL_LEVEL_NUM][];
+		for (int skill = 0; skill < skill_learn.Length; skill++) {
+			skill_learn[skill] = new LEARN_SKILL_INFO[SKILL_LEVEL_NUM];
+			for (int i = 0; i < SKILL_LEVEL_NUM; i++) {
+				skill_learn[skill][i] = new LEARN_SKILL_INFO();
+				skill_learn[skill][i].Load(ref p);
+			}
+			int chara = skill_learn[skill][0].chara_id;
+			if (0 <= chara && chara < CHARA_NUM && line_num[chara] < SKILL_LINE) {
+				personal_skill[chara, line_num[chara]++] = (SKILL_INDEX_ID)skill;
+			}
+		}
+	}
 
 	static void LoadGrowTable()
 	{
@@ -74,6 +105,7 @@ public static class player_grow
 
 	public static SKILL_INDEX_ID get_personal_skill_id(int chara_id, int line)
 	{
+		LoadSkillTable();
 		return personal_skill[chara_id, line];
 	}
 
@@ -81,6 +113,7 @@ public static class player_grow
 	public static int get_skill_point_elemno(int chara_id, int equip_item_no)
 	{
 		SKILL_INDEX_ID skill = itemdata.GetItemSkillType(equip_item_no);
+		LoadSkillTable();
 		for (int i = 0; i < SKILL_LINE - 1; i++) {
 			if (personal_skill[chara_id, i] == skill) {
 				return i;
@@ -93,6 +126,7 @@ public static class player_grow
 	public static int GetLearningSkill(int chara_id, SKILL_INDEX_ID skill, int point, int level, LEARN_SKILL_INFO[] list, int type, bool action_only = false)
 	{
 		int num = 0;
+		LoadSkillTable();
 		if ((int)skill < 0 || skill_learn.Length <= (int)skill) {
 			return 0;
 		}

@@ -605,6 +605,72 @@ public class BattleScreensJobsTests
 		}
 	}
 
+	// the list window's prefab: five rows, a row tapped twice is decided by the list's menu
+	static void ListRows(MonoBehaviour decider)
+	{
+		PrefabTag list = BattleCommandMenu_V2.Get().listAndCharWindow.windowPrefab.GetComponent<PrefabTag>();
+		var panel = Child<UIAreaItemPanelRadioButton>(list.gameObject, "panel");
+		panel.listItems = new UIRadioButton[5];
+		list.textList = new UILabel[5];
+		for (int i = 0; i < 5; i++) {
+			panel.listItems[i] = Child<UIRadioButton>(panel.gameObject, "row" + i);
+			panel.listItems[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
+			list.textList[i] = panel.listItems[i].gameObject.AddComponent<UILabel>();
+		}
+		panel.twiceTapScriptWithMethodToInvoke = decider;
+		panel.twiceTapMethodToInvoke = "PressDecide";
+		list.areaItemPanelList = new[] { panel };
+	}
+
+	// the battle GUI up, the top menu waiting, one member's tab pressed
+	static void CommandOne(BattleGUIMain main, BattleTopMenu_V2 top, string tab)
+	{
+		main.GUIStart();
+		Frames(3);
+		main.CommandMenuStart();
+		Frames(3);
+		top.SendMessage(tab);
+		Frames(4);
+	}
+
+	// job: the command menu's skills (BattleCommandMenu_V2's skill button -> BattleMenuProcess -> the list of the
+	// member's learned skills: the points in his skill lines against skill_info.txt -> the one tapped twice, a skill on
+	// himself, is his order)
+	[Fact]
+	public void CommandMenu_SkillListHasTheSkillsHisPointsTeachAndTheChosenOneIsTheOrder()
+	{
+		try {
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
+			new GameObject("camera").AddComponent<UICamera>();
+			var param = new CMonsterParam();		// the battle's action table, as the battle loads it
+			param.Init();
+			param.Load(new BytePtr());
+			dq_battle.monsterAI.Load(new BytePtr(), param);
+			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+			ListRows(cmd.skillCommandMenu = Child<BattleCommandMenuSkill>(cmd.gameObject.transform.parent.gameObject, "Skill"));
+			dq_main.SaveData.UserData.unit_param[3].skill_param[0] = 4;	// his first line reaches its first skill
+			CommandOne(main, top, "PressChangeActionP4");
+			cmd.SendMessage("PressSkill");
+			Frames(1);
+			UILabel[] rows = cmd.listAndCharWindow.windowPrefabTag.textList;
+			Assert.Equal(MsgUtility.GetActionName(ACTION_LIST_E.MIGAWARI), rows[0].text);
+			Assert.Equal(MsgUtility.MarkNone, rows[1].text);
+			GameObject row = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].gameObject;
+			Tap(row);
+			Tap(row);
+			Frames(2);
+			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetDecidePlayerMovesExt(3);
+			Assert.Equal(BattleCommand.Ability, order.command);
+			Assert.Equal((int)ACTION_LIST_E.MIGAWARI, order.subject);
+			Assert.Equal(GROUP_ID.HEROES, order.targetGroupId);
+		}
+		finally {
+			RayHitInfo.Get().ResetRayHitObject();
+			TearDown();
+		}
+	}
+
 	// job: the command menu's tactics (BattleCommandMenu_V2 -> the list window with the tactics, the member's
 	// present one lit -> a tapped one, tapped again, is his order)
 	[Fact]
@@ -616,25 +682,8 @@ public class BattleScreensJobsTests
 			new GameObject("camera").AddComponent<UICamera>();
 			dq_main.SaveData.UserData.SetTactics(3, (int)PLAYER_AI_TYPE.LIFE);
 			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
-			var strategy = cmd.strategyCommandMenu = Child<BattleCommandMenuStrategy>(cmd.gameObject.transform.parent.gameObject, "Strategy");
-			PrefabTag list = cmd.listAndCharWindow.windowPrefab.GetComponent<PrefabTag>();	// the list window's prefab: five rows
-			var panel = Child<UIAreaItemPanelRadioButton>(list.gameObject, "panel");
-			panel.listItems = new UIRadioButton[5];
-			list.textList = new UILabel[5];
-			for (int i = 0; i < 5; i++) {
-				panel.listItems[i] = Child<UIRadioButton>(panel.gameObject, "row" + i);
-				panel.listItems[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
-				list.textList[i] = panel.listItems[i].gameObject.AddComponent<UILabel>();
-			}
-			panel.twiceTapScriptWithMethodToInvoke = strategy;
-			panel.twiceTapMethodToInvoke = "PressDecide";
-			list.areaItemPanelList = new[] { panel };
-			main.GUIStart();
-			Frames(3);
-			main.CommandMenuStart();
-			Frames(3);
-			top.SendMessage("PressChangeActionP4");
-			Frames(4);
+			ListRows(cmd.strategyCommandMenu = Child<BattleCommandMenuStrategy>(cmd.gameObject.transform.parent.gameObject, "Strategy"));
+			CommandOne(main, top, "PressChangeActionP4");
 
 			cmd.SendMessage("PressStrategy");
 			Frames(1);

@@ -456,4 +456,91 @@ public class MenuJobsTests : System.IDisposable
 		ToolKeysAndOk("k_fld_itemsel", 0, 0);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
 	}
+
+	// the skill screen as its prefab holds it: the rows and other parts that PostCreate finds by name, the list of
+	// the five lines, and the points window (IncreaseAndDecrease: arrows, decide, the ten skills of a line, the tabs)
+	static StrategySkillDivideUpWindow SkillWindow()
+	{
+		var win = Win<StrategySkillDivideUpWindow>("Skill");
+		GameObject prefab = win.windowPrefab;
+		foreach (string name in new[] { "ItemWindow", "Panel_Description", "Skill_End_Btn", "win_01" }) Child(prefab, name);
+		for (int i = 1; i <= 5; i++) {
+			var row = Child(prefab, "skill_list_0" + i).AddComponent<ListItemTag>();
+			row.spriteList = new[] { row.gameObject.AddComponent<UISprite>() };
+			row.textList = new[] { Child(row.gameObject, "t0").AddComponent<UILabel>(), Child(row.gameObject, "t1").AddComponent<UILabel>(), Child(row.gameObject, "t2").AddComponent<UILabel>(), Child(row.gameObject, "t3").AddComponent<UILabel>() };
+		}
+		var panel = Child(prefab, "panel").AddComponent<UIAreaItemPanelRadioButton>();
+		panel.listItems = new UIRadioButton[5];
+		for (int i = 0; i < 5; i++) {
+			panel.listItems[i] = Child(panel.gameObject, "line" + i).AddComponent<UIRadioButton>();
+			panel.listItems[i].target = panel.listItems[i].gameObject.AddComponent<UISprite>();
+		}
+		panel.listItemsOpt = new int[5];
+		panel.listItemsIndex = new int[5];
+		panel.descriptionTag = Child(prefab, "desc").AddComponent<DescriptionTag>();
+		Fill(panel.descriptionTag, panel.descriptionTag.gameObject, 2);
+		prefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
+		var points = Child(prefab, "IncreaseAndDecrease").AddComponent<PrefabChildTag>();
+		Fill(points, points.gameObject, 6);
+		points.prefabChildList = new PrefabChildTag[3];
+		for (int i = 0; i < 3; i++) {
+			points.prefabChildList[i] = Child(points.gameObject, "skills" + i).AddComponent<PrefabChildTag>();
+			Fill(points.prefabChildList[i], points.prefabChildList[i].gameObject, 10);
+		}
+		Child(points.gameObject, "page").AddComponent<PageCountManager>();
+		var tabs = Child(points.gameObject, "Tab_Set").AddComponent<PrefabChildTag>();
+		Fill(tabs, tabs.gameObject, 5);
+		tabs.prefabChildList = new PrefabChildTag[5];
+		for (int i = 0; i < 5; i++) {
+			tabs.prefabChildList[i] = Child(tabs.gameObject, "tab" + i).AddComponent<PrefabChildTag>();
+			Fill(tabs.prefabChildList[i], tabs.prefabChildList[i].gameObject, 2);
+		}
+		GameObject nextBack = Child(points.gameObject, "btn_NextBack");
+		Child(nextBack, "ImageButton_Back").AddComponent<UIButtonInvoke>();
+		Child(nextBack, "ImageButton_Next").AddComponent<UIButtonInvoke>();
+		win._settingWindow = Flow<StrategySkillDivideUpSettingWindow>("SkillSetting");
+		win._settingWindow._tabCtrl = win._settingWindow.gameObject.AddComponent<StrategySkillDivideUpSettingTabCtrl>();
+		return win;
+	}
+
+	// job: allot skill points (strategy top's skill button -> StrategySkillDivideUp: the first member's lines; divide
+	// up, the forward arrow a point at a time from the points a level-up left, decide: the line's points are his
+	// and the skill that skill_info.txt puts at 4 points in it is learned, on his battle skill list)
+	[Fact]
+	public void SkillPoints_AllottedByTheArrowsAndDecidedTeachTheLinesSkill()
+	{
+		OpenFieldMenu();
+		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 2; i++) ud.JoinPartyChara(i);
+		SkillUtility.AddRemainSkillPoint(0, 5);		// as a level-up gives them (btl_viscom)
+		try {
+			Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+			var skill = Flow<StrategySkillDivideUp>("StrategySkillDivideUp");
+			skill._windowControl = SkillWindow();
+			skill.enableState = false;
+			StrategyTop.Get().windowControl.CreateStart();
+			StrategyTop.Get().SendMessage("PressSkill");
+			Frames(4);
+			StrategySkillDivideUpWindow win = skill._windowControl;
+			Assert.True(win.IsCreateWindow);
+			Assert.Equal("5", win.windowPrefabTag.textList[1].text);
+
+			win.windowPrefabTag.areaItemPanelList[0].descriptionTag.setInvokeList[0].SendMessage("OnClick");	// divide up
+			PrefabChildTag points = win.GetSettingWindowObj().GetComponent<PrefabChildTag>();
+			for (int i = 0; i < 4; i++) points.setInvokeList[2].SendMessage("OnClick");	// the forward arrow
+			Frames(2);
+			Assert.Equal(0, ud.GetUnitParamCharaID(0).GetSkillParam(0));	// not before the decision
+			Assert.Equal("1", points.textList[1].text);
+			points.setInvokeList[0].SendMessage("OnClick");		// decide
+			Frames(2);
+			Assert.Equal(4, ud.GetUnitParamCharaID(0).GetSkillParam(0));
+			Assert.Equal(1, SkillUtility.GetRemainSkillPointByOrder(0));
+			Assert.Equal(1, SkillUtility.GetGetSkillLevel(0, 0));
+			Assert.Equal(new[] { ACTION_LIST_E.MIGAWARI }, GUIUtility.GetUsableSkillList(0, ACTION_RADIUS.BATTLE));
+		}
+		finally {
+			SkillUtility.AddRemainSkillPoint(0, -SkillUtility.GetRemainSkillPointByOrder(0));
+		}
+	}
 }

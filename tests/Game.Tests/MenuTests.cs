@@ -271,7 +271,7 @@ public class MenuTests
 		Assert.Equal(before, SkillUtility.GetRemainSkillPointByOrder(2));
 
 		// a line with nothing more to learn asks for the limit
-		Assert.Equal(SkillUtility.GetLimitSkillPoint(0), SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_SWORD, 0));
+		Assert.Equal(SkillUtility.GetLimitSkillPoint(0), SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_BRAVE, 0));
 		Assert.Equal(0, SkillUtility.GetGetSkillLevel(0, 0));
 	}
 
