@@ -543,4 +543,37 @@ public class MenuJobsTests : System.IDisposable
 			SkillUtility.AddRemainSkillPoint(0, -SkillUtility.GetRemainSkillPointByOrder(0));
 		}
 	}
+
+	// job: the landing prompt (ShinchoLandingMsgWindow; nothing in src opens it: the field's landing button only sets
+	// the pad's landing bit, which nothing reads): the shop talk's question with yes/no over the hidden field GUI;
+	// No, once closed, brings the field GUI back
+	[Fact]
+	public void LandingPrompt_AsksOverTheHiddenFieldGuiAndNoBringsItBack()
+	{
+		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow();
+		try {
+			var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+			fgm.enabled = false;
+			FieldInfo hide = typeof(FieldGUIManager).GetField("_hideRequestBits", BindingFlags.NonPublic | BindingFlags.Instance);
+			ShinchoLandingMsgWindow.Open();
+			for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);	// the text drawn
+			Assert.True(ShinchoLandingMsgWindow.IsOpened());
+			Assert.Equal("Land here?", mgr.WindowControl.GetLabelText());
+			Assert.Equal(1 << (int)FieldGUIManager.HideRequestPatturn.HideAll, hide.GetValue(fgm));
+			Assert.Equal(ShinchoLandingMsgWindow.InputResult.None, ShinchoLandingMsgWindow.GetInputResult());
+
+			GameObject select2 = mgr.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+			select2.GetComponent<PrefabTag>().setInvokeList[1].SendMessage("OnClick");
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(ShinchoLandingMsgWindow.InputResult.No, ShinchoLandingMsgWindow.GetInputResult());
+			ShinchoLandingMsgWindow.Close();
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(0, hide.GetValue(fgm));
+			Assert.False(ShinchoLandingMsgWindow.IsOpened());
+		}
+		finally {
+			MessageTextJobsTests.FreeMessageWindow(mgr);
+		}
+	}
 }
