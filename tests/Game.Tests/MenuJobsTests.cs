@@ -14,6 +14,7 @@ public class MenuJobsTests : System.IDisposable
 	public void Dispose()
 	{
 		EngineHost.Reset();
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		TouchGameUtility.fieldMenuOpened = false;
 		typeof(MessageManager).GetField("commonMsgTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
@@ -575,5 +576,48 @@ public class MenuJobsTests : System.IDisposable
 		finally {
 			MessageTextJobsTests.FreeMessageWindow(mgr);
 		}
+	}
+
+	// job: view status (the top's status button -> FieldStrength: the first member's status, a member's tab shows
+	// that member, the all button the whole party); the windows' prefabs as Resources hold them
+	[Fact]
+	public void ViewStatus_ShowsTheTappedMemberAndTheWholeParty()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 2; i++) {
+			ud.JoinPartyChara(i);
+			ud.name[i] = "Member" + i;
+			ud.GetUnitParamCharaID(i).SetHpMax(20 + i);
+			ud.AddHp(i, 20 + i);
+		}
+		var status = Flow<FieldStrength>("FieldStrength");
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the English single view's prefab from Resources
+		status.singleCharcterWindow = Win<FieldStrengthStatusSingle>("single");
+		EngineHost.AddResource("NGUI/Field/Strength/StatusSingle_localise", status.singleCharcterWindow.windowPrefab);
+		status.buttonAllWindow = Win<FieldStrengthButtonAll>("all_button");
+		status.partyAllWindow = Win<FieldStrengthStatusAll>("all");
+		status.partyAllWindow.windowPrefabFilename = "Field/Strength/StatusAll";	// loaded when first asked for
+		status.partyAllWindow.UpdateRealWindowPrefabFilename();
+		EngineHost.AddResource("NGUI/Field/Strength/StatusAll", status.partyAllWindow.windowPrefab);
+		status.enableState = false;
+		FieldTopMenu.Get().SendMessage("PressStrength");
+		Frames(6);
+		UILabel[] single = status.singleCharcterWindow.windowPrefabTag.textList;
+		Assert.Equal("Member0", single[0].text);
+		Assert.Equal("20/20", single[2].text);
+
+		var tab = new GameObject("tab1").AddComponent<UIRadioButton>();
+		tab.Data = 1;
+		status.TapCharacterTab(tab);
+		Assert.Equal("Member1", single[0].text);
+		Assert.Equal("21/21", single[2].text);
+
+		status.buttonAllWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// all
+		Frames(4);
+		PrefabChildTag[] members = status.partyAllWindow.windowPrefabTag.prefabChildList;
+		Assert.Equal(new[] { "Member0", "Member1" }, new[] { members[0].textList[0].text, members[1].textList[0].text });
+		Assert.False(members[2].gameObject.activeSelf);
 	}
 }
