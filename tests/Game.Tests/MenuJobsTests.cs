@@ -620,4 +620,42 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(new[] { "Member0", "Member1" }, new[] { members[0].textList[0].text, members[1].textList[0].text });
 		Assert.False(members[2].gameObject.activeSelf);
 	}
+
+	// job: tutorials (the field's help button -> FieldGUIManager.PressHelp puts the tutorial prefab under its root:
+	// TutorialLetice shows its window over the hidden field GUI as the menu would; its close takes it all down)
+	[Fact]
+	public void Tutorial_TheHelpButtonShowsItAndItsCloseTakesItDown()
+	{
+		FieldGUIManager fgm = BootFieldMenu();
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("Tutorial");		// the tutorial prefab, as the UI loader finds it
+		prefab.transform.parent = assets.transform;
+		var tut = prefab.AddComponent<TutorialLetice>();
+		tut.windowControl = Win<TutorialLeticeWindow>("page");
+		tut.closeBtn = Win<FieldCloseButtonWindow>("tutorial_close");
+		tut.windowControl.transform.parent.parent = prefab.transform;
+		tut.closeBtn.transform.parent.parent = prefab.transform;
+		EngineHost.AddResource("NGUI/Tutorial/Letice", prefab);
+		NGUIResource.CreateInstance();
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Tutorial/Letice");
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.tutorialRoot = new GameObject("UI Root");
+		subs.tutorialPrefabPath = "Tutorial/Letice";
+		FieldInfo hide = typeof(FieldGUIManager).GetField("_hideRequestBits", BindingFlags.NonPublic | BindingFlags.Instance);
+
+		typeof(FieldGUIManager).GetMethod("PressHelp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);	// the button's delegate
+		Frames(6);
+		TutorialLetice shown = TutorialLetice.Get();
+		Assert.Same(subs.tutorialRoot.transform, shown.transform.parent);
+		Assert.True(shown.windowControl.IsCreateWindow);
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.Equal(1 << (int)FieldGUIManager.HideRequestPatturn.HideAll, hide.GetValue(fgm));
+
+		shown.CloseButton();
+		Frames(6);
+		Assert.Null(TutorialLetice.Get());
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.Equal(0, hide.GetValue(fgm));
+	}
 }
