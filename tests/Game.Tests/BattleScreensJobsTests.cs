@@ -190,6 +190,37 @@ public class BattleScreensJobsTests
 		return top;
 	}
 
+	// job: the debug battle's auto command (DebugDefs.BATTLE_AUTO_COMMAND, BattleDebug's auto command and its type):
+	// the waiting top menu opens the command menu, each member able to act defends by himself, then fight is pressed
+	[Fact]
+	public void DebugAutoBattle_EachMemberDefendsThenTheTopMenuFights()
+	{
+		try {
+			DebugDefs.BATTLE_AUTO_COMMAND = true;
+			BattleDebug.AutoBattleCmd = btl_cmn.AUTO_CMD.FIGHT;
+			BattleDebug.AutoBattleCmdType = btl_cmn.AUTO_CMD_TYPE.DEFENSE;
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			MessageTextJobsTests.MakeMessageWindow(false);	// the battle's message window, which the auto command reads
+			main.GUIStart();
+			Frames(3);
+			main.CommandMenuStart();
+			Frames(3);
+			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// the message window's and the loads' locks
+			for (int i = 0; i < 40 && !top.IsDecideCommand; i++) Frames(1);
+			Assert.True(top.IsDecideCommand);
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			Assert.Equal(BattleMenu.Battle, process.GetPartyMoves());
+			foreach (int order in new[] { 0, 2, 3 }) Assert.Equal(BattleCommand.Guard, process.GetDecidePlayerMovesExt(order).command);
+		}
+		finally {
+			DebugDefs.BATTLE_AUTO_COMMAND = false;
+			BattleDebug.AutoBattleCmd = btl_cmn.AUTO_CMD.NONE;
+			BattleDebug.AutoBattleCmdType = btl_cmn.AUTO_CMD_TYPE.NONE;
+			BattleDebug.AutoBattleCmdTypeSetFlag = false;
+			TearDown();
+		}
+	}
+
 	// job: command one member (the member's tab -> BattleCommandMenu_V2 for that member and those after
 	// him -> his order; the last one's end brings the top menu back, and fight keeps his order, the
 	// others fight by their tactics); job: repeat last turn's orders (GoNextTurn: the decided orders are
