@@ -275,6 +275,23 @@ public class MenuTests
 		Assert.Equal(0, SkillUtility.GetGetSkillLevel(0, 0));
 	}
 
+	// the skill lines of skill_info.txt: a skill's first record names the member whose next line it is; a line's
+	// skills come at their points, one short learns nothing, and only those with an action are on the action lists
+	[Fact]
+	public void SkillLines_BelongToTheirMembersAndTeachAtTheirPoints()
+	{
+		CUserData ud = NewParty();
+		ud.party_line = new int[] { 0, 1, 2, 3 };
+		Assert.Equal(SKILL_INDEX_ID.SKILL_ID_FIGHT, SkillUtility.GetSkillIndexID(0, 0));
+		Assert.Equal(SKILL_INDEX_ID.SKILL_ID_SWORD, SkillUtility.GetSkillIndexID(1, 0));
+		Assert.Equal(new[] { 4, 8 }, new[] { SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_FIGHT, 0), SkillUtility.GetNeedSkillPoint(0, SKILL_INDEX_ID.SKILL_ID_FIGHT, 1) });
+		Assert.Equal(0, SkillUtility.GetLearnedNum(0, SKILL_INDEX_ID.SKILL_ID_FIGHT, 3));
+		Assert.Equal(2, SkillUtility.GetLearnedNum(0, SKILL_INDEX_ID.SKILL_ID_FIGHT, 8));
+		var list = new LEARN_SKILL_INFO[128];
+		Assert.Equal(1, player_grow.GetLearningSkill(0, SKILL_INDEX_ID.SKILL_ID_FIGHT, 100, 1, list, 1, true));
+		Assert.Equal((short)ACTION_LIST_E.MIGAWARI, list[0].action_id);
+	}
+
 	class MoveTween : UITweener
 	{
 		protected override void OnUpdate(float factor, bool isFinished) { }
