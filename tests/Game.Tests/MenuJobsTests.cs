@@ -505,7 +505,7 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// job: allot skill points (strategy top's skill button -> StrategySkillDivideUp: the first member's lines; divide
-	// up, the forward arrow a point at a time from the points a level-up left, decide: the line's points are his
+	// up, the forward arrow a point at a time from the points a skill seed gave, decide: the line's points are his
 	// and the skill that skill_info.txt puts at 4 points in it is learned, on his battle skill list)
 	[Fact]
 	public void SkillPoints_AllottedByTheArrowsAndDecidedTeachTheLinesSkill()
@@ -514,7 +514,7 @@ public class MenuJobsTests : System.IDisposable
 		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
 		CUserData ud = dq_main.SaveData.UserData;
 		for (int i = 0; i < 2; i++) ud.JoinPartyChara(i);
-		SkillUtility.AddRemainSkillPoint(0, 5);		// as a level-up gives them (btl_viscom)
+		SkillUtility.AddRemainSkillPoint(0, 5);		// as a skill seed gives them (btl_viscom: SKILL_TANE, 5)
 		try {
 			Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
 			var skill = Flow<StrategySkillDivideUp>("StrategySkillDivideUp");
@@ -657,5 +657,30 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Null(TutorialLetice.Get());
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Equal(0, hide.GetValue(fgm));
+	}
+
+	// job: talk to the companion NPC, as far as src takes it (FieldGUIManager.InitControl starts AccompaniedNPC, the
+	// map load asks for the talk button as npcload.PresetNPCTalkButton does): the button comes in, its press is the
+	// talk request (nothing in src reads the request, and no companion table is loaded: the face stays as it is)
+	[Fact]
+	public void CompanionNpc_TheTalkButtonComesInAndItsPressRequestsTheTalk()
+	{
+		BootFieldMenu();
+		var npc = Flow<AccompaniedNPC>("AccompaniedNPC");
+		npc.currentWindow = Win<AccompaniedNPCButtonWindow>("npc_button");
+		npc.currentWindow.windowPrefab.AddComponent<UIRadioButton>();
+		npc.currentWindow.windowPrefab.AddComponent<BoxCollider>();
+		npc.StartMenu();
+		Frames(3);
+		Assert.True(npc.IsReadyToUse());
+		Assert.False(npc.IsVisibleNPCTalkButton());
+
+		npc.SetDisplayNPCTalkButton(true, 5);
+		Frames(1);
+		Assert.True(npc.IsVisibleNPCTalkButton());
+		Assert.False(npc.IsRequestTalkNPC());
+		npc.currentWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		Assert.True(npc.IsRequestTalkNPC());
+		Assert.False(npc.IsExceptionalTalkMode());	// on the field, not in the menu
 	}
 }
