@@ -14,6 +14,7 @@ public class MenuJobsTests : System.IDisposable
 	public void Dispose()
 	{
 		EngineHost.Reset();
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		TouchGameUtility.fieldMenuOpened = false;
 		typeof(MessageManager).GetField("commonMsgTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
@@ -455,5 +456,231 @@ public class MenuJobsTests : System.IDisposable
 		pd.EquipItem(0, 0);
 		ToolKeysAndOk("k_fld_itemsel", 0, 0);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
+	}
+
+	// the skill screen as its prefab holds it: the rows and other parts that PostCreate finds by name, the list of
+	// the five lines, and the points window (IncreaseAndDecrease: arrows, decide, the ten skills of a line, the tabs)
+	static StrategySkillDivideUpWindow SkillWindow()
+	{
+		var win = Win<StrategySkillDivideUpWindow>("Skill");
+		GameObject prefab = win.windowPrefab;
+		foreach (string name in new[] { "ItemWindow", "Panel_Description", "Skill_End_Btn", "win_01" }) Child(prefab, name);
+		for (int i = 1; i <= 5; i++) {
+			var row = Child(prefab, "skill_list_0" + i).AddComponent<ListItemTag>();
+			row.spriteList = new[] { row.gameObject.AddComponent<UISprite>() };
+			row.textList = new[] { Child(row.gameObject, "t0").AddComponent<UILabel>(), Child(row.gameObject, "t1").AddComponent<UILabel>(), Child(row.gameObject, "t2").AddComponent<UILabel>(), Child(row.gameObject, "t3").AddComponent<UILabel>() };
+		}
+		var panel = Child(prefab, "panel").AddComponent<UIAreaItemPanelRadioButton>();
+		panel.listItems = new UIRadioButton[5];
+		for (int i = 0; i < 5; i++) {
+			panel.listItems[i] = Child(panel.gameObject, "line" + i).AddComponent<UIRadioButton>();
+			panel.listItems[i].target = panel.listItems[i].gameObject.AddComponent<UISprite>();
+		}
+		panel.listItemsOpt = new int[5];
+		panel.listItemsIndex = new int[5];
+		panel.descriptionTag = Child(prefab, "desc").AddComponent<DescriptionTag>();
+		Fill(panel.descriptionTag, panel.descriptionTag.gameObject, 2);
+		prefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
+		var points = Child(prefab, "IncreaseAndDecrease").AddComponent<PrefabChildTag>();
+		Fill(points, points.gameObject, 6);
+		points.prefabChildList = new PrefabChildTag[3];
+		for (int i = 0; i < 3; i++) {
+			points.prefabChildList[i] = Child(points.gameObject, "skills" + i).AddComponent<PrefabChildTag>();
+			Fill(points.prefabChildList[i], points.prefabChildList[i].gameObject, 10);
+		}
+		Child(points.gameObject, "page").AddComponent<PageCountManager>();
+		var tabs = Child(points.gameObject, "Tab_Set").AddComponent<PrefabChildTag>();
+		Fill(tabs, tabs.gameObject, 5);
+		tabs.prefabChildList = new PrefabChildTag[5];
+		for (int i = 0; i < 5; i++) {
+			tabs.prefabChildList[i] = Child(tabs.gameObject, "tab" + i).AddComponent<PrefabChildTag>();
+			Fill(tabs.prefabChildList[i], tabs.prefabChildList[i].gameObject, 2);
+		}
+		GameObject nextBack = Child(points.gameObject, "btn_NextBack");
+		Child(nextBack, "ImageButton_Back").AddComponent<UIButtonInvoke>();
+		Child(nextBack, "ImageButton_Next").AddComponent<UIButtonInvoke>();
+		win._settingWindow = Flow<StrategySkillDivideUpSettingWindow>("SkillSetting");
+		win._settingWindow._tabCtrl = win._settingWindow.gameObject.AddComponent<StrategySkillDivideUpSettingTabCtrl>();
+		return win;
+	}
+
+	// job: allot skill points (strategy top's skill button -> StrategySkillDivideUp: the first member's lines; divide
+	// up, the forward arrow a point at a time from the points a skill seed gave, decide: the line's points are his
+	// and the skill that skill_info.txt puts at 4 points in it is learned, on his battle skill list)
+	[Fact]
+	public void SkillPoints_AllottedByTheArrowsAndDecidedTeachTheLinesSkill()
+	{
+		OpenFieldMenu();
+		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 2; i++) ud.JoinPartyChara(i);
+		SkillUtility.AddRemainSkillPoint(0, 5);		// as a skill seed gives them (btl_viscom: SKILL_TANE, 5)
+		try {
+			Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+			var skill = Flow<StrategySkillDivideUp>("StrategySkillDivideUp");
+			skill._windowControl = SkillWindow();
+			skill.enableState = false;
+			StrategyTop.Get().windowControl.CreateStart();
+			StrategyTop.Get().SendMessage("PressSkill");
+			Frames(4);
+			StrategySkillDivideUpWindow win = skill._windowControl;
+			Assert.True(win.IsCreateWindow);
+			Assert.Equal("5", win.windowPrefabTag.textList[1].text);
+
+			win.windowPrefabTag.areaItemPanelList[0].descriptionTag.setInvokeList[0].SendMessage("OnClick");	// divide up
+			PrefabChildTag points = win.GetSettingWindowObj().GetComponent<PrefabChildTag>();
+			for (int i = 0; i < 4; i++) points.setInvokeList[2].SendMessage("OnClick");	// the forward arrow
+			Frames(2);
+			Assert.Equal(0, ud.GetUnitParamCharaID(0).GetSkillParam(0));	// not before the decision
+			Assert.Equal("1", points.textList[1].text);
+			points.setInvokeList[0].SendMessage("OnClick");		// decide
+			Frames(2);
+			Assert.Equal(4, ud.GetUnitParamCharaID(0).GetSkillParam(0));
+			Assert.Equal(1, SkillUtility.GetRemainSkillPointByOrder(0));
+			Assert.Equal(1, SkillUtility.GetGetSkillLevel(0, 0));
+			Assert.Equal(new[] { ACTION_LIST_E.MIGAWARI }, GUIUtility.GetUsableSkillList(0, ACTION_RADIUS.BATTLE));
+		}
+		finally {
+			SkillUtility.AddRemainSkillPoint(0, -SkillUtility.GetRemainSkillPointByOrder(0));
+		}
+	}
+
+	// job: the landing prompt (ShinchoLandingMsgWindow; nothing in src opens it: the field's landing button only sets
+	// the pad's landing bit, which nothing reads): the shop talk's question with yes/no over the hidden field GUI;
+	// No, once closed, brings the field GUI back
+	[Fact]
+	public void LandingPrompt_AsksOverTheHiddenFieldGuiAndNoBringsItBack()
+	{
+		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow();
+		try {
+			var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+			fgm.enabled = false;
+			FieldInfo hide = typeof(FieldGUIManager).GetField("_hideRequestBits", BindingFlags.NonPublic | BindingFlags.Instance);
+			ShinchoLandingMsgWindow.Open();
+			for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);	// the text drawn
+			Assert.True(ShinchoLandingMsgWindow.IsOpened());
+			Assert.Equal("Land here?", mgr.WindowControl.GetLabelText());
+			Assert.Equal(1 << (int)FieldGUIManager.HideRequestPatturn.HideAll, hide.GetValue(fgm));
+			Assert.Equal(ShinchoLandingMsgWindow.InputResult.None, ShinchoLandingMsgWindow.GetInputResult());
+
+			GameObject select2 = mgr.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+			select2.GetComponent<PrefabTag>().setInvokeList[1].SendMessage("OnClick");
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(ShinchoLandingMsgWindow.InputResult.No, ShinchoLandingMsgWindow.GetInputResult());
+			ShinchoLandingMsgWindow.Close();
+			EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(0, hide.GetValue(fgm));
+			Assert.False(ShinchoLandingMsgWindow.IsOpened());
+		}
+		finally {
+			MessageTextJobsTests.FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: view status (the top's status button -> FieldStrength: the first member's status, a member's tab shows
+	// that member, the all button the whole party); the windows' prefabs as Resources hold them
+	[Fact]
+	public void ViewStatus_ShowsTheTappedMemberAndTheWholeParty()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 2; i++) {
+			ud.JoinPartyChara(i);
+			ud.name[i] = "Member" + i;
+			ud.GetUnitParamCharaID(i).SetHpMax(20 + i);
+			ud.AddHp(i, 20 + i);
+		}
+		var status = Flow<FieldStrength>("FieldStrength");
+		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the English single view's prefab from Resources
+		status.singleCharcterWindow = Win<FieldStrengthStatusSingle>("single");
+		EngineHost.AddResource("NGUI/Field/Strength/StatusSingle_localise", status.singleCharcterWindow.windowPrefab);
+		status.buttonAllWindow = Win<FieldStrengthButtonAll>("all_button");
+		status.partyAllWindow = Win<FieldStrengthStatusAll>("all");
+		status.partyAllWindow.windowPrefabFilename = "Field/Strength/StatusAll";	// loaded when first asked for
+		status.partyAllWindow.UpdateRealWindowPrefabFilename();
+		EngineHost.AddResource("NGUI/Field/Strength/StatusAll", status.partyAllWindow.windowPrefab);
+		status.enableState = false;
+		FieldTopMenu.Get().SendMessage("PressStrength");
+		Frames(6);
+		UILabel[] single = status.singleCharcterWindow.windowPrefabTag.textList;
+		Assert.Equal("Member0", single[0].text);
+		Assert.Equal("20/20", single[2].text);
+
+		var tab = new GameObject("tab1").AddComponent<UIRadioButton>();
+		tab.Data = 1;
+		status.TapCharacterTab(tab);
+		Assert.Equal("Member1", single[0].text);
+		Assert.Equal("21/21", single[2].text);
+
+		status.buttonAllWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// all
+		Frames(4);
+		PrefabChildTag[] members = status.partyAllWindow.windowPrefabTag.prefabChildList;
+		Assert.Equal(new[] { "Member0", "Member1" }, new[] { members[0].textList[0].text, members[1].textList[0].text });
+		Assert.False(members[2].gameObject.activeSelf);
+	}
+
+	// job: tutorials (the field's help button -> FieldGUIManager.PressHelp puts the tutorial prefab under its root:
+	// TutorialLetice shows its window over the hidden field GUI as the menu would; its close takes it all down)
+	[Fact]
+	public void Tutorial_TheHelpButtonShowsItAndItsCloseTakesItDown()
+	{
+		FieldGUIManager fgm = BootFieldMenu();
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("Tutorial");		// the tutorial prefab, as the UI loader finds it
+		prefab.transform.parent = assets.transform;
+		var tut = prefab.AddComponent<TutorialLetice>();
+		tut.windowControl = Win<TutorialLeticeWindow>("page");
+		tut.closeBtn = Win<FieldCloseButtonWindow>("tutorial_close");
+		tut.windowControl.transform.parent.parent = prefab.transform;
+		tut.closeBtn.transform.parent.parent = prefab.transform;
+		EngineHost.AddResource("NGUI/Tutorial/Letice", prefab);
+		NGUIResource.CreateInstance();
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Tutorial/Letice");
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.tutorialRoot = new GameObject("UI Root");
+		subs.tutorialPrefabPath = "Tutorial/Letice";
+		FieldInfo hide = typeof(FieldGUIManager).GetField("_hideRequestBits", BindingFlags.NonPublic | BindingFlags.Instance);
+
+		typeof(FieldGUIManager).GetMethod("PressHelp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);	// the button's delegate
+		Frames(6);
+		TutorialLetice shown = TutorialLetice.Get();
+		Assert.Same(subs.tutorialRoot.transform, shown.transform.parent);
+		Assert.True(shown.windowControl.IsCreateWindow);
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.Equal(1 << (int)FieldGUIManager.HideRequestPatturn.HideAll, hide.GetValue(fgm));
+
+		shown.CloseButton();
+		Frames(6);
+		Assert.Null(TutorialLetice.Get());
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.Equal(0, hide.GetValue(fgm));
+	}
+
+	// job: talk to the companion NPC, as far as src takes it (FieldGUIManager.InitControl starts AccompaniedNPC, the
+	// map load asks for the talk button as npcload.PresetNPCTalkButton does): the button comes in, its press is the
+	// talk request (nothing in src reads the request, and no companion table is loaded: the face stays as it is)
+	[Fact]
+	public void CompanionNpc_TheTalkButtonComesInAndItsPressRequestsTheTalk()
+	{
+		BootFieldMenu();
+		var npc = Flow<AccompaniedNPC>("AccompaniedNPC");
+		npc.currentWindow = Win<AccompaniedNPCButtonWindow>("npc_button");
+		npc.currentWindow.windowPrefab.AddComponent<UIRadioButton>();
+		npc.currentWindow.windowPrefab.AddComponent<BoxCollider>();
+		npc.StartMenu();
+		Frames(3);
+		Assert.True(npc.IsReadyToUse());
+		Assert.False(npc.IsVisibleNPCTalkButton());
+
+		npc.SetDisplayNPCTalkButton(true, 5);
+		Frames(1);
+		Assert.True(npc.IsVisibleNPCTalkButton());
+		Assert.False(npc.IsRequestTalkNPC());
+		npc.currentWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		Assert.True(npc.IsRequestTalkNPC());
+		Assert.False(npc.IsExceptionalTalkMode());	// on the field, not in the menu
 	}
 }
