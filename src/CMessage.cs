@@ -46,6 +46,7 @@ public class CMessage : CppClass
 	protected bool				m_iconFont;
 	protected int				m_linefeed;
 	protected bool				m_open;
+	protected IMessageControl	m_anotherBefore;	// the control the second window took over
 
 	public CMessage()
 	{
@@ -184,6 +185,13 @@ public class CMessage : CppClass
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
 		}
 		// a temporary control shows nothing: it keeps the made pages for the caller to read (Text)
+		else if (m_ctrl is AnotherMessageControl) {
+			((AnotherMessageControl)m_ctrl).Text = ReplaceTag(text);
+		}
+		// the money window shows the party's gold itself: the message opens it
+		else if (m_ctrl is MoneyMessageControl) {
+			((MoneyMessageControl)m_ctrl).Open();
+		}
 		else if (m_ctrl is TempMessageControl) {
 			TempMessageControl temp = (TempMessageControl)m_ctrl;
 			string[] pages = temp.Text ?? new string[0];
@@ -233,13 +241,23 @@ public class CMessage : CppClass
 		}
 	}
 
+	// a second window beside the message window: the message's text goes to it until it closes
 	public void OpenAnotherMessage()
 	{
+		AnotherMessageControl another = new AnotherMessageControl();
+		another.Open(this);
+		m_anotherBefore = m_ctrl;
+		m_ctrl = another;
 		m_open = true;
 	}
 
+	// the Ryujinou's prizes to choose from: the text of the message shown
 	public void OpenRyujinouSelectWindow()
 	{
+		RyujinouMessageControl select = new RyujinouMessageControl(m_ctrl);
+		string[] msgs = new string[] { m_ctrl.GetText() };
+		m_ctrl = select;
+		select.Open(msgs, this);
 		m_open = true;
 	}
 
@@ -249,6 +267,9 @@ public class CMessage : CppClass
 		MakeMesNo = -1;
 		if (m_ctrl != null) {
 			m_ctrl.Close();
+		}
+		if (m_ctrl is AnotherMessageControl) {
+			m_ctrl = m_anotherBefore;
 		}
 	}
 

@@ -318,4 +318,123 @@ public class MessageTextJobsTests
 			EngineHost.Reset();
 		}
 	}
+
+	// an event of one command: the command called with the numbers given; when expect is set, local flag 20
+	// tells whether the command's answer equals it
+	static bool RunCommand(string name, int[] args, int expect = int.MinValue)
+	{
+		var code = new System.Collections.Generic.List<int[]>();
+		foreach (int a in args) {
+			code.Add(new[] { VMCODE_T.PUSHI, a, 0 });
+		}
+		code.Add(new[] { VMCODE_T.CALL, 0, args.Length });
+		if (expect != int.MinValue) {
+			code.Add(new[] { VMCODE_T.PUSHI, expect, 0 });
+			code.Add(new[] { VMCODE_T.EQ, 0, 0 });
+			code.Add(new[] { VMCODE_T.JZ, code.Count + 4, 0 });
+			code.Add(new[] { VMCODE_T.PUSHI, 20, 0 });
+			code.Add(new[] { VMCODE_T.PUSHI, 1, 0 });
+			code.Add(new[] { VMCODE_T.CALL, 1, 2 });
+		}
+		code.Add(new[] { VMCODE_T.END, 0, 0 });
+		App.mainEvent.mScriptData.SetLocalFlag(20, false);
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { name, "_SET_LOCAL_FLAG" }, code.ToArray()));
+		ScriptFunc.RunEvent(1, App.mainEvent.mScriptData.mEventScene);
+		Assert.True(App.mainEvent.Step());
+		return App.mainEvent.mScriptData.GetLocalFlag(20);
+	}
+
+	// the event's scene with its message 3 on the message window, as a map's event gets them
+	static CMessage EventMessage(MessageWindowManager mgr)
+	{
+		App.mainEvent = new EventScript();
+		dqCScene scene = new dqCScene();
+		scene.InitScene();
+		ScriptFunc.InitEvent(scene);
+		CMessage mes = dq_mes.CreateCMes(null, 0, new CMsgString[0], mgr.Controller);
+		scene.AssignMessage(3, mes);
+		return mes;
+	}
+
+	// a prefab that GUIUtility.CreatePrefabUI finds loaded
+	static GameObject UIPrefab(string path, GameObject prefab)
+	{
+		EngineHost.AddResource(path, prefab);
+		NGUIResource.CreateInstance();
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, path);
+		return prefab;
+	}
+
+	// job: the money display (the script command _DRAW_MONEY_FLAG shows or hides the party's gold: the money
+	// message that dq_mes.CreateMoneyMes makes on the field's MoneyMessageControl opens its money window)
+	[Fact]
+	public void DrawMoneyFlag_OpensTheMoneyWindowWithThePartysGoldAndClosesIt()
+	{
+		EngineHost.Reset();
+		App.mainEvent = new EventScript();
+		dq_main.SaveData = new CDqSaveData();
+		dq_main.SaveData.UserData.Money = 1234;
+		try {
+			GameObject obj = new GameObject("MoneyMessage");
+			obj.SetActive(false);
+			MoneyMessageControl ctrl = obj.AddComponent<MoneyMessageControl>();
+			PrefabTag t;
+			ctrl._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+			t.textList = new[] { Add<UILabel>(t.gameObject, "g"), Add<UILabel>(t.gameObject, "unit"), Add<UILabel>(t.gameObject, "label") };
+			obj.SetActive(true);
+			for (int f = 0; f < 3 && !ctrl.IsUsable(); f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			dq_mes.CreateMoneyMes(null);
+			Assert.False(dq_mes.IsMoneyMesDraw());
+
+			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 1 });
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(dq_mes.IsMoneyMesDraw());
+			Assert.True(ctrl.IsOpened());
+			Assert.Equal(1234, ctrl._targetWindow.GetDispMoney());
+
+			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 0 });
+			Assert.False(dq_mes.IsMoneyMesDraw());
+			Assert.False(ctrl.IsOpened());
+		}
+		finally {
+			typeof(dq_mes).GetField("DQMoneyMes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			EngineHost.Reset();
+		}
+	}
+
+	// job: the second message window (the script command _DOUBLE_MESWINDOW opens the AnotherMessage panel for an
+	// event message: its text goes to the panel's label; closed, the panel goes and the message window shows again)
+	[Fact]
+	public void DoubleMesWindow_ShowsTheEventMessageInTheSecondWindowUntilItCloses()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			GameObject root = new GameObject("AnotherMessage");
+			GameObject assets = new GameObject("assets");
+			assets.SetActive(false);
+			GameObject panel = new GameObject("AnotherMessagePanel");
+			panel.transform.parent = assets.transform;
+			panel.AddComponent<UILabel>();
+			UIPrefab("NGUI/Common/AnotherMessage", panel);
+
+			RunCommand("_DOUBLE_MESWINDOW", new[] { 3 });
+			Assert.Same(mes, AnotherMessageControl.OpeningInstance.Owner);
+			mes.MakeMesWin("The voice echoes from the deep.");
+			UILabel label = root.GetComponentInChildren<UILabel>();
+			Assert.Equal("The voice echoes from the deep.", label.text);
+			Assert.False(MessageWindowManager.IsOpened());
+
+			mes.CloseMesWin();
+			Assert.Null(AnotherMessageControl.OpeningInstance);
+			Assert.Equal(string.Empty, label.text);
+			mes.MakeMesWin("It is quiet again.");
+			Assert.Equal("It is quiet again.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
 }
