@@ -320,7 +320,7 @@ public class MessageTextJobsTests
 	}
 
 	// an event of one command: the command called with the numbers given; when expect is set, local flag 20
-	// tells whether the command's answer equals it
+	// tells whether the command's answer (left in its first argument's place) equals it
 	static bool RunCommand(string name, int[] args, int expect = int.MinValue)
 	{
 		var code = new System.Collections.Generic.List<int[]>();
@@ -329,6 +329,9 @@ public class MessageTextJobsTests
 		}
 		code.Add(new[] { VMCODE_T.CALL, 0, args.Length });
 		if (expect != int.MinValue) {
+			if (args.Length > 1) {
+				code.Add(new[] { VMCODE_T.POP, args.Length - 1, 0 });
+			}
 			code.Add(new[] { VMCODE_T.PUSHI, expect, 0 });
 			code.Add(new[] { VMCODE_T.EQ, 0, 0 });
 			code.Add(new[] { VMCODE_T.JZ, code.Count + 4, 0 });
@@ -432,6 +435,77 @@ public class MessageTextJobsTests
 			Assert.Equal(string.Empty, label.text);
 			mes.MakeMesWin("It is quiet again.");
 			Assert.Equal("It is quiet again.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: the Ryujinou's prizes (the script command _RYUJINO_PRIZE hands the event message to a
+	// RyujinouMessageControl, which opens the field's three-choice window; _GET_WIN_STAT3 answers 1 while it is
+	// up); closing the message gives it back its message window
+	[Fact]
+	public void RyujinoPrize_OpensTheChoiceWindowForTheEventMessage()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			new GameObject("FieldGUI").AddComponent<FieldGUIManager>().enabled = false;
+			GameObject assets = new GameObject("assets");
+			assets.SetActive(false);
+			GameObject panel = new GameObject("Select3over");
+			panel.transform.parent = assets.transform;
+			panel.AddComponent<iSelect3overUI>();
+			UIPrefab("NGUI/Field/Select3over", panel);
+			SubMenuPrefabs subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+			subs.select3overRoot = new GameObject("UI Root");
+			subs.select3overPrefabPath = "Field/Select3over";
+			mes.MakeMesWin("Which of my gifts will you take?");
+			Assert.False(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+
+			RunCommand("_RYUJINO_PRIZE", new[] { 3 });
+			Assert.IsType<RyujinouMessageControl>(SPSelectorMessageControl.Instance);
+			Assert.Same(mes, SPSelectorMessageControl.Instance.Owner);
+			Assert.NotNull(subs.select3overRoot.GetComponentInChildren<iSelect3overUI>());
+			Assert.True(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+
+			mes.CloseMesWin();
+			Assert.Null(SPSelectorMessageControl.Instance);
+			mes.MakeMesWin("So be it.");
+			Assert.Equal("So be it.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: a two-button choice (a SelectorMessageControl takes over the message shown: the window gets its
+	// yes/no buttons and the owner is the window's selector); the button tapped is what the event's
+	// _GET_MES_SELECT_IDX reads; closed, the message has its window control back
+	[Fact]
+	public void Selector_TheButtonTappedIsReadBackByTheEventsSelectIndexCommand()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			mes.MakeMesWin("Will you help us?");
+			var sel = new SelectorMessageControl(SelectorMessageControl.SelectorType.Button2, mgr.Controller);
+			mes.SetControl(sel);
+			sel.Owner = mes;
+			Assert.Same(mes, mgr.Controller.Selector);
+			Assert.Equal(MessageWindow.Style.MessageWithSelect2, mgr.WindowControl.WindowStyle);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(RunCommand("_GET_MES_SELECT_IDX", new[] { 0 }, -1));
+
+			Tap(mgr.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject, 1);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(RunCommand("_GET_MES_SELECT_IDX", new[] { 0 }, 1));
+
+			sel.Close();
+			Assert.Null(mgr.Controller.Selector);
+			mes.MakeMesWin("Thank you!");
+			Assert.Equal("Thank you!", mgr.WindowControl.GetLabelText());
 		}
 		finally {
 			FreeMessageWindow(mgr);
