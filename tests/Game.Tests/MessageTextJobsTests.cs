@@ -511,4 +511,65 @@ public class MessageTextJobsTests
 			FreeMessageWindow(mgr);
 		}
 	}
+
+	// job: event drama messages (the event's CDramaMessageManager: a voice line played shows its line of the
+	// message's file, "number<TAB>text", in the event message; the streams' end closes it)
+	[Fact]
+	public void DramaVoice_ShowsTheVoicesLineOfTheMessageFileAndClosesWithTheStreams()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			byte[] file = System.Text.Encoding.UTF8.GetBytes("1\tAt last you are here.\r\n2\tFollow me.\r\n");
+			mes.SetMesFileBuff(file, file.Length);
+			CDramaMessageManager drama = App.mainEvent.mScriptData.mEventStreamMan;
+			drama.SetMessageClass(mes);
+
+			Assert.Equal(1, drama.PlayVoice(2));
+			Assert.Equal("Follow me.", mgr.WindowControl.GetLabelText());
+			Assert.True(MessageWindowManager.IsOpened());
+			drama.DeleteStream();
+			Assert.False(MessageWindowManager.IsOpened());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: the console's yes/no (dq_mes.InitYesNoMessage puts "Yes/No" from the command strings in a small
+	// window; LoopYesNoMessage answers 1 for decide on yes, 2 for cancel, 0 while nothing is pressed)
+	[Fact]
+	public void YesNoMessage_ShowsYesNoAndAnswersFromThePadsKeys()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		CGamePad old = input.GamePad;
+		try {
+			input.EntryGamePad(new CGamePad());		// the pads and the drawing as the main loop's start makes them
+			mglib.mgInit(SCR.SCR_512_448);
+			CPadControl pad = mloop.GetMainPadCtrl();
+			pad.Initialize();
+			CMessage mes = dq_mes.CreateCMes(null, 0, new CMsgString[0], mgr.Controller);
+			dq_mes.InitYesNoMessage(mes);
+			Assert.True(dq_mes.CheckBootYesNoMessage());
+			Assert.Equal("Yes\nNo", mgr.WindowControl.GetLabelText());
+			Assert.Equal(0, dq_mes.LoopYesNoMessage());
+
+			pad.SetBtnRequest(CTRLTYPE.RETURN, true);
+			pad.Update(input.GamePad);
+			Assert.Equal(1, dq_mes.LoopYesNoMessage());
+			pad.SetBtnRequest(CTRLTYPE.RETURN, false);
+			pad.SetBtnRequest(CTRLTYPE.CANSEL, true);
+			pad.Update(input.GamePad);
+			Assert.Equal(2, dq_mes.LoopYesNoMessage());
+
+			dq_mes.EndYesNoMessage();
+			Assert.False(dq_mes.CheckBootYesNoMessage());
+			Assert.False(MessageWindowManager.IsOpened());
+		}
+		finally {
+			mloop.GetMainPadCtrl().Initialize();
+			input.GamePad = old;
+			FreeMessageWindow(mgr);
+		}
+	}
 }
