@@ -572,4 +572,59 @@ public class MessageTextJobsTests
 			FreeMessageWindow(mgr);
 		}
 	}
+
+	// job: talk balloons (TalkBalloonControl over the field's BalloonManager slots: a balloon taken, shown as
+	// talk, tapped; its press delegate runs after the short delay and the balloons' input is locked until it hides)
+	[Fact]
+	public void TalkBalloon_ShownAndTappedCallsItsDelegateAfterTheDelay()
+	{
+		EngineHost.Reset();
+		try {
+			GameObject obj = new GameObject("Balloons");
+			obj.SetActive(false);
+			BalloonManager man = obj.AddComponent<BalloonManager>();
+			TalkBalloonControl ctrl = obj.AddComponent<TalkBalloonControl>();
+			man.targetSet = new BalloonManager.TargetSet[8];
+			for (int i = 0; i < 8; i++) {
+				man.targetSet[i] = new BalloonManager.TargetSet();
+				for (int j = 0; j < 4; j++) {
+					TalkBalloonWindow w = Add<TalkBalloonWindow>(obj, "balloon" + i + "_" + j);
+					w.gameObject.AddComponent<BoxCollider>();
+					w.invokeInf = new[] { new ButtonInvokeInf(ctrl, null, 0f) };
+					man.targetSet[i].target[j] = w.gameObject;
+				}
+			}
+			FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+			fgm.enabled = false;
+			fgm._guiBalloon = ctrl;
+			obj.SetActive(true);
+			EngineHost.RunFrame(1f / 30f);
+
+			int index = ctrl.GetBalloonIndex(0, 0);
+			Assert.Equal(0, index);
+			ctrl.SetDisplayType(BalloonType.Talk, index);
+			bool pressed = false;
+			ctrl.SetPressDelegate(() => pressed = true, index);
+			ctrl.EnableDisplay(true, index, true);
+			Assert.True(ctrl.IsDisplay(index));
+			Assert.Equal(1, ctrl.GetBalloonIndex());		// the next free slot
+
+			TalkBalloonWindow talk = man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>();
+			UIButtonInvoke.PlayButtonInvokeInf(talk.invokeInf[0]);	// the balloon's button: Press0
+			Assert.Equal(0, ctrl.pressIndex);
+			Assert.False(talk.GetComponent<Collider>().enabled);
+			Assert.False(pressed);
+			for (int f = 0; f < 8 && !pressed; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				GameDeltaFrame.Step();		// as App's frame counts the game's time
+			}
+			Assert.True(pressed);
+			ctrl.EnableDisplay(false, index);
+			Assert.False(ctrl.IsDisplay(index));
+		}
+		finally {
+			UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
+			EngineHost.Reset();
+		}
+	}
 }
