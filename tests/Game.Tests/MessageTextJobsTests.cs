@@ -318,4 +318,313 @@ public class MessageTextJobsTests
 			EngineHost.Reset();
 		}
 	}
+
+	// an event of one command: the command called with the numbers given; when expect is set, local flag 20
+	// tells whether the command's answer (left in its first argument's place) equals it
+	static bool RunCommand(string name, int[] args, int expect = int.MinValue)
+	{
+		var code = new System.Collections.Generic.List<int[]>();
+		foreach (int a in args) {
+			code.Add(new[] { VMCODE_T.PUSHI, a, 0 });
+		}
+		code.Add(new[] { VMCODE_T.CALL, 0, args.Length });
+		if (expect != int.MinValue) {
+			if (args.Length > 1) {
+				code.Add(new[] { VMCODE_T.POP, args.Length - 1, 0 });
+			}
+			code.Add(new[] { VMCODE_T.PUSHI, expect, 0 });
+			code.Add(new[] { VMCODE_T.EQ, 0, 0 });
+			code.Add(new[] { VMCODE_T.JZ, code.Count + 4, 0 });
+			code.Add(new[] { VMCODE_T.PUSHI, 20, 0 });
+			code.Add(new[] { VMCODE_T.PUSHI, 1, 0 });
+			code.Add(new[] { VMCODE_T.CALL, 1, 2 });
+		}
+		code.Add(new[] { VMCODE_T.END, 0, 0 });
+		App.mainEvent.mScriptData.SetLocalFlag(20, false);
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { name, "_SET_LOCAL_FLAG" }, code.ToArray()));
+		ScriptFunc.RunEvent(1, App.mainEvent.mScriptData.mEventScene);
+		Assert.True(App.mainEvent.Step());
+		return App.mainEvent.mScriptData.GetLocalFlag(20);
+	}
+
+	// the event's scene with its message 3 on the message window, as a map's event gets them
+	static CMessage EventMessage(MessageWindowManager mgr)
+	{
+		App.mainEvent = new EventScript();
+		dqCScene scene = new dqCScene();
+		scene.InitScene();
+		ScriptFunc.InitEvent(scene);
+		CMessage mes = dq_mes.CreateCMes(null, 0, new CMsgString[0], mgr.Controller);
+		scene.AssignMessage(3, mes);
+		return mes;
+	}
+
+	// a prefab that GUIUtility.CreatePrefabUI finds loaded
+	static GameObject UIPrefab(string path, GameObject prefab)
+	{
+		EngineHost.AddResource(path, prefab);
+		NGUIResource.CreateInstance();
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, path);
+		return prefab;
+	}
+
+	// job: the money display (the script command _DRAW_MONEY_FLAG shows or hides the party's gold: the money
+	// message that dq_mes.CreateMoneyMes makes on the field's MoneyMessageControl opens its money window)
+	[Fact]
+	public void DrawMoneyFlag_OpensTheMoneyWindowWithThePartysGoldAndClosesIt()
+	{
+		EngineHost.Reset();
+		App.mainEvent = new EventScript();
+		dq_main.SaveData = new CDqSaveData();
+		dq_main.SaveData.UserData.Money = 1234;
+		try {
+			GameObject obj = new GameObject("MoneyMessage");
+			obj.SetActive(false);
+			MoneyMessageControl ctrl = obj.AddComponent<MoneyMessageControl>();
+			PrefabTag t;
+			ctrl._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+			t.textList = new[] { Add<UILabel>(t.gameObject, "g"), Add<UILabel>(t.gameObject, "unit"), Add<UILabel>(t.gameObject, "label") };
+			obj.SetActive(true);
+			for (int f = 0; f < 3 && !ctrl.IsUsable(); f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			dq_mes.CreateMoneyMes(null);
+			Assert.False(dq_mes.IsMoneyMesDraw());
+
+			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 1 });
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(dq_mes.IsMoneyMesDraw());
+			Assert.True(ctrl.IsOpened());
+			Assert.Equal(1234, ctrl._targetWindow.GetDispMoney());
+
+			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 0 });
+			Assert.False(dq_mes.IsMoneyMesDraw());
+			Assert.False(ctrl.IsOpened());
+		}
+		finally {
+			typeof(dq_mes).GetField("DQMoneyMes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			EngineHost.Reset();
+		}
+	}
+
+	// job: the second message window (the script command _DOUBLE_MESWINDOW opens the AnotherMessage panel for an
+	// event message: its text goes to the panel's label; closed, the panel goes and the message window shows again)
+	[Fact]
+	public void DoubleMesWindow_ShowsTheEventMessageInTheSecondWindowUntilItCloses()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			GameObject root = new GameObject("AnotherMessage");
+			GameObject assets = new GameObject("assets");
+			assets.SetActive(false);
+			GameObject panel = new GameObject("AnotherMessagePanel");
+			panel.transform.parent = assets.transform;
+			panel.AddComponent<UILabel>();
+			UIPrefab("NGUI/Common/AnotherMessage", panel);
+
+			RunCommand("_DOUBLE_MESWINDOW", new[] { 3 });
+			Assert.Same(mes, AnotherMessageControl.OpeningInstance.Owner);
+			mes.MakeMesWin("The voice echoes from the deep.");
+			UILabel label = root.GetComponentInChildren<UILabel>();
+			Assert.Equal("The voice echoes from the deep.", label.text);
+			Assert.False(MessageWindowManager.IsOpened());
+
+			mes.CloseMesWin();
+			Assert.Null(AnotherMessageControl.OpeningInstance);
+			Assert.Equal(string.Empty, label.text);
+			mes.MakeMesWin("It is quiet again.");
+			Assert.Equal("It is quiet again.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: the Ryujinou's prizes (the script command _RYUJINO_PRIZE hands the event message to a
+	// RyujinouMessageControl, which opens the field's three-choice window; _GET_WIN_STAT3 answers 1 while it is
+	// up); closing the message gives it back its message window
+	[Fact]
+	public void RyujinoPrize_OpensTheChoiceWindowForTheEventMessage()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			new GameObject("FieldGUI").AddComponent<FieldGUIManager>().enabled = false;
+			GameObject assets = new GameObject("assets");
+			assets.SetActive(false);
+			GameObject panel = new GameObject("Select3over");
+			panel.transform.parent = assets.transform;
+			panel.AddComponent<iSelect3overUI>();
+			UIPrefab("NGUI/Field/Select3over", panel);
+			SubMenuPrefabs subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+			subs.select3overRoot = new GameObject("UI Root");
+			subs.select3overPrefabPath = "Field/Select3over";
+			mes.MakeMesWin("Which of my gifts will you take?");
+			Assert.False(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+
+			RunCommand("_RYUJINO_PRIZE", new[] { 3 });
+			Assert.IsType<RyujinouMessageControl>(SPSelectorMessageControl.Instance);
+			Assert.Same(mes, SPSelectorMessageControl.Instance.Owner);
+			Assert.NotNull(subs.select3overRoot.GetComponentInChildren<iSelect3overUI>());
+			Assert.True(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+
+			mes.CloseMesWin();
+			Assert.Null(SPSelectorMessageControl.Instance);
+			mes.MakeMesWin("So be it.");
+			Assert.Equal("So be it.", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: a two-button choice (a SelectorMessageControl takes over the message shown: the window gets its
+	// yes/no buttons and the owner is the window's selector); the button tapped is what the event's
+	// _GET_MES_SELECT_IDX reads; closed, the message has its window control back
+	[Fact]
+	public void Selector_TheButtonTappedIsReadBackByTheEventsSelectIndexCommand()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			mes.MakeMesWin("Will you help us?");
+			var sel = new SelectorMessageControl(SelectorMessageControl.SelectorType.Button2, mgr.Controller);
+			mes.SetControl(sel);
+			sel.Owner = mes;
+			Assert.Same(mes, mgr.Controller.Selector);
+			Assert.Equal(MessageWindow.Style.MessageWithSelect2, mgr.WindowControl.WindowStyle);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(RunCommand("_GET_MES_SELECT_IDX", new[] { 0 }, -1));
+
+			Tap(mgr.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject, 1);
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(RunCommand("_GET_MES_SELECT_IDX", new[] { 0 }, 1));
+
+			sel.Close();
+			Assert.Null(mgr.Controller.Selector);
+			mes.MakeMesWin("Thank you!");
+			Assert.Equal("Thank you!", mgr.WindowControl.GetLabelText());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: event drama messages (the event's CDramaMessageManager: a voice line played shows its line of the
+	// message's file, "number<TAB>text", in the event message; the streams' end closes it)
+	[Fact]
+	public void DramaVoice_ShowsTheVoicesLineOfTheMessageFileAndClosesWithTheStreams()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		try {
+			CMessage mes = EventMessage(mgr);
+			byte[] file = System.Text.Encoding.UTF8.GetBytes("1\tAt last you are here.\r\n2\tFollow me.\r\n");
+			mes.SetMesFileBuff(file, file.Length);
+			CDramaMessageManager drama = App.mainEvent.mScriptData.mEventStreamMan;
+			drama.SetMessageClass(mes);
+
+			Assert.Equal(1, drama.PlayVoice(2));
+			Assert.Equal("Follow me.", mgr.WindowControl.GetLabelText());
+			Assert.True(MessageWindowManager.IsOpened());
+			drama.DeleteStream();
+			Assert.False(MessageWindowManager.IsOpened());
+		}
+		finally {
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: the console's yes/no (dq_mes.InitYesNoMessage puts "Yes/No" from the command strings in a small
+	// window; LoopYesNoMessage answers 1 for decide on yes, 2 for cancel, 0 while nothing is pressed)
+	[Fact]
+	public void YesNoMessage_ShowsYesNoAndAnswersFromThePadsKeys()
+	{
+		MessageWindowManager mgr = MakeMessageWindow();
+		CGamePad old = input.GamePad;
+		try {
+			input.EntryGamePad(new CGamePad());		// the pads and the drawing as the main loop's start makes them
+			mglib.mgInit(SCR.SCR_512_448);
+			CPadControl pad = mloop.GetMainPadCtrl();
+			pad.Initialize();
+			CMessage mes = dq_mes.CreateCMes(null, 0, new CMsgString[0], mgr.Controller);
+			dq_mes.InitYesNoMessage(mes);
+			Assert.True(dq_mes.CheckBootYesNoMessage());
+			Assert.Equal("Yes\nNo", mgr.WindowControl.GetLabelText());
+			Assert.Equal(0, dq_mes.LoopYesNoMessage());
+
+			pad.SetBtnRequest(CTRLTYPE.RETURN, true);
+			pad.Update(input.GamePad);
+			Assert.Equal(1, dq_mes.LoopYesNoMessage());
+			pad.SetBtnRequest(CTRLTYPE.RETURN, false);
+			pad.SetBtnRequest(CTRLTYPE.CANSEL, true);
+			pad.Update(input.GamePad);
+			Assert.Equal(2, dq_mes.LoopYesNoMessage());
+
+			dq_mes.EndYesNoMessage();
+			Assert.False(dq_mes.CheckBootYesNoMessage());
+			Assert.False(MessageWindowManager.IsOpened());
+		}
+		finally {
+			mloop.GetMainPadCtrl().Initialize();
+			input.GamePad = old;
+			FreeMessageWindow(mgr);
+		}
+	}
+
+	// job: talk balloons (TalkBalloonControl over the field's BalloonManager slots: a balloon taken, shown as
+	// talk, tapped; its press delegate runs after the short delay and the balloons' input is locked until it hides)
+	[Fact]
+	public void TalkBalloon_ShownAndTappedCallsItsDelegateAfterTheDelay()
+	{
+		EngineHost.Reset();
+		try {
+			GameObject obj = new GameObject("Balloons");
+			obj.SetActive(false);
+			BalloonManager man = obj.AddComponent<BalloonManager>();
+			TalkBalloonControl ctrl = obj.AddComponent<TalkBalloonControl>();
+			man.targetSet = new BalloonManager.TargetSet[8];
+			for (int i = 0; i < 8; i++) {
+				man.targetSet[i] = new BalloonManager.TargetSet();
+				for (int j = 0; j < 4; j++) {
+					TalkBalloonWindow w = Add<TalkBalloonWindow>(obj, "balloon" + i + "_" + j);
+					w.gameObject.AddComponent<BoxCollider>();
+					w.invokeInf = new[] { new ButtonInvokeInf(ctrl, null, 0f) };
+					man.targetSet[i].target[j] = w.gameObject;
+				}
+			}
+			FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+			fgm.enabled = false;
+			fgm._guiBalloon = ctrl;
+			obj.SetActive(true);
+			EngineHost.RunFrame(1f / 30f);
+
+			int index = ctrl.GetBalloonIndex(0, 0);
+			Assert.Equal(0, index);
+			ctrl.SetDisplayType(BalloonType.Talk, index);
+			bool pressed = false;
+			ctrl.SetPressDelegate(() => pressed = true, index);
+			ctrl.EnableDisplay(true, index, true);
+			Assert.True(ctrl.IsDisplay(index));
+			Assert.Equal(1, ctrl.GetBalloonIndex());		// the next free slot
+
+			TalkBalloonWindow talk = man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>();
+			UIButtonInvoke.PlayButtonInvokeInf(talk.invokeInf[0]);	// the balloon's button: Press0
+			Assert.Equal(0, ctrl.pressIndex);
+			Assert.False(talk.GetComponent<Collider>().enabled);
+			Assert.False(pressed);
+			for (int f = 0; f < 8 && !pressed; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				GameDeltaFrame.Step();		// as App's frame counts the game's time
+			}
+			Assert.True(pressed);
+			ctrl.EnableDisplay(false, index);
+			Assert.False(ctrl.IsDisplay(index));
+		}
+		finally {
+			UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
+			EngineHost.Reset();
+		}
+	}
 }
