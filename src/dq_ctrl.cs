@@ -96,13 +96,14 @@ public static class dq_ctrl
 
 	// the encounter tile under the feet, and the steps that count down repel and holy water where encounters are;
 	// a block of them (addWalkDistance's 56) ended on an encounter tile, on a map that boots encounters while
-	// monsters may appear: a random encounter
+	// monsters may appear: a random encounter; the pot brewing in the save data steps by the distance too
 	static void CheckWalkEncount(dqCScene scene, float dist, Vector3 pos)
 	{
 		int chng;
 		int block = (int)(main_ctrl_info.getWalkDist() / 56.0f);
 		main_ctrl_info.CheckEncTile(scene, pos);
 		main_ctrl_info.addWalkDistance(dist, out chng, main_ctrl_info.field_encflag);
+		dq_main.SaveData.RenkinData.Step(dist);
 		if (block != (int)(main_ctrl_info.getWalkDist() / 56.0f) && scene.GetEncountFlag()
 		 && dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()) && 0 < main_ctrl_info.GetEncountTileNo()) {
 			btl_cmn.RandomEncount();

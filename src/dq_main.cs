@@ -499,7 +499,7 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables and the maps' world positions
+	// the base data: the navi map tables, the maps' world positions and the pot's recipes
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -508,6 +508,7 @@ public static class dq_main
 		if (@file.LoadFile2("bin/world_pos.bin", ref buff)) {
 			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
 		}
+		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
 	}
 
 	// villagers are read at once: nothing is left to wait for

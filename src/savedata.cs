@@ -1,9 +1,8 @@
-// Save data control: presets applied to the save data, the field BGM kept in it, and the alchemy pot level.
+// Save data control: presets applied to the save data, the field BGM kept in it, and the alchemy pot level (short flag 7).
 public static class savedata
 {
 	static int		save_bgm_no		= -1;		// セーブする BGM 番号
 	static bool		save_bgm_mcload	= false;	// BGM をロード時に読み直すか
-	static int		renkin_level	= 0;		// 錬金釜のレベル（0 は未入手）
 
 	// プリセットに合わせてセーブデータを整える
 	public static void SaveDataCtrl(CDqSaveData data, SVCTRL_PRESET preset)
@@ -11,7 +10,6 @@ public static class savedata
 		if (preset == SVCTRL_PRESET.BEGIN) {
 			save_bgm_no		= -1;
 			save_bgm_mcload	= false;
-			renkin_level	= 0;
 		}
 	}
 
@@ -35,9 +33,9 @@ public static class savedata
 		return save_bgm_mcload;
 	}
 
-	// 錬金釜のレベル（1～3、0 は使えない）
+	// 錬金釜のレベル（1～3、0 は使えない）：StrategyTop のデバッグが書くショートフラグ 7
 	public static int CheckRenkinLevel()
 	{
-		return renkin_level;
+		return dq_main.SaveData.GetShortFlag(7);
 	}
 }

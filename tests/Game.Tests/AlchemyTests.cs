@@ -25,12 +25,12 @@ public class AlchemyTests
 
 	// job: open the pot from the strategy menu (the pot button's invoke -> StrategyTop.PressAlchemyPot -> FieldAlchemyPot):
 	// the pot's screen is made from its prefab under its root, entered from the field menu; its top menu (CtrlAlchemyPotTop)
-	// hands on free mixing, and the close button closes it. The pot level has no writer: the debug switch lets it in.
+	// hands on free mixing, and the close button closes it. The pot's level is short flag 7 of the save data.
 	[Fact]
 	public void OpenPot_FromTheStrategyMenuMakesThePotScreenAndItsTopMenuLeadsToMixing()
 	{
 		FieldCharacterTab tab = TownJobsTests.BootTown();
-		DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = true;
+		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
 			PrefabTag t;
 			FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
@@ -79,9 +79,34 @@ public class AlchemyTests
 			pot.CloseButton();
 			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.Close, ctrl.UpdateCommand());
 		} finally {
-			DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = false;
+			dq_main.SaveData.SetShortFlag(7, 0);
 			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
 			TownJobsTests.Done();
+		}
+	}
+
+	// jobs: the recipes come with the base data as the main loop boots; the pot brewing in the save data
+	// steps by the distance the walk step counts, and is made once it is walked down
+	[Fact]
+	public void BrewWhileWalking_TheMainLoopsWalkStepsThePotUntilMade()
+	{
+		dq_renkin.RenkinRecipeInfo = null;
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		try {
+			Assert.Equal(3, dq_renkin.RenkinRecipeInfo.m_header.num);	// read at the boot
+			CRenkinData data = dq_main.SaveData.RenkinData;
+			data.BeginRenkin(Pot(3, 1, 1), 1f);
+			typeof(VirtualPadDir8).GetField("directionValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pad, new Vector2(1f, 0f));
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(data.GetRemainDist() < 1f);
+			for (int f = 0; f < 300 && data.CheckRenkinState() == CRenkinData.RENKIN_MIX_ST.MAKING; f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.Equal(CRenkinData.RENKIN_MIX_ST.MAKED, data.CheckRenkinState());
+		} finally {
+			dq_main.SaveData.RenkinData.Initialize();
+			dq_ctrl.main_ctrl_info.resetWalkDistance();
+			EngineHost.Reset();
 		}
 	}
 
