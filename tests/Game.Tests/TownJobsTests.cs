@@ -539,16 +539,19 @@ public class TownJobsTests
 		return ret;
 	}
 
-	// job: deposit at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and calculator
-	// windows; the deposit button, 120 typed and fixed on the calculator, CtrlColculator): the gold moves into the bank
-	[Fact]
-	public void Bank_DepositTheTypedGoldMovesItIntoTheBank()
+	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
+	// calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
+	// the gold moves into the bank or out of it
+	[Theory]
+	[InlineData(false, 30, 380, 150)]
+	[InlineData(true, 300, 620, 180)]
+	public void Bank_TheTypedGoldMovesIntoOrOutOfTheBank(bool withdraw, int banked, int money, int bankMoney)
 	{
 		BootTown();
 		MessageWindow msg = MessageWindows();
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = 500;
-		ud.BankMoney = 30;
+		ud.BankMoney = banked;
 		GameObject bankObj = new GameObject("bank");
 		bankObj.SetActive(false);
 		iBankUI bank = bankObj.AddComponent<iBankUI>();
@@ -566,7 +569,8 @@ public class TownJobsTests
 			EngineHost.RunFrame(1f / 30f);
 			if (bankObj == null) break;
 			if (bank.topMenu.IsOpen) {
-				bank.topMenu.PressDepositBtn();		// a tap once the menu is up (its opening clears presses)
+				if (withdraw) bank.topMenu.PressWithdrawBtn();	// a tap once the menu is up (its opening clears presses)
+				else bank.topMenu.PressDepositBtn();
 			}
 			if (!typed && bank.colculatorWindow.IsOpen) {
 				PrefabTag keys = bank.colculatorWindow.windowPrefabTag;
@@ -579,8 +583,8 @@ public class TownJobsTests
 		}
 		Assert.True(typed);
 		Assert.True(bankObj == null);		// the bank closed itself
-		Assert.Equal(380, ud.Money);
-		Assert.Equal(150, ud.BankMoney);
+		Assert.Equal(money, ud.Money);
+		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
 	}
 
