@@ -182,4 +182,53 @@ public class AlchemyTests
 		data.Initialize();
 		Assert.False(data.IsCompleteRenkin(3));
 	}
+	// job: mix from a recipe, the recipe list (AlchemyPotRecipeGetSetListPage, as the pot's recipe screen fills its rows):
+	// a row of a recipe number shows the item it makes, grey until the party holds every material, and a
+	// recipe of three materials grey below the pot's second level
+	[Fact]
+	public void MixFromRecipe_TheRecipeListShowsTheResultGreyUntilThePartyHoldsTheMaterials()
+	{
+		TownJobsTests.BootTown();
+		LoadRecipes();
+		try {
+			AlchemyPotRecipeGetSetListPage page = new AlchemyPotRecipeGetSetListPage();
+			ListPageOne rows = new ListPageOne(1, AlchemyPotRecipeItemData.Create);
+			GameObject areaObj = new GameObject("area");
+			areaObj.SetActive(false);
+			UIAreaItemPanelRadioButton area = areaObj.AddComponent<UIAreaItemPanelRadioButton>();
+			area.listItems = new[] { new GameObject("row").AddComponent<UIRadioButton>() };
+			areaObj.SetActive(true);
+			ListItemTag tag = new GameObject("tag").AddComponent<ListItemTag>();
+			tag.textList = new[] { new GameObject("name").AddComponent<UILabel>() };
+			tag.spriteList = new[] { new GameObject("icon").AddComponent<UISprite>() };
+			System.Func<int, Color> row = recipe => {
+				PARTYBAG_USER_ITEM_DATA bag = new PARTYBAG_USER_ITEM_DATA();
+				bag.item_no = (short)recipe;
+				Assert.True(page.SetListDataOne(rows.GetData(0), n => bag, 0, 0));
+				Assert.True(page.SetUIRadioButtonFromListDataOne(area, tag, rows, 0));
+				return tag.textList[0].color;
+			};
+			dq_main.SaveData.SetShortFlag(7, 1);
+			Assert.Equal(Color.gray, row(2));
+			AlchemyPotRecipeItemData made = (AlchemyPotRecipeItemData)rows.GetData(0);
+			Assert.Equal(5, made.item_no);						// recipe 2 makes item 5
+			Assert.Equal(2, made.optValue);
+			Assert.Equal(MsgUtility.GetNameStringForItem(5), tag.textList[0].text);
+			CUserData ud = dq_main.SaveData.UserData;
+			ud.JoinPartyChara(0);
+			ud.GetItem(0, 2, 1);
+			Assert.Equal(Color.gray, row(2));					// one material still missing
+			ud.GetItem(0, 4, 1);
+			Assert.Equal(Color.white, row(2));
+			ud.GetItem(0, 3, 1);
+			ud.GetItem(0, 5, 1);
+			ud.GetItem(0, 6, 1);
+			Assert.Equal(Color.gray, row(3));					// three materials: the pot's second level
+			dq_main.SaveData.SetShortFlag(7, 2);
+			Assert.Equal(Color.white, row(3));
+		} finally {
+			dq_main.SaveData.SetShortFlag(7, 0);
+			TownJobsTests.Done();
+		}
+	}
 }
