@@ -231,4 +231,55 @@ public class AlchemyTests
 			TownJobsTests.Done();
 		}
 	}
+	// job: mix freely. The bag list (AlchemyPotFreeGetSetListPage, as the free screen fills its rows) shows the items a
+	// recipe takes, grey those none takes and those only a three-material recipe takes below the pot's second level;
+	// the items put in make the recipe that takes them, in any order (CRenkinRecipeInfo.GetCreationItem), and the
+	// known recipes that take them are the candidates (GetCandidateRecipe)
+	[Fact]
+	public void MixFreely_TheBagListGreysWhatNoRecipeTakesAndThePutItemsMakeTheirRecipe()
+	{
+		TownJobsTests.BootTown();
+		LoadRecipes();
+		try {
+			AlchemyPotFreeGetSetListPage page = new AlchemyPotFreeGetSetListPage();
+			PrefabTag t;
+			page.SetGUIWindow(TownTests.Window<AlchemyPotFreePartyBagWindow>(1, 2, 0, out t));	// the bag window the page writes counts through
+			ListPageOne rows = new ListPageOne(1, () => new AlchemyPotBagItemData());
+			UIAreaItemPanelRadioButton area = new GameObject("area").AddComponent<UIAreaItemPanelRadioButton>();
+			area.listItems = new[] { new GameObject("row").AddComponent<UIRadioButton>() };
+			area.listItemsOpt = new int[1];
+			area.listItemsIndex = new int[1];
+			ListItemTag tag = new GameObject("tag").AddComponent<ListItemTag>();
+			tag.textList = t.prefabChildList[0].textList;
+			tag.spriteList = new[] { new GameObject("icon").AddComponent<UISprite>() };
+			System.Func<int, Color> row = item => {
+				AlchemyPotBagItemData bag = new AlchemyPotBagItemData();
+				bag.item_no = item;
+				bag.item_num = 1;
+				Assert.True(page.SetListDataOne(rows.GetData(0), n => bag, 0, 0));
+				Assert.True(page.SetUIRadioButtonFromListDataOne(area, tag, rows, 0));
+				return tag.textList[0].color;
+			};
+			dq_main.SaveData.SetShortFlag(7, 1);
+			Assert.Equal(Color.white, row(2));				// recipe 2 takes it
+			Assert.Equal(Color.gray, row(7));				// no recipe takes it
+			Assert.Equal(Color.gray, row(6));				// only recipe 3, of three materials
+			dq_main.SaveData.SetShortFlag(7, 2);
+			Assert.Equal(Color.white, row(6));
+
+			CRenkinRecipeInfo recipes = dq_renkin.RenkinRecipeInfo;
+			Assert.Equal(5, recipes.GetCreationItem(new[] { 4, 2, 0 }, 2).item);
+			Assert.Equal(8, recipes.GetCreationItem(new[] { 6, 3, 5 }, 3).item);
+			Assert.Null(recipes.GetCreationItem(new[] { 2, 2, 0 }, 2));
+			int[] candidate = new int[3];
+			Assert.Equal(0, recipes.GetCandidateRecipe(candidate, new[] { 5, 0, 0 }, 1));	// none known yet
+			dq_main.SaveData.RenkinData.KnowRecipe(3);
+			Assert.Equal(1, recipes.GetCandidateRecipe(candidate, new[] { 5, 0, 0 }, 1));
+			Assert.Equal(3, candidate[0]);
+		} finally {
+			dq_main.SaveData.SetShortFlag(7, 0);
+			dq_main.SaveData.RenkinData.Initialize();
+			TownJobsTests.Done();
+		}
+	}
 }
