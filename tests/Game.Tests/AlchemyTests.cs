@@ -25,12 +25,12 @@ public class AlchemyTests
 
 	// job: open the pot from the strategy menu (the pot button's invoke -> StrategyTop.PressAlchemyPot -> FieldAlchemyPot):
 	// the pot's screen is made from its prefab under its root, entered from the field menu; its top menu (CtrlAlchemyPotTop)
-	// hands on free mixing, and the close button closes it. The pot level has no writer: the debug switch lets it in.
+	// hands on free mixing, and the close button closes it. The pot's level is short flag 7 of the save data.
 	[Fact]
 	public void OpenPot_FromTheStrategyMenuMakesThePotScreenAndItsTopMenuLeadsToMixing()
 	{
 		FieldCharacterTab tab = TownJobsTests.BootTown();
-		DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = true;
+		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
 			PrefabTag t;
 			FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
@@ -79,9 +79,34 @@ public class AlchemyTests
 			pot.CloseButton();
 			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.Close, ctrl.UpdateCommand());
 		} finally {
-			DebugDefs.UI_DEBUG_ALCHEMY_ENTER_CERTAINLY = false;
+			dq_main.SaveData.SetShortFlag(7, 0);
 			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
 			TownJobsTests.Done();
+		}
+	}
+
+	// jobs: the recipes come with the base data as the main loop boots; the pot brewing in the save data
+	// steps by the distance the walk step counts, and is made once it is walked down
+	[Fact]
+	public void BrewWhileWalking_TheMainLoopsWalkStepsThePotUntilMade()
+	{
+		dq_renkin.RenkinRecipeInfo = null;
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		try {
+			Assert.Equal(3, dq_renkin.RenkinRecipeInfo.m_header.num);	// read at the boot
+			CRenkinData data = dq_main.SaveData.RenkinData;
+			data.BeginRenkin(Pot(3, 1, 1), 1f);
+			typeof(VirtualPadDir8).GetField("directionValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pad, new Vector2(1f, 0f));
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(data.GetRemainDist() < 1f);
+			for (int f = 0; f < 300 && data.CheckRenkinState() == CRenkinData.RENKIN_MIX_ST.MAKING; f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.Equal(CRenkinData.RENKIN_MIX_ST.MAKED, data.CheckRenkinState());
+		} finally {
+			dq_main.SaveData.RenkinData.Initialize();
+			dq_ctrl.main_ctrl_info.resetWalkDistance();
+			EngineHost.Reset();
 		}
 	}
 
@@ -156,5 +181,105 @@ public class AlchemyTests
 		// a new record forgets it all
 		data.Initialize();
 		Assert.False(data.IsCompleteRenkin(3));
+	}
+	// job: mix from a recipe, the recipe list (AlchemyPotRecipeGetSetListPage, as the pot's recipe screen fills its rows):
+	// a row of a recipe number shows the item it makes, grey until the party holds every material, and a
+	// recipe of three materials grey below the pot's second level
+	[Fact]
+	public void MixFromRecipe_TheRecipeListShowsTheResultGreyUntilThePartyHoldsTheMaterials()
+	{
+		TownJobsTests.BootTown();
+		LoadRecipes();
+		try {
+			AlchemyPotRecipeGetSetListPage page = new AlchemyPotRecipeGetSetListPage();
+			ListPageOne rows = new ListPageOne(1, AlchemyPotRecipeItemData.Create);
+			GameObject areaObj = new GameObject("area");
+			areaObj.SetActive(false);
+			UIAreaItemPanelRadioButton area = areaObj.AddComponent<UIAreaItemPanelRadioButton>();
+			area.listItems = new[] { new GameObject("row").AddComponent<UIRadioButton>() };
+			areaObj.SetActive(true);
+			ListItemTag tag = new GameObject("tag").AddComponent<ListItemTag>();
+			tag.textList = new[] { new GameObject("name").AddComponent<UILabel>() };
+			tag.spriteList = new[] { new GameObject("icon").AddComponent<UISprite>() };
+			System.Func<int, Color> row = recipe => {
+				PARTYBAG_USER_ITEM_DATA bag = new PARTYBAG_USER_ITEM_DATA();
+				bag.item_no = (short)recipe;
+				Assert.True(page.SetListDataOne(rows.GetData(0), n => bag, 0, 0));
+				Assert.True(page.SetUIRadioButtonFromListDataOne(area, tag, rows, 0));
+				return tag.textList[0].color;
+			};
+			dq_main.SaveData.SetShortFlag(7, 1);
+			Assert.Equal(Color.gray, row(2));
+			AlchemyPotRecipeItemData made = (AlchemyPotRecipeItemData)rows.GetData(0);
+			Assert.Equal(5, made.item_no);						// recipe 2 makes item 5
+			Assert.Equal(2, made.optValue);
+			Assert.Equal(MsgUtility.GetNameStringForItem(5), tag.textList[0].text);
+			CUserData ud = dq_main.SaveData.UserData;
+			ud.JoinPartyChara(0);
+			ud.GetItem(0, 2, 1);
+			Assert.Equal(Color.gray, row(2));					// one material still missing
+			ud.GetItem(0, 4, 1);
+			Assert.Equal(Color.white, row(2));
+			ud.GetItem(0, 3, 1);
+			ud.GetItem(0, 5, 1);
+			ud.GetItem(0, 6, 1);
+			Assert.Equal(Color.gray, row(3));					// three materials: the pot's second level
+			dq_main.SaveData.SetShortFlag(7, 2);
+			Assert.Equal(Color.white, row(3));
+		} finally {
+			dq_main.SaveData.SetShortFlag(7, 0);
+			TownJobsTests.Done();
+		}
+	}
+	// job: mix freely. The bag list (AlchemyPotFreeGetSetListPage, as the free screen fills its rows) shows the items a
+	// recipe takes, grey those none takes and those only a three-material recipe takes below the pot's second level;
+	// the items put in make the recipe that takes them, in any order (CRenkinRecipeInfo.GetCreationItem), and the
+	// known recipes that take them are the candidates (GetCandidateRecipe)
+	[Fact]
+	public void MixFreely_TheBagListGreysWhatNoRecipeTakesAndThePutItemsMakeTheirRecipe()
+	{
+		TownJobsTests.BootTown();
+		LoadRecipes();
+		try {
+			AlchemyPotFreeGetSetListPage page = new AlchemyPotFreeGetSetListPage();
+			PrefabTag t;
+			page.SetGUIWindow(TownTests.Window<AlchemyPotFreePartyBagWindow>(1, 2, 0, out t));	// the bag window the page writes counts through
+			ListPageOne rows = new ListPageOne(1, () => new AlchemyPotBagItemData());
+			UIAreaItemPanelRadioButton area = new GameObject("area").AddComponent<UIAreaItemPanelRadioButton>();
+			area.listItems = new[] { new GameObject("row").AddComponent<UIRadioButton>() };
+			area.listItemsOpt = new int[1];
+			area.listItemsIndex = new int[1];
+			ListItemTag tag = new GameObject("tag").AddComponent<ListItemTag>();
+			tag.textList = t.prefabChildList[0].textList;
+			tag.spriteList = new[] { new GameObject("icon").AddComponent<UISprite>() };
+			System.Func<int, Color> row = item => {
+				AlchemyPotBagItemData bag = new AlchemyPotBagItemData();
+				bag.item_no = item;
+				bag.item_num = 1;
+				Assert.True(page.SetListDataOne(rows.GetData(0), n => bag, 0, 0));
+				Assert.True(page.SetUIRadioButtonFromListDataOne(area, tag, rows, 0));
+				return tag.textList[0].color;
+			};
+			dq_main.SaveData.SetShortFlag(7, 1);
+			Assert.Equal(Color.white, row(2));				// recipe 2 takes it
+			Assert.Equal(Color.gray, row(7));				// no recipe takes it
+			Assert.Equal(Color.gray, row(6));				// only recipe 3, of three materials
+			dq_main.SaveData.SetShortFlag(7, 2);
+			Assert.Equal(Color.white, row(6));
+
+			CRenkinRecipeInfo recipes = dq_renkin.RenkinRecipeInfo;
+			Assert.Equal(5, recipes.GetCreationItem(new[] { 4, 2, 0 }, 2).item);
+			Assert.Equal(8, recipes.GetCreationItem(new[] { 6, 3, 5 }, 3).item);
+			Assert.Null(recipes.GetCreationItem(new[] { 2, 2, 0 }, 2));
+			int[] candidate = new int[3];
+			Assert.Equal(0, recipes.GetCandidateRecipe(candidate, new[] { 5, 0, 0 }, 1));	// none known yet
+			dq_main.SaveData.RenkinData.KnowRecipe(3);
+			Assert.Equal(1, recipes.GetCandidateRecipe(candidate, new[] { 5, 0, 0 }, 1));
+			Assert.Equal(3, candidate[0]);
+		} finally {
+			dq_main.SaveData.SetShortFlag(7, 0);
+			dq_main.SaveData.RenkinData.Initialize();
+			TownJobsTests.Done();
+		}
 	}
 }
