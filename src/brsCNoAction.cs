@@ -8,6 +8,11 @@ public class brsCNoAction : brsCBase
 		return m_Cause;
 	}
 
+	public void SetNoActionCause(BTL_END_STAT cause)
+	{
+		m_Cause = cause;
+	}
+
 	public override brsACTION_TYPE GetType()
 	{
 		return brsACTION_TYPE.brsACT_NOACTION;

@@ -15,6 +15,11 @@ public class brsCParamUp : brsCBase
 	public int GetActualMhp() { return m_Mhp; }
 	public int GetActualMmp() { return m_Mmp; }
 
+	public void SetParamUp(int str, int agi, int sta, int wis, int mhp, int mmp)
+	{
+		m_Str = str; m_Agi = agi; m_Sta = sta; m_Wis = wis; m_Mhp = mhp; m_Mmp = mmp;
+	}
+
 	public override brsACTION_TYPE GetType()
 	{
 		return brsACTION_TYPE.brsACT_PARAM_UP;

@@ -14,6 +14,12 @@ public class brsCRevival : brsCBase
 		return m_TargetAlive;
 	}
 
+	public void SetRevivalResult(bool success, bool target_alive)
+	{
+		m_Success = success;
+		m_TargetAlive = target_alive;
+	}
+
 	public override brsACTION_TYPE GetType()
 	{
 		return brsACTION_TYPE.brsACT_REVIVAL;

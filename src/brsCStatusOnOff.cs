@@ -44,6 +44,15 @@ public class brsCStatusOnOff : brsCBase
 		return m_ChgAgi;
 	}
 
+	public void SetStatusResult(bool success, long on, long off, ACTION_EFFECT_E effect, ACTION_SUBEFFECT_E sub)
+	{
+		m_Success = success;
+		m_StatusOn = on;
+		m_StatusOff = off;
+		m_EffectType = effect;
+		m_SubEffect = sub;
+	}
+
 	public override brsACTION_TYPE GetType()
 	{
 		return brsACTION_TYPE.brsACT_ST_ONOFF;

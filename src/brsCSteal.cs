@@ -20,6 +20,13 @@ public class brsCSteal : brsCBase
 		return m_StealItemNo;
 	}
 
+	public void SetStealResult(bool success, int gold, int item_no)
+	{
+		m_Success = success;
+		m_StealGold = gold;
+		m_StealItemNo = item_no;
+	}
+
 	public override brsACTION_TYPE GetType()
 	{
 		return brsACTION_TYPE.brsACT_STEAL;

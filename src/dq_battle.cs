@@ -219,7 +219,9 @@ public static class dq_battle
 	// side; any other action works on each living chara of its target (one for a single range, else its group):
 	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it; a target it brings to 0 HP
 	// dies, a death result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
-	// MP, TAMEKEI raises the tension by it; any other effect is recorded as ETC
+	// MP, TAMEKEI raises the tension by it; FUKKATSU revives a fallen one with general_parameter[0] % of its HP,
+	// STEAL takes a monster's first item (once), PARAMETER_HENKA (seeds) raises the seed's parameter by it; an
+	// effect whose record names a status puts that status on; any other effect is recorded as ETC
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
 		brsCActionResult rslt = new brsCActionResult();
@@ -231,6 +233,15 @@ public static class dq_battle
 		actor.sts_param.mp[1] -= (short)actor.GetUseMp(data.usedMP);
 		if (0 < actor.sts_param.use_item_no) {
 			dq_main.SaveData.UserData.DeleteItem(actor.sts_param.use_item_who, actor.sts_param.use_item_no, 1);
+		}
+		// a chara its status stops (asleep, paralysed; waking up takes the turn too: the end status that
+		// getActionCharacter found) does nothing this turn
+		if (ai.action_id == ACTION_LIST_E.NULL && ai.end_status != BTL_END_STAT.NONE) {
+			brsCAction act = NewActionResult(rslt, actor, actor, 1, 0);
+			act.InitData(brsACTION_TYPE.brsACT_NOACTION, stack);
+			act.GetNoActionResult().SetNoActionCause(ai.end_status);
+			SetTargetInfo(act.GetAfterInfo(), actor);
+			return rslt;
 		}
 		// the party's flight, its check passed when the round was decided (else the actor ends RUNAWAY_NG): the
 		// actor's whole side escapes, and the round's result is ESCAPE; a monster scared off by the party's
@@ -266,7 +277,7 @@ public static class dq_battle
 			return rslt;
 		}
 		foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
-			if (c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp()
+			if (c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && (0 < c.GetHp() || data.effectType == ACTION_EFFECT_E.FUKKATSU)
 			 && (ai.range != TARGET_RANGE.ONE || c.group_list_id == ai.target_group_list_id)) {
 				targets.Add(c);
 			}
@@ -298,8 +309,47 @@ public static class dq_battle
 				tgt.AddTame(data.general_parameter[0], ref add);
 				act.GetTameResult().SetTameResult(add == 0, tgt.GetTensionVolume());
 				break;
+			case ACTION_EFFECT_E.FUKKATSU:
+				act.InitData(brsACTION_TYPE.brsACT_REVIVAL, stack);
+				bool was_alive = 0 < c.GetHp();
+				if (!was_alive) {
+					tgt.Revive(data.general_parameter[0] / 100f);
+				}
+				act.GetRevivalResult().SetRevivalResult(!was_alive, was_alive);
+				break;
+			case ACTION_EFFECT_E.STEAL:
+				act.InitData(brsACTION_TYPE.brsACT_STEAL, stack);
+				BTL_MONSTER_PARAM mp = btl_act.bactGetMonsterParam(c.unit_id);
+				int item = (mp == null || tgt.AlreadyStealItem()) ? 0 : mp.aItem[0];
+				if (0 < item) {
+					tgt.StealItem();
+				}
+				act.GetStealResult().SetStealResult(0 < item, 0, item);
+				break;
+			case ACTION_EFFECT_E.PARAMETER_HENKA:
+				act.InitData(brsACTION_TYPE.brsACT_PARAM_UP, stack);
+				int up = data.general_parameter[0];
+				switch (ai.action_id) {
+				case ACTION_LIST_E.SEED_POWER:		tgt.ParamUpStrength(ref up);	act.GetParamUpResult().SetParamUp(up, 0, 0, 0, 0, 0);	break;
+				case ACTION_LIST_E.SEED_SPEED:		tgt.ParamUpAgility(ref up);		act.GetParamUpResult().SetParamUp(0, up, 0, 0, 0, 0);	break;
+				case ACTION_LIST_E.SEED_SUTAMINA:	tgt.ParamUpStamina(ref up);		act.GetParamUpResult().SetParamUp(0, 0, up, 0, 0, 0);	break;
+				case ACTION_LIST_E.SEED_IQ:			tgt.ParamUpWisdom(ref up);		act.GetParamUpResult().SetParamUp(0, 0, 0, up, 0, 0);	break;
+				case ACTION_LIST_E.SEED_HP:			tgt.ParamUpMaxHP(ref up);		act.GetParamUpResult().SetParamUp(0, 0, 0, 0, up, 0);	break;
+				case ACTION_LIST_E.SEED_MP:			tgt.ParamUpMaxMP(ref up);		act.GetParamUpResult().SetParamUp(0, 0, 0, 0, 0, up);	break;
+				}
+				break;
 			default:
-				act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
+				// an effect whose record names a status puts it on, as the monster AI's status rules allow
+				ACTION_EFFECT eff = monsterAI.getActionEffectDataPtr(data.effectType);
+				if (eff == null || eff.action_status_id <= ACTION_STATUS_E.NULL) {
+					act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
+					break;
+				}
+				act.InitData(brsACTION_TYPE.brsACT_ST_ONOFF, stack);
+				long st = 0;
+				ACTION_SUBSTATUS_E sub = ACTION_SUBSTATUS_E.NULL;
+				bool on = monsterAI.statTurnOn(c, ai.action_id, data.effectType, data.subEffectType, actor, STATUS_EFFECT_TYPE.NORMAL, false, ref st, ref sub);
+				act.GetStatusOnOffResult().SetStatusResult(on, dq_monster_ai.g_aStatusFlags[(int)eff.action_status_id].on, 0, data.effectType, data.subEffectType);
 				break;
 			}
 			brsCValue val = (brsCValue)act.GetDamageResult() ?? act.GetHealResult() ?? act.GetMpDamageResult() ?? act.GetMpHealResult() ?? (brsCValue)act.GetTameResult();

@@ -85,7 +85,7 @@ public class BattleAiTests
 		var ai = new CMonsterAI();
 		ai.Load(new BytePtr(), null);
 
-		Assert.Equal(129, ai.getActionDataCount());
+		Assert.Equal(136, ai.getActionDataCount());
 		ACTION_DATA attack = ai.getActionDataPtr(ACTION_LIST_E.ATTACK);
 		Assert.Equal(ACTION_EFFECT_E.DAMAGE, attack.effectType);
 		Assert.Equal(TARGET_DIR.ENEMY, attack.direction);

@@ -422,4 +422,106 @@ public class BattleJobsTests
 		Assert.True(0 < o.msg_cnt);
 		Clear();
 	}
+	// an order of the hero: the action on a group or one chara
+	static void Order(BTL_CHARA_INFO c, ACTION_LIST_E id, GROUP_ID group, TARGET_RANGE range)
+	{
+		c.ai_params.action_id = id;
+		c.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(id);
+		c.ai_params.target_group_id = group;
+		c.ai_params.range = range;
+	}
+
+	// Status on and over the turns: the hero's sleep spell (PARUPUNTE_BIG_RARIHO) puts the monster to sleep,
+	// recorded as a status change and played back as the sleep coming on; in the rounds that follow
+	// (decideMonsterAction, dq_battle.StepRound) the sleeping monster's turn does nothing (its end status SLEEP),
+	// until the sleep wears off by its turns (SLEEP_RECOVER: that turn is lost too), and then it acts again.
+	[Fact]
+	public void Status_SleepStopsTheTurnsUntilItWearsOff()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
+		Order(hero, ACTION_LIST_E.PARUPUNTE_BIG_RARIHO, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		brsCAction act = rslt.Get();
+		rslt.GetEnd();
+		Assert.True(act.GetStatusOnOffResult().Success());
+		Assert.NotEqual(0, mon.ai_params.status_flag & (long)ACTION_TARGET_INFO.SLEEP);
+		var viscom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(viscom, rslt, new CREATE_VIS_INFO(), null);
+		Assert.Equal((long)ACTION_TARGET_INFO.SLEEP, viscom.GetVISCOMMAND(0).target_info[0].status_on);
+
+		Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		var ends = new System.Collections.Generic.List<BTL_END_STAT>();
+		for (int round = 0; round < 10 && !ends.Contains(BTL_END_STAT.NONE); round++) {
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			while (dq_battle.StepRound()) {
+				VIS_COMMAND_OBJ o = dq_battle.VisCom.GetVISCOMMAND(0);
+				if (o.unit_id == mon.unit_id) {
+					ends.Add(o.end_status);
+				}
+			}
+		}
+		Assert.Equal(BTL_END_STAT.SLEEP, ends[0]);
+		Assert.Equal(new[] { BTL_END_STAT.SLEEP_RECOVER, BTL_END_STAT.NONE }, ends.Skip(ends.Count - 2));
+		Assert.Equal(0, mon.ai_params.status_flag & (long)ACTION_TARGET_INFO.SLEEP);
+		Clear();
+	}
+
+	// Revival, steal and seeds as the round plays them: a revival on the party (PARUPUNTE_ALL_ZAORIKU, 100%)
+	// brings the fallen member back with its HP max and finds the living one alive; a steal (NUSUTTO_GARI) takes
+	// the monster's item once; a seed of strength (SEED_POWER) raises the member's strength by 2 in the save data;
+	// each is recorded and played back with its reaction.
+	[Fact]
+	public void Round_RevivalStealAndSeeds()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.scene_id = 0;
+		BTL_CHARA_INFO fallen = dq_battle.btlChrMan.GetFreeCharaInfo();
+		fallen.unit_id = 1001;
+		fallen.scene_id = 1;
+		fallen.group_id = GROUP_ID.HEROES;
+		fallen.group_list_id = 1;
+		fallen.sts_param.hp[0] = 30;
+		Order(hero, ACTION_LIST_E.PARUPUNTE_ALL_ZAORIKU, GROUP_ID.HEROES, TARGET_RANGE.ALL);
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		brsCRevival alive = rslt.Get().GetRevivalResult(), revived = rslt.Get().GetRevivalResult();
+		rslt.GetEnd();
+		Assert.True(alive.TargetIsAlive());
+		Assert.False(alive.Success());
+		Assert.True(revived.Success());
+		Assert.Equal(30, fallen.GetHp());
+		var viscom = new VIS_COMMAND();
+		btl_viscom.CreateVisCommand(viscom, rslt, new CREATE_VIS_INFO(), null);
+		Assert.Equal(BTL_DMG_REACT.HUKKATSU, viscom.GetVISCOMMAND(0).target_info[1].reaction);
+
+		BTL_MONSTER_PARAM mp = btl_act.bactGetMonsterParam(mon.unit_id);
+		Order(hero, ACTION_LIST_E.NUSUTTO_GARI, GROUP_ID.MONSTERS1, TARGET_RANGE.ONE);
+		brsCSteal[] steals = Enumerable.Range(0, 2).Select(i => {
+			brsCActionResult r = dq_battle.PlayAction(hero, null);
+			r.GetStart();
+			brsCSteal st = r.Get().GetStealResult();
+			r.GetEnd();
+			if (i == 0) {
+				viscom = new VIS_COMMAND();
+				btl_viscom.CreateVisCommand(viscom, r, new CREATE_VIS_INFO(), null);
+			}
+			return st;
+		}).ToArray();
+		Assert.True(steals[0].Success());
+		Assert.Equal(mp.aItem[0], steals[0].GetStealItemNo());
+		Assert.False(steals[1].Success());						// once only
+		Assert.Equal(BTL_DMG_REACT.STEAL_ITEM, viscom.GetVISCOMMAND(0).target_info[0].reaction);
+
+		CUserData ud = dq_main.SaveData.UserData;
+		int str = ud.GetUnitParamCharaID(0).st_param[0];
+		Order(hero, ACTION_LIST_E.SEED_POWER, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		Assert.Equal(2, rslt.Get().GetParamUpResult().GetActualStr());
+		rslt.GetEnd();
+		Assert.Equal(str + 2, ud.GetUnitParamCharaID(0).st_param[0]);
+		Clear();
+	}
 }
