@@ -118,7 +118,8 @@ public static class dq_battle
 
 	// the encounter's roster: the party's members in their order (unit 1000 + chara id, scene id the chara id,
 	// HP and MP from the save data), then the monsters of the ordered list (the scout's; the debug order's), else
-	// a single or multi group of the encounter, picked by its appear rate: each group's monsters in its places
+	// a single or multi group of the encounter, picked by its appear rate: each group's monsters in its places;
+	// the monster AI begins the battle with the encounter's first strike
 	public static void SetupBattleChara()
 	{
 		btlChrMan.Initialize();
@@ -166,6 +167,8 @@ public static class dq_battle
 			}
 		}
 		btlChrMan.AdjustForBeginBattle();
+		// the battle begins for the monster AI with the encounter's first strike (the party's or the monsters')
+		monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 	}
 
 	// monster parameters are used as they are written
@@ -203,6 +206,7 @@ public static class dq_battle
 	{
 		BTL_CHARA_INFO c = monsterAI.getActionCharacter();
 		if (c == null) {
+			monsterAI.purge_round_info();	// a first strike holds for the first round only
 			return false;
 		}
 		VisCom = new VIS_COMMAND();

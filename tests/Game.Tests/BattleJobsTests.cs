@@ -524,4 +524,51 @@ public class BattleJobsTests
 		Assert.Equal(str + 2, ud.GetUnitParamCharaID(0).st_param[0]);
 		Clear();
 	}
+	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
+	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
+	// in the next they act again.
+	[Fact]
+	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
+		ud.JoinPartyChara(0);
+		user_param.PlayerLevelUp(0, 1);
+		var list = new ENCOUNT_MONSTER_LIST { groupCount = 1, first_atk = FIRST_ATTACK.PLAYER };
+		list.info[0].monsterID = param.GetArrayData(2).unique_id;
+		list.info[0].monsterCount = 2;
+		try {
+			Assert.True(btl_cmn.ScoutEncount(list));
+			Frame();
+			Assert.True(dq_main.IsBattleMode());
+			Assert.Equal(btl_cmn.ENCOUNT_TYPE.SCOUT, btl_cmn.GetEncountType());
+			BTL_CHARA_INFO[] mons = dq_battle.btlChrMan.GetAliveMonsters().ToArray();
+			Assert.Equal(new[] { list.info[0].monsterID, list.info[0].monsterID }, mons.Select(m => m.unit_id));
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			hero.sts_param.hp[1] = 999;
+			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
+			Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.All(mons, m => Assert.Equal(0, m.ai_params.action_count_max));
+			Assert.Equal(1, hero.ai_params.action_count_max);
+			while (dq_battle.StepRound()) {
+			}
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.All(mons, m => Assert.Equal(1, m.ai_params.action_count_max));
+		} finally {
+			dq_battle.SetOrderEncount(-1, null);
+			Clear();
+		}
+	}
 }
