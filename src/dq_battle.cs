@@ -212,6 +212,7 @@ public static class dq_battle
 		VisCom = new VIS_COMMAND();
 		btl_viscom.CreateVisCommand(VisCom, PlayAction(c, null), new CREATE_VIS_INFO(), null);
 		if (c.ai_params.action_count >= c.ai_params.action_count_max) {
+			monsterAI.checkStatusRecovery_forTurnEnd();	// the statuses that wear off at the end of its turn
 			monsterAI.nextActionChara();
 		}
 		return true;

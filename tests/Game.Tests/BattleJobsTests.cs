@@ -468,6 +468,23 @@ public class BattleJobsTests
 		Clear();
 	}
 
+	// A status that wears off at the end of its bearer's turn (MANUSA, no turns in the table) is gone after the
+	// monster's turn in the round.
+	[Fact]
+	public void Status_WearsOffAtTheEndOfItsBearersTurn()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
+		Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		Assert.True(dq_battle.monsterAI.statTurnOn(mon, (int)ACTION_STATUS_E.MANUSA, ACTION_LIST_E.NULL, hero));
+		Assert.NotEqual(0, mon.ai_params.status_flag & 64);
+		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+		while (dq_battle.StepRound()) {
+		}
+		Assert.Equal(0, mon.ai_params.status_flag & 64);
+		Clear();
+	}
+
 	// Revival, steal and seeds as the round plays them: a revival on the party (PARUPUNTE_ALL_ZAORIKU, 100%)
 	// brings the fallen member back with its HP max and finds the living one alive; a steal (NUSUTTO_GARI) takes
 	// the monster's item once; a seed of strength (SEED_POWER) raises the member's strength by 2 in the save data;
