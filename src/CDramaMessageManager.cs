@@ -212,6 +212,7 @@ public class CDramaMessageManager
             {
                 mgstack.Align64();
                 buff = mgstack.Alloc((size >> 4) + 1);
+                m_pStrm[i] = new CStrmObj();
                 m_pStrm[i].AllocStrmBuff(buff, size);
                 m_pStrm[i].Create(2);
             }

@@ -136,14 +136,14 @@ public static class snd_strm
 		long size		= File.Exists(path) ? new FileInfo(path).Length : 0;
 		data_frame[hdl]	= (int)System.Math.Ceiling(size * BASE_FPS / ADPCM_BUFF_SIZE(channels[hdl], 1, STRM_RATE));
 		status[hdl]		= STRM_STAT.STOP;
-		return 0;
+		return 1;
 	}
 
 	// ループ再生で開く
 	public static int OpenLpStream(int hdl, string name)
 	{
 		int ret = OpenStream(hdl, name);
-		if (ret == 0) {
+		if (ret == 1) {
 			loop[hdl] = true;
 		}
 		return ret;

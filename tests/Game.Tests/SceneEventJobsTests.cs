@@ -85,4 +85,36 @@ public class SceneEventJobsTests
 		Assert.Equal(-1, ptt.GetInterCode());
 		EngineHost.Reset();
 	}
+
+	// job: the event's voice streams (CDramaMessageManager, made by the event's script data: CreateEventStream
+	// takes its buffers from the scene's "ev_voice" stack): a voice plays on a free stream until its data
+	// has played, then the manager's step closes it (auto close) and the stream is free again. Nothing in
+	// the first commit calls CreateEventStream or the manager's Play/Step: they are driven here as an event would
+	[Fact]
+	public void EventVoiceStream_PlaysOnAFreeStreamAndClosesWhenItsDataHasPlayed()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		ScriptFunctionData data = App.mainEvent.mScriptData;
+		data.CreateEventStream(2);
+		CDramaMessageManager man = data.mEventStreamMan;
+		int h = man.Play("snd2/me/me_052");
+		Assert.Equal(0, h);
+		Assert.Equal(STRM_STAT.PLAY, man.GetStatus(h));
+		Assert.Equal(1, man.Play("snd2/me/me_052"));		// the first is busy: the second stream
+		Assert.Equal(-1, man.Play("snd2/me/me_052"));		// two made: none left
+		for (int f = 0; f < 3; f++) {
+			man.Step();
+			Assert.Equal(STRM_STAT.PLAY, man.GetStatus(h));
+			snd_strm.StreamDecode(null);
+		}
+		Assert.Equal(STRM_STAT.STOP, man.GetStatus(h));
+		man.Step();
+		Assert.Equal(STRM_STAT.IDLE, man.GetStatus(h));
+		Assert.Equal(0, man.Play("snd2/me/me_052"));
+		data.ReleaseEventStream();
+		EngineHost.Reset();
+	}
 }
