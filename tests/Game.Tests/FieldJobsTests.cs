@@ -140,6 +140,18 @@ public class FieldJobsTests
 
 	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
+	// a UI resource loaded with the prefab as its body
+	static NGUIResourceManagerForResource LoadedUIPrefab(string name, GameObject prefab)
+	{
+		NGUIResource.CreateInstance();
+		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
+		string path = NGUIResource.ReplacePath(name);
+		res.Load(path);
+		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
+		entry.GetType().GetField("body").SetValue(entry, prefab);
+		return res;
+	}
+
 	// the map window's prefab, loaded as a UI resource, and the sub menus' root it goes under
 	static SubMenuPrefabs MapWindowPrefab(out NGUIResourceManagerForResource res)
 	{
@@ -152,12 +164,7 @@ public class FieldJobsTests
 		map.mapCommon.transform.parent = prefab.transform;
 		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
 		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
-		NGUIResource.CreateInstance();
-		res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
-		string path = NGUIResource.ReplacePath("GUIMap");
-		res.Load(path);
-		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
-		entry.GetType().GetField("body").SetValue(entry, prefab);
+		res = LoadedUIPrefab("GUIMap", prefab);
 		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 		subs.guiMapRoot = new GameObject("UI Root");
 		subs.guiMapPrefabPath = "GUIMap";
@@ -264,13 +271,7 @@ public class FieldJobsTests
 	public void TaruInit_AnEventForgetsTheThrownBarrelSoItsLootIsNotGiven()
 	{
 		BootA1();
-		var node = new CList<CTreasure>();
-		CTreasure gold = node.pGetData();
-		gold.admin_id = "taru01";
-		gold.item_type[0] = 1;		// お金
-		gold.item_no[0] = 50;
-		gold.save_flag = 3;
-		ScriptFunc.GetTreasureManager().treasure_list = node;
+		FieldMapTests.PutGoldBarrel();
 		dq_main.SaveData.UserData.Money = 100;
 		var taru = new CTaru();
 		Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
@@ -347,12 +348,7 @@ public class FieldJobsTests
 		var help = prefab.AddComponent<TutorialLetice>();
 		help.windowControl = MenuJobsTests.Win<TutorialLeticeWindow>("helpWindow");
 		help.closeBtn = MenuJobsTests.Win<FieldCloseButtonWindow>("helpClose");
-		NGUIResource.CreateInstance();
-		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
-		string path = NGUIResource.ReplacePath("Tutorial");
-		res.Load(path);
-		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
-		entry.GetType().GetField("body").SetValue(entry, prefab);
+		var res = LoadedUIPrefab("Tutorial", prefab);
 		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 		subs.tutorialRoot = new GameObject("UI Root");
 		subs.tutorialPrefabPath = "Tutorial";
@@ -370,7 +366,7 @@ public class FieldJobsTests
 		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Empty(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
-		res.Unload(path);
+		res.Unload(NGUIResource.ReplacePath("Tutorial"));
 		EngineHost.Reset();
 	}
 

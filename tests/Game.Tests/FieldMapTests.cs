@@ -194,6 +194,19 @@ public class FieldMapTests
 		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
 	}
 
+	// the treasure list holds one barrel, taru01, with 50 gold under treasure flag 3: its record
+	internal static CTreasure PutGoldBarrel()
+	{
+		var node = new CList<CTreasure>();
+		CTreasure gold = node.pGetData();
+		gold.admin_id = "taru01";
+		gold.item_type[0] = 1;		// お金
+		gold.item_no[0] = 50;
+		gold.save_flag = 3;
+		ScriptFunc.GetTreasureManager().treasure_list = node;
+		return gold;
+	}
+
 	[Fact]
 	public void ThrownBarrel_GivesItsLootOnceSetsTheTreasureFlagAndFreesItsSlot()
 	{
@@ -205,13 +218,7 @@ public class FieldMapTests
 		App.mainEvent = new EventScript();
 		dq_mes.InitSystemMessInfo();
 		CTreasureManager treasures = ScriptFunc.GetTreasureManager();
-		var node = new CList<CTreasure>();
-		CTreasure gold = node.pGetData();
-		gold.admin_id = "taru01";
-		gold.item_type[0] = 1;		// お金
-		gold.item_no[0] = 50;
-		gold.save_flag = 3;
-		treasures.treasure_list = node;
+		CTreasure gold = PutGoldBarrel();
 		dq_main.SaveData.UserData.Money = 100;
 		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 

@@ -241,13 +241,7 @@ public class MessageTextJobsTests
 				}
 				return false;
 			}));
-			var node = new CList<CTreasure>();
-			CTreasure gold = node.pGetData();
-			gold.admin_id = "taru01";
-			gold.item_type[0] = 1;		// お金
-			gold.item_no[0] = 50;
-			gold.save_flag = 3;
-			ScriptFunc.GetTreasureManager().treasure_list = node;
+			FieldMapTests.PutGoldBarrel();
 			dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 			var taru = new CTaru();
 			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
@@ -359,9 +353,13 @@ public class MessageTextJobsTests
 		return mes;
 	}
 
-	// a prefab that GUIUtility.CreatePrefabUI finds loaded
-	static GameObject UIPrefab(string path, GameObject prefab)
+	// a prefab, kept under an inactive holder, that GUIUtility.CreatePrefabUI finds loaded
+	static GameObject UIPrefab(string path, string name)
 	{
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject(name);
+		prefab.transform.parent = assets.transform;
 		EngineHost.AddResource(path, prefab);
 		NGUIResource.CreateInstance();
 		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, path);
@@ -416,12 +414,7 @@ public class MessageTextJobsTests
 		try {
 			CMessage mes = EventMessage(mgr);
 			GameObject root = new GameObject("AnotherMessage");
-			GameObject assets = new GameObject("assets");
-			assets.SetActive(false);
-			GameObject panel = new GameObject("AnotherMessagePanel");
-			panel.transform.parent = assets.transform;
-			panel.AddComponent<UILabel>();
-			UIPrefab("NGUI/Common/AnotherMessage", panel);
+			UIPrefab("NGUI/Common/AnotherMessage", "AnotherMessagePanel").AddComponent<UILabel>();
 
 			RunCommand("_DOUBLE_MESWINDOW", new[] { 3 });
 			Assert.Same(mes, AnotherMessageControl.OpeningInstance.Owner);
@@ -451,12 +444,7 @@ public class MessageTextJobsTests
 		try {
 			CMessage mes = EventMessage(mgr);
 			new GameObject("FieldGUI").AddComponent<FieldGUIManager>().enabled = false;
-			GameObject assets = new GameObject("assets");
-			assets.SetActive(false);
-			GameObject panel = new GameObject("Select3over");
-			panel.transform.parent = assets.transform;
-			panel.AddComponent<iSelect3overUI>();
-			UIPrefab("NGUI/Field/Select3over", panel);
+			UIPrefab("NGUI/Field/Select3over", "Select3over").AddComponent<iSelect3overUI>();
 			SubMenuPrefabs subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 			subs.select3overRoot = new GameObject("UI Root");
 			subs.select3overPrefabPath = "Field/Select3over";
