@@ -27,4 +27,12 @@ public static class CFlagShop
 			}
 		}
 	}
+
+	// the goods of shop index (null until loaded)
+	public static int[] GetGoods(int index)
+	{
+		int[] items;
+		goods.TryGetValue(index, out items);
+		return items;
+	}
 }

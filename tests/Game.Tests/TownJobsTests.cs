@@ -539,6 +539,65 @@ public class TownJobsTests
 		return ret;
 	}
 
+	// job: buy (the shop's top menu -> CtrlTopMenu LoadBuy -> CtrlBuy): the goods of the open shop (the flag shop's goods
+	// that _FLAG_SHOP reads from event/fs.cfg: shop 3, set 0, items 1 and 2), the buy button on the first row, one more in
+	// the count window, decide; the price of two is taken, the two go into the bag, the gold display counts down to it
+	[Fact]
+	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
+	{
+		CUserData ud = SellParty(0);
+		int price = shop_cmd_func.GetItemShopBuyMoney(1);
+		Assert.True(price > 0);
+		ud.Money = price * 2 + 5;
+		CFlagShop.LoadFlagShop(new BytePtr(System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "event/fs.cfg"))), 0, 3, 0);
+		dq_shop.shop_menu_info.id = 3;
+		PrefabTag t;
+		iTopMenuWindow topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		iCloseBtnWindow close = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		CtrlTopMenu top = new CtrlTopMenu(topMenu, close);
+		topMenu.Open();
+		topMenu.PressBuyBtn();
+		Assert.Equal(eShopUIStatus.LoadBuy, top.UpdateCommand());
+
+		iItemBuyWindow buy = SellWindow<iItemBuyWindow>();
+		iIncDecWindow incDec = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
+		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
+		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
+		incDec.CreateStart();
+		iMoneyWindow money = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		money.CreateStart();
+		money.Open();
+		iBackCloseBtnWindow backClose = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		CtrlBuy ctrl = new CtrlBuy(buy, incDec, money, TownTests.Window<iBackBtnWindow>(0, 0, 1, out t), backClose);
+		ctrl.Init();
+		for (int f = 0; f < 200 && ud.Money > 5; f++) {
+			Assert.Equal(eShopUIStatus.None, ctrl.Update());
+			EngineHost.RunFrame(1f / 30f);
+			if (buy.IsOpen && !incDec.IsOpen) buy.PressBuyBtn();
+			if (incDec.IsOpen) {
+				incDec.SendMessage("LongPressCountUpArrowForwardButton");	// one more: two
+				incDec.SendMessage("LongPressCountUpArrowForwardButton");	// three: more than the gold pays for
+				incDec.SendMessage("PressDecideBtn");
+			}
+		}
+		Assert.Equal(5, ud.Money);
+		Assert.Equal(2, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+		for (int f = 0; f < 200 && money.GetDispMoney() != 5; f++) {
+			ctrl.Update();
+			EngineHost.RunFrame(1f / 30f);
+		}
+		Assert.Equal(5, money.GetDispMoney());
+		eShopUIStatus ret = eShopUIStatus.None;
+		for (int f = 0; f < 5 && ret == eShopUIStatus.None; f++) {
+			ret = ctrl.Update();
+			backClose.SendMessage("PressBackBtn");	// the back button once the list is up again
+			EngineHost.RunFrame(1f / 30f);
+		}
+		Assert.Equal(eShopUIStatus.MsgElse, ret);		// back to the shop's menu
+		Done();
+	}
+
 	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
 	// calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
 	// the gold moves into the bank or out of it
