@@ -1,10 +1,96 @@
-// Alchemy pot screen helpers: where the screen was opened from and returns to, and how a recipe is shown (name, colours, whether the pot can make it).
+// The alchemy pot screen, the root of its prefab: as it starts, a finished brew is taken out of the pot into the bag; then
+// it runs the pot's top menu (CtrlAlchemyPotTop) and the mixing that the menu hands on to (CtrlAlchemyPotFree) once a
+// frame, and a closed screen goes back where the menu says. Its helpers: where the screen was opened from and returns
+// to, and how a recipe is shown (name, colours, whether the pot can make it).
 using UnityEngine;
+using nsAlchemyPot;
 
-public static class AlchemyPotUI
+public class AlchemyPotUI : MonoBehaviour
 {
 	static AlchemyPotUIEntrance	entrance	= AlchemyPotUIEntrance.FieldTopMenu;
 	static AlchemyPotUIExit		exit		= AlchemyPotUIExit.Field;
+
+	// 画面のウィンドウ（プレハブが持つ）
+	public AlchemyPotTopWindow			topWindow;
+	public AlchemyPotCandidateWindow	candidateWindow;
+
+	private CtrlAlchemyPotTop	ctrlTop;
+	private CtrlAlchemyPotFree	ctrlFree;
+	private eAlchemyPotUIStatus	status;
+
+	void Start()
+	{
+		TakeOutRenkinItem();
+		ctrlTop = new CtrlAlchemyPotTop(topWindow, StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().backCloseBtn);
+		ctrlFree = new CtrlAlchemyPotFree(candidateWindow);
+		ctrlTop.InitCommand();
+	}
+
+	void Update()
+	{
+		FieldAlchemyPot pot = StateFlowBaseTemplate<FieldAlchemyPot, FieldAlchemyPotStatus>.Get();
+		switch (status)
+		{
+		case eAlchemyPotUIStatus.None:
+			status = ctrlTop.UpdateCommand();
+			if (status == eAlchemyPotUIStatus.LoadFreeAlchemy)
+			{
+				ctrlTop.TermCommand();
+				ctrlFree.Init();
+			}
+			break;
+		case eAlchemyPotUIStatus.LoadFreeAlchemy:
+			// 戻る：トップメニューへ　閉じる：トップメニューが閉じる
+			if (pot.PressBtn != PressCommonButton.None)
+			{
+				if (pot.PressBtn == PressCommonButton.Back)
+				{
+					pot.PressBtn = PressCommonButton.None;
+					UICamera.UnlockInput(pot.GetType().FullName);
+				}
+				status = eAlchemyPotUIStatus.None;
+				ctrlTop.InitCommand();
+			}
+			else
+			{
+				status = (ctrlFree.Update() == eAlchemyPotUIStatus.Close) ? eAlchemyPotUIStatus.Close : status;
+			}
+			break;
+		case eAlchemyPotUIStatus.Close:
+			ctrlTop.TermCommand();
+			if (exit == AlchemyPotUIExit.Field)
+			{
+				pot.CloseToField();
+			}
+			else
+			{
+				pot.BackToMenu();
+			}
+			Destroy(gameObject);
+			break;
+		}
+	}
+
+	// できあがった道具を壺からふくろへ取り出す
+	public static void TakeOutRenkinItem()
+	{
+		CRenkinData data = dq_main.SaveData.RenkinData;
+		if (data.CheckRenkinState() != CRenkinData.RENKIN_MIX_ST.MAKED)
+		{
+			return;
+		}
+		RENKIN_MAKINF inf;
+		data.GetRenkinInfo(out inf);
+		int num = 0;
+		while (num < inf.recipe_item_no.Length && inf.recipe_item_no[num] != 0)
+		{
+			num++;
+		}
+		DQ_RECIPE_INFO recipe = dq_renkin.RenkinRecipeInfo.GetCreationItem(inf.recipe_item_no, num);
+		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro((short)inf.item_no, 1);
+		data.CompleteRenkin(recipe.no);
+		data.EndRenkin();
+	}
 
 	public static void SetAlchemyPotUIEntrance(AlchemyPotUIEntrance ent)
 	{

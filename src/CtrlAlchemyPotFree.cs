@@ -1,10 +1,22 @@
 // Free alchemy controller: keeps the items put into the pot (up to three) and tells whether and how often an item is in it.
+// The pot screen runs it once a frame: a tapped bag row puts its item in (PutItem: an item some recipe takes, while the
+// bag holds more of it than the pot); the candidate window's decide button mixes them: the recipe the items make
+// (CRenkinRecipeInfo.GetCreationItem) begins to brew (the items taken from the bag, the recipe's walk to go, the recipe
+// known) and Update answers Close; items that make nothing are given back to the list.
 public class CtrlAlchemyPotFree
 {
 	public const int POT_ITEM_MAX = 3;
 
 	// 壺に入れた道具（0：空き）
 	static short[] potItemList = new short[POT_ITEM_MAX];
+
+	private AlchemyPotCandidateWindow pCandidateWindow;
+	private int potItemNum;
+
+	public CtrlAlchemyPotFree(AlchemyPotCandidateWindow candidateWindow)
+	{
+		pCandidateWindow = candidateWindow;
+	}
 
 	public static bool IsExistItemInAlchemyPot(short item_no)
 	{
@@ -27,5 +39,58 @@ public class CtrlAlchemyPotFree
 			}
 		}
 		return num;
+	}
+
+	// 壺を空にする
+	public void Init()
+	{
+		Conversion.ZeroClear(potItemList);
+		potItemNum = 0;
+		pCandidateWindow.PressBtn = nsAlchemyPot.CandidatePressBtn.None;
+	}
+
+	// ふくろの道具を壺に入れる
+	public bool PutItem(short item_no)
+	{
+		int have = dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, item_no);
+		if (potItemNum >= POT_ITEM_MAX || !dq_renkin.IsCheckEnableRecipeItem(item_no) || GetExistItemNumInAlchemyPot(item_no, null) >= have)
+		{
+			return false;
+		}
+		potItemList[potItemNum++] = item_no;
+		return true;
+	}
+
+	public nsAlchemyPot.eAlchemyPotUIStatus Update()
+	{
+		if (pCandidateWindow.PressBtn != nsAlchemyPot.CandidatePressBtn.Decide)
+		{
+			return nsAlchemyPot.eAlchemyPotUIStatus.None;
+		}
+		UICamera.UnlockInput(pCandidateWindow.GetType().FullName);
+		int[] items = new int[POT_ITEM_MAX];
+		for (int i = 0; i < POT_ITEM_MAX; i++)
+		{
+			items[i] = potItemList[i];
+		}
+		DQ_RECIPE_INFO recipe = (potItemNum >= 2) ? dq_renkin.RenkinRecipeInfo.GetCreationItem(items, potItemNum) : null;
+		if (recipe == null)
+		{
+			Init();
+			return nsAlchemyPot.eAlchemyPotUIStatus.None;
+		}
+		RENKIN_MAKINF inf = new RENKIN_MAKINF();
+		inf.item_no = recipe.item;
+		for (int i = 0; i < potItemNum; i++)
+		{
+			inf.recipe_item_no[i] = items[i];
+			inf.recipe_item_who[i] = CPartyItemData.HUKURO_WHO;
+			dq_main.SaveData.UserData.PartyItemData.DeleteItem(CPartyItemData.HUKURO_WHO, items[i], 1);
+		}
+		CRenkinData data = dq_main.SaveData.RenkinData;
+		data.BeginRenkin(inf, recipe.walk);
+		data.KnowRecipe(recipe.no);
+		Init();
+		return nsAlchemyPot.eAlchemyPotUIStatus.Close;
 	}
 }

@@ -24,41 +24,18 @@ public class AlchemyTests
 	}
 
 	// job: open the pot from the strategy menu (the pot button's invoke -> StrategyTop.PressAlchemyPot -> FieldAlchemyPot):
-	// the pot's screen is made from its prefab under its root, entered from the field menu; its top menu (CtrlAlchemyPotTop)
-	// hands on free mixing, and the close button closes it. The pot's level is short flag 7 of the save data.
+	// the pot's screen is made from its prefab under its root, entered from the field menu; its top menu (CtrlAlchemyPotTop,
+	// run by the screen) opens, and the close button closes the screen to the field. The pot's level is short flag 7 of
+	// the save data.
 	[Fact]
-	public void OpenPot_FromTheStrategyMenuMakesThePotScreenAndItsTopMenuLeadsToMixing()
+	public void OpenPot_FromTheStrategyMenuMakesThePotScreenWhoseCloseButtonClosesIt()
 	{
 		FieldCharacterTab tab = TownJobsTests.BootTown();
 		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
-			PrefabTag t;
-			FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
-			typeof(StateMenu).GetMethod("InitFlowParam", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(FieldGUIManager.GUIMenu, null);	// the flow table, as Open makes it
-			CommonOther other = new GameObject("other").AddComponent<CommonOther>();
-			other.currentTimeWindow = TownTests.Window<CommonCurrentTime>(0, 0, 0, out t, create: false);
-			other.batteryWindow = TownTests.Window<CommonBattery>(0, 0, 0, out t, create: false);
-			other.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
-			GameObject topObj = new GameObject("strategy");
-			topObj.SetActive(false);
-			StrategyTop top = topObj.AddComponent<StrategyTop>();
-			top.windowControl = TownTests.Window<StrategyTopMenuWindow>(0, 0, 0, out t);
-			topObj.SetActive(true);
-			FieldAlchemyPot pot = new GameObject("pot").AddComponent<FieldAlchemyPot>();
-			GameObject assets = new GameObject("assets");
-			assets.SetActive(false);
-			GameObject screen = new GameObject("AlchemyPot");		// the pot screen's prefab, as the UI loader finds it
-			screen.transform.parent = assets.transform;
-			screen.AddComponent<AlchemyPot>();
-			EngineHost.AddResource("NGUI/Renkin/AlchemyPot", screen);
-			NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Renkin/AlchemyPot");
-			GameObject subObj = new GameObject("submenus");
-			subObj.SetActive(false);
-			SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
-			sub.alchemyPotRoot = new GameObject("alchemyRoot");
-			sub.alchemyPotPrefabPath = "Renkin/AlchemyPot";
-			subObj.SetActive(true);
-
+			tab.backCloseBtn.CreateStart();
+			AlchemyPotTopWindow menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out PrefabTag t);
+			SubMenuPrefabs sub = StrategyMenu(out StrategyTop top, out FieldAlchemyPot pot, menu, new GameObject("candidate").AddComponent<AlchemyPotCandidateWindow>());
 			top.SendMessage("PressAlchemyPot");
 			for (int f = 0; f < 3; f++) {
 				EngineHost.RunFrame(1f / 30f);
@@ -67,19 +44,105 @@ public class AlchemyTests
 			Assert.True(pot.enableState);
 			Assert.NotNull(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPot>());
 			Assert.Equal(AlchemyPotUIEntrance.FieldTopMenu, AlchemyPotUI.GetAlchemyPotUIEntrance());
-
-			tab.backCloseBtn.CreateStart();
-			AlchemyPotTopWindow menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out t);
-			CtrlAlchemyPotTop ctrl = new CtrlAlchemyPotTop(menu, tab.backCloseBtn);
-			ctrl.InitCommand();
 			Assert.True(menu.IsOpen);
-			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.None, ctrl.UpdateCommand());
-			menu.PressFreeBtn();
-			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.LoadFreeAlchemy, ctrl.UpdateCommand());
+
 			pot.CloseButton();
-			Assert.Equal(nsAlchemyPot.eAlchemyPotUIStatus.Close, ctrl.UpdateCommand());
+			for (int f = 0; f < 2; f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.False(menu.IsOpen);
+			Assert.Null(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
 		} finally {
 			dq_main.SaveData.SetShortFlag(7, 0);
+			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
+			TownJobsTests.Done();
+		}
+	}
+
+	// the field menu, its strategy top with the pot button, the pot's flow and the pot screen's prefab (the pot's window
+	// and AlchemyPotUI, given the windows as its inspector would) under the sub menus' pot root
+	static SubMenuPrefabs StrategyMenu(out StrategyTop top, out FieldAlchemyPot pot, AlchemyPotTopWindow menu, AlchemyPotCandidateWindow candidate)
+	{
+		PrefabTag t;
+		FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
+		typeof(StateMenu).GetMethod("InitFlowParam", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(FieldGUIManager.GUIMenu, null);	// the flow table, as Open makes it
+		CommonOther other = new GameObject("other").AddComponent<CommonOther>();
+		other.currentTimeWindow = TownTests.Window<CommonCurrentTime>(0, 0, 0, out t, create: false);
+		other.batteryWindow = TownTests.Window<CommonBattery>(0, 0, 0, out t, create: false);
+		other.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		GameObject topObj = new GameObject("strategy");
+		topObj.SetActive(false);
+		top = topObj.AddComponent<StrategyTop>();
+		top.windowControl = TownTests.Window<StrategyTopMenuWindow>(0, 0, 0, out t);
+		topObj.SetActive(true);
+		pot = new GameObject("pot").AddComponent<FieldAlchemyPot>();
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject screen = new GameObject("AlchemyPot");		// the pot screen's prefab, as the UI loader finds it
+		screen.transform.parent = assets.transform;
+		screen.AddComponent<AlchemyPot>();
+		AlchemyPotUI ui = screen.AddComponent<AlchemyPotUI>();
+		ui.topWindow = menu;
+		ui.candidateWindow = candidate;
+		EngineHost.AddResource("NGUI/Renkin/AlchemyPot", screen);
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Renkin/AlchemyPot");
+		GameObject subObj = new GameObject("submenus");
+		subObj.SetActive(false);
+		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
+		sub.alchemyPotRoot = new GameObject("alchemyRoot");
+		sub.alchemyPotPrefabPath = "Renkin/AlchemyPot";
+		subObj.SetActive(true);
+		return sub;
+	}
+
+	// jobs: mix freely, and a brew's begin and end, through the pot screen opened from the strategy menu (AlchemyPotUI, the
+	// root of the pot's prefab, runs its top menu and CtrlAlchemyPotFree): the free button, items 2 and 4 of the bag put
+	// in (as their rows are tapped), the candidate window's decide button: recipe 2 brews item 5 (the two taken from the
+	// bag, its walk to go, the recipe known) and the screen closes; walked down, the pot opened again takes item 5 out
+	// into the bag, the recipe made, the pot empty
+	[Fact]
+	public void MixFreely_ThePutItemsBrewAndTheMadeItemIsTakenOutAtTheNextOpening()
+	{
+		FieldCharacterTab tab = TownJobsTests.BootTown();
+		LoadRecipes();
+		dq_main.SaveData.SetShortFlag(7, 1);
+		try {
+			CPartyItemData bag = dq_main.SaveData.UserData.PartyItemData;
+			bag.GetItemHukuro(2, 1);
+			bag.GetItemHukuro(4, 1);
+			tab.backCloseBtn.CreateStart();
+			AlchemyPotTopWindow menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out PrefabTag t);
+			AlchemyPotCandidateWindow candidate = new GameObject("candidate").AddComponent<AlchemyPotCandidateWindow>();
+			SubMenuPrefabs sub = StrategyMenu(out StrategyTop top, out FieldAlchemyPot pot, menu, candidate);
+			top.SendMessage("PressAlchemyPot");
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			AlchemyPotUI screen = sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>();
+			Assert.True(menu.IsOpen);
+			menu.PressFreeBtn();
+			EngineHost.RunFrame(1f / 30f);
+			CtrlAlchemyPotFree free = (CtrlAlchemyPotFree)typeof(AlchemyPotUI).GetField("ctrlFree", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+			Assert.True(free.PutItem(2));
+			Assert.False(free.PutItem(2));			// the bag holds one
+			Assert.True(free.PutItem(4));
+			candidate.PressDecideBtn();
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+
+			CRenkinData data = dq_main.SaveData.RenkinData;
+			Assert.Equal(CRenkinData.RENKIN_MIX_ST.MAKING, data.CheckRenkinState());
+			Assert.Equal(dq_renkin.RenkinRecipeInfo.m_header.dat[1].walk, data.GetRemainDist());
+			Assert.True(data.CheckKnowRecipe(2));
+			Assert.Equal(0, bag.CountNumItemNo(CPartyItemData.HUKURO_WHO, 2) + bag.CountNumItemNo(CPartyItemData.HUKURO_WHO, 4));
+			Assert.True(screen == null);			// the screen closed
+
+			data.Step(data.GetRemainDist() + 1f);	// walked down
+			top.SendMessage("PressAlchemyPot");
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(1, bag.CountNumItemNo(CPartyItemData.HUKURO_WHO, 5));
+			Assert.True(data.IsCompleteRenkin(2));
+			Assert.Equal(CRenkinData.RENKIN_MIX_ST.NONE, data.CheckRenkinState());
+		} finally {
+			dq_main.SaveData.SetShortFlag(7, 0);
+			dq_main.SaveData.RenkinData.Initialize();
 			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
 			TownJobsTests.Done();
 		}
