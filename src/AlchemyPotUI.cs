@@ -1,6 +1,6 @@
 // The alchemy pot screen, the root of its prefab: as it starts, a finished brew is taken out of the pot into the bag; then
-// it runs the pot's top menu (CtrlAlchemyPotTop) and the mixing that the menu hands on to (CtrlAlchemyPotFree) once a
-// frame, and a closed screen goes back where the menu says. Its helpers: where the screen was opened from and returns
+// it runs the pot's top menu (CtrlAlchemyPotTop) and the mixing that the menu hands on to (CtrlAlchemyPotFree,
+// CtrlAlchemyPotRecipe) once a frame, and a closed screen goes back where the menu says. Its helpers: where the screen was opened from and returns
 // to, and how a recipe is shown (name, colours, whether the pot can make it).
 using UnityEngine;
 using nsAlchemyPot;
@@ -16,6 +16,7 @@ public class AlchemyPotUI : MonoBehaviour
 
 	private CtrlAlchemyPotTop	ctrlTop;
 	private CtrlAlchemyPotFree	ctrlFree;
+	private CtrlAlchemyPotRecipe	ctrlRecipe;
 	private eAlchemyPotUIStatus	status;
 
 	void Start()
@@ -23,6 +24,7 @@ public class AlchemyPotUI : MonoBehaviour
 		TakeOutRenkinItem();
 		ctrlTop = new CtrlAlchemyPotTop(topWindow, StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().backCloseBtn);
 		ctrlFree = new CtrlAlchemyPotFree(candidateWindow);
+		ctrlRecipe = new CtrlAlchemyPotRecipe(candidateWindow);
 		ctrlTop.InitCommand();
 	}
 
@@ -38,8 +40,14 @@ public class AlchemyPotUI : MonoBehaviour
 				ctrlTop.TermCommand();
 				ctrlFree.Init();
 			}
+			else if (status == eAlchemyPotUIStatus.LoadRecipeAlchemy)
+			{
+				ctrlTop.TermCommand();
+				ctrlRecipe.Init();
+			}
 			break;
 		case eAlchemyPotUIStatus.LoadFreeAlchemy:
+		case eAlchemyPotUIStatus.LoadRecipeAlchemy:
 			// 戻る：トップメニューへ　閉じる：トップメニューが閉じる
 			if (pot.PressBtn != PressCommonButton.None)
 			{
@@ -53,7 +61,8 @@ public class AlchemyPotUI : MonoBehaviour
 			}
 			else
 			{
-				status = (ctrlFree.Update() == eAlchemyPotUIStatus.Close) ? eAlchemyPotUIStatus.Close : status;
+				eAlchemyPotUIStatus ret = (status == eAlchemyPotUIStatus.LoadFreeAlchemy) ? ctrlFree.Update() : ctrlRecipe.Update();
+				status = (ret == eAlchemyPotUIStatus.Close) ? eAlchemyPotUIStatus.Close : status;
 			}
 			break;
 		case eAlchemyPotUIStatus.Close:

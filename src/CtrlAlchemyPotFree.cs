@@ -79,18 +79,25 @@ public class CtrlAlchemyPotFree
 			Init();
 			return nsAlchemyPot.eAlchemyPotUIStatus.None;
 		}
+		int[] who = { CPartyItemData.HUKURO_WHO, CPartyItemData.HUKURO_WHO, CPartyItemData.HUKURO_WHO };
+		BeginRenkin(recipe, who);
+		Init();
+		return nsAlchemyPot.eAlchemyPotUIStatus.Close;
+	}
+
+	// レシピの材料を who[i] の持ち物から取り、できるまでの歩数で錬金をはじめる（レシピは知っているものになる）
+	public static void BeginRenkin(DQ_RECIPE_INFO recipe, int[] who)
+	{
 		RENKIN_MAKINF inf = new RENKIN_MAKINF();
 		inf.item_no = recipe.item;
-		for (int i = 0; i < potItemNum; i++)
+		for (int i = 0; i < POT_ITEM_MAX && recipe.material[i] > 0; i++)
 		{
-			inf.recipe_item_no[i] = items[i];
-			inf.recipe_item_who[i] = CPartyItemData.HUKURO_WHO;
-			dq_main.SaveData.UserData.PartyItemData.DeleteItem(CPartyItemData.HUKURO_WHO, items[i], 1);
+			inf.recipe_item_no[i] = recipe.material[i];
+			inf.recipe_item_who[i] = who[i];
+			dq_main.SaveData.UserData.PartyItemData.DeleteItem(who[i], recipe.material[i], 1);
 		}
 		CRenkinData data = dq_main.SaveData.RenkinData;
 		data.BeginRenkin(inf, recipe.walk);
 		data.KnowRecipe(recipe.no);
-		Init();
-		return nsAlchemyPot.eAlchemyPotUIStatus.Close;
 	}
 }

@@ -33,9 +33,7 @@ public class AlchemyTests
 		FieldCharacterTab tab = TownJobsTests.BootTown();
 		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
-			tab.backCloseBtn.CreateStart();
-			AlchemyPotTopWindow menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out PrefabTag t);
-			SubMenuPrefabs sub = StrategyMenu(out StrategyTop top, out FieldAlchemyPot pot, menu, new GameObject("candidate").AddComponent<AlchemyPotCandidateWindow>());
+			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate);
 			top.SendMessage("PressAlchemyPot");
 			for (int f = 0; f < 3; f++) {
 				EngineHost.RunFrame(1f / 30f);
@@ -60,10 +58,13 @@ public class AlchemyTests
 	}
 
 	// the field menu, its strategy top with the pot button, the pot's flow and the pot screen's prefab (the pot's window
-	// and AlchemyPotUI, given the windows as its inspector would) under the sub menus' pot root
-	static SubMenuPrefabs StrategyMenu(out StrategyTop top, out FieldAlchemyPot pot, AlchemyPotTopWindow menu, AlchemyPotCandidateWindow candidate)
+	// and AlchemyPotUI, given its top menu and candidate windows as its inspector would) under the sub menus' pot root
+	static SubMenuPrefabs StrategyMenu(FieldCharacterTab tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate)
 	{
 		PrefabTag t;
+		tab.backCloseBtn.CreateStart();
+		menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out t);
+		candidate = new GameObject("candidate").AddComponent<AlchemyPotCandidateWindow>();
 		FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
 		typeof(StateMenu).GetMethod("InitFlowParam", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(FieldGUIManager.GUIMenu, null);	// the flow table, as Open makes it
 		CommonOther other = new GameObject("other").AddComponent<CommonOther>();
@@ -110,10 +111,7 @@ public class AlchemyTests
 			CPartyItemData bag = dq_main.SaveData.UserData.PartyItemData;
 			bag.GetItemHukuro(2, 1);
 			bag.GetItemHukuro(4, 1);
-			tab.backCloseBtn.CreateStart();
-			AlchemyPotTopWindow menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out PrefabTag t);
-			AlchemyPotCandidateWindow candidate = new GameObject("candidate").AddComponent<AlchemyPotCandidateWindow>();
-			SubMenuPrefabs sub = StrategyMenu(out StrategyTop top, out FieldAlchemyPot pot, menu, candidate);
+			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate);
 			top.SendMessage("PressAlchemyPot");
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			AlchemyPotUI screen = sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>();
@@ -140,6 +138,52 @@ public class AlchemyTests
 			Assert.Equal(1, bag.CountNumItemNo(CPartyItemData.HUKURO_WHO, 5));
 			Assert.True(data.IsCompleteRenkin(2));
 			Assert.Equal(CRenkinData.RENKIN_MIX_ST.NONE, data.CheckRenkinState());
+		} finally {
+			dq_main.SaveData.SetShortFlag(7, 0);
+			dq_main.SaveData.RenkinData.Initialize();
+			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
+			TownJobsTests.Done();
+		}
+	}
+
+	// job: mix from a known recipe (the pot screen's recipe button, CtrlAlchemyPotRecipe): the known recipes are the
+	// candidates; a recipe whose materials the party doesn't hold is refused and the choice stays open; the chosen recipe 2
+	// takes item 2 from the hero and item 4 from the bag, brews, and the screen closes
+	[Fact]
+	public void MixFromRecipe_TheChosenRecipeTakesItsMaterialsFromTheirHoldersAndBrews()
+	{
+		FieldCharacterTab tab = TownJobsTests.BootTown();
+		LoadRecipes();
+		dq_main.SaveData.SetShortFlag(7, 1);
+		try {
+			CUserData ud = dq_main.SaveData.UserData;
+			ud.JoinPartyChara(0);
+			ud.GetItem(0, 2, 1);
+			ud.PartyItemData.GetItemHukuro(4, 1);
+			ud.PartyItemData.GetItemHukuro(1, 1);
+			CRenkinData data = dq_main.SaveData.RenkinData;
+			data.KnowRecipe(1);
+			data.KnowRecipe(2);
+			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate);
+			top.SendMessage("PressAlchemyPot");
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			menu.PressRecipeBtn();
+			EngineHost.RunFrame(1f / 30f);
+			candidate.selectCandidateRecipeIndex = 0;		// recipe 1: two of item 1, one held
+			candidate.PressDecideBtn();
+			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(CRenkinData.RENKIN_MIX_ST.NONE, data.CheckRenkinState());
+			candidate.selectCandidateRecipeIndex = 1;		// recipe 2
+			candidate.PressDecideBtn();
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+
+			Assert.Equal(CRenkinData.RENKIN_MIX_ST.MAKING, data.CheckRenkinState());
+			data.GetRenkinInfo(out RENKIN_MAKINF inf);
+			Assert.Equal(5, inf.item_no);
+			Assert.Equal(new[] { 0, CPartyItemData.HUKURO_WHO, 0 }, inf.recipe_item_who);
+			Assert.Equal(0, ud.CountNumItemNo(0, 2));
+			Assert.Equal(0, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 4));
+			Assert.Null(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
 		} finally {
 			dq_main.SaveData.SetShortFlag(7, 0);
 			dq_main.SaveData.RenkinData.Initialize();
