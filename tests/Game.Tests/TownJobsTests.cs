@@ -539,9 +539,11 @@ public class TownJobsTests
 		return ret;
 	}
 
-	// job: buy (the shop's top menu -> CtrlTopMenu LoadBuy -> CtrlBuy): the goods of the open shop (the flag shop's goods
-	// that _FLAG_SHOP reads from event/fs.cfg: shop 3, set 0, items 1 and 2), the buy button on the first row, one more in
-	// the count window, decide; the price of two is taken, the two go into the bag, the gold display counts down to it
+	// job: buy (FieldGUIManager.OpenShop -> the shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy
+	// -> CtrlBuy): the goods of the open shop (the flag shop's goods that _FLAG_SHOP reads from event/fs.cfg: shop 3, set
+	// 0, items 1 and 2), the buy button on the first row, one more in the count window (a third the gold can't pay),
+	// decide; the price of two is taken, the two go into the bag and the gold display counts down to it; back returns
+	// to the top menu, the close button closes the shop
 	[Fact]
 	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
 	{
@@ -552,50 +554,62 @@ public class TownJobsTests
 		CFlagShop.LoadFlagShop(new BytePtr(System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "event/fs.cfg"))), 0, 3, 0);
 		dq_shop.shop_menu_info.id = 3;
 		PrefabTag t;
-		iTopMenuWindow topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
-		iCloseBtnWindow close = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
-		CtrlTopMenu top = new CtrlTopMenu(topMenu, close);
-		topMenu.Open();
-		topMenu.PressBuyBtn();
-		Assert.Equal(eShopUIStatus.LoadBuy, top.UpdateCommand());
-
-		iItemBuyWindow buy = SellWindow<iItemBuyWindow>();
-		iIncDecWindow incDec = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject("Shop");		// the shop's prefab, its windows as its inspector holds them
+		prefab.transform.parent = assets.transform;
+		iShopUI shop = prefab.AddComponent<iShopUI>();
+		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		shop.buyWindow = SellWindow<iItemBuyWindow>();
+		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
 		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
 		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
-		incDec.CreateStart();
-		iMoneyWindow money = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		shop.incDecWindow.CreateStart();
+		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-		money.CreateStart();
-		money.Open();
-		iBackCloseBtnWindow backClose = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
-		CtrlBuy ctrl = new CtrlBuy(buy, incDec, money, TownTests.Window<iBackBtnWindow>(0, 0, 1, out t), backClose);
-		ctrl.Init();
-		for (int f = 0; f < 200 && ud.Money > 5; f++) {
-			Assert.Equal(eShopUIStatus.None, ctrl.Update());
+		shop.moneyWindow.CreateStart();
+		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
+		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		EngineHost.AddResource("NGUI/Shop/Shop", prefab);
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Shop/Shop");
+		GameObject subObj = new GameObject("submenus");
+		subObj.SetActive(false);
+		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
+		sub.shopRoot = new GameObject("shopRoot");
+		sub.shopPrefabPath = "Shop/Shop";
+		subObj.SetActive(true);
+		try {
+			FieldGUIManager.Get().OpenShop();
+			iShopUI ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
 			EngineHost.RunFrame(1f / 30f);
-			if (buy.IsOpen && !incDec.IsOpen) buy.PressBuyBtn();
-			if (incDec.IsOpen) {
-				incDec.SendMessage("LongPressCountUpArrowForwardButton");	// one more: two
-				incDec.SendMessage("LongPressCountUpArrowForwardButton");	// three: more than the gold pays for
-				incDec.SendMessage("PressDecideBtn");
+			Assert.True(ui.topMenu.IsOpen);
+			ui.topMenu.PressBuyBtn();
+			for (int f = 0; f < 200 && ud.Money > 5; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (ui.buyWindow.IsOpen && !ui.incDecWindow.IsOpen) ui.buyWindow.PressBuyBtn();
+				if (ui.incDecWindow.IsOpen) {
+					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// one more: two
+					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// three: more than the gold pays for
+					ui.incDecWindow.SendMessage("PressDecideBtn");
+				}
 			}
+			Assert.Equal(5, ud.Money);
+			Assert.Equal(2, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+			for (int f = 0; f < 200 && !ui.backCloseBtn.IsOpen; f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.Equal(5, ui.moneyWindow.GetDispMoney());
+			ui.backCloseBtn.PressBackBtn();
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(ui.topMenu.IsOpen);		// back to the shop's menu
+			ui.closeBtn.SendMessage("PressCloseBtn");
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Null(sub.shopRoot.GetComponentInChildren<iShopUI>());
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
+			Done();
 		}
-		Assert.Equal(5, ud.Money);
-		Assert.Equal(2, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
-		for (int f = 0; f < 200 && money.GetDispMoney() != 5; f++) {
-			ctrl.Update();
-			EngineHost.RunFrame(1f / 30f);
-		}
-		Assert.Equal(5, money.GetDispMoney());
-		eShopUIStatus ret = eShopUIStatus.None;
-		for (int f = 0; f < 5 && ret == eShopUIStatus.None; f++) {
-			ret = ctrl.Update();
-			backClose.SendMessage("PressBackBtn");	// the back button once the list is up again
-			EngineHost.RunFrame(1f / 30f);
-		}
-		Assert.Equal(eShopUIStatus.MsgElse, ret);		// back to the shop's menu
-		Done();
 	}
 
 	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
