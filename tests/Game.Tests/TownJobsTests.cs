@@ -542,8 +542,8 @@ public class TownJobsTests
 	// job: buy (FieldGUIManager.OpenShop -> the shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy
 	// -> CtrlBuy): the goods of the open shop (the flag shop's goods that _FLAG_SHOP reads from event/fs.cfg: shop 3, set
 	// 0, items 1 and 2), the buy button on the first row, one more in the count window (a third the gold can't pay),
-	// decide; the price of two is taken, the two go into the bag and the gold display counts down to it; back returns
-	// to the top menu, the close button closes the shop
+	// decide; the price of two is taken, the two go into the bag, the gold display counts down to it and the row the gold
+	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop
 	[Fact]
 	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
 	{
@@ -585,6 +585,9 @@ public class TownJobsTests
 			EngineHost.RunFrame(1f / 30f);
 			Assert.True(ui.topMenu.IsOpen);
 			ui.topMenu.PressBuyBtn();
+			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);
+			BoxCollider buyBtn = ui.buyWindow.GetInvoke(0).GetComponent<BoxCollider>();
+			Assert.True(buyBtn.enabled);			// the gold pays for the first row
 			for (int f = 0; f < 200 && ud.Money > 5; f++) {
 				EngineHost.RunFrame(1f / 30f);
 				if (ui.buyWindow.IsOpen && !ui.incDecWindow.IsOpen) ui.buyWindow.PressBuyBtn();
@@ -600,6 +603,7 @@ public class TownJobsTests
 				EngineHost.RunFrame(1f / 30f);
 			}
 			Assert.Equal(5, ui.moneyWindow.GetDispMoney());
+			Assert.False(buyBtn.enabled);			// no longer: the row is greyed
 			ui.backCloseBtn.PressBackBtn();
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.True(ui.topMenu.IsOpen);		// back to the shop's menu
