@@ -1,7 +1,7 @@
 // The alchemy pot screen, the root of its prefab: as it starts, a finished brew is taken out of the pot into the bag; then
 // it runs the pot's top menu (CtrlAlchemyPotTop) and the mixing that the menu hands on to (CtrlAlchemyPotFree,
-// CtrlAlchemyPotRecipe) once a frame, and a closed screen goes back where the menu says. Its helpers: where the screen was opened from and returns
-// to, and how a recipe is shown (name, colours, whether the pot can make it).
+// CtrlAlchemyPotRecipe) once a frame, and a closed screen goes back where the menu says. Its helpers: where the screen
+// was opened from and returns to, and how a recipe is shown (name, colours, whether the pot can make it).
 using UnityEngine;
 using nsAlchemyPot;
 
@@ -35,14 +35,16 @@ public class AlchemyPotUI : MonoBehaviour
 		{
 		case eAlchemyPotUIStatus.None:
 			status = ctrlTop.UpdateCommand();
-			if (status == eAlchemyPotUIStatus.LoadFreeAlchemy)
+			if (status != eAlchemyPotUIStatus.None)
 			{
 				ctrlTop.TermCommand();
+			}
+			if (status == eAlchemyPotUIStatus.LoadFreeAlchemy)
+			{
 				ctrlFree.Init();
 			}
 			else if (status == eAlchemyPotUIStatus.LoadRecipeAlchemy)
 			{
-				ctrlTop.TermCommand();
 				ctrlRecipe.Init();
 			}
 			break;
@@ -66,7 +68,6 @@ public class AlchemyPotUI : MonoBehaviour
 			}
 			break;
 		case eAlchemyPotUIStatus.Close:
-			ctrlTop.TermCommand();
 			if (exit == AlchemyPotUIExit.Field)
 			{
 				pot.CloseToField();
