@@ -1,45 +1,11 @@
 /*
- * Fills the rows of the shop's buy list with the shop's goods, as ShopSellListPage fills the sell list: each row the
- * item's name, its buy price and its icon; an empty row is drawn blank and disabled.
+ * Fills the rows of the shop's buy list with the shop's goods, kept and copied as ShopSellListPage keeps a member's items:
+ * each row the item's name, its buy price and its icon; an empty row is drawn blank and disabled.
  */
 using UnityEngine;
 
-public class ShopBuyListPage : AbstractGetSetListPage
+public class ShopBuyListPage : ShopSellListPage
 {
-	ShopListItemOne[] pItemBuf;
-
-	public void SetItemData(ShopListItemOne[] orgBuf)
-	{
-		pItemBuf = orgBuf;
-	}
-
-	public object GetGoodsData(int index)
-	{
-		return pItemBuf[index];
-	}
-
-	public override bool SetListDataOne(ListDataOne orginalDat, GetSourceData getDat, int getDatIndex, int currentIndex)
-	{
-		ShopListItemOne baseDat = orginalDat as ShopListItemOne;
-		ShopListItemOne sourceDat = getDat(getDatIndex) as ShopListItemOne;
-		if (baseDat == null || sourceDat == null)
-		{
-			return false;
-		}
-		baseDat.item_no = sourceDat.item_no;
-		baseDat.optValue = sourceDat.item_no;
-		baseDat.optIndex = currentIndex;
-		baseDat.num = sourceDat.num;
-		baseDat.enable = sourceDat.enable;
-		return true;
-	}
-
-	public override bool SetListDataNone(ListDataOne orginalDat)
-	{
-		orginalDat.Init();
-		return true;
-	}
-
 	public override bool SetUIRadioButtonFromListDataOne(UIAreaItemPanelRadioButton setArea, ListItemTag listItemTag, ListPageOne dat, int dataIndex)
 	{
 		if (listItemTag == null)

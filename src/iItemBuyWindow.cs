@@ -36,7 +36,7 @@ public class iItemBuyWindow : ShopListDelayWindow2
 		listPageData = ListPageData.Create((num + ITEM_NUM_PAR_PAGE - 1) / ITEM_NUM_PAR_PAGE, ITEM_NUM_PAR_PAGE, ShopListItemOne.Create);
 		ShopBuyListPage pageSetter = new ShopBuyListPage();
 		pageSetter.SetItemData(mItemBuf);
-		pageSetter.SetListPageData(listPageData, pageSetter.GetGoodsData, num);
+		pageSetter.SetListPageData(listPageData, pageSetter.GetPersonItemData, num);
 		circularManager.SetLogicalPageNum(listPageData.totalPageNum);
 		circularManager.ResetPageManager(true);
 		circularManager.InitPageNum(null, PageCounter.PageNumberDisp.Text, null, null);

@@ -51,10 +51,17 @@ public class AlchemyTests
 			Assert.False(menu.IsOpen);
 			Assert.Null(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
 		} finally {
-			dq_main.SaveData.SetShortFlag(7, 0);
-			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
-			TownJobsTests.Done();
+			PotDone();
 		}
+	}
+
+	// what a pot screen test leaves: the pot's level, the brew and recipes, the screen's prefab, the town's state
+	static void PotDone()
+	{
+		dq_main.SaveData.SetShortFlag(7, 0);
+		dq_main.SaveData.RenkinData.Initialize();
+		NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
+		TownJobsTests.Done();
 	}
 
 	// the field menu, its strategy top with the pot button, the pot's flow and the pot screen's prefab (the pot's window
@@ -85,15 +92,10 @@ public class AlchemyTests
 		AlchemyPotUI ui = screen.AddComponent<AlchemyPotUI>();
 		ui.topWindow = menu;
 		ui.candidateWindow = candidate;
-		EngineHost.AddResource("NGUI/Renkin/AlchemyPot", screen);
-		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Renkin/AlchemyPot");
-		GameObject subObj = new GameObject("submenus");
-		subObj.SetActive(false);
-		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
-		sub.alchemyPotRoot = new GameObject("alchemyRoot");
-		sub.alchemyPotPrefabPath = "Renkin/AlchemyPot";
-		subObj.SetActive(true);
-		return sub;
+		return TownJobsTests.SubMenu(screen, "Renkin/AlchemyPot", s => {
+			s.alchemyPotRoot = new GameObject("alchemyRoot");
+			s.alchemyPotPrefabPath = "Renkin/AlchemyPot";
+		});
 	}
 
 	// jobs: mix freely, and a brew's begin and end, through the pot screen opened from the strategy menu (AlchemyPotUI, the
@@ -139,10 +141,7 @@ public class AlchemyTests
 			Assert.True(data.IsCompleteRenkin(2));
 			Assert.Equal(CRenkinData.RENKIN_MIX_ST.NONE, data.CheckRenkinState());
 		} finally {
-			dq_main.SaveData.SetShortFlag(7, 0);
-			dq_main.SaveData.RenkinData.Initialize();
-			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
-			TownJobsTests.Done();
+			PotDone();
 		}
 	}
 
@@ -185,10 +184,7 @@ public class AlchemyTests
 			Assert.Equal(0, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 4));
 			Assert.Null(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
 		} finally {
-			dq_main.SaveData.SetShortFlag(7, 0);
-			dq_main.SaveData.RenkinData.Initialize();
-			NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
-			TownJobsTests.Done();
+			PotDone();
 		}
 	}
 

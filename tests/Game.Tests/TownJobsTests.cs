@@ -571,14 +571,10 @@ public class TownJobsTests
 		shop.moneyWindow.CreateStart();
 		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
 		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
-		EngineHost.AddResource("NGUI/Shop/Shop", prefab);
-		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Shop/Shop");
-		GameObject subObj = new GameObject("submenus");
-		subObj.SetActive(false);
-		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
-		sub.shopRoot = new GameObject("shopRoot");
-		sub.shopPrefabPath = "Shop/Shop";
-		subObj.SetActive(true);
+		SubMenuPrefabs sub = SubMenu(prefab, "Shop/Shop", s => {
+			s.shopRoot = new GameObject("shopRoot");
+			s.shopPrefabPath = "Shop/Shop";
+		});
 		try {
 			FieldGUIManager.Get().OpenShop();
 			iShopUI ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
@@ -663,6 +659,19 @@ public class TownJobsTests
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
+	}
+
+	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
+	internal static SubMenuPrefabs SubMenu(GameObject prefab, string path, System.Action<SubMenuPrefabs> set)
+	{
+		EngineHost.AddResource("NGUI/" + path, prefab);
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/" + path);
+		GameObject subObj = new GameObject("submenus");
+		subObj.SetActive(false);
+		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
+		set(sub);
+		subObj.SetActive(true);
+		return sub;
 	}
 
 	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects
