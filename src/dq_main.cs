@@ -296,6 +296,15 @@ public static class dq_main
 			ProhibitCmdOpen--;
 		}
 		dq_menu.MenuStep();
+		// Rula cast from the menu: to its destination
+		int rula_map = dq_menu.TakeRulaJump();
+		SCN_LOADMAP_INFO2 rula_info;
+		if (0 <= rula_map && dq_mapjump.GetLoadMapInfo(out rula_info, rula_map)) {
+			IEnumerator rula = dq_mapjump.MapJump(scene, rula_info, dq_mapinfo.GetMapName(rula_map), true);
+			while (rula.MoveNext()) {
+				yield return null;
+			}
+		}
 		DqTrowObjMan.Step(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found

@@ -61,6 +61,7 @@ public static class dq_menu
 	private static CMenuPartsCtrlIF	MenuCtrlIF;
 	private static CMenuEventDriven	MenuDriver;
 	private static bool				FieldMenuOpen;		// the field menu was open at the last step
+	private static int				RulaJumpMapNo = -1;	// where the closed menu's Rula goes
 
 	public static DQ_CMDARG GetCmdArgInfo()
 	{
@@ -146,6 +147,11 @@ public static class dq_menu
 			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
 			dq_main.ExitDQMainLoop = true;
 		}
+		// a Rula cast: the main loop jumps to the destination that CheckRoolaBoot put in the event data
+		if (FieldMenuOpen && !TouchGameUtility.fieldMenuOpened && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_RULA) {
+			DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_NONE;
+			RulaJumpMapNo = DQCmdEnv.GetScene().GetEventData().rula_mapno;
+		}
 		FieldMenuOpen = TouchGameUtility.fieldMenuOpened;
 		// the party order was changed: the menu closes
 		if (MenuDriver.IsCheckDriveEvent_3(menu_drive_id.eMENU_EV_ID.MENUEVID_MENU_CLOSE)) {
@@ -164,8 +170,15 @@ public static class dq_menu
 				FieldMenuCommand.Get().GetCurrentCommand(ref rec);
 				FieldMenuCommand.MCAction c = rec.param.actionCmd;
 				ACTION_LIST_E spell = GUIUtility.GetUsableMagicList(c.fromOrderIndex, ACTION_RADIUS.FIELD)[c.logicalPageNo * 12 + c.selectIndex];
-				CastHeal(ud, ud.GetPartyOrder(c.fromOrderIndex), ud.GetPartyOrder(c.toOrderIndex), spell);
 				FieldMenuCommand.Get().SendRemoveCommand();
+				if (spell == ACTION_LIST_E.RULA) {
+					// Rula: the destination list (FieldMagcLuraWindow) waits on the jump key
+					SetRulaDestination();
+					fldcmd_tactics.jumpto_ability = 1;
+					MenuCtrlIF.SetActiveKey("k_field_jumpto", true);
+					break;
+				}
+				CastHeal(ud, ud.GetPartyOrder(c.fromOrderIndex), ud.GetPartyOrder(c.toOrderIndex), spell);
 			} else if (main_cmd == FieldMenuCommand.Main.HpFull) {
 				HpFull(ud);
 			}
@@ -192,6 +205,25 @@ public static class dq_menu
 				// an item for one member asks whom
 				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(item_no));
 				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
+			}
+			break;
+		case "k_field_jumpto":
+			// the destination picked in the list (FieldTool.ToDecideMagicRulaLocation: its place in objectIndex, the caster's tab in fromOrderIndex)
+			if (pad.Btn(50)) {
+				MenuCtrlIF.SetActiveKey("k_fld_main", true);
+			} else if (pad.Btn(49)) {
+				FieldMenuCommand.RecordMenuCommand jump = null;
+				FieldMenuCommand.Get().GetCurrentCommand(ref jump);
+				FieldMenuCommand.Get().SendRemoveCommand();
+				int caster = ud.GetPartyOrder(jump.param.actionCmd.fromOrderIndex);
+				int use_mp = btl_act.bactGetActionData(ACTION_LIST_E.RULA).usedMP;
+				if (ud.GetMp(caster, GETUSER_PARAM.GETUSER_PARAM_NOW) >= use_mp
+					&& dq_evboot.CheckRoolaBoot(DQCmdEnv.GetScene(), DQ_CMDENDACT.DQ_CMDENDACT_RULA, MagicSpellUtility.GetRulaDestination(jump.param.actionCmd.objectIndex))) {
+					ud.AddMp(caster, -use_mp);
+					DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_RULA;
+					MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MENU_CLOSE);	// the menu closes for the jump
+				}
+				MenuCtrlIF.SetActiveKey("k_fld_main", true);
 			}
 			break;
 		case "k_fld_item_hukuroseiri_select":
@@ -223,6 +255,27 @@ public static class dq_menu
 			}
 			break;
 		}
+	}
+
+	// Rula's destinations: the visited maps that the map table marks as Rula's
+	private static void SetRulaDestination()
+	{
+		System.Collections.Generic.List<int> maps = new System.Collections.Generic.List<int>();
+		for (int i = 0; dq_mapinfo.GetMapName(i) != null; i++) {
+			if (dq_main.SaveData.GetVisitMap(i) && dq_mapinfo.CheckRulaMap(i) != 0) {
+				maps.Add(i);
+			}
+		}
+		normal_cmd._rula_map_no = maps.ToArray();
+		fldcmd_tactics._rula_map_num = maps.Count;
+	}
+
+	// the map a Rula cast jumps to, once (-1: none)
+	public static int TakeRulaJump()
+	{
+		int map_no = RulaJumpMapNo;
+		RulaJumpMapNo = -1;
+		return map_no;
 	}
 
 	// a heal spell cast: the user's MP for the target's HP (false: not a heal, or too little MP)

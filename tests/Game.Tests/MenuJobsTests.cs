@@ -253,6 +253,38 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
 	}
 
+	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
+	// Rula maps become the destination list on the jump key; the pick, as FieldTool.ToDecideMagicRulaLocation sends it,
+	// passes dq_evboot.CheckRoolaBoot, spends the MP and closes the menu; the main loop jumps to the destination)
+	[Fact]
+	public void Rula_TheVisitedTownsAreListedAndAPickJumpsThere()
+	{
+		CUserData ud = HealParty(50);
+		dq_main.SaveData.VisitMap(1, true);		// m01 and f01: Rula maps; a_1, where the party stands, is not one
+		dq_main.SaveData.VisitMap(2, true);
+		var param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
+		param.actionCmd.fromOrderIndex = 2;
+		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
+		param.actionCmd.selectIndex = 1;			// member 2's second field spell: Rula (action 110, 2 MP)
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		Frames(2);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
+		ListPageOne page = new ListUtility().ApplyRulaDestinationList(RulaDestinationListPage.NumPerPage).GetPage(0);
+		Assert.Equal(1, ((ListRulaDestinationOne)page.GetData(0)).item_no);
+		Assert.Equal(2, ((ListRulaDestinationOne)page.GetData(1)).item_no);
+		Assert.Equal("Village", MagicSpellUtility.GetRulaMapTitle(1));
+
+		param.actionCmd.objectIndex = 0;			// the first destination, picked in the caster's tab
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		Frames(30);
+		Assert.Equal("m01", dq_mapjump.GetNowMapName());
+		Assert.Equal(6, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
 	// job: HP full (strategy top's button -> StrategyHPFull's OK -> the menu engine): the heal spells cast while
 	// the MP lasts, on the living member short of HP; the down one is left
 	[Fact]
