@@ -226,6 +226,12 @@ public static class dq_menu
 				MenuCtrlIF.SetActiveKey("k_fld_main", true);
 			}
 			break;
+		case "k_fld_item_douguseiri_charasel":
+			// the member's tidy (the tool screen's Dispose, shown while he carries an item he does not equip:
+			// FieldToolPanel_TopWindow.IsEnableDispDisposeItemButton): those items go into the bag
+			DouguSeiri(ud.PartyItemData, ud.GetPartyOrder(MenuCtrlIF.GetEnvOrder("k_fld_item_douguseiri_charasel").pos.y));
+			MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			break;
 		case "k_fld_item_hukuroseiri_select":
 			// the bag sorted in the order the tool screen asked (HUKURO_SEIRI), then back to the item list
 			ud.SeiriHukuro(MenuCtrlIF.GetEnvOrder("k_fld_item_hukuroseiri_select").pos.y);
@@ -255,6 +261,18 @@ public static class dq_menu
 			}
 			break;
 		}
+	}
+
+	// the member's items that he does not equip, into the bag while it takes them
+	private static void DouguSeiri(CPartyItemData pd, int unit)
+	{
+		for (int i = 0; i < CPartyItemData.ITEM_MAX; i++) {
+			short no = pd.item[unit][i].item_no;
+			if (0 < no && pd.CheckEquipListNo(unit, i) == 0 && pd.GetItemHukuro(no, 1) != 0) {
+				pd.item[unit][i].item_no = 0;
+			}
+		}
+		pd.PackItem(unit);
 	}
 
 	// Rula's destinations: the visited maps that the map table marks as Rula's

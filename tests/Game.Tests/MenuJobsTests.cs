@@ -436,6 +436,31 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
+	// job: tidy a member's items (tool screen's tidy button -> FieldTool.RunDisposeCmd: the member's tab as the row of
+	// the tidy key -> the menu engine): what he carries unequipped goes into the bag, the equipped item stays
+	[Fact]
+	public void Tidy_TheMembersUnequippedItemsGoIntoTheBag()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Dispose);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 4);	// a weapon, equipped
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 2);
+		pd.EquipItem(0, 1);
+		pd.GetItem(1, 1);	// the other member's is left
+		pd.GetItemHukuro(1, 3);
+		CMenuPartsCtrlIF sub = dq_menu.GetMenuCtrlIF();
+		sub.GetEnvOrder("k_fld_item_douguseiri_charasel").pos.y = 0;
+		sub.SetActiveKey("k_fld_item_douguseiri_charasel", false);
+		Frames(2);
+		Assert.Equal(new short[] { 4, 0 }, new[] { pd.item[0][0].item_no, pd.item[0][1].item_no });
+		Assert.Equal(1, pd.CheckEquipListNo(0, 0));
+		Assert.Equal(5, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+		Assert.Equal(1, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 2));
+		Assert.Equal(1, pd.CountNumChara(1));
+		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+	}
+
 	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
 	static CPartyItemData ToolList(FieldMenuCommand.Sub cmd)
 	{
