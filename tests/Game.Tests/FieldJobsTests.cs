@@ -141,7 +141,7 @@ public class FieldJobsTests
 	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
 	// a UI resource loaded with the prefab as its body
-	static NGUIResourceManagerForResource LoadedUIPrefab(string name, GameObject prefab)
+	internal static NGUIResourceManagerForResource LoadedUIPrefab(string name, GameObject prefab)
 	{
 		NGUIResource.CreateInstance();
 		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);

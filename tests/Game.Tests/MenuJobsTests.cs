@@ -387,6 +387,55 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
 	}
 
+	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
+	// root RecordOfBattleUI makes and runs the item list's controller): a category picked lists its items; back goes
+	// to the menu; opened again, the close button closes the menu to the field
+	[Fact]
+	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
+	{
+		FieldGUIManager fgm = OpenFieldMenu();
+		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
+		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
+		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		Flow<FieldRecordOfBattle>("FieldRecordOfBattle").enableState = false;
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("RecordOfBattle");
+		prefab.transform.parent = assets.transform;
+		var ui = prefab.AddComponent<RecordOfBattleUI>();
+		ui.itemListWindow = prefab.AddComponent<RecordOfBattleItemListWindow>();
+		ui.itemListWindow.window = Win<FieldCloseButtonWindow>("recordList");
+		ui.itemListWindow.dispNumLabel = new GameObject("num").AddComponent<UILabel>();
+		FieldJobsTests.LoadedUIPrefab("RecordOfBattle", prefab);
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.recordOfBattleRoot = new GameObject("UI Root");
+		subs.recordOfBattlePrefabPath = "RecordOfBattle";
+		StrategyTop.Get().windowControl.CreateStart();
+		StrategyTop.Get().SendMessage("PressRecord");
+		Frames(3);
+		RecordOfBattleItemListWindow list = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleItemListWindow>();
+		Assert.Equal("1/5", list.dispNumLabel.text);
+		Assert.True(list.window.IsCreateWindow);
+		list.PressBtn = (nsRecordOfBattle.ItemListPressBtnc)1;	// weapons
+		Frames(3);
+		Assert.Equal(1, list.SelectedCategory);
+
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");	// the back/close window's back, twice: the items, the categories
+		Frames(2);
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(6);
+		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+
+		StrategyTop.Get().SendMessage("PressRecord");
+		Frames(3);
+		FieldGUIManager.GUIMenu.SendMessage("PressClose");
+		Frames(12);
+		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
 	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
 	// MorryMemo shows that memo; the back button takes it down and the engine is back on the item list)
 	[Fact]
