@@ -6,6 +6,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 {
 	public FieldMagicTopWindow windowControl;
 	public FieldMenuPartySelectWindow partySelect;
+	public FieldMagcLuraWindow magicRulaWindow;	// ルーラの行き先
 
 	// 表示しているキャラ(パーティ順)
 	public int selectedTab;
@@ -77,12 +78,32 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 			}
 			break;
 		case FieldMagicStatus.UseMagic:
+			// ルーラ: the engine waits on the jump key with the destinations, their list comes up (as FieldTool.ToMagicRula)
+			if (dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto")) {
+				if (!magicRulaWindow.IsLoaded) {
+					magicRulaWindow.Load();
+				}
+				SetNextStatus(FieldMagicStatus.LoadMagicRula);
+			}
 			// メニュー側で呪文を使い終わるまで待つ
 			if (dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey())) {
 				UnlockInputFieldFlow();
 				ResetScreenBrightness();
 				windowControl.ChangeList(selectedTab);
 				SetNextStatus(FieldMagicStatus.WaitCommand);
+			}
+			break;
+		case FieldMagicStatus.LoadMagicRula:
+			if (magicRulaWindow.IsLoaded && !magicRulaWindow.IsCreateWindow) {
+				magicRulaWindow.CreateStart();
+			}
+			if (magicRulaWindow.IsCreateWindow) {
+				magicRulaWindow.SetDecideLuraDelegate(DecideLura);
+				magicRulaWindow.Init();
+				magicRulaWindow.ChangeList(playerUsingMagic);
+				magicRulaWindow.MoveWindow(true);
+				UnlockInputFieldFlow();
+				SetNextStatus(FieldMagicStatus.MagicRula);
 			}
 			break;
 		case FieldMagicStatus.Finish:
@@ -161,6 +182,27 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 		SetNextStatus(FieldMagicStatus.UseMagic);
 	}
 
+	// ルーラの行き先が選ばれた: its place in the list to the engine (as FieldTool.ToDecideMagicRulaLocation)
+	public void DecideLura(int opt)
+	{
+		LockInputFieldFlow();
+		FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
+		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
+		param.actionCmd.objectIndex = magicRulaWindow.GetListIndex();
+		param.actionCmd.fromOrderIndex = playerUsingMagic;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		CloseMagicRula();
+	}
+
+	private void CloseMagicRula()
+	{
+		magicRulaWindow.SetDecideLuraDelegate(null);
+		magicRulaWindow.MoveWindowAndDestroy();
+		SetNextStatus(FieldMagicStatus.UseMagic);
+	}
+
 	protected override string GetTargetActiveKey()
 	{
 		return "k_fld_main";
@@ -172,6 +214,10 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 			Quit();
 			FieldGUIManager.GUIMenu.BackStateFlow();
 			SetNextStatus(FieldMagicStatus.Finish);
+		} else if (currentStatus == FieldMagicStatus.MagicRula) {
+			// ルーラをやめる
+			FieldMenuCommand.Get().SendBtnCmdCancel2();
+			CloseMagicRula();
 		}
 	}
 
@@ -192,5 +238,8 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 			partySelect.MoveWindowAndDestroy();
 		}
 		windowControl.MoveWindowAndDestroy();
+		if (magicRulaWindow.windowInstance != null) {
+			magicRulaWindow.MoveWindowAndDestroy();
+		}
 	}
 }

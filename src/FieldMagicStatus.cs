@@ -6,6 +6,8 @@ public enum FieldMagicStatus
 	Begin,
 	WaitCommand,
 	UseMagic,
+	LoadMagicRula,
+	MagicRula,
 	End,
 	Finish,
 	Exit,

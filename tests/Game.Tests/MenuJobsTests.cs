@@ -1,5 +1,6 @@
 // Tests of the field menu's jobs run from the field: the menu opened by the menu button through the
 // main loop, a top command picked, and what the menu engine does with the keys the screens press.
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -254,8 +255,8 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
-	// Rula maps become the destination list on the jump key; the pick, as FieldTool.ToDecideMagicRulaLocation sends it,
-	// passes dq_evboot.CheckRoolaBoot, spends the MP and closes the menu; the main loop jumps to the destination)
+	// Rula maps become the destinations on the jump key -> FieldMagic brings up their list (FieldMagcLuraWindow); the
+	// pick goes to the engine, passes dq_evboot.CheckRoolaBoot, spends the MP and closes the menu; the main loop jumps)
 	[Fact]
 	public void Rula_TheVisitedTownsAreListedAndAPickJumpsThere()
 	{
@@ -272,17 +273,41 @@ public class MenuJobsTests : System.IDisposable
 		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
 		Frames(2);
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
-		ListPageOne page = new ListUtility().ApplyRulaDestinationList(RulaDestinationListPage.NumPerPage).GetPage(0);
-		Assert.Equal(1, ((ListRulaDestinationOne)page.GetData(0)).item_no);
-		Assert.Equal(2, ((ListRulaDestinationOne)page.GetData(1)).item_no);
-		Assert.Equal("Village", MagicSpellUtility.GetRulaMapTitle(1));
+		FieldMagic fm = MagicUsing(2);
+		Frames(3);
+		FieldMagcLuraWindow list = fm.magicRulaWindow;
+		Assert.True(list.IsCreateWindow);
+		UIRadioButton[] rows = list.windowPrefabTag.areaItemPanelList[0].listItems;
+		Assert.Equal(new[] { "Village", "Field", "" }, new[] { 0, 1, 2 }.Select(r => rows[r].GetComponent<ListItemTag>().textList[0].text));
 
-		param.actionCmd.objectIndex = 0;			// the first destination, picked in the caster's tab
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		fm.DecideLura(1);	// the decide button on the first destination (FieldMagcLuraWindow.PressDecide's delegate)
+		fm.enableState = false;	// its spell list (not built here) would come back on the top key
 		Frames(30);
+		Assert.Null(list.windowInstance);
 		Assert.Equal("m01", dq_mapjump.GetNowMapName());
 		Assert.Equal(6, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
+	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic), with the destination list
+	// window as its prefab holds it (the shop list's two panels of six rows, the class and place labels, the icons)
+	static FieldMagic MagicUsing(int caster)
+	{
+		var fm = Flow<FieldMagic>("FieldMagic");
+		var rula = TownJobsTests.SellWindow<FieldMagcLuraWindow>();
+		rula.transform.parent = new GameObject("rula_panel").AddComponent<UIPanel>().transform;
+		PrefabTag t = rula.windowPrefabTag;
+		t.textList = new[] { t.textList[0], new GameObject("place").AddComponent<UILabel>() };
+		foreach (UIAreaItemPanelRadioButton area in t.areaItemPanelList) {
+			area.descriptionTag.otherGameObjectList = new GameObject[6];
+			for (int i = 0; i < 6; i++) area.descriptionTag.otherGameObjectList[i] = new GameObject("icon" + i, typeof(UISprite));
+			area.descriptionTag.setInvokeList = new[] { new GameObject("decide", typeof(BoxCollider)).AddComponent<UIButtonInvoke>() };
+		}
+		fm.magicRulaWindow = rula;
+		fm.playerUsingMagic = caster;
+		typeof(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, FieldMagicStatus.UseMagic);
+		typeof(StateFlowBase).GetField("updateStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, true);
+		return fm;
 	}
 
 	// job: HP full (strategy top's button -> StrategyHPFull's OK -> the menu engine): the heal spells cast while

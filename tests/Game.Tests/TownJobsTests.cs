@@ -387,7 +387,7 @@ public class TownJobsTests
 
 	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
 	// price and count labels and icon) turned by the circular list, the description, the no-item label, the buttons and tweens
-	static T SellWindow<T>() where T : GUIDelayWindow
+	internal static T SellWindow<T>() where T : GUIDelayWindow
 	{
 		PrefabTag t;
 		T win = TownTests.Window<T>(3, 1, 3, out t, create: false);
