@@ -239,6 +239,21 @@ public class InputJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: pad settings (the strategy top's pad button starts SettingVirtualPad, but no settings window is in src: the
+	// size is set here through FieldGUIManager.SetVirtualPadSize, which such a window would call): the size is kept in
+	// the save's UI options and the field pad takes it
+	[Fact]
+	public void PadSettings_TheSizeIsKeptInTheSaveAndTheFieldPadTakesIt()
+	{
+		var win = BuildFieldPad(out GameObject autoBtn);
+		dq_main.SaveData = new CDqSaveData();
+		typeof(FieldGUIManager).GetField("_joy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(FieldGUIManager.Get(), win.Pad);	// as InitControl takes it
+		FieldGUIManager.Get().SetVirtualPadSize(VirtualPadWindow.VirtualPadSize.Small);
+		Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Small, dq_main.SaveData.UiOption.PadSize);
+		Assert.Equal(VirtualPadWindow.PadSmallRate, win.windowInstance.transform.localScale.x, 5);
+		EngineHost.Reset();
+	}
+
 	[Fact]
 	public void BackKey_PressesCloseOnTheTopWindowAndLocksInput()
 	{
