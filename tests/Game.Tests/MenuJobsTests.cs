@@ -260,19 +260,7 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void Rula_TheVisitedTownsAreListedAndAPickJumpsThere()
 	{
-		CUserData ud = HealParty(50);
-		dq_main.SaveData.VisitMap(1, true);		// m01 and f01: Rula maps; a_1, where the party stands, is not one
-		dq_main.SaveData.VisitMap(2, true);
-		var param = new FieldMenuCommand.MCParam();
-		param.type = FieldMenuCommand.MCType.Action;
-		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
-		param.actionCmd.fromOrderIndex = 2;
-		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
-		param.actionCmd.selectIndex = 1;			// member 2's second field spell: Rula (action 110, 2 MP)
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
-		Frames(2);
-		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
+		CUserData ud = CastRula();
 		FieldMagic fm = MagicUsing(2);
 		Frames(3);
 		FieldMagcLuraWindow list = fm.magicRulaWindow;
@@ -287,6 +275,50 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal("m01", dq_mapjump.GetNowMapName());
 		Assert.Equal(6, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
+	// Rula cast by member 2 (his second field spell: action 110, 2 MP, of 8) as FieldMagic.SendUseMagic sends it, with
+	// m01 and f01 visited (Rula maps; a_1, where the party stands, is not one): the engine waits on the jump key
+	static CUserData CastRula()
+	{
+		CUserData ud = HealParty(50);
+		dq_main.SaveData.VisitMap(1, true);
+		dq_main.SaveData.VisitMap(2, true);
+		var param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
+		param.actionCmd.fromOrderIndex = 2;
+		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
+		param.actionCmd.selectIndex = 1;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		Frames(2);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
+		return ud;
+	}
+
+	// Rula's pick refused by dq_evboot.CheckRoolaBoot where the map table marks the map where the party stands (no jump,
+	// no MP, the menu stays), and the back key on the list: back to the top without a cast
+	[Fact]
+	public void Rula_RefusedOnARulaMapAndBackCancelsTheList()
+	{
+		CUserData ud = CastRula();
+		dq_mapjump.SetMainMapNo(2);		// standing on f01
+		var pick = new FieldMenuCommand.MCParam();
+		pick.type = FieldMenuCommand.MCType.Action;
+		pick.actionCmd.fromOrderIndex = 2;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		Frames(10);
+		Assert.Equal(2, dq_mapjump.GetNowMapNo());
+		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+
+		dq_menu.GetMenuCtrlIF().SetActiveKey("k_field_jumpto", true);
+		FieldMenuCommand.Get().SendBtnCmdCancel2();
+		Frames(2);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 	}
 
 	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic), with the destination list
