@@ -1,5 +1,6 @@
 // Tests of the field menu's jobs run from the field: the menu opened by the menu button through the
 // main loop, a top command picked, and what the menu engine does with the keys the screens press.
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -253,6 +254,94 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
 	}
 
+	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
+	// Rula maps become the destinations on the jump key -> FieldMagic brings up their list (FieldMagcLuraWindow); the
+	// pick goes to the engine, passes dq_evboot.CheckRoolaBoot, spends the MP and closes the menu; the main loop jumps)
+	[Fact]
+	public void Rula_TheVisitedTownsAreListedAndAPickJumpsThere()
+	{
+		CUserData ud = CastRula();
+		FieldMagic fm = MagicUsing(2);
+		Frames(3);
+		FieldMagcLuraWindow list = fm.magicRulaWindow;
+		Assert.True(list.IsCreateWindow);
+		UIRadioButton[] rows = list.windowPrefabTag.areaItemPanelList[0].listItems;
+		Assert.Equal(new[] { "Village", "Field", "" }, new[] { 0, 1, 2 }.Select(r => rows[r].GetComponent<ListItemTag>().textList[0].text));
+
+		fm.DecideLura(1);	// the decide button on the first destination (FieldMagcLuraWindow.PressDecide's delegate)
+		fm.enableState = false;	// its spell list (not built here) would come back on the top key
+		Frames(30);
+		Assert.Null(list.windowInstance);
+		Assert.Equal("m01", dq_mapjump.GetNowMapName());
+		Assert.Equal(6, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
+	// Rula cast by member 2 (his second field spell: action 110, 2 MP, of 8) as FieldMagic.SendUseMagic sends it, with
+	// m01 and f01 visited (Rula maps; a_1, where the party stands, is not one): the engine waits on the jump key
+	static CUserData CastRula()
+	{
+		CUserData ud = HealParty(50);
+		dq_main.SaveData.VisitMap(1, true);
+		dq_main.SaveData.VisitMap(2, true);
+		var param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
+		param.actionCmd.fromOrderIndex = 2;
+		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
+		param.actionCmd.selectIndex = 1;
+		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		Frames(2);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
+		return ud;
+	}
+
+	// Rula's pick refused by dq_evboot.CheckRoolaBoot where the map table marks the map where the party stands (no jump,
+	// no MP, the menu stays), and the back key on the list: back to the top without a cast
+	[Fact]
+	public void Rula_RefusedOnARulaMapAndBackCancelsTheList()
+	{
+		CUserData ud = CastRula();
+		dq_mapjump.SetMainMapNo(2);		// standing on f01
+		var pick = new FieldMenuCommand.MCParam();
+		pick.type = FieldMenuCommand.MCType.Action;
+		pick.actionCmd.fromOrderIndex = 2;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		Frames(10);
+		Assert.Equal(2, dq_mapjump.GetNowMapNo());
+		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+
+		dq_menu.GetMenuCtrlIF().SetActiveKey("k_field_jumpto", true);
+		FieldMenuCommand.Get().SendBtnCmdCancel2();
+		Frames(2);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+	}
+
+	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic), with the destination list
+	// window as its prefab holds it (the shop list's two panels of six rows, the class and place labels, the icons)
+	static FieldMagic MagicUsing(int caster)
+	{
+		var fm = Flow<FieldMagic>("FieldMagic");
+		var rula = TownJobsTests.SellWindow<FieldMagcLuraWindow>();
+		rula.transform.parent = new GameObject("rula_panel").AddComponent<UIPanel>().transform;
+		PrefabTag t = rula.windowPrefabTag;
+		t.textList = new[] { t.textList[0], new GameObject("place").AddComponent<UILabel>() };
+		foreach (UIAreaItemPanelRadioButton area in t.areaItemPanelList) {
+			area.descriptionTag.otherGameObjectList = new GameObject[6];
+			for (int i = 0; i < 6; i++) area.descriptionTag.otherGameObjectList[i] = new GameObject("icon" + i, typeof(UISprite));
+			area.descriptionTag.setInvokeList = new[] { new GameObject("decide", typeof(BoxCollider)).AddComponent<UIButtonInvoke>() };
+		}
+		fm.magicRulaWindow = rula;
+		fm.playerUsingMagic = caster;
+		typeof(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, FieldMagicStatus.UseMagic);
+		typeof(StateFlowBase).GetField("updateStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, true);
+		return fm;
+	}
+
 	// job: HP full (strategy top's button -> StrategyHPFull's OK -> the menu engine): the heal spells cast while
 	// the MP lasts, on the living member short of HP; the down one is left
 	[Fact]
@@ -355,6 +444,55 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
 	}
 
+	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
+	// root RecordOfBattleUI makes and runs the item list's controller): a category picked lists its items; back goes
+	// to the menu; opened again, the close button closes the menu to the field
+	[Fact]
+	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
+	{
+		FieldGUIManager fgm = OpenFieldMenu();
+		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
+		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
+		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		Flow<FieldRecordOfBattle>("FieldRecordOfBattle").enableState = false;
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var prefab = new GameObject("RecordOfBattle");
+		prefab.transform.parent = assets.transform;
+		var ui = prefab.AddComponent<RecordOfBattleUI>();
+		ui.itemListWindow = prefab.AddComponent<RecordOfBattleItemListWindow>();
+		ui.itemListWindow.window = Win<FieldCloseButtonWindow>("recordList");
+		ui.itemListWindow.dispNumLabel = new GameObject("num").AddComponent<UILabel>();
+		FieldJobsTests.LoadedUIPrefab("RecordOfBattle", prefab);
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		subs.recordOfBattleRoot = new GameObject("UI Root");
+		subs.recordOfBattlePrefabPath = "RecordOfBattle";
+		StrategyTop.Get().windowControl.CreateStart();
+		StrategyTop.Get().SendMessage("PressRecord");
+		Frames(3);
+		RecordOfBattleItemListWindow list = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleItemListWindow>();
+		Assert.Equal("1/5", list.dispNumLabel.text);
+		Assert.True(list.window.IsCreateWindow);
+		list.PressBtn = (nsRecordOfBattle.ItemListPressBtnc)1;	// weapons
+		Frames(3);
+		Assert.Equal(1, list.SelectedCategory);
+
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");	// the back/close window's back, twice: the items, the categories
+		Frames(2);
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(6);
+		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+
+		StrategyTop.Get().SendMessage("PressRecord");
+		Frames(3);
+		FieldGUIManager.GUIMenu.SendMessage("PressClose");
+		Frames(12);
+		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
 	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
 	// MorryMemo shows that memo; the back button takes it down and the engine is back on the item list)
 	[Fact]
@@ -401,6 +539,31 @@ public class MenuJobsTests : System.IDisposable
 		sub.SetActiveKey("k_fld_item_hukuroseiri_select", false);
 		Frames(2);
 		Assert.Equal(new short[] { 4, 7, 2 }, new[] { pd.hukuro[0].item_no, pd.hukuro[1].item_no, pd.hukuro[2].item_no });
+		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+	}
+
+	// job: tidy a member's items (tool screen's tidy button -> FieldTool.RunDisposeCmd: the member's tab as the row of
+	// the tidy key -> the menu engine): what he carries unequipped goes into the bag, the equipped item stays
+	[Fact]
+	public void Tidy_TheMembersUnequippedItemsGoIntoTheBag()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Dispose);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 4);	// a weapon, equipped
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 2);
+		pd.EquipItem(0, 1);
+		pd.GetItem(1, 1);	// the other member's is left
+		pd.GetItemHukuro(1, 3);
+		CMenuPartsCtrlIF sub = dq_menu.GetMenuCtrlIF();
+		sub.GetEnvOrder("k_fld_item_douguseiri_charasel").pos.y = 0;
+		sub.SetActiveKey("k_fld_item_douguseiri_charasel", false);
+		Frames(2);
+		Assert.Equal(new short[] { 4, 0 }, new[] { pd.item[0][0].item_no, pd.item[0][1].item_no });
+		Assert.Equal(1, pd.CheckEquipListNo(0, 0));
+		Assert.Equal(5, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+		Assert.Equal(1, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 2));
+		Assert.Equal(1, pd.CountNumChara(1));
 		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
