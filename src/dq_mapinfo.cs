@@ -143,6 +143,9 @@ public static class dq_mapinfo
 		return CheckFlag(map_no, "rula") ? 1 : 0;
 	}
 
+	// a place that Rula flies to, once visited
+	public static bool IsRulaDestination(int map_no)	{ return CheckFlag(map_no, "rula_to"); }
+
 	public static bool CheckRelemitoMap(int map_no)
 	{
 		return CheckFlag(map_no, "relemito");

@@ -280,7 +280,7 @@ public static class dq_menu
 	{
 		System.Collections.Generic.List<int> maps = new System.Collections.Generic.List<int>();
 		for (int i = 0; dq_mapinfo.GetMapName(i) != null; i++) {
-			if (dq_main.SaveData.GetVisitMap(i) && dq_mapinfo.CheckRulaMap(i) != 0) {
+			if (dq_main.SaveData.GetVisitMap(i) && dq_mapinfo.IsRulaDestination(i)) {
 				maps.Add(i);
 			}
 		}

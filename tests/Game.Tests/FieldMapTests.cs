@@ -141,7 +141,7 @@ public class FieldMapTests
 		Assert.False(info.file_info.load_pak);
 		Assert.Equal(320, info.place_parts_num);
 		Assert.True(dq_mapinfo.IsCheckField(no));
-		Assert.Equal(1, dq_mapinfo.CheckRulaMap(dq_mapinfo.SearchMapNo("e01")));
+		Assert.Equal(1, dq_mapinfo.CheckRulaMap(dq_mapinfo.SearchMapNo("d01")));
 		// a number past the table: no map to load
 		Assert.False(dq_mapjump.GetLoadMapInfo(out info, 999));
 		Assert.Null(info);

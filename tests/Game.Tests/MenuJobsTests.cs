@@ -278,7 +278,7 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// Rula cast by member 2 (his second field spell: action 110, 2 MP, of 8) as FieldMagic.SendUseMagic sends it, with
-	// m01 and f01 visited (Rula maps; a_1, where the party stands, is not one): the engine waits on the jump key
+	// m01 and f01 visited (Rula's destinations; a_1, where the party stands, is not one): the engine waits on the jump key
 	static CUserData CastRula()
 	{
 		CUserData ud = HealParty(50);
@@ -297,19 +297,19 @@ public class MenuJobsTests : System.IDisposable
 		return ud;
 	}
 
-	// Rula's pick refused by dq_evboot.CheckRoolaBoot where the map table marks the map where the party stands (no jump,
+	// Rula's pick refused by dq_evboot.CheckRoolaBoot where the map table gives the map where the party stands a Rula kind (no jump,
 	// no MP, the menu stays), and the back key on the list: back to the top without a cast
 	[Fact]
 	public void Rula_RefusedOnARulaMapAndBackCancelsTheList()
 	{
 		CUserData ud = CastRula();
-		dq_mapjump.SetMainMapNo(2);		// standing on f01
+		dq_mapjump.SetMainMapNo(dq_mapinfo.SearchMapNo("d01"));	// standing in the cave
 		var pick = new FieldMenuCommand.MCParam();
 		pick.type = FieldMenuCommand.MCType.Action;
 		pick.actionCmd.fromOrderIndex = 2;
 		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
 		Frames(10);
-		Assert.Equal(2, dq_mapjump.GetNowMapNo());
+		Assert.Equal(dq_mapinfo.SearchMapNo("d01"), dq_mapjump.GetNowMapNo());
 		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
