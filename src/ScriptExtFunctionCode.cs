@@ -7,7 +7,7 @@ public partial class ScriptExtFunctionCode
 	protected const string EVENT_TEXT_PACK_FILE_NAME = "event/text/event_text.pac";
 	protected const string EVENT_BOOKMES_CFG_FILE_NAME = "bin_ext/BookMes.cfg";
 	protected const string VOICE_PATH = "";
-	protected const string VILLPOS_PATH = "event/villager/disposition/";
+	public const string VILLPOS_PATH = "event/villager/disposition/";
 	protected const string VILLCHILDSTACK = "scn_npc";
 	protected CMovie mMovie;
 	private string[] ext_tbl0 = new string[1]{ "stb" };

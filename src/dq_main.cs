@@ -308,6 +308,9 @@ public static class dq_main
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
+		scene.LoadBGVillager();		// the town's villagers: the near ones loaded and built, their heads and scripts stepped
+		scene.StepVillager();
+		scene.StepVillagerScript();
 
 		yield return (int)LoopExitCode.CONTINUE;
 	}

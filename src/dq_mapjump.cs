@@ -377,6 +377,7 @@ public static class dq_mapjump
 			chara.SetPosition(map.GetMapInfo().chara_pos);
 		}
 
+		npcload.InitVillagerSceneData(scene);
 		LoadMapScript(map_name);
 		LoadBuildNPCMessage(scene, mloop.GetMainStack(), new string[] { map_name, map_name });
 		ScriptFunc.GetPartyTalkMesMan().MapInit();

@@ -68,6 +68,38 @@ public static class npcload
 		NpcLoadInfo.nowload			= false;
 		NpcLoadInfo.dist_check_cnt	= 0;
 		NpcLoadInfo.LoadStack.Clear();
+
+		// 街NPCデータ: the villagers placed on the map, then their scene ids
+		scene.InitVillageInfo();
+		vill_manager.InitVillageModelInfo();
+		LoadVillagerPos(scene, scene.GetMapName(scene.GetMainMapID()));
+		scene.AssignVillager(mloop.GetMainStack());
+	}
+
+	// the map's villager disposition (VILLPOS_PATH + map name + ".txt", no file: no villagers), a villager a line, the
+	// record's fields in order: unique id, chara type, attribute, position x y z, rotation, talk, script program, model pack.
+	// Not built yet: out of range until the distance check takes the near ones.
+	static void LoadVillagerPos(dqCScene scene, string map_name)
+	{
+		FileBytePtr fp = FileBytePtr.Null;
+		int size;
+		if (map_name == null || !@file.LoadFile2(ScriptExtFunctionCode.VILLPOS_PATH + map_name + ".txt", ref fp, out size)) {
+			return;
+		}
+		string[] lines = System.Text.Encoding.ASCII.GetString(fp.bytes, 0, size).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < lines.Length && i < CVillagerManager.VILLAGER_MAX; i++) {
+			string[] v = lines[i].Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+			CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfo(i);
+			info.vls_unique_id	= int.Parse(v[0]);
+			info.chara_type		= int.Parse(v[1]);
+			info.npc_attrib		= int.Parse(v[2]);
+			info.init_pos		= new Vector3(float.Parse(v[3]), float.Parse(v[4]), float.Parse(v[5]));
+			info.init_rot		= float.Parse(v[6]);
+			info.talk_enable	= int.Parse(v[7]);
+			info.spt_progno		= int.Parse(v[8]);
+			info.model_info		= new VILLAGER_DATA_STR(default(VILLGER_MODEL), v[9].Trim(), 0, 0, 0);
+			info.InitObjectChara(2);
+		}
 	}
 
 	// 距離ソート表をクリア
@@ -169,10 +201,11 @@ public static class npcload
 		return place_animal.GetFieldNPCAnimalType(unique_id) != 0;
 	}
 
-	// NPC の組み立てを終える
+	// NPC の組み立てを終える: its chara file is in, so its scene character is loaded (as CScene.LoadChara marks one)
 	public static void BuildNPCSub(dqCScene scene, CVillage_load_stateinfo info, mgCStack stack, int bit)
 	{
 		info.build_state = true;
+		scene.SetStatus(SCNID.CHARA, info.vls_chara_id, SCN_ST.LOAD);
 	}
 
 	// 足元の床から足音を決める

@@ -117,4 +117,35 @@ public class SceneEventJobsTests
 		data.ReleaseEventStream();
 		EngineHost.Reset();
 	}
+
+	// job: town villagers (a map jump reads the town's villager disposition, event/villager/disposition/e01.txt,
+	// into the villager records, which AssignVillager gives scene ids from 64; each frame the main loop's
+	// LoadBGVillager reads the near ones' model packs, BuildBGVillager builds them, StepVillager steps them)
+	[Fact]
+	public void MapJump_IntoATown_BuildsItsVillagersFromTheMainLoop()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		dqCScene scene = mloop.GetMainScene();
+		Assert.Equal(2, scene.VillagerMan.GetVillagerNum());
+		CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfoUniqueID(1);
+		Assert.Equal(64, info.vls_chara_id);
+		Assert.False(scene.IsBuildVillager(1));
+		for (int f = 0; f < 3; f++) {
+			dq_main.dqMainLoop().MoveNext();
+		}
+		Assert.True(scene.IsBuildVillager(1));
+		Assert.True(scene.IsActive(SCNID.CHARA, 64));
+		EngineHost.Reset();
+	}
 }
