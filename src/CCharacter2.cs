@@ -42,10 +42,18 @@ public class CCharacter2 : CCharacter
 		ShieldId = -1;
 	}
 
+	// a read character file: its Unity model is built under the character (the body from the file's package) and
+	// updated by the Unity side's loop
 	public void LoadChrFile(LoadChrSndInfo info)
 	{
 		m_loadInfo = info;
 		Enable();
+		if (info.pack) {
+			UnityCharacter.BuildData data = UnityCharacter.Build(info, null, this);
+			unityCharacter = data.controller;
+			unityCharacter.LoadBody(info);
+			App.unityMain.AddList(data);
+		}
 	}
 
 	public void SetPreLoadChrFile(bool flag)	{ m_preLoad = flag; }

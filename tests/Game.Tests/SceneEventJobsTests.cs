@@ -120,14 +120,17 @@ public class SceneEventJobsTests
 
 	// job: town villagers (a map jump reads the town's villager disposition, event/villager/disposition/e01.txt,
 	// into the villager records, which AssignVillager gives scene ids from 64; each frame the main loop's
-	// LoadBGVillager reads the near ones' model packs, BuildBGVillager builds them, StepVillager steps them)
+	// LoadBGVillager takes the near ones by distance, reads their model packs and builds them (BuildBGVillager,
+	// the chara file's Unity model built), and drops those gone out of range once the change has held 5 checks)
 	[Fact]
-	public void MapJump_IntoATown_BuildsItsVillagersFromTheMainLoop()
+	public void MapJump_IntoATown_BuildsItsNearVillagersAndTheWalkChangesWhich()
 	{
 		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
 			return false;
 		}));
+		npcload.VillageConfig.near_num = 1;				// the nearest villager only, checked every frame
+		npcload.VillageConfig.check_dist_count = 1;
 		var code = new[] {
 			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
 			new[] { VMCODE_T.END, 0, 0 },
@@ -138,14 +141,29 @@ public class SceneEventJobsTests
 		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
 		dqCScene scene = mloop.GetMainScene();
 		Assert.Equal(2, scene.VillagerMan.GetVillagerNum());
-		CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfoUniqueID(1);
-		Assert.Equal(64, info.vls_chara_id);
-		Assert.False(scene.IsBuildVillager(1));
+		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(1), scene.VillagerMan.GetSceneCharaID(2) });
+		CCharacter2 hero = scene.GetControlChara();
+		hero.SetPosition(new Vector3(9f, 0f, 5f));
 		for (int f = 0; f < 3; f++) {
 			dq_main.dqMainLoop().MoveNext();
 		}
 		Assert.True(scene.IsBuildVillager(1));
 		Assert.True(scene.IsActive(SCNID.CHARA, 64));
+		CCharacter2 first = scene.GetCharacter(64);
+		Assert.True(first.EnableData());		// its Unity model built from the chara file
+		Assert.False(scene.IsBuildVillager(2));
+
+		hero.SetPosition(new Vector3(-19f, 0f, 8f));				// beside the other one
+		for (int f = 0; f < 5; f++) {
+			dq_main.dqMainLoop().MoveNext();
+			Assert.True(scene.IsBuildVillager(1));
+		}
+		dq_main.dqMainLoop().MoveNext();
+		dq_main.dqMainLoop().MoveNext();
+		Assert.False(scene.IsBuildVillager(1));
+		Assert.Null(first.unityCharacter);
+		Assert.True(scene.IsBuildVillager(2));
+		npcload.Init();
 		EngineHost.Reset();
 	}
 }
