@@ -68,6 +68,8 @@ public static class npcload
 		NpcLoadInfo.nowload			= false;
 		NpcLoadInfo.dist_check_cnt	= 0;
 		NpcLoadInfo.LoadStack.Clear();
+		talk_npc					= -1;
+		talk_balloon				= -1;
 
 		// 街NPCデータ: the villagers placed on the map, then their scene ids
 		scene.InitVillageInfo();
@@ -223,6 +225,61 @@ public static class npcload
 				return;
 			}
 		}
+	}
+
+	// the talk check of the walk: the talk-enabled villager nearest in front of the player (TALK_ENABLE_NPC, sorted near
+	// first) within TALK_CHECK_DIST gets the talk balloon; the balloon pressed, it talks
+	const float TALK_CHECK_DIST = 3f;	// ours: the code names no reach
+	static int talk_npc = -1;
+	static int talk_balloon = -1;
+
+	public static void CheckTalkNPC(dqCScene scene)
+	{
+		TalkBalloonControl balloon = FieldGUIManager.Get() ? FieldGUIManager.GUIBalloon : null;
+		TALK_CHECK_INFO chk = new TALK_CHECK_INFO();
+		chk.scene = scene;
+		chk.mc = scene.GetControlChara();
+		if (balloon == null || !chk.mc) {
+			return;
+		}
+		chk.mc_pos = chk.mc.GetPosition();
+		chk.mc_rotv = new Vector3(Mathf.Sin(chk.mc.GetRotation().y), 0f, Mathf.Cos(chk.mc.GetRotation().y));
+		System.Collections.Generic.List<TALK_ENABLE_NPC> list = new System.Collections.Generic.List<TALK_ENABLE_NPC>();
+		for (int i = 0; i < scene.VillagerMan.GetVillagerNum(); i++) {
+			CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfo(i);
+			Vector3 d = info.m_pos - chk.mc_pos;
+			if (info.build_state && info.talk_enable != 0 && 0f < Vector3.Dot(d, chk.mc_rotv) && d.magnitude <= TALK_CHECK_DIST) {
+				list.Add(new TALK_ENABLE_NPC { npc_id = info.vls_chara_id, dist = d.magnitude });
+			}
+		}
+		list.Sort();
+		int id = (0 < list.Count) ? list[0].npc_id : -1;
+		if (id == talk_npc) {
+			return;
+		}
+		if (0 <= talk_balloon) {
+			balloon.EnableDisplay(false, talk_balloon);
+			talk_balloon = -1;
+		}
+		talk_npc = id;
+		if (id < 0) {
+			return;
+		}
+		talk_balloon = balloon.GetBalloonIndex(0, 0);
+		balloon.SetDisplayType(BalloonType.Talk, talk_balloon);
+		balloon.SetPressDelegate(() => TalkNPC(scene, id), talk_balloon);
+		balloon.EnableDisplay(true, talk_balloon);
+	}
+
+	// the villager talks: its line in the town's talk table for the story's progress, the time band and how often it
+	// was talked to, in the villagers' message window
+	public static void TalkNPC(dqCScene scene, int chara_id)
+	{
+		CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfoCharaID(chara_id);
+		dq_mes.SetNPCTalkID(chara_id);
+		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
+		scene.GetMessage(5).MakeMesWin(code);
+		info.script.talk_cnt++;
 	}
 
 	// 仲間の NPC がいれば会話ボタンを出しておく

@@ -32,5 +32,7 @@ public static class sysmes
 		}
 		CMessage msg = dq_mes.CreateCMes(stack, 0, table.ToArray(), ctrl);
 		mloop.GetMainScene().AssignMessage((int)CMessage.MESNO.SYSTEM, msg);
+		// the villagers' talk in the same window: message 5, its text the town's (dq_mapjump.AssignNPCMessage)
+		mloop.GetMainScene().AssignMessage(5, dq_mes.CreateCMes(stack, 0, new CMsgString[0], ctrl));
 	}
 }

@@ -561,6 +561,31 @@ public class MessageTextJobsTests
 		}
 	}
 
+	// the field GUI's talk balloons as its prefab holds them (BalloonManager's slots of windows), started
+	internal static TalkBalloonControl Balloons(out BalloonManager man)
+	{
+		GameObject obj = new GameObject("Balloons");
+		obj.SetActive(false);
+		man = obj.AddComponent<BalloonManager>();
+		TalkBalloonControl ctrl = obj.AddComponent<TalkBalloonControl>();
+		man.targetSet = new BalloonManager.TargetSet[8];
+		for (int i = 0; i < 8; i++) {
+			man.targetSet[i] = new BalloonManager.TargetSet();
+			for (int j = 0; j < 4; j++) {
+				TalkBalloonWindow w = Add<TalkBalloonWindow>(obj, "balloon" + i + "_" + j);
+				w.gameObject.AddComponent<BoxCollider>();
+				w.invokeInf = new[] { new ButtonInvokeInf(ctrl, null, 0f) };
+				man.targetSet[i].target[j] = w.gameObject;
+			}
+		}
+		FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;
+		fgm._guiBalloon = ctrl;
+		obj.SetActive(true);
+		EngineHost.RunFrame(1f / 30f);
+		return ctrl;
+	}
+
 	// job: talk balloons (TalkBalloonControl over the field's BalloonManager slots: a balloon taken, shown as
 	// talk, tapped; its press delegate runs after the short delay and the balloons' input is locked until it hides)
 	[Fact]
@@ -568,26 +593,7 @@ public class MessageTextJobsTests
 	{
 		EngineHost.Reset();
 		try {
-			GameObject obj = new GameObject("Balloons");
-			obj.SetActive(false);
-			BalloonManager man = obj.AddComponent<BalloonManager>();
-			TalkBalloonControl ctrl = obj.AddComponent<TalkBalloonControl>();
-			man.targetSet = new BalloonManager.TargetSet[8];
-			for (int i = 0; i < 8; i++) {
-				man.targetSet[i] = new BalloonManager.TargetSet();
-				for (int j = 0; j < 4; j++) {
-					TalkBalloonWindow w = Add<TalkBalloonWindow>(obj, "balloon" + i + "_" + j);
-					w.gameObject.AddComponent<BoxCollider>();
-					w.invokeInf = new[] { new ButtonInvokeInf(ctrl, null, 0f) };
-					man.targetSet[i].target[j] = w.gameObject;
-				}
-			}
-			FieldGUIManager fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
-			fgm.enabled = false;
-			fgm._guiBalloon = ctrl;
-			obj.SetActive(true);
-			EngineHost.RunFrame(1f / 30f);
-
+			TalkBalloonControl ctrl = Balloons(out BalloonManager man);
 			int index = ctrl.GetBalloonIndex(0, 0);
 			Assert.Equal(0, index);
 			ctrl.SetDisplayType(BalloonType.Talk, index);

@@ -125,21 +125,7 @@ public class SceneEventJobsTests
 	[Fact]
 	public void MapJump_IntoATown_BuildsItsNearVillagersAndTheWalkChangesWhich()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
-		npcload.VillageConfig.near_num = 1;				// the nearest villager only, checked every frame
-		npcload.VillageConfig.check_dist_count = 1;
-		var code = new[] {
-			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
-			new[] { VMCODE_T.END, 0, 0 },
-		};
-		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
-		dq_main.EvBoot.SetBootTask(1, 1);
-		var frame = dq_main.dqMainLoop();
-		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
-		dqCScene scene = mloop.GetMainScene();
+		dqCScene scene = EnterTown(1);				// the nearest villager only, checked every frame
 		Assert.Equal(2, scene.VillagerMan.GetVillagerNum());
 		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(1), scene.VillagerMan.GetSceneCharaID(2) });
 		CCharacter2 hero = scene.GetControlChara();
@@ -165,5 +151,63 @@ public class SceneEventJobsTests
 		Assert.True(scene.IsBuildVillager(2));
 		npcload.Init();
 		EngineHost.Reset();
+	}
+
+	// booted into the field, an event's _MAP_JUMP takes the party into the town e01 (two villagers in its
+	// disposition file), the villagers' load configured to keep the near_num nearest, checked every frame
+	static dqCScene EnterTown(int near_num)
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		npcload.VillageConfig.near_num = near_num;
+		npcload.VillageConfig.check_dist_count = 1;
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		return mloop.GetMainScene();
+	}
+
+	// job: talk to a villager from the field (the walk's talk check: the talk-enabled villager nearest in front
+	// gets the field's talk balloon; tapped, its line for the time band and the times talked to, from the town's
+	// talk table, opens in the villagers' message window); one behind the player gets none
+	[Fact]
+	public void TalkCheck_TheVillagerInFrontGetsTheBalloonAndTappedItsLineOpens()
+	{
+		try {
+			dqCScene scene = EnterTown(8);
+			TalkBalloonControl balloon = MessageTextJobsTests.Balloons(out BalloonManager man);
+			CCharacter2 hero = scene.GetControlChara();
+			hero.SetPosition(new Vector3(10f, 0f, 3f));
+			hero.SetRotation(new Vector3(0f, Mathf.PI, 0f));		// facing away from villager 1 at (10, 0, 5)
+			dq_main.dqMainLoop().MoveNext();
+			dq_main.dqMainLoop().MoveNext();
+			Assert.True(scene.IsBuildVillager(1));
+			Assert.False(balloon.IsDisplay(0));
+
+			hero.SetRotation(Vector3.zero);							// facing it
+			dq_main.dqMainLoop().MoveNext();
+			Assert.True(balloon.IsDisplay(0));
+			TalkBalloonWindow talk = man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>();
+			UIButtonInvoke.PlayButtonInvokeInf(talk.invokeInf[0]);
+			CMessage mes = scene.GetMessage(5);
+			for (int f = 0; f < 8 && mes.MakeMesNo < 0; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				GameDeltaFrame.Step();
+			}
+			Assert.Equal(64, dq_main.LastTalkNPCID);
+			Assert.Equal(scene.GetNowTimeBandNPC(), mes.MakeMesNo);		// e01's talk table: line 0 by day, 1 in the evening
+		}
+		finally {
+			UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
+			npcload.Init();
+			EngineHost.Reset();
+		}
 	}
 }
