@@ -255,6 +255,7 @@ public static class dq_main
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
+			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk
 			if (btl_cmn.IsRunBattle()) {
@@ -317,6 +318,9 @@ public static class dq_main
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
+		scene.LoadBGVillager();		// the town's villagers: the near ones loaded and built, their heads and scripts stepped
+		scene.StepVillager();
+		scene.StepVillagerScript();
 
 		yield return (int)LoopExitCode.CONTINUE;
 	}

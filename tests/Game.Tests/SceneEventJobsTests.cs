@@ -117,4 +117,97 @@ public class SceneEventJobsTests
 		data.ReleaseEventStream();
 		EngineHost.Reset();
 	}
+
+	// job: town villagers (a map jump reads the town's villager disposition, event/villager/disposition/e01.txt,
+	// into the villager records, which AssignVillager gives scene ids from 64; each frame the main loop's
+	// LoadBGVillager takes the near ones by distance, reads their model packs and builds them (BuildBGVillager,
+	// the chara file's Unity model built), and drops those gone out of range once the change has held 5 checks)
+	[Fact]
+	public void MapJump_IntoATown_BuildsItsNearVillagersAndTheWalkChangesWhich()
+	{
+		dqCScene scene = EnterTown(1);				// the nearest villager only, checked every frame
+		Assert.Equal(2, scene.VillagerMan.GetVillagerNum());
+		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(1), scene.VillagerMan.GetSceneCharaID(2) });
+		CCharacter2 hero = scene.GetControlChara();
+		hero.SetPosition(new Vector3(9f, 0f, 5f));
+		for (int f = 0; f < 3; f++) {
+			dq_main.dqMainLoop().MoveNext();
+		}
+		Assert.True(scene.IsBuildVillager(1));
+		Assert.True(scene.IsActive(SCNID.CHARA, 64));
+		CCharacter2 first = scene.GetCharacter(64);
+		Assert.True(first.EnableData());		// its Unity model built from the chara file
+		Assert.False(scene.IsBuildVillager(2));
+
+		hero.SetPosition(new Vector3(-19f, 0f, 8f));				// beside the other one
+		for (int f = 0; f < 5; f++) {
+			dq_main.dqMainLoop().MoveNext();
+			Assert.True(scene.IsBuildVillager(1));
+		}
+		dq_main.dqMainLoop().MoveNext();
+		dq_main.dqMainLoop().MoveNext();
+		Assert.False(scene.IsBuildVillager(1));
+		Assert.Null(first.unityCharacter);
+		Assert.True(scene.IsBuildVillager(2));
+		npcload.Init();
+		EngineHost.Reset();
+	}
+
+	// booted into the field, an event's _MAP_JUMP takes the party into the town e01 (two villagers in its
+	// disposition file), the villagers' load configured to keep the near_num nearest, checked every frame
+	static dqCScene EnterTown(int near_num)
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		npcload.VillageConfig.near_num = near_num;
+		npcload.VillageConfig.check_dist_count = 1;
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		return mloop.GetMainScene();
+	}
+
+	// job: talk to a villager from the field (the walk's talk check: the talk-enabled villager nearest in front
+	// gets the field's talk balloon; tapped, its line for the time band and the times talked to, from the town's
+	// talk table, opens in the villagers' message window); one behind the player gets none
+	[Fact]
+	public void TalkCheck_TheVillagerInFrontGetsTheBalloonAndTappedItsLineOpens()
+	{
+		try {
+			dqCScene scene = EnterTown(8);
+			TalkBalloonControl balloon = MessageTextJobsTests.Balloons(out BalloonManager man);
+			CCharacter2 hero = scene.GetControlChara();
+			hero.SetPosition(new Vector3(10f, 0f, 3f));
+			hero.SetRotation(new Vector3(0f, Mathf.PI, 0f));		// facing away from villager 1 at (10, 0, 5)
+			dq_main.dqMainLoop().MoveNext();
+			dq_main.dqMainLoop().MoveNext();
+			Assert.True(scene.IsBuildVillager(1));
+			Assert.False(balloon.IsDisplay(0));
+
+			hero.SetRotation(Vector3.zero);							// facing it
+			dq_main.dqMainLoop().MoveNext();
+			Assert.True(balloon.IsDisplay(0));
+			TalkBalloonWindow talk = man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>();
+			UIButtonInvoke.PlayButtonInvokeInf(talk.invokeInf[0]);
+			CMessage mes = scene.GetMessage(5);
+			for (int f = 0; f < 8 && mes.MakeMesNo < 0; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				GameDeltaFrame.Step();
+			}
+			Assert.Equal(64, dq_main.LastTalkNPCID);
+			Assert.Equal(scene.GetNowTimeBandNPC(), mes.MakeMesNo);		// e01's talk table: line 0 by day, 1 in the evening
+		}
+		finally {
+			UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
+			npcload.Init();
+			EngineHost.Reset();
+		}
+	}
 }
