@@ -13,9 +13,11 @@ public class CMap : CppClass
 		public bool		sky_flag;			// 空を描くか
 		public float	sky_height;			// 空の高さ
 		public int		sky_type;			// 空の種類
+		public CMapLightingInfo	light = new CMapLightingInfo();	// the map's light
 
 		public void Initialize()
 		{
+			light = new CMapLightingInfo();
 			chara_pos = Vector3.zero;
 			north = 0f;
 			sky_flag = false;
@@ -31,6 +33,21 @@ public class CMap : CppClass
 			north		= p.GetFloat();
 			sky_flag	= p.GetInt32() != 0;
 			sky_height	= p.GetFloat();
+			// the light follows, CMapLightingInfo's fields in order (a file of 24 bytes has none)
+			if (size < 24 + 212) return;
+			light.bg_color	= p.GetVector4();
+			light.bg_color2	= p.GetVector4();
+			for (int i = 0; i < light.dirlight.Length; i++) {
+				light.dirlight[i] = new DirLight(p.GetVector3(), p.GetVector4());
+			}
+			light.ambient	= p.GetVector4();
+			light.env_col	= p.GetVector4();
+			light.fog_flag	= p.GetInt32() != 0;
+			light.fog_param.fog_near	= p.GetFloat();
+			light.fog_param.fog_far		= p.GetFloat();
+			light.fog_param.fogcolor	= p.GetVector4();
+			light.fog_param.fog_min		= p.GetFloat();
+			light.fog_param.fog_max		= p.GetFloat();
 		}
 	}
 
@@ -46,7 +63,6 @@ public class CMap : CppClass
 	protected int				m_cfgSize;
 	protected List<CMapParts>	m_parts = new List<CMapParts>();
 	protected CMapParts[]		m_partsTable = new CMapParts[0];
-	protected CMapLightingInfo	m_light = new CMapLightingInfo();
 	protected int				m_activeLight;
 	protected float				m_time = 12f;			// 時刻 (0..24)
 	protected bool				m_timeEnable;
@@ -64,7 +80,6 @@ public class CMap : CppClass
 		m_cfgFile = BytePtr.Null;
 		m_parts.Clear();
 		m_partsTable = new CMapParts[0];
-		m_light = new CMapLightingInfo();
 		m_activeLight = 0;
 		m_time = 12f;
 		m_timeEnable = false;
@@ -211,7 +226,7 @@ public class CMap : CppClass
 
 	public void GetLightInfo(ref CMapLightingInfo info)
 	{
-		info.CopyFrom(m_light);
+		info.CopyFrom(MapInfo.light);
 	}
 
 	// weight of each time band's light: the band now and the next one, by the time between them

@@ -136,9 +136,11 @@ public static class dq_fieldmap
 		LoadBlockName = null;
 	}
 
+	// field: the map's own objects load with it (a map built whole); the field's blocks load only once
+	// FieldLoadBase starts them
 	public static void InitFieldLoad(bool field)
 	{
-		FieldLoadBG = field;
+		FieldLoadBG = false;
 		LoadPause = false;
 		if (!field) {
 			MapBGMode = MAPBG.MAPBG_NONE;
@@ -157,6 +159,7 @@ public static class dq_fieldmap
 			yield return null;
 			ret = scene.LoadMapFromMemory(info.map_id, info);
 		}
+		field_sub.FldLightMap[0].pMap = scene.GetMap(dq_mapjump.MAIN_MAP_ID_VAL);	// its light is the field's own
 	}
 
 	public static IEnumerator LoadFieldBlockFix(dqCScene scene, string map_name, bool load_flag)

@@ -301,6 +301,7 @@ public static class dq_main
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		scene.EffectStep();
+		scene.UpDateMapInfo(scene.GetTime());	// the maps' time, and their light to the drawing
 		scene.FadeDraw();
 		if (!casino_game) {
 			scene.FadeStep();

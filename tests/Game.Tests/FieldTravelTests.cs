@@ -139,4 +139,27 @@ public class FieldTravelTests
 		Assert.Equal(at, chr.GetPosition());
 		EngineHost.Reset();
 	}
+
+	// job: lights: each frame the main loop hands the map's light (its map file's, as the map load read it)
+	// to the drawing (dqCScene.UpDateMapInfo): on the field the field's own light map, in a town the town's
+	[Fact]
+	public void Lights_AMapLoadSetsTheDrawingsLightsFromItsMapFile()
+	{
+		dqCScene scene = BootAtA1();
+		DirLight[] light = new DirLight[4];
+		EngineHost.RunFrame(1f / 30f);
+		mglib.mgGetLight(ref light);
+		Assert.Equal(new Vector3(0f, -1f, 0f), light[0].dir);				// map/a_1/a_1.map
+		Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1f), mglib.mgGetAmbient());
+
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
+		Run(dq_mapjump.MapJump(scene, info, "e01", true));
+		EngineHost.RunFrame(1f / 30f);
+		mglib.mgGetLight(ref light);
+		Assert.Equal(new Vector3(0.5f, -0.5f, 0f), light[0].dir);			// map/e01/e01.map
+		Assert.Equal(new Color(1f, 0.8f, 0.6f, 1f), light[0].color);
+		Assert.Equal(new Color(0.3f, 0.3f, 0.35f, 1f), mglib.mgGetAmbient());
+		EngineHost.Reset();
+	}
 }
