@@ -70,6 +70,16 @@ public static class dq_ctrl
 		}
 	}
 
+	// the eye button (camctrl.unityControlEye, its press) turns the eye view on or off: taken once
+	public static void CtrlMainView()
+	{
+		if (!camctrl.unityControlEye) {
+			return;
+		}
+		camctrl.unityControlEye = false;
+		MainViewMode = (MainViewMode == MAINVIEW.MAINVIEW_EYE) ? MAINVIEW.MAINVIEW_NORMAL : MAINVIEW.MAINVIEW_EYE;
+	}
+
 	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
 	// by the map's move rate, up the pad being the main camera's forward; a wall of STOPSLIP stops it;
 	// then the encounter tile and the walk distance, which count toward an encounter

@@ -254,6 +254,7 @@ public static class dq_main
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (!casino_game && IsWalkLoop()) {
+			dq_ctrl.CtrlMainView();
 			dq_ctrl.CtrlCharaWalk(scene);
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk

@@ -370,6 +370,38 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: first-person view: the one-person button presses the eye button; the main loop's walk step takes
+	// the press and turns the eye view on; seen on, the field's GUI shows its back button and takes the
+	// back key, which presses the eye button again, and the next frame the view is the usual one
+	[Fact]
+	public void EyeView_TheOnePersonButtonTurnsTheEyeViewOnAndTheBackKeyTurnsItOff()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		var onePerson = typeof(FieldGUIManager).GetField("_isOnePersonMode", Hidden);
+		FieldGUIParts(fgm);
+		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_NORMAL;
+		var back = MenuJobsTests.Win<BackButtonWindow>("backButton");		// the back button's window, as loaded
+		back.windowPrefab.AddComponent<UIButtonInvoke>();
+		back.enabled = false;
+		back.CreateStart();
+		fgm._backButton = back;
+		typeof(FieldGUIManager).GetMethod("PressOnePerson", Hidden).Invoke(fgm, null);	// the button's delegate
+		EngineHost.RunFrame(1f / 30f);
+		typeof(FieldGUIManager).GetMethod("Update", Hidden).Invoke(fgm, null);		// its frame (kept off: its Start loads a window)
+		Assert.Equal(MAINVIEW.MAINVIEW_EYE, dq_ctrl.MainViewMode);
+		Assert.True((bool)onePerson.GetValue(fgm));
+		Assert.True(fgm._backButton.windowInstance.activeSelf);
+		Assert.False(camctrl.unityControlEye);			// the press taken once
+
+		fgm.OnClickPhysicalBackButton();
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(MAINVIEW.MAINVIEW_NORMAL, dq_ctrl.MainViewMode);
+		Assert.False((bool)onePerson.GetValue(fgm));
+		Assert.False(fgm._backButton.windowInstance.activeSelf);
+		EngineHost.Reset();
+	}
+
 	// job: the hanging bridge (nothing in the first commit creates a CBridge: driven from the class, with
 	// the map it looks in): the town's model holds a bridge part whose "hasi" piece has the bones b1..b7;
 	// the map load places it; the bridge set up on it takes the player standing on a plank (fitted to its
