@@ -437,6 +437,8 @@ public class FieldGUIManager : MonoBehaviour, IControlPhysicalButton, IPhysicalB
 			{
 				SetControlType(FieldControllerType.KillerPanther);
 			}
+			else if (worldview_2.IsBird_2())
+				SetControlType(FieldControllerType.GodBird);
 			else
 			{
 				SetControlType(FieldControllerType.Default);

@@ -541,7 +541,9 @@ public static class dq_main
 		ride_obj.SetRideMode(mloop.GetMainScene(), true);
 	}
 
+	// the bird button: the party flies on the god bird
 	public static void DalrenorTest_DoBird()
 	{
+		worldview_2.SetBird_2(true);
 	}
 }

@@ -12,6 +12,12 @@ public static class worldview_2
 		return m_bird;
 	}
 
+	// the god bird takes off (the bird button) or lands
+	public static void SetBird_2(bool sw)
+	{
+		m_bird = sw;
+	}
+
 	public static void GetMapJumpBirdFunction(out string func_point, out Vector3 pos)
 	{
 		func_point = m_func_point;

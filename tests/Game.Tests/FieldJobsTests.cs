@@ -332,6 +332,32 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: the god bird: the bird button puts the party on the god bird (dq_main.DalrenorTest_DoBird); the
+	// field's controls taken up again are the bird's, and the map button's map of the field is then the
+	// high one
+	[Fact]
+	public void GodBird_TheBirdButtonFliesTheControlsAreTheBirdsAndTheMapIsTheHighOne()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		FieldGUIParts(fgm);
+		fgm.EndControl();
+		try {
+			typeof(FieldGUIManager).GetMethod("PressShincho", Hidden).Invoke(fgm, null);	// the button's delegate
+			Assert.True(worldview_2.IsBird_2());
+			fgm.AfterPressShincho();
+			fgm.StartControl();
+			Assert.Equal(FieldControllerType.GodBird, FieldGUIManager.Controller.Type);
+			guidmap.InitGuidMapEach(mloop.GetMainScene());
+			Assert.Equal(DQMAP.DQMAP_FIELD_TAKA, guidmap.GetDQMapMode);
+		}
+		finally {
+			worldview_2.SetBird_2(false);
+			guidmap.Init();
+			EngineHost.Reset();
+		}
+	}
+
 	// job: help: the help button opens the help window (its prefab, loaded as a UI resource, under the
 	// sub menus' root); it hides the field's GUI while open, a second press opens no other, and the
 	// back key closes it and gives the field back
