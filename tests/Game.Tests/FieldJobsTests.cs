@@ -587,8 +587,7 @@ public class FieldJobsTests
 		return fp;
 	}
 
-	// job: the dark castle's shifting floors (x05map; the map table has no map 435 that the map jump
-	// starts them for, so the test starts them as that jump does): its floors are cached and the first
+	// job: the dark castle's shifting floors (x05map, started as the map jump starts them): its floors are cached and the first
 	// two shown; the main loop checks each frame where the player is against the light map's boxes
 	// (its map file holds them; nothing reads map function points, so the test puts them in): walked
 	// from the left box through the reset box out past the right one, the floors move on by one:
@@ -622,6 +621,31 @@ public class FieldJobsTests
 			var sd = new CSuspendData();
 			x05map.WriteSuspendData(sd);
 			Assert.Equal(1, sd.x05_chara_prog);
+		}
+		finally {
+			x05map.EndAnkokuMajyoFunc(scene, 0);
+			EngineHost.Reset();
+		}
+	}
+
+	// job: a map jump into the dark castle (map X05I02, row 435 of the map table): the jump starts its
+	// shifting floors, the first two shown, and the main loop's frames step them
+	[Fact]
+	public void DarkCastle_AMapJumpIntoItStartsItsFloors()
+	{
+		BootA1();
+		dqCScene scene = mloop.GetMainScene();
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
+		try {
+			Assert.Equal(MapNo.X05I02, dq_mapinfo.SearchMapNo("x05i02"));
+			Assert.True(dq_mapjump.GetLoadMapInfo(out SCN_LOADMAP_INFO2 info, MapNo.X05I02));
+			var jump = dq_mapjump.MapJump(scene, info, "x05i02", true);
+			for (int i = 0; i < 100 && jump.MoveNext(); i++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(MapNo.X05I02, dq_mapjump.GetMainMapNo());
+			Assert.True(x05map.IsX05MapLoadFunc());
+			Assert.True(scene.IsActive(SCNID.MAP, scene.GetMapID("x05i02")));
+			Assert.True(scene.IsActive(SCNID.MAP, scene.GetMapID("x05i03")));
+			EngineHost.RunFrame(1f / 30f);
 		}
 		finally {
 			x05map.EndAnkokuMajyoFunc(scene, 0);
