@@ -428,6 +428,42 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: the field controls' town windows (nothing in the first commit calls OpenShop, OpenInn, OpenBank,
+	// OpenCoin or OpenStaffRoll, and OpenChurch only from dq_church.ChurchMenuInit, which nothing calls: run
+	// from the field GUI): each puts its window's prefab under its root
+	[Fact]
+	public void TownWindows_TheFieldGUIOpensEachWindowUnderItsRoot()
+	{
+		EngineHost.Reset();
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;	// its Start loads the back button window
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		string[] kinds = { "shop", "church", "inn", "bank", "coin", "staffRoll" };
+		NGUIResourceManagerForResource res = null;
+		foreach (string k in kinds) {
+			var prefab = new GameObject(k + "Window");
+			prefab.transform.parent = assets.transform;
+			res = LoadedUIPrefab(k + "Window", prefab);
+			typeof(SubMenuPrefabs).GetField(k + "Root").SetValue(subs, new GameObject(k + "Root"));
+			typeof(SubMenuPrefabs).GetField(k + "PrefabPath").SetValue(subs, k + "Window");
+		}
+		fgm.OpenShop();
+		fgm.OpenChurch();
+		fgm.OpenInn();
+		fgm.OpenBank();
+		fgm.OpenCoin();
+		fgm.OpenStaffRoll();
+		foreach (string k in kinds) {
+			var root = (GameObject)typeof(SubMenuPrefabs).GetField(k + "Root").GetValue(subs);
+			Assert.Equal(1, root.transform.childCount);
+			Assert.StartsWith(k + "Window", root.transform.GetChild(0).name);
+			res.Unload(NGUIResource.ReplacePath(k + "Window"));
+		}
+		EngineHost.Reset();
+	}
+
 	// job: the hanging bridge (nothing in the first commit creates a CBridge: driven from the class, with
 	// the map it looks in): the town's model holds a bridge part whose "hasi" piece has the bones b1..b7;
 	// the map load places it; the bridge set up on it takes the player standing on a plank (fitted to its
