@@ -254,6 +254,7 @@ public static class dq_main
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (!casino_game && IsWalkLoop()) {
+			StepBirdLanding(fgm);
 			dq_ctrl.CtrlMainView();
 			dq_ctrl.CtrlCharaWalk(scene);
 			btl_cmn.DebugEncount();
@@ -312,6 +313,33 @@ public static class dq_main
 		scene.StepStreamBGM();
 
 		yield return (int)LoopExitCode.CONTINUE;
+	}
+
+	// the god bird: its shadow pressed (the pad's landing bit) asks whether to land there; yes lands the party
+	// and the field's controls are the walk's again (which shows the field's GUI again), no flies on
+	static bool BirdLandingAsked;
+	static void StepBirdLanding(FieldGUIManager fgm)
+	{
+		if (!worldview_2.IsBird_2()) {
+			return;
+		}
+		if (!BirdLandingAsked) {
+			if (mloop.GetMainPadCtrl().Btn(31)) {
+				ShinchoLandingMsgWindow.Open();
+				BirdLandingAsked = true;
+			}
+			return;
+		}
+		ShinchoLandingMsgWindow.InputResult answer = ShinchoLandingMsgWindow.GetInputResult();
+		if (answer == ShinchoLandingMsgWindow.InputResult.None) {
+			return;
+		}
+		ShinchoLandingMsgWindow.Close();
+		BirdLandingAsked = false;
+		if (answer == ShinchoLandingMsgWindow.InputResult.Yes) {
+			worldview_2.SetBird_2(false);
+			fgm.SetControlType(FieldControllerType.Default);
+		}
 	}
 
 	// the round decided: the party's orders into the roster (fight: each member's command, or his tactics for the

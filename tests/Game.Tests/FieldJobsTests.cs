@@ -358,6 +358,38 @@ public class FieldJobsTests
 		}
 	}
 
+	// the god bird lands: its shadow pressed, the main loop asks whether to land there over the hidden field
+	// GUI; yes: the party is off the bird, the controls are the walk's and the field GUI is back
+	[Fact]
+	public void GodBird_ItsShadowAsksToLandAndYesLandsTheParty()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		FieldGUIParts(fgm);
+		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow(false);
+		var hide = typeof(FieldGUIManager).GetField("_hideRequestBits", Hidden);
+		try {
+			worldview_2.SetBird_2(true);
+			fgm.SetControlType(FieldControllerType.GodBird);
+			typeof(FieldGUIManager).GetMethod("PressShinchoShadow", Hidden).Invoke(fgm, null);	// the shadow's delegate
+			for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(ShinchoLandingMsgWindow.IsOpened());
+			Assert.NotEqual(0, (int)hide.GetValue(fgm) & (1 << (int)FieldGUIManager.HideRequestPatturn.HideAll));
+			Assert.True(worldview_2.IsBird_2());
+
+			GameObject select2 = mgr.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+			select2.GetComponent<PrefabTag>().setInvokeList[0].SendMessage("OnClick");		// yes
+			for (int i = 0; i < 3; i++) EngineHost.RunFrame(1f / 30f);
+			Assert.False(worldview_2.IsBird_2());
+			Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
+			Assert.Equal(0, (int)hide.GetValue(fgm) & (1 << (int)FieldGUIManager.HideRequestPatturn.HideAll));
+		}
+		finally {
+			worldview_2.SetBird_2(false);
+			MessageTextJobsTests.FreeMessageWindow(mgr);
+		}
+	}
+
 	// job: help: the help button opens the help window (its prefab, loaded as a UI resource, under the
 	// sub menus' root); it hides the field's GUI while open, a second press opens no other, and the
 	// back key closes it and gives the field back
