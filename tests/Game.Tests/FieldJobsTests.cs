@@ -332,6 +332,64 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: the god bird: the bird button puts the party on the god bird (dq_main.DalrenorTest_DoBird); the
+	// field's controls taken up again are the bird's, and the map button's map of the field is then the
+	// high one
+	[Fact]
+	public void GodBird_TheBirdButtonFliesTheControlsAreTheBirdsAndTheMapIsTheHighOne()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		FieldGUIParts(fgm);
+		fgm.EndControl();
+		try {
+			typeof(FieldGUIManager).GetMethod("PressShincho", Hidden).Invoke(fgm, null);	// the button's delegate
+			Assert.True(worldview_2.IsBird_2());
+			fgm.AfterPressShincho();
+			fgm.StartControl();
+			Assert.Equal(FieldControllerType.GodBird, FieldGUIManager.Controller.Type);
+			guidmap.InitGuidMapEach(mloop.GetMainScene());
+			Assert.Equal(DQMAP.DQMAP_FIELD_TAKA, guidmap.GetDQMapMode);
+		}
+		finally {
+			worldview_2.SetBird_2(false);
+			guidmap.Init();
+			EngineHost.Reset();
+		}
+	}
+
+	// the god bird lands: its shadow pressed, the main loop asks whether to land there over the hidden field
+	// GUI; yes: the party is off the bird, the controls are the walk's and the field GUI is back
+	[Fact]
+	public void GodBird_ItsShadowAsksToLandAndYesLandsTheParty()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		FieldGUIParts(fgm);
+		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow(false);
+		var hide = typeof(FieldGUIManager).GetField("_hideRequestBits", Hidden);
+		try {
+			worldview_2.SetBird_2(true);
+			fgm.SetControlType(FieldControllerType.GodBird);
+			typeof(FieldGUIManager).GetMethod("PressShinchoShadow", Hidden).Invoke(fgm, null);	// the shadow's delegate
+			for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(ShinchoLandingMsgWindow.IsOpened());
+			Assert.NotEqual(0, (int)hide.GetValue(fgm) & (1 << (int)FieldGUIManager.HideRequestPatturn.HideAll));
+			Assert.True(worldview_2.IsBird_2());
+
+			GameObject select2 = mgr.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(0).gameObject;
+			select2.GetComponent<PrefabTag>().setInvokeList[0].SendMessage("OnClick");		// yes
+			for (int i = 0; i < 3; i++) EngineHost.RunFrame(1f / 30f);
+			Assert.False(worldview_2.IsBird_2());
+			Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
+			Assert.Equal(0, (int)hide.GetValue(fgm) & (1 << (int)FieldGUIManager.HideRequestPatturn.HideAll));
+		}
+		finally {
+			worldview_2.SetBird_2(false);
+			MessageTextJobsTests.FreeMessageWindow(mgr);
+		}
+	}
+
 	// job: help: the help button opens the help window (its prefab, loaded as a UI resource, under the
 	// sub menus' root); it hides the field's GUI while open, a second press opens no other, and the
 	// back key closes it and gives the field back
@@ -367,6 +425,74 @@ public class FieldJobsTests
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Empty(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
 		res.Unload(NGUIResource.ReplacePath("Tutorial"));
+		EngineHost.Reset();
+	}
+
+	// job: first-person view: the one-person button presses the eye button; the main loop's walk step takes
+	// the press and turns the eye view on; seen on, the field's GUI shows its back button and takes the
+	// back key, which presses the eye button again, and the next frame the view is the usual one
+	[Fact]
+	public void EyeView_TheOnePersonButtonTurnsTheEyeViewOnAndTheBackKeyTurnsItOff()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		var onePerson = typeof(FieldGUIManager).GetField("_isOnePersonMode", Hidden);
+		FieldGUIParts(fgm);
+		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_NORMAL;
+		var back = MenuJobsTests.Win<BackButtonWindow>("backButton");		// the back button's window, as loaded
+		back.windowPrefab.AddComponent<UIButtonInvoke>();
+		back.enabled = false;
+		back.CreateStart();
+		fgm._backButton = back;
+		typeof(FieldGUIManager).GetMethod("PressOnePerson", Hidden).Invoke(fgm, null);	// the button's delegate
+		EngineHost.RunFrame(1f / 30f);
+		typeof(FieldGUIManager).GetMethod("Update", Hidden).Invoke(fgm, null);		// its frame (kept off: its Start loads a window)
+		Assert.Equal(MAINVIEW.MAINVIEW_EYE, dq_ctrl.MainViewMode);
+		Assert.True((bool)onePerson.GetValue(fgm));
+		Assert.True(fgm._backButton.windowInstance.activeSelf);
+		Assert.False(camctrl.unityControlEye);			// the press taken once
+
+		fgm.OnClickPhysicalBackButton();
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(MAINVIEW.MAINVIEW_NORMAL, dq_ctrl.MainViewMode);
+		Assert.False((bool)onePerson.GetValue(fgm));
+		Assert.False(fgm._backButton.windowInstance.activeSelf);
+		EngineHost.Reset();
+	}
+
+	// job: the field controls' town windows (nothing in the first commit calls OpenShop, OpenInn, OpenBank,
+	// OpenCoin or OpenStaffRoll, and OpenChurch only from dq_church.ChurchMenuInit, which nothing calls: run
+	// from the field GUI): each puts its window's prefab under its root
+	[Fact]
+	public void TownWindows_TheFieldGUIOpensEachWindowUnderItsRoot()
+	{
+		EngineHost.Reset();
+		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = false;	// its Start loads the back button window
+		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		string[] kinds = { "shop", "church", "inn", "bank", "coin", "staffRoll" };
+		NGUIResourceManagerForResource res = null;
+		foreach (string k in kinds) {
+			var prefab = new GameObject(k + "Window");
+			prefab.transform.parent = assets.transform;
+			res = LoadedUIPrefab(k + "Window", prefab);
+			typeof(SubMenuPrefabs).GetField(k + "Root").SetValue(subs, new GameObject(k + "Root"));
+			typeof(SubMenuPrefabs).GetField(k + "PrefabPath").SetValue(subs, k + "Window");
+		}
+		fgm.OpenShop();
+		fgm.OpenChurch();
+		fgm.OpenInn();
+		fgm.OpenBank();
+		fgm.OpenCoin();
+		fgm.OpenStaffRoll();
+		foreach (string k in kinds) {
+			var root = (GameObject)typeof(SubMenuPrefabs).GetField(k + "Root").GetValue(subs);
+			Assert.Equal(1, root.transform.childCount);
+			Assert.StartsWith(k + "Window", root.transform.GetChild(0).name);
+			res.Unload(NGUIResource.ReplacePath(k + "Window"));
+		}
 		EngineHost.Reset();
 	}
 
@@ -529,8 +655,7 @@ public class FieldJobsTests
 		return fp;
 	}
 
-	// job: the dark castle's shifting floors (x05map; the map table has no map 435 that the map jump
-	// starts them for, so the test starts them as that jump does): its floors are cached and the first
+	// job: the dark castle's shifting floors (x05map, started as the map jump starts them): its floors are cached and the first
 	// two shown; the main loop checks each frame where the player is against the light map's boxes
 	// (its map file holds them; nothing reads map function points, so the test puts them in): walked
 	// from the left box through the reset box out past the right one, the floors move on by one:
@@ -564,6 +689,31 @@ public class FieldJobsTests
 			var sd = new CSuspendData();
 			x05map.WriteSuspendData(sd);
 			Assert.Equal(1, sd.x05_chara_prog);
+		}
+		finally {
+			x05map.EndAnkokuMajyoFunc(scene, 0);
+			EngineHost.Reset();
+		}
+	}
+
+	// job: a map jump into the dark castle (map X05I02, row 435 of the map table): the jump starts its
+	// shifting floors, the first two shown, and the main loop's frames step them
+	[Fact]
+	public void DarkCastle_AMapJumpIntoItStartsItsFloors()
+	{
+		BootA1();
+		dqCScene scene = mloop.GetMainScene();
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
+		try {
+			Assert.Equal(MapNo.X05I02, dq_mapinfo.SearchMapNo("x05i02"));
+			Assert.True(dq_mapjump.GetLoadMapInfo(out SCN_LOADMAP_INFO2 info, MapNo.X05I02));
+			var jump = dq_mapjump.MapJump(scene, info, "x05i02", true);
+			for (int i = 0; i < 100 && jump.MoveNext(); i++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(MapNo.X05I02, dq_mapjump.GetMainMapNo());
+			Assert.True(x05map.IsX05MapLoadFunc());
+			Assert.True(scene.IsActive(SCNID.MAP, scene.GetMapID("x05i02")));
+			Assert.True(scene.IsActive(SCNID.MAP, scene.GetMapID("x05i03")));
+			EngineHost.RunFrame(1f / 30f);
 		}
 		finally {
 			x05map.EndAnkokuMajyoFunc(scene, 0);
