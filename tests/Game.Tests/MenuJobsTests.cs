@@ -708,8 +708,8 @@ public class MenuJobsTests : System.IDisposable
 		}
 	}
 
-	// job: the landing prompt (ShinchoLandingMsgWindow; nothing in src opens it: the field's landing button only sets
-	// the pad's landing bit, which nothing reads): the shop talk's question with yes/no over the hidden field GUI;
+	// job: the landing prompt (ShinchoLandingMsgWindow; the main loop opens it from the god bird's shadow, see
+	// FieldJobsTests.GodBird_*): the shop talk's question with yes/no over the hidden field GUI;
 	// No, once closed, brings the field GUI back
 	[Fact]
 	public void LandingPrompt_AsksOverTheHiddenFieldGuiAndNoBringsItBack()
