@@ -50,9 +50,11 @@ public static class dq_battle
 			}
 		}
 
+		// a stolen item: kept in the result's item list, given with the drops when the battle ends
 		public void UpdateStealItem(BTL_CHARA_INFO info)
 		{
 			m_steal_num++;
+			m_result.item[m_result.item_cnt++] = btl_act.bactGetMonsterParam(info.unit_id).aItem[0];
 		}
 
 		public int GetDefeatedCount()

@@ -347,7 +347,7 @@ public static class dq_main
 	}
 
 	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
-	// the level-up window), the party its gold, the bag each defeated kind's drop item if its roll comes up; then
+	// the level-up window), the party its gold, the bag the stolen items and each defeated kind's drop item if its roll comes up; then
 	// the level-up window where a member went up and the battle's GUI is there, else the field at once
 	public static void ExitBattle()
 	{
@@ -371,6 +371,9 @@ public static class dq_main
 				}
 			}
 			ud.Money += result.gold;
+			for (int i = 0; i < result.item_cnt; i++) {		// the stolen items
+				ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)result.item[i], 1);
+			}
 			for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
 				bool rate_0p;
 				int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);

@@ -167,8 +167,8 @@ public class BattleJobsTests
 	}
 
 	// The battle's round and leaving it won: a turn a frame plays the decided actions; when its monsters have all
-	// fallen, each living member gains the experience, the party
-	// the gold, the bag the drop its roll gives; the encounter ends, the walk and the field's screens come back.
+	// fallen, each living member gains the experience, the party the gold, the bag the item stolen in the battle
+	// and the drop its roll gives; the encounter ends, the walk and the field's screens come back.
 	[Fact]
 	public void Battle_WonGivesExperienceGoldAndDropThenBackToTheField()
 	{
@@ -188,6 +188,9 @@ public class BattleJobsTests
 		user_param.PlayerLevelUp(1, 1);
 		ud.AddHp(1, -999);								// fallen in the battle
 		int money = ud.Money;
+		Order(hero, ACTION_LIST_E.NUSUTTO_GARI, GROUP_ID.MONSTERS1, TARGET_RANGE.ONE);
+		dq_battle.PlayAction(hero, null);				// the hero steals the wolf's item first
+		Order(hero, ACTION_LIST_E.ATTACK, GROUP_ID.MONSTERS1, TARGET_RANGE.ONE);
 		Frame();
 		Assert.True(dq_main.IsBattleMode());			// a monster still stands: no round decided yet
 		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
@@ -200,9 +203,10 @@ public class BattleJobsTests
 		Assert.Equal(0u, ud.GetUnitParamCharaID(1).GetExp());
 		Assert.Equal(money + p0.gold, ud.Money);
 		CHK_BTLROUND_INFO r = dq_battle.BtlResult.GetResult();
-		Assert.Equal(1, r.item_cnt);
+		Assert.Equal(2, r.item_cnt);					// the stolen item, then the drop
 		Assert.Equal(1, r.item[0]);
-		Assert.Equal(1, ud.IsHaveItem(1));
+		Assert.Equal(1, r.item[1]);
+		Assert.Equal(2, ud.IsHaveItem(1));				// the wolf holds item 1 and drops it
 		Assert.Equal(1, ud.GetLevel(0, 0));
 		Frame();
 		Assert.Equal("FieldNGUI", Application.loadedLevelName);
