@@ -503,7 +503,7 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables, the maps' world positions and the pot's recipes
+	// the base data: the navi map tables, the maps' world positions, the pot's recipes and the slain-monster list
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -513,6 +513,7 @@ public static class dq_main
 			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
 		}
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
+		mons_dic_data.LoadMonsterListBin(buff, stack);
 	}
 
 	// villagers are read at once: nothing is left to wait for

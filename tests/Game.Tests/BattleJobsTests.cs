@@ -592,4 +592,29 @@ public class BattleJobsTests
 			Clear();
 		}
 	}
+
+	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
+	// record each monster's family. Habitats: nothing in src makes a CMonsterHabitat; its own reader and look-ups run.
+	[Fact]
+	public void Bestiary_TheSlainListComesWithTheBaseDataAndHabitatsByArea()
+	{
+		mons_dic_data.DestroyTest();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 3, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Assert.Equal(1, mons_dic.GetMonsterType(3));
+		Assert.Equal(-1, mons_dic.GetMonsterType(9));			// not in the list
+
+		Fighters(out BTL_CHARA_INFO mon);
+		var hab = new CMonsterHabitat();
+		hab.Load(FileBytePtr.Null, null);
+		Assert.Equal(0, hab.GetAreaNo(101));					// tile 101: area code 1
+		Assert.Equal(1, hab.GetAreaNo(5));						// an event tile with its own code
+		Assert.Equal(-1, hab.GetAreaNo(900));
+		short[] areas = new short[3];
+		Assert.Equal(2, hab.GetHabitatByMonster(1, ref areas, 3));
+		Assert.Equal(new short[] { 0, 1, -1 }, areas);				// by its book entry (all three share one), ascending
+		Clear();
+	}
 }
