@@ -30,6 +30,19 @@ public static class dq_ctrl_ext
 		return true;
 	}
 
+	// an event asks for its battle (what to meet, on which battle map): it starts at the main loop's next encounter check
+	public static void SetRunEventBattle(EV_BTL_INFO_SET info)
+	{
+		RunEventBtlInfo.Memcpy(info);
+		RunEventBattleBoot = true;
+	}
+
+	// the event battle is over
+	public static void ExitEventBattle()
+	{
+		RunEventBattle = false;
+	}
+
 	public static EV_BTL_INFO_SET GetRunEventBtlInfo()
 	{
 		return RunEventBtlInfo;

@@ -255,8 +255,9 @@ public static class dq_main
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
+			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
-			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk
+			// an encounter started (the walk's, an event's or the debug order's): the battle's screens take over from the walk
 			if (btl_cmn.IsRunBattle()) {
 				BattleMode = true;
 				dq_battle.BtlResult.Clear();
@@ -399,6 +400,7 @@ public static class dq_main
 		}
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
+		dq_ctrl_ext.ExitEventBattle();
 		BattleMode = RoundOn = LevelUpFlow = false;
 		App.LoadGUIScene(App.GUIScene.Field);
 	}

@@ -593,6 +593,35 @@ public class BattleJobsTests
 		}
 	}
 
+	// An event battle: the event's request (dq_ctrl_ext.SetRunEventBattle) is taken by the main loop's encounter
+	// check (btl_cmn.EventEncount): the battle starts on the event's battle map and angle, runs as an event battle
+	// (its monsters keep their full HP), and leaving it ends the event battle.
+	[Fact]
+	public void Encounter_AnEventsBattleStartsFromTheMainLoopAndEndsWithIt()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Frame();
+		Assert.False(btl_cmn.IsRunBattle());					// no request, no battle
+		dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_OOIKA, map_no = 3, map_angle = 0.5f });
+		Frame();
+		Assert.True(dq_main.IsBattleMode());
+		Assert.Equal(btl_cmn.ENCOUNT_TYPE.EVENT, btl_cmn.GetEncountType());
+		Assert.True(dq_ctrl_ext.IsRunEventBattle());
+		Assert.Equal(EV_BTL.EV_BTL_OOIKA, dq_ctrl_ext.GetEventBattleMonsterGroupID());
+		Assert.Equal((int)EV_BTL.EV_BTL_OOIKA, btl_cmn.GetEncountTileNo());
+		Assert.Equal(3, btl_cmn.GetBattleMapNo());
+		Assert.Equal(0.5f, dq_battle.btlMainInfo.field_angle);
+		dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+		Frame();
+		Assert.False(dq_main.IsBattleMode());
+		Assert.False(dq_ctrl_ext.IsRunEventBattle());
+		Clear();
+	}
+
 	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
 	// record each monster's family. Habitats: nothing in src makes a CMonsterHabitat; its own reader and look-ups run.
 	[Fact]
