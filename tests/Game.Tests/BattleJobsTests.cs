@@ -622,6 +622,40 @@ public class BattleJobsTests
 		Clear();
 	}
 
+	// The arena (battle road): an event battle of the road with the party's own team (EV_BTL_BTLLOAD_*, type
+	// EVBTL_BTLLOAD_MYTEAM) is a battle-road battle, in which the monsters never call their friends; in a plain
+	// event battle the same monster calls them.
+	[Fact]
+	public void Arena_InTheRoadsPartyBattleMonstersCallNoFriends()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Fighters(out BTL_CHARA_INFO mon);
+		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
+		System.Array.Fill(p.aAction, (ushort)ACTION_LIST_E.YOBI_DOUSHU_2);	// a monster that only calls its kind
+		CEncountGroup.release();
+		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)p.unique_id })._create(true);
+		try {
+			dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_BTLLOAD_G_1, btl_type = EVBTL.EVBTL_BTLLOAD_MYTEAM });
+			Frame();
+			Assert.True(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+			mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.NotEqual(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
+			dq_ctrl_ext.GetRunEventBtlInfo().btl_type = EVBTL.EVBTL_EVENT;
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
+		} finally {
+			CEncountGroup.release();
+			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			Frame();
+			Clear();
+		}
+	}
+
 	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
 	// record each monster's family. Habitats: nothing in src makes a CMonsterHabitat; its own reader and look-ups run.
 	[Fact]
