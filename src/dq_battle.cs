@@ -180,7 +180,7 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
-	// load the battle data (null: release it)
+	// load the battle data: monsters, their actions and AI, the battle item table (null: release it)
 	public static void LoadBattleDataFile(FileBytePtr read_buff)
 	{
 		if (!read_buff) {
@@ -197,6 +197,7 @@ public static class dq_battle
 		}
 		dq_battle_data.btlMonsterParam.Load((BytePtr)read_buff);
 		monsterAI.Load((BytePtr)read_buff, dq_battle_data.btlMonsterParam);
+		btlitemdata.LoadBtlItemFileBin(read_buff);
 	}
 
 	//-------------------------------------------

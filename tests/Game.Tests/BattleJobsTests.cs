@@ -656,6 +656,21 @@ public class BattleJobsTests
 		}
 	}
 
+	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile: the map's load of its NPCs and
+	// battle data, dqCScene.LoadDQNPC, has no caller): a weapon's damage correction comes from it.
+	[Fact]
+	public void BattleData_TheBattleItemTableLoadsWithIt()
+	{
+		var h = new ITEM_DMGHOSEI_INFO();
+		btlitemdata.weapon_file_bin = null;
+		Assert.Equal(0, btlitemdata.getItemDamageHosei(1, h));
+		dq_battle.LoadBattleDataFile((FileBytePtr)new BytePtr(new byte[65536]));
+		Assert.Equal(1, btlitemdata.getItemDamageHosei(1, h));
+		Assert.Equal(defbtlitem_param.WEPITEM_HOSEITYPE_.WEPITEM_HOSEITYPE_DMGSUB, h.type);
+		Assert.Equal(10, h.value_i);
+		btlitemdata.weapon_file_bin = null;
+	}
+
 	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
 	// record each monster's family. Habitats: nothing in src makes a CMonsterHabitat; its own reader and look-ups run.
 	[Fact]
