@@ -657,9 +657,10 @@ public class BattleJobsTests
 	}
 
 	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile: the map's load of its NPCs and
-	// battle data, dqCScene.LoadDQNPC, has no caller): a weapon's damage correction comes from it.
+	// battle data, dqCScene.LoadDQNPC, has no caller): a weapon's damage correction comes from it. The monsters' spell
+	// colours by action.
 	[Fact]
-	public void BattleData_TheBattleItemTableLoadsWithIt()
+	public void BattleData_TheBattleItemTableLoadsWithItAndSpellColours()
 	{
 		var h = new ITEM_DMGHOSEI_INFO();
 		btlitemdata.weapon_file_bin = null;
@@ -669,6 +670,11 @@ public class BattleJobsTests
 		Assert.Equal(defbtlitem_param.WEPITEM_HOSEITYPE_.WEPITEM_HOSEITYPE_DMGSUB, h.type);
 		Assert.Equal(10, h.value_i);
 		btlitemdata.weapon_file_bin = null;
+
+		var colours = new CMonsSpelColorInfo();				// nothing in src makes one: its own reader and search
+		colours.Load(FileBytePtr.Null);
+		Assert.Equal(new byte[] { 0x40, 0x80, 0xff }, colours.Search((ACTION_LIST_E)9).col);
+		Assert.True(colours.Search((ACTION_LIST_E)2).isNull());
 	}
 
 	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
