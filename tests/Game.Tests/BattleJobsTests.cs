@@ -60,6 +60,7 @@ public class BattleJobsTests
 		dq_ctrl.main_ctrl_info.resetWalkDistance();
 		dq_battle.btlChrMan.Initialize();
 		dq_battle.BtlResult.Clear();
+		dq_ctrl_ext.ExitEventBattle();
 		EngineHost.Reset();
 	}
 
