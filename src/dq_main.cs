@@ -255,6 +255,7 @@ public static class dq_main
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
 		if (!casino_game && IsWalkLoop()) {
 			dq_ctrl.CtrlCharaWalk(scene);
+			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
 			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's, an event's or the debug order's): the battle's screens take over from the walk
@@ -297,6 +298,15 @@ public static class dq_main
 			ProhibitCmdOpen--;
 		}
 		dq_menu.MenuStep();
+		// Rula cast from the menu: to its destination
+		int rula_map = dq_menu.TakeRulaJump();
+		SCN_LOADMAP_INFO2 rula_info;
+		if (0 <= rula_map && dq_mapjump.GetLoadMapInfo(out rula_info, rula_map)) {
+			IEnumerator rula = dq_mapjump.MapJump(scene, rula_info, dq_mapinfo.GetMapName(rula_map), true);
+			while (rula.MoveNext()) {
+				yield return null;
+			}
+		}
 		DqTrowObjMan.Step(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
@@ -309,6 +319,9 @@ public static class dq_main
 		mloop.GetStrmManager().Step();
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
+		scene.LoadBGVillager();		// the town's villagers: the near ones loaded and built, their heads and scripts stepped
+		scene.StepVillager();
+		scene.StepVillagerScript();
 
 		yield return (int)LoopExitCode.CONTINUE;
 	}

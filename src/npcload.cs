@@ -68,6 +68,40 @@ public static class npcload
 		NpcLoadInfo.nowload			= false;
 		NpcLoadInfo.dist_check_cnt	= 0;
 		NpcLoadInfo.LoadStack.Clear();
+		talk_npc					= -1;
+		talk_balloon				= -1;
+
+		// 街NPCデータ: the villagers placed on the map, then their scene ids
+		scene.InitVillageInfo();
+		vill_manager.InitVillageModelInfo();
+		LoadVillagerPos(scene, scene.GetMapName(scene.GetMainMapID()));
+		scene.AssignVillager(mloop.GetMainStack());
+	}
+
+	// the map's villager disposition (VILLPOS_PATH + map name + ".txt", no file: no villagers), a villager a line, the
+	// record's fields in order: unique id, chara type, attribute, position x y z, rotation, talk, script program, model pack.
+	// Not built yet: out of range until the distance check takes the near ones.
+	static void LoadVillagerPos(dqCScene scene, string map_name)
+	{
+		FileBytePtr fp = FileBytePtr.Null;
+		int size;
+		if (map_name == null || !@file.LoadFile2(ScriptExtFunctionCode.VILLPOS_PATH + map_name + ".txt", ref fp, out size)) {
+			return;
+		}
+		string[] lines = System.Text.Encoding.ASCII.GetString(fp.bytes, 0, size).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < lines.Length && i < CVillagerManager.VILLAGER_MAX; i++) {
+			string[] v = lines[i].Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+			CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfo(i);
+			info.vls_unique_id	= int.Parse(v[0]);
+			info.chara_type		= int.Parse(v[1]);
+			info.npc_attrib		= int.Parse(v[2]);
+			info.init_pos		= new Vector3(float.Parse(v[3]), float.Parse(v[4]), float.Parse(v[5]));
+			info.init_rot		= float.Parse(v[6]);
+			info.talk_enable	= int.Parse(v[7]);
+			info.spt_progno		= int.Parse(v[8]);
+			info.model_info		= new VILLAGER_DATA_STR(default(VILLGER_MODEL), v[9].Trim(), 0, 0, 0);
+			info.InitObjectChara(2);
+		}
 	}
 
 	// 距離ソート表をクリア
@@ -169,10 +203,11 @@ public static class npcload
 		return place_animal.GetFieldNPCAnimalType(unique_id) != 0;
 	}
 
-	// NPC の組み立てを終える
+	// NPC の組み立てを終える: its chara file is in, so its scene character is loaded (as CScene.LoadChara marks one)
 	public static void BuildNPCSub(dqCScene scene, CVillage_load_stateinfo info, mgCStack stack, int bit)
 	{
 		info.build_state = true;
+		scene.SetStatus(SCNID.CHARA, info.vls_chara_id, SCN_ST.LOAD);
 	}
 
 	// 足元の床から足音を決める
@@ -190,6 +225,61 @@ public static class npcload
 				return;
 			}
 		}
+	}
+
+	// the talk check of the walk: the talk-enabled villager nearest in front of the player (TALK_ENABLE_NPC, sorted near
+	// first) within TALK_CHECK_DIST gets the talk balloon; the balloon pressed, it talks
+	const float TALK_CHECK_DIST = 3f;	// ours: the code names no reach
+	static int talk_npc = -1;
+	static int talk_balloon = -1;
+
+	public static void CheckTalkNPC(dqCScene scene)
+	{
+		TalkBalloonControl balloon = FieldGUIManager.Get() ? FieldGUIManager.GUIBalloon : null;
+		TALK_CHECK_INFO chk = new TALK_CHECK_INFO();
+		chk.scene = scene;
+		chk.mc = scene.GetControlChara();
+		if (balloon == null || !chk.mc) {
+			return;
+		}
+		chk.mc_pos = chk.mc.GetPosition();
+		chk.mc_rotv = new Vector3(Mathf.Sin(chk.mc.GetRotation().y), 0f, Mathf.Cos(chk.mc.GetRotation().y));
+		System.Collections.Generic.List<TALK_ENABLE_NPC> list = new System.Collections.Generic.List<TALK_ENABLE_NPC>();
+		for (int i = 0; i < scene.VillagerMan.GetVillagerNum(); i++) {
+			CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfo(i);
+			Vector3 d = info.m_pos - chk.mc_pos;
+			if (info.build_state && info.talk_enable != 0 && 0f < Vector3.Dot(d, chk.mc_rotv) && d.magnitude <= TALK_CHECK_DIST) {
+				list.Add(new TALK_ENABLE_NPC { npc_id = info.vls_chara_id, dist = d.magnitude });
+			}
+		}
+		list.Sort();
+		int id = (0 < list.Count) ? list[0].npc_id : -1;
+		if (id == talk_npc) {
+			return;
+		}
+		if (0 <= talk_balloon) {
+			balloon.EnableDisplay(false, talk_balloon);
+			talk_balloon = -1;
+		}
+		talk_npc = id;
+		if (id < 0) {
+			return;
+		}
+		talk_balloon = balloon.GetBalloonIndex(0, 0);
+		balloon.SetDisplayType(BalloonType.Talk, talk_balloon);
+		balloon.SetPressDelegate(() => TalkNPC(scene, id), talk_balloon);
+		balloon.EnableDisplay(true, talk_balloon);
+	}
+
+	// the villager talks: its line in the town's talk table for the story's progress, the time band and how often it
+	// was talked to, in the villagers' message window
+	public static void TalkNPC(dqCScene scene, int chara_id)
+	{
+		CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfoCharaID(chara_id);
+		dq_mes.SetNPCTalkID(chara_id);
+		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
+		scene.GetMessage(5).MakeMesWin(code);
+		info.script.talk_cnt++;
 	}
 
 	// 仲間の NPC がいれば会話ボタンを出しておく

@@ -387,7 +387,7 @@ public class TownJobsTests
 
 	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
 	// price and count labels and icon) turned by the circular list, the description, the no-item label, the buttons and tweens
-	static T SellWindow<T>() where T : GUIDelayWindow
+	internal static T SellWindow<T>() where T : GUIDelayWindow
 	{
 		PrefabTag t;
 		T win = TownTests.Window<T>(3, 1, 3, out t, create: false);
@@ -539,6 +539,79 @@ public class TownJobsTests
 		return ret;
 	}
 
+	// job: buy (FieldGUIManager.OpenShop -> the shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy
+	// -> CtrlBuy): the goods of the open shop (the flag shop's goods that _FLAG_SHOP reads from event/fs.cfg: shop 3, set
+	// 0, items 1 and 2), the buy button on the first row, one more in the count window (a third the gold can't pay),
+	// decide; the price of two is taken, the two go into the bag, the gold display counts down to it and the row the gold
+	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop
+	[Fact]
+	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
+	{
+		CUserData ud = SellParty(0);
+		int price = shop_cmd_func.GetItemShopBuyMoney(1);
+		Assert.True(price > 0);
+		ud.Money = price * 2 + 5;
+		CFlagShop.LoadFlagShop(new BytePtr(System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "event/fs.cfg"))), 0, 3, 0);
+		dq_shop.shop_menu_info.id = 3;
+		PrefabTag t;
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject("Shop");		// the shop's prefab, its windows as its inspector holds them
+		prefab.transform.parent = assets.transform;
+		iShopUI shop = prefab.AddComponent<iShopUI>();
+		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		shop.buyWindow = SellWindow<iItemBuyWindow>();
+		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
+		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
+		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
+		shop.incDecWindow.CreateStart();
+		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		shop.moneyWindow.CreateStart();
+		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
+		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		SubMenuPrefabs sub = SubMenu(prefab, "Shop/Shop", s => {
+			s.shopRoot = new GameObject("shopRoot");
+			s.shopPrefabPath = "Shop/Shop";
+		});
+		try {
+			FieldGUIManager.Get().OpenShop();
+			iShopUI ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(ui.topMenu.IsOpen);
+			ui.topMenu.PressBuyBtn();
+			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);
+			BoxCollider buyBtn = ui.buyWindow.GetInvoke(0).GetComponent<BoxCollider>();
+			Assert.True(buyBtn.enabled);			// the gold pays for the first row
+			for (int f = 0; f < 200 && ud.Money > 5; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (ui.buyWindow.IsOpen && !ui.incDecWindow.IsOpen) ui.buyWindow.PressBuyBtn();
+				if (ui.incDecWindow.IsOpen) {
+					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// one more: two
+					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// three: more than the gold pays for
+					ui.incDecWindow.SendMessage("PressDecideBtn");
+				}
+			}
+			Assert.Equal(5, ud.Money);
+			Assert.Equal(2, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+			for (int f = 0; f < 200 && !ui.backCloseBtn.IsOpen; f++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.Equal(5, ui.moneyWindow.GetDispMoney());
+			Assert.False(buyBtn.enabled);			// no longer: the row is greyed
+			ui.backCloseBtn.PressBackBtn();
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(ui.topMenu.IsOpen);		// back to the shop's menu
+			ui.closeBtn.SendMessage("PressCloseBtn");
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Null(sub.shopRoot.GetComponentInChildren<iShopUI>());
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
+			Done();
+		}
+	}
+
 	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
 	// calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
 	// the gold moves into the bank or out of it
@@ -586,6 +659,19 @@ public class TownJobsTests
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
+	}
+
+	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
+	internal static SubMenuPrefabs SubMenu(GameObject prefab, string path, System.Action<SubMenuPrefabs> set)
+	{
+		EngineHost.AddResource("NGUI/" + path, prefab);
+		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/" + path);
+		GameObject subObj = new GameObject("submenus");
+		subObj.SetActive(false);
+		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
+		set(sub);
+		subObj.SetActive(true);
+		return sub;
 	}
 
 	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects
