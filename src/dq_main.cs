@@ -193,6 +193,11 @@ public static class dq_main
 			}
 		}
 
+		// the battle data where the map has battles (the part of dqCScene.LoadDQNPC, which nothing calls, that loads it)
+		if (dq_mapinfo.IsBootBattle(map_no)) {
+			dq_battle.LoadBattleDataFile((FileBytePtr)scene.GetReadBufferEasy());
+		}
+
 		if (0 < arg.EventNo) {
 			EvBoot.SetBootTask(1, arg.EventNo);
 		}

@@ -89,18 +89,16 @@ public class BattleJobsTests
 		Clear();
 	}
 
-	// The walk's encounter builds the roster: the party's members from the save data, and the monsters of the
+	// The walk's encounter builds the roster: the party's members from the save data, and the monsters (the map's
+	// battle data, loaded when the main loop starts on a map with battles) of the
 	// encounter group that its appear rate picked (here the only one: a single group of monster 2's kind); the
 	// hero's blow then fells the monster in the round
 	[Fact]
 	public void Encounter_TheRosterHoldsThePartyAndThePickedMonsters()
 	{
+		dq_battle_data.btlMonsterParam = new CMonsterParam();
 		WalkOnEncounterTile();
-		var param = new CMonsterParam();
-		param.Init();
-		param.Load(new BytePtr());
-		dq_battle_data.btlMonsterParam = param;
-		dq_battle.monsterAI.Load(new BytePtr(), param);
+		CMonsterParam param = dq_battle_data.btlMonsterParam;	// loaded with the map's battle data at the main loop's start
 		int mons = param.GetArrayData(2).unique_id;
 		CEncountGroup.release();
 		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)mons })._create(true);
