@@ -655,9 +655,8 @@ public class BattleJobsTests
 		}
 	}
 
-	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile: the map's load of its NPCs and
-	// battle data, dqCScene.LoadDQNPC, has no caller): a weapon's damage correction comes from it. The monsters' spell
-	// colours by action.
+	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a
+	// map with battles): a weapon's damage correction comes from it. The monsters' spell colours by action.
 	[Fact]
 	public void BattleData_TheBattleItemTableLoadsWithItAndSpellColours()
 	{
