@@ -54,7 +54,9 @@ public static class dq_battle
 		public void UpdateStealItem(BTL_CHARA_INFO info)
 		{
 			m_steal_num++;
-			m_result.item[m_result.item_cnt++] = btl_act.bactGetMonsterParam(info.unit_id).aItem[0];
+			if (m_result.item_cnt < m_result.item.Length) {	// the list holds four, as for the drops
+				m_result.item[m_result.item_cnt++] = btl_act.bactGetMonsterParam(info.unit_id).aItem[0];
+			}
 		}
 
 		public int GetDefeatedCount()
