@@ -50,9 +50,13 @@ public static class dq_battle
 			}
 		}
 
+		// a stolen item: kept in the result's item list, given with the drops when the battle ends
 		public void UpdateStealItem(BTL_CHARA_INFO info)
 		{
 			m_steal_num++;
+			if (m_result.item_cnt < m_result.item.Length) {	// the list holds four, as for the drops
+				m_result.item[m_result.item_cnt++] = btl_act.bactGetMonsterParam(info.unit_id).aItem[0];
+			}
 		}
 
 		public int GetDefeatedCount()
@@ -178,7 +182,7 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
-	// load the battle data (null: release it)
+	// load the battle data: monsters, their actions and AI, the battle item table (null: release it)
 	public static void LoadBattleDataFile(FileBytePtr read_buff)
 	{
 		if (!read_buff) {
@@ -195,6 +199,7 @@ public static class dq_battle
 		}
 		dq_battle_data.btlMonsterParam.Load((BytePtr)read_buff);
 		monsterAI.Load((BytePtr)read_buff, dq_battle_data.btlMonsterParam);
+		btlitemdata.LoadBtlItemFileBin(read_buff);
 	}
 
 	//-------------------------------------------

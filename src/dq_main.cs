@@ -193,6 +193,11 @@ public static class dq_main
 			}
 		}
 
+		// the battle data where the map has battles (the part of dqCScene.LoadDQNPC, which nothing calls, that loads it)
+		if (dq_mapinfo.IsBootBattle(map_no)) {
+			dq_battle.LoadBattleDataFile((FileBytePtr)scene.GetReadBufferEasy());
+		}
+
 		if (0 < arg.EventNo) {
 			EvBoot.SetBootTask(1, arg.EventNo);
 		}
@@ -258,8 +263,9 @@ public static class dq_main
 			dq_ctrl.CtrlMainView();
 			dq_ctrl.CtrlCharaWalk(scene);
 			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
+			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
-			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk
+			// an encounter started (the walk's, an event's or the debug order's): the battle's screens take over from the walk
 			if (btl_cmn.IsRunBattle()) {
 				BattleMode = true;
 				dq_battle.BtlResult.Clear();
@@ -390,7 +396,7 @@ public static class dq_main
 	}
 
 	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
-	// the level-up window), the party its gold, the bag each defeated kind's drop item if its roll comes up; then
+	// the level-up window), the party its gold, the bag the stolen items and each defeated kind's drop item if its roll comes up; then
 	// the level-up window where a member went up and the battle's GUI is there, else the field at once
 	public static void ExitBattle()
 	{
@@ -414,6 +420,9 @@ public static class dq_main
 				}
 			}
 			ud.Money += result.gold;
+			for (int i = 0; i < result.item_cnt; i++) {		// the stolen items
+				ud.GetItem((int)CUserData.CHARATYPE.MAX, (short)result.item[i], 1);
+			}
 			for (int i = 0; i < result.defeat_unit_types && result.item_cnt < result.item.Length; i++) {
 				bool rate_0p;
 				int item_no = btl_act.bactJudgeDropItem(result.defeat_unit_id[i], 100, out rate_0p);
@@ -439,6 +448,7 @@ public static class dq_main
 		}
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
+		dq_ctrl_ext.ExitEventBattle();
 		BattleMode = RoundOn = LevelUpFlow = false;
 		App.LoadGUIScene(App.GUIScene.Field);
 	}
@@ -543,7 +553,7 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables, the maps' world positions and the pot's recipes
+	// the base data: the navi map tables, the maps' world positions, the pot's recipes and the slain-monster list
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -553,6 +563,7 @@ public static class dq_main
 			guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER((BytePtr)buff);
 		}
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
+		mons_dic_data.LoadMonsterListBin(buff, stack);
 	}
 
 	// villagers are read at once: nothing is left to wait for

@@ -60,6 +60,7 @@ public class BattleJobsTests
 		dq_ctrl.main_ctrl_info.resetWalkDistance();
 		dq_battle.btlChrMan.Initialize();
 		dq_battle.BtlResult.Clear();
+		dq_ctrl_ext.ExitEventBattle();
 		EngineHost.Reset();
 	}
 
@@ -88,18 +89,16 @@ public class BattleJobsTests
 		Clear();
 	}
 
-	// The walk's encounter builds the roster: the party's members from the save data, and the monsters of the
+	// The walk's encounter builds the roster: the party's members from the save data, and the monsters (the map's
+	// battle data, loaded when the main loop starts on a map with battles) of the
 	// encounter group that its appear rate picked (here the only one: a single group of monster 2's kind); the
 	// hero's blow then fells the monster in the round
 	[Fact]
 	public void Encounter_TheRosterHoldsThePartyAndThePickedMonsters()
 	{
+		dq_battle_data.btlMonsterParam = new CMonsterParam();
 		WalkOnEncounterTile();
-		var param = new CMonsterParam();
-		param.Init();
-		param.Load(new BytePtr());
-		dq_battle_data.btlMonsterParam = param;
-		dq_battle.monsterAI.Load(new BytePtr(), param);
+		CMonsterParam param = dq_battle_data.btlMonsterParam;	// loaded with the map's battle data at the main loop's start
 		int mons = param.GetArrayData(2).unique_id;
 		CEncountGroup.release();
 		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)mons })._create(true);
@@ -167,8 +166,8 @@ public class BattleJobsTests
 	}
 
 	// The battle's round and leaving it won: a turn a frame plays the decided actions; when its monsters have all
-	// fallen, each living member gains the experience, the party
-	// the gold, the bag the drop its roll gives; the encounter ends, the walk and the field's screens come back.
+	// fallen, each living member gains the experience, the party the gold, the bag the item stolen in the battle
+	// and the drop its roll gives; the encounter ends, the walk and the field's screens come back.
 	[Fact]
 	public void Battle_WonGivesExperienceGoldAndDropThenBackToTheField()
 	{
@@ -188,6 +187,9 @@ public class BattleJobsTests
 		user_param.PlayerLevelUp(1, 1);
 		ud.AddHp(1, -999);								// fallen in the battle
 		int money = ud.Money;
+		Order(hero, ACTION_LIST_E.NUSUTTO_GARI, GROUP_ID.MONSTERS1, TARGET_RANGE.ONE);
+		dq_battle.PlayAction(hero, null);				// the hero steals the wolf's item first
+		Order(hero, ACTION_LIST_E.ATTACK, GROUP_ID.MONSTERS1, TARGET_RANGE.ONE);
 		Frame();
 		Assert.True(dq_main.IsBattleMode());			// a monster still stands: no round decided yet
 		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
@@ -200,9 +202,10 @@ public class BattleJobsTests
 		Assert.Equal(0u, ud.GetUnitParamCharaID(1).GetExp());
 		Assert.Equal(money + p0.gold, ud.Money);
 		CHK_BTLROUND_INFO r = dq_battle.BtlResult.GetResult();
-		Assert.Equal(1, r.item_cnt);
+		Assert.Equal(2, r.item_cnt);					// the stolen item, then the drop
 		Assert.Equal(1, r.item[0]);
-		Assert.Equal(1, ud.IsHaveItem(1));
+		Assert.Equal(1, r.item[1]);
+		Assert.Equal(2, ud.IsHaveItem(1));				// the wolf holds item 1 and drops it
 		Assert.Equal(1, ud.GetLevel(0, 0));
 		Frame();
 		Assert.Equal("FieldNGUI", Application.loadedLevelName);
@@ -587,5 +590,113 @@ public class BattleJobsTests
 			dq_battle.SetOrderEncount(-1, null);
 			Clear();
 		}
+	}
+
+	// An event battle: the event's request (dq_ctrl_ext.SetRunEventBattle) is taken by the main loop's encounter
+	// check (btl_cmn.EventEncount): the battle starts on the event's battle map and angle, runs as an event battle
+	// (its monsters keep their full HP), and leaving it ends the event battle.
+	[Fact]
+	public void Encounter_AnEventsBattleStartsFromTheMainLoopAndEndsWithIt()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Frame();
+		Assert.False(btl_cmn.IsRunBattle());					// no request, no battle
+		dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_OOIKA, map_no = 3, map_angle = 0.5f });
+		Frame();
+		Assert.True(dq_main.IsBattleMode());
+		Assert.Equal(btl_cmn.ENCOUNT_TYPE.EVENT, btl_cmn.GetEncountType());
+		Assert.True(dq_ctrl_ext.IsRunEventBattle());
+		Assert.Equal(EV_BTL.EV_BTL_OOIKA, dq_ctrl_ext.GetEventBattleMonsterGroupID());
+		Assert.Equal((int)EV_BTL.EV_BTL_OOIKA, btl_cmn.GetEncountTileNo());
+		Assert.Equal(3, btl_cmn.GetBattleMapNo());
+		Assert.Equal(0.5f, dq_battle.btlMainInfo.field_angle);
+		dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+		Frame();
+		Assert.False(dq_main.IsBattleMode());
+		Assert.False(dq_ctrl_ext.IsRunEventBattle());
+		Clear();
+	}
+
+	// The arena (battle road): an event battle of the road with the party's own team (EV_BTL_BTLLOAD_*, type
+	// EVBTL_BTLLOAD_MYTEAM) is a battle-road battle, in which the monsters never call their friends; in a plain
+	// event battle the same monster calls them.
+	[Fact]
+	public void Arena_InTheRoadsPartyBattleMonstersCallNoFriends()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Fighters(out BTL_CHARA_INFO mon);
+		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
+		System.Array.Fill(p.aAction, (ushort)ACTION_LIST_E.YOBI_DOUSHU_2);	// a monster that only calls its kind
+		CEncountGroup.release();
+		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)p.unique_id })._create(true);
+		try {
+			dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_BTLLOAD_G_1, btl_type = EVBTL.EVBTL_BTLLOAD_MYTEAM });
+			Frame();
+			Assert.True(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+			mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.NotEqual(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
+			dq_ctrl_ext.GetRunEventBtlInfo().btl_type = EVBTL.EVBTL_EVENT;
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
+		} finally {
+			CEncountGroup.release();
+			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			Frame();
+			Clear();
+		}
+	}
+
+	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a
+	// map with battles): a weapon's damage correction comes from it. The monsters' spell colours by action.
+	[Fact]
+	public void BattleData_TheBattleItemTableLoadsWithItAndSpellColours()
+	{
+		var h = new ITEM_DMGHOSEI_INFO();
+		btlitemdata.weapon_file_bin = null;
+		Assert.Equal(0, btlitemdata.getItemDamageHosei(1, h));
+		dq_battle.LoadBattleDataFile((FileBytePtr)new BytePtr(new byte[65536]));
+		Assert.Equal(1, btlitemdata.getItemDamageHosei(1, h));
+		Assert.Equal(defbtlitem_param.WEPITEM_HOSEITYPE_.WEPITEM_HOSEITYPE_DMGSUB, h.type);
+		Assert.Equal(10, h.value_i);
+		btlitemdata.weapon_file_bin = null;
+
+		var colours = new CMonsSpelColorInfo();				// nothing in src makes one: its own reader and search
+		colours.Load(FileBytePtr.Null);
+		Assert.Equal(new byte[] { 0x40, 0x80, 0xff }, colours.Search((ACTION_LIST_E)9).col);
+		Assert.True(colours.Search((ACTION_LIST_E)2).isNull());
+	}
+
+	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
+	// record each monster's family. Habitats: nothing in src makes a CMonsterHabitat; its own reader and look-ups run.
+	[Fact]
+	public void Bestiary_TheSlainListComesWithTheBaseDataAndHabitatsByArea()
+	{
+		mons_dic_data.DestroyTest();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 3, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		Assert.Equal(1, mons_dic.GetMonsterType(3));
+		Assert.Equal(-1, mons_dic.GetMonsterType(9));			// not in the list
+
+		Fighters(out BTL_CHARA_INFO mon);
+		var hab = new CMonsterHabitat();
+		hab.Load(FileBytePtr.Null, null);
+		Assert.Equal(0, hab.GetAreaNo(101));					// tile 101: area code 1
+		Assert.Equal(1, hab.GetAreaNo(5));						// an event tile with its own code
+		Assert.Equal(-1, hab.GetAreaNo(900));
+		short[] areas = new short[3];
+		Assert.Equal(2, hab.GetHabitatByMonster(1, ref areas, 3));
+		Assert.Equal(new short[] { 0, 1, -1 }, areas);				// by its book entry (all three share one), ascending
+		Clear();
 	}
 }
