@@ -56,6 +56,16 @@ public class CCharacter2 : CCharacter
 		}
 	}
 
+	// a copy of a built character (the villager NPC list's model to each NPC of it): its state, and a Unity model of
+	// its own from the same character file
+	public void Copy(CCharacter2 obj, mgCStack stack = null)
+	{
+		base.Copy(obj, stack);
+		if (m_loadInfo != null) {
+			obj.LoadChrFile(m_loadInfo);
+		}
+	}
+
 	public void SetPreLoadChrFile(bool flag)	{ m_preLoad = flag; }
 
 	// the character file is loaded and the model is there

@@ -152,6 +152,7 @@ public static class dq_fieldmap
 		MapBGMode = type;
 		FieldLoadBG = true;
 		FldMapInfo.p_old_light_map = null;
+		field_sub.LoadFieldNPCTable();		// the NPCs and animals placed on the field
 
 		// the field's base map, read as a map of its own
 		int ret = scene.LoadMap(dq_mapjump.MAIN_MAP_ID_VAL, ref info, false);

@@ -143,6 +143,10 @@ public static class dq_main
 		if (mloop.boot) {
 			// started straight into the main loop: the scene's memory as the title's init lays it, and main's debug start
 			mgCStack main_stack = mloop.GetMainStack();
+			mgCStack heap = new mgCStack();
+			heap.SetName("workstack");
+			heap.SetHeapMem(main_stack.Alloc64(20000), 20000);
+			scene.SetWorkMemory(heap);	// 単一ヒープ単位
 			int ssize = main_stack.GetRemain();
 			BytePtr buff = main_stack.Alloc(ssize);
 			scene.SetMainStackBuff(buff, ssize);
@@ -322,6 +326,9 @@ public static class dq_main
 		mloop.GetStrmManager().StepDelay();
 		scene.StepStreamBGM();
 		scene.LoadBGVillager();		// the town's villagers: the near ones loaded and built, their heads and scripts stepped
+		if (dq_fieldmap.IsFieldLoadBG()) {
+			scene.BuildBGVillager(dqCScene.VILLAGE_BUILD_FIELD);	// the field's placed NPCs and animals, once read
+		}
 		scene.StepVillager();
 		scene.StepVillagerScript();
 

@@ -100,6 +100,38 @@ public static class field_sub
 
 	//-------------------------------------------
 	// field NPCs
+	// the field's placed NPCs and animals (field/fldmap_table.txt, no file: none), an NPC a line, FIELD_NPC_BASEINFO's
+	// fields in order, then its map id: unique id, place type, move type, item, model, move speed, position x z, map id
+	public static void LoadFieldNPCTable()
+	{
+		fldmap_table = null;
+		fldmap_mapid = null;
+		string path;
+		dq_fieldmap.GetFieldDataPath("fldmap_table.txt", out path, dq_fieldmap.IsMapBGMode());
+		FileBytePtr fp = FileBytePtr.Null;
+		int size;
+		if (!@file.LoadFile2(path, ref fp, out size)) {
+			return;
+		}
+		string[] lines = System.Text.Encoding.ASCII.GetString(fp.bytes, 0, size).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+		fldmap_table = new FIELD_NPC_BASEINFO[lines.Length];
+		fldmap_mapid = new int[lines.Length];
+		for (int i = 0; i < lines.Length; i++) {
+			string[] v = lines[i].Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+			FIELD_NPC_BASEINFO info = new FIELD_NPC_BASEINFO();
+			info.unique_id	= int.Parse(v[0]);
+			info.place_type	= sbyte.Parse(v[1]);
+			info.move_type	= sbyte.Parse(v[2]);
+			info.item_no	= short.Parse(v[3]);
+			info.model_type	= short.Parse(v[4]);
+			info.move_speed	= short.Parse(v[5]);
+			info.pos[0]		= float.Parse(v[6]);
+			info.pos[1]		= float.Parse(v[7]);
+			fldmap_table[i]	= info;
+			fldmap_mapid[i]	= int.Parse(v[8]);
+		}
+	}
+
 	public static FIELD_NPC_BASEINFO GetNpcFieldInfo(int unique_id)
 	{
 		if (fldmap_table == null) {

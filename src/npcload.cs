@@ -76,6 +76,33 @@ public static class npcload
 		vill_manager.InitVillageModelInfo();
 		LoadVillagerPos(scene, scene.GetMapName(scene.GetMainMapID()));
 		scene.AssignVillager(mloop.GetMainStack());
+		if (dq_fieldmap.IsFieldLoadBG()) {
+			LoadFieldVillager(scene);
+		}
+	}
+
+	// the field's placed NPCs (field_sub.fldmap_table) take the free villager records, where they stand, with no scene
+	// id yet: their model packs and the field's NPC script pack are read in the background, and BuildBGVillager's field
+	// mode gives them their ids and builds them
+	static void LoadFieldVillager(dqCScene scene)
+	{
+		if (field_sub.fldmap_table == null) {
+			return;
+		}
+		FileBytePtr spt = FileBytePtr.Null;
+		@file.LoadFileBG(dq_fieldmap.GetFieldNPCScriptPath((int)dq_fieldmap.IsMapBGMode()), ref spt);
+		int no = scene.VillagerMan.GetVillagerNum();
+		foreach (FIELD_NPC_BASEINFO npc in field_sub.fldmap_table) {
+			CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfo(no++);
+			if (!info) {
+				break;
+			}
+			info.vls_unique_id	= npc.unique_id;
+			info.init_pos		= new Vector3(npc.pos[0], 0f, npc.pos[1]);
+			info.m_pos			= info.init_pos;
+			info.model_info		= new VILLAGER_DATA_STR(default(VILLGER_MODEL), "chara/npc" + npc.model_type.ToString("000") + ".chr", 0, 0, 0);
+			scene.LoadBGFileVillager(info.vls_unique_id, NpcLoadInfo.LoadStack);
+		}
 	}
 
 	// the map's villager disposition (VILLPOS_PATH + map name + ".txt", no file: no villagers), a villager a line, the

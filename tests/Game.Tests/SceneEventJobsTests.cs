@@ -210,4 +210,31 @@ public class SceneEventJobsTests
 			EngineHost.Reset();
 		}
 	}
+	// job: field NPCs and animals (the field load reads the field's placed NPCs, field/fldmap_table.txt, into
+	// field_sub.fldmap_table; entering the field puts them in the villager records and reads their model packs
+	// and the field's NPC script pack; the main loop builds them in BuildBGVillager's field mode: scene ids from
+	// 64, placed at the table's x z; an animal (its model in place_animal's table) gets its width and runs the
+	// script pack's program 100)
+	[Fact]
+	public void FieldEntered_PlacesItsNPCsAndAnimalsAndTheAnimalRunsItsScript()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		dqCScene scene = mloop.GetMainScene();
+		Assert.True(scene.IsBuildVillager(3600));
+		Assert.True(scene.IsBuildVillager(3601));
+		CVillage_load_stateinfo animal = scene.VillagerMan.GetVillagerInfoUniqueID(3601);
+		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(3600), animal.vls_chara_id });
+		Assert.True(scene.IsActive(SCNID.CHARA, 65));
+		Assert.Equal(-30f, scene.GetCharacter(65).GetPosition().x);
+		Assert.Equal(40f, scene.GetCharacter(65).GetPosition().z);
+		Assert.Equal(12f, animal.width_ext);			// animal type 1 (model 54)
+		Assert.Equal(0f, scene.VillagerMan.GetVillagerInfoUniqueID(3600).width_ext);
+		Assert.Equal(100, animal.script.prog_no);
+		Assert.True(dq_main.SaveData.GetBitFlag(20));	// program 100: _SET_FLAG 20 1
+		npcload.Init();
+		EngineHost.Reset();
+	}
 }
