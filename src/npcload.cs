@@ -230,10 +230,13 @@ public static class npcload
 		return place_animal.GetFieldNPCAnimalType(unique_id) != 0;
 	}
 
-	// NPC の組み立てを終える: its chara file is in, so its scene character is loaded (as CScene.LoadChara marks one)
+	// NPC の組み立てを終える: its chara file is in, so its scene character is loaded (as CScene.LoadChara marks one), and
+	// stands where its record has it (m_pos, m_rot: AssignVillager's place)
 	public static void BuildNPCSub(dqCScene scene, CVillage_load_stateinfo info, mgCStack stack, int bit)
 	{
 		info.build_state = true;
+		scene.GetCharacter(info.vls_chara_id).SetPosition(info.m_pos);
+		scene.GetCharacter(info.vls_chara_id).SetRotation(0f, info.m_rot, 0f);
 		scene.SetStatus(SCNID.CHARA, info.vls_chara_id, SCN_ST.LOAD);
 	}
 

@@ -137,6 +137,7 @@ public class SceneEventJobsTests
 		Assert.True(scene.IsActive(SCNID.CHARA, 64));
 		CCharacter2 first = scene.GetCharacter(64);
 		Assert.True(first.EnableData());		// its Unity model built from the chara file
+		Assert.Equal(new Vector3(10f, 0f, 5f), first.GetPosition());	// where its disposition record has it
 		Assert.False(scene.IsBuildVillager(2));
 
 		hero.SetPosition(new Vector3(-19f, 0f, 8f));				// beside the other one
