@@ -65,6 +65,7 @@ public static class npcload
 			data.stack.Clear();
 		}
 		Local_Village_Data();
+		npclist.InitializeNpcList();	// the built models' list went with the stacks
 		NpcLoadInfo.nowload			= false;
 		NpcLoadInfo.dist_check_cnt	= 0;
 		NpcLoadInfo.LoadStack.Clear();

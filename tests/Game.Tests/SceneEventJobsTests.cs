@@ -234,6 +234,10 @@ public class SceneEventJobsTests
 		Assert.Equal(12f, animal.width_ext);			// animal type 1 (model 54)
 		Assert.Equal(0f, scene.VillagerMan.GetVillagerInfoUniqueID(3600).width_ext);
 		Assert.Equal(100, animal.script.prog_no);
+		Assert.Equal(3600, animal.script.code);			// move type 1: motion 3600
+		CNpcBaseList model = npclist.CheckBuildedNpcList(animal.model_info);	// the model built once, the NPC a copy of it
+		Assert.Equal(65, model.pGetRefList().pGetData().chara_id);
+		Assert.NotSame(model.m_chara.unityCharacter, scene.GetCharacter(65).unityCharacter);
 		Assert.True(dq_main.SaveData.GetBitFlag(20));	// program 100: _SET_FLAG 20 1
 		npcload.Init();
 		EngineHost.Reset();
