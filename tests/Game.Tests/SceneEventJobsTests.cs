@@ -215,7 +215,7 @@ public class SceneEventJobsTests
 	// field_sub.fldmap_table; entering the field puts them in the villager records and reads their model packs
 	// and the field's NPC script pack; the main loop builds them in BuildBGVillager's field mode: scene ids from
 	// 64, placed at the table's x z; an animal (its model in place_animal's table) gets its width and runs the
-	// script pack's program 100)
+	// script pack's program 100, which the main loop steps each frame)
 	[Fact]
 	public void FieldEntered_PlacesItsNPCsAndAnimalsAndTheAnimalRunsItsScript()
 	{
@@ -238,7 +238,10 @@ public class SceneEventJobsTests
 		CNpcBaseList model = npclist.CheckBuildedNpcList(animal.model_info);	// the model built once, the NPC a copy of it
 		Assert.Equal(65, model.pGetRefList().pGetData().chara_id);
 		Assert.NotSame(model.m_chara.unityCharacter, scene.GetCharacter(65).unityCharacter);
-		Assert.True(dq_main.SaveData.GetBitFlag(20));	// program 100: _SET_FLAG 20 1
+		Assert.True(dq_main.SaveData.GetBitFlag(20));	// program 100: _SET_FLAG 20 1, WAIT, again
+		dq_main.SaveData.SetBitFlag(20, false);
+		dq_main.dqMainLoop().MoveNext();				// the main loop steps the villagers' scripts
+		Assert.True(dq_main.SaveData.GetBitFlag(20));
 		npcload.Init();
 		EngineHost.Reset();
 	}
