@@ -137,6 +137,7 @@ public class SceneEventJobsTests
 		Assert.True(scene.IsActive(SCNID.CHARA, 64));
 		CCharacter2 first = scene.GetCharacter(64);
 		Assert.True(first.EnableData());		// its Unity model built from the chara file
+		Assert.Equal(new Vector3(10f, 0f, 5f), first.GetPosition());	// where its disposition record has it
 		Assert.False(scene.IsBuildVillager(2));
 
 		hero.SetPosition(new Vector3(-19f, 0f, 8f));				// beside the other one
@@ -209,5 +210,39 @@ public class SceneEventJobsTests
 			npcload.Init();
 			EngineHost.Reset();
 		}
+	}
+	// job: field NPCs and animals (the field load reads the field's placed NPCs, field/fldmap_table.txt, into
+	// field_sub.fldmap_table; entering the field puts them in the villager records and reads their model packs
+	// and the field's NPC script pack; the main loop builds them in BuildBGVillager's field mode: scene ids from
+	// 64, placed at the table's x z; an animal (its model in place_animal's table) gets its width and runs the
+	// script pack's program 100, which the main loop steps each frame)
+	[Fact]
+	public void FieldEntered_PlacesItsNPCsAndAnimalsAndTheAnimalRunsItsScript()
+	{
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		dqCScene scene = mloop.GetMainScene();
+		Assert.True(scene.IsBuildVillager(3600));
+		Assert.True(scene.IsBuildVillager(3601));
+		CVillage_load_stateinfo animal = scene.VillagerMan.GetVillagerInfoUniqueID(3601);
+		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(3600), animal.vls_chara_id });
+		Assert.True(scene.IsActive(SCNID.CHARA, 65));
+		Assert.Equal(-30f, scene.GetCharacter(65).GetPosition().x);
+		Assert.Equal(40f, scene.GetCharacter(65).GetPosition().z);
+		Assert.Equal(12f, animal.width_ext);			// animal type 1 (model 54)
+		Assert.Equal(0f, scene.VillagerMan.GetVillagerInfoUniqueID(3600).width_ext);
+		Assert.Equal(100, animal.script.prog_no);
+		Assert.Equal(3600, animal.script.code);			// move type 1: motion 3600
+		CNpcBaseList model = npclist.CheckBuildedNpcList(animal.model_info);	// the model built once, the NPC a copy of it
+		Assert.Equal(65, model.pGetRefList().pGetData().chara_id);
+		Assert.NotSame(model.m_chara.unityCharacter, scene.GetCharacter(65).unityCharacter);
+		Assert.True(dq_main.SaveData.GetBitFlag(20));	// program 100: _SET_FLAG 20 1, WAIT, again
+		dq_main.SaveData.SetBitFlag(20, false);
+		dq_main.dqMainLoop().MoveNext();				// the main loop steps the villagers' scripts
+		Assert.True(dq_main.SaveData.GetBitFlag(20));
+		npcload.Init();
+		EngineHost.Reset();
 	}
 }
