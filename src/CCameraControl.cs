@@ -96,7 +96,9 @@ public class CCameraControl : CCamera
 	public void Step(float rate)
 	{
 		if (m_follow) {
-			m_nextRef = m_followPos + new Vector3(0f, m_followHeight, 0f) + m_offsetOfs;
+			Vector3 next_ref = m_followPos + new Vector3(0f, m_followHeight, 0f) + m_offsetOfs;
+			m_nextPos += next_ref - m_nextRef;		// the arm from the reference point is kept
+			m_nextRef = next_ref;
 		}
 		if (m_control && !m_userStop && CameraId == CameraID.MAIN) {
 			Control ctl = camctrl.unityControl;

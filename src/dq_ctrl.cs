@@ -80,6 +80,24 @@ public static class dq_ctrl
 		MainViewMode = (MainViewMode == MAINVIEW.MAINVIEW_EYE) ? MAINVIEW.MAINVIEW_NORMAL : MAINVIEW.MAINVIEW_EYE;
 	}
 
+	// the main camera follows the control chara: its reference point is the chara's position (as _RESET_CAMERA
+	// sets it to follow), its arm kept; in the eye view it stands there, looking the chara's way
+	public static void CtrlMainCamera(dqCScene scene)
+	{
+		CCameraControl cam = scene.GetCamera(CameraID.MAIN);
+		CCharacter2 chara = scene.GetControlChara();
+		if (!cam || !chara) {
+			return;
+		}
+		Vector3 pos = chara.GetPosition();
+		cam.SetFollow(pos, 0f);
+		cam.Step(1f);
+		if (MainViewMode == MAINVIEW.MAINVIEW_EYE) {
+			cam.SetPos(pos);
+			cam.SetRef(pos + Quaternion.Euler(0f, chara.GetRotation().y * Mathf.Rad2Deg, 0f) * Vector3.forward);
+		}
+	}
+
 	// a frame of the control chara's walk by the pad: walk speed under half tilt, run speed over it (per second),
 	// by the map's move rate, up the pad being the main camera's forward; a wall of STOPSLIP stops it;
 	// then the encounter tile and the walk distance, which count toward an encounter

@@ -178,6 +178,7 @@ public static class dq_main
 		string map_name = dq_mapinfo.GetMapName(map_no);
 		dq_mapjump.SetMainMapNo(map_no);
 		scene.SetTime(arg.EnvTime);
+		scene.TimeStepEnable(true);		// the scene's init stopped the clock (dqCScene.InitScene): it runs from here
 
 		// the control chara (the jump puts it at the map's start)
 		IEnumerator ld = dq_mainchara.LoadControlCharaPack1(scene, scene.GetControlCharaID(), map_no, mloop.GetMainStack());
@@ -257,6 +258,8 @@ public static class dq_main
 			StepBirdLanding(fgm);
 			dq_ctrl.CtrlMainView();
 			dq_ctrl.CtrlCharaWalk(scene);
+			dq_ctrl.CtrlMainCamera(scene);
+			scene.TimeStep();		// the day clock, by the frame's step (app.Update sets its unit)
 			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's or the debug order's): the battle's screens take over from the walk

@@ -56,6 +56,31 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: the main camera: each walk frame the main loop steps it after the walk; it follows the player,
+	// keeping its arm; in the eye view it stands at the player, looking the player's way
+	[Fact]
+	public void MainCamera_FollowsTheWalkingPlayerAndStandsAtHimInTheEyeView()
+	{
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		CCharacter2 chara = scene.GetControlChara();
+		CCameraControl cam = scene.GetCamera(CameraID.MAIN);
+		Vector3 arm = new Vector3(-10f, 5f, 0f);
+		cam.SetPos(chara.GetPosition() + arm);
+		cam.SetRef(chara.GetPosition());
+		Assert.True(Step(chara, pad, new Vector2(0f, 1f), out _) > 0f);
+		Step(chara, pad, new Vector2(0f, 1f), out _);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition(), cam.GetRef()), 3);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition() + arm, cam.GetPos()), 3);
+
+		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_EYE;
+		Step(chara, pad, new Vector2(0f, 1f), out Vector3 moved);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition(), cam.GetPos()), 3);
+		Assert.Equal(0f, Vector3.Distance(moved.normalized, cam.GetDir()), 3);
+		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_NORMAL;
+		EngineHost.Reset();
+	}
+
 	// the navi tables come with the base data at the start; the town map names its files after the town
 	// and reads its marks and its title from them, as the map window's create step does
 	[Fact]

@@ -8,6 +8,46 @@ using Assert = Xunit.Assert;
 
 public class SceneEventJobsTests
 {
+	// job: the day clock: the main loop's init starts it (the scene's init stopped it) and each walk frame
+	// steps it, by the unit app.Update sets; booted into the field before 17 o'clock, walking frames take it
+	// past 17 into the evening band, and it stands still while the field menu is open
+	[Fact]
+	public void DayClock_WalkFramesMoveTheClockIntoTheEveningBand()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		scene.SetTime(16.99f);
+		Assert.Equal(0, scene.GetNowTimeBand());
+		for (int i = 0; i < 20; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.InRange(scene.GetTime(), 17f, 17.2f);
+		Assert.Equal(1, scene.GetNowTimeBand());
+
+		TouchGameUtility.fieldMenuOpened = true;		// the menu's frames are no walk frames
+		float t = scene.GetTime();
+		for (int i = 0; i < 5; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(t, scene.GetTime());
+		TouchGameUtility.fieldMenuOpened = false;
+		EngineHost.Reset();
+	}
+
+	// the clock's rules: stopped until enabled; out of the day band a step is 1.5 units; past midnight a day more
+	[Fact]
+	public void DayClock_StepsOnlyWhenEnabledFasterAtNightAndCountsDays()
+	{
+		dqCScene scene = new dqCScene();
+		scene.SetStepUnitTimeRate(1f);
+		scene.SetTime(12f);
+		scene.TimeStep();
+		Assert.Equal(12f, scene.GetTime());
+		scene.TimeStepEnable(true);
+		scene.TimeStep();
+		Assert.Equal(12f + 0.0011111111f, scene.GetTime(), 5);
+		scene.SetTime(23.9995f);
+		scene.TimeStep();
+		Assert.Equal(23.9995f + 0.0011111111f * 1.5f - 24f, scene.GetTime(), 5);
+		Assert.Equal(1, scene.GetDay());
+	}
+
 	// job: auto save (an event's _AUTO_SAVE n starts the save of the auto slot with n as the event to
 	// resume with; _AUTO_SAVE 0 waits for it to end): booted into the field, an event takes the party to the
 	// town e01 whose start event, run by the main loop, writes the auto slot that the title resumes from
