@@ -1091,6 +1091,7 @@ public static class dq_mapjump
 		}
 
 		scene_info.Initialize();
+		scene_info.MapChngTime.Update();
 	}
 
 	/// <summary>

@@ -45,16 +45,10 @@ public static class dq_scene
 		return (mloop.GetNowFrameRate() == eFRAMERATE.FRMRATE_60) ? 2 : 1;
 	}
 
-	// time band of the hour (0 to 24): 0 day (6 to 17), 1 evening (17 to 19), 2 night
+	// time band of the hour (0 to 24), by the map's band hours (CMapChangeTime): 0 day, 1 evening, 2 night
 	public static int scene_timeband(float time)
 	{
-		if (time >= 6f && time < 17f) {
-			return 0;
-		}
-		if (time >= 17f && time < 19f) {
-			return 1;
-		}
-		return 2;
+		return xmap.GetTimeBand(time);
 	}
 
 	// the ambient sound's sequence follows the same bands

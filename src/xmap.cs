@@ -6,6 +6,12 @@ public static class xmap
 	static Vector3 map_offset;
 	static float time_morning, time_noon, time_evening, time_night, time_change;
 
+	// until a map's analysis hands its own, the hours that CMapChangeTime.Init gives
+	static xmap()
+	{
+		new CMapChangeTime().Update();
+	}
+
 	// マップのオフセット位置をリセット
 	public static void InitMapOffsetPosition()
 	{
@@ -20,5 +26,17 @@ public static class xmap
 		time_evening = evening;
 		time_night = night;
 		time_change = change;
+	}
+
+	// the time band of an hour: 0 day (morning to evening), 1 evening (to night), 2 night
+	public static int GetTimeBand(float time)
+	{
+		if (time >= time_morning && time < time_evening) {
+			return 0;
+		}
+		if (time >= time_evening && time < time_night) {
+			return 1;
+		}
+		return 2;
 	}
 }

@@ -10,7 +10,7 @@ public class SceneEventJobsTests
 {
 	// job: the day clock: the main loop's init starts it (the scene's init stopped it) and each walk frame
 	// steps it, by the unit app.Update sets; booted into the field before 17 o'clock, walking frames take it
-	// past 17 into the evening band, and it stands still while the field menu is open
+	// past 17 into the evening band (the map's band hours), and it stands still while the field menu is open
 	[Fact]
 	public void DayClock_WalkFramesMoveTheClockIntoTheEveningBand()
 	{
@@ -27,6 +27,14 @@ public class SceneEventJobsTests
 		for (int i = 0; i < 5; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(t, scene.GetTime());
 		TouchGameUtility.fieldMenuOpened = false;
+
+		// the bands' hours are those the map's analysis hands on from its scene info (CMapChangeTime)
+		xmap.SetTimeBandTime(0f, 0f, 0f, 0f, 0f);
+		Assert.Equal(2, scene.GetNowTimeBand());
+		dq_mapjump.AnalyzeDQ8MapInfo(scene, scene.GetMainMap());
+		Assert.Equal(1, scene.GetNowTimeBand());
+		scene.SetTime(19f);
+		Assert.Equal(2, scene.GetNowTimeBand());
 		EngineHost.Reset();
 	}
 
