@@ -312,6 +312,8 @@ public static class dq_main
 			}
 		}
 		DqTrowObjMan.Step(scene);
+		dq_evboot.FindItemStep(scene);	// the icon of what a broken barrel gave (FindItemEntry): loaded, then shown rising over the place
+		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);

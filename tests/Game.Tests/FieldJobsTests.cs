@@ -311,6 +311,29 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: the found item's icon: a broken barrel's gold enters it (dq_evboot.FindItemEntry); the main loop loads
+	// the battle's common material (the gold's icon is on its texture), shows it over the place, then lets it go
+	[Fact]
+	public void FoundItemIcon_ABrokenBarrelsGoldShowsItsIconFromTheMainLoopUntilItIsDone()
+	{
+		BootA1();
+		var mat = new Material("");
+		mat.SetTexture("_MainTex", new Texture2D { width = 512, height = 64 });
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, dq_battle.GetBtCommonFilename()), mat);
+		FieldMapTests.PutGoldBarrel();
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+		var taru = new CTaru();
+		dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru });
+		taru.Broken(null, 0);
+		CFindItemControl icon = App.mainEvent.mScriptData.mFindItemCtrl;
+		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(icon.IsActive());
+		for (int i = 0; i < 60; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(icon.IsActive());
+		ScriptFunc.GetTreasureManager().treasure_list = null;
+		EngineHost.Reset();
+	}
+
 	// the field GUI's parts that the manager shows and hides, as its prefabs hold them
 	static void FieldGUIParts(FieldGUIManager fgm)
 	{
