@@ -317,6 +317,9 @@ public static class dq_main
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
+		for (int i = 0; i < 192; i++) {
+			scene.StepChara(i);		// each shown chara's motion, by the rate app.Update sets (SetCharaStepRate)
+		}
 		scene.EffectStep();
 		scene.UpDateMapInfo(scene.GetTime());	// the maps' time, and their light to the drawing
 		scene.FadeDraw();

@@ -103,6 +103,7 @@ public static class dq_mainchara
 		if (!scene.GetControlChara()) {
 			scene.SetControlCharaID(scene.LoadChara(ctrl_id, stack, new LoadChrSndInfo()));	// -1: the first free chara
 		}
+		scene.SetActive(SCNID.CHARA, scene.GetControlCharaID());	// loaded, it is active (as dqCScene's return from battle makes it again)
 		scene.SetCtrlCharaMode((int)dqCScene.DQ_CTRL.DQ_CTRL_MAIN);
 		yield break;
 	}

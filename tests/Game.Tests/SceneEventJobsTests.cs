@@ -38,6 +38,25 @@ public class SceneEventJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: characters' motions: the main loop steps each shown chara of the scene by the rate app.Update sets;
+	// the player's walk motion, set on the field, plays on over the frames and loops
+	[Fact]
+	public void CharaMotion_TheMainLoopPlaysThePlayersMotion()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		CMotionManager man = mloop.GetMainScene().GetControlChara().GetMotionManager();
+		man.CreateMotionData(0, 5, null, (DELETE_KEY)1).key_table = new[] {
+			new MOTION_KEY { name = "walk", start_key = 0f, end_key = 100f, step = 1f },
+		};
+		man.SetAllMotion("walk");
+		EngineHost.RunFrame(1f / 30f);
+		float rate = man.GetPartsMotionRate(0);
+		Assert.True(0f < rate);
+		for (int i = 0; i < 3; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(4f * rate, man.GetPartsMotionRate(0), 3);
+		EngineHost.Reset();
+	}
+
 	// the clock's rules: stopped until enabled; out of the day band a step is 1.5 units; past midnight a day more
 	[Fact]
 	public void DayClock_StepsOnlyWhenEnabledFasterAtNightAndCountsDays()
