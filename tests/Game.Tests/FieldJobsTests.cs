@@ -57,7 +57,7 @@ public class FieldJobsTests
 	}
 
 	// job: the main camera: each walk frame the main loop steps it after the walk; it follows the player,
-	// keeping its arm; in the eye view it stands at the player, looking the player's way
+	// keeping its arm, turns by the player's camera input; in the eye view it stands at the player, looking his way
 	[Fact]
 	public void MainCamera_FollowsTheWalkingPlayerAndStandsAtHimInTheEyeView()
 	{
@@ -72,6 +72,11 @@ public class FieldJobsTests
 		Step(chara, pad, new Vector2(0f, 1f), out _);
 		Assert.Equal(0f, Vector3.Distance(chara.GetPosition(), cam.GetRef()), 3);
 		Assert.Equal(0f, Vector3.Distance(chara.GetPosition() + arm, cam.GetPos()), 3);
+
+		camctrl.unityControl.roth = Mathf.PI / 2f;		// the camera panel's drag turns it round the player
+		Step(chara, pad, Vector2.zero, out _);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition() + Quaternion.Euler(0f, 90f, 0f) * arm, cam.GetPos()), 3);
+		Assert.Equal(0f, camctrl.unityControl.roth);
 
 		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_EYE;
 		Step(chara, pad, new Vector2(0f, 1f), out Vector3 moved);
