@@ -182,6 +182,7 @@ public static class dq_main
 		string map_name = dq_mapinfo.GetMapName(map_no);
 		dq_mapjump.SetMainMapNo(map_no);
 		scene.SetTime(arg.EnvTime);
+		scene.TimeStepEnable(true);		// the scene's init stopped the clock (dqCScene.InitScene): it runs from here
 
 		// the control chara (the jump puts it at the map's start)
 		IEnumerator ld = dq_mainchara.LoadControlCharaPack1(scene, scene.GetControlCharaID(), map_no, mloop.GetMainStack());
@@ -266,6 +267,8 @@ public static class dq_main
 			StepBirdLanding(fgm);
 			dq_ctrl.CtrlMainView();
 			dq_ctrl.CtrlCharaWalk(scene);
+			dq_ctrl.CtrlMainCamera(scene);
+			scene.TimeStep();		// the day clock, by the frame's step (app.Update sets its unit)
 			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
 			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
@@ -319,9 +322,14 @@ public static class dq_main
 			}
 		}
 		DqTrowObjMan.Step(scene);
+		dq_evboot.FindItemStep(scene);	// the icon of what a broken barrel gave (FindItemEntry): loaded, then shown rising over the place
+		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
+		for (int i = 0; i < 192; i++) {
+			scene.StepChara(i);		// each shown chara's motion, by the rate app.Update sets (SetCharaStepRate)
+		}
 		scene.EffectStep();
 		scene.UpDateMapInfo(scene.GetTime());	// the maps' time, and their light to the drawing
 		scene.FadeDraw();

@@ -56,6 +56,36 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
+	// job: the main camera: each walk frame the main loop steps it after the walk; it follows the player,
+	// keeping its arm, turns by the player's camera input; in the eye view it stands at the player, looking his way
+	[Fact]
+	public void MainCamera_FollowsTheWalkingPlayerAndStandsAtHimInTheEyeView()
+	{
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		CCharacter2 chara = scene.GetControlChara();
+		CCameraControl cam = scene.GetCamera(CameraID.MAIN);
+		Vector3 arm = new Vector3(-10f, 5f, 0f);
+		cam.SetPos(chara.GetPosition() + arm);
+		cam.SetRef(chara.GetPosition());
+		Assert.True(Step(chara, pad, new Vector2(0f, 1f), out _) > 0f);
+		Step(chara, pad, new Vector2(0f, 1f), out _);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition(), cam.GetRef()), 3);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition() + arm, cam.GetPos()), 3);
+
+		camctrl.unityControl.roth = Mathf.PI / 2f;		// the camera panel's drag turns it round the player
+		Step(chara, pad, Vector2.zero, out _);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition() + Quaternion.Euler(0f, 90f, 0f) * arm, cam.GetPos()), 3);
+		Assert.Equal(0f, camctrl.unityControl.roth);
+
+		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_EYE;
+		Step(chara, pad, new Vector2(0f, 1f), out Vector3 moved);
+		Assert.Equal(0f, Vector3.Distance(chara.GetPosition(), cam.GetPos()), 3);
+		Assert.Equal(0f, Vector3.Distance(moved.normalized, cam.GetDir()), 3);
+		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_NORMAL;
+		EngineHost.Reset();
+	}
+
 	// the navi tables come with the base data at the start; the town map names its files after the town
 	// and reads its marks and its title from them, as the map window's create step does
 	[Fact]
@@ -282,6 +312,29 @@ public class FieldJobsTests
 		for (int i = 0; i < 8; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(100, dq_main.SaveData.UserData.Money);
 		Assert.False(dq_main.SaveData.Scenario.GetTreasureFlag(3));
+		ScriptFunc.GetTreasureManager().treasure_list = null;
+		EngineHost.Reset();
+	}
+
+	// job: the found item's icon: a broken barrel's gold enters it (dq_evboot.FindItemEntry); the main loop loads
+	// the battle's common material (the gold's icon is on its texture), shows it over the place, then lets it go
+	[Fact]
+	public void FoundItemIcon_ABrokenBarrelsGoldShowsItsIconFromTheMainLoopUntilItIsDone()
+	{
+		BootA1();
+		var mat = new Material("");
+		mat.SetTexture("_MainTex", new Texture2D { width = 512, height = 64 });
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, dq_battle.GetBtCommonFilename()), mat);
+		FieldMapTests.PutGoldBarrel();
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
+		var taru = new CTaru();
+		dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru });
+		taru.Broken(null, 0);
+		CFindItemControl icon = App.mainEvent.mScriptData.mFindItemCtrl;
+		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(icon.IsActive());
+		for (int i = 0; i < 60; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(icon.IsActive());
 		ScriptFunc.GetTreasureManager().treasure_list = null;
 		EngineHost.Reset();
 	}

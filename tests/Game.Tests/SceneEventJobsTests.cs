@@ -8,6 +8,73 @@ using Assert = Xunit.Assert;
 
 public class SceneEventJobsTests
 {
+	// job: the day clock: the main loop's init starts it (the scene's init stopped it) and each walk frame
+	// steps it, by the unit app.Update sets; booted into the field before 17 o'clock, walking frames take it
+	// past 17 into the evening band (the map's band hours), and it stands still while the field menu is open
+	[Fact]
+	public void DayClock_WalkFramesMoveTheClockIntoTheEveningBand()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		dqCScene scene = mloop.GetMainScene();
+		scene.SetTime(16.99f);
+		Assert.Equal(0, scene.GetNowTimeBand());
+		for (int i = 0; i < 20; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.InRange(scene.GetTime(), 17f, 17.2f);
+		Assert.Equal(1, scene.GetNowTimeBand());
+
+		TouchGameUtility.fieldMenuOpened = true;		// the menu's frames are no walk frames
+		float t = scene.GetTime();
+		for (int i = 0; i < 5; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(t, scene.GetTime());
+		TouchGameUtility.fieldMenuOpened = false;
+
+		// the bands' hours are those the map's analysis hands on from its scene info (CMapChangeTime)
+		xmap.SetTimeBandTime(0f, 0f, 0f, 0f, 0f);
+		Assert.Equal(2, scene.GetNowTimeBand());
+		dq_mapjump.AnalyzeDQ8MapInfo(scene, scene.GetMainMap());
+		Assert.Equal(1, scene.GetNowTimeBand());
+		scene.SetTime(19f);
+		Assert.Equal(2, scene.GetNowTimeBand());
+		EngineHost.Reset();
+	}
+
+	// job: characters' motions: the main loop steps each shown chara of the scene by the rate app.Update sets;
+	// the player's walk motion, set on the field, plays on over the frames and loops
+	[Fact]
+	public void CharaMotion_TheMainLoopPlaysThePlayersMotion()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin);
+		CMotionManager man = mloop.GetMainScene().GetControlChara().GetMotionManager();
+		man.CreateMotionData(0, 5, null, (DELETE_KEY)1).key_table = new[] {
+			new MOTION_KEY { name = "walk", start_key = 0f, end_key = 100f, step = 1f },
+		};
+		man.SetAllMotion("walk");
+		EngineHost.RunFrame(1f / 30f);
+		float rate = man.GetPartsMotionRate(0);
+		Assert.True(0f < rate);
+		for (int i = 0; i < 3; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(4f * rate, man.GetPartsMotionRate(0), 3);
+		EngineHost.Reset();
+	}
+
+	// the clock's rules: stopped until enabled; out of the day band a step is 1.5 units; past midnight a day more
+	[Fact]
+	public void DayClock_StepsOnlyWhenEnabledFasterAtNightAndCountsDays()
+	{
+		dqCScene scene = new dqCScene();
+		scene.SetStepUnitTimeRate(1f);
+		scene.SetTime(12f);
+		scene.TimeStep();
+		Assert.Equal(12f, scene.GetTime());
+		scene.TimeStepEnable(true);
+		scene.TimeStep();
+		Assert.Equal(12f + 0.0011111111f, scene.GetTime(), 5);
+		scene.SetTime(23.9995f);
+		scene.TimeStep();
+		Assert.Equal(23.9995f + 0.0011111111f * 1.5f - 24f, scene.GetTime(), 5);
+		Assert.Equal(1, scene.GetDay());
+	}
+
 	// job: auto save (an event's _AUTO_SAVE n starts the save of the auto slot with n as the event to
 	// resume with; _AUTO_SAVE 0 waits for it to end): booted into the field, an event takes the party to the
 	// town e01 whose start event, run by the main loop, writes the auto slot that the title resumes from
