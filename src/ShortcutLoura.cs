@@ -1,5 +1,5 @@
 // The Rula (teleport) started from the field's settings button: it raises FieldGUIManager's Rula
-// request and is done once the main loop has taken the request.
+// request while the menu's destination list waits, and is done once the pick (or back) takes it.
 public class ShortcutLoura
 {
 	private bool started;

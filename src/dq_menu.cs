@@ -129,10 +129,19 @@ public static class dq_menu
 
 	//-------------------------------------------
 	// the field menu, opened from the field's menu button: the screens start, the top control takes the keys
+	// the Loura button (FieldGUIManager.PressLoura) asks for it too: the menu goes straight to Rula's destinations,
+	// the shortcut (InitShortcutLoura) running until the pick
 	public static void OpenFieldMenu()
 	{
+		bool shortcut = FieldGUIManager.Get().IsRequestShortcutLoura();
 		FieldGUIManager.Get().OpenMenu();
 		MenuCtrlIF.SetActiveKey("k_fld_main", true);
+		if (shortcut) {
+			FieldGUIManager.Get().InitShortcutLoura();
+			SetRulaDestination();
+			fldcmd_tactics.jumpto_ability = 1;
+			MenuCtrlIF.SetActiveKey("k_field_jumpto", true);
+		}
 	}
 
 	// each main-loop frame: the OK (49) and cancel (50) that the screens press work on the active control
@@ -209,6 +218,12 @@ public static class dq_menu
 			break;
 		case "k_field_jumpto":
 			// the destination picked in the list (FieldTool.ToDecideMagicRulaLocation: its place in objectIndex, the caster's tab in fromOrderIndex)
+			// the Loura button's shortcut has no caster and spends nothing; a pick or back ends it
+			bool shortcut = FieldGUIManager.Get().IsRequestShortcutLoura();
+			if (shortcut && (pad.Btn(49) || pad.Btn(50))) {
+				FieldGUIManager.Get().RequestShortcutLoura(false);
+				FieldGUIManager.Get().AfterPressLoura();
+			}
 			if (pad.Btn(50)) {
 				MenuCtrlIF.SetActiveKey("k_fld_main", true);
 			} else if (pad.Btn(49)) {
@@ -217,9 +232,15 @@ public static class dq_menu
 				FieldMenuCommand.Get().SendRemoveCommand();
 				int caster = ud.GetPartyOrder(jump.param.actionCmd.fromOrderIndex);
 				int use_mp = btl_act.bactGetActionData(ACTION_LIST_E.RULA).usedMP;
-				if (ud.GetMp(caster, GETUSER_PARAM.GETUSER_PARAM_NOW) >= use_mp
-					&& dq_evboot.CheckRoolaBoot(DQCmdEnv.GetScene(), DQ_CMDENDACT.DQ_CMDENDACT_RULA, MagicSpellUtility.GetRulaDestination(jump.param.actionCmd.objectIndex))) {
-					ud.AddMp(caster, -use_mp);
+				int map_no = MagicSpellUtility.GetRulaDestination(jump.param.actionCmd.objectIndex);
+				int err_type;
+				if (shortcut ? dq_evboot.CheckShortcutRoolaBoot(DQCmdEnv.GetScene(), DQ_CMDENDACT.DQ_CMDENDACT_RULA, map_no, out err_type)
+					: ud.GetMp(caster, GETUSER_PARAM.GETUSER_PARAM_NOW) >= use_mp && dq_evboot.CheckRoolaBoot(DQCmdEnv.GetScene(), DQ_CMDENDACT.DQ_CMDENDACT_RULA, map_no)) {
+					if (shortcut) {
+						DQCmdEnv.GetScene().GetEventData().rula_mapno = map_no;	// CheckShortcutRoolaBoot writes no event data
+					} else {
+						ud.AddMp(caster, -use_mp);
+					}
 					DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_RULA;
 					MenuDriver.DriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MENU_CLOSE);	// the menu closes for the jump
 				}

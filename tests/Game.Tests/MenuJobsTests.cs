@@ -321,6 +321,49 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 	}
 
+	// job: the Rula shortcut (the Loura button -> FieldGUIManager.PressLoura -> the main loop opens the menu at Rula's
+	// destinations -> the pick, as the destination list sends it -> dq_evboot.CheckShortcutRoolaBoot -> the menu closes and
+	// the loop jumps as after a cast): no MP spent, the button's input lock let go; standing on a Rula map, the pick is refused
+	[Fact]
+	public void RulaShortcut_ThePickJumpsWithoutMpAndOnARulaMapIsRefused()
+	{
+		FieldGUIManager fgm = BootFieldMenu();
+		dq_main.SaveData = new CDqSaveData();
+		CUserData ud = dq_main.SaveData.UserData;
+		for (int i = 0; i < 3; i++) ud.JoinPartyChara(i);
+		user_param.PlayerLevelUp(2, 1);
+		dq_main.SaveData.VisitMap(1, true);
+		dq_main.SaveData.VisitMap(2, true);
+		int mp = ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW);
+		MethodInfo press = typeof(FieldGUIManager).GetMethod("PressLoura", BindingFlags.NonPublic | BindingFlags.Instance);
+		var pick = new FieldMenuCommand.MCParam();
+		pick.type = FieldMenuCommand.MCType.Action;
+		pick.actionCmd.objectIndex = 0;		// the first destination, m01
+
+		press.Invoke(fgm, null);
+		Frames(13);
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
+		Assert.True(UICamera.IsBlockInput());
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		Frames(30);
+		Assert.Equal("m01", dq_mapjump.GetNowMapName());
+		Assert.Equal(mp, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.False(fgm.IsRequestShortcutLoura());
+		Assert.False(UICamera.IsBlockInput());
+
+		dq_mapjump.SetMainMapNo(dq_mapinfo.SearchMapNo("d01"));	// standing in the cave
+		press.Invoke(fgm, null);
+		Frames(13);
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		Frames(10);
+		Assert.Equal(dq_mapinfo.SearchMapNo("d01"), dq_mapjump.GetNowMapNo());
+		Assert.True(TouchGameUtility.fieldMenuOpened);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+		Assert.False(UICamera.IsBlockInput());
+	}
+
 	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic), with the destination list
 	// window as its prefab holds it (the shop list's two panels of six rows, the class and place labels, the icons)
 	static FieldMagic MagicUsing(int caster)
