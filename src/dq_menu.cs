@@ -139,7 +139,6 @@ public static class dq_menu
 		if (shortcut) {
 			FieldGUIManager.Get().InitShortcutLoura();
 			SetRulaDestination();
-			fldcmd_tactics.jumpto_ability = 1;
 			MenuCtrlIF.SetActiveKey("k_field_jumpto", true);
 		}
 	}
