@@ -1,7 +1,14 @@
-// Saved monster teams: the name of each team in the list, and whether a team can be called.
+// Saved monster teams: the name and members of each team in the list, and whether a team can be called.
 public class CMonsterTeamData
 {
 	protected string[]	m_team_name = new string[user_monsteam.DEF_MONSTEAM_NUM];
+	protected user_monsteam.MONSTER_TEAM_MEMBER_INFO[,]	m_team_member = new user_monsteam.MONSTER_TEAM_MEMBER_INFO[user_monsteam.DEF_MONSTEAM_NUM, user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
+
+	// a member of a team (its monster id, MP and life)
+	public user_monsteam.MONSTER_TEAM_MEMBER_INFO GetTeamMember(int list_id, int no)
+	{
+		return m_team_member[list_id, no] ?? (m_team_member[list_id, no] = new user_monsteam.MONSTER_TEAM_MEMBER_INFO());
+	}
 
 	public string GetTeamName(int list_id)
 	{

@@ -41,6 +41,7 @@ public static class btl_chrinfo
 	{
 		if( unit_id < 0 ) return UNIT_CATEGORY.UNKNOWN;
 		if( unit_id >= HERO_UNIT_ID_TOP ) return UNIT_CATEGORY.HERO;
+		if( unit_id > 0 && System.Array.IndexOf( user_monsteam.GetMonsterTeamInfo().unique_id, unit_id ) >= 0 ) return UNIT_CATEGORY.MONSTER_EX;	// the called team's monsters
 		return UNIT_CATEGORY.MONSTER;
 	}
 

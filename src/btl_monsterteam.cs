@@ -17,9 +17,38 @@ public static class btl_monsterteam
 	// hp / mp each member had when it left the battle, by unit
 	private static Dictionary<int, int[]> savedHpMp = new Dictionary<int, int[]>();
 
-	// a team monster enters the battle as scene_id of group_id
+	// a new battle: no team monster in it, no team called
+	public static void Initialize()
+	{
+		members.Clear();
+		System.Array.Clear(user_monsteam.GetMonsterTeamInfo().unique_id, 0, user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM);
+		battle_cmd.DQCmdBattleMan.now_monsteam_called = false;
+	}
+
+	// a team monster enters the battle as scene_id of group_id, in the chara info that CBattleCharaMan's
+	// MakeCharaInfoForMonster found free: its stats from the monster table, as a monster of the encounter's
 	public static void RegistBattleCharaInfo(CBattleCharaMan man, dq_battle_data.CMonsterID monsterID, CMonsterParam monsterParam, int unit_id, int scene_id, GROUP_ID group_id, int group_list_id, TEAM_MONS_TYPE_E type)
 	{
+		BTL_CHARA_INFO c = man.GetFreeCharaInfoForMonster();
+		BTL_MONSTER_PARAM p = monsterParam.GetMonsterParam(unit_id);
+		BTL_STS_PARAM sts = c.sts_param;
+		c.unit_id = c.first_unit_id = c.begin_unit_id = unit_id;
+		c.scene_id = (short)scene_id;
+		c.group_id = group_id;
+		c.group_list_id = (short)group_list_id;
+		c.mons_dat = monsterID.GetData(unit_id);
+		c.act_param = dq_battle_data.btlActParam.GetBattleActionParam(unit_id);
+		c.extinction = c.is_standby = c.had_been_dead = false;
+		c.appear_round = dq_battle_cond.GetCurrentBattleRound();
+		sts.level = p.level;
+		sts.hp[0] = sts.hp[1] = System.Math.Max(1, p.maxHP);
+		sts.mp[0] = sts.mp[1] = (short)p.maxMP;
+		sts.agility[0] = sts.agility[1] = (short)p.agility;
+		sts.tikara[0] = sts.tikara[1] = sts.power[0] = sts.power[1] = p.power;
+		sts.stamina[0] = sts.stamina[1] = sts.defence[0] = sts.defence[1] = p.defence;
+		sts.current_id = unit_id;
+		sts.p_current_param = p;
+		c.SetInitialState();
 		TEAM_MEMBER m = new TEAM_MEMBER();
 		m.unit_id = unit_id;
 		m.scene_id = scene_id;

@@ -127,6 +127,7 @@ public static class dq_battle
 	public static void SetupBattleChara()
 	{
 		btlChrMan.Initialize();
+		btl_monsterteam.Initialize();
 		CUserData ud = dq_main.SaveData.UserData;
 		for (int order = 0; order < 4; order++) {
 			int id = ud.GetPartyOrder(order);
@@ -273,6 +274,39 @@ public static class dq_battle
 			if (!scared) {
 				BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
 			}
+			return rslt;
+		}
+		// the monster team's call: the called team's living members (the save's, by monster id) join the party's
+		// side as its NPC group, their unique ids kept as the called team's (MONSTER_EX units); from the next round
+		// they fight and the party stands by (CBattleCharaMan.AdjustForBeginRound). Sent back, they leave the battle
+		if (ai.action_id == ACTION_LIST_E.TEAM_CALL || ai.action_id == ACTION_LIST_E.TEAM_BACK) {
+			bool call = ai.action_id == ACTION_LIST_E.TEAM_CALL;
+			int team = battle_cmd.DQCmdBattleMan.NowCallTeam();
+			int[] unique_id = user_monsteam.GetMonsterTeamInfo().unique_id;
+			for (int i = 0; call && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
+				user_monsteam.MONSTER_TEAM_MEMBER_INFO m = dq_main.SaveData.MonsterTeam.GetTeamMember(team, i);
+				unique_id[i] = (m.IsExist() && !m.IsDead()) ? dq_battle_data.btlMonsterParam.GetMonsterParamByMonsterId(m.GetMonsID()).unique_id : 0;
+				if (0 < unique_id[i]) {
+					btlChrMan.MakeCharaInfoForMonster(unique_id[i], GROUP_ID.NPC, i);
+				}
+			}
+			foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
+				if (c.group_id == GROUP_ID.NPC && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX && btlChrMan.IsValidCharaInfo(c)) {
+					targets.Add(c);
+				}
+			}
+			for (int i = 0; i < targets.Count; i++) {
+				brsCAction act = NewActionResult(rslt, actor, targets[i], targets.Count, i);
+				act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
+				if (!call) {
+					btl_monsterteam.SaveMonsterTeamMemberInfo(targets[i], true);
+				}
+				SetTargetInfo(act.GetAfterInfo(), targets[i]);
+			}
+			if (call) {
+				battle_cmd.DQCmdBattleMan.CallTeam(team);
+			}
+			battle_cmd.DQCmdBattleMan.now_monsteam_called = call;
 			return rslt;
 		}
 		// a call of the same kind (family): general_parameter[0] more of the actor's kind join its group, as room

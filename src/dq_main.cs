@@ -382,6 +382,7 @@ public static class dq_main
 	{
 		BattleMenuProcess process = BattleGUIMenu.Get().Process;
 		BattleMenu menu = process.GetPartyMoves();
+		dq_battle.btlChrMan.AdjustForBeginRound();	// the round begins: who stands by (the party while its monster team fights), who is gone
 		for (int i = 0; i < GUIUtility.GetCurrentPartyPlayerNum(); i++) {
 			if (!BattleGUIMain.CanAction(i)) {
 				continue;
@@ -405,6 +406,13 @@ public static class dq_main
 			ai.range = ai.p_action_data.range;
 			ai.target_group_id = cmd.targetGroupId;
 			ai.target_group_list_id = cmd.targetGroupListId;
+		}
+		// the monster team sent back: its monsters' order (the first living one plays it: CMonsterAI._checkPlayerTeamback)
+		foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+			if (menu == BattleMenu.TeamBack && c.group_id == GROUP_ID.NPC && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX) {
+				c.ai_params.action_id = ACTION_LIST_E.TEAM_BACK;
+				c.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.TEAM_BACK);
+			}
 		}
 		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 		RoundOn = true;

@@ -105,6 +105,7 @@ public static class user_monsteam
 
 	static user_monsteam()
 	{
+		btlMonsterTeamInfo = new BATTLE_MONSTER_TEAM_INFO();
 		gMtName = new string[2];
 		for (int i = 0; i < 2; i++)
 		{

@@ -592,6 +592,78 @@ public class BattleJobsTests
 		}
 	}
 
+	// The monster team: the hero's call (TEAM_CALL, team 0 picked) brings the save's team members into the roster
+	// as the party's NPC group (MONSTER_EX units, stats from the monster table); from the next round (its begin, as
+	// DecideRound starts it) the hero stands by and the team fights; sent back (TEAM_BACK, the order DecideRound
+	// gives the team for the party's TeamBack) it leaves, and the hero acts again.
+	[Fact]
+	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+		var param = new CMonsterParam();
+		param.Init();
+		param.Load(new BytePtr());
+		dq_battle_data.btlMonsterParam = param;
+		dq_battle.monsterAI.Load(new BytePtr(), param);
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
+		ud.JoinPartyChara(0);
+		user_param.PlayerLevelUp(0, 1);
+		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
+		member.id = param.GetArrayData(1).monsterId;
+		var list = new ENCOUNT_MONSTER_LIST { groupCount = 1 };
+		list.info[0].monsterID = param.GetArrayData(2).unique_id;
+		list.info[0].monsterCount = 1;
+		try {
+			Assert.True(btl_cmn.ScoutEncount(list));
+			Frame();
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			hero.sts_param.hp[1] = 999;
+			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
+			Order(hero, ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+			battle_cmd.DQCmdBattleMan.NowCallingTeam(0);		// the team the hero picked
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			while (dq_battle.StepRound()) {
+			}
+			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
+			Assert.Equal(param.GetArrayData(1).unique_id, mate.unit_id);
+			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mate.GetUnitCategory());
+			Assert.Equal(param.GetArrayData(1).maxHP, mate.GetHp());
+			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+
+			dq_battle.btlChrMan.AdjustForBeginRound();
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			Assert.True(hero.IsStandby());
+			Assert.Equal(0, hero.ai_params.action_count_max);
+			Assert.True(0 < mate.ai_params.action_count_max);
+			Assert.Equal(GROUP_ID.MONSTERS1, mate.ai_params.target_group_id);	// the team fights the monsters
+			BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
+			int hp = mon.GetHp();
+			while (dq_battle.StepRound()) {
+			}
+			Assert.True(mon.GetHp() < hp);
+
+			dq_battle.btlChrMan.AdjustForBeginRound();
+			Order(mate, ACTION_LIST_E.TEAM_BACK, GROUP_ID.NPC, TARGET_RANGE.ONE);
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			while (dq_battle.StepRound()) {
+			}
+			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+			dq_battle.btlChrMan.AdjustForBeginRound();
+			Assert.Null(dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0));
+			Assert.False(hero.IsStandby());
+		} finally {
+			member.Initialize();
+			btl_monsterteam.Initialize();
+			dq_battle.SetOrderEncount(-1, null);
+			Clear();
+		}
+	}
+
 	// An event battle: the event's request (dq_ctrl_ext.SetRunEventBattle) is taken by the main loop's encounter
 	// check (btl_cmn.EventEncount): the battle starts on the event's battle map and angle, runs as an event battle
 	// (its monsters keep their full HP), and leaving it ends the event battle.
