@@ -593,9 +593,9 @@ public class BattleJobsTests
 	}
 
 	// The monster team: the hero's call (TEAM_CALL, team 0 picked) brings the save's team members into the roster
-	// as the party's NPC group (MONSTER_EX units, stats from the monster table); from the next round (its begin, as
-	// DecideRound starts it) the hero stands by and the team fights; sent back (TEAM_BACK, the order DecideRound
-	// gives the team for the party's TeamBack) it leaves, and the hero acts again.
+	// as the party's NPC group (MONSTER_EX units, stats from the monster table); in the next round DecideRound
+	// takes (it begins the round) the hero stands by and the team fights; the party's TeamBack gives the team
+	// TEAM_BACK, it leaves, and the hero acts again.
 	[Fact]
 	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
 	{
@@ -635,8 +635,10 @@ public class BattleJobsTests
 			Assert.Equal(param.GetArrayData(1).maxHP, mate.GetHp());
 			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
 
-			dq_battle.btlChrMan.AdjustForBeginRound();
-			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			MethodInfo decideRound = typeof(dq_main).GetMethod("DecideRound", BindingFlags.NonPublic | BindingFlags.Static);
+			BattleMenuProcess process = new GameObject("BattleGUIMenu").AddComponent<BattleGUIMenu>().Process;	// as the battle scene holds it
+			process.SetPartyMoves(BattleMenu.Battle);
+			decideRound.Invoke(null, null);
 			Assert.True(hero.IsStandby());
 			Assert.Equal(0, hero.ai_params.action_count_max);
 			Assert.True(0 < mate.ai_params.action_count_max);
@@ -647,9 +649,9 @@ public class BattleJobsTests
 			}
 			Assert.True(mon.GetHp() < hp);
 
-			dq_battle.btlChrMan.AdjustForBeginRound();
-			Order(mate, ACTION_LIST_E.TEAM_BACK, GROUP_ID.NPC, TARGET_RANGE.ONE);
-			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			process.SetPartyMoves(BattleMenu.TeamBack);	// the run button's order while the team fights
+			decideRound.Invoke(null, null);
+			Assert.Equal(ACTION_LIST_E.TEAM_BACK, mate.ai_params.action_id);
 			while (dq_battle.StepRound()) {
 			}
 			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
@@ -659,6 +661,7 @@ public class BattleJobsTests
 		} finally {
 			member.Initialize();
 			btl_monsterteam.Initialize();
+			typeof(dq_main).GetField("RoundOn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			dq_battle.SetOrderEncount(-1, null);
 			Clear();
 		}
