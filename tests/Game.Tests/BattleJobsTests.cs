@@ -544,11 +544,9 @@ public class BattleJobsTests
 		Assert.Equal(str + 2, ud.GetUnitParamCharaID(0).st_param[0]);
 		Clear();
 	}
-	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
-	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
-	// in the next they act again.
-	[Fact]
-	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
+	// the main loop on the field, the monster and action tables loaded, the hero alone in the party; a scout
+	// encounter's list: count monsters of the table's entry 2
+	static CMonsterParam ScoutBattle(out ENCOUNT_MONSTER_LIST list, int count)
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
@@ -564,9 +562,20 @@ public class BattleJobsTests
 		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
 		ud.JoinPartyChara(0);
 		user_param.PlayerLevelUp(0, 1);
-		var list = new ENCOUNT_MONSTER_LIST { groupCount = 1, first_atk = FIRST_ATTACK.PLAYER };
+		list = new ENCOUNT_MONSTER_LIST { groupCount = 1 };
 		list.info[0].monsterID = param.GetArrayData(2).unique_id;
-		list.info[0].monsterCount = 2;
+		list.info[0].monsterCount = count;
+		return param;
+	}
+
+	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
+	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
+	// in the next they act again.
+	[Fact]
+	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
+	{
+		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 2);
+		list.first_atk = FIRST_ATTACK.PLAYER;
 		try {
 			Assert.True(btl_cmn.ScoutEncount(list));
 			Frame();
@@ -599,25 +608,9 @@ public class BattleJobsTests
 	[Fact]
 	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
 	{
-		btl_cmn.PreCheckSymbolEncount();
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
-		var param = new CMonsterParam();
-		param.Init();
-		param.Load(new BytePtr());
-		dq_battle_data.btlMonsterParam = param;
-		dq_battle.monsterAI.Load(new BytePtr(), param);
-		CUserData ud = dq_main.SaveData.UserData;
-		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
-		ud.JoinPartyChara(0);
-		user_param.PlayerLevelUp(0, 1);
+		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 1);
 		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
 		member.id = param.GetArrayData(1).monsterId;
-		var list = new ENCOUNT_MONSTER_LIST { groupCount = 1 };
-		list.info[0].monsterID = param.GetArrayData(2).unique_id;
-		list.info[0].monsterCount = 1;
 		try {
 			Assert.True(btl_cmn.ScoutEncount(list));
 			Frame();
