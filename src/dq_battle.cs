@@ -226,7 +226,7 @@ public static class dq_battle
 
 	//-------------------------------------------
 	// a turn of the round: the acting chara's action, applied through BTL_TARGET_INFO and recorded, a result a
-	// target, for btl_viscom.CreateVisCommand. The party's flight and a call of the same kind work on the actor's
+	// target, for btl_viscom.CreateVisCommand. The party's flight, the monster team's call and back and a call of the same kind work on the actor's
 	// side; any other action works on each living chara of its target (one for a single range, else its group):
 	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it; a target it brings to 0 HP
 	// dies, a death result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
