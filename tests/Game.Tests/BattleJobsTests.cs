@@ -544,11 +544,9 @@ public class BattleJobsTests
 		Assert.Equal(str + 2, ud.GetUnitParamCharaID(0).st_param[0]);
 		Clear();
 	}
-	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
-	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
-	// in the next they act again.
-	[Fact]
-	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
+	// the main loop on the field, the monster and action tables loaded, the hero alone in the party; a scout
+	// encounter's list: count monsters of the table's entry 2
+	static CMonsterParam ScoutBattle(out ENCOUNT_MONSTER_LIST list, int count)
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
@@ -564,9 +562,20 @@ public class BattleJobsTests
 		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
 		ud.JoinPartyChara(0);
 		user_param.PlayerLevelUp(0, 1);
-		var list = new ENCOUNT_MONSTER_LIST { groupCount = 1, first_atk = FIRST_ATTACK.PLAYER };
+		list = new ENCOUNT_MONSTER_LIST { groupCount = 1 };
 		list.info[0].monsterID = param.GetArrayData(2).unique_id;
-		list.info[0].monsterCount = 2;
+		list.info[0].monsterCount = count;
+		return param;
+	}
+
+	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
+	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
+	// in the next they act again.
+	[Fact]
+	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
+	{
+		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 2);
+		list.first_atk = FIRST_ATTACK.PLAYER;
 		try {
 			Assert.True(btl_cmn.ScoutEncount(list));
 			Frame();
@@ -587,6 +596,65 @@ public class BattleJobsTests
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.All(mons, m => Assert.Equal(1, m.ai_params.action_count_max));
 		} finally {
+			dq_battle.SetOrderEncount(-1, null);
+			Clear();
+		}
+	}
+
+	// The monster team: the hero's call (TEAM_CALL, team 0 picked) brings the save's team members into the roster
+	// as the party's NPC group (MONSTER_EX units, stats from the monster table); in the next round DecideRound
+	// takes (it begins the round) the hero stands by and the team fights; the party's TeamBack gives the team
+	// TEAM_BACK, it leaves, and the hero acts again.
+	[Fact]
+	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
+	{
+		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 1);
+		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
+		member.id = param.GetArrayData(1).monsterId;
+		try {
+			Assert.True(btl_cmn.ScoutEncount(list));
+			Frame();
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			hero.sts_param.hp[1] = 999;
+			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
+			Order(hero, ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+			battle_cmd.DQCmdBattleMan.NowCallingTeam(0);		// the team the hero picked
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			while (dq_battle.StepRound()) {
+			}
+			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
+			Assert.Equal(param.GetArrayData(1).unique_id, mate.unit_id);
+			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mate.GetUnitCategory());
+			Assert.Equal(param.GetArrayData(1).maxHP, mate.GetHp());
+			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+
+			MethodInfo decideRound = typeof(dq_main).GetMethod("DecideRound", BindingFlags.NonPublic | BindingFlags.Static);
+			BattleMenuProcess process = new GameObject("BattleGUIMenu").AddComponent<BattleGUIMenu>().Process;	// as the battle scene holds it
+			process.SetPartyMoves(BattleMenu.Battle);
+			decideRound.Invoke(null, null);
+			Assert.True(hero.IsStandby());
+			Assert.Equal(0, hero.ai_params.action_count_max);
+			Assert.True(0 < mate.ai_params.action_count_max);
+			Assert.Equal(GROUP_ID.MONSTERS1, mate.ai_params.target_group_id);	// the team fights the monsters
+			BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
+			int hp = mon.GetHp();
+			while (dq_battle.StepRound()) {
+			}
+			Assert.True(mon.GetHp() < hp);
+
+			process.SetPartyMoves(BattleMenu.TeamBack);	// the run button's order while the team fights
+			decideRound.Invoke(null, null);
+			Assert.Equal(ACTION_LIST_E.TEAM_BACK, mate.ai_params.action_id);
+			while (dq_battle.StepRound()) {
+			}
+			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+			dq_battle.btlChrMan.AdjustForBeginRound();
+			Assert.Null(dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0));
+			Assert.False(hero.IsStandby());
+		} finally {
+			member.Initialize();
+			btl_monsterteam.Initialize();
+			typeof(dq_main).GetField("RoundOn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			dq_battle.SetOrderEncount(-1, null);
 			Clear();
 		}
