@@ -326,7 +326,6 @@ public class FieldJobsTests
 		mat.SetTexture("_MainTex", new Texture2D { width = 512, height = 64 });
 		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, dq_battle.GetBtCommonFilename()), mat);
 		FieldMapTests.PutGoldBarrel();
-		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 		var taru = new CTaru();
 		dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru });
 		taru.Broken(null, 0);

@@ -194,7 +194,7 @@ public class FieldMapTests
 		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
 	}
 
-	// the treasure list holds one barrel, taru01, with 50 gold under treasure flag 3: its record
+	// the treasure list holds one barrel, taru01, with 50 gold under treasure flag 3 (not yet found): its record
 	internal static CTreasure PutGoldBarrel()
 	{
 		var node = new CList<CTreasure>();
@@ -204,6 +204,7 @@ public class FieldMapTests
 		gold.item_no[0] = 50;
 		gold.save_flag = 3;
 		ScriptFunc.GetTreasureManager().treasure_list = node;
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 		return gold;
 	}
 
@@ -220,7 +221,6 @@ public class FieldMapTests
 		CTreasureManager treasures = ScriptFunc.GetTreasureManager();
 		CTreasure gold = PutGoldBarrel();
 		dq_main.SaveData.UserData.Money = 100;
-		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 
 		var mgr = new CThrowObjManager();
 		Assert.Equal(0, mgr.Entry(null));

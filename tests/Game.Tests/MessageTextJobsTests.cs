@@ -242,7 +242,6 @@ public class MessageTextJobsTests
 				return false;
 			}));
 			FieldMapTests.PutGoldBarrel();
-			dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 			var taru = new CTaru();
 			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
 			taru.Broken(null, 0);
