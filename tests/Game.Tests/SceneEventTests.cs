@@ -468,6 +468,10 @@ public class SceneEventTests
 		if (mglib.mgGetDrawManager() == null) {
 			mglib.mgInit(default(SCR));
 		}
+		var appObj = new GameObject("App");					// App.Awake makes the asset manager that the villagers' load uses
+		new GameObject("AppCameraManager").transform.parent = appObj.transform;
+		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+		appObj.AddComponent<App>();
 		mloop.GetMainScene().InitScene();
 		dq_mes.InitSystemMessInfo();						// as dqMainInit does
 		dq_mapjump.LoadScript("map/default.stb", false);
