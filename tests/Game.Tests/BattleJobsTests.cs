@@ -242,6 +242,7 @@ public class BattleJobsTests
 	[Fact]
 	public void LevelUp_ExperienceRaisesEachLevelItReaches()
 	{
+		dq_battle.monsterAI.Load(new BytePtr(), new CMonsterParam());	// the action table, which the learned spells are checked in
 		user_param.PlayerLevelUp(2, 1);
 		CUserData ud = dq_main.SaveData.UserData;
 		var info = new System.Collections.Generic.List<CUserData.LEVELUP_INFO>();

@@ -32,6 +32,15 @@ public class SceneEventTests
 		dq_main.SaveData = new CDqSaveData();
 	}
 
+	// App as the boot scene holds it: its Awake makes the asset manager that the villagers' and characters' loads use
+	static void NewApp()
+	{
+		var appObj = new GameObject("App");
+		new GameObject("AppCameraManager").transform.parent = appObj.transform;
+		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
+		appObj.AddComponent<App>();
+	}
+
 	[Fact]
 	public void MapScript_LoadedFromTheDefaultFile_RunsItsCommandsOverTwoFrames()
 	{
@@ -396,6 +405,7 @@ public class SceneEventTests
 	public void NpcList_BuildsAModelOnceSharesItAndFreesItWithItsLastVillager()
 	{
 		EngineHost.Reset();
+		NewApp();
 		npclist.InitializeNpcList();
 		var mem = new mgCStack();
 		mem.Init();
@@ -468,10 +478,7 @@ public class SceneEventTests
 		if (mglib.mgGetDrawManager() == null) {
 			mglib.mgInit(default(SCR));
 		}
-		var appObj = new GameObject("App");					// App.Awake makes the asset manager that the villagers' load uses
-		new GameObject("AppCameraManager").transform.parent = appObj.transform;
-		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
-		appObj.AddComponent<App>();
+		NewApp();
 		mloop.GetMainScene().InitScene();
 		dq_mes.InitSystemMessInfo();						// as dqMainInit does
 		dq_mapjump.LoadScript("map/default.stb", false);
