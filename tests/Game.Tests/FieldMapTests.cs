@@ -212,10 +212,7 @@ public class FieldMapTests
 	public void ThrownBarrel_GivesItsLootOnceSetsTheTreasureFlagAndFreesItsSlot()
 	{
 		EngineHost.Reset();
-		var appObj = new GameObject("App");
-		new GameObject("AppCameraManager").transform.parent = appObj.transform;
-		appObj.transform.GetChild(0).gameObject.AddComponent<AppCameraManager>();
-		appObj.AddComponent<App>();
+		SceneEventTests.NewApp();
 		App.mainEvent = new EventScript();
 		dq_mes.InitSystemMessInfo();
 		CTreasureManager treasures = ScriptFunc.GetTreasureManager();

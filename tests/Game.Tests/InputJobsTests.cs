@@ -28,7 +28,10 @@ public class InputJobsTests
 	// the pad window, whose prefab holds the 8-way pad, its arrows, frame, centre button and positions.
 	static VirtualPadWindow BuildFieldPad(out GameObject autoBtn, bool reset = true)
 	{
-		if (reset) EngineHost.Reset();
+		if (reset) {
+			EngineHost.Reset();
+			SceneEventTests.NewApp();	// the asset manager the windows load by
+		}
 		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;	// its Start loads the back button window
 		var ctrl = new GameObject("controller").AddComponent<FieldController>();

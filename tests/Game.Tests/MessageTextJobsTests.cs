@@ -374,6 +374,9 @@ public class MessageTextJobsTests
 		App.mainEvent = new EventScript();
 		dq_main.SaveData = new CDqSaveData();
 		dq_main.SaveData.UserData.Money = 1234;
+		if (mglib.mgGetDrawManager() == null) {
+			mglib.mgInit(default(SCR));		// the screen the money window is placed on, as the boot makes it
+		}
 		try {
 			GameObject obj = new GameObject("MoneyMessage");
 			obj.SetActive(false);

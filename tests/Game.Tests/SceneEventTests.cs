@@ -32,8 +32,8 @@ public class SceneEventTests
 		dq_main.SaveData = new CDqSaveData();
 	}
 
-	// App as the boot scene holds it: its Awake makes the asset manager that the villagers' and characters' loads use
-	static void NewApp()
+	// App as the boot scene holds it: its Awake makes the asset manager that the loads use
+	internal static void NewApp()
 	{
 		var appObj = new GameObject("App");
 		new GameObject("AppCameraManager").transform.parent = appObj.transform;
