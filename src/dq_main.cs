@@ -327,7 +327,7 @@ public static class dq_main
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
-		for (int i = 0; i < 192; i++) {
+		for (int i = 0; i < xscene.SCN_CHARA_NUM; i++) {
 			scene.StepChara(i);		// each shown chara's motion, by the rate app.Update sets (SetCharaStepRate)
 		}
 		scene.EffectStep();
@@ -408,10 +408,12 @@ public static class dq_main
 			ai.target_group_list_id = cmd.targetGroupListId;
 		}
 		// the monster team sent back: its monsters' order (the first living one plays it: CMonsterAI._checkPlayerTeamback)
-		foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
-			if (menu == BattleMenu.TeamBack && c.group_id == GROUP_ID.NPC && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX) {
-				c.ai_params.action_id = ACTION_LIST_E.TEAM_BACK;
-				c.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.TEAM_BACK);
+		if (menu == BattleMenu.TeamBack) {
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				if (c.group_id == GROUP_ID.NPC && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX) {
+					c.ai_params.action_id = ACTION_LIST_E.TEAM_BACK;
+					c.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.TEAM_BACK);
+				}
 			}
 		}
 		dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
