@@ -18,10 +18,7 @@ public class BattleJobsTests
 	internal static void WalkOnEncounterTile()
 	{
 		btl_cmn.PreCheckSymbolEncount();
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;
 		var pad = new GameObject("pad").AddComponent<VirtualPadDir8>();
@@ -550,10 +547,7 @@ public class BattleJobsTests
 	static CMonsterParam ScoutBattle(out ENCOUNT_MONSTER_LIST list, int count)
 	{
 		btl_cmn.PreCheckSymbolEncount();
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		var param = new CMonsterParam();
 		param.Init();
 		param.Load(new BytePtr());
@@ -668,10 +662,7 @@ public class BattleJobsTests
 	public void Encounter_AnEventsBattleStartsFromTheMainLoopAndEndsWithIt()
 	{
 		btl_cmn.PreCheckSymbolEncount();
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		Frame();
 		Assert.False(btl_cmn.IsRunBattle());					// no request, no battle
 		dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_OOIKA, map_no = 3, map_angle = 0.5f });
@@ -697,10 +688,7 @@ public class BattleJobsTests
 	public void Arena_InTheRoadsPartyBattleMonstersCallNoFriends()
 	{
 		btl_cmn.PreCheckSymbolEncount();
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		Fighters(out BTL_CHARA_INFO mon);
 		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
 		System.Array.Fill(p.aAction, (ushort)ACTION_LIST_E.YOBI_DOUSHU_2);	// a monster that only calls its kind

@@ -223,10 +223,7 @@ public class CasinoTests
 	[Fact]
 	public void SlotGame_TheMainLoopRunsItUntilTheBackKeyClosesTheMachineAndTheFadeEndsIt()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		casino.ExitCasinoGame();
 		dq_main.SaveData.CasinoData.Coin = 35;
 		CasinoGameInfo info = new CasinoGameInfo();
@@ -258,10 +255,7 @@ public class CasinoTests
 	[Fact]
 	public void SlotGame_TooFewTokensForTheMachineATapLeaves()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		casino.ExitCasinoGame();
 		dq_main.SaveData.CasinoData.Coin = 5;
 		CasinoGameInfo info = new CasinoGameInfo();
@@ -370,10 +364,7 @@ public class CasinoTests
 	[Fact]
 	public void Bingo_BetAndStartThenTheCraneDrawsTheFirstBallOntoTheCard()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		casino.ExitCasinoGame();
 		eDQ_LANG_CODE lang = lang_func.GetLanguageCode();
 		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_KAN, false);	// boards from the atlas: the English ones take textures from bundles

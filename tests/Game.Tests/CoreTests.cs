@@ -124,6 +124,15 @@ public class CoreTests
 		Assert.Null(@file.FullpathToDatapath("/elsewhere/wa.pak"));
 	}
 
+	// the boot straight into the main loop on the field block a_1, without an exception
+	internal static void BootA1()
+	{
+		Assert.DoesNotContain("Exception", Boot(DQLOOP.MAIN, 10, out App app, f => {
+			if (f == 0) main.instance.dbgStartMap = "a_1";
+			return false;
+		}));
+	}
+
 	// the boot scene as the host makes it: App with its boot loop and the camera manager under it,
 	// an AppSystemData, main; then frames run until the limit. Returns what the log printed.
 	internal static string Boot(DQLOOP loop, int frames, out App app, Func<int, bool> onFrame = null)

@@ -268,14 +268,6 @@ public class FieldJobsTests
 		CloseMapWindow(res);
 	}
 
-	static void BootA1()
-	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
-	}
-
 	// an event of the given script commands run by the main loop; a command named "NAME n" gets n
 	static void RunEvent(params string[] funcs)
 	{
@@ -300,7 +292,7 @@ public class FieldJobsTests
 	[Fact]
 	public void TaruInit_AnEventForgetsTheThrownBarrelSoItsLootIsNotGiven()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		FieldMapTests.PutGoldBarrel();
 		dq_main.SaveData.UserData.Money = 100;
 		var taru = new CTaru();
@@ -321,7 +313,7 @@ public class FieldJobsTests
 	[Fact]
 	public void FoundItemIcon_ABrokenBarrelsGoldShowsItsIconFromTheMainLoopUntilItIsDone()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		var mat = new Material("");
 		mat.SetTexture("_MainTex", new Texture2D { width = 512, height = 64 });
 		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, dq_battle.GetBtCommonFilename()), mat);
@@ -555,7 +547,7 @@ public class FieldJobsTests
 	[Fact]
 	public void Bridge_PlacedWithTheMapCarriesThePlayerSwingsAndComesToRest()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		dqCScene scene = mloop.GetMainScene();
 		SCN_LOADMAP_INFO2 info;
 		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
@@ -610,7 +602,7 @@ public class FieldJobsTests
 	[Fact]
 	public void Glitter_OnTheCharaEmitsWhileOnAndHidesWhenOff()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		CCharacter2 chara = mloop.GetMainScene().GetControlChara();
 		chara.unityCharacter = new GameObject("hero").AddComponent<UnityCharacter>();	// its model
 		var prefab = new GameObject("GlitterParticleSystem");
@@ -667,7 +659,7 @@ public class FieldJobsTests
 	[Fact]
 	public void TexAnime_ABlinkBoundToTheFaceAsksForADrawWhenItsPatternsWaitIsOver()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		var face = new Texture2D { name = "face", width = 64, height = 64 };
 		var eyes = new Texture2D { name = "eyes", width = 32, height = 32 };
 		var model = new GameObject("model").AddComponent<MeshRenderer>();
@@ -715,7 +707,7 @@ public class FieldJobsTests
 	[Fact]
 	public void DarkCastle_WalkingThroughTheResetBoxMovesTheFloorsOnByOne()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		dqCScene scene = mloop.GetMainScene();
 		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
 		try {
@@ -753,7 +745,7 @@ public class FieldJobsTests
 	[Fact]
 	public void DarkCastle_AMapJumpIntoItStartsItsFloors()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		dqCScene scene = mloop.GetMainScene();
 		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
 		try {
@@ -779,7 +771,7 @@ public class FieldJobsTests
 	[Fact]
 	public void Weather_ShownInFrontOfTheCameraOnlyInTheFramesItIsDrawn()
 	{
-		BootA1();
+		CoreTests.BootA1();
 		var prefab = new GameObject("Rain");
 		prefab.AddComponent<WeatherParticleSystem>();
 		EngineHost.AddResource("WeatherParticleSystems/Rain", prefab);

@@ -359,10 +359,7 @@ public class InputJobsTests
 	[Fact]
 	public void AnyTapWait_TheMainLoopsEventWaitsUntilATapAnywhere()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		ReleaseLocks();		// left by windows of other screens
 		new GameObject("GameInputManager").AddComponent<GameInputManager>();
 		new GameObject("ui").AddComponent<UICamera>();
@@ -423,10 +420,7 @@ public class InputJobsTests
 	[Fact]
 	public void BackKey_TheTopWindowClosesElseTheQuitDialogEndsTheGame()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		ReleaseLocks();
 		new GameObject("ui").AddComponent<UICamera>();
 		new GameObject("QuitDialog").AddComponent<QuitDialogFlow>();

@@ -240,15 +240,7 @@ public class MenuJobsTests : System.IDisposable
 	public void FieldMagic_AHealSpellHealsThePickedMemberForItsMp()
 	{
 		CUserData ud = HealParty(50);
-		var param = new FieldMenuCommand.MCParam();
-		param.type = FieldMenuCommand.MCType.Action;
-		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
-		param.actionCmd.fromOrderIndex = 2;
-		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
-		param.actionCmd.toOrderIndex = 0;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
-		Frames(2);
+		UseSpellOfMember2(0);
 		Assert.Equal(80, ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(5, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
@@ -284,17 +276,24 @@ public class MenuJobsTests : System.IDisposable
 		CUserData ud = HealParty(50);
 		dq_main.SaveData.VisitMap(1, true);
 		dq_main.SaveData.VisitMap(2, true);
+		UseSpellOfMember2(1);
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
+		return ud;
+	}
+
+	// member 2's field spell at the list place, used on member 0, as FieldMagic.SendUseMagic sends it (its command and OK)
+	static void UseSpellOfMember2(int selectIndex)
+	{
 		var param = new FieldMenuCommand.MCParam();
 		param.type = FieldMenuCommand.MCType.Action;
 		param.actionCmd.mainCmd = FieldMenuCommand.Main.Magic;
 		param.actionCmd.fromOrderIndex = 2;
 		param.actionCmd.subCmd = FieldMenuCommand.Sub.Use;
-		param.actionCmd.selectIndex = 1;
+		param.actionCmd.selectIndex = selectIndex;
+		param.actionCmd.toOrderIndex = 0;
 		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Magic;
 		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
 		Frames(2);
-		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
-		return ud;
 	}
 
 	// Rula's pick refused by dq_evboot.CheckRoolaBoot where the map table gives the map where the party stands a Rula kind (no jump,

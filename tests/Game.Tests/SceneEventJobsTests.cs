@@ -82,10 +82,7 @@ public class SceneEventJobsTests
 	public void AutoSaveCommand_WritesTheAutoSlotWithTheMapAndTheEventToResume()
 	{
 		TitleScreensTests.WithStorage(() => {
-			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-				if (f == 0) main.instance.dbgStartMap = "a_1";
-				return false;
-			}));
+			CoreTests.BootA1();
 			dq_main.SaveData.UserData.Money = 77;
 			// event 1 takes the party to e01 with event 2 as its start event; event 2 saves
 			var code = new[] {
@@ -122,10 +119,7 @@ public class SceneEventJobsTests
 	[Fact]
 	public void MapJump_IntoAVillage_LoadsItsVillagerTalkTables()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		Assert.Equal(-1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
 		CPartyTalkMesManager ptt = ScriptFunc.GetPartyTalkMesMan();
 		ScriptFunc.PTT_INTERRUPT_CODE(7, (int)CPartyTalkMesManager.INTER_MODE.INTER_MODE_FLOOR, 0, 0, 0, 0);
@@ -160,10 +154,7 @@ public class SceneEventJobsTests
 	[Fact]
 	public void EventVoiceStream_PlaysOnAFreeStreamAndClosesWhenItsDataHasPlayed()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		ScriptFunctionData data = App.mainEvent.mScriptData;
 		data.CreateEventStream(2);
 		CDramaMessageManager man = data.mEventStreamMan;
@@ -225,10 +216,7 @@ public class SceneEventJobsTests
 	// disposition file), the villagers' load configured to keep the near_num nearest, checked every frame
 	static dqCScene EnterTown(int near_num)
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		npcload.VillageConfig.near_num = near_num;
 		npcload.VillageConfig.check_dist_count = 1;
 		var code = new[] {
@@ -286,10 +274,7 @@ public class SceneEventJobsTests
 	[Fact]
 	public void FieldEntered_PlacesItsNPCsAndAnimalsAndTheAnimalRunsItsScript()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		dqCScene scene = mloop.GetMainScene();
 		Assert.True(scene.IsBuildVillager(3600));
 		Assert.True(scene.IsBuildVillager(3601));

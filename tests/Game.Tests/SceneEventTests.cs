@@ -501,10 +501,7 @@ public class SceneEventTests
 	[Fact]
 	public void MainLoop_AnEventThatRunsMapJump_MovesThePlayerToThatMapWhenItEnds()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		dqCScene scene = mloop.GetMainScene();
 		var code = new[] {
 			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
@@ -523,10 +520,7 @@ public class SceneEventTests
 	[Fact]
 	public void MainLoop_EventsThatGoIntoABuildingAndOut_LoadItAsTheSubMapAndPutThePlayerBack()
 	{
-		Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		}));
+		CoreTests.BootA1();
 		dqCScene scene = mloop.GetMainScene();
 		Vector3 door = scene.GetControlChara().GetPosition();
 		var code = new[] {
