@@ -123,14 +123,7 @@ public class SceneEventJobsTests
 		Assert.Equal(-1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
 		CPartyTalkMesManager ptt = ScriptFunc.GetPartyTalkMesMan();
 		ScriptFunc.PTT_INTERRUPT_CODE(7, (int)CPartyTalkMesManager.INTER_MODE.INTER_MODE_FLOOR, 0, 0, 0, 0);
-		var code = new[] {
-			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
-			new[] { VMCODE_T.END, 0, 0 },
-		};
-		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
-		dq_main.EvBoot.SetBootTask(1, 1);
-		var frame = dq_main.dqMainLoop();
-		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		JumpByEvent("e01");
 		Assert.Equal("e01", dq_mapjump.GetNowMapName());
 		Assert.Equal(0, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 0, 0));
 		Assert.Equal(1, ScriptFunc.TalkMesIdMan.GetMessageCode(1, 0, 1, 0));	// in the evening
@@ -212,6 +205,19 @@ public class SceneEventJobsTests
 		EngineHost.Reset();
 	}
 
+	// an event's _MAP_JUMP 0 "map", run by the main loop until the jump is over
+	static void JumpByEvent(string map)
+	{
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { map }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		var frame = dq_main.dqMainLoop();
+		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+	}
+
 	// booted into the field, an event's _MAP_JUMP takes the party into the town e01 (two villagers in its
 	// disposition file), the villagers' load configured to keep the near_num nearest, checked every frame
 	static dqCScene EnterTown(int near_num)
@@ -219,14 +225,7 @@ public class SceneEventJobsTests
 		CoreTests.BootA1();
 		npcload.VillageConfig.near_num = near_num;
 		npcload.VillageConfig.check_dist_count = 1;
-		var code = new[] {
-			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
-			new[] { VMCODE_T.END, 0, 0 },
-		};
-		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { "e01" }));
-		dq_main.EvBoot.SetBootTask(1, 1);
-		var frame = dq_main.dqMainLoop();
-		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		JumpByEvent("e01");
 		return mloop.GetMainScene();
 	}
 
