@@ -179,7 +179,6 @@ public class CMessage : CppClass
 	protected void AddPage(string text)
 	{
 		m_open = true;
-		m_closeFlg = false;
 		// a label's control takes no pages: its text is set whole
 		if (m_ctrl is UILabelMessageControl) {
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));

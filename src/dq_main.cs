@@ -177,6 +177,7 @@ public static class dq_main
 		MainDrawInfo.MainOffBit = 0;
 		dq_ctrl.main_ctrl_info.Initialize();
 		dq_mes.InitSystemMessInfo();
+		dq_mes.CreateMoneyMes(mloop.GetMainStack());	// the money window that _DRAW_MONEY_FLAG shows, on the field's money control
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -326,6 +327,12 @@ public static class dq_main
 		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
+		for (int i = 0; i < scene.MesNum; i++) {
+			CMessage mes = scene.GetMessage(i);
+			if (mes) {
+				mes.Step();		// the scene's messages: the found-item window closes itself
+			}
+		}
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		for (int i = 0; i < xscene.SCN_CHARA_NUM; i++) {
 			scene.StepChara(i);		// each shown chara's motion, by the rate app.Update sets (SetCharaStepRate)

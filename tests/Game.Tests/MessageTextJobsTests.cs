@@ -228,7 +228,8 @@ public class MessageTextJobsTests
 	}
 
 	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
-	// queued "you got" message in the system message that the word-table load assigned to the scene)
+	// queued "you got" message in the system message that the word-table load assigned to the scene, and
+	// steps it until it closes itself)
 	[Fact]
 	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
 	{
@@ -250,6 +251,10 @@ public class MessageTextJobsTests
 			}
 			Assert.True(MessageWindowManager.IsOpened());
 			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
+			for (int i = 0; i < 75; i++) {		// the loop steps the scene's messages: the window closes itself
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.False(MessageWindowManager.IsOpened());
 		}
 		finally {
 			FreeMessageWindow(mgr);
@@ -366,29 +371,28 @@ public class MessageTextJobsTests
 	}
 
 	// job: the money display (the script command _DRAW_MONEY_FLAG shows or hides the party's gold: the money
-	// message that dq_mes.CreateMoneyMes makes on the field's MoneyMessageControl opens its money window)
+	// message that the main loop's start makes on the field's MoneyMessageControl opens its money window)
 	[Fact]
 	public void DrawMoneyFlag_OpensTheMoneyWindowWithThePartysGoldAndClosesIt()
 	{
-		EngineHost.Reset();
-		App.mainEvent = new EventScript();
-		dq_main.SaveData = new CDqSaveData();
-		dq_main.SaveData.UserData.Money = 1234;
-		if (mglib.mgGetDrawManager() == null) {
-			mglib.mgInit(default(SCR));		// the screen the money window is placed on, as the boot makes it
-		}
+		MoneyMessageControl ctrl = null;
 		try {
-			GameObject obj = new GameObject("MoneyMessage");
-			obj.SetActive(false);
-			MoneyMessageControl ctrl = obj.AddComponent<MoneyMessageControl>();
-			PrefabTag t;
-			ctrl._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
-			t.textList = new[] { Add<UILabel>(t.gameObject, "g"), Add<UILabel>(t.gameObject, "unit"), Add<UILabel>(t.gameObject, "label") };
-			obj.SetActive(true);
-			for (int f = 0; f < 3 && !ctrl.IsUsable(); f++) {
-				EngineHost.RunFrame(1f / 30f);
-			}
-			dq_mes.CreateMoneyMes(null);
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+					// the field screen's money control, as its scene holds it
+					GameObject obj = new GameObject("MoneyMessage");
+					obj.SetActive(false);
+					ctrl = obj.AddComponent<MoneyMessageControl>();
+					PrefabTag t;
+					ctrl._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+					t.textList = new[] { Add<UILabel>(t.gameObject, "g"), Add<UILabel>(t.gameObject, "unit"), Add<UILabel>(t.gameObject, "label") };
+					obj.SetActive(true);
+				}
+				return false;
+			}));
+			Assert.True(ctrl.IsUsable());
+			dq_main.SaveData.UserData.Money = 1234;
 			Assert.False(dq_mes.IsMoneyMesDraw());
 
 			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 1 });
@@ -402,7 +406,6 @@ public class MessageTextJobsTests
 			Assert.False(ctrl.IsOpened());
 		}
 		finally {
-			typeof(dq_mes).GetField("DQMoneyMes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			EngineHost.Reset();
 		}
 	}
