@@ -400,6 +400,7 @@ public class MessageTextJobsTests
 			Assert.True(dq_mes.IsMoneyMesDraw());
 			Assert.True(ctrl.IsOpened());
 			Assert.Equal(1234, ctrl._targetWindow.GetDispMoney());
+			Assert.Equal("G", ctrl._targetWindow.windowPrefabTag.textList[0].text);	// the gold label, from the common messages
 
 			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 0 });
 			Assert.False(dq_mes.IsMoneyMesDraw());

@@ -200,8 +200,8 @@ public class UiCommonJobsTests
 	}
 
 	// job: description texts (DescriptionMsg, as the field spell list shows them: FieldMagicTopWindow's
-	// SetDescriptionMagic): the action's description (read with the menu's messages) and its MP cost, or the
-	// MP-short text when the caster lacks it
+	// SetDescriptionMagic): the action's description and its MP cost, or the MP-short text when the caster lacks
+	// it, in the menu's common messages as the menu load reads them
 	[Fact]
 	public void Description_SpellShowsItsDescriptionAndCostOrTheMpShortText()
 	{
@@ -210,8 +210,6 @@ public class UiCommonJobsTests
 			lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
 			MessageTextTests.ClearCommonMsg();
 			dq_menu.DQCommandLoad(null, 0, 0, 0);
-			MessageTextTests.ClearCommonMsg();
-			MessageManager.SetCommonMsgBuff(BattleScreensJobsTests.MsgTable((60207, "<str0> (<num0> MP)"), (60208, "<str0> Not enough MP: <num0>")));
 			var param = new CMonsterParam();			// the battle's action table, with the costs
 			param.Init();
 			param.Load(new BytePtr());
@@ -222,9 +220,9 @@ public class UiCommonJobsTests
 			var label = new GameObject("description").AddComponent<UILabel>();
 
 			DescriptionMsg.Spell(DescriptionMsg.AddLabel(label), ACTION_LIST_E.ATTACK, 0);
-			Assert.Equal("Strikes one enemy with the weapon in hand. (" + cost + " MP)", label.text);
+			Assert.Equal("Strikes one enemy with the weapon in hand.\nMP: " + cost, label.text);
 			DescriptionMsg.SpellMpNotEnough(DescriptionMsg.AddLabel(label), ACTION_LIST_E.ATTACK, 0);
-			Assert.Equal("Strikes one enemy with the weapon in hand. Not enough MP: " + cost, label.text);
+			Assert.Equal("Strikes one enemy with the weapon in hand.\nNot enough MP (" + cost + " needed).", label.text);
 		}
 		finally {
 			dq_battle.monsterAI = new CMonsterAI();
