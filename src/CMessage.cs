@@ -47,6 +47,7 @@ public class CMessage : CppClass
 	protected int				m_linefeed;
 	protected bool				m_open;
 	protected IMessageControl	m_anotherBefore;	// the control the second window took over
+	protected System.Collections.Generic.List<string>	m_pages = new System.Collections.Generic.List<string>();	// the pages made since MakeMesWin
 
 	public CMessage()
 	{
@@ -162,6 +163,7 @@ public class CMessage : CppClass
 		if (m_ctrl is TempMessageControl) {
 			((TempMessageControl)m_ctrl).Text = null;	// a new window: its pages start again
 		}
+		m_pages.Clear();
 		AddPage(text);
 	}
 
@@ -179,6 +181,7 @@ public class CMessage : CppClass
 	protected void AddPage(string text)
 	{
 		m_open = true;
+		m_pages.Add(ReplaceTag(text));
 		// a label's control takes no pages: its text is set whole
 		if (m_ctrl is UILabelMessageControl) {
 			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
@@ -250,11 +253,11 @@ public class CMessage : CppClass
 		m_open = true;
 	}
 
-	// the Ryujinou's prizes to choose from: the text of the message shown
+	// the Ryujinou's prizes to choose from: the pages made for the message, a prize a page
 	public void OpenRyujinouSelectWindow()
 	{
 		RyujinouMessageControl select = new RyujinouMessageControl(m_ctrl);
-		string[] msgs = new string[] { m_ctrl.GetText() };
+		string[] msgs = m_pages.ToArray();
 		m_ctrl = select;
 		select.Open(msgs, this);
 		m_open = true;
@@ -272,9 +275,15 @@ public class CMessage : CppClass
 		}
 	}
 
-	// one frame: the auto close counts down
+	// one frame: a choice window's pick goes back to the script (_GET_MES_SELECT_IDX) and the message gets
+	// its control back; the auto close counts down
 	public void Step()
 	{
+		SPSelectorMessageControl select = m_ctrl as SPSelectorMessageControl;
+		if (select != null && 0 <= select.GetSelectIndex()) {
+			MessageWindowControl.LastSelectButton = select.GetSelectIndex();
+			select.Close();
+		}
 		if (!m_open) return;
 		if (AutoCloseCnt > 0 && m_ctrl != null && m_ctrl.IsDrawFinished()) {
 			if (--AutoCloseCnt == 0 && m_closeFlg) {

@@ -340,7 +340,7 @@ public class MessageTextJobsTests
 		code.Add(new[] { VMCODE_T.END, 0, 0 });
 		App.mainEvent.mScriptData.SetLocalFlag(20, false);
 		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { name, "_SET_LOCAL_FLAG" }, code.ToArray()));
-		ScriptFunc.RunEvent(1, App.mainEvent.mScriptData.mEventScene);
+		ScriptFunc.RunEvent(1, App.mainEvent.mScriptData.mEventScene ?? dq_main.GetActiveScene());	// booted: the main scene, as the loop starts events
 		Assert.True(App.mainEvent.Step());
 		return App.mainEvent.mScriptData.GetLocalFlag(20);
 	}
@@ -441,29 +441,55 @@ public class MessageTextJobsTests
 	}
 
 	// job: the Ryujinou's prizes (the script command _RYUJINO_PRIZE hands the event message to a
-	// RyujinouMessageControl, which opens the field's three-choice window; _GET_WIN_STAT3 answers 1 while it is
-	// up); closing the message gives it back its message window
+	// RyujinouMessageControl, which opens the field's three-choice window with the message's pages, a button a
+	// prize; _GET_WIN_STAT3 answers 1 while it is up); the button tapped is what _GET_MES_SELECT_IDX reads once
+	// the main loop has stepped the message, which has its message window back
 	[Fact]
-	public void RyujinoPrize_OpensTheChoiceWindowForTheEventMessage()
+	public void RyujinoPrize_OpensTheChoiceWindowWithTheMessagesPagesAndTheTappedOneComesBack()
 	{
-		MessageWindowManager mgr = MakeMessageWindow();
+		MessageWindowManager mgr = null;
 		try {
-			CMessage mes = EventMessage(mgr);
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+					mgr = MakeMessageWindow(false);
+				}
+				return false;
+			}));
+			// the field's sub menu roots and the three-choice panel's prefab: the UI with its window of five buttons
 			new GameObject("FieldGUI").AddComponent<FieldGUIManager>().enabled = false;
-			UIPrefab("NGUI/Field/Select3over", "Select3over").AddComponent<iSelect3overUI>();
+			GameObject panel = UIPrefab("NGUI/Field/Select3over", "Select3over");
+			PrefabTag t;
+			iSelect3overWindow win = TownTests.Window<iSelect3overWindow>(0, 0, 5, out t, create: false);
+			t.textList = new UILabel[5];
+			for (int i = 0; i < 5; i++) {
+				t.textList[i] = t.setInvokeList[i].gameObject.AddComponent<UILabel>();
+			}
+			win.transform.parent = panel.transform;
+			panel.AddComponent<iSelect3overUI>().selectWindow = win;
 			SubMenuPrefabs subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 			subs.select3overRoot = new GameObject("UI Root");
 			subs.select3overPrefabPath = "Field/Select3over";
-			mes.MakeMesWin("Which of my gifts will you take?");
+			CMessage mes = mloop.GetMainScene().GetMessage(5);
+			mes.MakeMesWin("Strength");
+			mes.AddMessage(new[] { "Wisdom", "Agility" });
 			Assert.False(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
 
-			RunCommand("_RYUJINO_PRIZE", new[] { 3 });
+			RunCommand("_RYUJINO_PRIZE", new[] { 5 });
 			Assert.IsType<RyujinouMessageControl>(SPSelectorMessageControl.Instance);
-			Assert.Same(mes, SPSelectorMessageControl.Instance.Owner);
-			Assert.NotNull(subs.select3overRoot.GetComponentInChildren<iSelect3overUI>());
 			Assert.True(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			PrefabTag shown = subs.select3overRoot.GetComponentInChildren<iSelect3overWindow>().windowPrefabTag;
+			Assert.Equal(new[] { "Strength", "Wisdom", "Agility", "", "" }, System.Array.ConvertAll(shown.textList, l => l.text));
+			Assert.False(shown.setInvokeList[3].gameObject.activeSelf);
 
-			mes.CloseMesWin();
+			shown.setInvokeList[1].SendMessage("OnClick");
+			for (int i = 0; i < 20 && RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1); i++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.False(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+			Assert.True(RunCommand("_GET_MES_SELECT_IDX", new[] { 0 }, 1));
 			Assert.Null(SPSelectorMessageControl.Instance);
 			mes.MakeMesWin("So be it.");
 			Assert.Equal("So be it.", mgr.WindowControl.GetLabelText());
