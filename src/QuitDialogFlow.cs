@@ -1,4 +1,5 @@
-// Flow of the quit dialog opened by the physical back button: the live instance is found through Get, and opening it ends the game through App.Quit.
+// Flow of the quit dialog opened by the physical back button: the live instance is found through Get; the dialog is the
+// device's (through its plug-in, as the download scene opens it), whose OK calls back OnAppQuitMessageOK and ends the game.
 using UnityEngine;
 
 public class QuitDialogFlow : MonoBehaviour
@@ -23,6 +24,12 @@ public class QuitDialogFlow : MonoBehaviour
 	}
 
 	public void OpenQuitDialog()
+	{
+		AndroidJavaClass pluginClass = new AndroidJavaClass("com.lanritix.android_googleplay.dq8j.DQ8RuntimePermission");
+		pluginClass.CallStatic("ShowAppQuitDialog", lang_func.GetPermissionLanguageCode(), gameObject.name, "OnAppQuitMessageOK");
+	}
+
+	public void OnAppQuitMessageOK(string mes)
 	{
 		App.Quit();
 	}

@@ -170,6 +170,7 @@ public class App : MonoBehaviour
 		charaAttr = new CharacterAttribute();
 		charaAttr.SettingTable("character.attr");
 		appLateEvent = gameObject.AddComponent<AppLateEvent>();
+		gameObject.AddComponent<QuitDialogFlow>();	// the back key's quit dialog
 		Utility.CalcUseScreenRect();
 		ImageEffectManager.Create(instance.transform);
 		cameraManager = GetComponentInChildren<AppCameraManager>();

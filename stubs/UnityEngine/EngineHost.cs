@@ -32,6 +32,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.Advance(deltaTime);
+			AndroidJavaObject.AnswerDialogs();
 			for (int i = 0; i < s_behaviours.Count; i++)
 			{
 				MonoBehaviour mb = s_behaviours[i];
@@ -80,6 +81,7 @@ namespace UnityEngine
 			FrameCount = 0;
 			AssetBundle.s_built.Clear();
 			AndroidJavaObject.s_answers.Clear();
+			AndroidJavaObject.s_dialogs.Clear();
 			Time.Reset();
 			Input.Reset();
 		}

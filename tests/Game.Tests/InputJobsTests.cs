@@ -302,20 +302,20 @@ public class InputJobsTests
 		EngineHost.Reset();
 	}
 
+	// the quit dialog (App's flow) is the device's: the game goes on until its OK comes back, then ends
 	[Fact]
-	public void QuitDialog_OpeningItEndsTheGame()
+	public void QuitDialog_TheDevicesDialogsOkEndsTheGame()
 	{
 		CoreTests.Boot(DQLOOP.DBG_MENU, 10, out App app);
 		var mgr = new PhysicalButtonManager();
 		mgr.Init();
-		var flow = new GameObject("quit").AddComponent<QuitDialogFlow>();
-		Assert.Same(flow, QuitDialogFlow.Get());
 		mgr.SendMessageOpenQuitDialog();
+		for (int f = 0; f < 10; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(EngineHost.QuitRequested);		// the dialog is up, not answered
+		EngineHost.SetJavaAnswer("ShowAppQuitDialog", "");
 		for (int f = 0; f < 10 && !EngineHost.QuitRequested; f++) EngineHost.RunFrame(1f / 30f);
 		Assert.True(EngineHost.QuitRequested);
-		Object.Destroy(flow.gameObject);
-		EngineHost.RunFrame(0.02f);
-		Assert.Null(QuitDialogFlow.Get());
+		Assert.NotNull(GameObject.Find("quitCamera"));	// through App.Quit
 		EngineHost.Reset();
 	}
 
@@ -416,14 +416,14 @@ public class InputJobsTests
 	}
 
 	// job: the back key from the start: App hands NGUI's back-key stack to a PhysicalButtonManager; a window
-	// on top takes the key (its close), and with none the quit dialog (a system prefab's flow) opens and the game ends
+	// on top takes the key (its close), and with none the quit dialog (App's flow, the device's dialog) opens and its OK ends the game
 	[Fact]
 	public void BackKey_TheTopWindowClosesElseTheQuitDialogEndsTheGame()
 	{
 		CoreTests.BootA1();
 		ReleaseLocks();
 		new GameObject("ui").AddComponent<UICamera>();
-		new GameObject("QuitDialog").AddComponent<QuitDialogFlow>();
+		EngineHost.SetJavaAnswer("ShowAppQuitDialog", "");	// the device's quit dialog: OK
 		var win = new GameObject("close").AddComponent<iCloseBtnWindow>();
 		UICamera.PushInterface(win);		// as iCloseBtnWindow.Open does
 		TapKey(KeyCode.Escape);

@@ -33,8 +33,10 @@ public class TitleDownloadTests
 		Assert.False(EngineHost.QuitRequested);
 
 		// the device dialog's OK comes back by message
-		go.SendMessage("OnAppQuitMessageOK", "");
+		EngineHost.SetJavaAnswer("ShowAppQuitDialog", "");
+		EngineHost.RunFrame(0.1f);
 		Assert.True(EngineHost.QuitRequested);
+		Assert.Equal(eDownloadUIStatus.Init, Status(ui));
 		EngineHost.Reset();
 	}
 
