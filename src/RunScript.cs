@@ -195,6 +195,7 @@ public class RunScript
 				if (f == null) {
 					throw new ScriptAssertException("RunScript: no function " + mCmd.func[c.a].name);
 				}
+				bool waited = mRetry != 0;
 				if (!f(new ScriptStack(mStack, mSp - c.b), c.b, ref mRetry, obj)) {
 					mPc = -1;
 					mRetry = 0;
@@ -202,6 +203,10 @@ public class RunScript
 				}
 				if (mRetry != 0) {
 					return 1;	// the same call again next frame
+				}
+				if (waited) {
+					mPc++;
+					return 1;	// a wait has ended: the program goes on next frame
 				}
 				break;
 			}

@@ -355,7 +355,8 @@ public class InputJobsTests
 	}
 
 	// job: tap anywhere to advance (the event's _ANY_TAP_WAIT, run by the main loop, waits until the
-	// FieldNGUI scene's GameInputManager, NGUI's generic handler, hears a click anywhere on the screen)
+	// FieldNGUI scene's GameInputManager, NGUI's generic handler, hears a click anywhere on the screen; two in a row
+	// take a tap each)
 	[Fact]
 	public void AnyTapWait_TheMainLoopsEventWaitsUntilATapAnywhere()
 	{
@@ -363,7 +364,7 @@ public class InputJobsTests
 		ReleaseLocks();		// left by windows of other screens
 		new GameObject("GameInputManager").AddComponent<GameInputManager>();
 		new GameObject("ui").AddComponent<UICamera>();
-		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
+		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
 		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_ANY_TAP_WAIT" }, code));
 		dq_main.EvBoot.SetBootTask(1, 1);
 		for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
@@ -373,7 +374,12 @@ public class InputJobsTests
 		EngineHost.SetMouseButton(0, false, new Vector3(10f, 10f, 0f));
 		EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// a press alone goes on waiting; the click is heard after the loop's step
+		for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// the second wait needs a tap of its own
+		EngineHost.SetMouseButton(0, true, new Vector3(10f, 10f, 0f));
 		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, new Vector3(10f, 10f, 0f));
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 		Assert.False(GameInputManager.Get().IsAnywhereClick());		// a click lasts one input update
 		EngineHost.Reset();
