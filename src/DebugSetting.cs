@@ -20,7 +20,7 @@ public static class DebugSetting
 		SVNRevision.Load();
 	}
 
-	// game start: the debug start map, position and progress set on main
+	// game start: the debug start map, position and progress set on main, then the debug start file
 	public static void GameSettings(ref InitLoopArg arg, string start_map, string old_map,
 									float x, float y, float z, float rot_y, bool map_valid,
 									int progress, int chapter_ch, int chapter_cnt,
@@ -41,5 +41,6 @@ public static class DebugSetting
 		if (map_counter_id != 0) {
 			dq_main.SaveData.Scenario.SetMapCounter(map_counter_id, map_counter_cnt);
 		}
+		new DebugSetStartInit().Load(arg);	// the debug start file's flags, chapter, counters, items and start event
 	}
 }

@@ -130,24 +130,26 @@ public class SceneEventTests
 		Assert.False(boot.CheckSameTask(1, 104));
 	}
 
+	// the debug start file, read where main's debug start runs (a boot into the main loop) when the debug build's
+	// switch is on: its flags, chapter, map counter and start event
 	[Fact]
-	public void DebugStartFile_SetsFlagsChapterCounterAndTheStartEvent()
+	public void DebugStartFile_TheBootSetsFlagsChapterCounterAndTheStartEvent()
 	{
 		dq_main.SaveData = new CDqSaveData();
-		var arg = new InitLoopArg();
+		CoreTests.BootA1();
+		Assert.False(dq_main.SaveData.Scenario.GetBitFlag(12));		// off: the file is not read
 		bool was = DebugDefs.SCRIPT_DEBUG_SCRIPT_INITIAL;
-		new DebugSetStartInit().Load(arg);					// off: the file is not read
-		Assert.Equal(0, arg.EventNo);
 		DebugDefs.SCRIPT_DEBUG_SCRIPT_INITIAL = true;
 		try {
-			new DebugSetStartInit().Load(arg);
+			CoreTests.BootA1();
 		} finally {
 			DebugDefs.SCRIPT_DEBUG_SCRIPT_INITIAL = was;
 		}
 		Assert.True(dq_main.SaveData.Scenario.GetBitFlag(12));
 		Assert.Equal(3, dq_main.SaveData.Scenario.GetChapter(1));
 		Assert.Equal(2, dq_main.SaveData.Scenario.GetMapCounter(7));
-		Assert.Equal(150, arg.EventNo);
+		Assert.Equal(150, mloop.GetNowInitArg().EventNo);
+		EngineHost.Reset();
 	}
 
 	[Fact]
