@@ -149,8 +149,8 @@ public static class dq_menu
 		if (MenuCtrlIF == null) return;
 		CPadControl pad = mloop.GetMainPadCtrl();
 		CUserData ud = dq_main.SaveData.UserData;
-		// the field menu has closed: what its command asked for at the end
-		if (FieldMenuOpen && !TouchGameUtility.fieldMenuOpened && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE) {
+		// the field menu or the church has closed: back to the title, if its command asked for it at the end
+		if (!TouchGameUtility.fieldMenuOpened && ChurchUI.Get() == null && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE) {
 			DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_NONE;
 			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
 			dq_main.ExitDQMainLoop = true;

@@ -220,7 +220,7 @@ public class TownJobsTests
 	}
 
 	// job: back to the title from the church (ChurchUI: greeting, top menu's pray, a slot written, no to going on, the
-	// farewell, the fade): the church asks the menu's end action to go to the title and closes itself
+	// farewell, the fade): the church asks the menu's end action to go to the title and closes itself; the main loop goes to the title
 	[Fact]
 	public void ChurchUI_SavingThenNotGoingOnAsksForTheTitleAndClosesTheChurch()
 	{
@@ -281,6 +281,8 @@ public class TownJobsTests
 			Assert.True(uiObj == null);		// the church closed itself
 			Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE, dq_menu.GetCmdArgInfo().endact);
 			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
+			for (int f = 0; f < 10 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());	// the main loop has gone back to the title
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
