@@ -215,6 +215,7 @@ public static class dq_main
 
 		if (ExitDQMainLoop) {
 			ExitDQMainLoop = false;
+			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());	// left as a whole (a script's _GOTO_TITLE, a menu's end action): to the title
 			yield return (int)LoopExitCode.NEXT;
 			yield break;
 		}

@@ -78,6 +78,19 @@ public class SceneEventJobsTests
 	// job: auto save (an event's _AUTO_SAVE n starts the save of the auto slot with n as the event to
 	// resume with; _AUTO_SAVE 0 waits for it to end): booted into the field, an event takes the party to the
 	// town e01 whose start event, run by the main loop, writes the auto slot that the title resumes from
+	// job: back to the title from a script (_GOTO_TITLE): the main loop ends, and the title's loop follows
+	[Fact]
+	public void GotoTitleCommand_TheMainLoopEndsIntoTheTitle()
+	{
+		CoreTests.BootA1();
+		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_GOTO_TITLE" }, code));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		for (int f = 0; f < 30 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+		EngineHost.Reset();
+	}
+
 	[Fact]
 	public void AutoSaveCommand_WritesTheAutoSlotWithTheMapAndTheEventToResume()
 	{
