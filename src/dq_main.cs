@@ -140,8 +140,9 @@ public static class dq_main
 		dq_menu.GetCmdEnvInfo().m_scene = scene;	// the menus (inn, church) work on the main scene
 		App.unityMain.Init();		// the Unity-side buffers, as each loop's init makes them (the title's exit let its own go)
 
-		if (mloop.boot) {
-			// started straight into the main loop: the scene's memory as the title's init lays it, and main's debug start
+		if (mloop.boot || mloop.GetPrevLoopNo() == DQLOOP.DBG_MENU) {
+			// started straight into the main loop (or from the debug menu): the scene's memory as the title's init lays it,
+			// and at a boot main's debug start
 			mgCStack main_stack = mloop.GetMainStack();
 			mgCStack heap = new mgCStack();
 			heap.SetName("workstack");
@@ -162,7 +163,9 @@ public static class dq_main
 			ev_cam.ControlOn();
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
-			main.instance.TestSettings();
+			if (mloop.boot) {
+				main.instance.TestSettings();
+			}
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 			// the UI's common resources (and the captured background the town's windows show), as the title loads them
 			IEnumerator ui = App.LoadResidentUI();

@@ -475,6 +475,11 @@ public static class mloop
 		return NextLoopNo;
 	}
 
+	public static DQLOOP GetPrevLoopNo()
+	{
+		return PrevLoopNo;
+	}
+
 	
 	//-------------------------------------------------------------------
 	// ゲームのメインループ(Iop Vsync の Setter面から呼ばれる関数)

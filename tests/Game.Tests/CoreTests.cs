@@ -211,6 +211,24 @@ public class CoreTests
 		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
 	}
 
+	// the debug menu's pick of the main loop (the debug scene's part): the main loop starts in the town picked,
+	// its scene memory laid out as at a boot (the title's init never ran)
+	[Fact]
+	public void LoopSwitching_TheDebugMenuGoesOnToTheMainLoop()
+	{
+		string log = Boot(DQLOOP.DBG_MENU, 60, out App app, f => {
+			if (f == 5) {
+				mloop.NextLoop(DQLOOP.MAIN, new InitLoopArg { MapName = "m01" });
+				dbgloop.Exit = true;
+			}
+			return false;
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
+		Assert.Equal(dq_mapinfo.SearchMapNo("m01"), dq_mapjump.GetMainMapNo());
+		Assert.NotNull(mloop.GetMainScene().GetMap(0));
+	}
+
 	[Fact]
 	public void SoftReset_ExitThenInitStartsTheBootLoopAgain()
 	{
