@@ -1,7 +1,9 @@
-// The start: a stand-in for the host's part of the boot scene. It makes what the boot scene
-// holds (App with its bootLoop, main with its debug start fields, an AppSystemData, the camera
-// manager under App), adding the components by their class names as a scene names its scripts,
-// then runs the engine's player loop frame by frame until Application.Quit or the frame limit.
+// The start: a stand-in for the host's part of the scenes. It makes what the first scene holds
+// (the download and licence check, iDownloadUI with its window), and when the game loads
+// "DQTitle" what that scene holds (App with its bootLoop, main with its debug start fields, an
+// AppSystemData, the camera manager under App), adding the components by their class names as a
+// scene names its scripts; then runs the engine's player loop frame by frame until
+// Application.Quit or the frame limit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,14 +15,16 @@ static class Program
 	const string Usage =
 		"usage: Player [--boot TITLE|MAIN|DBG_MENU] [--frames N] [--map NAME] [--old-map NAME]\n" +
 		"              [--progress N] [--chapter CH,CNT] [--counter ID,CNT] [--autosave SEC]\n" +
-		"              [--tap FRAME:X,Y] [--key FRAME:KEYCODE[:FRAMES]] [--quit-at FRAME]";
+		"              [--tap FRAME:X,Y] [--key FRAME:KEYCODE[:FRAMES]] [--quit-at FRAME]\n" +
+		"              [--debug-pick FRAME:TITLE|MAIN]";
 
 	static Assembly game;
 
 	static int Main(string[] args)
 	{
 		string boot = "TITLE";
-		int frames = 600, quitAt = -1;
+		int frames = 600, quitAt = -1, pickAt = -1;
+		string pick = null;
 		var mainFields = new Dictionary<string, object>();
 		var taps = new List<(int frame, Vector3 pos)>();
 		var keys = new List<(int frame, KeyCode key, int len)>();
@@ -31,6 +35,7 @@ static class Program
 				case "--boot": boot = v.ToUpperInvariant(); i++; break;
 				case "--frames": frames = int.Parse(v); i++; break;
 				case "--quit-at": quitAt = int.Parse(v); i++; break;
+				case "--debug-pick": { var p = v.Split(':'); pickAt = int.Parse(p[0]); pick = p[1].ToUpperInvariant(); i++; break; }
 				case "--map": mainFields["dbgStartMap"] = v; i++; break;
 				case "--old-map": mainFields["dbgOldMap"] = v; i++; break;
 				case "--progress": mainFields["dbgProgress"] = int.Parse(v); i++; break;
@@ -49,11 +54,14 @@ static class Program
 		}
 
 		game = Assembly.Load("Game");
-		if (!BuildBootScene(boot, mainFields)) return 1;
+		// the device: the user lets the game write its storage, so the first scene goes on to the licence check
+		EngineHost.SetJavaAnswer("IsPermissionGrantedWriteExternalStorage", true);
+		var download = BuildDownloadScene();
+		if (download == null) return 1;
 
-		Console.WriteLine($"[player] boot loop {boot}, up to {frames} frames");
-		string lastLoop = null;
-		LoopLog.Wrap(game.GetType("mloop"));
+		Console.WriteLine($"[player] first scene: the download and licence check, up to {frames} frames");
+		string lastLoop = null, lastText = null;
+		bool title = false;
 		for (int f = 0; f < frames && !EngineHost.QuitRequested; f++) {
 			foreach (var t in taps) {
 				if (t.frame == f) EngineHost.SetMouseButton(0, true, t.pos);
@@ -63,14 +71,27 @@ static class Program
 				if (k.frame == f) EngineHost.SetKey(k.key, true);
 				if (k.frame + k.len == f) EngineHost.SetKey(k.key, false);
 			}
-			if (f == quitAt) CallStatic("App", "Quit");
+			if (f == quitAt && title) CallStatic("App", "Quit");
+			// the debug menu's pick (the debug scene's part): the next loop, and the menu's loop ends
+			if (f == pickAt && title && CallStatic("mloop", "GetNowLoopNo")?.ToString() == "DBG_MENU") DebugPick(pick, mainFields);
 			try {
 				EngineHost.RunFrame(1.0f / 30.0f);
 			} catch (Exception e) {
 				Console.WriteLine($"[player] frame {f}: {e}");
 				return 1;
 			}
-			if (f == 0) Console.WriteLine($"[player] frame 0: App {(ReadStatic("App", "instance") != null ? "started (Awake, Start: mloop.MainLoop_Start)" : "missing")}");
+			string text = DownloadText(download);
+			if (text != lastText && !string.IsNullOrEmpty(text)) Console.WriteLine($"[player] frame {f}: download window: {text.Replace("\n", " ")}");
+			lastText = text;
+			if (!title && Application.loadedLevelName == "DQTitle") {
+				// the game loads the title scene: what it holds
+				if (!BuildTitleScene(boot, mainFields)) return 1;
+				title = true;
+				LoopLog.Wrap(game.GetType("mloop"));
+				Console.WriteLine($"[player] frame {f}: scene DQTitle, boot loop {boot}");
+				continue;
+			}
+			if (!title) continue;
 			string loop = CallStatic("mloop", "GetNowLoopNo")?.ToString();
 			if (loop != lastLoop) {
 				Console.WriteLine($"[player] frame {f}: loop {lastLoop ?? "-"} -> {loop}");
@@ -79,13 +100,94 @@ static class Program
 			foreach (var line in LoopLog.Lines) Console.WriteLine($"[player] frame {f}: {line}");
 			LoopLog.Lines.Clear();
 		}
+		if (!title) Console.WriteLine("[player] the licence check was not passed: the title scene was not loaded");
 		Console.WriteLine(EngineHost.QuitRequested ? $"[player] quit at frame {EngineHost.FrameCount}" : $"[player] frame limit reached ({frames})");
 		return 0;
 	}
 
-	// The boot scene's objects, in the order a scene loads them: fields are set while the objects
+	// The first scene's objects: iDownloadUI with its window, and the window's prefab as it holds
+	// its parts (the common window: message and button labels, a tween a window type, the buttons,
+	// the progress bar), and the fonts that the download UI looks up for its languages.
+	static Component BuildDownloadScene()
+	{
+		foreach (var name in new[] { "FontX32_KAN_Font", "FontX32_HAN_Font", "FontX32_KOR_Font" }) new GameObject(name).AddComponent<UIFont>();
+		var assets = new GameObject("assets");	// a prefab is an asset: it does not run
+		assets.SetActive(false);
+		var prefab = new GameObject("DownloadWindow_prefab");
+		prefab.transform.parent = assets.transform;
+		var common = Part(prefab, "CommonWindow", "PrefabChildTag");
+		var labels = new UILabel[8];
+		for (int i = 0; i < labels.Length; i++) labels[i] = Part(common.gameObject, "Label" + i, typeof(UILabel)) as UILabel;
+		var types = new UITweener[4];
+		for (int i = 0; i < types.Length; i++) types[i] = WindowTween(common.gameObject, "Type" + i);
+		var buttons = Array.CreateInstance(game.GetType("UIButtonInvoke"), 6);
+		for (int i = 0; i < buttons.Length; i++) {
+			var b = Part(common.gameObject, "Button" + i, "UIButtonInvoke");
+			b.gameObject.AddComponent<BoxCollider>();
+			buttons.SetValue(b, i);
+		}
+		var bar = Part(common.gameObject, "ProgressBar", typeof(UISlider)).gameObject;
+		SetField(common, "textList", labels);
+		SetField(common, "tweenList", types);
+		SetField(common, "setInvokeList", buttons);
+		SetField(common, "otherGameObjectList", new[] { bar });
+		var tag = AddScript(prefab, "PrefabTag");
+		if (tag == null) return null;
+		var children = Array.CreateInstance(common.GetType(), 1);
+		children.SetValue(common, 0);
+		SetField(tag, "prefabChildList", children);
+		SetField(tag, "tweenList", new[] { WindowTween(prefab, "WindowIn") });
+
+		var uiObj = new GameObject("DownloadUI");
+		uiObj.SetActive(false);
+		var ui = AddScript(uiObj, "iDownloadUI");
+		var win = AddScript(new GameObject("DownloadWindow"), "iDownloadWindow");
+		if (ui == null || win == null) return null;
+		SetField(win, "windowPrefab", prefab);
+		SetField(ui, "mDownloadWindow", win);
+		uiObj.SetActive(true);
+		return win;
+	}
+
+	static Component Part(GameObject parent, string name, object script)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return script is Type t ? go.AddComponent(t) : AddScript(go, (string)script);
+	}
+
+	static UITweener WindowTween(GameObject parent, string name)
+	{
+		var tw = (UITweener)Part(parent, name, typeof(TweenScale));
+		tw.duration = 0.2f;
+		tw.enabled = false;
+		return tw;
+	}
+
+	// the text of the download window's message, once the window is made
+	static string DownloadText(Component win)
+	{
+		if (win == null) return null;
+		var tag = win.GetType().GetField("windowPrefabTag").GetValue(win);
+		if (tag == null) return null;
+		var common = ((Array)tag.GetType().GetField("prefabChildList").GetValue(tag)).GetValue(0);
+		return ((UILabel[])common.GetType().GetField("textList").GetValue(common))[0].text;
+	}
+
+	// The debug menu's pick: the next loop (the main loop at main's debug start map) and the end of the menu's loop.
+	static void DebugPick(string loop, Dictionary<string, object> mainFields)
+	{
+		var arg = Activator.CreateInstance(game.GetType("InitLoopArg"));
+		if (mainFields.TryGetValue("dbgStartMap", out object map)) SetField(arg, "MapName", map);
+		var dqloop = game.GetType("DQLOOP");
+		game.GetType("mloop").GetMethod("NextLoop").Invoke(null, new[] { Enum.Parse(dqloop, loop), arg });
+		game.GetType("dbgloop").GetProperty("Exit").SetValue(null, true);
+		Console.WriteLine($"[player] debug menu: {loop} picked");
+	}
+
+	// The title scene's objects, in the order a scene loads them: fields are set while the objects
 	// are inactive, then they are activated, so Awake sees the inspector's values.
-	static bool BuildBootScene(string boot, Dictionary<string, object> mainFields)
+	static bool BuildTitleScene(string boot, Dictionary<string, object> mainFields)
 	{
 		var sysData = new GameObject("AppSystemData");
 		sysData.SetActive(false);
