@@ -302,20 +302,20 @@ public class InputJobsTests
 		EngineHost.Reset();
 	}
 
+	// the quit dialog (App's flow) is the device's: the game goes on until its OK comes back, then ends
 	[Fact]
-	public void QuitDialog_OpeningItEndsTheGame()
+	public void QuitDialog_TheDevicesDialogsOkEndsTheGame()
 	{
 		CoreTests.Boot(DQLOOP.DBG_MENU, 10, out App app);
 		var mgr = new PhysicalButtonManager();
 		mgr.Init();
-		var flow = new GameObject("quit").AddComponent<QuitDialogFlow>();
-		Assert.Same(flow, QuitDialogFlow.Get());
 		mgr.SendMessageOpenQuitDialog();
+		for (int f = 0; f < 10; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(EngineHost.QuitRequested);		// the dialog is up, not answered
+		EngineHost.SetJavaAnswer("ShowAppQuitDialog", "");
 		for (int f = 0; f < 10 && !EngineHost.QuitRequested; f++) EngineHost.RunFrame(1f / 30f);
 		Assert.True(EngineHost.QuitRequested);
-		Object.Destroy(flow.gameObject);
-		EngineHost.RunFrame(0.02f);
-		Assert.Null(QuitDialogFlow.Get());
+		Assert.NotNull(GameObject.Find("quitCamera"));	// through App.Quit
 		EngineHost.Reset();
 	}
 
@@ -355,7 +355,8 @@ public class InputJobsTests
 	}
 
 	// job: tap anywhere to advance (the event's _ANY_TAP_WAIT, run by the main loop, waits until the
-	// FieldNGUI scene's GameInputManager, NGUI's generic handler, hears a click anywhere on the screen)
+	// FieldNGUI scene's GameInputManager, NGUI's generic handler, hears a click anywhere on the screen; two in a row
+	// take a tap each)
 	[Fact]
 	public void AnyTapWait_TheMainLoopsEventWaitsUntilATapAnywhere()
 	{
@@ -363,7 +364,7 @@ public class InputJobsTests
 		ReleaseLocks();		// left by windows of other screens
 		new GameObject("GameInputManager").AddComponent<GameInputManager>();
 		new GameObject("ui").AddComponent<UICamera>();
-		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
+		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
 		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_ANY_TAP_WAIT" }, code));
 		dq_main.EvBoot.SetBootTask(1, 1);
 		for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
@@ -373,7 +374,12 @@ public class InputJobsTests
 		EngineHost.SetMouseButton(0, false, new Vector3(10f, 10f, 0f));
 		EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// a press alone goes on waiting; the click is heard after the loop's step
+		for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());		// the second wait needs a tap of its own
+		EngineHost.SetMouseButton(0, true, new Vector3(10f, 10f, 0f));
 		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, new Vector3(10f, 10f, 0f));
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 		Assert.False(GameInputManager.Get().IsAnywhereClick());		// a click lasts one input update
 		EngineHost.Reset();
@@ -416,14 +422,14 @@ public class InputJobsTests
 	}
 
 	// job: the back key from the start: App hands NGUI's back-key stack to a PhysicalButtonManager; a window
-	// on top takes the key (its close), and with none the quit dialog (a system prefab's flow) opens and the game ends
+	// on top takes the key (its close), and with none the quit dialog (App's flow, the device's dialog) opens and its OK ends the game
 	[Fact]
 	public void BackKey_TheTopWindowClosesElseTheQuitDialogEndsTheGame()
 	{
 		CoreTests.BootA1();
 		ReleaseLocks();
 		new GameObject("ui").AddComponent<UICamera>();
-		new GameObject("QuitDialog").AddComponent<QuitDialogFlow>();
+		EngineHost.SetJavaAnswer("ShowAppQuitDialog", "");	// the device's quit dialog: OK
 		var win = new GameObject("close").AddComponent<iCloseBtnWindow>();
 		UICamera.PushInterface(win);		// as iCloseBtnWindow.Open does
 		TapKey(KeyCode.Escape);
