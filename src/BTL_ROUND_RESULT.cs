@@ -1,7 +1,8 @@
-// Result of a battle round (WIN and ESCAPE: values guessed, in the order the main loop's battle sets them).
+// Result of a battle round (values guessed, in the order the main loop's battle sets them).
 public enum BTL_ROUND_RESULT
 {
 	NONE,
 	WIN,		// the monsters have all fallen
 	ESCAPE,		// the party fled
+	LOSE,		// the whole party has fallen
 }

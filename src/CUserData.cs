@@ -158,7 +158,7 @@ public class CUserData : CppClass
 		return Array.IndexOf(party_line, unit_id);
 	}
 
-	public int GetTactics(int unit_id)				{ return tactics[unit_id]; }
+	public int GetTactics(int unit_id)				{ return (0 <= unit_id && unit_id < CHARA_MAX) ? tactics[unit_id] : (int)PLAYER_AI_TYPE.NULL; }	// an empty party slot (-1): none
 	public void SetTactics(int unit_id, int type)	{ tactics[unit_id] = type; }
 
 	// ---- status

@@ -122,8 +122,10 @@ public static class dq_battle
 
 	// the encounter's roster: the party's members in their order (unit 1000 + chara id, scene id the chara id,
 	// HP and MP from the save data), then the monsters of the ordered list (the scout's; the debug order's), else
-	// a single or multi group of the encounter, picked by its appear rate: each group's monsters in its places;
-	// the monster AI begins the battle with the encounter's first strike
+	// the groups of the encounter's tile: one picked by the appear rates (a multi group, a single one or a special
+	// party's singles), after a single one a second or third single group by the tile's rates, each group's
+	// monsters in its places; the monsters are put in the scene, and the monster AI begins the battle with the
+	// encounter's first strike and the tile's level
 	public static void SetupBattleChara()
 	{
 		btlChrMan.Initialize();
@@ -150,18 +152,26 @@ public static class dq_battle
 			if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.DEBUG) {
 				BattleDebug.SettingBattleMonster(list);
 			} else {
-				const int mode = CEncountGroup.RETRIEVE_MULTI | CEncountGroup.RETRIEVE_SINGLE;
-				int roll = 0;
-				for (CEncountGroup p = CEncountGroup.first(); p != null; p = p.next()) {
-					roll += p.getAppearRate(mode);
+				EncountMonsters.CreateGroups(btl_cmn.GetEncountTileNo());
+				ENCOUNT_TILE tile = EncountMonsters.TileInfo();
+				int mode = CEncountGroup.RETRIEVE_MULTI | CEncountGroup.RETRIEVE_SINGLE | CEncountGroup.RETRIEVE_SPECIAL;
+				for (int g = 0, groups = 1; g < groups; g++, mode = CEncountGroup.RETRIEVE_SINGLE) {
+					int roll = 0;
+					for (CEncountGroup p = CEncountGroup.first(); p != null; p = p.next()) {
+						roll += (p.getGroupCount() == 0) ? p.getAppearRate(mode) : 0;
+					}
+					roll = (0 < roll) ? Conversion.rand() % roll : -1;
+					for (CEncountGroup p = CEncountGroup.first(); p != null && 0 <= roll; p = p.next()) {
+						if (p.getGroupCount() == 0 && (roll -= p.getAppearRate(mode)) < 0 && p.appear() == CEncountGroup.RETRIEVE_SINGLE && g == 0) {
+							int r = Conversion.rand() % 100;
+							groups = (r < tile.threeGroupRate) ? 3 : (r < tile.threeGroupRate + tile.twoGroupRate) ? 2 : 1;
+						}
+					}
 				}
-				roll = (0 < roll) ? Conversion.rand() % roll : -1;
-				for (CEncountGroup p = CEncountGroup.first(); p != null && 0 <= roll; p = p.next()) {
-					if ((roll -= p.getAppearRate(mode)) < 0) {
-						p.appear();
-						list.groupCount = 1;
-						list.info[0].monsterID = p.getMonsterID();
-						list.info[0].monsterCount = p.getMonsterCount();
+				for (CEncountGroup p = CEncountGroup.first(); p != null && list.groupCount < list.info.Length; p = p.next()) {
+					if (0 < p.getGroupCount()) {
+						list.info[list.groupCount].monsterID = p.getMonsterID();
+						list.info[list.groupCount++].monsterCount = p.getMonsterCount();
 					}
 				}
 			}
@@ -172,8 +182,9 @@ public static class dq_battle
 			}
 		}
 		btlChrMan.AdjustForBeginBattle();
+		btl_putmons.btlPutMons.PutMonsters(mloop.GetMainScene());
 		// the battle begins for the monster AI with the encounter's first strike (the party's or the monsters')
-		monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
+		monsterAI.beginBattle(btl_cmn.GetFirstAttack(), EncountMonsters.GetEncLevel());
 	}
 
 	// monster parameters are used as they are written
@@ -198,6 +209,7 @@ public static class dq_battle
 		if (@file.LoadFileLocal("btl_action_param.bin", ref read_buff, out size)) {
 			dq_battle_data.btlActParam.Load((BytePtr)read_buff);
 		}
+		EncountMonsters.Load(read_buff);
 		dq_battle_data.btlMonsterParam.Load((BytePtr)read_buff);
 		monsterAI.Load((BytePtr)read_buff, dq_battle_data.btlMonsterParam);
 		btlitemdata.LoadBtlItemFileBin(read_buff);
@@ -217,6 +229,7 @@ public static class dq_battle
 		}
 		VisCom = new VIS_COMMAND();
 		btl_viscom.CreateVisCommand(VisCom, PlayAction(c, null), new CREATE_VIS_INFO(), null);
+		dq_main.WriteBackPartyHpMp();	// the status tabs read the save's HP and MP
 		if (c.ai_params.action_count >= c.ai_params.action_count_max) {
 			monsterAI.checkStatusRecovery_forTurnEnd();	// the statuses that wear off at the end of its turn
 			monsterAI.nextActionChara();
@@ -317,6 +330,7 @@ public static class dq_battle
 			CALL_UNIT_INFO info = new CALL_UNIT_INFO(actor.unit_id, actor.group_id, data.general_parameter[0], false, false, 0, new BTL_CHARA_INFO[8]);
 			tgt.SetCharaInfo(actor);
 			act.GetCallFamilyResult().SetCallResult(tgt.CallFamily(ai.action_id, info) && 0 < info.result_num, info);
+			btl_putmons.btlPutMons.PutMonsters(mloop.GetMainScene());	// the called ones' characters
 			SetTargetInfo(act.GetAfterInfo(), actor);
 			return rslt;
 		}

@@ -303,6 +303,8 @@ public static class dq_main
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
 				result.result = BTL_ROUND_RESULT.WIN;
+			} else if (result.result == BTL_ROUND_RESULT.NONE && !dq_battle.btlChrMan.GetCharaInfoPtr().Any(c => c.group_id == GROUP_ID.HEROES && dq_battle.btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp())) {
+				result.result = BTL_ROUND_RESULT.LOSE;	// the whole party has fallen
 			}
 			if (result.result != BTL_ROUND_RESULT.NONE && BattleMode && !LevelUpFlow) {
 				ExitBattle();
@@ -420,14 +422,10 @@ public static class dq_main
 		RoundOn = true;
 	}
 
-	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
-	// the level-up window), the party its gold, the bag the stolen items and each defeated kind's drop item if its roll comes up; then
-	// the level-up window where a member went up and the battle's GUI is there, else the field at once
-	public static void ExitBattle()
+	// the party's HP and MP, as the battle left them, go back to the save data (after each turn, for the status tabs, and at the end)
+	public static void WriteBackPartyHpMp()
 	{
-		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 		CUserData ud = SaveData.UserData;
-		// the party's HP and MP, as the battle left them, go back to the save data
 		for (int order = 0; order < 4; order++) {
 			BTL_CHARA_INFO c = dq_battle.btlChrMan.GetPartyCharaInfoPtrByOrder(order);
 			int id = ud.GetPartyOrder(order);
@@ -436,6 +434,16 @@ public static class dq_main
 				ud.AddMp(id, c.GetMp() - ud.GetMp(id, GETUSER_PARAM.GETUSER_PARAM_NOW));
 			}
 		}
+	}
+
+	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
+	// the level-up window), the party its gold, the bag the stolen items and each defeated kind's drop item if its roll comes up; then
+	// the level-up window where a member went up and the battle's GUI is there, else the field at once
+	public static void ExitBattle()
+	{
+		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+		CUserData ud = SaveData.UserData;
+		WriteBackPartyHpMp();
 		if (result.result == BTL_ROUND_RESULT.WIN) {
 			for (int i = 0; i < 4; i++) {
 				BattleLevelUp[i].Clear();
@@ -471,6 +479,7 @@ public static class dq_main
 		if (BattleGUIMain.Instance) {
 			BattleGUIMain.Instance.bgc.Request(BattleGUIController.Req.EndBattleGUI);
 		}
+		btl_putmons.btlPutMons.ReleaseMonsters(GetActiveScene());
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
 		dq_ctrl_ext.ExitEventBattle();

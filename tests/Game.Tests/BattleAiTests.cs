@@ -85,7 +85,8 @@ public class BattleAiTests
 		var ai = new CMonsterAI();
 		ai.Load(new BytePtr(), null);
 
-		Assert.Equal(136, ai.getActionDataCount());
+		Assert.Equal(701, ai.getActionDataCount());		// every id the code names (the tactics name 75, 262, 612..)
+		Assert.Equal(ACTION_EFFECT_E.DAMAGE, ai.getActionDataPtr((ACTION_LIST_E)75).effectType);	// the tactics' basic attack
 		ACTION_DATA attack = ai.getActionDataPtr(ACTION_LIST_E.ATTACK);
 		Assert.Equal(ACTION_EFFECT_E.DAMAGE, attack.effectType);
 		Assert.Equal(TARGET_DIR.ENEMY, attack.direction);

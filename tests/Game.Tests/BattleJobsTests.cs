@@ -13,12 +13,24 @@ public class BattleJobsTests
 {
 	const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
 
+	// the save's party: members 0 .. n-1 at level 1
+	internal static void Party(int n)
+	{
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
+		for (int i = 0; i < n; i++) {
+			ud.JoinPartyChara(i);
+			user_param.PlayerLevelUp(i, 1);
+		}
+	}
+
 	// the field at a_1 with the pad held up (the field GUI's pad, as its prefab holds it), on ground whose polygon
-	// holds encounter tile 101 and battle map 3, most of a block of steps already walked
-	internal static void WalkOnEncounterTile()
+	// holds encounter tile 101 (a wolf) and battle map 3, most of a block of steps already walked; the party of n
+	internal static void WalkOnEncounterTile(int n = 1, int tile = 101)
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		CoreTests.BootA1();
+		Party(n);
 		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;
 		var pad = new GameObject("pad").AddComponent<VirtualPadDir8>();
@@ -27,7 +39,7 @@ public class BattleJobsTests
 		typeof(VirtualPadDir8).GetField("directionValue", Priv).SetValue(pad, new Vector2(0f, 1f));
 		MoveCheckInfo foot = dq_ctrl.main_ctrl_info.g_MoveInfo;
 		foot.foot = true;
-		foot.fpoly.attr.encountNo = 101;
+		foot.fpoly.attr.encountNo = (short)tile;
 		foot.fpoly.attr.btlmap = 3;
 		dq_ctrl.main_ctrl_info.resetWalkDistance();
 		dq_ctrl.main_ctrl_info.addWalkDistance(55.9f, out int chng, true);
