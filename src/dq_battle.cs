@@ -93,6 +93,7 @@ public static class dq_battle
 	public static CBtlMessage		BtlMess;
 	public static CBattleResult		BtlResult			= new CBattleResult();
 	public static CShtAuraEffectMan	ShtAuraEffectMan	= new CShtAuraEffectMan();
+	public static CMonsSpelColorInfo	MonsSpelColor		= new CMonsSpelColorInfo();	// the monsters' spell colours, read with the battle data
 
 	public static CEncountMonsters EncountMonsters
 	{
@@ -141,6 +142,7 @@ public static class dq_battle
 			c.scene_id = (short)id;
 			c.group_id = GROUP_ID.HEROES;
 			c.group_list_id = (short)order;
+			c.sts_param.level = (byte)ud.GetLevel(id, 0);
 			c.sts_param.hp[1] = ud.GetHp(id, GETUSER_PARAM.GETUSER_PARAM_NOW);
 			c.sts_param.mp[1] = (short)ud.GetMp(id, GETUSER_PARAM.GETUSER_PARAM_NOW);
 			c.alive = 0 < c.sts_param.hp[1];
@@ -194,7 +196,7 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
-	// load the battle data: monsters, their actions and AI, the battle item table (null: release it)
+	// load the battle data: monsters, the encounters, their actions and AI, the battle item table, the spell colours (null: release it)
 	public static void LoadBattleDataFile(FileBytePtr read_buff)
 	{
 		if (!read_buff) {
@@ -213,6 +215,7 @@ public static class dq_battle
 		dq_battle_data.btlMonsterParam.Load((BytePtr)read_buff);
 		monsterAI.Load((BytePtr)read_buff, dq_battle_data.btlMonsterParam);
 		btlitemdata.LoadBtlItemFileBin(read_buff);
+		MonsSpelColor.Load(read_buff);
 	}
 
 	//-------------------------------------------

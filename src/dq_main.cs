@@ -587,7 +587,7 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables, the maps' world positions, the pot's recipes and the slain-monster list
+	// the base data: the navi map tables, the maps' world positions, the pot's recipes, the slain-monster list and the monsters' habitats
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -598,6 +598,7 @@ public static class dq_main
 		}
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
 		mons_dic_data.LoadMonsterListBin(buff, stack);
+		mons_dic.MonsterHabitat.Load(buff, stack);
 	}
 
 	// villagers are read at once: nothing is left to wait for

@@ -1,4 +1,4 @@
-// Monster list of the battle record: the monsters shown with their kill count and name, and each monster's family.
+// Monster list of the battle record: the monsters shown with their kill count and name, each monster's family, and the habitats.
 public static class mons_dic
 {
 	public class CSudueMonster
@@ -14,6 +14,7 @@ public static class mons_dic
 	}
 
 	public static CSudueMonsterList SudueMonsterList = new CSudueMonsterList();
+	public static CMonsterHabitat MonsterHabitat = new CMonsterHabitat();	// the bestiary's habitats, read with the base data
 
 	// 系統(図鑑データの type)
 	public static int GetMonsterType(int unique_id)

@@ -13,24 +13,24 @@ public class BattleJobsTests
 {
 	const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
 
-	// the save's party: members 0 .. n-1 at level 1
-	internal static void Party(int n)
+	// the save's party: members 0 .. n-1 at the level
+	internal static void Party(int n, int level = 1)
 	{
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
 		for (int i = 0; i < n; i++) {
 			ud.JoinPartyChara(i);
-			user_param.PlayerLevelUp(i, 1);
+			user_param.PlayerLevelUp(i, level);
 		}
 	}
 
 	// the field at a_1 with the pad held up (the field GUI's pad, as its prefab holds it), on ground whose polygon
-	// holds encounter tile 101 (a wolf) and battle map 3, most of a block of steps already walked; the party of n
-	internal static void WalkOnEncounterTile(int n = 1, int tile = 101)
+	// holds encounter tile 101 (a wolf) and battle map 3, most of a block of steps already walked; the party of n at the level
+	internal static void WalkOnEncounterTile(int n = 1, int tile = 101, int level = 1)
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		CoreTests.BootA1();
-		Party(n);
+		Party(n, level);
 		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;
 		var pad = new GameObject("pad").AddComponent<VirtualPadDir8>();
@@ -99,24 +99,17 @@ public class BattleJobsTests
 	}
 
 	// The walk's encounter builds the roster: the party's members from the save data, and the monsters (the map's
-	// battle data, loaded when the main loop starts on a map with battles) of the
-	// encounter group that its appear rate picked (here the only one: a single group of monster 2's kind); the
-	// hero's blow then fells the monster in the round
+	// battle data, loaded when the main loop starts on a map with battles) of the encounter tile's groups (tile
+	// 101 holds one: a single wolf), with their monster data and their characters in the scene; the hero's blow
+	// then fells the monster in the round
 	[Fact]
 	public void Encounter_TheRosterHoldsThePartyAndThePickedMonsters()
 	{
 		dq_battle_data.btlMonsterParam = new CMonsterParam();
-		WalkOnEncounterTile();
+		WalkOnEncounterTile(2);
 		CMonsterParam param = dq_battle_data.btlMonsterParam;	// loaded with the map's battle data at the main loop's start
 		int mons = param.GetArrayData(2).unique_id;
-		CEncountGroup.release();
-		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)mons })._create(true);
 		CUserData ud = dq_main.SaveData.UserData;
-		ud.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
-		ud.JoinPartyChara(0);
-		ud.JoinPartyChara(1);
-		user_param.PlayerLevelUp(0, 1);
-		user_param.PlayerLevelUp(1, 1);
 		ud.AddHp(1, -999);								// fallen before the battle
 		try {
 			Frame();
@@ -129,6 +122,8 @@ public class BattleJobsTests
 			BTL_CHARA_INFO mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
 			Assert.Equal(mons, mon.unit_id);
 			Assert.Equal(GROUP_ID.MONSTERS1, mon.group_id);
+			Assert.Equal("mon003.chr", mon.mons_dat.szCHRFileName);
+			Assert.NotNull(mloop.GetMainScene().GetCharacter(mon.scene_id));
 
 			hero.sts_param.power[1] = 200;
 			hero.sts_param.hp[1] -= 1;						// hurt in the battle: the save data takes it back
@@ -142,11 +137,63 @@ public class BattleJobsTests
 			Assert.Equal(0, mon.GetHp());
 			Assert.Equal(BTL_ROUND_RESULT.WIN, btl_ext_func.GetBattleResult());
 			Assert.Equal(hero.GetHp(), ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+			Assert.Null(mloop.GetMainScene().GetCharacter(mon.scene_id));	// gone with the battle
 		} finally {
-			CEncountGroup.release();
 			dq_main.SaveData = new CDqSaveData();
 			Clear();
 		}
+	}
+
+	// A tile of several groups (102: a multi group, three single ones and a special party, a second and a third
+	// group by its rates): each group the encounter meets is one kind of the tile's, as many as its formation
+	// gives, and each monster has its character in the scene.
+	[Fact]
+	public void Encounter_TheTilesGroupsGiveItsMonsters()
+	{
+		WalkOnEncounterTile(1, 102);
+		try {
+			Frame();
+			BTL_CHARA_INFO[] mons = dq_battle.btlChrMan.GetAliveMonsters().ToArray();
+			Assert.InRange(mons.Length, 1, 9);
+			foreach (var g in mons.GroupBy(m => m.group_id)) {
+				int kind = g.First().unit_id;
+				Assert.All(g, m => Assert.Equal(kind, m.unit_id));
+				Assert.InRange(g.Count(), 1, 3);
+				Assert.Contains(kind, new[] { 1, 2, 3 });
+			}
+			Assert.All(mons, m => Assert.NotNull(mloop.GetMainScene().GetCharacter(m.scene_id)));
+			Assert.Equal(2, dq_battle.EncountMonsters.GetEncLevel());
+		} finally {
+			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			Frame();
+			Clear();
+		}
+	}
+
+	// Losing: the wolf's blow fells the party's only member; the main loop ends the battle as lost, without
+	// spoils, the fallen member's HP back in the save, and the field comes back.
+	[Fact]
+	public void Battle_ThePartyFallenEndsItLost()
+	{
+		WalkOnEncounterTile();
+		Frame();
+		BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+		BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
+		int money = dq_main.SaveData.UserData.Money;
+		mon.sts_param.power[1] = 999;
+		Order(mon, ACTION_LIST_E.ATTACK, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		dq_battle.PlayAction(mon, null);
+		Assert.True(dq_main.IsBattleMode());
+		Frame();
+
+		Assert.Equal(0, hero.GetHp());
+		Assert.Equal(BTL_ROUND_RESULT.LOSE, btl_ext_func.GetBattleResult());
+		Assert.False(dq_main.IsBattleMode());
+		Assert.Equal(0, dq_main.SaveData.UserData.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(money, dq_main.SaveData.UserData.Money);
+		Frame();
+		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Clear();
 	}
 
 	// The encounter's rules: no encounter before the block ends, nor on ground with no tile, nor while monsters
@@ -263,6 +310,10 @@ public class BattleJobsTests
 		ud.LevelUp(2, info);
 		Assert.Equal(5, ud.GetLevel(2, 0));		// 100 reaches level 4 and, as level 4 asks 100, level 5
 		Assert.Equal(16 + 4 * 6, ud.GetHpMax(2));
+		ud.AddExp(2, 300);
+		ud.LevelUp(2, info);
+		Assert.Equal(9, ud.GetLevel(2, 0));		// the table goes on past level 5: 400 reaches level 9 (it asks 450)
+		Assert.Equal(16 + 8 * 6, ud.GetHpMax(2));
 	}
 
 	// a hero and a monster of the roster, the hero's order given: an attack on the monster
@@ -725,7 +776,7 @@ public class BattleJobsTests
 	}
 
 	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a
-	// map with battles): a weapon's damage correction comes from it. The monsters' spell colours by action.
+	// map with battles): a weapon's damage correction comes from it, and the monsters' spell colours by action.
 	[Fact]
 	public void BattleData_TheBattleItemTableLoadsWithItAndSpellColours()
 	{
@@ -738,14 +789,13 @@ public class BattleJobsTests
 		Assert.Equal(10, h.value_i);
 		btlitemdata.weapon_file_bin = null;
 
-		var colours = new CMonsSpelColorInfo();				// nothing in src makes one: its own reader and search
-		colours.Load(FileBytePtr.Null);
+		CMonsSpelColorInfo colours = dq_battle.MonsSpelColor;	// read with the battle data
 		Assert.Equal(new byte[] { 0x40, 0x80, 0xff }, colours.Search((ACTION_LIST_E)9).col);
 		Assert.True(colours.Search((ACTION_LIST_E)2).isNull());
 	}
 
 	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle
-	// record each monster's family. Habitats: nothing in src makes a CMonsterHabitat; its own reader and look-ups run.
+	// record each monster's family, and the habitats by area.
 	[Fact]
 	public void Bestiary_TheSlainListComesWithTheBaseDataAndHabitatsByArea()
 	{
@@ -758,8 +808,7 @@ public class BattleJobsTests
 		Assert.Equal(-1, mons_dic.GetMonsterType(9));			// not in the list
 
 		Fighters(out BTL_CHARA_INFO mon);
-		var hab = new CMonsterHabitat();
-		hab.Load(FileBytePtr.Null, null);
+		CMonsterHabitat hab = mons_dic.MonsterHabitat;			// read with the base data
 		Assert.Equal(0, hab.GetAreaNo(101));					// tile 101: area code 1
 		Assert.Equal(1, hab.GetAreaNo(5));						// an event tile with its own code
 		Assert.Equal(-1, hab.GetAreaNo(900));

@@ -11,30 +11,17 @@ using Assert = Xunit.Assert;
 
 public class BattleRoundJoinTests
 {
-	// the walk's encounter, then the battle scene's objects, the party of four (member 1 fallen) and a monster,
-	// and the frames in which the GUI starts and the top menu waits for a command
-	static BattleTopMenu_V2 EncounterWithTheBattleScene(out BTL_CHARA_INFO mon)
+	// the walk's encounter on tile 101 with a party of n at the level, then the battle scene's objects, and the frames
+	// in which the GUI starts and the top menu waits for a command; the monster is the tile's wolf
+	static BattleTopMenu_V2 EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, int n = 4, int level = 1)
 	{
-		BattleJobsTests.WalkOnEncounterTile();
+		BattleJobsTests.WalkOnEncounterTile(n, 101, level);
 		BattleJobsTests.Frame();		// the encounter
 		BattleJobsTests.Frame();		// the battle's scene is loaded
 		typeof(VirtualPadDir8).GetField("directionValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(FieldGUIManager.GUIPad, Vector2.zero);	// the pad let go: no walk after the battle
-		BattleGUIMain main = BattleScreensJobsTests.BuildScene(out BattleTopMenu_V2 top, false);
-		for (int i = 0; i < 4; i++) {				// the members as the battle sets them up: a place each, their HP max
-			dq_battle.btlChrMan.battle_chara[i].group_list_id = (short)i;
-			dq_battle.btlChrMan.battle_chara[i].sts_param.hp[0] = 20;
-		}
-		var param = new CMonsterParam();
-		param.Init();
-		param.Load(new BytePtr());
-		dq_battle_data.btlMonsterParam = param;
-		dq_battle.monsterAI.Load(new BytePtr(), param);
-		mon = dq_battle.btlChrMan.MakeCharaInfoForMonster(param.GetArrayData(2).unique_id, GROUP_ID.MONSTERS1, 0);
-		mon.scene_id = 44;							// its character in the scene, under its name plate
-		mon.mons_dat = new MONSTER_DATA();
-		var chr = new CCharacter2();
-		chr.SetPosition(0f, 0f, 30f);
-		mloop.GetMainScene().AssignChara(44, chr);
+		BattleGUIMain main = BattleScreensJobsTests.BuildScene(out BattleTopMenu_V2 top, false, false);
+		mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+		Assert.NotNull(mloop.GetMainScene().GetCharacter(mon.scene_id));	// its character in the scene, under its name plate
 		var font = new GameObject("font").AddComponent<UIFont>();	// the name plates' labels' font
 		foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
 		for (int i = 0; i < 6; i++) BattleJobsTests.Frame();
@@ -83,8 +70,40 @@ public class BattleRoundJoinTests
 			Assert.Equal("FieldNGUI", Application.loadedLevelName);
 		}
 		finally {
-			mloop.GetMainScene().DeleteChara(44);
 			dq_main.SaveData = new CDqSaveData();		// no spoils left for the next battle's tests
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+
+	// fight with a party of two (the empty slots have no tactics): the wolf's blow fells one member, whose status
+	// tab shows the dead mark and whose HP tab the battle's 0, while the battle goes on to the next turn
+	[Fact]
+	public void Fight_APartyOfTwoTheFallenMemberShowsDead()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, 2);
+			mon.sts_param.power[1] = 999;
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				if (c.group_id == GROUP_ID.HEROES) c.sts_param.hp[1] = 1;
+			}
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Guard, 0, GROUP_ID.HEROES, 0);
+			process.SetPlayerMovesFlag(0, true);
+
+			top.SendMessage("PressStartBattle");
+			for (int i = 0; i < 20; i++) BattleJobsTests.Frame();	// the round, then the next turn's top menu
+
+			Assert.True(dq_main.IsBattleMode());
+			int fallen = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000).GetHp() == 0 ? 0 : 1;
+			Assert.Equal(0, dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + fallen).GetHp());
+			Assert.Equal("_statusWindow_Dead", top.characterTabStatus.windowPrefabTag.prefabChildList[fallen].spriteList[0].spriteName);
+			Assert.True(top.characterTabStatus.windowPrefabTag.prefabChildList[fallen].gameObject.activeSelf);
+			Assert.Equal("0", top.characterTab.windowPrefabTag.prefabChildList[fallen].textList[2].text);
+			Assert.Equal("1", top.characterTab.windowPrefabTag.prefabChildList[1 - fallen].textList[2].text);
+		}
+		finally {
+			dq_main.SaveData = new CDqSaveData();
 			BattleJobsTests.Clear();
 			BattleScreensJobsTests.TearDown();
 		}
@@ -120,7 +139,6 @@ public class BattleRoundJoinTests
 			Assert.Equal(5, healer.sts_param.mp[1]);
 		}
 		finally {
-			mloop.GetMainScene().DeleteChara(44);
 			dq_main.SaveData = new CDqSaveData();
 			BattleJobsTests.Clear();
 			BattleScreensJobsTests.TearDown();
@@ -151,25 +169,19 @@ public class BattleRoundJoinTests
 			Assert.Equal(money, dq_main.SaveData.UserData.Money);
 		}
 		finally {
-			mloop.GetMainScene().DeleteChara(44);
 			dq_main.SaveData = new CDqSaveData();		// no spoils left for the next battle's tests
 			BattleJobsTests.Clear();
 			BattleScreensJobsTests.TearDown();
 		}
 	}
 
-	// intimidate: the party's threat (the battle table's rates: every monster flees) scares the monster off; it
-	// escapes and the battle ends, without spoils
+	// intimidate: the party's threat (the shipped battle table's rates: a party 5 levels over the tile's scares its
+	// monsters off) scares the monster off; it escapes and the battle ends, without spoils
 	[Fact]
 	public void Intimidate_TheMonsterFleesAndTheBattleEnds()
 	{
 		try {
-			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon);
-			BATTLE_TABLE.THREAT_RATE[] rates = dq_battle.monsterAI.getBattleTablePtr().aThreatRate;
-			for (int i = 0; i < rates.Length; i++) {
-				rates[i].result = new BATTLE_TABLE.THREAT_RATE_RESULT[2];
-				rates[i].result[0].runaway = rates[i].result[1].runaway = 100;
-			}
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, 1, 6);	// level 6 on a tile of level 1
 			mon.sts_param.gold = 5;
 			int money = dq_main.SaveData.UserData.Money;
 
@@ -181,7 +193,6 @@ public class BattleRoundJoinTests
 			Assert.Equal(money, dq_main.SaveData.UserData.Money);
 		}
 		finally {
-			mloop.GetMainScene().DeleteChara(44);
 			dq_main.SaveData = new CDqSaveData();
 			BattleJobsTests.Clear();
 			BattleScreensJobsTests.TearDown();

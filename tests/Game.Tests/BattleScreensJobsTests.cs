@@ -83,12 +83,12 @@ public class BattleScreensJobsTests
 	}
 
 	// the BattleNGUI_V2 scene's objects: the controller, the main, the menus with their windows
-	internal static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true)
+	internal static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true, bool party = true)
 	{
 		if (reset) EngineHost.Reset();
 		NGUIResource.CreateInstance();
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the battle's cursor prefabs from Resources
-		Party();
+		if (party) Party();
 		var root = new GameObject("BattleNGUI_V2");
 		root.SetActive(false);		// the scene's objects wake up with their fields set
 		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
@@ -442,8 +442,6 @@ public class BattleScreensJobsTests
 	{
 		try {
 			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
-			MessageTextTests.ClearCommonMsg();
-			MessageManager.SetCommonMsgBuff(MsgTable((62020, "<str0>"), (62021, "<str1>")));
 			App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
 			App.cameraManager.SystemInit();
 			mglib.mgInit(SCR.SCR_512_448);

@@ -37,8 +37,8 @@ public class GameRulesTests
 		var sp = new CEncountGroupSpecial(new ENCOUNT_GROUP_SPECIAL { appearRate = 4, iParty = 0xFF }, f, f, f, f);
 		sp._create(true);
 		Assert.Equal(0, sp.getAppearRate());
-		// a party without monsters makes no group appear
-		sp = new CEncountGroupSpecial(new ENCOUNT_GROUP_SPECIAL { appearRate = 4, iParty = 0 }, f, f, f, f);
+		// a party without monsters (none in the data) makes no group appear
+		sp = new CEncountGroupSpecial(new ENCOUNT_GROUP_SPECIAL { appearRate = 4, iParty = 200 }, f, f, f, f);
 		Assert.Equal(4, sp.appear());
 		Assert.Equal(0, f.getGroupCount());
 		CEncountGroup.release();
