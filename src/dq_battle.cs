@@ -244,11 +244,12 @@ public static class dq_battle
 	// a turn of the round: the acting chara's action, applied through BTL_TARGET_INFO and recorded, a result a
 	// target, for btl_viscom.CreateVisCommand. The party's flight, the monster team's call and back and a call of the same kind work on the actor's
 	// side; any other action works on each living chara of its target (one for a single range, else its group):
-	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it; a target it brings to 0 HP
-	// dies, a death result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
+	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it, by dq_calc_damage's rules: a
+	// weapon's miss, a dodge, the tension, less on each further target; a target it brings to 0 HP dies, a death
+	// result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
 	// MP, TAMEKEI raises the tension by it; FUKKATSU revives a fallen one with general_parameter[0] % of its HP,
 	// STEAL takes a monster's first item (once), PARAMETER_HENKA (seeds) raises the seed's parameter by it; an
-	// effect whose record names a status puts that status on; any other effect is recorded as ETC
+	// effect whose record names a status puts that status on, where the spell takes effect; any other effect is recorded as ETC
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
 		brsCActionResult rslt = new brsCActionResult();
@@ -350,8 +351,13 @@ public static class dq_battle
 			int add = 0;
 			switch (data.effectType) {
 			case ACTION_EFFECT_E.DAMAGE:
+				// a miss of the actor's weapon or the target's dodge: no blow; else the blow by the actor's
+				// tension, on a group or all less for each target after the first
 				act.InitData(brsACTION_TYPE.brsACT_DAMAGE, stack);
-				tgt.AddHp(-System.Math.Max(0, dq_monster_ai._g_getCurrentPower(actor) / 2 - tgt.GetNowDefensePts() / 4), ref add);
+				if (!dq_calc_damage.g_isMissItem(actor) && !dq_calc_damage.g_isSuccessStepOut(actor, c, monsterAI.getBattleTablePtr())) {
+					float rate = dq_calc_damage.get_TamePowerRate(actor.IsSide(), dq_monster_ai._g_getTameLevel(actor)) * ((ai.range == TARGET_RANGE.ONE) ? 1f : dq_calc_damage.get_MutiBActionDamageRate(i));
+					tgt.AddHp(-(int)(System.Math.Max(0, dq_monster_ai._g_getCurrentPower(actor) / 2 - tgt.GetNowDefensePts() / 4) * rate), ref add);
+				}
 				break;
 			case ACTION_EFFECT_E.KAIFUKU:
 				act.InitData(brsACTION_TYPE.brsACT_HEAL, stack);
@@ -409,7 +415,7 @@ public static class dq_battle
 				act.InitData(brsACTION_TYPE.brsACT_ST_ONOFF, stack);
 				long st = 0;
 				ACTION_SUBSTATUS_E sub = ACTION_SUBSTATUS_E.NULL;
-				bool on = monsterAI.statTurnOn(c, ai.action_id, data.effectType, data.subEffectType, actor, STATUS_EFFECT_TYPE.NORMAL, false, ref st, ref sub);
+				bool on = dq_calc_damage.g_isEffectiveSpell(actor, c) && monsterAI.statTurnOn(c, ai.action_id, data.effectType, data.subEffectType, actor, STATUS_EFFECT_TYPE.NORMAL, false, ref st, ref sub);
 				act.GetStatusOnOffResult().SetStatusResult(on, dq_monster_ai.g_aStatusFlags[(int)eff.action_status_id].on, 0, data.effectType, data.subEffectType);
 				break;
 			}

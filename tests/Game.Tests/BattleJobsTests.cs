@@ -333,6 +333,7 @@ public class BattleJobsTests
 		hero.group_id = GROUP_ID.HEROES;
 		hero.group_list_id = 0;
 		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 20;
+		mon.ai_params.p_monster_data = dq_battle.monsterAI.getMonsterDataPtr(mon.unit_id);	// its table, as the round's decision gives it
 		hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;	// orders given by hand
 		hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
 		hero.ai_params.p_action_data = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.ATTACK);
@@ -378,25 +379,46 @@ public class BattleJobsTests
 		Clear();
 	}
 
+	// A dodge: the battle table's dodge rate of a quick monster (mikawashi 4: 1 in 2) lets the hero's blows miss it
+	// now and then (no HP taken), and hit it the other times.
+	[Fact]
+	public void Round_AQuickMonsterDodgesSomeBlows()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		mon.ai_params.p_monster_data.mikawashi = 4;
+		mon.sts_param.hp[0] = mon.sts_param.hp[1] = 9999;
+		hero.sts_param.power[1] = (short)(mon.sts_param.defence[1] / 4 * 2 + 2);	// 1 damage
+		int hits = 0;
+		for (int i = 0; i < 40; i++) {
+			brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+			rslt.GetStart();
+			hits += rslt.Get().GetDamageResult().GetValue();
+			rslt.GetEnd();
+		}
+		Assert.InRange(hits, 1, 39);
+		Assert.Equal(9999 - hits, mon.GetHp());
+		Clear();
+	}
+
 	// The round's rules: a blow that leaves HP is recorded without a death and on a whole group hits each living
-	// one; a healing action gives its HP, as much as the HP max takes; charging raises the tension a step.
+	// one, less for each after the first; a healing action gives its HP, as much as the HP max takes; charging raises the tension a step.
 	[Fact]
 	public void Round_GroupBlowsHealsAndOtherEffects()
 	{
 		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
 		BTL_CHARA_INFO mon2 = dq_battle.btlChrMan.MakeCharaInfoForMonster(mon.unit_id, GROUP_ID.MONSTERS1, 1);
-		hero.sts_param.power[1] = (short)(mon.sts_param.defence[1] / 4 * 2 + 4);	// 2 damage
+		mon2.ai_params.p_monster_data = mon.ai_params.p_monster_data;
+		hero.sts_param.power[1] = (short)(mon.sts_param.defence[1] / 4 * 2 + 20);	// 10 damage
 		hero.ai_params.range = TARGET_RANGE.GROUP;
-		int hp = mon.GetHp();
+		int hp = mon.GetHp(), hp2 = mon2.GetHp();
 		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
 		Assert.Equal(2, rslt.GetNum());
 		rslt.GetStart();
-		for (brsCAction a = rslt.Get(); a != null; a = rslt.Get()) {
-			Assert.Equal(2, a.GetDamageResult().GetValue());
-			Assert.Null(a.GetDeathResult());
-		}
+		Assert.Equal(10, rslt.Get().GetDamageResult().GetValue());
+		Assert.Equal(8, rslt.Get().GetDamageResult().GetValue());		// less on the next target (dq_calc_damage's rate)
 		rslt.GetEnd();
-		Assert.Equal(hp - 2, mon.GetHp());
+		Assert.Equal(hp - 10, mon.GetHp());
+		Assert.Equal(hp2 - 8, mon2.GetHp());
 
 		hero.sts_param.hp[1] = 5;
 		hero.ai_params.action_id = ACTION_LIST_E.YAKUSOU;
