@@ -1,6 +1,6 @@
 // タッチのRayが当たったオブジェクトの情報（UICamera.GetRayHitInfで取る）
 // The objects the touch rays hit this frame, as UICamera.GetRayHitInf hands them out to the list
-// panels. The engine stand-in's physics hits nothing, so the list stays empty there.
+// panels: the NGUI stand-in's touch (its lastHit while held).
 using UnityEngine;
 
 public class RayHitInfo : RayHitObjectInfo
@@ -26,7 +26,12 @@ public static class UICameraRayHitInfo
 	{
 		public static RayHitInfo GetRayHitInf()
 		{
-			return RayHitInfo.Get();
+			RayHitInfo info = RayHitInfo.Get();
+			info.ResetRayHitObject();
+			if (UICamera.lastHit.collider != null) {
+				info.SetRayHitObject(UICamera.currentTouchID, UICamera.lastHit.collider.gameObject, UICamera.lastHit.point);
+			}
+			return info;
 		}
 	}
 }

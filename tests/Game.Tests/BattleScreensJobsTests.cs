@@ -347,15 +347,11 @@ public class BattleScreensJobsTests
 		void ToUseMessage() { used++; }
 	}
 
-	// a touch as UICamera sees it: the mouse held and the touch ray's hit on the button
+	// a tap on the button where the UI camera shows it
 	static void Tap(GameObject button)
 	{
-		foreach (bool down in new[] { true, false }) {
-			RayHitInfo.Get().ResetRayHitObject();
-			if (down) RayHitInfo.Get().SetRayHitObject(0, button, button.transform.position);
-			EngineHost.SetMouseButton(0, down, Vector3.zero);
-			Frames(2);
-		}
+		UiCommonTests.Touch(button, true);
+		UiCommonTests.Touch(button, false);
 	}
 
 	// job: the party target selector of field spells and items: the face buttons stand in party order, a tap
@@ -365,7 +361,7 @@ public class BattleScreensJobsTests
 	{
 		EngineHost.Reset();
 		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-		new GameObject("camera").AddComponent<UICamera>();
+		UiCommonTests.UiCamera();
 		dq_main.SaveData = new CDqSaveData();
 		CUserData ud = dq_main.SaveData.UserData;
 		foreach (int unit in new[] { 0, 2, 1 }) {		// hero, then units 2 and 1
@@ -382,6 +378,7 @@ public class BattleScreensJobsTests
 			tag.positionList[i] = Child<Transform>(tag.gameObject, "pos" + i);
 			tag.positionList[i].localPosition = new Vector3(100f * i, 0f, 0f);
 			faces[i] = Child<UIRadioButton>(tag.gameObject, "face" + i);
+			faces[i].gameObject.AddComponent<BoxCollider>();
 			tag.setInvokeList[i] = faces[i].gameObject.AddComponent<UIButtonInvoke>();
 		}
 		var area = tag.gameObject.AddComponent<UIAreaItemPanelRadioButton>();
@@ -398,7 +395,6 @@ public class BattleScreensJobsTests
 		Tap(faces[1].gameObject);
 		Assert.Equal(1, win.used);
 		Assert.Equal(1, win.selector.GetSelectedPlayer());
-		RayHitInfo.Get().ResetRayHitObject();
 		EngineHost.Reset();
 	}
 
@@ -502,7 +498,7 @@ public class BattleScreensJobsTests
 			ResourcePrefab("NGUI/Battle/BattleMonstrSelector", 5, 0);
 			ResourcePrefab("NGUI/Battle/PlayerSymbol", 0, 4);
 			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-			new GameObject("camera").AddComponent<UICamera>();
+			UiCommonTests.UiCamera();
 			var param = new CMonsterParam();
 			param.Init();
 			param.Load(new BytePtr());
@@ -542,7 +538,6 @@ public class BattleScreensJobsTests
 			Assert.Equal((short)1, marker.groupListId);
 		}
 		finally {
-			RayHitInfo.Get().ResetRayHitObject();
 			for (int id = 44; id < 48; id++) mloop.GetMainScene().DeleteChara(id);
 			dq_battle.btlChrMan.Initialize();
 			TearDown();
@@ -645,7 +640,8 @@ public class BattleScreensJobsTests
 		list.textList = new UILabel[5];
 		for (int i = 0; i < 5; i++) {
 			panel.listItems[i] = Child<UIRadioButton>(panel.gameObject, "row" + i);
-			panel.listItems[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
+			panel.listItems[i].transform.localPosition = new Vector3(300f, -40f * i, 0f);	// clear of the windows' buttons
+			panel.listItems[i].gameObject.AddComponent<BoxCollider>();
 			list.textList[i] = panel.listItems[i].gameObject.AddComponent<UILabel>();
 		}
 		panel.twiceTapScriptWithMethodToInvoke = decider;
@@ -673,7 +669,7 @@ public class BattleScreensJobsTests
 		try {
 			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
 			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-			new GameObject("camera").AddComponent<UICamera>();
+			UiCommonTests.UiCamera();
 			var param = new CMonsterParam();		// the battle's action table, as the battle loads it
 			param.Init();
 			param.Load(new BytePtr());
@@ -697,7 +693,6 @@ public class BattleScreensJobsTests
 			Assert.Equal(GROUP_ID.HEROES, order.targetGroupId);
 		}
 		finally {
-			RayHitInfo.Get().ResetRayHitObject();
 			TearDown();
 		}
 	}
@@ -710,7 +705,7 @@ public class BattleScreensJobsTests
 		try {
 			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
 			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-			new GameObject("camera").AddComponent<UICamera>();
+			UiCommonTests.UiCamera();
 			dq_main.SaveData.UserData.SetTactics(3, (int)PLAYER_AI_TYPE.LIFE);
 			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
 			ListRows(cmd.strategyCommandMenu = Child<BattleCommandMenuStrategy>(cmd.gameObject.transform.parent.gameObject, "Strategy"));
@@ -729,7 +724,6 @@ public class BattleScreensJobsTests
 			Assert.Equal(BattleUtility.ConvertTacticsType(PLAYER_AI_TYPE.TENSION), order.operation);
 		}
 		finally {
-			RayHitInfo.Get().ResetRayHitObject();
 			TearDown();
 		}
 	}

@@ -457,12 +457,20 @@ public class UiCommonTests
 		EngineHost.Reset();
 	}
 
-	// a touch as UICamera sees it: the mouse held and the touch ray's hit on the row
-	static void Touch(GameObject row, bool down)
+	// the scene's UI camera: an orthographic camera, a pixel a unit, whose UICamera takes the touches
+	internal static UICamera UiCamera()
 	{
-		RayHitInfo.Get().ResetRayHitObject();
-		if (down) RayHitInfo.Get().SetRayHitObject(0, row, row.transform.position);
-		EngineHost.SetMouseButton(0, down, Vector3.zero);
+		var cam = new GameObject("UI camera").AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 360f;
+		return cam.gameObject.AddComponent<UICamera>();
+	}
+
+	// a touch as the player makes it: the mouse held, then let go, where the UI camera shows the object
+	internal static void Touch(GameObject obj, bool down)
+	{
+		Camera cam = ((UICamera)Object.FindObjectsOfType(typeof(UICamera))[0]).GetComponent<Camera>();
+		EngineHost.SetMouseButton(0, down, cam.WorldToScreenPoint(obj.transform.position));
 		EngineHost.RunFrame(0.016f);
 		EngineHost.RunFrame(0.016f);
 	}
@@ -473,11 +481,12 @@ public class UiCommonTests
 		EngineHost.Reset();
 		// input locks left by windows of other screens
 		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-		Make<UICamera>("camera");
+		UiCamera();
 		var panel = new GameObject("panel");
 		var rows = new UIRadioButton[3];
 		for (int i = 0; i < 3; i++) {
 			rows[i] = Make<UIRadioButton>("row" + i);
+			rows[i].gameObject.AddComponent<BoxCollider>();
 			rows[i].transform.parent = panel.transform;
 			rows[i].transform.localPosition = new Vector3(0f, -40f * i, 0f);
 		}
@@ -505,7 +514,6 @@ public class UiCommonTests
 		Touch(rows[1].gameObject, true);
 		Touch(rows[1].gameObject, false);
 		Assert.Equal(new[] { "select 1", "select 2", "decide 2", "select 1", "decide 1" }, got);
-		RayHitInfo.Get().ResetRayHitObject();
 		EngineHost.Reset();
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UICamera with the project's additions: it counts input locks, keeps the stack
-// of back-key handlers, and turns mouse input into OnPress/OnDrag/OnClick messages. Physics hits
-// nothing here, so presses go to fallThrough and genericEventHandler.
+// of back-key handlers, and turns mouse input into OnPress/OnDrag/OnClick messages. The engine's
+// physics hits nothing, so the touch finds its collider itself (the nearest box that an enabled UI
+// camera sees under the point) and keeps it in lastHit while held; a miss goes to fallThrough.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -78,7 +79,26 @@ public class UICamera : MonoBehaviour
 		else if (mInterfaces.Count > 0) mInterfaces.Pop();
 	}
 
-	public static bool Raycast(Vector3 inPos, ref RaycastHit hit) { return false; }
+	public static bool Raycast(Vector3 inPos, ref RaycastHit hit)
+	{
+		bool found = false;
+		float nearest = float.MaxValue;
+		foreach (UICamera uc in Object.FindObjectsOfType(typeof(UICamera))) {
+			Camera cam = uc.GetComponent<Camera>();
+			if (!uc.enabled || cam == null) continue;
+			foreach (BoxCollider box in Object.FindObjectsOfType(typeof(BoxCollider))) {
+				Vector3 a = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center - box.size * 0.5f));
+				Vector3 b = cam.WorldToScreenPoint(box.transform.TransformPoint(box.center + box.size * 0.5f));
+				if (!box.enabled || inPos.x < Mathf.Min(a.x, b.x) || inPos.x > Mathf.Max(a.x, b.x) || inPos.y < Mathf.Min(a.y, b.y) || inPos.y > Mathf.Max(a.y, b.y) || Mathf.Min(a.z, b.z) >= nearest) continue;
+				nearest = Mathf.Min(a.z, b.z);
+				hit.collider = box;
+				hit.point = box.transform.position;
+				hit.distance = nearest;
+				found = true;
+			}
+		}
+		return found;
+	}
 
 	static void Notify(GameObject go, string funcName, object obj)
 	{
@@ -111,9 +131,10 @@ public class UICamera : MonoBehaviour
 		lastTouchPosition = pos;
 		InputCount = Input.GetMouseButton(0) ? 1 : 0;
 
+		if (!Input.GetMouseButton(0) || !Raycast(pos, ref lastHit)) lastHit = new RaycastHit();
 		if (Input.GetMouseButtonDown(0) && !IsBlockInput())
 		{
-			mMouse.pressed = Raycast(pos, ref lastHit) ? lastHit.collider.gameObject : fallThrough;
+			mMouse.pressed = lastHit.collider != null ? lastHit.collider.gameObject : fallThrough;
 			Notify(mMouse.pressed, "OnPress", true);
 		}
 		else if (Input.GetMouseButton(0) && mMouse.delta != Vector2.zero && !IsBlockInput())
