@@ -216,7 +216,7 @@ public class ListWindowBase : GUIDelayWindow
 
 	public virtual void InitCusrorRecord()
 	{
-		cursorRecordList.InitCusrorRecord(BackupCursorOnList, null, RestoreCursor);
+		cursorRecordList.InitCusrorRecord(BackupCursorOnList, null, RestoreCursorOnList);
 	}
 
 	public CursorRecordData SetCursorRecordData(CursorRecordData dat)
@@ -245,6 +245,15 @@ public class ListWindowBase : GUIDelayWindow
 		CursorRecordData dat = GetLastCursorRecordData();
 		if (dat != null) {
 			dat.Set(lastPage, lastCursor);
+		}
+	}
+
+	// 記録のカーソルをリストの今のページへ戻す
+	protected void RestoreCursorOnList(int lastCursor)
+	{
+		if (lastCursor >= 0 && itemListItem != null && itemListItem.areaItemPanel != null) {
+			itemListItem.areaItemPanel.selectBtnIndex = lastCursor;
+			itemListItem.areaItemPanel.SetFirstActiveRadioButton(lastCursor);
 		}
 	}
 
