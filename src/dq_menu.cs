@@ -176,6 +176,7 @@ public static class dq_menu
 				// the spell screen's use (FieldMagic): the user's field spell at the list place, on the member picked
 				FieldMenuCommand.RecordMenuCommand rec = null;
 				FieldMenuCommand.Get().GetCurrentCommand(ref rec);
+				if (rec == null) break;	// the bare OK of FieldTopMenu.BranchFlow: the spell screen comes up, the top key stays
 				FieldMenuCommand.MCAction c = rec.param.actionCmd;
 				ACTION_LIST_E spell = GUIUtility.GetUsableMagicList(c.fromOrderIndex, ACTION_RADIUS.FIELD)[c.logicalPageNo * 12 + c.selectIndex];
 				FieldMenuCommand.Get().SendRemoveCommand();
