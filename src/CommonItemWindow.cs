@@ -416,6 +416,7 @@ public class CommonItemWindow : FieldToolWindowBase
 		// getters to point at a different child layout.
 		child02ItemList = windowPrefabTag.prefabChildList[GetChild02ItemListIndex()];
 		childTabSet = child02ItemList.prefabChildList[GetChildTabSetIndex()];
+		useButtonChild = windowPrefabTag.prefabChildList[(int)ListIndex.Child04UseButton];
 
 
 		tabCtrl.Init();

@@ -7,9 +7,14 @@ public class FieldMenuPartySelectWindow : GUIDelayWindow, IPartySelect
 
 	private BattleListResult result = new BattleListResult();
 
+	// the list's description writer: the tool list hands it over before the window is first made (Init)
+	private PartySelect.DescriptionDelegate descriptionSetMethod;
 	public PartySelect.DescriptionDelegate DescriptionSetMethod
 	{
-		set { partySelect.xDescriptionSetMethod = value; }
+		set {
+			descriptionSetMethod = value;
+			if (partySelect != null) partySelect.xDescriptionSetMethod = value;
+		}
 	}
 
 	public override void Init()
@@ -17,6 +22,7 @@ public class FieldMenuPartySelectWindow : GUIDelayWindow, IPartySelect
 		base.Init();
 		partySelect = new PartySelect(this);
 		partySelect.iPartySelect = this;
+		partySelect.xDescriptionSetMethod = descriptionSetMethod;
 		partySelect.xInit(windowPrefabTag, windowPrefabTag.prefabChildList, result);
 	}
 

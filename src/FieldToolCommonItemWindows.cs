@@ -24,6 +24,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		InitItemBagTab();
 		ChangeCurrentUIAreaItemPanel(windowPrefabTag.areaItemPanelList[0], 0);
 		InitDisplayTagIndex();
+		InitSortItemButton();
 
 		circularManager.SetDelegateWhenNoMoveBack(SetTabBack);
 		circularManager.SetDelegateWhenNoMoveForward(SetTabNext);
@@ -81,6 +82,12 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		circularManager.SetPageNum();
 		SetButtonStyle();
 		circularManager.RestartInitialPanel();
+	}
+
+	// 「せいとん」ボタン: the tool screen sorts the bag
+	private void PressSortItem()
+	{
+		StateFlowBaseTemplate<FieldTool, FieldToolStatus>.Get().InvokeFieldTool(FieldMenuCommand.Sub.Sort);
 	}
 
 	protected override void SetSelectTabIndexInner()

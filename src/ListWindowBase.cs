@@ -140,6 +140,7 @@ public class ListWindowBase : GUIDelayWindow
 	{
 		isTouchListItem = true;
 		BackupCursor(GetCurrentPageNo(), GetCurrentSelectIndex());
+		SetButtonStyle();
 		ShowDescriptionWindow(true);
 		ShowButtonsWindow(true);
 	}

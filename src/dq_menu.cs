@@ -216,6 +216,10 @@ public static class dq_menu
 				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
 			}
 			break;
+		case "k_fld_item_hukurocmd_select":
+			// the bag's tab (FieldMenuCommand.SendChangeHukuroCommand): its items are listed, the tool screen's buttons pick the command
+			MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
+			break;
 		case "k_field_jumpto":
 			// the destination picked in the list (FieldTool.ToDecideMagicRulaLocation: its place in objectIndex, the caster's tab in fromOrderIndex)
 			// the Loura button's shortcut has no caster and spends nothing; a pick or back ends it

@@ -14,6 +14,8 @@ public class MenuJobsTests : System.IDisposable
 	// what a test leaves: the engine's objects, an open menu, the common table the main loop loaded
 	public void Dispose()
 	{
+		if (messages != null) MessageTextJobsTests.FreeMessageWindow(messages);
+		messages = null;
 		EngineHost.Reset();
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		TouchGameUtility.fieldMenuOpened = false;
@@ -74,6 +76,67 @@ public class MenuJobsTests : System.IDisposable
 		if (tag is PrefabChildTag) tag.spriteList = sprites;
 	}
 
+	// a list window as its prefab holds it: Win's parts, the circular list of two pages of twelve tappable rows, each
+	// page with its description (seven labels, five tweens, six buttons); its first child holds the bag's five tabs
+	// and the party's four faces
+	static int listRows;
+	internal static T ListWin<T>(string name) where T : GUIDelayWindow
+	{
+		T win = Win<T>(name);
+		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		var list = Child(t.gameObject, "list").AddComponent<NGUICircularListManager>();
+		list.pageNumberLabel = Child(list.gameObject, "pageNo").AddComponent<UILabel>();
+		list.circularPages = new NGUICircularPage[2];
+		t.areaItemPanelList = new UIAreaItemPanelRadioButton[2];
+		for (int p = 0; p < 2; p++) {
+			list.circularPages[p] = Child(list.gameObject, "page" + p).AddComponent<NGUICircularPage>();
+			GameObject page = list.circularPages[p].gameObject;
+			page.SetActive(false);
+			var area = page.AddComponent<UIAreaItemPanelRadioButton>();
+			area.descriptionTag = Child(page, "desc").AddComponent<DescriptionTag>();
+			Fill(area.descriptionTag, area.descriptionTag.gameObject, 7);
+			area.listItems = new UIRadioButton[12];
+			for (int r = 0; r < 12; r++) {
+				GameObject row = Child(page, "row" + r);
+				row.transform.localPosition = new Vector3(300f * ++listRows, 0f, 0f);	// each its own place, clear of the buttons
+				row.AddComponent<BoxCollider>();
+				var tag = row.AddComponent<ListItemTag>();
+				tag.textList = new[] { Child(row, "name").AddComponent<UILabel>(), Child(row, "num").AddComponent<UILabel>(), Child(row, "mark").AddComponent<UILabel>() };
+				tag.spriteList = new[] { Child(row, "icon").AddComponent<UISprite>() };
+				area.listItems[r] = row.AddComponent<UIRadioButton>();
+			}
+			page.SetActive(true);
+			t.areaItemPanelList[p] = area;
+		}
+		t.circularList = new[] { list };
+		PrefabChildTag first = t.prefabChildList[0];
+		var tabs = Child(first.gameObject, "tabs").AddComponent<PrefabChildTag>();
+		Fill(tabs, tabs.gameObject, 5);
+		first.prefabChildList = new[] { tabs };
+		first.gameObject.SetActive(false);
+		first.gameObject.AddComponent<UIAreaItemPanelRadioButton>().listItems = System.Array.ConvertAll(first.setInvokeList, b => b.gameObject.AddComponent<UIRadioButton>());
+		first.gameObject.SetActive(true);
+		var assets = new GameObject("assets");		// a prefab is not on the scene: its rows take no taps
+		assets.SetActive(false);
+		t.transform.parent = assets.transform;
+		return win;
+	}
+
+	// the tool screen as the scene holds it: its flow with the member list, the bag list (and its tab control), the
+	// party target window, the pass window and the Rula list
+	static FieldTool ToolScreen()
+	{
+		var tool = Flow<FieldTool>("FieldTool");
+		tool.enableState = false;
+		tool.panelTop = ListWin<FieldToolPanel_TopWindow>("tool_top");
+		tool.commonItem = ListWin<FieldToolCommonItemWindows>("tool_bag");
+		tool.commonItem.tabCtrl = tool.commonItem.gameObject.AddComponent<FieldToolCommonItemWindowsTabCtrl>();
+		tool.partySelect = Win<FieldMenuPartySelectWindow>("tool_party");
+		tool.characterSelect = ListWin<FieldToolCharaSelectWindow>("tool_pass");
+		tool.magicRulaWindow = ListWin<FieldMagcLuraWindow>("tool_rula");
+		return tool;
+	}
+
 	static T Flow<T>(string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();
@@ -112,6 +175,7 @@ public class MenuJobsTests : System.IDisposable
 		other.moneyWindow = Win<iMoneyWindow>("money");
 		Flow<FieldTopMenu>("FieldTopMenu").windowControl = Win<FieldTopMenuWindow>("top");
 		Flow<TalkPartyMember>("TalkPartyMember").enableState = false;	// a screen waits off until picked
+		UiCommonTests.UiCamera();
 		EngineHost.RunFrame(1f / 30f);
 		return fgm;
 	}
@@ -180,6 +244,34 @@ public class MenuJobsTests : System.IDisposable
 		env.pos.y = (short)y;
 		FieldMenuCommand.Get().SendBtnCmdOK2();
 		Frames(2);
+	}
+
+	// the tool screen opened from the top's tool button on member 0's list
+	static MessageWindowManager messages;
+	static FieldTool OpenTool()
+	{
+		messages = MessageTextJobsTests.MakeMessageWindow(false);	// the scene's message window, which the screen's messages use
+		Frames(2);
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// the message window's start
+		FieldTool tool = ToolScreen();
+		FieldTopMenu.Get().SendMessage("PressTool");
+		Frames(8);
+		return tool;
+	}
+
+	// a tap on the row of the list window's page on screen
+	static void TapRow(ListWindowBase win, int row)
+	{
+		GameObject r = win.windowPrefabTag.areaItemPanelList[0].listItems[row].gameObject;
+		UiCommonTests.Touch(r, true);
+		UiCommonTests.Touch(r, false);
+	}
+
+	// the list window's action button that calls the named press
+	static void PressAction(ListWindowBase win, string press)
+	{
+		win.windowPrefabTag.areaItemPanelList[0].descriptionTag.setInvokeList.First(b => b.methodToInvoke == press && b.gameObject.activeSelf).SendMessage("OnClick");
+		Frames(6);
 	}
 
 	// job: use an item on a party member (tool screen's use -> FieldMenuCommand OK -> the menu engine:
@@ -566,22 +658,29 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
-	// job: sort the bag (tool screen's sort -> FieldTool.RunSortCmd activates the bag-sort control with the
-	// order -> the menu engine sorts and is back on the item list)
+	// job: sort the bag (the bag tab -> the bag's list; its sort button -> FieldTool asks how (a three-button message):
+	// by kind -> the bag-sort control with the order -> the menu engine sorts and is back on the item list)
 	[Fact]
-	public void BagSort_TheSortControlSortsTheBagAndReturnsToTheItemList()
+	public void BagSort_TheBagsSortButtonSortsItByKind()
 	{
 		OpenFieldMenu();
+		dq_main.SaveData.UserData.JoinPartyChara(0);
 		CPartyItemData pd = dq_main.SaveData.UserData.PartyItemData;
 		pd.GetItemHukuro(7, 1);
 		pd.GetItemHukuro(2, 1);
 		pd.GetItemHukuro(4, 1);
-		CMenuPartsCtrlIF sub = dq_menu.GetMenuCtrlIF();
-		sub.GetEnvOrder("k_fld_item_hukuroseiri_select").pos.y = (short)HUKURO_SEIRI.HUKURO_SEIRI_CATEGORY;
-		sub.SetActiveKey("k_fld_item_hukuroseiri_select", false);
+		FieldTool tool = OpenTool();
+		var bagTab = new GameObject("bag_tab").AddComponent<UIRadioButton>();
+		bagTab.Data = CPartyItemData.HUKURO_WHO;		// the bag's button (FieldPartyBagWindow's tap)
+		tool.TapCharacterTab(bagTab);
 		Frames(2);
+		tool.commonItem.windowPrefabTag.setInvokeList[2].SendMessage("OnClick");	// sort
+		Frames(10);
+		GameObject select3 = messages.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(1).gameObject;	// the three buttons
+		select3.GetComponent<PrefabTag>().setInvokeList[1].SendMessage("OnClick");	// by kind (the left one)
+		Frames(10);
 		Assert.Equal(new short[] { 4, 7, 2 }, new[] { pd.hukuro[0].item_no, pd.hukuro[1].item_no, pd.hukuro[2].item_no });
-		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
 	// job: tidy a member's items (tool screen's tidy button -> FieldTool.RunDisposeCmd: the member's tab as the row of
@@ -589,7 +688,11 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void Tidy_TheMembersUnequippedItemsGoIntoTheBag()
 	{
-		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Dispose);
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		CPartyItemData pd = ud.PartyItemData;
 		pd.GetItem(0, 1);
 		pd.GetItem(0, 4);	// a weapon, equipped
 		pd.GetItem(0, 1);
@@ -597,16 +700,15 @@ public class MenuJobsTests : System.IDisposable
 		pd.EquipItem(0, 1);
 		pd.GetItem(1, 1);	// the other member's is left
 		pd.GetItemHukuro(1, 3);
-		CMenuPartsCtrlIF sub = dq_menu.GetMenuCtrlIF();
-		sub.GetEnvOrder("k_fld_item_douguseiri_charasel").pos.y = 0;
-		sub.SetActiveKey("k_fld_item_douguseiri_charasel", false);
-		Frames(2);
+		FieldTool tool = OpenTool();
+		tool.panelTop.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// tidy
+		Frames(6);
 		Assert.Equal(new short[] { 4, 0 }, new[] { pd.item[0][0].item_no, pd.item[0][1].item_no });
 		Assert.Equal(1, pd.CheckEquipListNo(0, 0));
 		Assert.Equal(5, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
 		Assert.Equal(1, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 2));
 		Assert.Equal(1, pd.CountNumChara(1));
-		Assert.True(sub.IsActiveKeyReadyToUse("k_fld_itemsel"));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
 	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
@@ -626,15 +728,20 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void EquipFromTheToolList_EquipsThePickedItemAndRemoveTakesItOff()
 	{
-		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Equip);
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		CPartyItemData pd = ud.PartyItemData;
 		pd.GetItem(0, 1);
 		pd.GetItem(0, 4);	// a weapon
-		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		FieldTool tool = OpenTool();
+		TapRow(tool.panelTop, 1);
+		PressAction(tool.panelTop, "PressEquip");
 		Assert.Equal(1, pd.CheckEquipListNo(0, 1));
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Remove;
-		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		TapRow(tool.panelTop, 1);
+		PressAction(tool.panelTop, "PressUnEquip");
 		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
 	}
 

@@ -469,7 +469,7 @@ public class UiCommonTests
 	// a touch as the player makes it: the mouse held, then let go, where the UI camera shows the object
 	internal static void Touch(GameObject obj, bool down)
 	{
-		Camera cam = ((UICamera)Object.FindObjectsOfType(typeof(UICamera))[0]).GetComponent<Camera>();
+		Camera cam = System.Array.Find((UICamera[])Object.FindObjectsOfType(typeof(UICamera)), c => c.enabled).GetComponent<Camera>();
 		EngineHost.SetMouseButton(0, down, cam.WorldToScreenPoint(obj.transform.position));
 		EngineHost.RunFrame(0.016f);
 		EngineHost.RunFrame(0.016f);
