@@ -122,6 +122,27 @@ public class MenuJobsTests : System.IDisposable
 		return win;
 	}
 
+	// the party window as its prefab holds it: Win's parts, the four faces (a name and a collider each) on its fourth
+	// child and their panel as the third of its lists
+	static FieldMenuPartySelectWindow PartyWin(string name)
+	{
+		var win = Win<FieldMenuPartySelectWindow>(name);
+		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		foreach (GameObject face in t.prefabChildList[3].otherGameObjectList) {
+			Child(face, "name").AddComponent<UILabel>();
+			Child(face, "hit").AddComponent<BoxCollider>();
+		}
+		t.areaItemPanelList = new UIAreaItemPanelRadioButton[3];
+		for (int p = 0; p < 3; p++) {
+			GameObject panel = Child(t.gameObject, "faces" + p);
+			panel.SetActive(false);
+			t.areaItemPanelList[p] = panel.AddComponent<UIAreaItemPanelRadioButton>();
+			t.areaItemPanelList[p].listItems = System.Array.ConvertAll(t.prefabChildList[3].otherGameObjectList, f => Child(panel, f.name).AddComponent<UIRadioButton>());
+			panel.SetActive(true);
+		}
+		return win;
+	}
+
 	// the tool screen as the scene holds it: its flow with the member list, the bag list (and its tab control), the
 	// party target window, the pass window and the Rula list
 	static FieldTool ToolScreen()
@@ -131,7 +152,7 @@ public class MenuJobsTests : System.IDisposable
 		tool.panelTop = ListWin<FieldToolPanel_TopWindow>("tool_top");
 		tool.commonItem = ListWin<FieldToolCommonItemWindows>("tool_bag");
 		tool.commonItem.tabCtrl = tool.commonItem.gameObject.AddComponent<FieldToolCommonItemWindowsTabCtrl>();
-		tool.partySelect = Win<FieldMenuPartySelectWindow>("tool_party");
+		tool.partySelect = PartyWin("tool_party");
 		tool.characterSelect = ListWin<FieldToolCharaSelectWindow>("tool_pass");
 		tool.magicRulaWindow = ListWin<FieldMagcLuraWindow>("tool_rula");
 		return tool;
@@ -336,6 +357,28 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(80, ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(5, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+	}
+
+	// job: open the spell screen (the top's spell button -> the menu engine's top key, whose bare OK is the screen's
+	// start, not a cast -> FieldMagic: the first member's field spells listed, the cursor on the first; no MP spent)
+	[Fact]
+	public void FieldMagic_TheSpellButtonListsTheFirstMembersFieldSpells()
+	{
+		CUserData ud = HealParty(50);
+		var magic = Flow<FieldMagic>("FieldMagic");
+		magic.enableState = false;
+		magic.windowControl = ListWin<FieldMagicTopWindow>("magic_top");
+		magic.partySelect = PartyWin("magic_party");
+		magic.magicRulaWindow = ListWin<FieldMagcLuraWindow>("magic_rula");
+		ud.party_line = new[] { 2, 0, 1, -1 };	// the save's order: the caster first
+		FieldTopMenu.Get().SendMessage("PressMagic");
+		Frames(8);
+		Assert.True(magic.windowControl.IsCreateWindow);
+		UIAreaItemPanelRadioButton page = magic.windowControl.windowPrefabTag.areaItemPanelList[0];
+		Assert.Equal(MsgUtility.GetActionName(GUIUtility.GetUsableMagicList(0, ACTION_RADIUS.FIELD)[0]), page.listItems[0].GetComponent<ListItemTag>().textList[0].text);
+		Assert.Equal(0, page.selectBtnIndex);
+		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
+		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 	}
 
 	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
@@ -559,6 +602,40 @@ public class MenuJobsTests : System.IDisposable
 		Frames(2);
 		Assert.Equal((PLAYER_AI_TYPE)panel.listItemsOpt[4], GUIUtility.GetTacticsByOrder(0));
 		Assert.NotEqual(GUIUtility.GetTacticsByOrder(1), GUIUtility.GetTacticsByOrder(0));
+	}
+
+	// job: back on the strategy screens (the menu's back -> the screen on top of the menu's state stack: the tactics
+	// screen steps back to the strategy top, whose bring-in-back makes it wait for a command with its window in; the
+	// strategy top's own back, handed to the menu as its base's, steps back to the top menu)
+	[Fact]
+	public void Back_TheTacticsScreenReturnsToTheStrategyTopAndItToTheTopMenu()
+	{
+		OpenFieldMenu();
+		dq_main.SaveData.UserData.JoinPartyChara(0);
+		var top = Flow<StrategyTop>("StrategyTop");
+		top.windowControl = Win<StrategyTopMenuWindow>("strategy");
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// its prefab from Resources
+		EngineHost.AddResource("NGUI/Field/Strategy/StrategyTop_4ver", top.windowControl.windowPrefab);
+		top.enableState = false;
+		var change = Flow<StrategyChange>("StrategyChange");
+		change.windowControl = Win<StrategyChangeTopWindow>("tactics", 4);
+		change.changeWindowControl = Win<StrategyChangeWindow>("list");
+		change.enableState = false;
+		FieldTopMenu.Get().SendMessage("PressStrategy");
+		Frames(4);
+		Assert.Equal(typeof(StrategyTop).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+		top.SendMessage("PressChange");
+		Frames(3);
+		FieldInfo status = typeof(StateFlowBaseTemplate<StrategyTop, StrategyTopStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal(StrategyTopStatus.Change, status.GetValue(top));
+
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(3);
+		Assert.Equal(StrategyTopStatus.WaitCommand, status.GetValue(top));
+		Assert.Equal(typeof(StrategyTop).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(3);
+		Assert.Equal("FieldTopMenu", FieldGUIManager.GUIMenu.GetCurrentMenuName());
 	}
 
 	// job: return to title (strategy top's button -> FieldReturnTitle: the title asked for, the menu closes,
