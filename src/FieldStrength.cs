@@ -18,7 +18,7 @@ public class FieldStrength : StateFieldFlowBase<FieldStrength, FieldStrengthStat
 
 	public override void StartMenu()
 	{
-		FieldGUIManager.GUIMenu.SetStateFlow(base.GetType().FullName, this, new BackMethod(base.BackButton), new CloseMethod(base.CloseButton), new BringBackMethod(base.BringInBack));
+		FieldGUIManager.GUIMenu.SetStateFlow(base.GetType().FullName, this, new BackMethod(this.BackButton), new CloseMethod(base.CloseButton), new BringBackMethod(this.BringInBack));
 		Begin();
 	}
 

@@ -52,11 +52,8 @@ public class StateFlowBase : MonoBehaviour, IControlTouchObject {
 	{
 	}
 
-	// 戻るボタン: a flow may hand its menu base.BackButton (StateMenu.SetStateFlow); that call, bound here, goes on
-	// to the flow's own back, which steps back on the menu's state stack
 	public virtual void BackButton()
 	{
-		if (IsOverridden("BackButton")) this.BackButton();
 	}
 
 	// 閉じるボタン：ウィンドウを片付ける
@@ -68,12 +65,6 @@ public class StateFlowBase : MonoBehaviour, IControlTouchObject {
 	// 戻ってきた時
 	public virtual void BringInBack(int type)
 	{
-		if (IsOverridden("BringInBack")) this.BringInBack(type);
-	}
-
-	private bool IsOverridden(string name)
-	{
-		return this.GetType().GetMethod(name).DeclaringType != typeof(StateFlowBase);
 	}
 
 	// ウィンドウの破棄（オーバーロードして使って）

@@ -32,7 +32,7 @@ public class StrategyTop : StateFieldFlowBase<StrategyTop, StrategyTopStatus>
 	public override void StartMenu()
 	{
 		SetDebugDefsFlg();
-		FieldGUIManager.GUIMenu.SetStateFlow(base.GetType().FullName, this, new BackMethod(base.BackButton), new CloseMethod(base.CloseButton), new BringBackMethod(base.BringInBack));
+		FieldGUIManager.GUIMenu.SetStateFlow(base.GetType().FullName, this, new BackMethod(this.BackButton), new CloseMethod(base.CloseButton), new BringBackMethod(this.BringInBack));
 		DecideStrategyTopMenu();
 		Begin();
 	}
