@@ -1,8 +1,8 @@
 using UnityEngine;
 
 // The field's button panel: menu, map, mirror, ride, landing, help, eye, flick tab and first-person
-// buttons. Each button's object is the prefab's other-object of its index; FieldGUIManager hangs its
-// handlers on the Press delegates.
+// buttons, the Rula button and the god bird's shadow. Each button's object is the prefab's other-object
+// of its index, whose click calls its Press delegate; FieldGUIManager hangs its handlers on them.
 public class ButtonPanelWindow : GUIDelayWindow
 {
 	public enum BtnIndex
@@ -18,6 +18,8 @@ public class ButtonPanelWindow : GUIDelayWindow
 		Eye,
 		FlickTab,
 		OnePersonViewPoint,
+		Loula,
+		ShinchoShadow,
 	}
 
 	public delegate void PressBtnDelegate();
@@ -37,11 +39,56 @@ public class ButtonPanelWindow : GUIDelayWindow
 	public bool WithBgBtnEnabled { get; private set; }	// メニューボタンを背景付きで出している
 	public bool InputLock { get; set; }
 
-	private System.Collections.BitArray enableBits = new System.Collections.BitArray((int)BtnIndex.OnePersonViewPoint + 1);
+	private System.Collections.BitArray enableBits = new System.Collections.BitArray((int)BtnIndex.ShinchoShadow + 1);
 	private bool loulaEnabled;
 	private bool shinchoShadowEnabled;
 	private Vector3 shinchoShadowPos;
 	private Vector2 shinchoShadowSize;
+
+	// the window made as the pad's window makes its own
+	protected override System.Collections.IEnumerator Start()
+	{
+		this.Load();
+		while (!this.IsLoaded) {
+			yield return 0;
+		}
+		this.CreateStart();
+	}
+
+	// each button's click goes to its Press delegate, as BackButtonWindow routes its click to WhenClick
+	static readonly string[] ClickMethods = { "ClickMenu", "ClickMap", "ClickMap", "ClickMirror", "ClickKillerPanther", "ClickShincho", "ClickLanding", "ClickHelp", "ClickEye", null, "ClickOnePerson", "ClickLoula", "ClickShinchoShadow" };
+
+	protected override void PostCreate()
+	{
+		base.PostCreate();
+		GameObject[] buttons = this.windowPrefabTag.otherGameObjectList;
+		for (int i = 0; i < ClickMethods.Length && i < buttons.Length; i++) {
+			UIButtonInvoke invoker = (ClickMethods[i] != null) ? buttons[i].GetComponent<UIButtonInvoke>() : null;
+			if (invoker != null) {
+				UIButtonInvoke.SetInvokeParameter(invoker, this, ClickMethods[i], 0.0f);
+			}
+		}
+	}
+
+	// a press while the input is locked does nothing
+	private void Click(PressBtnDelegate press)
+	{
+		if (!InputLock && press != null) {
+			press();
+		}
+	}
+
+	private void ClickMenu()			{ Click(PressMenuDelegate); }
+	private void ClickMap()				{ Click(PressDirectMapDelegate); }
+	private void ClickMirror()			{ Click(PressMirrorDelegate); }
+	private void ClickKillerPanther()	{ Click(PressKillerPantherDelegate); }
+	private void ClickShincho()			{ Click(PressShinchoDelegate); }
+	private void ClickLanding()			{ Click(PressLandingDelegate); }
+	private void ClickHelp()			{ Click(PressHelpDelegate); }
+	private void ClickEye()				{ Click(PressEyeDelegate); }
+	private void ClickOnePerson()		{ Click(PressOnePersonDelegate); }
+	private void ClickLoula()			{ Click(PressLoulaDelegate); }
+	private void ClickShinchoShadow()	{ Click(PressShinchoShadowDelegate); }
 
 	public bool IsEnabled(BtnIndex index)
 	{

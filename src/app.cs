@@ -397,6 +397,7 @@ public class App : MonoBehaviour
 			return;
 		}
 		instance = null;
+		GUIRoot = null;		// the GUI scene goes with the last App
 	}
 	/// <summary>
 	/// Restarts the game systems in place by running Exit and then Init.

@@ -170,6 +170,13 @@ public static class dq_main
 				yield return null;
 			}
 		}
+		// the main scene, as the title's init loads its own; the field's screen loads on it (its controls are
+		// taken up by the loop once it is there)
+		IEnumerator refresh = mloop.SceneRefresh("DQMain");
+		while (refresh.MoveNext()) {
+			yield return null;
+		}
+		App.LoadGUIScene(App.GUIScene.Field);
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
@@ -263,6 +270,15 @@ public static class dq_main
 			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
+		// the field's controls (the pad, the buttons) are taken up as the walk begins, and let go while an event,
+		// a battle or a casino game runs
+		if (fgm && fgm.IsInitControl) {
+			if (MainCtrlMode == CM.CM_EVENT || BattleMode || casino_game) {
+				fgm.EndControl();
+			} else if (IsWalkLoop()) {
+				fgm.StartControl();
+			}
+		}
 		if (!casino_game && IsWalkLoop()) {
 			StepBirdLanding(fgm);
 			dq_ctrl.CtrlMainView();

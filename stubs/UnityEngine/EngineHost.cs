@@ -21,6 +21,7 @@ namespace UnityEngine
 
 		public static bool QuitRequested { get; set; }
 		public static int FrameCount { get; private set; }
+		public static string LoadedAdditiveLevel { get; private set; }	// the last level loaded additively (loadedLevelName keeps the last one loaded alone)
 		public static void AddAssetBundle(string path, Object mainAsset) { AssetBundle.s_built[System.IO.Path.GetFullPath(path)] = mainAsset; }
 		public static void SetJavaAnswer(string method, object answer) { AndroidJavaObject.s_answers[method] = answer; }
 
@@ -76,6 +77,7 @@ namespace UnityEngine
 			Resources.s_assets.Clear();
 			s_pendingLevel = null;
 			Application.s_loadedLevelName = "";
+			LoadedAdditiveLevel = null;
 			QuitRequested = false;
 			FrameCount = 0;
 			AssetBundle.s_built.Clear();
@@ -263,9 +265,9 @@ namespace UnityEngine
 		{
 			string level = s_pendingLevel;
 			s_pendingLevel = null;
-			if (!s_pendingAdditive)
-				foreach (GameObject go in s_objects.ToArray())
-					if (!go.m_destroyed && (object)go.transform.m_parent == null && !go.m_dontDestroy) DestroyNow(go);
+			if (s_pendingAdditive) { LoadedAdditiveLevel = level; return; }
+			foreach (GameObject go in s_objects.ToArray())
+				if (!go.m_destroyed && (object)go.transform.m_parent == null && !go.m_dontDestroy) DestroyNow(go);
 			Application.s_loadedLevelName = level;
 		}
 

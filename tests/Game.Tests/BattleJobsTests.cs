@@ -79,7 +79,7 @@ public class BattleJobsTests
 		Assert.True(dq_main.IsBattleMode());
 		Assert.Equal(0, dq_battle_cond.btlConditionMan.GetKenjaNum());	// the battle's conditions start afresh
 		Frame();
-		Assert.Equal("BattleNGUI_V2", Application.loadedLevelName);
+		Assert.Equal("BattleNGUI_V2", EngineHost.LoadedAdditiveLevel);
 		Vector3 pos = scene.GetControlChara().GetPosition();
 		Frame();
 		Assert.Equal(pos, scene.GetControlChara().GetPosition());
@@ -205,7 +205,7 @@ public class BattleJobsTests
 		Assert.Equal(2, ud.IsHaveItem(1));				// the wolf holds item 1 and drops it
 		Assert.Equal(1, ud.GetLevel(0, 0));
 		Frame();
-		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		Clear();
 	}
 

@@ -80,7 +80,7 @@ public class BattleRoundJoinTests
 			}
 			Assert.False(dq_main.IsBattleMode());
 			BattleJobsTests.Frame();
-			Assert.Equal("FieldNGUI", Application.loadedLevelName);
+			Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		}
 		finally {
 			mloop.GetMainScene().DeleteChara(44);

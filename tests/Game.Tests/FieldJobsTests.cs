@@ -20,6 +20,88 @@ public class FieldJobsTests
 		return moved.magnitude;
 	}
 
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	// a window of the field's screen as its prefab holds it, under the screen's root
+	static T Window<T>(GameObject root, string name) where T : GUIDelayWindow
+	{
+		T win = MenuJobsTests.Win<T>(name);
+		win.transform.parent.parent = root.transform;
+		return win;
+	}
+
+	// the field's screen as the FieldNGUI scene holds it, once the main loop has asked for it: its root with the
+	// balloon camera and the any-touch input, the field GUI manager with the controller (auto-run and button
+	// panels, camera panels), the pad's window, the menu, the talk balloons, the small message, the back button,
+	// the companion's button and the money display; beside it the message window and its root, and the menu's
+	// background camera. Then the frames until the screen is up and the main loop has taken up the controls.
+	internal static FieldGUIManager FieldScreen()
+	{
+		Assert.Equal("DQMain", Application.loadedLevelName);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
+		var bg = new GameObject("MenuBgCamera");
+		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
+		bg.AddComponent<UICamera>();
+		new GameObject("MessageWindowRoot");
+		MessageTextJobsTests.MakeMessageWindow(false);
+		var root = new GameObject("FieldNGUI");
+		root.SetActive(false);
+		var ngui = root.AddComponent<FieldNGUI>();
+		ngui._balloonCamera = Part<Camera>(root, "BalloonCamera").gameObject;
+		var fgm = Part<FieldGUIManager>(root, "FieldGUIManager");
+		fgm._anyTouchInput = root.AddComponent<AnyTouchInput>();
+		fgm._controller = Part<FieldController>(root, "FieldController");
+		fgm._controller.AutoPanel = Part<AutoPanelWindow>(root, "AutoPanel");
+		fgm._controller.AutoPanel.windowInstance = Part<Transform>(fgm._controller.AutoPanel.gameObject, "AutoButton").gameObject;	// laid out in the scene
+		fgm._controller.ButtonPanel = Window<ButtonPanelWindow>(root, "ButtonPanel");
+		foreach (GameObject b in fgm._controller.ButtonPanel.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList) {
+			b.AddComponent<BoxCollider>();
+			b.AddComponent<UIButtonInvoke>();
+		}
+		fgm._controller.CameraControl = Part<FieldCameraControl>(root, "CameraControl");
+		fgm._controller.CameraControl.upperCameraPanel = Part<GUIDelayWindow>(root, "UpperCamera");
+		fgm._controller.CameraControl.lowerCameraPanel = Part<CameraLowerPanelWindow>(root, "LowerCamera");
+		fgm._joyWindow = Part<VirtualPadWindow>(root, "VirtualPad");
+		fgm._joyWindow.windowPrefab = InputJobsTests.PadPrefab();
+		fgm._guiMenu = Part<FieldGUIMenu>(root, "FieldGUIMenu");
+		fgm._guiBalloon = Part<TalkBalloonControl>(root, "Balloons");
+		var balloons = fgm._guiBalloon.gameObject.AddComponent<BalloonManager>();
+		balloons.targetSet = new BalloonManager.TargetSet[8];
+		for (int i = 0; i < 8; i++) {
+			balloons.targetSet[i] = new BalloonManager.TargetSet();
+			for (int j = 0; j < 4; j++) {
+				TalkBalloonWindow w = Part<TalkBalloonWindow>(balloons.gameObject, "balloon" + i + "_" + j);
+				w.invokeInf = new[] { new ButtonInvokeInf(fgm._guiBalloon, null, 0f) };
+				balloons.targetSet[i].target[j] = w.gameObject;
+			}
+		}
+		fgm._guiSmallMsg = Part<FieldGUISmallMessage>(root, "SmallMessage");
+		fgm._guiSmallMsg.panelBase = Part<UIPanel>(root, "SmallMessagePanel");
+		fgm._backButton = Window<BackButtonWindow>(root, "BackButton");
+		fgm._backButton.windowPrefab.AddComponent<UIButtonInvoke>();
+		var npc = Part<AccompaniedNPC>(root, "AccompaniedNPC");
+		npc.currentWindow = Window<AccompaniedNPCButtonWindow>(root, "NPCButton");
+		npc.currentWindow.windowPrefab.AddComponent<UIRadioButton>();
+		npc.currentWindow.windowPrefab.AddComponent<BoxCollider>();
+		var money = Part<MoneyMessageControl>(root, "MoneyMessage");
+		money._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out PrefabTag t, create: false);
+		t.textList = new[] { Part<UILabel>(t.gameObject, "gold"), Part<UILabel>(t.gameObject, "unit"), Part<UILabel>(t.gameObject, "label") };
+		root.SetActive(true);
+		for (int f = 0; f < 30 && !fgm.IsControl; f++) {
+			EngineHost.RunFrame(1f / 30f);
+		}
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;	// the message window's resources are in
+		Assert.True(fgm.IsInitControl);
+		Assert.Same(ngui, App.GUIRoot);
+		Assert.True(fgm.IsControl);
+		return fgm;
+	}
+
 	[Fact]
 	public void WalkLoop_TheMainLoopWalksOutsideTheFieldMenuAndNotWhileItIsOpen()
 	{

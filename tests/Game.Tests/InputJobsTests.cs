@@ -26,12 +26,10 @@ public class InputJobsTests
 
 	// the field's GUI as its prefabs hold it: the manager with the controller, the auto-run panel and
 	// the pad window, whose prefab holds the 8-way pad, its arrows, frame, centre button and positions.
-	static VirtualPadWindow BuildFieldPad(out GameObject autoBtn, bool reset = true)
+	static VirtualPadWindow BuildFieldPad(out GameObject autoBtn)
 	{
-		if (reset) {
-			EngineHost.Reset();
-			SceneEventTests.NewApp();	// the asset manager the windows load by
-		}
+		EngineHost.Reset();
+		SceneEventTests.NewApp();	// the asset manager the windows load by
 		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;	// its Start loads the back button window
 		var ctrl = new GameObject("controller").AddComponent<FieldController>();
@@ -51,6 +49,16 @@ public class InputJobsTests
 		mwm._window = held.AddComponent<MessageWindow>();
 		msg.SetActive(true);
 
+		var win = new GameObject("joy").AddComponent<VirtualPadWindow>();
+		win.windowPrefab = PadPrefab();
+		fgm._joyWindow = win;
+		for (int f = 0; f < 4; f++) EngineHost.RunFrame(0.02f);
+		return win;
+	}
+
+	// the pad window's prefab: the 8-way pad, its arrows, frame, centre button and positions
+	internal static GameObject PadPrefab()
+	{
 		var assets = new GameObject("assets");
 		assets.SetActive(false);	// a prefab asset runs no Awake
 		var prefab = new GameObject("pad");
@@ -85,33 +93,18 @@ public class InputJobsTests
 			tag.positionList[i].localPosition = new Vector3(-300f + 300f * i, -200f, 0f);
 		}
 
-		var win = new GameObject("joy").AddComponent<VirtualPadWindow>();
-		win.windowPrefab = prefab;
-		fgm._joyWindow = win;
-		for (int f = 0; f < 4; f++) EngineHost.RunFrame(0.02f);
-		return win;
+		return prefab;
 	}
 
-	// the field at a_1 with its GUI: the pad taken by InitControl, then let go as StartControl does.
-	// The GUI windows InitControl waits for (button panel, small message, money, accompanied NPCs)
-	// are taken as loaded: it is set at the step that takes the pad, as FieldNGUI's Start runs it.
+	// the field at a_1 with its screen: the pad taken by InitControl as the screen starts, then let go by the
+	// main loop as the walk begins (StartControl)
 	internal static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
 	{
-		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		});
-		Assert.DoesNotContain("Exception", log);
-		var win = BuildFieldPad(out GameObject autoBtn, false);
-		var fgm = FieldGUIManager.Get();
-		var step = typeof(FieldGUIManager).GetField("_initControlStep", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		step.SetValue(fgm, System.Enum.Parse(step.FieldType, "Loading"));
-		while (!fgm.IsInitControl) fgm.InitControl();
+		CoreTests.BootA1();
+		FieldJobsTests.FieldScreen();
 		VirtualPadDir8 pad = FieldGUIManager.GUIPad;
-		Assert.Same(win.Pad, pad);
-		Assert.False(pad.enabled);			// blocked until control starts
-		pad.BlockInput(false);
-		new GameObject("ui").AddComponent<UICamera>();
+		Assert.Same(FieldGUIManager.GUIVPad.Pad, pad);
+		Assert.True(pad.enabled);				// not blocked: control has started
 		UICamera.fallThrough = pad.gameObject;	// NGUI's raycast would hit the pad's collider
 		origin = pad.transform.position;		// the pad's centre on the screen, as the pad works it out
 		TouchInputEventBase.AdjustPos(ref origin, true);

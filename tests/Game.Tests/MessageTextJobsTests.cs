@@ -21,8 +21,8 @@ public class MessageTextJobsTests
 	static TweenPosition Tween(GameObject go)
 	{
 		TweenPosition tw = go.AddComponent<TweenPosition>();
+		tw.enabled = false;		// before None: the lock its enabling took is let go
 		tw.blockInputOnPlay = TweenPosition.BlockInputOnPlay.None;
-		tw.enabled = false;
 		return tw;
 	}
 

@@ -208,7 +208,7 @@ public class TitleJobsTests : IDisposable
 		app.appSystemData = sys;
 		new GameObject("main").AddComponent<main>();
 		appObj.SetActive(true);
-		Frames(120, () => Application.loadedLevelName == "TitleNGUI");
+		Frames(120, () => EngineHost.LoadedAdditiveLevel == "TitleNGUI");
 		TitleScene();
 	}
 
