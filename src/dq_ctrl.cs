@@ -34,6 +34,11 @@ public static class dq_ctrl
 		return TorchFlag;
 	}
 
+	public static void SetTorch(bool sw)
+	{
+		TorchFlag = sw;
+	}
+
 	public static void ClearNoInputTime()
 	{
 		NoInputTime = 0f;

@@ -107,6 +107,7 @@ public static class dq_main
 	private static BattleGUIMain		BattleGUI;		// the battle GUI started
 	private static bool					RoundOn;		// a decided round is being played
 	private static bool					LevelUpFlow;	// won: the level-up window is up
+	private static bool					BattleMapJump;	// the battle went to its map (dq_mapjump.GotoBtlMap)
 	public static System.Collections.Generic.List<CUserData.LEVELUP_INFO>[] BattleLevelUp = { new(), new(), new(), new() };	// the last win's level ups, by unit
 	private static BASEDATA				BaseDataType;
 
@@ -161,6 +162,8 @@ public static class dq_main
 			scene.AssignCamera(CameraID.EVENT, ev_cam);
 			ev_cam.ControlOn();
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
+			dq_mapjump.InitMapScriptPath();		// no map's script loaded yet, and no building entered, as the title's init sets them
+			dq_mapjump.InitInterior();
 			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
 			main.instance.TestSettings();
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
@@ -227,6 +230,11 @@ public static class dq_main
 		}
 
 		EvBoot.CheckBoot(scene);
+		// an event, a battle or a casino game lets go of the field's controls
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		if (fgm && fgm.IsInitControl && (MainCtrlMode == CM.CM_EVENT || BattleMode || casino.IsRunCasinoGame())) {
+			fgm.EndControl();
+		}
 		// the event CheckBoot started runs on a step a frame; the player walks again when it ends
 		if (MainCtrlMode == CM.CM_EVENT && App.mainEvent.Step()) {
 			MainCtrlMode = CM.CM_NORMAL;
@@ -257,7 +265,6 @@ public static class dq_main
 		bool casino_game = casino.IsRunCasinoGame();
 		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
 		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
-		FieldGUIManager fgm = FieldGUIManager.Get();
 		if (casino_game) {
 			casino.CasinoGameLoop();
 		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL && !BattleMode && ProhibitCmdOpen <= 0) {
@@ -270,14 +277,9 @@ public static class dq_main
 			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
-		// the field's controls (the pad, the buttons) are taken up as the walk begins, and let go while an event,
-		// a battle or a casino game runs
-		if (fgm && fgm.IsInitControl) {
-			if (MainCtrlMode == CM.CM_EVENT || BattleMode || casino_game) {
-				fgm.EndControl();
-			} else if (IsWalkLoop()) {
-				fgm.StartControl();
-			}
+		// the field's controls (the pad, the buttons) are taken up again as the walk goes on
+		if (fgm && fgm.IsInitControl && !casino_game && IsWalkLoop()) {
+			fgm.StartControl();
 		}
 		if (!casino_game && IsWalkLoop()) {
 			StepBirdLanding(fgm);
@@ -295,6 +297,15 @@ public static class dq_main
 				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
 				dq_battle.SetupBattleChara();
 				App.LoadGUIScene(App.GUIScene.Battle);
+				// the battle's map (the encounter's) in place of the walk's, as a sub map; not from inside a building
+				BattleMapJump = !dq_mapjump.InInterior();
+				if (BattleMapJump) {
+					IEnumerator btl_map = dq_mapjump.LoadBattleMap(scene, btl_cmn.GetBattleMapNo());
+					while (btl_map.MoveNext()) {
+						yield return null;
+					}
+					dq_mapjump.GotoBtlMap(scene, btl_cmn.GetBattleMapNo(), false);
+				}
 			}
 		} else if (BattleMode) {
 			// the battle: its GUI (once the scene is up) starts and asks for the party's orders; decided, the round
@@ -491,6 +502,10 @@ public static class dq_main
 		btl_cmn.PreCheckSymbolEncount();
 		dq_ctrl_ext.ExitEventBattle();
 		BattleMode = RoundOn = LevelUpFlow = false;
+		if (BattleMapJump) {
+			dq_mapjump.ExitInterior(GetActiveScene(), false);	// back from the battle's map to where the party stood
+			BattleMapJump = false;
+		}
 		App.LoadGUIScene(App.GUIScene.Field);
 	}
 
@@ -594,7 +609,7 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables, the maps' world positions, the pot's recipes and the slain-monster list
+	// the base data: the navi map tables, the maps' world positions, the pot's recipes, the slain-monster list and the treasures
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -605,6 +620,10 @@ public static class dq_main
 		}
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
 		mons_dic_data.LoadMonsterListBin(buff, stack);
+		int size;
+		if (@file.LoadFile2("map/treasure.cfg", ref buff, out size)) {
+			ScriptFunc.GetTreasureManager().Load(stack, (BytePtr)buff, size);	// the treasure boxes' and barrels' contents
+		}
 	}
 
 	// villagers are read at once: nothing is left to wait for
@@ -628,15 +647,18 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 	}
 
-	// debug: ride / bird (the panther button: the party rides)
+	// debug: ride / bird (the panther button: the party rides; the field script's call of the ride, event 600,
+	// runs, and the field's controls taken up again after it are the ride's)
 	public static void DalrenorTest_DoRide()
 	{
 		ride_obj.SetRideMode(mloop.GetMainScene(), true);
+		EvBoot.SetBootTask(1, 600);
 	}
 
-	// the bird button: the party flies on the god bird
+	// the bird button: the party flies on the god bird (its call, event 420, as the ride's)
 	public static void DalrenorTest_DoBird()
 	{
 		worldview_2.SetBird_2(true);
+		EvBoot.SetBootTask(1, 420);
 	}
 }

@@ -219,6 +219,7 @@ public static class dq_mapjump
 		dq_mapeffect.ChangeTreeLoadDist(700.0f, 1200.0f, 11000.0f);
 
 		dq_main.SaveData.VisitMap(map_no, true);
+		dq_ctrl.SetTorch(dq_mapinfo.IsTorchMap(map_no));	// a dark map: the hero holds a torch
 
 		MAPBG map_build_type = dq_fieldmap.LoadBGMapType(GetMainMapNo());
 		if (map_build_type == MAPBG.MAPBG_FIELD)

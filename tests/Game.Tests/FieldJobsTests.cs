@@ -28,9 +28,9 @@ public class FieldJobsTests
 	}
 
 	// a window of the field's screen as its prefab holds it, under the screen's root
-	static T Window<T>(GameObject root, string name) where T : GUIDelayWindow
+	static T Window<T>(GameObject root, string name, int n = 12) where T : GUIDelayWindow
 	{
-		T win = MenuJobsTests.Win<T>(name);
+		T win = MenuJobsTests.Win<T>(name, n);
 		win.transform.parent.parent = root.transform;
 		return win;
 	}
@@ -58,7 +58,7 @@ public class FieldJobsTests
 		fgm._controller = Part<FieldController>(root, "FieldController");
 		fgm._controller.AutoPanel = Part<AutoPanelWindow>(root, "AutoPanel");
 		fgm._controller.AutoPanel.windowInstance = Part<Transform>(fgm._controller.AutoPanel.gameObject, "AutoButton").gameObject;	// laid out in the scene
-		fgm._controller.ButtonPanel = Window<ButtonPanelWindow>(root, "ButtonPanel");
+		fgm._controller.ButtonPanel = Window<ButtonPanelWindow>(root, "ButtonPanel", (int)ButtonPanelWindow.BtnIndex.ShinchoShadow + 1);
 		foreach (GameObject b in fgm._controller.ButtonPanel.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList) {
 			b.AddComponent<BoxCollider>();
 			b.AddComponent<UIButtonInvoke>();
@@ -286,7 +286,7 @@ public class FieldJobsTests
 	static GUIMap PressMapButton(SubMenuPrefabs subs)
 	{
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		typeof(FieldGUIManager).GetMethod("TopToMap", Hidden).Invoke(fgm, null);	// the button's delegate
+		Press(ButtonPanelWindow.BtnIndex.Map);
 		EngineHost.RunFrame(1f / 30f);
 		Assert.False(fgm.TryOpenMap);
 		GUIMap opened = subs.guiMapRoot.GetComponentInChildren<GUIMap>();
@@ -370,12 +370,13 @@ public class FieldJobsTests
 	}
 
 	// job: barrels: an event's _TARU_INIT (the held barrel's watering can off, thrown barrels forgotten)
-	// run by the main loop: a barrel thrown before it gives no loot when it breaks afterwards
+	// run by the main loop: a barrel thrown before it gives no loot when it breaks afterwards (taru01: 50 gold
+	// under treasure flag 3 in the treasure table the start reads)
 	[Fact]
 	public void TaruInit_AnEventForgetsTheThrownBarrelSoItsLootIsNotGiven()
 	{
 		CoreTests.BootA1();
-		FieldMapTests.PutGoldBarrel();
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 		dq_main.SaveData.UserData.Money = 100;
 		var taru = new CTaru();
 		Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
@@ -386,7 +387,6 @@ public class FieldJobsTests
 		for (int i = 0; i < 8; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(100, dq_main.SaveData.UserData.Money);
 		Assert.False(dq_main.SaveData.Scenario.GetTreasureFlag(3));
-		ScriptFunc.GetTreasureManager().treasure_list = null;
 		EngineHost.Reset();
 	}
 
@@ -399,7 +399,7 @@ public class FieldJobsTests
 		var mat = new Material("");
 		mat.SetTexture("_MainTex", new Texture2D { width = 512, height = 64 });
 		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, dq_battle.GetBtCommonFilename()), mat);
-		FieldMapTests.PutGoldBarrel();
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 		var taru = new CTaru();
 		dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru });
 		taru.Broken(null, 0);
@@ -408,72 +408,61 @@ public class FieldJobsTests
 		Assert.True(icon.IsActive());
 		for (int i = 0; i < 60; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(icon.IsActive());
-		ScriptFunc.GetTreasureManager().treasure_list = null;
+		dq_main.SaveData.Scenario.SetTreasureFlag(3, false);
 		EngineHost.Reset();
 	}
 
-	// the field GUI's parts that the manager shows and hides, as its prefabs hold them
-	static void FieldGUIParts(FieldGUIManager fgm)
+	// a button of the field's button panel clicked
+	static void Press(ButtonPanelWindow.BtnIndex button)
 	{
-		var held = new GameObject("parts");
-		held.SetActive(false);		// not started: no window loads
-		FieldGUIManager.Controller.ButtonPanel = held.AddComponent<ButtonPanelWindow>();
-		FieldGUIManager.Controller.CameraControl.upperCameraPanel = held.AddComponent<GUIDelayWindow>();
-		FieldGUIManager.Controller.CameraControl.lowerCameraPanel = held.AddComponent<CameraLowerPanelWindow>();
-		fgm._guiBalloon = new GameObject("balloon").AddComponent<TalkBalloonControl>();
-		fgm._guiBalloon.enabled = false;
-		fgm._guiSmallMsg = held.AddComponent<FieldGUISmallMessage>();
-		fgm._guiSmallMsg.panelBase = held.AddComponent<UIPanel>();
-		fgm._backButton = held.AddComponent<BackButtonWindow>();
+		FieldGUIManager.Controller.ButtonPanel.windowPrefabTag.otherGameObjectList[(int)button].SendMessage("OnClick");
 	}
 
-	// job: rides and landing: the panther button puts the party on its ride, and the field's controls
-	// taken up again are the ride's, with the landing button; landing is a pad button for that frame;
-	// an event's _SET_RIDE_MODE 0 takes the party off, and the controls are the walk's again
+	// job: rides and landing: the panther button puts the party on its ride and calls it (the field script's
+	// event 600, which the main loop runs, letting the field's controls go); the controls the walk takes up again
+	// are the ride's, with the landing button; landing is a pad button for that frame; an event's
+	// _SET_RIDE_MODE 0 takes the party off, and the controls are the walk's again
 	[Fact]
 	public void Ride_ThePantherButtonRidesLandingIsPressedAndAnEventTakesThePartyOff()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		FieldGUIParts(fgm);
 		ButtonPanelWindow panel = FieldGUIManager.Controller.ButtonPanel;
-		fgm.EndControl();
-		typeof(FieldGUIManager).GetMethod("PressKillerPanther", Hidden).Invoke(fgm, null);	// the buttons' delegates
+		Press(ButtonPanelWindow.BtnIndex.KillerPanther);
 		Assert.True(ride_obj.IsRideMode());
-		fgm.AfterPressKillerPanther();
-		fgm.StartControl();
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());
+		Assert.False(fgm.IsControl);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.True(fgm.IsControl);
+		Assert.Equal(0, UICamera.GetLockCount());			// the press's input lock let go by the call
 		Assert.Equal(FieldControllerType.KillerPanther, FieldGUIManager.Controller.Type);
 		Assert.True(panel.IsEnabled(ButtonPanelWindow.BtnIndex.Landing));
 
-		typeof(FieldGUIManager).GetMethod("PressLanding", Hidden).Invoke(fgm, null);
+		Press(ButtonPanelWindow.BtnIndex.Landing);
 		Assert.True(mloop.GetMainPadCtrl().Btn(31));
 		EngineHost.RunFrame(1f / 30f);
 		Assert.False(mloop.GetMainPadCtrl().Btn(31));		// for one frame
 
 		RunEvent("_SET_RIDE_MODE 0");
 		Assert.False(ride_obj.IsRideMode());
-		fgm.EndControl();
-		fgm.StartControl();
 		Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
 		EngineHost.Reset();
 	}
 
-	// job: the god bird: the bird button puts the party on the god bird (dq_main.DalrenorTest_DoBird); the
-	// field's controls taken up again are the bird's, and the map button's map of the field is then the
-	// high one
+	// job: the god bird: the bird button puts the party on the god bird (dq_main.DalrenorTest_DoBird) and calls it
+	// (the field script's event 420); the field's controls taken up again are the bird's, and the map button's
+	// map of the field is then the high one
 	[Fact]
 	public void GodBird_TheBirdButtonFliesTheControlsAreTheBirdsAndTheMapIsTheHighOne()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
-		FieldGUIManager fgm = FieldGUIManager.Get();
-		FieldGUIParts(fgm);
-		fgm.EndControl();
 		try {
-			typeof(FieldGUIManager).GetMethod("PressShincho", Hidden).Invoke(fgm, null);	// the button's delegate
+			Press(ButtonPanelWindow.BtnIndex.Shincho);
 			Assert.True(worldview_2.IsBird_2());
-			fgm.AfterPressShincho();
-			fgm.StartControl();
+			for (int i = 0; i < 2; i++) EngineHost.RunFrame(1f / 30f);
 			Assert.Equal(FieldControllerType.GodBird, FieldGUIManager.Controller.Type);
+			Assert.Equal(0, UICamera.GetLockCount());
 			guidmap.InitGuidMapEach(mloop.GetMainScene());
 			Assert.Equal(DQMAP.DQMAP_FIELD_TAKA, guidmap.GetDQMapMode);
 		}
@@ -491,13 +480,13 @@ public class FieldJobsTests
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		FieldGUIParts(fgm);
-		MessageWindowManager mgr = MessageTextJobsTests.MakeMessageWindow(false);
+		MessageWindowManager mgr = MessageWindowManager.Instance;
 		var hide = typeof(FieldGUIManager).GetField("_hideRequestBits", Hidden);
 		try {
-			worldview_2.SetBird_2(true);
-			fgm.SetControlType(FieldControllerType.GodBird);
-			typeof(FieldGUIManager).GetMethod("PressShinchoShadow", Hidden).Invoke(fgm, null);	// the shadow's delegate
+			Press(ButtonPanelWindow.BtnIndex.Shincho);
+			for (int i = 0; i < 2; i++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(FieldControllerType.GodBird, FieldGUIManager.Controller.Type);
+			Press(ButtonPanelWindow.BtnIndex.ShinchoShadow);
 			for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
 			Assert.True(ShinchoLandingMsgWindow.IsOpened());
 			Assert.NotEqual(0, (int)hide.GetValue(fgm) & (1 << (int)FieldGUIManager.HideRequestPatturn.HideAll));
@@ -523,8 +512,6 @@ public class FieldJobsTests
 	public void Help_TheHelpButtonOpensTheHelpWindowAndTheBackKeyClosesIt()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
-		FieldGUIManager fgm = FieldGUIManager.Get();
-		FieldGUIParts(fgm);
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
 		var prefab = new GameObject("Tutorial");
@@ -537,13 +524,13 @@ public class FieldJobsTests
 		subs.tutorialRoot = new GameObject("UI Root");
 		subs.tutorialPrefabPath = "Tutorial";
 
-		typeof(FieldGUIManager).GetMethod("PressHelp", Hidden).Invoke(fgm, null);	// the button's delegate
+		Press(ButtonPanelWindow.BtnIndex.Help);
 		TutorialLetice opened = TutorialLetice.Get();
 		Assert.Same(subs.tutorialRoot.transform, opened.transform.parent);
 		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(help.windowControl.IsCreateWindow);
-		typeof(FieldGUIManager).GetMethod("PressHelp", Hidden).Invoke(fgm, null);
+		Press(ButtonPanelWindow.BtnIndex.Help);
 		Assert.Single(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
 
 		opened.OnClickPhysicalBackButton();
@@ -563,16 +550,10 @@ public class FieldJobsTests
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		FieldGUIManager fgm = FieldGUIManager.Get();
 		var onePerson = typeof(FieldGUIManager).GetField("_isOnePersonMode", Hidden);
-		FieldGUIParts(fgm);
 		dq_ctrl.MainViewMode = MAINVIEW.MAINVIEW_NORMAL;
-		var back = MenuJobsTests.Win<BackButtonWindow>("backButton");		// the back button's window, as loaded
-		back.windowPrefab.AddComponent<UIButtonInvoke>();
-		back.enabled = false;
-		back.CreateStart();
-		fgm._backButton = back;
-		typeof(FieldGUIManager).GetMethod("PressOnePerson", Hidden).Invoke(fgm, null);	// the button's delegate
+		Press(ButtonPanelWindow.BtnIndex.OnePersonViewPoint);
 		EngineHost.RunFrame(1f / 30f);
-		typeof(FieldGUIManager).GetMethod("Update", Hidden).Invoke(fgm, null);		// its frame (kept off: its Start loads a window)
+		EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(MAINVIEW.MAINVIEW_EYE, dq_ctrl.MainViewMode);
 		Assert.True((bool)onePerson.GetValue(fgm));
 		Assert.True(fgm._backButton.windowInstance.activeSelf);

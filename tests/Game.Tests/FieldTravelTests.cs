@@ -114,29 +114,85 @@ public class FieldTravelTests
 		EngineHost.Reset();
 	}
 
+	// job: the battle's map: the walk's encounter takes the party onto the battle map of its tile (3, b01) as the
+	// sub map, the field's map put away; the battle over (the party fled), it is back on the field where it stood
 	[Fact]
-	public void BattleMap_GoingFromTheFieldMakesItTheSubMapAndUnknownMapsOrASecondGoAreRefused()
+	public void BattleMap_AnEncounterGoesToItsBattleMapAndTheBattlesEndComesBack()
 	{
-		dqCScene scene = BootAtA1();
-		CCharacter2 chr = scene.GetControlChara();
-		Vector3 at = chr.GetPosition();
-		dq_mapjump.GotoBtlMap(scene, 999, false);		// no such map
-		Assert.False(dq_mapjump.InInterior());
-
-		int b01 = dq_mapinfo.SearchMapNo("b01");
-		dq_mapjump.GotoBtlMap(scene, b01, false);
-		Assert.True(dq_mapjump.InInterior());
+		BattleJobsTests.WalkOnEncounterTile();
+		dqCScene scene = mloop.GetMainScene();
+		Vector3 at = scene.GetControlChara().GetPosition();
+		BattleJobsTests.Frame();
+		Assert.True(dq_main.IsBattleMode());
 		Assert.Equal("b01", dq_mapjump.NowInterior);
-		Assert.Equal(b01, dq_mapjump.GetSubMapNo());
+		Assert.Equal(dq_mapinfo.SearchMapNo("b01"), dq_mapjump.GetSubMapNo());
 		Assert.Equal(dq_mapjump.SUB_MAP_ID_VAL, scene.GetMainMapID());
-		dq_mapjump.GotoBtlMap(scene, dq_mapinfo.SearchMapNo("e01"), false);
-		Assert.Equal("b01", dq_mapjump.NowInterior);
+		Assert.False(scene.IsActive(SCNID.MAP, dq_mapjump.MAIN_MAP_ID_VAL));
 
-		chr.SetPosition(Vector3.zero);
-		dq_mapjump.ExitInterior(scene, false);
+		dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+		BattleJobsTests.Frame();
+		Assert.False(dq_main.IsBattleMode());
 		Assert.False(dq_mapjump.InInterior());
 		Assert.Equal(dq_mapjump.MAIN_MAP_ID_VAL, scene.GetMainMapID());
-		Assert.Equal(at, chr.GetPosition());
+		Assert.True(scene.IsActive(SCNID.MAP, dq_mapjump.MAIN_MAP_ID_VAL));
+		Assert.InRange(Vector3.Distance(at, scene.GetControlChara().GetPosition()), 0f, 1f);	// where the encounter's step ended
+		BattleJobsTests.Clear();
+	}
+
+	// job: a town's own script: an event's _GOTO_INTERIOR into the village m01, run by the main loop, loads the
+	// village's script (map/m01/m01.stb) and runs its start event (100), which marks the village entered
+	[Fact]
+	public void TownScript_EnteringTheVillageRunsItsOwnStartEvent()
+	{
+		dqCScene scene = BootAtA1();
+		dq_main.SaveData.SetBitFlag(12, false);
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_GOTO_INTERIOR" }, code, strs: new[] { "m01" }));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		for (int i = 0; i < 4; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("m01", dq_mapjump.NowInterior);
+		Assert.True(dq_main.SaveData.GetBitFlag(12));
+		dq_mapjump.GetNowScriptPath(out string path);
+		Assert.Equal("map/m01/m01.stb", path);
+		dq_mapjump.ExitInterior(scene, false);
+		dq_mapjump.GetNowScriptPath(out path);
+		Assert.Equal("field/field.stb", path);			// the field's common script again
+		dq_main.SaveData.SetBitFlag(12, false);
+		EngineHost.Reset();
+	}
+
+	// job: the standing motion: a map jump into the cave d01 (a torch map in the map table) puts a torch in the
+	// hero's hand, and his standing motion is the torch's; back on the field it is the plain one
+	[Fact]
+	public void Torch_TheCavesMapGivesTheHeroATorchToStandWith()
+	{
+		dqCScene scene = BootAtA1();
+		Assert.Equal("立ち", dq_ctrl.GetStandMotion(scene));
+		SCN_LOADMAP_INFO2 info;
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("d01"));
+		Run(dq_mapjump.MapJump(scene, info, "d01", true));
+		Assert.True(dq_ctrl.HaveTorch());
+		Assert.Equal("松明立ち", dq_ctrl.GetStandMotion(scene));
+		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("a_1"));
+		Run(dq_mapjump.MapJump(scene, info, "a_1", true));
+		Assert.Equal("立ち", dq_ctrl.GetStandMotion(scene));
+		EngineHost.Reset();
+	}
+
+	// job: treasures: the base data read at the start holds map/treasure.cfg, each box's or barrel's contents and
+	// the save flag that marks it taken
+	[Fact]
+	public void Treasures_TheStartReadsTheTreasureTable()
+	{
+		BootAtA1();
+		CTreasure box = ScriptFunc.GetTreasureManager().GetTreasure("d01-02");
+		Assert.Equal(0, box.item_type[0]);
+		Assert.Equal(30, box.item_no[0]);
+		Assert.Equal(6, box.save_flag);
+		Assert.Null(ScriptFunc.GetTreasureManager().GetTreasure("nothing"));
 		EngineHost.Reset();
 	}
 
