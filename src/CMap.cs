@@ -14,10 +14,12 @@ public class CMap : CppClass
 		public float	sky_height;			// 空の高さ
 		public int		sky_type;			// 空の種類
 		public CMapLightingInfo	light = new CMapLightingInfo();	// the map's light
+		public List<CFuncPoint>	func_point = new List<CFuncPoint>();	// the map's function points (kind NOT: the reserve)
 
 		public void Initialize()
 		{
 			light = new CMapLightingInfo();
+			func_point = new List<CFuncPoint>();
 			chara_pos = Vector3.zero;
 			north = 0f;
 			sky_flag = false;
@@ -48,6 +50,19 @@ public class CMap : CppClass
 			light.fog_param.fogcolor	= p.GetVector4();
 			light.fog_param.fog_min		= p.GetFloat();
 			light.fog_param.fog_max		= p.GetFloat();
+			// then the function points: a count, and each its kind, position, rotation, scale and name (32 bytes)
+			if (size < 24 + 212 + 4) return;
+			for (int n = p.GetInt32(); 0 < n; n--) {
+				CFuncPoint fp = new CFuncPoint();
+				fp.Initialize();
+				fp.type = (FP_TYPE)p.GetInt32();
+				fp.SetPosition(p.GetVector3());
+				Vector3 rot = p.GetVector3(), scale = p.GetVector3();
+				fp.SetRotation(rot.x, rot.y, rot.z);
+				fp.SetScale(scale.x, scale.y, scale.z);
+				fp.name = p.GetString(32);
+				func_point.Add(fp);
+			}
 		}
 	}
 
@@ -138,6 +153,7 @@ public class CMap : CppClass
 			}
 		}
 		m_partsTable = m_parts.ToArray();
+		FuncPointMngr.table.AddRange(MapInfo.func_point);	// the map's function points, as its map file holds them
 	}
 
 	// the parts get their function points

@@ -754,17 +754,9 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
-	static CFuncPoint X05Box(string name, float x)
-	{
-		var fp = new CFuncPoint { name = name, type = FP_TYPE.POS };
-		fp.SetPosition(new Vector3(x, 0f, 0f));
-		fp.SetScale(10f, 50f, 50f);
-		return fp;
-	}
-
 	// job: the dark castle's shifting floors (x05map, started as the map jump starts them): its floors are cached and the first
 	// two shown; the main loop checks each frame where the player is against the light map's boxes
-	// (its map file holds them; nothing reads map function points, so the test puts them in): walked
+	// (function points of its map file, map/x05/x05i02_lgt.map: lft_0 at x -100, rst_1 at 0, rht_0 at 100): walked
 	// from the left box through the reset box out past the right one, the floors move on by one:
 	// the floor left behind is hidden and the next one is built and shown
 	[Fact]
@@ -781,10 +773,7 @@ public class FieldJobsTests
 			Assert.True(scene.IsActive(SCNID.MAP, floor[0]));
 			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
 			Assert.False(scene.IsActive(SCNID.MAP, floor[2]));
-			CFuncPointMngr boxes = x05map.GetX05MapLight().FuncPointMngr;
-			boxes.table.Add(X05Box("lft_0", -100f));
-			boxes.table.Add(X05Box("rst_1", 0f));
-			boxes.table.Add(X05Box("rht_0", 100f));
+			Assert.Equal(new Vector3(10f, 50f, 50f), x05map.GetX05MapLight().FuncPointMngr.Search("rst_1").GetScale());
 			CCharacter2 chr = scene.GetControlChara();
 			foreach (float x in new[] { -100f, 0f, 100f, 300f }) {
 				chr.SetPosition(new Vector3(x, 0f, 0f));
