@@ -222,14 +222,19 @@ public static class dq_fieldmap
 		mapf = field_sub.GetPlacedNPCMapID(key.vls_unique_id);
 	}
 
-	// the encounter tile under a position: the field's foot polygon
+	// the encounter tile under a position: the field's ground polygon looked up straight below it (its attribute
+	// holds the tile and the battle map)
 	public static bool GetFieldEncTile(dqCScene scene, Vector3 pos, ref CCPoly poly)
 	{
 		if (!FieldLoadBG) {
 			return false;
 		}
-		poly = dq_ctrl.main_ctrl_info.GetFootPoly();
-		return poly != null && 0 < (int)poly.attr.encountNo;
+		CCPoly ground = new CCPoly();
+		if (dq_move.CheckPositionY(scene, ref pos, ground) == 0) {
+			return false;
+		}
+		poly = ground;
+		return 0 < (int)poly.attr.encountNo;
 	}
 
 	// light map id of a foot attribute (-1: no change)
