@@ -141,8 +141,9 @@ public static class dq_main
 		dq_menu.GetCmdEnvInfo().m_scene = scene;	// the menus (inn, church) work on the main scene
 		App.unityMain.Init();		// the Unity-side buffers, as each loop's init makes them (the title's exit let its own go)
 
-		if (mloop.boot) {
-			// started straight into the main loop: the scene's memory as the title's init lays it, and main's debug start
+		if (mloop.boot || mloop.GetPrevLoopNo() == DQLOOP.DBG_MENU) {
+			// started straight into the main loop (or from the debug menu): the scene's memory as the title's init lays it,
+			// and at a boot main's debug start
 			mgCStack main_stack = mloop.GetMainStack();
 			mgCStack heap = new mgCStack();
 			heap.SetName("workstack");
@@ -165,7 +166,9 @@ public static class dq_main
 			dq_mapjump.InitMapScriptPath();		// no map's script loaded yet, and no building entered, as the title's init sets them
 			dq_mapjump.InitInterior();
 			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
-			main.instance.TestSettings();
+			if (mloop.boot) {
+				main.instance.TestSettings();
+			}
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 			// the UI's common resources (and the captured background the town's windows show), as the title loads them
 			IEnumerator ui = App.LoadResidentUI();
@@ -180,6 +183,7 @@ public static class dq_main
 			yield return null;
 		}
 		App.LoadGUIScene(App.GUIScene.Field);
+		yield return null;		// its objects are there the frame after it is asked for
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
@@ -187,6 +191,7 @@ public static class dq_main
 		MainDrawInfo.MainOffBit = 0;
 		dq_ctrl.main_ctrl_info.Initialize();
 		dq_mes.InitSystemMessInfo();
+		dq_mes.CreateMoneyMes(mloop.GetMainStack());	// the money window that _DRAW_MONEY_FLAG shows, on the field's money control
 
 		int map_no = (arg.MapName != null) ? dq_mapinfo.SearchMapNo(arg.MapName) : arg.MapNo;
 		string map_name = dq_mapinfo.GetMapName(map_no);
@@ -225,6 +230,7 @@ public static class dq_main
 
 		if (ExitDQMainLoop) {
 			ExitDQMainLoop = false;
+			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());	// left as a whole (a script's _GOTO_TITLE, a menu's end action): to the title
 			yield return (int)LoopExitCode.NEXT;
 			yield break;
 		}
@@ -330,6 +336,8 @@ public static class dq_main
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
 				result.result = BTL_ROUND_RESULT.WIN;
+			} else if (result.result == BTL_ROUND_RESULT.NONE && !dq_battle.btlChrMan.GetCharaInfoPtr().Any(c => c.group_id == GROUP_ID.HEROES && dq_battle.btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp())) {
+				result.result = BTL_ROUND_RESULT.LOSE;	// the whole party has fallen
 			}
 			if (result.result != BTL_ROUND_RESULT.NONE && BattleMode && !LevelUpFlow) {
 				ExitBattle();
@@ -353,6 +361,12 @@ public static class dq_main
 		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
+		for (int i = 0; i < scene.MesNum; i++) {
+			CMessage mes = scene.GetMessage(i);
+			if (mes) {
+				mes.Step();		// the scene's messages: the found-item window closes itself
+			}
+		}
 		ScriptFunc.GetPartyTalkMesMan().InterruptModeStep(scene);
 		for (int i = 0; i < xscene.SCN_CHARA_NUM; i++) {
 			scene.StepChara(i);		// each shown chara's motion, by the rate app.Update sets (SetCharaStepRate)
@@ -447,14 +461,10 @@ public static class dq_main
 		RoundOn = true;
 	}
 
-	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
-	// the level-up window), the party its gold, the bag the stolen items and each defeated kind's drop item if its roll comes up; then
-	// the level-up window where a member went up and the battle's GUI is there, else the field at once
-	public static void ExitBattle()
+	// the party's HP and MP, as the battle left them, go back to the save data (after each turn, for the status tabs, and at the end)
+	public static void WriteBackPartyHpMp()
 	{
-		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 		CUserData ud = SaveData.UserData;
-		// the party's HP and MP, as the battle left them, go back to the save data
 		for (int order = 0; order < 4; order++) {
 			BTL_CHARA_INFO c = dq_battle.btlChrMan.GetPartyCharaInfoPtrByOrder(order);
 			int id = ud.GetPartyOrder(order);
@@ -463,6 +473,16 @@ public static class dq_main
 				ud.AddMp(id, c.GetMp() - ud.GetMp(id, GETUSER_PARAM.GETUSER_PARAM_NOW));
 			}
 		}
+	}
+
+	// the battle over: won, each living member gains its experience (a level up where it reaches one, kept for
+	// the level-up window), the party its gold, the bag the stolen items and each defeated kind's drop item if its roll comes up; then
+	// the level-up window where a member went up and the battle's GUI is there, else the field at once
+	public static void ExitBattle()
+	{
+		CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
+		CUserData ud = SaveData.UserData;
+		WriteBackPartyHpMp();
 		if (result.result == BTL_ROUND_RESULT.WIN) {
 			for (int i = 0; i < 4; i++) {
 				BattleLevelUp[i].Clear();
@@ -498,6 +518,7 @@ public static class dq_main
 		if (BattleGUIMain.Instance) {
 			BattleGUIMain.Instance.bgc.Request(BattleGUIController.Req.EndBattleGUI);
 		}
+		btl_putmons.btlPutMons.ReleaseMonsters(GetActiveScene());
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
 		dq_ctrl_ext.ExitEventBattle();
@@ -609,7 +630,8 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables, the maps' world positions, the pot's recipes, the slain-monster list and the treasures
+	// the base data: the navi map tables, the maps' world positions, the pot's recipes, the slain-monster list, the monsters'
+	// habitats and the treasures
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -620,6 +642,7 @@ public static class dq_main
 		}
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
 		mons_dic_data.LoadMonsterListBin(buff, stack);
+		mons_dic.MonsterHabitat.Load(buff, stack);
 		int size;
 		if (@file.LoadFile2("map/treasure.cfg", ref buff, out size)) {
 			ScriptFunc.GetTreasureManager().Load(stack, (BytePtr)buff, size);	// the treasure boxes' and barrels' contents

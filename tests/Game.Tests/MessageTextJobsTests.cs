@@ -228,7 +228,8 @@ public class MessageTextJobsTests
 	}
 
 	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
-	// queued "you got" message in the system message that the word-table load assigned to the scene)
+	// queued "you got" message in the system message that the word-table load assigned to the scene, and
+	// steps it until it closes itself)
 	[Fact]
 	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
 	{
@@ -250,6 +251,10 @@ public class MessageTextJobsTests
 			}
 			Assert.True(MessageWindowManager.IsOpened());
 			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
+			for (int i = 0; i < 75; i++) {		// the loop steps the scene's messages: the window closes itself
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.False(MessageWindowManager.IsOpened());
 		}
 		finally {
 			FreeMessageWindow(mgr);
@@ -335,7 +340,7 @@ public class MessageTextJobsTests
 		code.Add(new[] { VMCODE_T.END, 0, 0 });
 		App.mainEvent.mScriptData.SetLocalFlag(20, false);
 		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { name, "_SET_LOCAL_FLAG" }, code.ToArray()));
-		ScriptFunc.RunEvent(1, App.mainEvent.mScriptData.mEventScene);
+		ScriptFunc.RunEvent(1, App.mainEvent.mScriptData.mEventScene ?? dq_main.GetActiveScene());	// booted: the main scene, as the loop starts events
 		Assert.True(App.mainEvent.Step());
 		return App.mainEvent.mScriptData.GetLocalFlag(20);
 	}
@@ -366,29 +371,29 @@ public class MessageTextJobsTests
 	}
 
 	// job: the money display (the script command _DRAW_MONEY_FLAG shows or hides the party's gold: the money
-	// message that dq_mes.CreateMoneyMes makes on the field's MoneyMessageControl opens its money window)
+	// message that the main loop's start makes on the field's MoneyMessageControl opens its money window)
 	[Fact]
 	public void DrawMoneyFlag_OpensTheMoneyWindowWithThePartysGoldAndClosesIt()
 	{
-		EngineHost.Reset();
-		App.mainEvent = new EventScript();
-		dq_main.SaveData = new CDqSaveData();
-		dq_main.SaveData.UserData.Money = 1234;
-		if (mglib.mgGetDrawManager() == null) {
-			mglib.mgInit(default(SCR));		// the screen the money window is placed on, as the boot makes it
-		}
+		MoneyMessageControl ctrl = null;
 		try {
-			GameObject obj = new GameObject("MoneyMessage");
-			obj.SetActive(false);
-			MoneyMessageControl ctrl = obj.AddComponent<MoneyMessageControl>();
-			PrefabTag t;
-			ctrl._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
-			t.textList = new[] { Add<UILabel>(t.gameObject, "g"), Add<UILabel>(t.gameObject, "unit"), Add<UILabel>(t.gameObject, "label") };
-			obj.SetActive(true);
-			for (int f = 0; f < 3 && !ctrl.IsUsable(); f++) {
-				EngineHost.RunFrame(1f / 30f);
-			}
-			dq_mes.CreateMoneyMes(null);
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+				} else if (EngineHost.LoadedAdditiveLevel == "FieldNGUI" && ctrl == null) {
+					// the field screen's money control, as its scene holds it once the main loop has asked for it
+					GameObject obj = new GameObject("MoneyMessage");
+					obj.SetActive(false);
+					ctrl = obj.AddComponent<MoneyMessageControl>();
+					PrefabTag t;
+					ctrl._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+					t.textList = new[] { Add<UILabel>(t.gameObject, "g"), Add<UILabel>(t.gameObject, "unit"), Add<UILabel>(t.gameObject, "label") };
+					obj.SetActive(true);
+				}
+				return false;
+			}));
+			Assert.True(ctrl.IsUsable());
+			dq_main.SaveData.UserData.Money = 1234;
 			Assert.False(dq_mes.IsMoneyMesDraw());
 
 			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 1 });
@@ -396,13 +401,13 @@ public class MessageTextJobsTests
 			Assert.True(dq_mes.IsMoneyMesDraw());
 			Assert.True(ctrl.IsOpened());
 			Assert.Equal(1234, ctrl._targetWindow.GetDispMoney());
+			Assert.Equal("G", ctrl._targetWindow.windowPrefabTag.textList[0].text);	// the gold label, from the common messages
 
 			RunCommand("_DRAW_MONEY_FLAG", new[] { 0, 0 });
 			Assert.False(dq_mes.IsMoneyMesDraw());
 			Assert.False(ctrl.IsOpened());
 		}
 		finally {
-			typeof(dq_mes).GetField("DQMoneyMes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			EngineHost.Reset();
 		}
 	}
@@ -437,29 +442,55 @@ public class MessageTextJobsTests
 	}
 
 	// job: the Ryujinou's prizes (the script command _RYUJINO_PRIZE hands the event message to a
-	// RyujinouMessageControl, which opens the field's three-choice window; _GET_WIN_STAT3 answers 1 while it is
-	// up); closing the message gives it back its message window
+	// RyujinouMessageControl, which opens the field's three-choice window with the message's pages, a button a
+	// prize; _GET_WIN_STAT3 answers 1 while it is up); the button tapped is what _GET_MES_SELECT_IDX reads once
+	// the main loop has stepped the message, which has its message window back
 	[Fact]
-	public void RyujinoPrize_OpensTheChoiceWindowForTheEventMessage()
+	public void RyujinoPrize_OpensTheChoiceWindowWithTheMessagesPagesAndTheTappedOneComesBack()
 	{
-		MessageWindowManager mgr = MakeMessageWindow();
+		MessageWindowManager mgr = null;
 		try {
-			CMessage mes = EventMessage(mgr);
+			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
+				if (f == 0) {
+					main.instance.dbgStartMap = "a_1";
+					mgr = MakeMessageWindow(false);
+				}
+				return false;
+			}));
+			// the field's sub menu roots and the three-choice panel's prefab: the UI with its window of five buttons
 			new GameObject("FieldGUI").AddComponent<FieldGUIManager>().enabled = false;
-			UIPrefab("NGUI/Field/Select3over", "Select3over").AddComponent<iSelect3overUI>();
+			GameObject panel = UIPrefab("NGUI/Field/Select3over", "Select3over");
+			PrefabTag t;
+			iSelect3overWindow win = TownTests.Window<iSelect3overWindow>(0, 0, 5, out t, create: false);
+			t.textList = new UILabel[5];
+			for (int i = 0; i < 5; i++) {
+				t.textList[i] = t.setInvokeList[i].gameObject.AddComponent<UILabel>();
+			}
+			win.transform.parent = panel.transform;
+			panel.AddComponent<iSelect3overUI>().selectWindow = win;
 			SubMenuPrefabs subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 			subs.select3overRoot = new GameObject("UI Root");
 			subs.select3overPrefabPath = "Field/Select3over";
-			mes.MakeMesWin("Which of my gifts will you take?");
+			CMessage mes = mloop.GetMainScene().GetMessage(5);
+			mes.MakeMesWin("Strength");
+			mes.AddMessage(new[] { "Wisdom", "Agility" });
 			Assert.False(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
 
-			RunCommand("_RYUJINO_PRIZE", new[] { 3 });
+			RunCommand("_RYUJINO_PRIZE", new[] { 5 });
 			Assert.IsType<RyujinouMessageControl>(SPSelectorMessageControl.Instance);
-			Assert.Same(mes, SPSelectorMessageControl.Instance.Owner);
-			Assert.NotNull(subs.select3overRoot.GetComponentInChildren<iSelect3overUI>());
 			Assert.True(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+			EngineHost.RunFrame(1f / 30f);
+			EngineHost.RunFrame(1f / 30f);
+			PrefabTag shown = subs.select3overRoot.GetComponentInChildren<iSelect3overWindow>().windowPrefabTag;
+			Assert.Equal(new[] { "Strength", "Wisdom", "Agility", "", "" }, System.Array.ConvertAll(shown.textList, l => l.text));
+			Assert.False(shown.setInvokeList[3].gameObject.activeSelf);
 
-			mes.CloseMesWin();
+			shown.setInvokeList[1].SendMessage("OnClick");
+			for (int i = 0; i < 20 && RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1); i++) {
+				EngineHost.RunFrame(1f / 30f);
+			}
+			Assert.False(RunCommand("_GET_WIN_STAT3", new[] { 0 }, 1));
+			Assert.True(RunCommand("_GET_MES_SELECT_IDX", new[] { 0 }, 1));
 			Assert.Null(SPSelectorMessageControl.Instance);
 			mes.MakeMesWin("So be it.");
 			Assert.Equal("So be it.", mgr.WindowControl.GetLabelText());
