@@ -67,7 +67,7 @@ public class BattleRoundJoinTests
 			}
 			Assert.False(dq_main.IsBattleMode());
 			BattleJobsTests.Frame();
-			Assert.Equal("FieldNGUI", Application.loadedLevelName);
+			Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		}
 		finally {
 			dq_main.SaveData = new CDqSaveData();		// no spoils left for the next battle's tests
