@@ -521,7 +521,7 @@ public class BattleScreensJobsTests
 			main.CommandMenuStart();
 			Frames(3);
 			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
-			top.SendMessage("PressChangeActionP1");
+			top.SendMessage("PressChangeActionP4");	// the last member: his order decided, the top menu is back
 			Frames(4);
 
 			cmd.SendMessage("PressAttack");
@@ -532,13 +532,25 @@ public class BattleScreensJobsTests
 			Assert.Equal(GROUP_ID.MONSTERS1, rows[1].GetComponent<UITwiceTapMonster>().MonsterGroupId);
 			Assert.Single(cmd.monsterSelectWindow.GetComponentsInChildren<BattleMonsterSelecter>());
 			Tap(rows[1].gameObject);
-			Frames(2);
+			Frames(6);
 
-			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetValidPlayerMovesInputing(0);
+			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetValidPlayerMovesInputing(3);
 			Assert.Equal(BattleCommand.Attack, order.command);
 			Assert.Equal(GROUP_ID.MONSTERS1, order.targetGroupId);
 			Assert.Equal((short)1, order.targetGroupListId);
 			AttackHistory marker = cmd.monsterSelectWindow.attackHistroyRoot.GetComponentInChildren<AttackHistory>();
+			Assert.Equal((short)1, marker.groupListId);
+
+			// fight takes the markers down; the next turn's top menu puts the kept order's marker back (the monster's)
+			top.SendMessage("PressStartBattle");
+			Frames(3);
+			Assert.False(marker.gameObject.activeSelf);
+			main.GoNextTurn();
+			Frames(3);
+			main.CommandMenuStart();		// the main loop's next turn
+			Frames(3);
+			Assert.True(marker.gameObject.activeSelf);
+			Assert.Equal(GROUP_ID.MONSTERS1, marker.groupId);
 			Assert.Equal((short)1, marker.groupListId);
 		}
 		finally {
