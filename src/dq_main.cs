@@ -106,6 +106,7 @@ public static class dq_main
 	private static bool					BattleMode;
 	private static BattleGUIMain		BattleGUI;		// the battle GUI started
 	private static bool					RoundOn;		// a decided round is being played
+	private static int					PlayedRound;	// the monster AI's last round played to its end
 	private static bool					LevelUpFlow;	// won: the level-up window is up
 	public static System.Collections.Generic.List<CUserData.LEVELUP_INFO>[] BattleLevelUp = { new(), new(), new(), new() };	// the last win's level ups, by unit
 	private static BASEDATA				BaseDataType;
@@ -278,6 +279,7 @@ public static class dq_main
 				dq_battle.BtlResult.Clear();
 				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
 				dq_battle.SetupBattleChara();
+				PlayedRound = -1;
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
 		} else if (BattleMode) {
@@ -296,9 +298,12 @@ public static class dq_main
 				gui.CommandMenuStart();
 			} else if (gui && !RoundOn && BattleTopMenu_V2.Get().IsDecideCommand) {
 				DecideRound();
-			} else if ((!gui || RoundOn) && !dq_battle.StepRound() && gui) {
+			} else if ((RoundOn || !gui && PlayedRound < dq_battle.monsterAI.getRoundCount()) && !dq_battle.StepRound()) {	// none before a round is decided: its end clears the first strike
+				PlayedRound = dq_battle.monsterAI.getRoundCount();
 				RoundOn = false;
-				gui.GoNextTurn();
+				if (gui) {
+					gui.GoNextTurn();
+				}
 			}
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {

@@ -564,8 +564,8 @@ public class BattleJobsTests
 	}
 
 	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
-	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
-	// in the next they act again.
+	// loop with the list's monsters; the party strikes first, kept while the battle screen comes up: in the first
+	// round the monsters lose their turns, in the next they act again.
 	[Fact]
 	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
 	{
@@ -582,12 +582,12 @@ public class BattleJobsTests
 			hero.sts_param.hp[1] = 999;
 			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
 			Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+			for (int i = 0; i < 3; i++) Frame();			// the main loop's frames while the battle screen loads
 
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.All(mons, m => Assert.Equal(0, m.ai_params.action_count_max));
 			Assert.Equal(1, hero.ai_params.action_count_max);
-			while (dq_battle.StepRound()) {
-			}
+			for (int i = 0; i < 4; i++) Frame();			// the round played, a turn a frame
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.All(mons, m => Assert.Equal(1, m.ai_params.action_count_max));
 		} finally {
