@@ -796,6 +796,15 @@ public class BattleMenuProcess
 		{
 			return false;
 		}
+		// the team called: the first the party may call that has not come in this battle
+		for (int id = 0; id < user_monsteam.DEF_MONSTEAM_NUM; id++)
+		{
+			if (dq_main.SaveData.MonsterTeam.EnableCallTeam(id) && !battle_cmd.DQCmdBattleMan.CheckCalledTeam(id))
+			{
+				battle_cmd.DQCmdBattleMan.NowCallingTeam(id);
+				break;
+			}
+		}
 		for (int partyIdx = 0; partyIdx < 4; ++partyIdx)
 		{
 			if (partyIdx != callPartyOrder)

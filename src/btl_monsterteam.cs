@@ -23,6 +23,7 @@ public static class btl_monsterteam
 		members.Clear();
 		System.Array.Clear(user_monsteam.GetMonsterTeamInfo().unique_id, 0, user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM);
 		battle_cmd.DQCmdBattleMan.now_monsteam_called = false;
+		battle_cmd.DQCmdBattleMan.Initialize();
 	}
 
 	// a team monster enters the battle as scene_id of group_id, in the chara info that CBattleCharaMan's
@@ -57,15 +58,13 @@ public static class btl_monsterteam
 		members.Add(m);
 	}
 
-	// the party's team has a member still alive in the battle
+	// the party's team has a member still alive in the battle, on the party's side (the called team; in the road's
+	// battle of the party against its own team, that team stands on the monsters' side)
 	public static bool IsMonsterTeamEnable()
 	{
 		foreach (TEAM_MEMBER m in members) {
-			if (m.type != TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_FRIEND) {
-				continue;
-			}
 			BTL_CHARA_INFO info = dq_battle.btlChrMan.GetCharaInfoPtrScene(m.scene_id);
-			if (info != null && info.IsAlive()) {
+			if (info != null && info.IsSide() == GROUP_ABSID.PLAYER && info.IsAlive() && 0 < info.GetHp()) {
 				return true;
 			}
 		}
@@ -77,7 +76,8 @@ public static class btl_monsterteam
 	{
 		int round = dq_battle_cond.GetCurrentBattleRound();
 		foreach (TEAM_MEMBER m in members) {
-			if (m.type == TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_FRIEND && m.entry_round == round) {
+			BTL_CHARA_INFO info = dq_battle.btlChrMan.GetCharaInfoPtrScene(m.scene_id);
+			if (info != null && info.IsSide() == GROUP_ABSID.PLAYER && m.entry_round == round) {
 				return true;
 			}
 		}

@@ -283,7 +283,7 @@ public static class dq_battle
 			bool call = ai.action_id == ACTION_LIST_E.TEAM_CALL;
 			int team = battle_cmd.DQCmdBattleMan.NowCallTeam();
 			int[] unique_id = user_monsteam.GetMonsterTeamInfo().unique_id;
-			for (int i = 0; call && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
+			for (int i = 0; call && 0 <= team && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
 				user_monsteam.MONSTER_TEAM_MEMBER_INFO m = dq_main.SaveData.MonsterTeam.GetTeamMember(team, i);
 				unique_id[i] = (m.IsExist() && !m.IsDead()) ? dq_battle_data.btlMonsterParam.GetMonsterParamByMonsterId(m.GetMonsID()).unique_id : 0;
 				if (0 < unique_id[i]) {
@@ -303,6 +303,7 @@ public static class dq_battle
 				}
 				SetTargetInfo(act.GetAfterInfo(), targets[i]);
 			}
+			call = call && 0 < targets.Count;		// called only when someone came
 			if (call) {
 				battle_cmd.DQCmdBattleMan.CallTeam(team);
 			}
@@ -410,6 +411,9 @@ public static class dq_battle
 				SetTargetInfo(death.GetAfterInfo(), c);
 				death.GetAfterInfo().Dead();
 				death.CheckEffective();
+				if (c.IsSide() == GROUP_ABSID.PLAYER && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX && !btl_monsterteam.IsMonsterTeamEnable()) {
+					battle_cmd.DQCmdBattleMan.now_monsteam_called = false;	// the whole team has fallen: the call is over
+				}
 			}
 		}
 		return rslt;

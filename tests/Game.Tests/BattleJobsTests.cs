@@ -596,63 +596,110 @@ public class BattleJobsTests
 		}
 	}
 
-	// The monster team: the hero's call (TEAM_CALL, team 0 picked) brings the save's team members into the roster
-	// as the party's NPC group (MONSTER_EX units, stats from the monster table); in the next round DecideRound
-	// takes (it begins the round) the hero stands by and the team fights; the party's TeamBack gives the team
-	// TEAM_BACK, it leaves, and the hero acts again.
+	// The monster team, from the battle screen's buttons: with the hero's call (TEAM_CALL) fight picks the team (the
+	// first the party may call: a named one of the save's list); the round brings its members into the roster as the
+	// party's NPC group (MONSTER_EX units, stats from the monster table) and the next turn shows the team window; its
+	// fight has the team fight while the party stands by; run sends the team back (TEAM_BACK): it leaves and the party
+	// acts again.
 	[Fact]
 	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
 	{
 		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 1);
+		for (int i = 1; i < 4; i++) dq_main.SaveData.UserData.JoinPartyChara(i);
 		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
 		member.id = param.GetArrayData(1).monsterId;
+		dq_main.SaveData.MonsterTeam.SetTeamName(0, "Team");
 		try {
 			Assert.True(btl_cmn.ScoutEncount(list));
 			Frame();
-			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
-			hero.sts_param.hp[1] = 999;
-			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
-			Order(hero, ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, TARGET_RANGE.ONE);
-			battle_cmd.DQCmdBattleMan.NowCallingTeam(0);		// the team the hero picked
-			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
-			while (dq_battle.StepRound()) {
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				if (0 <= c.unit_id) c.sts_param.hp[0] = c.sts_param.hp[1] = 999;	// none falls here
 			}
+			BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
+			mon.mons_dat ??= new MONSTER_DATA();									// the monster's data and model in the scene, where this
+			if (!mloop.GetMainScene().GetCharacter(mon.scene_id)) mloop.GetMainScene().AssignChara(mon.scene_id, new CCharacter2());	// branch puts none
+			BattleScreensJobsTests.BuildScene(out BattleTopMenu_V2 top, false, false);	// the battle scene's objects
+			var font = new GameObject("font").AddComponent<UIFont>();		// the name plates' font
+			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
+			Frames(8);
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			// the hero's call, as the command menu leaves an order (no list offers it)
+			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Ability, (int)ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, -1);
+			process.SetPlayerMovesFlag(0, true);
+			process.CopyInputingToDecide();
+			top.SendMessage("PressStartBattle");
+			Frames(20);
 			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
 			Assert.Equal(param.GetArrayData(1).unique_id, mate.unit_id);
 			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mate.GetUnitCategory());
-			Assert.Equal(param.GetArrayData(1).maxHP, mate.GetHp());
+			Assert.Equal(0, battle_cmd.DQCmdBattleMan.NowCallTeam());
 			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+			Assert.True(top.battleLoadWindow.IsCreateWindow);
 
-			MethodInfo decideRound = typeof(dq_main).GetMethod("DecideRound", BindingFlags.NonPublic | BindingFlags.Static);
-			BattleMenuProcess process = new GameObject("BattleGUIMenu").AddComponent<BattleGUIMenu>().Process;	// as the battle scene holds it
-			process.SetPartyMoves(BattleMenu.Battle);
-			decideRound.Invoke(null, null);
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			top.SendMessage("PressStartMonsterTeamBattle");	// the team window's fight
+			Frames(4);
 			Assert.True(hero.IsStandby());
-			Assert.Equal(0, hero.ai_params.action_count_max);
 			Assert.True(0 < mate.ai_params.action_count_max);
 			Assert.Equal(GROUP_ID.MONSTERS1, mate.ai_params.target_group_id);	// the team fights the monsters
-			BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
-			int hp = mon.GetHp();
-			while (dq_battle.StepRound()) {
-			}
-			Assert.True(mon.GetHp() < hp);
+			Frames(20);
+			Assert.True(mon.GetHp() < 999);
 
-			process.SetPartyMoves(BattleMenu.TeamBack);	// the run button's order while the team fights
-			decideRound.Invoke(null, null);
+			top.SendMessage("PressRun");					// with the team up, run sends it back
+			Frames(4);
 			Assert.Equal(ACTION_LIST_E.TEAM_BACK, mate.ai_params.action_id);
-			while (dq_battle.StepRound()) {
-			}
+			Frames(20);
 			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
-			dq_battle.btlChrMan.AdjustForBeginRound();
+			top.SendMessage("PressStartBattle");
+			Frames(4);
 			Assert.Null(dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0));
 			Assert.False(hero.IsStandby());
 		} finally {
 			member.Initialize();
+			dq_main.SaveData.MonsterTeam.SetTeamName(0, null);
 			btl_monsterteam.Initialize();
-			typeof(dq_main).GetField("RoundOn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			Frame();
 			dq_battle.SetOrderEncount(-1, null);
+			BattleScreensJobsTests.TearDown();
 			Clear();
 		}
+	}
+
+	// The call's rules: with no team to call nobody comes and no call is marked; the last of the called team falling
+	// ends the call (the party acts again from the next round).
+	[Fact]
+	public void Team_NobodyComesNoCallAndTheWholeTeamFallenEndsIt()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		btl_monsterteam.Initialize();					// as the battle's setup: no team picked
+		Order(hero, ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		Assert.Equal(0, dq_battle.PlayAction(hero, null).GetNum());
+		Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+
+		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
+		member.id = dq_battle_data.btlMonsterParam.GetArrayData(1).monsterId;
+		try {
+			battle_cmd.DQCmdBattleMan.NowCallingTeam(0);	// the team the fight button picked
+			dq_battle.PlayAction(hero, null);
+			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
+			mate.sts_param.hp[1] = 1;
+			mon.sts_param.power[1] = 999;
+			Order(mon, ACTION_LIST_E.ATTACK, GROUP_ID.NPC, TARGET_RANGE.ONE);
+			dq_battle.PlayAction(mon, null);
+			Assert.Equal(0, mate.GetHp());
+			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+		} finally {
+			member.Initialize();
+			btl_monsterteam.Initialize();
+			Clear();
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Frame();
 	}
 
 	// An event battle: the event's request (dq_ctrl_ext.SetRunEventBattle) is taken by the main loop's encounter

@@ -59,12 +59,13 @@ public class BattleScreensJobsTests
 		return win;
 	}
 
-	// the party of four (member 1 fallen) in the save data and in the battle's roster
-	static void Party()
+	// the party of four (member 1 fallen) in the save data and in the battle's roster (members: else the battle's own)
+	static void Party(bool members = true)
 	{
 		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
 		MessageTextTests.ClearCommonMsg();
 		dq_menu.DQCommandLoad(null, 0, 0, 0);
+		if (!members) return;
 		dq_main.SaveData = new CDqSaveData();
 		CUserData ud = dq_main.SaveData.UserData;
 		dq_battle.btlChrMan.Initialize();
@@ -83,12 +84,12 @@ public class BattleScreensJobsTests
 	}
 
 	// the BattleNGUI_V2 scene's objects: the controller, the main, the menus with their windows
-	internal static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true)
+	internal static BattleGUIMain BuildScene(out BattleTopMenu_V2 top, bool reset = true, bool members = true)
 	{
 		if (reset) EngineHost.Reset();
 		NGUIResource.CreateInstance();
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the battle's cursor prefabs from Resources
-		Party();
+		Party(members);
 		var root = new GameObject("BattleNGUI_V2");
 		root.SetActive(false);		// the scene's objects wake up with their fields set
 		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
@@ -108,7 +109,21 @@ public class BattleScreensJobsTests
 		top.characterTab = Window<CharacterTabWindow>("CharacterTab", 1, 0, 0, 4, 4);
 		top.characterTabStatus = Window<BattleCharacterTabPlayerStatusWindow>("StatusTab", 1, 0, 0, 4);
 		top.characterTabStatus.tabWindow = top.characterTab;
-		top.battleLoadWindow = Window<BattleLoadWindow>("TeamWindow", 1, 0, 0, 0);
+		top.battleLoadWindow = Window<BattleLoadWindow>("TeamWindow", 1, 0, 0, 2);
+		PrefabTag team = top.battleLoadWindow.windowPrefab.GetComponent<PrefabTag>();	// its fight button, status and monster tabs
+		team.setInvokeList = new[] { Child<UIButtonInvoke>(team.gameObject, "fight") };
+		foreach (PrefabChildTag tab in team.prefabChildList) {
+			tab.prefabChildList = new PrefabChildTag[3];
+			for (int i = 0; i < 3; i++) {
+				PrefabChildTag c = tab.prefabChildList[i] = Child<PrefabChildTag>(tab.gameObject, "member" + i);
+				c.gameObject.AddComponent<BoxCollider>();
+				c.textList = new UILabel[5];
+				for (int j = 0; j < 5; j++) c.textList[j] = Child<UILabel>(c.gameObject, "text" + j);
+				c.spriteList = new[] { Child<UISprite>(c.gameObject, "back"), Child<UISprite>(c.gameObject, "face") };
+				c.otherGameObjectList = new[] { Child<UISlider>(c.gameObject, "hp").gameObject, Child<UISlider>(c.gameObject, "mp").gameObject };
+				c.tweenList = Tweens(c.gameObject, 1);
+			}
+		}
 		var cmd = Child<BattleCommandMenu_V2>(root, "BattleCommandMenu_V2");
 		cmd.windowControl = Window<BattleCommandMenu_V2_Window>("CommandWindow", 9, 1, 0, 0);
 		cmd.backButtonWindow = Window<BattleBackButtonWindow>("Back", 1, 0, 0, 0);
