@@ -212,6 +212,23 @@ public static class dq_battle
 	{
 		BTL_CHARA_INFO c = monsterAI.getActionCharacter();
 		if (c == null) {
+			// the round's end, for each chara of its turn order: the statuses that last a round end
+			// (checkStatusRecovery_forRoundEnd2), and poison takes a sixteenth of its bearer's HP max (the deadly
+			// poison an eighth), at least 1; a bearer it brings to 0 HP dies
+			monsterAI.rewindActionChara();
+			BTL_TARGET_INFO tgt = new BTL_TARGET_INFO();
+			for (BTL_CHARA_INFO r = monsterAI.nextActionChara(); r != null; r = monsterAI.nextActionChara()) {
+				monsterAI.checkStatusRecovery_forRoundEnd2();
+				int div = r.CheckState(ai_param.BTL_STATUS_POISON_HIGH) ? 8 : r.CheckState(ai_param.BTL_STATUS_POISON) ? 16 : 0;
+				if (0 < div && 0 < r.GetHp()) {
+					int add = 0;
+					tgt.SetCharaInfo(r);
+					tgt.AddHp(-System.Math.Max(1, r.GetHpMax() / div), ref add);
+					if (r.GetHp() <= 0) {
+						tgt.Die(ACTION_LIST_E.NULL, null);
+					}
+				}
+			}
 			monsterAI.purge_round_info();	// a first strike holds for the first round only
 			return false;
 		}

@@ -85,7 +85,7 @@ public class BattleAiTests
 		var ai = new CMonsterAI();
 		ai.Load(new BytePtr(), null);
 
-		Assert.Equal(136, ai.getActionDataCount());
+		Assert.Equal(185, ai.getActionDataCount());
 		ACTION_DATA attack = ai.getActionDataPtr(ACTION_LIST_E.ATTACK);
 		Assert.Equal(ACTION_EFFECT_E.DAMAGE, attack.effectType);
 		Assert.Equal(TARGET_DIR.ENEMY, attack.direction);
@@ -115,7 +115,7 @@ public class BattleAiTests
 		Assert.Same(ai.getActionDataPtr(ACTION_LIST_E.NULL), ai.getActionDataPtr((ACTION_LIST_E)701));
 		Assert.Same(ai.getDamageDataPtr(ACTION_DAMAGE_E.NONE), ai.getDamageDataPtr((ACTION_DAMAGE_E)5));
 		Assert.Equal(12, ai.getDamageDataPtr(ACTION_DAMAGE_E.MERA).monster_max);
-		Assert.Null(ai.getActionStatusDataPtr(ACTION_STATUS_E.POISON));
+		Assert.Null(ai.getActionStatusDataPtr(ACTION_STATUS_E.CONFUSE));
 	}
 
 	// Attack-target markers (AttackHistory on a monster): Init hides the four party members' icons; a marker

@@ -469,6 +469,41 @@ public class BattleJobsTests
 		Clear();
 	}
 
+	// Poison and paralysis over the rounds: the poison breath (DOKU_IKI) poisons the monster, and each round's end
+	// takes a sixteenth of its HP max; paralysis (the table's record: 2 to 4 turns) stops the
+	// monster's turns (end status PARALYSIS) until it wears off (PARALYSIS_RECOVER), and then it acts again; the
+	// hero's guard ends with each round.
+	[Fact]
+	public void Status_PoisonTakesHPEachRoundAndParalysisStopsTheTurns()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
+		Order(hero, ACTION_LIST_E.DOKU_IKI, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		Assert.True(rslt.Get().GetStatusOnOffResult().Success());
+		rslt.GetEnd();
+		Assert.True(mon.CheckState(ai_param.BTL_STATUS_POISON));
+		mon.sts_param.hp[0] = mon.sts_param.hp[1] = 48;
+		Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		Assert.True(dq_battle.monsterAI.statTurnOn(mon, (int)ACTION_STATUS_E.PARALYSIS, ACTION_LIST_E.NULL, hero));
+		var ends = new System.Collections.Generic.List<BTL_END_STAT>();
+		var hp = new System.Collections.Generic.List<int>();
+		for (int round = 0; round < 10 && !ends.Contains(BTL_END_STAT.NONE); round++) {
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			while (dq_battle.StepRound()) {
+				VIS_COMMAND_OBJ o = dq_battle.VisCom.GetVISCOMMAND(0);
+				if (o.unit_id == mon.unit_id) ends.Add(o.end_status);
+			}
+			hp.Add(mon.GetHp());
+			Assert.False(hero.CheckState(1L << (int)ACTION_STATUS_E.GUARD));	// the hero's guard lasts the round only
+		}
+		Assert.Equal(Enumerable.Range(1, hp.Count).Select(r => 48 - 3 * r), hp);	// 48 / 16 a round
+		Assert.Equal(BTL_END_STAT.PARALYSIS, ends[0]);
+		Assert.Equal(new[] { BTL_END_STAT.PARALYSIS_RECOVER, BTL_END_STAT.NONE }, ends.Skip(ends.Count - 2));
+		Clear();
+	}
+
 	// A status that wears off at the end of its bearer's turn (MANUSA, no turns in the table) is gone after the
 	// monster's turn in the round.
 	[Fact]
