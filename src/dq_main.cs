@@ -327,6 +327,8 @@ public static class dq_main
 			}
 		}
 		DqTrowObjMan.Step(scene);
+		dq_mainchara.EquipListMan.LoadStep(scene);	// a member's changed equipment (CEquipMan.LoadCheck): its models and motions, as they load
+		dq_mainchara.EquipListMan.StepScene(scene);
 		dq_evboot.FindItemStep(scene);	// the icon of what a broken barrel gave (FindItemEntry): loaded, then shown rising over the place
 		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame

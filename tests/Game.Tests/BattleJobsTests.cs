@@ -794,6 +794,22 @@ public class BattleJobsTests
 		}
 	}
 
+	// Equipment models: a member's changed equipment (CEquipMan.LoadCheck, as the church's curse cure calls it: the
+	// hero's cursed weapon taken off, the bare hands' model to load) is loaded and built by the main loop's frames.
+	[Fact]
+	public void Equipment_TheChangedWeaponsModelLoadsInTheMainLoop()
+	{
+		CoreTests.BootA1();
+		CEquipMan man = dq_mainchara.EquipListMan;
+		man.SetItemNo(0, 0, 4);						// the weapon the hero's model holds
+		man.LoadCheck(mloop.GetMainScene(), 0, mloop.GetMainStack(), true, false);
+		Assert.True(man.LoadEndCheck());
+		Frames(3);
+		Assert.False(man.LoadEndCheck());
+		Assert.Equal(0, man.GetItemNo(0, 0));
+		Clear();
+	}
+
 	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a
 	// map with battles): a weapon's damage correction comes from it. The monsters' spell colours by action.
 	[Fact]
