@@ -58,6 +58,20 @@ public static class btl_monsterteam
 		members.Add(m);
 	}
 
+	// the team's living members (the save's, by monster id) enter the battle in group_id, their unique ids kept as
+	// the team's in battle (MONSTER_EX units): the called team, or the party's own team in the road's match
+	public static void EnterTeam(int team, GROUP_ID group_id)
+	{
+		int[] unique_id = user_monsteam.GetMonsterTeamInfo().unique_id;
+		for (int i = 0; 0 <= team && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
+			user_monsteam.MONSTER_TEAM_MEMBER_INFO m = dq_main.SaveData.MonsterTeam.GetTeamMember(team, i);
+			unique_id[i] = (m.IsExist() && !m.IsDead()) ? dq_battle_data.btlMonsterParam.GetMonsterParamByMonsterId(m.GetMonsID()).unique_id : 0;
+			if (0 < unique_id[i]) {
+				dq_battle.btlChrMan.MakeCharaInfoForMonster(unique_id[i], group_id, i);
+			}
+		}
+	}
+
 	// the party's team has a member still alive in the battle, on the party's side (the called team; in the road's
 	// battle of the party against its own team, that team stands on the monsters' side)
 	public static bool IsMonsterTeamEnable()

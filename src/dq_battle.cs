@@ -145,6 +145,10 @@ public static class dq_battle
 			c.ResetStatus(true);
 		}
 		ENCOUNT_MONSTER_LIST list = OrderEncountList;
+		if (dq_battle_cond.btlConditionMan.BattleLoadInMyParty()) {
+			btl_monsterteam.EnterTeam(dq_battle_cond.btlConditionMan.GetBattleLoadTeamID(), GROUP_ID.MONSTERS1);	// the road's match: the party's own team
+			list = new ENCOUNT_MONSTER_LIST();
+		}
 		if (list == null) {
 			list = new ENCOUNT_MONSTER_LIST();
 			if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.DEBUG) {
@@ -299,13 +303,8 @@ public static class dq_battle
 		if (ai.action_id == ACTION_LIST_E.TEAM_CALL || ai.action_id == ACTION_LIST_E.TEAM_BACK) {
 			bool call = ai.action_id == ACTION_LIST_E.TEAM_CALL;
 			int team = battle_cmd.DQCmdBattleMan.NowCallTeam();
-			int[] unique_id = user_monsteam.GetMonsterTeamInfo().unique_id;
-			for (int i = 0; call && 0 <= team && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
-				user_monsteam.MONSTER_TEAM_MEMBER_INFO m = dq_main.SaveData.MonsterTeam.GetTeamMember(team, i);
-				unique_id[i] = (m.IsExist() && !m.IsDead()) ? dq_battle_data.btlMonsterParam.GetMonsterParamByMonsterId(m.GetMonsID()).unique_id : 0;
-				if (0 < unique_id[i]) {
-					btlChrMan.MakeCharaInfoForMonster(unique_id[i], GROUP_ID.NPC, i);
-				}
+			if (call) {
+				btl_monsterteam.EnterTeam(team, GROUP_ID.NPC);
 			}
 			foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
 				if (c.group_id == GROUP_ID.NPC && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX && btlChrMan.IsValidCharaInfo(c)) {

@@ -271,6 +271,7 @@ public static class dq_main
 			dq_ctrl.CtrlMainCamera(scene);
 			scene.TimeStep();		// the day clock, by the frame's step (app.Update sets its unit)
 			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
+			mos_team_arange.StartMyTeamBtl();	// the arena's match its reception decided
 			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's, an event's or the debug order's): the battle's screens take over from the walk
@@ -280,6 +281,8 @@ public static class dq_main
 				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
 				dq_battle.SetupBattleChara();
 				PlayedRound = -1;
+				// the road's battle where the party's team fights for it, else one where a called team may be sent back
+				dq_battle.btlMainInfo.btl_mode = dq_battle_cond.btlConditionMan.BattleLoadInMyTeam() ? DQ_BATTLE_MODE.BATTLEROAD : DQ_BATTLE_MODE.ROAD;
 				App.LoadGUIScene(App.GUIScene.Battle);
 			}
 		} else if (BattleMode) {

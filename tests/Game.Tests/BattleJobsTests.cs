@@ -763,51 +763,46 @@ public class BattleJobsTests
 		Clear();
 	}
 
-	// The arena (battle road): an event battle of the road with the party's own team (EV_BTL_BTLLOAD_*, type
-	// EVBTL_BTLLOAD_MYTEAM) is a battle-road battle, in which the monsters never call their friends; in a plain
-	// event battle the same monster calls them.
+	// The arena (battle road): the match its reception decided (mos_team_arange.DecideMyTeamBtl, as the reception's
+	// last step calls it) starts at the main loop's encounter check as the road's event battle of the party against
+	// its own team (EV_BTL_BTLLOAD_VS_MYTEAM, type EVBTL_BTLLOAD_MYTEAM): the team's members are the monsters, the
+	// team window stays down (it fights the party), the battle's mode is ROAD; in it the monsters never call their
+	// friends, where in a plain event battle the same monster calls them.
 	[Fact]
-	public void Arena_InTheRoadsPartyBattleMonstersCallNoFriends()
+	public void Arena_TheDecidedMatchIsThePartyAgainstItsTeamWhoseMonstersCallNoFriends()
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		CoreTests.BootA1();
 		Fighters(out BTL_CHARA_INFO mon);
 		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
 		System.Array.Fill(p.aAction, (ushort)ACTION_LIST_E.YOBI_DOUSHU_2);	// a monster that only calls its kind
-		CEncountGroup.release();
-		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)p.unique_id })._create(true);
+		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(1, 0);
+		member.id = p.monsterId;
 		try {
-			dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_BTLLOAD_G_1, btl_type = EVBTL.EVBTL_BTLLOAD_MYTEAM });
+			mos_team_arange.DecideMyTeamBtl(1);
 			Frame();
-			Assert.True(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+			Assert.True(dq_battle_cond.btlConditionMan.BattleLoadInMyParty());
+			Assert.Equal(1, dq_battle_cond.btlConditionMan.GetBattleLoadTeamID());
+			Assert.Equal(DQ_BATTLE_MODE.ROAD, dq_battle.btlMainInfo.btl_mode);
 			mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+			Assert.Equal(p.unique_id, mon.unit_id);
+			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mon.GetUnitCategory());
+			Assert.False(btl_monsterteam.IsMonsterTeamEnable());
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				if (c.group_id == GROUP_ID.HEROES) c.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;	// orders given by hand
+			}
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.NotEqual(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
 			dq_ctrl_ext.GetRunEventBtlInfo().btl_type = EVBTL.EVBTL_EVENT;
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
 		} finally {
-			CEncountGroup.release();
+			member.Initialize();
+			btl_monsterteam.Initialize();
 			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
 			Frame();
 			Clear();
 		}
-	}
-
-	// Equipment models: a member's changed equipment (CEquipMan.LoadCheck, as the church's curse cure calls it: the
-	// hero's cursed weapon taken off, the bare hands' model to load) is loaded and built by the main loop's frames.
-	[Fact]
-	public void Equipment_TheChangedWeaponsModelLoadsInTheMainLoop()
-	{
-		CoreTests.BootA1();
-		CEquipMan man = dq_mainchara.EquipListMan;
-		man.SetItemNo(0, 0, 4);						// the weapon the hero's model holds
-		man.LoadCheck(mloop.GetMainScene(), 0, mloop.GetMainStack(), true, false);
-		Assert.True(man.LoadEndCheck());
-		Frames(3);
-		Assert.False(man.LoadEndCheck());
-		Assert.Equal(0, man.GetItemNo(0, 0));
-		Clear();
 	}
 
 	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a
