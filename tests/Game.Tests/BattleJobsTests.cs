@@ -432,6 +432,17 @@ public class BattleJobsTests
 		c.ai_params.range = range;
 	}
 
+	// the hero's action on the monsters' group played, and its first result
+	static brsCActionResult Played(BTL_CHARA_INFO hero, ACTION_LIST_E id, out brsCAction first)
+	{
+		Order(hero, id, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		first = rslt.Get();
+		rslt.GetEnd();
+		return rslt;
+	}
+
 	// Status on and over the turns: the hero's sleep spell (PARUPUNTE_BIG_RARIHO) puts the monster to sleep,
 	// recorded as a status change and played back as the sleep coming on; in the rounds that follow
 	// (decideMonsterAction, dq_battle.StepRound) the sleeping monster's turn does nothing (its end status SLEEP),
@@ -441,11 +452,7 @@ public class BattleJobsTests
 	{
 		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
 		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
-		Order(hero, ACTION_LIST_E.PARUPUNTE_BIG_RARIHO, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
-		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
-		rslt.GetStart();
-		brsCAction act = rslt.Get();
-		rslt.GetEnd();
+		brsCActionResult rslt = Played(hero, ACTION_LIST_E.PARUPUNTE_BIG_RARIHO, out brsCAction act);
 		Assert.True(act.GetStatusOnOffResult().Success());
 		Assert.NotEqual(0, mon.ai_params.status_flag & (long)ACTION_TARGET_INFO.SLEEP);
 		var viscom = new VIS_COMMAND();
@@ -478,11 +485,8 @@ public class BattleJobsTests
 	{
 		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
 		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
-		Order(hero, ACTION_LIST_E.DOKU_IKI, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
-		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
-		rslt.GetStart();
-		Assert.True(rslt.Get().GetStatusOnOffResult().Success());
-		rslt.GetEnd();
+		Played(hero, ACTION_LIST_E.DOKU_IKI, out brsCAction act);
+		Assert.True(act.GetStatusOnOffResult().Success());
 		Assert.True(mon.CheckState(ai_param.BTL_STATUS_POISON));
 		mon.sts_param.hp[0] = mon.sts_param.hp[1] = 48;
 		Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
