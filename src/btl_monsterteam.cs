@@ -23,6 +23,7 @@ public static class btl_monsterteam
 		members.Clear();
 		System.Array.Clear(user_monsteam.GetMonsterTeamInfo().unique_id, 0, user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM);
 		battle_cmd.DQCmdBattleMan.now_monsteam_called = false;
+		battle_cmd.DQCmdBattleMan.Initialize();
 	}
 
 	// a team monster enters the battle as scene_id of group_id, in the chara info that CBattleCharaMan's
@@ -48,6 +49,7 @@ public static class btl_monsterteam
 		sts.stamina[0] = sts.stamina[1] = sts.defence[0] = sts.defence[1] = p.defence;
 		sts.current_id = unit_id;
 		sts.p_current_param = p;
+		c.ai_params.p_monster_data = p;	// as a metamorphose sets it: a member called mid-round may be hit before its first decision
 		c.SetInitialState();
 		TEAM_MEMBER m = new TEAM_MEMBER();
 		m.unit_id = unit_id;
@@ -57,15 +59,27 @@ public static class btl_monsterteam
 		members.Add(m);
 	}
 
-	// the party's team has a member still alive in the battle
+	// the team's living members (the save's, by monster id) enter the battle in group_id, their unique ids kept as
+	// the team's in battle (MONSTER_EX units): the called team, or the party's own team in the road's match
+	public static void EnterTeam(int team, GROUP_ID group_id)
+	{
+		int[] unique_id = user_monsteam.GetMonsterTeamInfo().unique_id;
+		for (int i = 0; 0 <= team && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
+			user_monsteam.MONSTER_TEAM_MEMBER_INFO m = dq_main.SaveData.MonsterTeam.GetTeamMember(team, i);
+			unique_id[i] = (m.IsExist() && !m.IsDead()) ? dq_battle_data.btlMonsterParam.GetMonsterParamByMonsterId(m.GetMonsID()).unique_id : 0;
+			if (0 < unique_id[i]) {
+				dq_battle.btlChrMan.MakeCharaInfoForMonster(unique_id[i], group_id, i);
+			}
+		}
+	}
+
+	// the party's team has a member still alive in the battle, on the party's side (the called team; in the road's
+	// battle of the party against its own team, that team stands on the monsters' side)
 	public static bool IsMonsterTeamEnable()
 	{
 		foreach (TEAM_MEMBER m in members) {
-			if (m.type != TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_FRIEND) {
-				continue;
-			}
 			BTL_CHARA_INFO info = dq_battle.btlChrMan.GetCharaInfoPtrScene(m.scene_id);
-			if (info != null && info.IsAlive()) {
+			if (info != null && info.IsSide() == GROUP_ABSID.PLAYER && info.IsAlive() && 0 < info.GetHp()) {
 				return true;
 			}
 		}
@@ -77,7 +91,8 @@ public static class btl_monsterteam
 	{
 		int round = dq_battle_cond.GetCurrentBattleRound();
 		foreach (TEAM_MEMBER m in members) {
-			if (m.type == TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_FRIEND && m.entry_round == round) {
+			BTL_CHARA_INFO info = dq_battle.btlChrMan.GetCharaInfoPtrScene(m.scene_id);
+			if (info != null && info.IsSide() == GROUP_ABSID.PLAYER && m.entry_round == round) {
 				return true;
 			}
 		}
