@@ -1663,7 +1663,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		SetPS2MainCharacterID();
 		SetPS2SelectItemID( currentWindow.GetCurrentPageNo(), currentWindow.GetCurrentSelectIndex() );
 
-		SetPS2ActionCommand( FieldMenuCommand.Sub.Remove );
+		SetPS2ActionCommand( FieldMenuCommand.Sub.Discard );
 		FieldMenuCommand.Get().SendBtnCmdOK2();
 		SetMessageWindowOpenStartedDelegate( SyncDiscardCmdStart );
 		SetNextStatus(FieldToolStatus.SyncMessageWindowOpenStarted);

@@ -347,7 +347,7 @@ public static class dq_menu
 		}
 	}
 
-	// equip, remove or pass the item picked in the item list (member, page and cursor as the tool screen set them)
+	// equip, remove, discard or pass the item picked in the item list (member, page and cursor as the tool screen set them)
 	private static void ItemCommand(CUserData ud, FieldMenuCommand.Sub cmd)
 	{
 		CPartyItemData pd = ud.PartyItemData;
@@ -359,6 +359,12 @@ public static class dq_menu
 			break;
 		case FieldMenuCommand.Sub.Remove:
 			pd.RemoveEquip(unit, no);
+			break;
+		case FieldMenuCommand.Sub.Discard:
+			// thrown away, an equipped item too: it leaves the list
+			pd.RemoveEquip(unit, no);
+			pd.item[unit][no].item_no = 0;
+			pd.PackItem(unit);
 			break;
 		case FieldMenuCommand.Sub.Transfer:
 			// to the other member's place: a give, or an exchange when that place holds an item
