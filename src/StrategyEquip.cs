@@ -84,6 +84,8 @@ public class StrategyEquip : StateFieldFlowBase<StrategyEquip, StrategyEquipStat
 
 	private void ChangeList()
 	{
+		// the list the window shows: the member's weapons (the kind its Init sets; nothing picks another)
+		fldcmd_item.set_equip_pickup_list(dq_main.SaveData.UserData.GetPartyOrder(selectedTab), (int)EQUIP_ITEM.EQUIP_ITEM_WEAPON);
 		windowControl.ChangeList(selectedTab);
 		windowControl.SetEquipmentItemList(selectedTab);
 	}

@@ -486,6 +486,66 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
 	}
 
+	// the equip screen as its prefab holds it: the five equipment rows (name, separator, icon), the list of two panels
+	// of six rows turned by the circular list, each panel with its description (the buttons' labels, invokes and tweens)
+	static StrategyEquipWindow EquipWindow()
+	{
+		var win = Win<StrategyEquipWindow>("equip", 5);
+		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		var list = Child(win.windowPrefab, "list").AddComponent<NGUICircularListManager>();
+		list.pageNumberLabel = Child(list.gameObject, "page").AddComponent<UILabel>();
+		list.circularPages = new NGUICircularPage[2];
+		t.areaItemPanelList = new UIAreaItemPanelRadioButton[2];
+		for (int p = 0; p < 2; p++) {
+			list.circularPages[p] = Child(list.gameObject, "panel" + p).AddComponent<NGUICircularPage>();
+			var area = t.areaItemPanelList[p] = list.circularPages[p].gameObject.AddComponent<UIAreaItemPanelRadioButton>();
+			area.descriptionTag = Child(area.gameObject, "desc").AddComponent<DescriptionTag>();
+			Fill(area.descriptionTag, area.descriptionTag.gameObject, 5);
+			area.listItems = new UIRadioButton[6];
+			for (int r = 0; r < 6; r++) {
+				area.listItems[r] = Child(area.gameObject, "row" + r).AddComponent<UIRadioButton>();
+				var tag = area.listItems[r].gameObject.AddComponent<ListItemTag>();
+				tag.textList = new[] { Child(tag.gameObject, "name").AddComponent<UILabel>() };
+				tag.spriteList = new[] { Child(tag.gameObject, "icon").AddComponent<UISprite>() };
+			}
+			area.listItemsOpt = new int[6];
+			area.listItemsIndex = new int[6];
+		}
+		t.circularList = new[] { list };
+		return win;
+	}
+
+	// job: equip and unequip (strategy top's equip button -> StrategyEquip: the member's weapons listed, the first lit;
+	// the equip button equips it in place of the weapon he had, then the remove button takes it off)
+	[Fact]
+	public void EquipScreen_ListsTheMembersWeaponsAndEquipsAndRemovesThePicked()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		CPartyItemData pd = ud.PartyItemData;
+		foreach (short no in new short[] { 1, 4, 6, 7 }) pd.GetItem(0, no);	// a tool, a weapon, armour, a weapon
+		pd.EquipItem(0, 3);	// he comes with the second weapon on
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		var equip = Flow<StrategyEquip>("StrategyEquip");
+		equip.windowControl = EquipWindow();
+		equip.enableState = false;
+		StrategyTop.Get().windowControl.CreateStart();
+		StrategyTop.Get().SendMessage("PressEquip");
+		Frames(3);
+		UIAreaItemPanelRadioButton area = equip.windowControl.windowPrefabTag.areaItemPanelList[0];
+		Assert.Equal(new[] { 4, 7, 0 }, area.listItemsOpt.Take(3));
+		Assert.Equal(0, area.selectBtnIndex);
+
+		UIButtonInvoke button = area.descriptionTag.setInvokeList[1];	// the left of two buttons: equip
+		button.SendMessage("OnClick");
+		Frames(1);
+		Assert.Equal(new[] { 0, 1, 0, 0 }, Enumerable.Range(0, 4).Select(i => pd.CheckEquipListNo(0, i)));
+		button.SendMessage("OnClick");	// now: remove
+		Frames(1);
+		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
+	}
+
 	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
 	// root RecordOfBattleUI makes and runs the item list's controller): a category picked lists its items; back goes
 	// to the menu; opened again, the close button closes the menu to the field
@@ -636,6 +696,24 @@ public class MenuJobsTests : System.IDisposable
 		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Remove;
 		ToolKeysAndOk("k_fld_itemsel", 1, 0);
 		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
+	}
+
+	// job: discard (tool screen's discard -> FieldTool.RunDiscardCmd -> the menu engine; no button of the screen
+	// starts it yet, so the command is set as RunDiscardCmd sets it): the item leaves the list, an equipped one too
+	[Fact]
+	public void DiscardFromTheToolList_TheItemLeavesTheListEquippedOrNot()
+	{
+		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Discard);
+		pd.GetItem(0, 1);
+		pd.GetItem(0, 4);	// a weapon, equipped
+		pd.GetItem(0, 2);
+		pd.EquipItem(0, 1);
+		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		Assert.Equal(new[] { 1, 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1), pd.GetItemListNo(0, 2) });
+		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
+		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		Assert.Equal(new[] { 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1) });
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
 	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):

@@ -54,30 +54,7 @@ public class MenuTests
 		Assert.Equal(new short[] { 2, 4, 7, 0 }, BagNos(pd, 4));
 	}
 
-	// job: equip and unequip (StrategyEquip / equip list -> CPartyItemData)
-	[Fact]
-	public void Equip_ReplacesTheItemOfTheSameTypeAndUnequips()
-	{
-		CUserData ud = NewParty();
-		CPartyItemData pd = ud.PartyItemData;
-		pd.GetItem(0, 4);
-		pd.GetItem(0, 7);
-		pd.GetItem(0, 6);
-
-		Assert.Equal(1, pd.EquipItem(0, 0));
-		Assert.Equal(1, pd.EquipItem(0, 2));
-		Assert.Equal(1, pd.EquipItem(0, 1));	// the second weapon takes the first one's place
-		Assert.Equal(0, pd.CheckEquipListNo(0, 0));
-		Assert.Equal(1, pd.CheckEquipListNo(0, 1));
-		int[] list = new int[CPartyItemData.EQUIP_TYPE_NUM];
-		pd.GetEquipItemNoList(0, list);
-		Assert.Equal(new int[] { 7, 6, 0, 0, 0 }, list);
-
-		Assert.Equal(1, pd.RemoveEquip(0, 1));
-		Assert.Equal(0, pd.RemoveEquip(0, 1));
-		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
-	}
-
+	// equipping's rules (the strategy equip screen's job: MenuJobsTests.EquipScreen_ListsTheMembersWeaponsAndEquipsAndRemovesThePicked)
 	[Fact]
 	public void Equip_RefusesToolsAndEmptySlotsAndKeepsMarksWhenItemsAreTaken()
 	{
