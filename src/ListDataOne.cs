@@ -14,7 +14,7 @@ public class ListDataOne
 	{
 		item_no		= 0;
 		itemType	= 0;
-		optIndex	= 0;
+		optIndex	= -1;		// an empty row has no place (the pages test optIndex != -1)
 		optValue	= 0;
 	}
 

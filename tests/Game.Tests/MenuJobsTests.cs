@@ -546,16 +546,10 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
 	}
 
-	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
-	// root RecordOfBattleUI makes and runs the item list's controller): a category picked lists its items; back goes
-	// to the menu; opened again, the close button closes the menu to the field
-	[Fact]
-	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
+	// the battle record's prefab (its root RecordOfBattleUI with the top window, whose buttons invoke the monster and the
+	// item list, and the two list windows) loaded as a UI resource, the root it goes under, the strategy top on screen
+	static SubMenuPrefabs RecordPrefab()
 	{
-		FieldGUIManager fgm = OpenFieldMenu();
-		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
-		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
-		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
 		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
 		Flow<FieldRecordOfBattle>("FieldRecordOfBattle").enableState = false;
 		var assets = new GameObject("assets");
@@ -563,27 +557,65 @@ public class MenuJobsTests : System.IDisposable
 		var prefab = new GameObject("RecordOfBattle");
 		prefab.transform.parent = assets.transform;
 		var ui = prefab.AddComponent<RecordOfBattleUI>();
+		ui.topWindow = Win<RecordOfBattleWindowBase>("recordTop", 2);
+		ui.topWindow.invokeInf = new[] { new ButtonInvokeInf(ui, "PressMonsterList", 0f), new ButtonInvokeInf(ui, "PressItemList", 0f) };
 		ui.itemListWindow = prefab.AddComponent<RecordOfBattleItemListWindow>();
 		ui.itemListWindow.window = Win<FieldCloseButtonWindow>("recordList");
 		ui.itemListWindow.dispNumLabel = new GameObject("num").AddComponent<UILabel>();
+		var monsters = ui.monsterListWindow = Win<RecordOfBattleMonsterListWindow>("monsterList", 3);
+		monsters.invokeInf = new[] { new ButtonInvokeInf(monsters, "PressLineage", 0f), new ButtonInvokeInf(monsters, "PressHabitat", 0f), new ButtonInvokeInf(monsters, "PressAll", 0f) };
+		var panel = Child(monsters.windowPrefab, "panel").AddComponent<UIAreaItemPanelRadioButton>();
+		panel.listItems = new UIRadioButton[4];
+		for (int r = 0; r < 4; r++) {
+			panel.listItems[r] = Child(panel.gameObject, "row" + r).AddComponent<UIRadioButton>();
+			panel.listItems[r].transform.localPosition = new Vector3(0f, -40f * r, 0f);
+			panel.listItems[r].gameObject.AddComponent<BoxCollider>();
+			var tag = panel.listItems[r].gameObject.AddComponent<ListItemTag>();
+			tag.textList = new[] { Child(tag.gameObject, "name").AddComponent<UILabel>() };
+			tag.spriteList = new[] { Child(tag.gameObject, "icon").AddComponent<UISprite>() };
+		}
+		monsters.windowPrefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
+		foreach (GUIDelayWindow w in new GUIDelayWindow[] { ui.topWindow, monsters }) w.transform.parent.parent = prefab.transform;
 		FieldJobsTests.LoadedUIPrefab("RecordOfBattle", prefab);
 		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 		subs.recordOfBattleRoot = new GameObject("UI Root");
+		var cam = Child(subs.recordOfBattleRoot, "Camera").AddComponent<Camera>();	// the root's UI camera takes the touches
+		cam.orthographic = true;
+		cam.orthographicSize = 360f;
+		cam.gameObject.AddComponent<UICamera>();
 		subs.recordOfBattlePrefabPath = "RecordOfBattle";
 		StrategyTop.Get().windowControl.CreateStart();
+		return subs;
+	}
+
+	// job: the battle record's items (strategy top's record button -> FieldRecordOfBattle creates the record's prefab,
+	// whose root RecordOfBattleUI shows its top; its item button makes and runs the item list's controller): a category
+	// picked lists its items; back goes to the categories, the top, the menu; opened again, close closes to the field
+	[Fact]
+	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
+	{
+		FieldGUIManager fgm = OpenFieldMenu();
+		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
+		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
+		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
+		SubMenuPrefabs subs = RecordPrefab();
 		StrategyTop.Get().SendMessage("PressRecord");
 		Frames(3);
-		RecordOfBattleItemListWindow list = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleItemListWindow>();
+		RecordOfBattleUI ui = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>();
+		Assert.True(ui.topWindow.IsOpen);
+		ui.topWindow.windowPrefabTag.setInvokeList[1].SendMessage("OnClick");	// items
+		Frames(2);
+		RecordOfBattleItemListWindow list = ui.itemListWindow;
 		Assert.Equal("1/5", list.dispNumLabel.text);
 		Assert.True(list.window.IsCreateWindow);
 		list.PressBtn = (nsRecordOfBattle.ItemListPressBtnc)1;	// weapons
 		Frames(3);
 		Assert.Equal(1, list.SelectedCategory);
 
-		FieldGUIManager.GUIMenu.SendMessage("PressBack");	// the back/close window's back, twice: the items, the categories
-		Frames(2);
-		FieldGUIManager.GUIMenu.SendMessage("PressBack");
-		Frames(6);
+		foreach (int n in new[] { 3, 4, 6 }) {	// the back/close window's back, thrice: the items, the categories, the top
+			FieldGUIManager.GUIMenu.SendMessage("PressBack");
+			Frames(n);
+		}
 		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 
@@ -593,6 +625,61 @@ public class MenuJobsTests : System.IDisposable
 		Frames(12);
 		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
 		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
+	// a row tapped twice where the UI camera shows it, and the touch's hit on it
+	static void TapTwice(UIRadioButton row, Camera cam)
+	{
+		Vector3 pos = cam.WorldToScreenPoint(row.transform.position);
+		for (int i = 0; i < 4; i++) {
+			RayHitInfo.Get().ResetRayHitObject();
+			if (i % 2 == 0) RayHitInfo.Get().SetRayHitObject(0, row.gameObject, row.transform.position);
+			EngineHost.SetMouseButton(0, i % 2 == 0, pos);
+			Frames(2);
+		}
+		RayHitInfo.Get().ResetRayHitObject();
+	}
+
+	// job: the battle record's monsters (the record's top, its monster button -> CtrlRecordOfBattleMonsterList and its
+	// window): by family lists the families; one tapped twice lists its monsters, named once slain; back, back and by
+	// habitat lists the habitats where monsters live; back goes a step back each time, to the record's top
+	[Fact]
+	public void RecordOfBattle_MonstersByFamilyNamedOnceSlainAndByHabitat()
+	{
+		OpenFieldMenu();
+		dq_main.SaveData.BattleData.m_monster_data[1] = new SAVE_MONSTER_DATA { kill_num = 2 };	// the bestiary's second
+		SubMenuPrefabs subs = RecordPrefab();
+		StrategyTop.Get().SendMessage("PressRecord");
+		Frames(3);
+		RecordOfBattleUI ui = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>();
+		ui.topWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// monsters
+		Frames(2);
+		RecordOfBattleMonsterListWindow win = ui.monsterListWindow;
+		Assert.True(win.IsOpen);
+		UIAreaItemPanelRadioButton rows = win.windowPrefabTag.areaItemPanelList[0];
+		System.Func<int, string> text = r => rows.listItems[r].GetComponent<ListItemTag>().textList[0].text;
+		win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// by family
+		Frames(2);
+		Assert.Equal(new[] { "Slimes", "Dragons" }, new[] { text(0), text(1) });	// monsters 1 and 2 are of family 0, 3 of 1
+		Assert.Equal(new[] { 1, 3 }, rows.listItemsOpt.Take(2));
+
+		TapTwice(rows.listItems[0], subs.recordOfBattleRoot.GetComponentInChildren<Camera>());
+		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), dq_battle_data.btlMonsterParam.GetMonsterParam(2).name, "" }, new[] { text(0), text(1), text(2) });
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(2);
+		Assert.Equal("Slimes", text(0));
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(2);
+		win.windowPrefabTag.setInvokeList[1].SendMessage("OnClick");	// by habitat
+		Frames(2);
+		Assert.Equal(new[] { "Torapetta", "Waterfall Cave", "" }, new[] { text(0), text(1), text(2) });
+
+		foreach (int n in new[] { 2, 2, 3 }) {	// the habitats, the kinds, the monster list
+			FieldGUIManager.GUIMenu.SendMessage("PressBack");
+			Frames(n);
+		}
+		Assert.False(win.IsOpen);
+		Assert.True(ui.topWindow.IsOpen);
 	}
 
 	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->

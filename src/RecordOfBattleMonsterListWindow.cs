@@ -1,0 +1,85 @@
+// Monster list window of the battle record: its kind buttons (invoked from its prefab: by family, by habitat, all)
+// and its list of rows, which the families', habitats' or monsters' page class draws a page at a time; a row tapped
+// twice is the one picked.
+using System.Collections.Generic;
+
+public class RecordOfBattleMonsterListWindow : RecordOfBattleWindowBase
+{
+	public int	PressBtn = -1;		// the kind pressed (CtrlRecordOfBattleMonsterList.KIND_*), -1: none
+	public int	DecideNo = -1;		// the picked row's number (a family's monster, a habitat), -1: none
+
+	private UIAreaItemPanelRadioButton	area;
+	private ListPageData				listPageData;
+
+	public override bool Open()
+	{
+		if( !IsCreateWindow )
+		{
+			CreateStart();
+			Init();
+			area = windowPrefabTag.areaItemPanelList[0];
+			area.SetTwiceTapDelegate( TwiceTapRow );
+		}
+		return base.Open();
+	}
+
+	public void PressLineage()	{ PressBtn = CtrlRecordOfBattleMonsterList.KIND_LINEAGE; }
+	public void PressHabitat()	{ PressBtn = CtrlRecordOfBattleMonsterList.KIND_HABITAT; }
+	public void PressAll()		{ PressBtn = CtrlRecordOfBattleMonsterList.KIND_ALL; }
+
+	private void TwiceTapRow()
+	{
+		DecideNo = area.listItemsOpt[area.selectBtnIndex];
+	}
+
+	public void SetLineageList( List<int> ids )
+	{
+		RecordOfBattleLineageListData[] buf = new RecordOfBattleLineageListData[ids.Count];
+		for( int i = 0; i < buf.Length; i++ )
+		{
+			buf[i] = RecordOfBattleLineageListData.Create();
+			buf[i].item_no = ids[i];
+		}
+		RecordOfBattleGetSetLineageListPage setter = new RecordOfBattleGetSetLineageListPage();
+		setter.SetItemData( buf );
+		ShowList( setter, setter.GetPersonItemData, RecordOfBattleLineageListData.Create, buf.Length );
+	}
+
+	public void SetHabitatList( List<int> areas )
+	{
+		RecordOfBattleHabitatListData[] buf = new RecordOfBattleHabitatListData[areas.Count];
+		for( int i = 0; i < buf.Length; i++ )
+		{
+			buf[i] = RecordOfBattleHabitatListData.Create();
+			buf[i].item_no = areas[i];
+		}
+		RecordOfBattleGetSetHabitatListPage setter = new RecordOfBattleGetSetHabitatListPage();
+		setter.SetItemData( buf );
+		ShowList( setter, setter.GetPersonItemData, RecordOfBattleHabitatListData.Create, buf.Length );
+	}
+
+	// the shown monsters (mons_dic.SudueMonsterList): a row's number is its place there, its value the monster
+	public void SetMonsterList( List<int> ids )
+	{
+		RecordOfBattleMonsterListData[] buf = new RecordOfBattleMonsterListData[ids.Count];
+		for( int i = 0; i < buf.Length; i++ )
+		{
+			buf[i] = RecordOfBattleMonsterListData.Create();
+			buf[i].item_no	= i;
+			buf[i].optValue	= ids[i];
+		}
+		RecordOfBattleGetSetMonsterListPage setter = new RecordOfBattleGetSetMonsterListPage();
+		setter.SetItemData( buf );
+		ShowList( setter, setter.GetPersonItemData, RecordOfBattleMonsterListData.Create, buf.Length );
+	}
+
+	// the entries into pages of the list's rows, the first page drawn
+	private void ShowList( AbstractGetSetListPage setter, AbstractGetSetListPage.GetSourceData getDat, ListPageOne.CreateNewData create, int num )
+	{
+		int rows = area.listItems.Length;
+		listPageData = ListPageData.Create( System.Math.Max( 1, ( num + rows - 1 ) / rows ), rows, create );
+		setter.SetListPageData( listPageData, getDat, num );
+		setter.SetUIAreaItemPanelFromListPageData( area, listPageData, 0 );
+		DecideNo = -1;
+	}
+}
