@@ -34,43 +34,37 @@ public class RecordOfBattleMonsterListWindow : RecordOfBattleWindowBase
 
 	public void SetLineageList( List<int> ids )
 	{
-		RecordOfBattleLineageListData[] buf = new RecordOfBattleLineageListData[ids.Count];
-		for( int i = 0; i < buf.Length; i++ )
-		{
-			buf[i] = RecordOfBattleLineageListData.Create();
-			buf[i].item_no = ids[i];
-		}
 		RecordOfBattleGetSetLineageListPage setter = new RecordOfBattleGetSetLineageListPage();
-		setter.SetItemData( buf );
-		ShowList( setter, setter.GetPersonItemData, RecordOfBattleLineageListData.Create, buf.Length );
+		setter.SetItemData( Entries( ids, RecordOfBattleLineageListData.Create, false ) );
+		ShowList( setter, setter.GetPersonItemData, RecordOfBattleLineageListData.Create, ids.Count );
 	}
 
 	public void SetHabitatList( List<int> areas )
 	{
-		RecordOfBattleHabitatListData[] buf = new RecordOfBattleHabitatListData[areas.Count];
-		for( int i = 0; i < buf.Length; i++ )
-		{
-			buf[i] = RecordOfBattleHabitatListData.Create();
-			buf[i].item_no = areas[i];
-		}
 		RecordOfBattleGetSetHabitatListPage setter = new RecordOfBattleGetSetHabitatListPage();
-		setter.SetItemData( buf );
-		ShowList( setter, setter.GetPersonItemData, RecordOfBattleHabitatListData.Create, buf.Length );
+		setter.SetItemData( Entries( areas, RecordOfBattleHabitatListData.Create, false ) );
+		ShowList( setter, setter.GetPersonItemData, RecordOfBattleHabitatListData.Create, areas.Count );
 	}
 
 	// the shown monsters (mons_dic.SudueMonsterList): a row's number is its place there, its value the monster
 	public void SetMonsterList( List<int> ids )
 	{
-		RecordOfBattleMonsterListData[] buf = new RecordOfBattleMonsterListData[ids.Count];
+		RecordOfBattleGetSetMonsterListPage setter = new RecordOfBattleGetSetMonsterListPage();
+		setter.SetItemData( Entries( ids, RecordOfBattleMonsterListData.Create, true ) );
+		ShowList( setter, setter.GetPersonItemData, RecordOfBattleMonsterListData.Create, ids.Count );
+	}
+
+	// an entry a number (its value; its row number too, or the place when by_place)
+	private static T[] Entries<T>( List<int> nos, System.Func<T> create, bool by_place ) where T : ListDataOne
+	{
+		T[] buf = new T[nos.Count];
 		for( int i = 0; i < buf.Length; i++ )
 		{
-			buf[i] = RecordOfBattleMonsterListData.Create();
-			buf[i].item_no	= i;
-			buf[i].optValue	= ids[i];
+			buf[i] = create();
+			buf[i].item_no	= by_place ? i : nos[i];
+			buf[i].optValue	= nos[i];
 		}
-		RecordOfBattleGetSetMonsterListPage setter = new RecordOfBattleGetSetMonsterListPage();
-		setter.SetItemData( buf );
-		ShowList( setter, setter.GetPersonItemData, RecordOfBattleMonsterListData.Create, buf.Length );
+		return buf;
 	}
 
 	// the entries into pages of the list's rows, the first page drawn

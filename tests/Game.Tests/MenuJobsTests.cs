@@ -791,10 +791,8 @@ public class MenuJobsTests : System.IDisposable
 	public void DiscardFromTheToolList_TheItemLeavesTheListEquippedOrNot()
 	{
 		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Discard);
-		pd.GetItem(0, 1);
-		pd.GetItem(0, 4);	// a weapon, equipped
-		pd.GetItem(0, 2);
-		pd.EquipItem(0, 1);
+		foreach (short no in new short[] { 1, 4, 2 }) pd.GetItem(0, no);
+		pd.EquipItem(0, 1);	// the weapon
 		ToolKeysAndOk("k_fld_itemsel", 1, 0);
 		Assert.Equal(new[] { 1, 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1), pd.GetItemListNo(0, 2) });
 		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
