@@ -1,6 +1,6 @@
 // Monster list of the battle record: a kind picked on its window (by family, by habitat, all), then the families or
 // habitats to pick from, then the monsters of the one picked, named once slain; back goes a step back (from the kinds
-// to the record's top), close closes the record. The habitats are read when the list opens.
+// to the record's top), close closes the record.
 // The table turns a console-era habitat area number into the touch version's habitat message order.
 using System.Collections.Generic;
 
@@ -26,7 +26,6 @@ public class CtrlRecordOfBattleMonsterList
 
 	private RecordOfBattleMonsterListWindow	pMonsterListWindow;
 	private FieldBackCloseButtonWindow		pBackCloseBtn;
-	private CMonsterHabitat					habitat;
 	private Status							status;
 	private int								kind;
 	private List<int>						groups;		// the families' first monsters or the habitats shown
@@ -39,8 +38,6 @@ public class CtrlRecordOfBattleMonsterList
 
 	public void InitCommand()
 	{
-		habitat = new CMonsterHabitat();
-		habitat.Load( (FileBytePtr)BytePtr.Null, null );
 		pMonsterListWindow.Open();
 		pMonsterListWindow.SetMonsterList( new List<int>() );
 		pBackCloseBtn.MoveWindow( true );
@@ -143,7 +140,7 @@ public class CtrlRecordOfBattleMonsterList
 	private List<int> OfHabitat( int area )
 	{
 		short[] list = new short[CSaveBattleData.MONSTER_DATA_MAX];
-		int num = habitat.GetHabitatByArea( area, ref list, list.Length );
+		int num = mons_dic.MonsterHabitat.GetHabitatByArea( area, ref list, list.Length );
 		List<int> ids = new List<int>();
 		for( int i = 0; i < num; i++ )
 		{

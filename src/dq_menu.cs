@@ -149,8 +149,8 @@ public static class dq_menu
 		if (MenuCtrlIF == null) return;
 		CPadControl pad = mloop.GetMainPadCtrl();
 		CUserData ud = dq_main.SaveData.UserData;
-		// the field menu has closed: what its command asked for at the end
-		if (FieldMenuOpen && !TouchGameUtility.fieldMenuOpened && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE) {
+		// the field menu or the church has closed: back to the title, if its command asked for it at the end
+		if (!TouchGameUtility.fieldMenuOpened && ChurchUI.Get() == null && DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE) {
 			DQCmdArg.endact = DQ_CMDENDACT.DQ_CMDENDACT_NONE;
 			mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
 			dq_main.ExitDQMainLoop = true;
@@ -176,6 +176,7 @@ public static class dq_menu
 				// the spell screen's use (FieldMagic): the user's field spell at the list place, on the member picked
 				FieldMenuCommand.RecordMenuCommand rec = null;
 				FieldMenuCommand.Get().GetCurrentCommand(ref rec);
+				if (rec == null) break;	// the bare OK of FieldTopMenu.BranchFlow: the spell screen comes up, the top key stays
 				FieldMenuCommand.MCAction c = rec.param.actionCmd;
 				ACTION_LIST_E spell = GUIUtility.GetUsableMagicList(c.fromOrderIndex, ACTION_RADIUS.FIELD)[c.logicalPageNo * 12 + c.selectIndex];
 				FieldMenuCommand.Get().SendRemoveCommand();
@@ -214,6 +215,10 @@ public static class dq_menu
 				ACTION_DATA act = btl_act.bactGetActionData((ACTION_LIST_E)itemdata.GetActionNormalID(item_no));
 				MenuCtrlIF.SetActiveKey(act.range == TARGET_RANGE.ONE ? "k_fld_itemcmd_target_sel" : "k_fld_itemcmd_use", true);
 			}
+			break;
+		case "k_fld_item_hukurocmd_select":
+			// the bag's tab (FieldMenuCommand.SendChangeHukuroCommand): its items are listed, the tool screen's buttons pick the command
+			MenuCtrlIF.SetActiveKey("k_fld_itemsel", true);
 			break;
 		case "k_field_jumpto":
 			// the destination picked in the list (FieldTool.ToDecideMagicRulaLocation: its place in objectIndex, the caster's tab in fromOrderIndex)
