@@ -161,7 +161,7 @@ public static class dq_main
 			scene.AssignCamera(CameraID.EVENT, ev_cam);
 			ev_cam.ControlOn();
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
-			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			mloop.LoadWordArticlePack(main_stack, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
 			main.instance.TestSettings();
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 			// the UI's common resources (and the captured background the town's windows show), as the title loads them

@@ -227,10 +227,13 @@ public class MessageTextJobsTests
 		}
 	}
 
-	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
-	// queued "you got" message in the system message that the word-table load assigned to the scene)
-	[Fact]
-	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
+	// job: field system messages (a barrel broken in the field gives its gold, or an item named from the
+	// word table that the boot loads; the main loop opens the queued "you got" message in the system
+	// message that the word-table load assigned to the scene)
+	[Theory]
+	[InlineData(1, 50, "You got 50 gold!")]
+	[InlineData(0, 1, "You got medicinal herb!")]
+	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop(int type, int no, string text)
 	{
 		MessageWindowManager mgr = null;
 		try {
@@ -241,7 +244,9 @@ public class MessageTextJobsTests
 				}
 				return false;
 			}));
-			FieldMapTests.PutGoldBarrel();
+			CTreasure loot = FieldMapTests.PutGoldBarrel();
+			loot.item_type[0] = type;
+			loot.item_no[0] = no;
 			var taru = new CTaru();
 			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
 			taru.Broken(null, 0);
@@ -249,7 +254,7 @@ public class MessageTextJobsTests
 				EngineHost.RunFrame(1f / 30f);
 			}
 			Assert.True(MessageWindowManager.IsOpened());
-			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
+			Assert.Equal(text, mgr.WindowControl.GetLabelText());
 		}
 		finally {
 			FreeMessageWindow(mgr);
