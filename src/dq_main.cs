@@ -589,6 +589,7 @@ public static class dq_main
 		}
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
 		mons_dic_data.LoadMonsterListBin(buff, stack);
+		FieldSaveInfo.Load(read_buff, stack, (int)lang_func.GetLanguageCode());	// the save points and the save places' titles
 	}
 
 	// villagers are read at once: nothing is left to wait for

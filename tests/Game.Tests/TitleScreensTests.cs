@@ -217,35 +217,40 @@ public class TitleScreensTests
 		}
 	}
 
-	// job: resume the auto-save from the title: the field's auto-save at a config point writes the
-	// auto slot, which the title's top menu checks and the resume loads (CtrlAdventure: slot 4)
+	// job: resume the auto-save from the title: an event's _AUTO_SAVE n,reverse in the field saves at the
+	// point n of map/autosave.cfg (which the boot loads, with the place titles the books show), the title's
+	// resume loads the auto slot (CtrlAdventure: slot 4)
 	[Fact]
 	public void AutoSave_AtAConfigPointIsWrittenForTheTitleToResume()
 	{
 		WithStorage(() => {
-			mglib.mgInit(SCR.SCR_512_448);			// the scene as mloop starts it
-			mloop.GetMainScene().InitScene();
-			mloop.GetMainScene().AssignCamera(CameraID.MAIN, new CCameraControl());	// as dq_title sets the cameras
-			mloop.GetMainScene().AssignCamera(CameraID.EVENT, new CCameraControl());
-			FieldSaveInfo.Load(new BytePtr(new byte[64 * 1024]), null, 1);
+			CoreTests.BootA1();
 			dq_main.SaveData.UserData.Money = 4321;
+			var code = new[] {
+				new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+				new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.CALL, 0, 1 }, new[] { VMCODE_T.POP, 1, 0 },
+				new[] { VMCODE_T.END, 0, 0 },
+			};
+			ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_AUTO_SAVE" }, code));
+			dq_main.EvBoot.SetBootTask(1, 1);
 			Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
-			Assert.True(SaveCommonProcess.StartSave((int)eSaveCommonProcess.AutoSlot, 1));
-			Assert.False(SaveCommonProcess.UpdateSave());
-			Assert.False(SaveCommonProcess.HasAnySaveError());
-			SaveCommonProcess.EndSave();
+			var frame = dq_main.dqMainLoop();
+			for (int i = 0; i < 1000 && frame.MoveNext() && frame.Current == null; i++) { }
 
-			Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
 			var resumed = new CDqSaveData();
 			CDqSaveData backup = null;
 			Assert.True(resumed.Load((eSaveCommonProcess)4, ref backup));
 			Assert.Equal(4321, resumed.UserData.Money);
-			Assert.Equal(3, resumed.SaveMapNo);
-			Assert.Equal("f01", resumed.SuspendData.MapName);
+			Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), resumed.SaveMapNo);
+			Assert.Equal("a_1", resumed.SuspendData.MapName);
 			Assert.Equal(new Vector3(10.5f, 0f, -4f), resumed.SuspendData.CharacterPosition);
+			Assert.Equal(1.5f + 3.14f, resumed.SuspendData.CharacterRotationY, 4);		// turned round
+			Assert.Equal("Field", FieldSaveInfo.GetSaveMapName(resumed.SaveMapNo));
+			Assert.Equal("no.77 NoName", FieldSaveInfo.GetSaveMapName(77));
 
 			// an unknown point writes nothing
 			Assert.False(SaveCommonProcess.StartSave((int)eSaveCommonProcess.AutoSlot, 9));
+			EngineHost.Reset();
 		});
 	}
 

@@ -153,23 +153,6 @@ public class TitleTests : IDisposable
 		Assert.Equal("", empty);
 	}
 
-	// job: saves from the field (FieldSaveInfo: the autosave points and the save place titles)
-	[Fact]
-	public void FieldSaveInfo_AutosavePointsAndPlaceTitlesFromTheConfigs()
-	{
-		FieldSaveInfo.Load(new BytePtr(new byte[64 * 1024]), null, 1);
-
-		FIELD_SAVE_INFO info = FieldSaveInfo.GetFieldSaveInfo(1, false);
-		Assert.Equal(3, info.mapNo);
-		Assert.Equal("f01", info.mapName);
-		Assert.Equal(new UnityEngine.Vector3(10.5f, 0f, -4f), info.pos);
-		Assert.Equal(1.5f + 3.14f, FieldSaveInfo.GetFieldSaveInfo(1, true).rot, 4);
-		Assert.Null(FieldSaveInfo.GetFieldSaveInfo(9, false));
-
-		Assert.Equal("Field", FieldSaveInfo.GetSaveMapName(3));
-		Assert.Equal("no.77 NoName", FieldSaveInfo.GetSaveMapName(77));
-	}
-
 	// job: a new game with a name (CtrlNameInput.Init clears the save data for the new adventure)
 	[Fact]
 	public void NameInput_InitStartsTheNewAdventuresSaveData()
