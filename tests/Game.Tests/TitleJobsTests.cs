@@ -87,6 +87,16 @@ public class TitleJobsTests : IDisposable
 		return go.AddComponent<T>();
 	}
 
+	// a part of a prefab: its lists of n, and kids parts under it (each with grandKids of its own)
+	static PrefabChildTag Child(Component parent, int n, int kids = 0, int grandKids = 0)
+	{
+		var c = Part<PrefabChildTag>(parent.gameObject, "child");
+		Fill(c, n, 0);
+		c.prefabChildList = new PrefabChildTag[kids];
+		for (int i = 0; i < kids; i++) c.prefabChildList[i] = Child(c, n, grandKids);
+		return c;
+	}
+
 	static ButtonInvokeInf Inf(MonoBehaviour target, string method) { return new ButtonInvokeInf(target, method, 0f); }
 
 	static T Tween<T>(GameObject go) where T : UITweener
@@ -98,11 +108,11 @@ public class TitleJobsTests : IDisposable
 	}
 
 	// a window of the title prefab and its own prefab (kept in the asset holder, so it does not run)
-	T Window<T>(GameObject ui, int n, string name = null) where T : GUIDelayWindow
+	T Window<T>(GameObject ui, int n, string name = null, int depth = 2) where T : GUIDelayWindow
 	{
 		var prefab = new GameObject(name ?? typeof(T).Name + "_prefab");
 		prefab.transform.parent = assets.transform;
-		Fill(prefab.AddComponent<PrefabTag>(), n, 2);
+		Fill(prefab.AddComponent<PrefabTag>(), n, depth);
 		var win = new GameObject(typeof(T).Name);
 		win.transform.parent = ui.transform;
 		T w = win.AddComponent<T>();
@@ -132,7 +142,10 @@ public class TitleJobsTests : IDisposable
 		t.mNameInputWindow = Window<iNameInputWindow>(ui, 4);
 		t.mNameInputWindow.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList[0].AddComponent<UIInput>();
 		t.mVolumeSettingsWindow = Window<VolumeSettingsWindow>(ui, 8);
-		t.mCommunicationWindow = Window<CommunicationWindow>(ui, 8);
+		t.mCommunicationWindow = Window<CommunicationWindow>(ui, 4, null, 0);
+		PrefabTag comm = t.mCommunicationWindow.windowPrefab.GetComponent<PrefabTag>();	// the code, code input, common (twelve texts) and data windows
+		comm.prefabChildList = new[] { Child(comm, 13, 1, 2), Child(comm, 13), Child(comm, 13), Child(comm, 13, 1) };
+		Part<NGUICircularListManager>(comm.prefabChildList[3].gameObject, "list");
 		t.mDaltalorLogoWindow = Window<iDaltalorLogoWindow>(ui, 4);
 		t.mLicenseWindow = Window<iLicenseWindow>(ui, 4);
 		t.mAlphabetInputWindow = Window<AlphabetInputWindow>(ui, 4);
@@ -286,18 +299,21 @@ public class TitleJobsTests : IDisposable
 	public void TopMenu_NewGameNamedAndSavedToAnEmptyBookEntersTheOpening()
 	{
 		int picks = 0, typing = 0;
+		bool refused = false;
 		RunTitle(1, st => {
 			if (st != eTitleUIStatus.UpdateAdventure) return;
 			Answer();
+			refused |= lastText == "That name can't be used.";
 			iNameInputWindow name = UI().mNameInputWindow;
 			typing = name.IsOpen && !name.IsMove && UI().mCloseBtn.IsOpen ? typing + 1 : 0;
-			if (typing == 45) {		// typed in a second and a half, the message window has gone
-				name.windowPrefabTag.otherGameObjectList[0].GetComponent<UIInput>().text = "Hero";
+			if (typing == 45) {		// typed in a second and a half, the message window has gone: a blank name first
+				name.windowPrefabTag.otherGameObjectList[0].GetComponent<UIInput>().text = refused ? "Hero" : " ";
 				Tap(name, 0);
 			}
 			iTitleWritingOfAdventureWindow adv = UI().mAdvWindow;
 			if (adv.IsOpen && !adv.IsMove && adv.PressBtn == eAdventurePressBtn.None) Tap(adv, picks++ == 0 ? 3 : 0);
 		});
+		Assert.True(refused);
 		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
 		Assert.Equal("Hero", dq_main.SaveData.UserData.PlayerName);
 		var book = new CDqSaveData();
@@ -377,6 +393,39 @@ public class TitleJobsTests : IDisposable
 		RunTitle(1, st => { if (st == eTitleUIStatus.UpdateAdventure) PickBook(0); });
 		Assert.Equal(5, dq_main.SaveData.UserData.Money);
 		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
+	}
+
+	static string Comment() { return UI().mCommunicationWindow.GetTagCommonWindow().textList[0].text; }
+
+	// job: a broken book at the title's start: it is erased, the communication window says so until its
+	// OK, and the title goes on to its top menu
+	[Fact]
+	public void TitleStart_ABrokenBookIsErasedAndTheTitleSaysSo()
+	{
+		SaveDataAccessor.create();
+		SaveSlot(eSaveCommonProcess.Slot01, 10, "a_1");
+		string file = StorageAccessor.getBinaryFilenameFromSlot(eSaveCommonProcess.Slot01);
+		byte[] bytes = File.ReadAllBytes(file);
+		bytes[bytes.Length - 1] ^= 0xff;
+		File.WriteAllBytes(file, bytes);
+		string said = null;
+		RunTitle(-1, st => {
+			if (st != eTitleUIStatus.UpdateMsgSaveDataBroken) return;
+			said = Comment();
+			UI().mCommunicationWindow.GetTagCommonWindow().setInvokeList[(int)CommunicationWindow.eCommonListIndex.Invoke_BtnOK].SendMessage("OnClick");
+		}, () => Status() == eTitleUIStatus.UpdateTopMenu);
+		Assert.Equal("Adventure book 1 was damaged, so it has been erased.", said);
+		Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01));
+	}
+
+	// job: the communication screen from the top menu asks what to do
+	[Fact]
+	public void TopMenu_CommunicationAsksWhatToDo()
+	{
+		// the device lets the game see its accounts
+		RunTitle(4, st => EngineHost.SetJavaAnswer("IsPermissionGrantedGetAccounts", true), () => Status() == eTitleUIStatus.UpdateCommunication);
+		Frames(5);
+		Assert.Equal("What would you like to do?", Comment());
 	}
 
 	// with an automatic record kept, "continue" first asks whether to give it up; yes goes on to the books
