@@ -65,9 +65,10 @@ public class CMovie
 		}
 	}
 
+	// a movie not loaded yet has nothing to show or hide (MovieControl hides it when it loads)
 	public void Visible(bool visible)
 	{
-		if (mControl != null) {
+		if (mControl != null && mLoaded) {
 			mControl.SetActiveDispOnly(visible);
 		}
 	}

@@ -36,11 +36,13 @@ namespace UnityEngine
 		public static bool CleanCache() { return true; }
 	}
 
-	// a local path or file:// url is read at once; anything else answers with an error
+	// a local path or file:// url (jar:file:// too: the device's StreamingAssets in its package) is read at once;
+	// anything else answers with an error
 	public sealed class WWW : IDisposable
 	{
 		public WWW(string url)
 		{
+			if (url.StartsWith("jar:file://")) url = url.Substring(4);
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			Object built;
 			if (AssetBundle.s_built.TryGetValue(Path.GetFullPath(path), out built)) { assetBundle = new AssetBundle { m_main = built }; return; }

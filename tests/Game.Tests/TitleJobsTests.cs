@@ -193,6 +193,7 @@ public class TitleJobsTests : IDisposable
 	}
 
 	MessageWindowManager msgWin;
+	bool noMovieBundle;
 
 	// the boot scene (as CoreTests.Boot builds it) started into TITLE with the system scene's message
 	// window; once the title's GUI scene is loaded, its objects are put in
@@ -208,7 +209,7 @@ public class TitleJobsTests : IDisposable
 		movie.transform.parent = assets.transform;
 		movie.AddComponent<MeshRenderer>();
 		movie.AddComponent<MMT.MobileMovieTexture>();
-		EngineHost.AddAssetBundle(Path.Combine(Application.streamingAssetsPath, "mv/MoviePrefab.unity3d"), movie);
+		if (!noMovieBundle) EngineHost.AddAssetBundle(Path.Combine(Application.streamingAssetsPath, "mv/MoviePrefab.unity3d"), movie);
 
 		var sys = new GameObject("AppSystemData");
 		sys.AddComponent<AppSystemData>().systemPrefabs = new GameObject[0];
@@ -393,6 +394,23 @@ public class TitleJobsTests : IDisposable
 		RunTitle(1, st => { if (st == eTitleUIStatus.UpdateAdventure) PickBook(0); });
 		Assert.Equal(5, dq_main.SaveData.UserData.Money);
 		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
+	}
+
+	// job: the attract movie plays its length (the placeholder mv/TAKA_N.ogv: a second) and the title opens
+	// after it; with no movie bundle it never loads, and a tap on skip goes on to the title all the same
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AttractMovie_PlaysItsLengthOrIsSkippedBeforeItLoads(bool noBundle)
+	{
+		noMovieBundle = noBundle;
+		int movieFrames = 0;
+		RunTitle(-1, st => {
+			if (st != eTitleUIStatus.UpdateMovie) return;
+			movieFrames++;
+			if (noBundle) UI().mDaltalorLogoWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		}, () => Status() == eTitleUIStatus.UpdateTopMenu);
+		Assert.InRange(movieFrames, noBundle ? 1 : 28, noBundle ? 3 : 32);
 	}
 
 	static string Comment() { return UI().mCommunicationWindow.GetTagCommonWindow().textList[0].text; }
