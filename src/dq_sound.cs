@@ -38,6 +38,9 @@ public static class dq_sound
 	public static CSoundSystem		soundSystem;
 	public static StationedSeBank	stationedSeBank;
 	public static SND_ID			SystemSND_ID;		// bank of the system SEs
+	public static VolumeSetting		volumeSetting = NoMix();		// the platform's mix of the sound kinds and ports
+
+	public const SND_PORT		SYSTEM_PORT	= (SND_PORT)6;	// the system SEs' port ("SY" of the volume text)
 
 	private const eSTRMHDL_ID	ME_STRM_ID	= eSTRMHDL_ID.STRM_HDL_ID_1;
 	private const float			TIME_NIGHT_BEGIN	= 18f;
@@ -55,6 +58,14 @@ public static class dq_sound
 
 	//-------------------------------------------
 	// init
+
+	// all at full volume, until the volume text is read (prog_libparam.InitPs2GameParam)
+	private static VolumeSetting NoMix()
+	{
+		VolumeSetting vs = new VolumeSetting();
+		vs.LoadTxt(new BytePtr(new byte[0]));
+		return vs;
+	}
 	public static void SoundPluginInit()
 	{
 		soundSystem = new CSoundSystem();
@@ -103,15 +114,26 @@ public static class dq_sound
 		return (port == DQSND_MCRPORT.BGM) ? GetSoundVolumeBGM() : GetSoundVolumeSE();
 	}
 
-	// the options' volumes go to the ports
+	// the options' volumes go to the ports in the platform's mix: the BGM's stream and the ME's, each SE port at its
+	// default volume, the event voices
 	public static void SoundPortVolUpdate()
 	{
-		mloop.GetStrmManager().SetStrmVolume(ME_STRM_ID, GetSoundVolumeBGM());
+		CStrmManager sman = mloop.GetStrmManager();
+		sman.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_0, GetSoundVolumeBGM() * volumeSetting.BgmVol);
+		sman.SetStrmVolume(ME_STRM_ID, GetSoundVolumeBGM() * volumeSetting.MeVol);
+		for (int i = 0; i < PortDefVol.Length; i++) {
+			snd_mngr.sndSetPortVolf((SND_PORT)i, PortDefVol[i] * GetSoundVolumeSE() * volumeSetting.SeVol * volumeSetting.GetPortVol(i));
+		}
 		SoundPortVoiceVolUpdate();
 	}
 
 	public static void SoundPortVoiceVolUpdate()
 	{
+		if (App.mainEvent != null && App.mainEvent.mScriptData != null) {
+			for (int i = 0; i < 3; i++) {
+				App.mainEvent.mScriptData.mEventStreamMan.SetStrmMasterVol(i, GetSoundVolumeVoice());
+			}
+		}
 	}
 
 	public static void SoundDefVolUpdate(object snd_ctrl)

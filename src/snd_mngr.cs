@@ -19,12 +19,17 @@ public static class snd_mngr
 		public int		fade_frame	= 0;		// フェードアウト残りフレーム
 		public float	fade_step	= 0f;
 		public int		delay		= 0;		// 再生開始までのフレーム
+		public float	def_vol		= 1f;		// the SE's own volume (its bank's SE table)
+
+		// what is heard: its volume, its own, and its port's
+		public float out_vol { get { return vol * def_vol * port_vol[GetPortNo(id)]; } }
 	}
 
 	static sndPortInfo[]		ports		= new sndPortInfo[PORT_MAX];
 	static int[]				bank_num	= new int[PORT_MAX];
 	static List<SePlay>			se_play		= new List<SePlay>();
 	static sndCSeSeq[]			se_seq		= new sndCSeSeq[SE_SEQ_MAX];
+	static float[]				port_vol	= new float[PORT_MAX];	// the ports' volumes (the sound options)
 	static int					voice_id	= 0;
 	static bool					init		= false;
 
@@ -33,6 +38,7 @@ public static class snd_mngr
 		for (int i = 0; i < PORT_MAX; i++) {
 			ports[i]	= null;
 			bank_num[i]	= 0;
+			port_vol[i]	= 1f;
 		}
 		se_play.Clear();
 		init = true;
@@ -78,9 +84,19 @@ public static class snd_mngr
 		if (ports[no] == null) {
 			ports[no] = new sndPortInfo();
 		}
+		ports[no].Initialize(port);		// its banks, empty
 		ports[no].port_no = no;
-		ports[no].InitSeSeq();
 		bank_num[no] = 0;
+	}
+
+	public static sndPortInfo sndGetPort(SND_PORT port)
+	{
+		return ports[(int)port];
+	}
+
+	public static void sndSetPortVolf(SND_PORT port, float vol)
+	{
+		port_vol[(int)port] = vol;
 	}
 
 	public static void sndDeletePort(SND_PORT port)
@@ -211,6 +227,9 @@ public static class snd_mngr
 		se.vol			= vol;
 		se.pan			= pan;
 		se.fade_frame	= 0;
+		sndPortInfo port = ports[GetPortNo(id)];
+		sndSeInfo info = (port != null && port.GetBankInfo(((int)id >> 16) & 0xFF) != null) ? port.GetBankInfo(((int)id >> 16) & 0xFF).GetSeInfo(se_no) : null;
+		se.def_vol		= (info != null) ? info.vol : 1f;
 		return play_id;
 	}
 

@@ -204,6 +204,35 @@ public class SoundSystemTests : IDisposable
 		Assert.Empty(PlayingSe());
 	}
 
+	// job: the SE volume option reaches what is heard: a step down on the volume settings (4 to 3 of 5) puts the
+	// system SEs' port at 0.6, and the SE switched off silences them
+	[Fact]
+	public void SeVolumeOption_ScalesTheSystemSesHeard()
+	{
+		CoreTests.Boot(DQLOOP.TITLE, 2, out App app);		// the sound system started: the system SEs' port and table
+		var win = MakeWindow<VolumeSettingsWindow>(9, (int)VolumeSettingsWindow.TweenListID.Num);
+		var close = MakeWindow<iCloseBtnWindow>(1, 1);
+		var ctrl = new CtrlVolumeSettings(win, close);
+		ctrl.Init();
+		ctrl.Update();
+		win.PressSeVolumeDownBtn();
+		ctrl.Update();
+		GUISound.PlaySystemSe(SystemSeCall.SystemSeId.SY_OK);
+		Assert.Equal(new[] { 0.6f }, HeardSe());
+		win.PressSeOnBtn();
+		ctrl.Update();
+		Assert.Equal(new[] { 0f }, HeardSe());
+		ctrl.RevertOptionData();
+	}
+
+	static List<float> HeardSe()
+	{
+		var list = (IList)typeof(snd_mngr).GetField("se_play", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		var vols = new List<float>();
+		foreach (object se in list) vols.Add((float)se.GetType().GetProperty("out_vol").GetValue(se));
+		return vols;
+	}
+
 	// job: a fanfare (ME) plays on its stream and is watched until it ends or its time runs out
 	[Fact]
 	public void Fanfare_PlaysOnTheMeStreamUntilItsTimeLimit()
@@ -285,12 +314,13 @@ public class SoundSystemTests : IDisposable
 		scene.InitStreamBGM(new BytePtr(new byte[16]), 16);
 		scene.CreateStreamBGM();
 		Assert.Equal(0, sman.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_0, scene.GetSceneStreamInfo(0)));
-		sman.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_0, 0.5f);
+		dq_main.SystemSaveData.SoundOption.BgmVol = 3;
+		dq_sound.SoundPortVolUpdate();					// the options applied, as the title's init does: BGM 3 of 5
 		Assert.True(scene.OpenStreamBGM(12, true));		// looped, as PlayBGM opens it: it plays on with no data
 		scene.PlayBGM(0, 127);
 		Assert.Equal(STRM_STAT.PLAY, sman.GetStatus(eSTRMHDL_ID.STRM_HDL_ID_0));
 		Assert.Equal(CStrmObj.eSTRM_FILE_STATE._STRM_FILE_SAME, scene.GetActiveBGMStream().CompareFile("snd2/bgm/bgm_012"));
-		Assert.Equal((int)(0.5f * 127f), sman.GetNowVoiceLevel(eSTRMHDL_ID.STRM_HDL_ID_0));
+		Assert.Equal((int)(0.6f * 127f), sman.GetNowVoiceLevel(eSTRMHDL_ID.STRM_HDL_ID_0));
 
 		// a fade to silence, stepped by the stream decode each frame
 		snd_strm.VolFadeOut(scene, 1f);
