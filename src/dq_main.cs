@@ -162,6 +162,9 @@ public static class dq_main
 			ev_cam.ControlOn();
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			mloop.LoadWordArticlePack(main_stack, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			scene.InitSndMemory(main_stack);		// the scene's sound, and the sound sets
+			scene.InitSnd(0);
+			dq_sound.LoadSndFileInfo((FileBytePtr)scene.GetReadBufferEasy(), main_stack);
 			main.instance.TestSettings();
 			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 			// the UI's common resources (and the captured background the town's windows show), as the title loads them

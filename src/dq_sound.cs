@@ -261,9 +261,32 @@ public static class dq_sound
 		return SndFileTable.TryGetValue(data_id, out file) ? file : null;
 	}
 
+	// the sound sets of snd2/sndfile.txt, a line a set (no layout is shown by the code; the file's heading names the columns)
 	public static void LoadSndFileInfo(FileBytePtr read_buff, mgCStack stack)
 	{
 		SndFileTable.Clear();
+		SndSetBgmNo.Clear();
+		string text = @file.ReadAllText("snd2/sndfile.txt");
+		if (text == null) {
+			return;
+		}
+		foreach (string line in text.Replace("\r\n", "\n").Split('\n')) {
+			string[] col = line.Split('\t');
+			if (line.Length == 0 || line[0] == '#' || col.Length < 9) {
+				continue;
+			}
+			SND_FILE f = new SND_FILE();
+			int id = int.Parse(col[0]);
+			SndSetBgmNo[id] = int.Parse(col[1]);
+			f.bs		= int.Parse(col[2]);
+			f.fg		= int.Parse(col[3]);
+			f.env		= int.Parse(col[4]);
+			f.ob		= System.Array.ConvertAll(col[5].Split(','), int.Parse);
+			f.env_sq	= int.Parse(col[6]);
+			f.env_vol	= int.Parse(col[7]);
+			f.event_	= System.Array.ConvertAll(col[8].Split(','), int.Parse);
+			SndFileTable[id] = f;
+		}
 	}
 
 	public static MOVIE_SOUND_INFO GetMovieSoundInfo(string name)
@@ -272,10 +295,10 @@ public static class dq_sound
 		return MovieSoundInfo.TryGetValue(name, out info) ? info : null;
 	}
 
-	// the sounds of a map
+	// the sounds of a map: the SE sets of its sound set (the map table's sound data id)
 	public static void DqSoundLoad(dqCScene scene, int map_no, int ext)
 	{
-
+		scene.LoadSound(dq_mapinfo.GetMapSndDataID(map_no), (FileBytePtr)scene.GetReadBufferEasy());
 	}
 
 	//-------------------------------------------

@@ -547,6 +547,7 @@ public class SceneEventTests
 		Assert.False(dq_mapjump.InInterior());
 		Assert.Equal(dq_mapjump.MAIN_MAP_ID_VAL, scene.GetMainMapID());
 		Assert.Equal(door, scene.GetControlChara().GetPosition());
+		Assert.Equal(dq_mapinfo.GetMapSndDataID(dq_mapinfo.SearchMapNo("a_1")), scene.NowSndDataID);	// the map's sounds again
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 	}
 
