@@ -166,7 +166,10 @@ public static class dq_main
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			dq_mapjump.InitMapScriptPath();		// no map's script loaded yet, and no building entered, as the title's init sets them
 			dq_mapjump.InitInterior();
-			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			mloop.LoadWordArticlePack(main_stack, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			scene.InitSndMemory(main_stack);		// the scene's sound, and the sound sets
+			scene.InitSnd(0);
+			dq_sound.LoadSndFileInfo((FileBytePtr)scene.GetReadBufferEasy(), main_stack);
 			if (mloop.boot) {
 				main.instance.TestSettings();
 			}
@@ -657,6 +660,7 @@ public static class dq_main
 		if (@file.LoadFile2("map/treasure.cfg", ref buff, out size)) {
 			ScriptFunc.GetTreasureManager().Load(stack, (BytePtr)buff, size);	// the treasure boxes' and barrels' contents
 		}
+		FieldSaveInfo.Load(read_buff, stack, (int)lang_func.GetLanguageCode());	// the save points and the save places' titles
 	}
 
 	// villagers are read at once: nothing is left to wait for

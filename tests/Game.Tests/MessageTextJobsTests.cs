@@ -228,11 +228,13 @@ public class MessageTextJobsTests
 		}
 	}
 
-	// job: field system messages (a barrel broken in the field gives its gold; the main loop opens the
-	// queued "you got" message in the system message that the word-table load assigned to the scene, and
-	// steps it until it closes itself)
-	[Fact]
-	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop()
+	// job: field system messages (a barrel broken in the field gives its gold, or an item named from the
+	// word table that the boot loads; the main loop opens the queued "you got" message in the system
+	// message that the word-table load assigned to the scene, and steps it until it closes itself)
+	[Theory]
+	[InlineData(1, 50, "You got 50 gold!")]
+	[InlineData(0, 1, "You got medicinal herb!")]
+	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop(int type, int no, string text)
 	{
 		MessageWindowManager mgr = null;
 		try {
@@ -243,7 +245,9 @@ public class MessageTextJobsTests
 				}
 				return false;
 			}));
-			FieldMapTests.PutGoldBarrel();
+			CTreasure loot = FieldMapTests.PutGoldBarrel();
+			loot.item_type[0] = type;
+			loot.item_no[0] = no;
 			var taru = new CTaru();
 			Assert.Equal(1, dq_main.DqTrowObjMan.Entry(new THROW_OBJARG { parts = new CMapParts { name = "taru01" }, taru = taru }));
 			taru.Broken(null, 0);
@@ -251,7 +255,7 @@ public class MessageTextJobsTests
 				EngineHost.RunFrame(1f / 30f);
 			}
 			Assert.True(MessageWindowManager.IsOpened());
-			Assert.Equal("You got 50 gold!", mgr.WindowControl.GetLabelText());
+			Assert.Equal(text, mgr.WindowControl.GetLabelText());
 			for (int i = 0; i < 75; i++) {		// the loop steps the scene's messages: the window closes itself
 				EngineHost.RunFrame(1f / 30f);
 			}
