@@ -1,6 +1,8 @@
 /*
  * Alchemy-pot version of the shared item window, where the player picks bag items freely to
- * combine. Init gives the shared AlchemyPotWindowUtility a reference back to this window.
+ * combine. Init gives the shared AlchemyPotWindowUtility a reference back to this window and
+ * runs InitItemList and CreateInner; SetItemList lists the bag's items on the list's first page
+ * (AlchemyPotFreeGetSetListPage).
  * InitItemList builds the circular list manager and the list items. CreateInner then passes the
  * window, the utility, the list manager and the list items to a PartyBagAlchemyPotFreeInner. The
  * interface methods for list lines, objects, the flick area and cursor blinking all forward to
@@ -31,6 +33,32 @@ public class AlchemyPotFreePartyBagWindow : CommonItemWindow, IUIPartyBagAlchemy
 
 		// The utility gets a reference back to this window so that it can act on it.
 		windowUtility.Window = this;
+		InitItemList(windowPrefabTag.circularList[0], windowPrefabTag.areaItemPanelList);
+		CreateInner();
+	}
+
+	// ふくろの道具を並べる（行をタップすると壺に入れる）
+	public override void SetItemList(int charIndex)
+	{
+		PARTYBAG_USER_ITEM_DATA[] bag = ItemUtility.DimCreate(CPartyItemData.HUKURO_MAX);
+		int num = ItemUtility.HUKURO_SHIBORIKOMI_EXE(bag, null);
+		AlchemyPotBagItemData[] items = new AlchemyPotBagItemData[num];
+		for (int i = 0; i < num; i++)
+		{
+			items[i] = new AlchemyPotBagItemData();
+			items[i].item_no = bag[i].item_no;
+			items[i].item_num = bag[i].num;
+		}
+		UIAreaItemPanelRadioButton area = windowPrefabTag.areaItemPanelList[0];
+		int perPage = area.listItems.Length;
+		listPageData = ListPageData.Create((num + perPage - 1) / perPage, perPage, () => new AlchemyPotBagItemData());
+		AlchemyPotFreeGetSetListPage page = new AlchemyPotFreeGetSetListPage();
+		page.SetItemData(items);
+		page.SetGUIWindow(this);
+		page.SetListPageData(listPageData, page.GetPersonItemData, num);
+		ChangeCurrentUIAreaItemPanel(area, 0);
+		itemListItem.SetUIAreaItemPanel(area, 0);
+		isPageNoItem = page.SetUIAreaItemPanelFromListPageData(area, listPageData, 0);
 	}
 
 	protected override void InitItemList(NGUICircularListManager targetListManager, UIAreaItemPanelRadioButton[] targetAreaItemPanel)

@@ -1,7 +1,8 @@
-// The alchemy pot screen, the root of its prefab: as it starts, a finished brew is taken out of the pot into the bag; then
-// it runs the pot's top menu (CtrlAlchemyPotTop) and the mixing that the menu hands on to (CtrlAlchemyPotFree,
-// CtrlAlchemyPotRecipe) once a frame, and a closed screen goes back where the menu says. Its helpers: where the screen
-// was opened from and returns to, and how a recipe is shown (name, colours, whether the pot can make it).
+// The alchemy pot screen, the root of its prefab: as it starts, a finished brew is taken out of the pot into the bag and
+// its windows are made from their prefabs; then it runs the pot's top menu (CtrlAlchemyPotTop) and the mixing that the
+// menu hands on to (CtrlAlchemyPotFree, CtrlAlchemyPotRecipe) once a frame; back from a mix takes the mix's windows out,
+// and a closed screen goes back where the menu says. Its helpers: where the screen was opened from and returns to, and
+// how a recipe is shown (name, colours, whether the pot can make it).
 using UnityEngine;
 using nsAlchemyPot;
 
@@ -13,6 +14,7 @@ public class AlchemyPotUI : MonoBehaviour
 	// 画面のウィンドウ（プレハブが持つ）
 	public AlchemyPotTopWindow			topWindow;
 	public AlchemyPotCandidateWindow	candidateWindow;
+	public AlchemyPotFreePartyBagWindow	partyBagWindow;
 
 	private CtrlAlchemyPotTop	ctrlTop;
 	private CtrlAlchemyPotFree	ctrlFree;
@@ -22,8 +24,13 @@ public class AlchemyPotUI : MonoBehaviour
 	void Start()
 	{
 		TakeOutRenkinItem();
+		foreach (GUIDelayWindow win in new GUIDelayWindow[] { topWindow, candidateWindow, partyBagWindow })
+		{
+			win.CreateStart();
+			win.Init();
+		}
 		ctrlTop = new CtrlAlchemyPotTop(topWindow, StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().backCloseBtn);
-		ctrlFree = new CtrlAlchemyPotFree(candidateWindow);
+		ctrlFree = new CtrlAlchemyPotFree(candidateWindow, partyBagWindow);
 		ctrlRecipe = new CtrlAlchemyPotRecipe(candidateWindow);
 		ctrlTop.InitCommand();
 	}
@@ -58,6 +65,8 @@ public class AlchemyPotUI : MonoBehaviour
 					pot.PressBtn = PressCommonButton.None;
 					UICamera.UnlockInput(pot.GetType().FullName);
 				}
+				candidateWindow.Close();
+				partyBagWindow.MoveWindow(false);
 				status = eAlchemyPotUIStatus.None;
 				ctrlTop.InitCommand();
 			}

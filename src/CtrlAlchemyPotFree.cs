@@ -1,6 +1,7 @@
 // Free alchemy controller: keeps the items put into the pot (up to three) and tells whether and how often an item is in it.
-// The pot screen runs it once a frame: a tapped bag row puts its item in (PutItem: an item some recipe takes, while the
-// bag holds more of it than the pot); the candidate window's decide button mixes them: the recipe the items make
+// Begun, it opens the candidate window and the bag window with the bag's items. The pot screen runs it once a frame: a
+// tapped bag row puts its item in (PutItem: an item some recipe takes, while the bag holds more of it than the pot) and
+// the bag's rows are shown again; the candidate window's decide button mixes them: the recipe the items make
 // (CRenkinRecipeInfo.GetCreationItem) begins to brew (the items taken from the bag, the recipe's walk to go, the recipe
 // known) and Update answers Close; items that make nothing are given back to the list.
 public class CtrlAlchemyPotFree
@@ -11,11 +12,13 @@ public class CtrlAlchemyPotFree
 	static short[] potItemList = new short[POT_ITEM_MAX];
 
 	private AlchemyPotCandidateWindow pCandidateWindow;
+	private AlchemyPotFreePartyBagWindow pPartyBagWindow;
 	private int potItemNum;
 
-	public CtrlAlchemyPotFree(AlchemyPotCandidateWindow candidateWindow)
+	public CtrlAlchemyPotFree(AlchemyPotCandidateWindow candidateWindow, AlchemyPotFreePartyBagWindow partyBagWindow)
 	{
 		pCandidateWindow = candidateWindow;
+		pPartyBagWindow = partyBagWindow;
 	}
 
 	public static bool IsExistItemInAlchemyPot(short item_no)
@@ -41,12 +44,16 @@ public class CtrlAlchemyPotFree
 		return num;
 	}
 
-	// 壺を空にする
+	// 壺を空にして、候補とふくろのウィンドウを出す
 	public void Init()
 	{
 		Conversion.ZeroClear(potItemList);
 		potItemNum = 0;
 		pCandidateWindow.PressBtn = nsAlchemyPot.CandidatePressBtn.None;
+		pCandidateWindow.Open();
+		pCandidateWindow.EnableObject(pCandidateWindow.windowPrefabTag.setInvokeList[0].gameObject, true);
+		pPartyBagWindow.MoveWindow(true);
+		pPartyBagWindow.SetItemList(CPartyItemData.HUKURO_WHO);
 	}
 
 	// ふくろの道具を壺に入れる
@@ -63,6 +70,12 @@ public class CtrlAlchemyPotFree
 
 	public nsAlchemyPot.eAlchemyPotUIStatus Update()
 	{
+		if (pPartyBagWindow.IsTouchListItem())
+		{
+			PutItem((short)pPartyBagWindow.GetSelectedCarryItemID());
+			pPartyBagWindow.ResetListDecision();
+			pPartyBagWindow.SetItemList(CPartyItemData.HUKURO_WHO);
+		}
 		if (pCandidateWindow.PressBtn != nsAlchemyPot.CandidatePressBtn.Decide)
 		{
 			return nsAlchemyPot.eAlchemyPotUIStatus.None;

@@ -1,7 +1,10 @@
-// Recipe alchemy controller: the known recipes, in the table's order, are the candidates of the candidate window; its
-// decide button makes the chosen one when the pot's level allows it and the party holds every material: each material is
-// taken from the first member (then the bag) that holds it, the brew begins and Update answers Close. A recipe that
-// can't be made leaves the choice open.
+// Recipe alchemy controller: the known recipes, in the table's order, are the candidates of the candidate window (its
+// rows show a recipe's materials and result, written again as the list scrolls); a tapped candidate is chosen, and the
+// decide button (on once one is chosen) or a second tap makes it when the pot's level allows it and the party holds
+// every material: each material is taken from the first member (then the bag) that holds it, the brew begins and Update
+// answers Close. A recipe that can't be made leaves the choice open.
+using UnityEngine;
+
 public class CtrlAlchemyPotRecipe
 {
 	private AlchemyPotCandidateWindow pCandidateWindow;
@@ -25,10 +28,43 @@ public class CtrlAlchemyPotRecipe
 			}
 		}
 		pCandidateWindow.PressBtn = nsAlchemyPot.CandidatePressBtn.None;
+		pCandidateWindow.Open();
+		pCandidateWindow.EnableObject(pCandidateWindow.windowPrefabTag.setInvokeList[0].gameObject, false);
+		pCandidateWindow.SetDraggablePanel(n);
+		for (int i = 0; i < n && i < AlchemyPotCandidateWindow.INIT_LIST_ITEM_NUM; i++)
+		{
+			SetCandidate(i, i);
+		}
+	}
+
+	// 候補の行 row に index 番のレシピ（材料と、できる道具）を書く
+	private void SetCandidate(int row, int index)
+	{
+		if (index < 0 || index >= knownRecipe.Length || knownRecipe[index] == null)
+		{
+			return;
+		}
+		DQ_RECIPE_INFO recipe = knownRecipe[index];
+		string[] names = new string[CtrlAlchemyPotFree.POT_ITEM_MAX];
+		Color[] colors = new Color[CtrlAlchemyPotFree.POT_ITEM_MAX];
+		for (int i = 0; i < names.Length; i++)
+		{
+			names[i] = (recipe.material[i] > 0) ? MsgUtility.GetNameStringForItem(recipe.material[i]) : string.Empty;
+		}
+		AlchemyPotUI.GetRecipeMaterialColor(colors, recipe);
+		string name = string.Empty;
+		Color color = Color.white;
+		AlchemyPotUI.GetRecipeResultName(ref name, recipe);
+		AlchemyPotUI.GetRecipeResultColor(ref color, recipe);
+		pCandidateWindow.SetCandidateRecipe(row, 0, new short[0], recipe.material, names, colors, name, color);
 	}
 
 	public nsAlchemyPot.eAlchemyPotUIStatus Update()
 	{
+		// 上へ送った行には下の続きを、下へ送った行には上の続きを書く
+		pCandidateWindow.UpdateItem(
+			() => SetCandidate(pCandidateWindow.DownItemIndex, pCandidateWindow.ScrollItemNum - 1),
+			() => SetCandidate(pCandidateWindow.UpItemIndex, pCandidateWindow.ScrollItemNum + pCandidateWindow.DrawCandidateNum));
 		if (pCandidateWindow.PressBtn != nsAlchemyPot.CandidatePressBtn.Decide)
 		{
 			return nsAlchemyPot.eAlchemyPotUIStatus.None;

@@ -24,24 +24,30 @@ public class AlchemyTests
 	}
 
 	// job: open the pot from the strategy menu (the pot button's invoke -> StrategyTop.PressAlchemyPot -> FieldAlchemyPot):
-	// the pot's screen is made from its prefab under its root, entered from the field menu; its top menu (CtrlAlchemyPotTop,
-	// run by the screen) opens, and the close button closes the screen to the field. The pot's level is short flag 7 of
-	// the save data.
+	// the pot's screen is made from its prefab under its root, entered from the field menu, and makes its windows; its top
+	// menu (CtrlAlchemyPotTop, run by the screen) opens; back from a mix returns to it, and the close button closes the
+	// screen to the field. The pot's level is short flag 7 of the save data.
 	[Fact]
 	public void OpenPot_FromTheStrategyMenuMakesThePotScreenWhoseCloseButtonClosesIt()
 	{
 		FieldCharacterTab tab = TownJobsTests.BootTown();
 		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
-			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate);
-			top.SendMessage("PressAlchemyPot");
-			for (int f = 0; f < 3; f++) {
-				EngineHost.RunFrame(1f / 30f);
-			}
+			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot);
+			AlchemyPotUI screen = OpenPot(top, sub);
 			Assert.Equal(FieldMenuCommand.Main.AlchemyPot, FieldGUIManager.GUIMenu.GetMenuCommand());
 			Assert.True(pot.enableState);
 			Assert.NotNull(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPot>());
 			Assert.Equal(AlchemyPotUIEntrance.FieldTopMenu, AlchemyPotUI.GetAlchemyPotUIEntrance());
+			AlchemyPotTopWindow menu = screen.topWindow;
+			Assert.True(menu.IsOpen);
+			Assert.True(screen.candidateWindow.IsCreateWindow && screen.partyBagWindow.IsCreateWindow);	// made with the screen, shown once a mix begins
+			Tap(menu.windowPrefabTag.setInvokeList[1]);		// free
+			Assert.True(screen.candidateWindow.IsOpen);
+			Assert.False(menu.IsOpen);
+			pot.BackButton();		// the menu's back: the mix's windows go, the top menu comes back
+			Frames(2);
+			Assert.False(screen.candidateWindow.IsOpen);
 			Assert.True(menu.IsOpen);
 
 			pot.CloseButton();
@@ -64,14 +70,14 @@ public class AlchemyTests
 		TownJobsTests.Done();
 	}
 
-	// the field menu, its strategy top with the pot button, the pot's flow and the pot screen's prefab (the pot's window
-	// and AlchemyPotUI, given its top menu and candidate windows as its inspector would) under the sub menus' pot root
-	static SubMenuPrefabs StrategyMenu(FieldCharacterTab tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate)
+	// the field menu, its strategy top with the pot button, the pot's flow and the pot screen's prefab under the sub menus'
+	// pot root: the pot's window and AlchemyPotUI with its windows as its inspector holds them (the top menu with the
+	// recipe and free buttons, the candidate window, the free mix's bag window); the FieldNGUI scene's input manager and
+	// the UI camera
+	static SubMenuPrefabs StrategyMenu(FieldCharacterTab tab, out StrategyTop top, out FieldAlchemyPot pot)
 	{
 		PrefabTag t;
 		tab.backCloseBtn.CreateStart();
-		menu = TownTests.Window<AlchemyPotTopWindow>(0, 0, 0, out t);
-		candidate = new GameObject("candidate").AddComponent<AlchemyPotCandidateWindow>();
 		FieldGUIManager.Get()._guiMenu = new GameObject("menu").AddComponent<FieldGUIMenu>();
 		typeof(StateMenu).GetMethod("InitFlowParam", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(FieldGUIManager.GUIMenu, null);	// the flow table, as Open makes it
 		CommonOther other = new GameObject("other").AddComponent<CommonOther>();
@@ -90,19 +96,108 @@ public class AlchemyTests
 		screen.transform.parent = assets.transform;
 		screen.AddComponent<AlchemyPot>();
 		AlchemyPotUI ui = screen.AddComponent<AlchemyPotUI>();
-		ui.topWindow = menu;
-		ui.candidateWindow = candidate;
+		ui.topWindow = TownTests.Window<AlchemyPotTopWindow>(0, 0, 2, out t, create: false);
+		ui.topWindow.invokeInf = new[] { new ButtonInvokeInf(ui.topWindow, "PressRecipeBtn", 0f), new ButtonInvokeInf(ui.topWindow, "PressFreeBtn", 0f) };
+		t.setInvokeList[0].transform.localPosition = new Vector3(-400f, 300f, 0f);
+		t.setInvokeList[1].transform.localPosition = new Vector3(-400f, 200f, 0f);
+		ui.candidateWindow = CandidateWindow();
+		ui.partyBagWindow = MenuJobsTests.ListWin<AlchemyPotFreePartyBagWindow>("potBag");
+		foreach (GUIDelayWindow w in new GUIDelayWindow[] { ui.topWindow, ui.candidateWindow, ui.partyBagWindow }) {
+			w.transform.parent = screen.transform;
+			w.windowPrefab.transform.parent = assets.transform;		// a prefab is not on the scene
+		}
+		new GameObject("GameInputManager").AddComponent<GameInputManager>();
+		UiCommonTests.UiCamera();
 		return TownJobsTests.SubMenu(screen, "Renkin/AlchemyPot", s => {
 			s.alchemyPotRoot = new GameObject("alchemyRoot");
 			s.alchemyPotPrefabPath = "Renkin/AlchemyPot";
 		});
 	}
 
+	// the candidate window as its prefab holds it: the draggable list, whose area holds five candidates (each a box of a
+	// row's size with its touch area, three labels, its frame and two marks), and the scroll bar; its button decides
+	static AlchemyPotCandidateWindow CandidateWindow()
+	{
+		PrefabTag t;
+		AlchemyPotCandidateWindow win = TownTests.Window<AlchemyPotCandidateWindow>(2, 0, 1, out t, create: false);
+		win.invokeInf = new[] { new ButtonInvokeInf(win, "PressDecideBtn", 0f) };
+		t.setInvokeList[0].transform.localPosition = new Vector3(400f, -300f, 0f);
+		t.prefabChildList[0].gameObject.AddComponent<UIDraggablePanel>();
+		PrefabChildTag area = Part<PrefabChildTag>(t.prefabChildList[0].gameObject, "area");
+		t.prefabChildList[0].prefabChildList = new[] { area };
+		area.prefabChildList = new PrefabChildTag[5];
+		for (int i = 0; i < 5; i++) {
+			PrefabChildTag row = area.prefabChildList[i] = Part<PrefabChildTag>(area.gameObject, "candidate" + i);
+			row.transform.localPosition = new Vector3(0f, 200f - 185f * i, 0f);
+			row.gameObject.AddComponent<BoxCollider>().size = new Vector3(480f, 185f, 1f);
+			row.gameObject.AddComponent<AlchemyPotCandidateCollision>();
+			row.gameObject.AddComponent<TweenDelayPlay>();
+			row.textList = new[] { Part<UILabel>(row.gameObject, "material1"), Part<UILabel>(row.gameObject, "material2"), Part<UILabel>(row.gameObject, "result") };
+			row.prefabChildList = new[] { Part<PrefabChildTag>(row.gameObject, "frame"), Part<PrefabChildTag>(row.gameObject, "mark1"), Part<PrefabChildTag>(row.gameObject, "mark2") };
+			row.prefabChildList[0].gameObject.AddComponent<UISlicedSprite>();
+			row.prefabChildList[1].spriteList = new[] { Part<UISprite>(row.gameObject, "sprite1") };
+			row.prefabChildList[2].spriteList = new[] { Part<UISprite>(row.gameObject, "sprite2") };
+		}
+		return win;
+	}
+
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	// the strategy top's pot button (its invoke calls StrategyTop.PressAlchemyPot): the screen made and its top menu in
+	static AlchemyPotUI OpenPot(StrategyTop top, SubMenuPrefabs sub)
+	{
+		top.SendMessage("PressAlchemyPot");
+		Frames(3);
+		return sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>();
+	}
+
+	static void Frames(int n)
+	{
+		for (int f = 0; f < n; f++) EngineHost.RunFrame(1f / 30f);
+	}
+
+	// a tap as the player makes it on a button or a row, and on a candidate, which the window finds from the touch's
+	// place in the screen's base coordinates (640 by 960 about the centre); what it runs logs no exception
+	static void Tap(Component c)
+	{
+		NoException(() => {
+			UiCommonTests.Touch(c.gameObject, true);
+			UiCommonTests.Touch(c.gameObject, false);
+		});
+	}
+
+	static void TapCandidate(AlchemyPotCandidateWindow win, int row)
+	{
+		Vector3 p = win.windowPrefabTag.prefabChildList[0].prefabChildList[0].prefabChildList[row].transform.position;
+		Vector2 r = TouchInputEventBase.ConvertRatio_GUIBaseToRealScreen;
+		Vector3 screen = new Vector3((p.x + 320f) * r.x, (p.y + 480f) * r.y, 0f);
+		NoException(() => {
+			EngineHost.SetMouseButton(0, true, screen);
+			Frames(2);
+			EngineHost.SetMouseButton(0, false, screen);
+			Frames(2);
+		});
+	}
+
+	static void NoException(System.Action run)
+	{
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter old = System.Console.Out;
+		System.Console.SetOut(log);
+		try { run(); } finally { System.Console.SetOut(old); }
+		Assert.True(!log.ToString().Contains("Exception"), log.ToString());
+	}
+
 	// jobs: mix freely, and a brew's begin and end, through the pot screen opened from the strategy menu (AlchemyPotUI, the
-	// root of the pot's prefab, runs its top menu and CtrlAlchemyPotFree): the free button, items 2 and 4 of the bag put
-	// in (as their rows are tapped), the candidate window's decide button: recipe 2 brews item 5 (the two taken from the
-	// bag, its walk to go, the recipe known) and the screen closes; walked down, the pot opened again takes item 5 out
-	// into the bag, the recipe made, the pot empty
+	// root of the pot's prefab, runs its top menu and CtrlAlchemyPotFree): the free button shows the bag's items; a tapped
+	// row puts its item in (item 2 once: the bag holds one; item 4), the candidate window's decide button: recipe 2 brews
+	// item 5 (the two taken from the bag, its walk to go, the recipe known) and the screen closes; walked down, the pot
+	// opened again takes item 5 out into the bag, the recipe made, the pot empty
 	[Fact]
 	public void MixFreely_ThePutItemsBrewAndTheMadeItemIsTakenOutAtTheNextOpening()
 	{
@@ -113,19 +208,21 @@ public class AlchemyTests
 			CPartyItemData bag = dq_main.SaveData.UserData.PartyItemData;
 			bag.GetItemHukuro(2, 1);
 			bag.GetItemHukuro(4, 1);
-			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate);
-			top.SendMessage("PressAlchemyPot");
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
-			AlchemyPotUI screen = sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>();
-			Assert.True(menu.IsOpen);
-			menu.PressFreeBtn();
-			EngineHost.RunFrame(1f / 30f);
-			CtrlAlchemyPotFree free = (CtrlAlchemyPotFree)typeof(AlchemyPotUI).GetField("ctrlFree", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
-			Assert.True(free.PutItem(2));
-			Assert.False(free.PutItem(2));			// the bag holds one
-			Assert.True(free.PutItem(4));
-			candidate.PressDecideBtn();
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot);
+			AlchemyPotUI screen = OpenPot(top, sub);
+			Tap(screen.topWindow.windowPrefabTag.setInvokeList[1]);		// free
+			UIAreaItemPanelRadioButton rows = screen.partyBagWindow.windowPrefabTag.areaItemPanelList[0];
+			ListItemTag row0 = rows.listItems[0].GetComponent<ListItemTag>();
+			Assert.Equal(new[] { 2, 4 }, rows.listItemsOpt[0..2]);		// the rows' items
+			Assert.Equal(Color.white, row0.textList[0].color);
+			Tap(rows.listItems[0]);
+			Assert.Equal(1, CtrlAlchemyPotFree.GetExistItemNumInAlchemyPot(2, null));
+			Assert.Equal(Color.cyan, row0.textList[0].color);		// shown as in the pot
+			Tap(rows.listItems[0]);
+			Assert.Equal(1, CtrlAlchemyPotFree.GetExistItemNumInAlchemyPot(2, null));
+			Tap(rows.listItems[1]);
+			Tap(screen.candidateWindow.windowPrefabTag.setInvokeList[0]);	// decide
+			Frames(2);
 
 			CRenkinData data = dq_main.SaveData.RenkinData;
 			Assert.Equal(CRenkinData.RENKIN_MIX_ST.MAKING, data.CheckRenkinState());
@@ -135,8 +232,7 @@ public class AlchemyTests
 			Assert.True(screen == null);			// the screen closed
 
 			data.Step(data.GetRemainDist() + 1f);	// walked down
-			top.SendMessage("PressAlchemyPot");
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			OpenPot(top, sub);
 			Assert.Equal(1, bag.CountNumItemNo(CPartyItemData.HUKURO_WHO, 5));
 			Assert.True(data.IsCompleteRenkin(2));
 			Assert.Equal(CRenkinData.RENKIN_MIX_ST.NONE, data.CheckRenkinState());
@@ -146,8 +242,9 @@ public class AlchemyTests
 	}
 
 	// job: mix from a known recipe (the pot screen's recipe button, CtrlAlchemyPotRecipe): the known recipes are the
-	// candidates; a recipe whose materials the party doesn't hold is refused and the choice stays open; the chosen recipe 2
-	// takes item 2 from the hero and item 4 from the bag, brews, and the screen closes
+	// candidates, their materials white when held, grey when not; the decide button is off until one is picked; recipe 2
+	// tapped twice while item 4 is missing is refused and the choice stays open; with item 4 in the bag the decide button
+	// makes it: item 2 taken from the hero and item 4 from the bag, the brew begun, the screen closed
 	[Fact]
 	public void MixFromRecipe_TheChosenRecipeTakesItsMaterialsFromTheirHoldersAndBrews()
 	{
@@ -158,23 +255,28 @@ public class AlchemyTests
 			CUserData ud = dq_main.SaveData.UserData;
 			ud.JoinPartyChara(0);
 			ud.GetItem(0, 2, 1);
-			ud.PartyItemData.GetItemHukuro(4, 1);
-			ud.PartyItemData.GetItemHukuro(1, 1);
 			CRenkinData data = dq_main.SaveData.RenkinData;
 			data.KnowRecipe(1);
 			data.KnowRecipe(2);
-			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot, out AlchemyPotTopWindow menu, out AlchemyPotCandidateWindow candidate);
-			top.SendMessage("PressAlchemyPot");
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
-			menu.PressRecipeBtn();
-			EngineHost.RunFrame(1f / 30f);
-			candidate.selectCandidateRecipeIndex = 0;		// recipe 1: two of item 1, one held
-			candidate.PressDecideBtn();
-			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);
+			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot);
+			AlchemyPotUI screen = OpenPot(top, sub);
+			AlchemyPotCandidateWindow candidate = screen.candidateWindow;
+			Tap(screen.topWindow.windowPrefabTag.setInvokeList[0]);		// recipe
+			PrefabChildTag[] rows = candidate.windowPrefabTag.prefabChildList[0].prefabChildList[0].prefabChildList;
+			Assert.Equal(Color.white, rows[1].textList[0].color);		// recipe 2: item 2, held
+			Assert.Equal(Color.gray, rows[1].textList[1].color);		// item 4, not held
+			Assert.False(rows[2].gameObject.activeSelf);				// two known
+			Tap(candidate.windowPrefabTag.setInvokeList[0]);		// nothing picked: the decide button is off
+			Assert.Equal(nsAlchemyPot.CandidatePressBtn.None, candidate.PressBtn);
+			TapCandidate(candidate, 1);
+			Assert.Equal(1, candidate.SelectCandidateRecipeIndex);
+			TapCandidate(candidate, 1);		// the second tap decides
+			Assert.Equal(nsAlchemyPot.CandidatePressBtn.None, candidate.PressBtn);
 			Assert.Equal(CRenkinData.RENKIN_MIX_ST.NONE, data.CheckRenkinState());
-			candidate.selectCandidateRecipeIndex = 1;		// recipe 2
-			candidate.PressDecideBtn();
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.NotNull(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
+			ud.PartyItemData.GetItemHukuro(4, 1);
+			Tap(candidate.windowPrefabTag.setInvokeList[0]);
+			Frames(2);
 
 			Assert.Equal(CRenkinData.RENKIN_MIX_ST.MAKING, data.CheckRenkinState());
 			data.GetRenkinInfo(out RENKIN_MAKINF inf);
