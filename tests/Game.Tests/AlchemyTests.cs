@@ -105,6 +105,7 @@ public class AlchemyTests
 		foreach (GUIDelayWindow w in new GUIDelayWindow[] { ui.topWindow, ui.candidateWindow, ui.partyBagWindow }) {
 			w.transform.parent = screen.transform;
 			w.windowPrefab.transform.parent = assets.transform;		// a prefab is not on the scene
+			foreach (UIButtonSound se in w.windowPrefab.GetComponentsInChildren<UIButtonSound>(true)) se.seId = SystemSeCall.SystemSeId.SY_OK;
 		}
 		new GameObject("GameInputManager").AddComponent<GameInputManager>();
 		UiCommonTests.UiCamera();
