@@ -69,6 +69,17 @@ public class CPartyItemData
 		return 1;
 	}
 
+	// how many more of an item the bag takes: up to ITEM_NUM_MAX in its place, or in a free place (0: none)
+	public int GetHukuroSpace(short item_no)
+	{
+		bool empty = false;
+		for (int i = 0; i < HUKURO_MAX; i++) {
+			if (hukuro[i].item_no == item_no) return ITEM_NUM_MAX - hukuro[i].num;
+			empty = empty || hukuro[i].item_no <= 0;
+		}
+		return empty ? ITEM_NUM_MAX : 0;
+	}
+
 	// takes num of an item from a character (not the equipped ones) or from the bag (who 4)
 	public int DeleteItem(int who, int item_no, short num)
 	{

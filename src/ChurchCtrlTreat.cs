@@ -352,7 +352,7 @@ public class ChurchCtrlTreat
 
 	private	void	TreatStatusTermCheckPayGold()
 	{
-		treatStatus = eTreatStatus.InitTreatMessage;
+		treatStatus = (dq_main.SaveData.UserData.Money < payGold) ? eTreatStatus.InitNotPayGold : eTreatStatus.InitTreatMessage;
 	}
 	
 	private	void	TreatStatusInitTreatMessage()

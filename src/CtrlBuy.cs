@@ -1,8 +1,8 @@
 /*
  * Runs the shop's buy screen as a state machine that the shop UI calls once per frame through Update, as CtrlSell runs
  * the sell screen. The open shop's goods (the flag shop's goods of its number) are listed; the player picks one with
- * the buy button, sets how many in the count window (no more than the gold pays for, nine at most) and decides: the
- * price is taken from the gold, the items go into the bag and the gold display counts down to the new sum. Back
+ * the buy button, sets how many in the count window (no more than the gold pays for and the bag takes, nine at most) and
+ * decides: the price is taken from the gold, the items go into the bag and the gold display counts down to the new sum. Back
  * returns to the shop's menu (MsgElse), close leaves to the field (InitFin).
  */
 using UnityEngine;
@@ -78,7 +78,7 @@ public class CtrlBuy
 				{
 					buyStatus = eBuyStatus.ReturnTopMenu;
 				}
-				else if (pBuyWindow.IsPressBuyBtn)
+				else if (pBuyWindow.IsPressBuyBtn && pBuyWindow.GetSelectShopListItemOne().enable)
 				{
 					selectItemSet = pBuyWindow.GetSelectShopListItemOne();
 					pBuyWindow.ClearBuyBtn();
@@ -133,10 +133,10 @@ public class CtrlBuy
 		pIncDecWindow.Close();
 	}
 
-	// one more while it stays within max_num and the gold pays for it
+	// one more while it stays within max_num, the gold pays for it and the bag takes it
 	public bool CheckIncEnable(int select_item, int num, int max_num)
 	{
-		return num + 1 <= max_num && GetItemMoney(select_item, num + 1) <= pUserData.Money;
+		return num + 1 <= max_num && GetItemMoney(select_item, num + 1) <= pUserData.Money && num + 1 <= pUserData.PartyItemData.GetHukuroSpace((short)select_item);
 	}
 
 	public bool CheckDecEnable(int select_item, int num)

@@ -816,6 +816,23 @@ public partial class ScriptExtFunctionCode {
     return true;
   }
   //================================================
+  // メニュー
+  //    コマンドを呼ぶ ( callmode, initvol... ): the command's screen runs until it closes itself
+  public bool _DQ_COMMAND(ScriptStack stack, int argc, ref int retry, object obj) {
+    if (retry == 0) {
+      DQ_CMDARG arg = dq_menu.GetCmdArgInfo();
+      arg.Initialize();
+      arg.callmode = (DQ_CMD)ScriptFunc.GetStackInt(stack++);
+      for (int i = 1; i < argc; i++) {
+        arg.initvol[i - 1] = ScriptFunc.GetStackInt(stack++);
+      }
+      dq_menu.DQCommandCall();
+    }
+    retry = dq_menu.DQCommandKey() ? 0 : 1;
+
+    return true;
+  }
+  //================================================
   // エフェクトスクリプトのマクロを座標指定で実行
   public bool _CREATE_EFFECT_SPT(ScriptStack stack, int argc, ref int retry, object obj) {
     string macro_name = ScriptFunc.GetStackString(stack++);
@@ -889,6 +906,21 @@ public partial class ScriptExtFunctionCode {
         ScriptFunc.SetStack(stack++, money);
         break;
     }
+
+    return true;
+  }
+
+  //---------------------------------------
+  // カジノのゲーム ( kind (casino.CSL), the machine's type ): played in its GUI scene until it ends
+  public bool _CASINO_GAME(ScriptStack stack, int argc, ref int retry, object obj) {
+    if (retry == 0) {
+      casino.CSL kind = (casino.CSL)ScriptFunc.GetStackInt(stack++);
+      CasinoGameInfo info = new CasinoGameInfo();
+      info.m_slot_type = info.m_bingo_type = ScriptFunc.GetStackInt(stack++);
+      casino.InitCasinoGame(kind, info);
+      App.LoadGUIScene(kind == casino.CSL.BINGO ? App.GUIScene.Bingo : kind == casino.CSL.ROULETTE ? App.GUIScene.Roulette : App.GUIScene.Slot);
+    }
+    retry = casino.IsRunCasinoGame() ? 1 : 0;
 
     return true;
   }

@@ -19,8 +19,8 @@ public class ShopBuyListPage : ShopSellListPage
 			setArea.listItemsIndex[dataIndex] = curDat.optIndex;
 			nameShop.sItemInfo.GetInfo(curDat.item_no);
 			listItemTag.textList[(int)eListText.Name].text = nameShop.sItemInfo.itemName;
-			guiWindow.SetLabelText(listItemTag.textList[(int)eListText.GPoint], 60138);
 			guiWindow.SetTagValue(listItemTag.textList[(int)eListText.GPoint], 0, shop_cmd_func.GetItemShopBuyMoney(curDat.item_no));
+			guiWindow.SetLabelText(listItemTag.textList[(int)eListText.GPoint], 60138);	// made with the price set
 			listItemTag.spriteList[0].spriteName = nameShop.sItemInfo.iconName;
 			listItemTag.spriteList[0].enabled = true;
 			setArea.ListItemEnable(dataIndex, true);

@@ -117,6 +117,7 @@ public static class casino
         }
 
         App.cameraManager.RestoreCasinoCamera();
+        App.LoadGUIScene(App.GUIScene.Field);
         CasinoGame = CSL.NONE;
 
         return false;

@@ -62,6 +62,8 @@ public static class dq_menu
 	private static CMenuEventDriven	MenuDriver;
 	private static bool				FieldMenuOpen;		// the field menu was open at the last step
 	private static int				RulaJumpMapNo = -1;	// where the closed menu's Rula goes
+	private static UnityEngine.GameObject	CommandRoot;		// where the called command's screen stands
+	private const int				CMDENV_READ_SIZE = 0x10000;	// the command environment's read memory, in 16-byte units
 
 	public static DQ_CMDARG GetCmdArgInfo()
 	{
@@ -91,6 +93,7 @@ public static class dq_menu
 		DQCmdEnv.texb_num	= (short)texb_num;
 		DQCmdEnv.texb_sys_no	= (short)texb_gaiji;
 		DQCmdEnv.m_scene	= mloop.GetMainScene();		// the scene the menus fade and play sound in
+		DQCmdEnv.SetBuffer(new BytePtr(new byte[CMDENV_READ_SIZE * 16]), CMDENV_READ_SIZE);	// the church's icons, the models of the equipment
 
 		LoadMessage(stack, "menu/cmd_message.txt", cmd_message_data);
 		LoadMessage(stack, "menu/cmd_shoptalk_message.txt", cmd_shoptalk_message_data);
@@ -141,6 +144,57 @@ public static class dq_menu
 			SetRulaDestination();
 			MenuCtrlIF.SetActiveKey("k_field_jumpto", true);
 		}
+	}
+
+	// the command a villager's script calls (_DQ_COMMAND: DQCmdArg's callmode and initvol): the town's screen of the command
+	// opens; a shop or inn is given its number, message block, mode and people from initvol, the church its priest
+	public static void DQCommandCall()
+	{
+		menu_info.mode = DQCmdArg.callmode;
+		dq_shop.shop_menu_info.id			= DQCmdArg.initvol[0];
+		dq_shop.shop_menu_info.mes_offset	= DQCmdArg.initvol[1];
+		dq_shop.shop_menu_info.now_mode		= DQCmdArg.initvol[2];
+		dq_shop.shop_menu_info.people		= DQCmdArg.initvol[3];
+		SubMenuPrefabs sub = SubMenuPrefabs.Instance;
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		switch (DQCmdArg.callmode) {
+		case DQ_CMD.DQ_CMD_SHOP:
+		case DQ_CMD.DQ_CMD_SHOP2:
+		case DQ_CMD.DQ_CMD_CASINO_SHOP:
+			CommandRoot = sub.shopRoot;
+			fgm.OpenShop();
+			break;
+		case DQ_CMD.DQ_CMD_INN:
+			CommandRoot = sub.innRoot;
+			fgm.OpenInn();
+			break;
+		case DQ_CMD.DQ_CMD_CHURCH:
+			CommandRoot = sub.churchRoot;
+			dq_church.ChurchMenuInit(new dq_church.CHURCH_MENU_ARG());
+			break;
+		case DQ_CMD.DQ_CMD_BANK:
+			CommandRoot = sub.bankRoot;
+			fgm.OpenBank();
+			break;
+		case DQ_CMD.DQ_CMD_COIN:
+			CommandRoot = sub.coinRoot;
+			fgm.OpenCoin();
+			break;
+		case DQ_CMD.DQ_CMD_STAFFROLL:
+			CommandRoot = sub.staffRollRoot;
+			fgm.OpenStaffRoll();
+			break;
+		}
+	}
+
+	// true once the called command's screen has closed itself (the church: ChurchMenuKey); the menu mode is off again
+	public static bool DQCommandKey()
+	{
+		bool end = (DQCmdArg.callmode == DQ_CMD.DQ_CMD_CHURCH) ? dq_church.ChurchMenuKey(0, 0) != 0 : CommandRoot.transform.childCount == 0;
+		if (end) {
+			menu_info.mode = DQ_CMD.DQ_CMD_OFF;
+		}
+		return end;
 	}
 
 	// each main-loop frame: the OK (49) and cancel (50) that the screens press work on the active control

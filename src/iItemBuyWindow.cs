@@ -84,7 +84,7 @@ public class iItemBuyWindow : ShopListDelayWindow2
 		return base.Open(0);
 	}
 
-	// a row can be bought while the party's gold pays for one
+	// a row can be bought while the party's gold pays for one and the bag takes one
 	protected override int abSetEnableItemPage(int page, UIAreaItemPanelRadioButton area)
 	{
 		int ret = 0;
@@ -95,7 +95,8 @@ public class iItemBuyWindow : ShopListDelayWindow2
 			bool enb = false;
 			if (mItemBuf != null && 0 <= li && li < mItemBuf.Length)
 			{
-				enb = shop_cmd_func.GetItemShopBuyMoney(mItemBuf[li].item_no) <= dq_main.SaveData.UserData.Money;
+				enb = shop_cmd_func.GetItemShopBuyMoney(mItemBuf[li].item_no) <= dq_main.SaveData.UserData.Money
+					&& 0 < dq_main.SaveData.UserData.PartyItemData.GetHukuroSpace((short)mItemBuf[li].item_no);
 				mItemBuf[li].enable = enb;
 				ret++;
 			}

@@ -308,6 +308,11 @@ public static class npcload
 	{
 		CVillage_load_stateinfo info = scene.VillagerMan.GetVillagerInfoCharaID(chara_id);
 		dq_mes.SetNPCTalkID(chara_id);
+		// a town villager with a program (a shopkeeper, the innkeeper, the priest, the banker): it runs in the map's script
+		if (info.script.prog_no < 0 && 0 <= info.spt_progno) {
+			dq_main.EvBoot.SetBootTask(1, info.spt_progno);
+			return;
+		}
 		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
 		scene.GetMessage(5).MakeMesWin(code);
 		info.script.talk_cnt++;

@@ -539,11 +539,12 @@ public class TownJobsTests
 		return ret;
 	}
 
-	// job: buy (FieldGUIManager.OpenShop -> the shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy
-	// -> CtrlBuy): the goods of the open shop (the flag shop's goods that _FLAG_SHOP reads from event/fs.cfg: shop 3, set
-	// 0, items 1 and 2), the buy button on the first row, one more in the count window (a third the gold can't pay),
+	// job: buy (the shopkeeper's talk: villager 3 of the town e01, whose program loads the flag shop's goods, _FLAG_SHOP 3 0
+	// from event/fs.cfg, and calls the shop command: shop 3, its talk from 12000; FieldGUIManager.OpenShop makes the
+	// shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy -> CtrlBuy): the goods (items 1 and 2) listed
+	// with their prices, the buy button on the first row, one more in the count window (a third the gold can't pay),
 	// decide; the price of two is taken, the two go into the bag, the gold display counts down to it and the row the gold
-	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop
+	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop and ends the talk
 	[Fact]
 	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
 	{
@@ -551,37 +552,13 @@ public class TownJobsTests
 		int price = shop_cmd_func.GetItemShopBuyMoney(1);
 		Assert.True(price > 0);
 		ud.Money = price * 2 + 5;
-		CFlagShop.LoadFlagShop(new BytePtr(System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "event/fs.cfg"))), 0, 3, 0);
-		dq_shop.shop_menu_info.id = 3;
-		PrefabTag t;
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject prefab = new GameObject("Shop");		// the shop's prefab, its windows as its inspector holds them
-		prefab.transform.parent = assets.transform;
-		iShopUI shop = prefab.AddComponent<iShopUI>();
-		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
-		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
-		shop.buyWindow = SellWindow<iItemBuyWindow>();
-		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
-		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
-		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
-		shop.incDecWindow.CreateStart();
-		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
-		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-		shop.moneyWindow.CreateStart();
-		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
-		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
-		SubMenuPrefabs sub = SubMenu(prefab, "Shop/Shop", s => {
-			s.shopRoot = new GameObject("shopRoot");
-			s.shopPrefabPath = "Shop/Shop";
-		});
 		try {
-			FieldGUIManager.Get().OpenShop();
-			iShopUI ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
-			EngineHost.RunFrame(1f / 30f);
-			Assert.True(ui.topMenu.IsOpen);
+			iShopUI ui = OpenShop(out SubMenuPrefabs sub);
+			Assert.Equal(3, dq_shop.shop_menu_info.id);
 			ui.topMenu.PressBuyBtn();
-			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			ListItemTag row = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>();
+			Assert.Equal(price + "G", row.textList[1].text);		// its price
 			BoxCollider buyBtn = ui.buyWindow.GetInvoke(0).GetComponent<BoxCollider>();
 			Assert.True(buyBtn.enabled);			// the gold pays for the first row
 			for (int f = 0; f < 200 && ud.Money > 5; f++) {
@@ -606,10 +583,65 @@ public class TownJobsTests
 			ui.closeBtn.SendMessage("PressCloseBtn");
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.Null(sub.shopRoot.GetComponentInChildren<iShopUI>());
+			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());		// the talk's event is over
 		} finally {
 			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
+	}
+
+	// the shop's prefab (iShopUI, its windows as its inspector holds them) under the sub menus, opened by the
+	// shopkeeper's talk in the town
+	static iShopUI OpenShop(out SubMenuPrefabs sub)
+	{
+		PrefabTag t;
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject("Shop");
+		prefab.transform.parent = assets.transform;
+		iShopUI shop = prefab.AddComponent<iShopUI>();
+		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		shop.buyWindow = SellWindow<iItemBuyWindow>();
+		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
+		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
+		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
+		shop.incDecWindow.CreateStart();
+		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		shop.moneyWindow.CreateStart();
+		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
+		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		sub = TalkInTown(3, prefab, "Shop/Shop", s => {
+			s.shopRoot = new GameObject("shopRoot");
+			s.shopPrefabPath = "Shop/Shop";
+		});
+		iShopUI ui = null;
+		for (int f = 0; f < 60 && (ui == null || !ui.topMenu.IsOpen); f++) {
+			EngineHost.RunFrame(1f / 30f);
+			ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
+		}
+		Assert.True(ui.topMenu.IsOpen);
+		return ui;
+	}
+
+	// the opener: a screen's prefab under the sub menus (at path, its root and path given by set), the town e01 entered
+	// by an event's map jump (its script map/e01/e01.stb, its villagers) and the field's talk balloons; the hero before
+	// villager uid, its balloon tapped: the villager's program runs as the map's event and calls its command
+	internal static SubMenuPrefabs TalkInTown(int uid, GameObject prefab, string path, System.Action<SubMenuPrefabs> set)
+	{
+		SubMenuPrefabs sub = SubMenu(prefab, path, set);
+		npcload.VillageConfig.check_dist_count = 1;
+		SceneEventJobsTests.JumpByEvent("e01");
+		dqCScene scene = mloop.GetMainScene();
+		TalkBalloonControl balloon = MessageTextJobsTests.Balloons(out BalloonManager man);
+		CCharacter2 hero = scene.GetControlChara();
+		hero.SetPosition(scene.VillagerMan.GetVillagerInfoUniqueID(uid).init_pos - new Vector3(0f, 0f, 2f));
+		hero.SetRotation(Vector3.zero);		// facing it
+		for (int f = 0; f < 10 && !balloon.IsDisplay(0); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(balloon.IsDisplay(0));
+		UIButtonInvoke.PlayButtonInvokeInf(man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>().invokeInf[0]);
+		return sub;
 	}
 
 	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
@@ -677,6 +709,8 @@ public class TownJobsTests
 	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects
 	internal static void Done()
 	{
+		UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
+		npcload.Init();
 		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
 		typeof(MessageManager).GetField("commonMsgTable", Any).SetValue(null, null);
 		typeof(TalkMsgManager).GetField("_setMsgBuff", Any).SetValue(null, false);
