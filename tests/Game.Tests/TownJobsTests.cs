@@ -74,7 +74,7 @@ public class TownJobsTests
 		return tab;
 	}
 
-	// job: rest at the inn (the inn's prefab: iInnUI with its top menu, gold and close windows). The greeting box, the top
+	// job: rest at the inn (the innkeeper's talk opens the inn's prefab: iInnUI with its top menu, gold and close windows). The greeting box, the top
 	// menu's rest button, the rest box: the fee for each living member is paid and HP/MP are restored, then the inn closes.
 	[Fact]
 	public void Inn_RestPaysForEachLivingMemberAndRestoresHpAndMp()
@@ -113,39 +113,48 @@ public class TownJobsTests
 		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
 		p0.hp_max = 30; p0.hp = 5; p0.mp_max = 10; p0.mp = 1;
 		p1.hp_max = 20; p1.hp = 0;		// dead: no fee, not raised
-		dq_shop.shop_menu_info.id = 1;
-		dq_shop.shop_menu_info.now_mode = 0;
 		return ud;
 	}
 
 	static MessageWindow msgWin;
 
-	// the inn's prefab (iInnUI with its top menu, gold and close windows): the greeting read, the rest button pressed and
-	// every box read; true once the inn has closed itself
+	// the inn's prefab (iInnUI with its top menu, gold and close windows) opened by the innkeeper's talk (villager 4 of
+	// the town e01: the inn command, inn 1): the greeting read, the rest button pressed and every box read; true once
+	// the inn has closed itself and the talk is over
 	static bool RestAtTheInn()
 	{
-		GameObject innObj = new GameObject("inn");
-		innObj.SetActive(false);
-		iInnUI inn = innObj.AddComponent<iInnUI>();
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject("Inn");
+		prefab.transform.parent = assets.transform;
+		iInnUI inn = prefab.AddComponent<iInnUI>();
 		PrefabTag t;
 		inn.topMenu = TownTests.Window<iInnTopMenu>(0, 0, 2, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "stay"), Child<UILabel>(t.gameObject, "rest") };
 		inn.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
 		inn.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-		innObj.SetActive(true);
-
-		for (int f = 0; f < 20 && !inn.topMenu.IsOpen; f++) {
+		SubMenuPrefabs sub = TalkInTown(4, prefab, "Inn/Inn", s => {
+			s.innRoot = new GameObject("innRoot");
+			s.innPrefabPath = "Inn/Inn";
+		});
+		try {
+			for (int f = 0; f < 30 && !inn.topMenu.IsOpen; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+			}
+			Assert.Equal(1, dq_shop.shop_menu_info.id);
+			Assert.True(inn.topMenu.IsOpen);
+			inn.topMenu.PressRestBtn();
+			for (int f = 0; f < 60 && sub.innRoot.transform.childCount > 0; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+			}
 			EngineHost.RunFrame(1f / 30f);
-			TapMessage(msgWin);
+			return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Inn/Inn");
 		}
-		Assert.True(inn.topMenu.IsOpen);
-		inn.topMenu.PressRestBtn();
-		for (int f = 0; f < 60 && innObj != null; f++) {
-			EngineHost.RunFrame(1f / 30f);
-			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
-		}
-		return innObj == null;
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -219,8 +228,9 @@ public class TownJobsTests
 		return pray;
 	}
 
-	// job: back to the title from the church (ChurchUI: greeting, top menu's pray, a slot written, no to going on, the
-	// farewell, the fade): the church asks the menu's end action to go to the title and closes itself
+	// job: back to the title from the church (the priest's talk, villager 5 of the town e01, opens ChurchUI, priest 1:
+	// greeting, top menu's pray, a slot written, no to going on, the farewell, the fade, each box with its words): the
+	// church asks the menu's end action to go to the title and closes itself
 	[Fact]
 	public void ChurchUI_SavingThenNotGoingOnAsksForTheTitleAndClosesTheChurch()
 	{
@@ -237,9 +247,11 @@ public class TownJobsTests
 			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
 			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
 			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
-			GameObject uiObj = new GameObject("church");
-			uiObj.SetActive(false);
-			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+			GameObject assets = new GameObject("assets");
+			assets.SetActive(false);
+			GameObject prefab = new GameObject("Church");
+			prefab.transform.parent = assets.transform;
+			ChurchUI ui = prefab.AddComponent<ChurchUI>();
 			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
 			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
 			t.textList = new UILabel[4];
@@ -250,14 +262,18 @@ public class TownJobsTests
 			t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
 			ui.prayWindow = PrayWindow();
 			ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, create: false);
-			uiObj.SetActive(true);
+			SubMenuPrefabs sub = TalkInTown(5, prefab, "Church/Church", c => {
+				c.churchRoot = new GameObject("churchRoot");
+				c.churchPrefabPath = "Church/Church";
+			});
+			for (int f = 0; f < 60 && ChurchUI.Get() == null; f++) EngineHost.RunFrame(1f / 30f);
+			ui = ChurchUI.Get();
 
 			int choices = 0;
 			bool prayed = false, picked = false;
 			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (uiObj != null && clock.ElapsedMilliseconds < 8000) {
+			while (sub.churchRoot.transform.childCount > 0 && clock.ElapsedMilliseconds < 8000) {
 				EngineHost.RunFrame(1f / 30f);
-				if (uiObj == null) break;
 				if (!prayed && ui.topMenuWindow.IsOpen) {
 					ui.topMenuWindow.PressPrayBtn();
 					prayed = true;
@@ -267,6 +283,7 @@ public class TownJobsTests
 					picked = true;
 				}
 				if (MessageWindowManager.IsOpened() && !msg.IsInput) {
+					Assert.NotEqual("", msg.GetLabelText());		// the priest's words
 					if (msg.WindowStyle == MessageWindow.Style.MessageWithSelect2) {
 						TapMessage(msg, choices++ < 2 ? 0 : 1);	// pray: yes, write: yes, go on: no
 					} else {
@@ -278,12 +295,13 @@ public class TownJobsTests
 				}
 				System.Threading.Thread.Sleep(5);
 			}
-			Assert.True(uiObj == null);		// the church closed itself
+			Assert.Equal(0, sub.churchRoot.transform.childCount);		// the church closed itself
 			Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE, dq_menu.GetCmdArgInfo().endact);
 			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			NGUIResource.Instance.Unload("NGUI/Church/Church");
 			dq_menu.GetCmdArgInfo().Initialize();
 			Done();
 		}
@@ -644,8 +662,8 @@ public class TownJobsTests
 		return sub;
 	}
 
-	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
-	// calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
+	// jobs: deposit and withdraw at the bank (the banker's talk, villager 6 of the town e01, opens the bank's prefab: iBankUI
+	// with its top menu, gold, close, back/close and calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
 	// the gold moves into the bank or out of it
 	[Theory]
 	[InlineData(false, 30, 380, 150)]
@@ -657,9 +675,11 @@ public class TownJobsTests
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = 500;
 		ud.BankMoney = banked;
-		GameObject bankObj = new GameObject("bank");
-		bankObj.SetActive(false);
-		iBankUI bank = bankObj.AddComponent<iBankUI>();
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject("Bank");
+		prefab.transform.parent = assets.transform;
+		iBankUI bank = prefab.AddComponent<iBankUI>();
 		PrefabTag t, calc = null;
 		bank.topMenu = TownTests.Window<iBankTopMenuWindow>(0, 0, 2, out t, create: false);
 		bank.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
@@ -667,12 +687,15 @@ public class TownJobsTests
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
 		bank.colculatorWindow = TownTests.Window<iBankColculatorWindow>(3, 3, 14, out calc, create: false);
 		bank.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t, create: false);
-		bankObj.SetActive(true);
+		SubMenuPrefabs sub = TalkInTown(6, prefab, "Bank/Bank", b => {
+			b.bankRoot = new GameObject("bankRoot");
+			b.bankPrefabPath = "Bank/Bank";
+		});
 
-		bool typed = false;
-		for (int f = 0; f < 120 && bankObj != null; f++) {
+		bool typed = false, opened = false;
+		for (int f = 0; f < 120 && (!opened || sub.bankRoot.transform.childCount > 0); f++) {
 			EngineHost.RunFrame(1f / 30f);
-			if (bankObj == null) break;
+			opened = opened || sub.bankRoot.transform.childCount > 0;
 			if (bank.topMenu.IsOpen) {
 				if (withdraw) bank.topMenu.PressWithdrawBtn();	// a tap once the menu is up (its opening clears presses)
 				else bank.topMenu.PressDepositBtn();
@@ -687,7 +710,8 @@ public class TownJobsTests
 			if (MessageWindowManager.IsOpened()) TapMessage(msg);
 		}
 		Assert.True(typed);
-		Assert.True(bankObj == null);		// the bank closed itself
+		Assert.Equal(0, sub.bankRoot.transform.childCount);		// the bank closed itself
+		NGUIResource.Instance.Unload("NGUI/Bank/Bank");
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
