@@ -352,6 +352,37 @@ public class TownJobsTests
 		Done();
 	}
 
+	// too little gold for the fee: a yes to it goes the way of a no (the priest's not-paid words), nothing paid, nobody raised
+	[Fact]
+	public void ChurchTreat_TooLittleGoldForTheFeePaysNothingAndRaisesNobody()
+	{
+		CUserData ud = PoisonedParty();
+		ud.Money = 30;
+		DQ_PERSON_STATUS_PARAM p1 = ud.GetUnitParamCharaID(1);
+		p1.level = 10;
+		p1.hp_max = 40;
+		p1.hp = 0;
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Death, true, out ChurchMoneyWindow money));
+		Assert.Equal(30, ud.Money);
+		Assert.Equal(0, p1.hp);
+		Done();
+	}
+
+	// lifting a curse: the fee by level, the curse gone, the member's equipment models read again on the command
+	// environment's memory (the menu's load gives it)
+	[Fact]
+	public void ChurchTreat_LiftingACursePaysByLevelAndClearsTheCurse()
+	{
+		CUserData ud = PoisonedParty();
+		ud.GetUnitParamCharaID(1).level = 2;
+		ud.SetStatusInfo(1, 0x2000000L, 1);
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Curse, true, out ChurchMoneyWindow money));
+		Assert.Equal(100 - 60, ud.Money);
+		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x2000000L);
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+		Done();
+	}
+
 	static CUserData PoisonedParty()
 	{
 		BootTown();
