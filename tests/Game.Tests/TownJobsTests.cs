@@ -639,6 +639,40 @@ public class TownJobsTests
 		}
 	}
 
+	// buying into a full bag: with 98 of the first goods in the bag the count window stops at one more, one is paid for
+	// and the place holds 99; every other place taken, the second goods' row is greyed
+	[Fact]
+	public void Buy_StopsAtWhatTheBagTakes()
+	{
+		CUserData ud = SellParty(1000);
+		CPartyItemData pd = ud.PartyItemData;
+		pd.GetItemHukuro(1, 98);
+		for (int i = 0; i < CPartyItemData.HUKURO_MAX; i++) {
+			if (pd.hukuro[i].item_no <= 0) pd.GetItemHukuro((short)(100 + i), 1);
+		}
+		try {
+			iShopUI ui = OpenShop(out SubMenuPrefabs sub);
+			ui.topMenu.PressBuyBtn();
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			UIWidget second = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[1].GetComponent<ListItemTag>().textList[0];
+			UIWidget first = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>().textList[0];
+			Assert.NotEqual(first.color, second.color);		// greyed
+			for (int f = 0; f < 60 && ud.Money == 1000; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (ui.buyWindow.IsOpen && !ui.incDecWindow.IsOpen) ui.buyWindow.PressBuyBtn();
+				if (ui.incDecWindow.IsOpen) {
+					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// no room for a second
+					ui.incDecWindow.SendMessage("PressDecideBtn");
+				}
+			}
+			Assert.Equal(1000 - shop_cmd_func.GetItemShopBuyMoney(1), ud.Money);
+			Assert.Equal(99, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
+			Done();
+		}
+	}
+
 	// the shop's prefab (iShopUI, its windows as its inspector holds them) under the sub menus, opened by the
 	// shopkeeper's talk in the town
 	static iShopUI OpenShop(out SubMenuPrefabs sub)
@@ -746,6 +780,47 @@ public class TownJobsTests
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
+	}
+
+	// job: tokens (the token seller's talk, villager 7 of the town e01, opens the coin prefab: iCoinUI with its calculator,
+	// gold and close windows): 10 typed and fixed on the calculator, 20 gold a token are paid, the tokens are the
+	// casino's and the counter closes, the talk is over
+	[Fact]
+	public void Coin_TheTypedTokensArePaidInGold()
+	{
+		BootTown();
+		msgWin = MessageWindows();
+		dq_main.SaveData.UserData.Money = 500;
+		dq_main.SaveData.CasinoData.Coin = 7;
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject prefab = new GameObject("Coin");
+		prefab.transform.parent = assets.transform;
+		iCoinUI coin = prefab.AddComponent<iCoinUI>();
+		PrefabTag t;
+		coin.colculatorWindow = TownTests.Window<iCoinColculatorWindow>(3, 3, 14, out t, create: false);
+		coin.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		coin.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		SubMenuPrefabs sub = TalkInTown(7, prefab, "Coin/Coin", c => {
+			c.coinRoot = new GameObject("coinRoot");
+			c.coinPrefabPath = "Coin/Coin";
+		});
+		try {
+			for (int f = 0; f < 30 && !coin.colculatorWindow.IsOpen; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(coin.colculatorWindow.IsOpen);
+			foreach (int key in new[] { 2 + 1, 2 + 0, 13 }) {		// 1, 0, fix
+				coin.colculatorWindow.windowPrefabTag.setInvokeList[key].SendMessage("OnClick");
+			}
+			for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(500 - 200, dq_main.SaveData.UserData.Money);
+			Assert.Equal(17, dq_main.SaveData.CasinoData.Coin);
+			Assert.Equal(0, sub.coinRoot.transform.childCount);
+			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Coin/Coin");
+			Done();
+		}
 	}
 
 	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
