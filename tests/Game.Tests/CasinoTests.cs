@@ -97,7 +97,7 @@ public class CasinoTests
 	public void CasinoGame_StartsRunsUntilClosedThenFadesOutAndEnds()
 	{
 		EngineHost.Reset();
-		App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+		SceneEventTests.NewApp();		// App and its camera manager, as the boot scene holds them
 		casino.ExitCasinoGame();
 		mglib.mgInit(SCR.SCR_512_448);			// as mloop starts the drawing
 		mloop.GetMainScene().InitScene();
@@ -128,7 +128,7 @@ public class CasinoTests
 	public void CasinoGame_NoGameLoopsToNoneAndExitIsAlwaysFalse()
 	{
 		EngineHost.Reset();
-		App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
+		SceneEventTests.NewApp();		// App and its camera manager, as the boot scene holds them
 		casino.ExitCasinoGame();
 		Assert.False(casino.IsRunCasinoGame());
 		Assert.Equal(casino.CSL.NONE, casino.CasinoGameLoop());
@@ -158,19 +158,15 @@ public class CasinoTests
 		return b;
 	}
 
-	// the Slot GUI scene as it holds its objects: the root (CasinoNGUI, set up as its Start leaves it), the
-	// message window it moves, the drums, the machine's mesh and the SlotRoot prefab's controller and parts
+	// the Slot GUI scene as it holds its objects: the root (CasinoNGUI, set up as its Start leaves it, with the
+	// background it shows), the system's message window that it moves, the drums, the machine's mesh and the SlotRoot prefab's controller and parts
 	static SlotController SlotScene()
 	{
-		var held = new GameObject("held");
-		held.SetActive(false);
-		var msg = new GameObject("MessageWindowManager");
-		msg.SetActive(false);
-		var mwm = msg.AddComponent<MessageWindowManager>();
-		mwm._controller = held.AddComponent<MessageWindowControl>();
-		mwm._window = held.AddComponent<MessageWindow>();
-		msg.SetActive(true);
+		TownJobsTests.MessageWindows();		// the system scene's, its prefabs loaded
 		new GameObject("MessageWindowRoot");
+		var bgPanel = new GameObject("BackGroundPanel").AddComponent<UIPanel>();
+		Part<BackGroundUI>(bgPanel.gameObject, "BackGroundUI")._panel = bgPanel;	// the background the root's Start shows
+		App.cameraManager.menuBgCamera = Part<Camera>(App.cameraManager.gameObject, "MenuBgCamera");
 		var root = new GameObject("Slot");
 		root.SetActive(false);
 		CasinoNGUI ngui = root.AddComponent<CasinoNGUI>();
@@ -217,18 +213,20 @@ public class CasinoTests
 		return slot;
 	}
 
-	// job: a casino game, started with casino.InitCasinoGame (as the command that opens a machine would: nothing in
-	// src calls it), is played in its GUI scene while the main loop runs the casino loop; the back key closes the
-	// machine, the main loop fades out and ends the game
+	// job: a casino game, started by the slot machine's talk (villager 8 of the town e01, whose program's _CASINO_GAME
+	// starts machine type 13, 20:1000, 10 tokens a line, and asks for the Slot GUI scene), is played in its GUI scene
+	// while the main loop runs the casino loop; the back key closes the machine, the main loop fades out and ends the
+	// game, the field screen is asked for again and the talk is over
 	[Fact]
 	public void SlotGame_TheMainLoopRunsItUntilTheBackKeyClosesTheMachineAndTheFadeEndsIt()
 	{
-		CoreTests.BootA1();
+		TownJobsTests.BootTown();
 		casino.ExitCasinoGame();
 		dq_main.SaveData.CasinoData.Coin = 35;
-		CasinoGameInfo info = new CasinoGameInfo();
-		info.m_slot_type = 13;				// 20:1000, 10 tokens a line
-		Assert.True(casino.InitCasinoGame(casino.CSL.SLOT, info));
+		TownJobsTests.TalkInTown(8);
+		for (int f = 0; f < 10 && !casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("Slot", Application.loadedLevelName);
 		new GameObject("ui").AddComponent<UICamera>();
 		SlotController slot = SlotScene();
 		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
@@ -237,6 +235,9 @@ public class CasinoTests
 		Assert.True(slot._slotUI._upBtn.GetComponent<BoxCollider>().enabled);
 		slot.gameObject.SendMessage("BetPlusOne");	// the up button's message
 		Assert.Equal(25, CasinoCommon.Coin);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("Tokens", slot._message._upperLabel.text);		// the bar's texts
+		Assert.Equal("Bet 10", slot._message._betLabel.text);
 
 		EngineHost.SetKey(KeyCode.Escape, true);
 		EngineHost.RunFrame(1f / 30f);
@@ -248,8 +249,11 @@ public class CasinoTests
 		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(casino.IsRunCasinoGame());
 		Assert.Equal(35, dq_main.SaveData.CasinoData.Coin);		// the save keeps the tokens of the last spin
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 		App.GUIRoot = null;
-		EngineHost.Reset();
+		TownJobsTests.Done();
 	}
 
 	[Fact]
@@ -273,7 +277,7 @@ public class CasinoTests
 		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(casino.IsRunCasinoGame());
 		App.GUIRoot = null;
-		EngineHost.Reset();
+		TownJobsTests.Done();
 	}
 
 	static GameObject Model(string name)
@@ -394,8 +398,8 @@ public class CasinoTests
 		Assert.Equal(2, bingo._bingoUI.GetComponentsInChildren<Renderer>().Length);	// the free centre and the ball's number turned
 		Assert.Equal(1, bingo._bingoUI.transform.Cast<Transform>().Count(t => t.name.StartsWith("tile") && t.localPosition.x == 168f));	// the ball in the history
 		UICamera.PopInterface(bingo);
-		casino.ExitCasinoGame();
 		App.GUIRoot = null;
+		casino.ExitCasinoGame();
 		lang_func.SetLanguageCode(lang, false);
 		EngineHost.Reset();
 	}

@@ -74,8 +74,9 @@ public class TownJobsTests
 		return tab;
 	}
 
-	// job: rest at the inn (the innkeeper's talk opens the inn's prefab: iInnUI with its top menu, gold and close windows). The greeting box, the top
-	// menu's rest button, the rest box: the fee for each living member is paid and HP/MP are restored, then the inn closes.
+	// job: rest at the inn (the innkeeper's talk opens the inn's prefab: iInnUI with its top menu, gold and close windows).
+	// The greeting box, the top menu's rest button, the rest box: the fee for each living member is paid and HP/MP are
+	// restored, then the inn closes.
 	[Fact]
 	public void Inn_RestPaysForEachLivingMemberAndRestoresHpAndMp()
 	{
@@ -711,9 +712,9 @@ public class TownJobsTests
 	// the opener: a screen's prefab under the sub menus (at path, its root and path given by set), the town e01 entered
 	// by an event's map jump (its script map/e01/e01.stb, its villagers) and the field's talk balloons; the hero before
 	// villager uid, its balloon tapped: the villager's program runs as the map's event and calls its command
-	internal static SubMenuPrefabs TalkInTown(int uid, GameObject prefab, string path, System.Action<SubMenuPrefabs> set)
+	internal static SubMenuPrefabs TalkInTown(int uid, GameObject prefab = null, string path = null, System.Action<SubMenuPrefabs> set = null)
 	{
-		SubMenuPrefabs sub = SubMenu(prefab, path, set);
+		SubMenuPrefabs sub = (prefab != null) ? SubMenu(prefab, path, set) : null;
 		npcload.VillageConfig.check_dist_count = 1;
 		SceneEventJobsTests.JumpByEvent("e01");
 		dqCScene scene = mloop.GetMainScene();
