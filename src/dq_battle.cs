@@ -93,6 +93,7 @@ public static class dq_battle
 	public static CBtlMessage		BtlMess;
 	public static CBattleResult		BtlResult			= new CBattleResult();
 	public static CShtAuraEffectMan	ShtAuraEffectMan	= new CShtAuraEffectMan();
+	public static CMonsSpelColorInfo	MonsSpelColor		= new CMonsSpelColorInfo();	// the monsters' spell colours, read with the battle data
 
 	public static CEncountMonsters EncountMonsters
 	{
@@ -122,8 +123,10 @@ public static class dq_battle
 
 	// the encounter's roster: the party's members in their order (unit 1000 + chara id, scene id the chara id,
 	// HP and MP from the save data), then the monsters of the ordered list (the scout's; the debug order's), else
-	// a single or multi group of the encounter, picked by its appear rate: each group's monsters in its places;
-	// the monster AI begins the battle with the encounter's first strike
+	// the groups of the encounter's tile: one picked by the appear rates (a multi group, a single one or a special
+	// party's singles), after a single one a second or third single group by the tile's rates, each group's
+	// monsters in its places; the monsters are put in the scene, and the monster AI begins the battle with the
+	// encounter's first strike and the tile's level
 	public static void SetupBattleChara()
 	{
 		btlChrMan.Initialize();
@@ -139,6 +142,7 @@ public static class dq_battle
 			c.scene_id = (short)id;
 			c.group_id = GROUP_ID.HEROES;
 			c.group_list_id = (short)order;
+			c.sts_param.level = (byte)ud.GetLevel(id, 0);
 			c.sts_param.hp[1] = ud.GetHp(id, GETUSER_PARAM.GETUSER_PARAM_NOW);
 			c.sts_param.mp[1] = (short)ud.GetMp(id, GETUSER_PARAM.GETUSER_PARAM_NOW);
 			c.alive = 0 < c.sts_param.hp[1];
@@ -150,18 +154,26 @@ public static class dq_battle
 			if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.DEBUG) {
 				BattleDebug.SettingBattleMonster(list);
 			} else {
-				const int mode = CEncountGroup.RETRIEVE_MULTI | CEncountGroup.RETRIEVE_SINGLE;
-				int roll = 0;
-				for (CEncountGroup p = CEncountGroup.first(); p != null; p = p.next()) {
-					roll += p.getAppearRate(mode);
+				EncountMonsters.CreateGroups(btl_cmn.GetEncountTileNo());
+				ENCOUNT_TILE tile = EncountMonsters.TileInfo();
+				int mode = CEncountGroup.RETRIEVE_MULTI | CEncountGroup.RETRIEVE_SINGLE | CEncountGroup.RETRIEVE_SPECIAL;
+				for (int g = 0, groups = 1; g < groups; g++, mode = CEncountGroup.RETRIEVE_SINGLE) {
+					int roll = 0;
+					for (CEncountGroup p = CEncountGroup.first(); p != null; p = p.next()) {
+						roll += (p.getGroupCount() == 0) ? p.getAppearRate(mode) : 0;
+					}
+					roll = (0 < roll) ? Conversion.rand() % roll : -1;
+					for (CEncountGroup p = CEncountGroup.first(); p != null && 0 <= roll; p = p.next()) {
+						if (p.getGroupCount() == 0 && (roll -= p.getAppearRate(mode)) < 0 && p.appear() == CEncountGroup.RETRIEVE_SINGLE && g == 0) {
+							int r = Conversion.rand() % 100;
+							groups = (r < tile.threeGroupRate) ? 3 : (r < tile.threeGroupRate + tile.twoGroupRate) ? 2 : 1;
+						}
+					}
 				}
-				roll = (0 < roll) ? Conversion.rand() % roll : -1;
-				for (CEncountGroup p = CEncountGroup.first(); p != null && 0 <= roll; p = p.next()) {
-					if ((roll -= p.getAppearRate(mode)) < 0) {
-						p.appear();
-						list.groupCount = 1;
-						list.info[0].monsterID = p.getMonsterID();
-						list.info[0].monsterCount = p.getMonsterCount();
+				for (CEncountGroup p = CEncountGroup.first(); p != null && list.groupCount < list.info.Length; p = p.next()) {
+					if (0 < p.getGroupCount()) {
+						list.info[list.groupCount].monsterID = p.getMonsterID();
+						list.info[list.groupCount++].monsterCount = p.getMonsterCount();
 					}
 				}
 			}
@@ -172,8 +184,9 @@ public static class dq_battle
 			}
 		}
 		btlChrMan.AdjustForBeginBattle();
+		btl_putmons.btlPutMons.PutMonsters(mloop.GetMainScene());
 		// the battle begins for the monster AI with the encounter's first strike (the party's or the monsters')
-		monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
+		monsterAI.beginBattle(btl_cmn.GetFirstAttack(), EncountMonsters.GetEncLevel());
 	}
 
 	// monster parameters are used as they are written
@@ -183,7 +196,7 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
-	// load the battle data: monsters, their actions and AI, the battle item table (null: release it)
+	// load the battle data: monsters, the encounters, their actions and AI, the battle item table, the spell colours (null: release it)
 	public static void LoadBattleDataFile(FileBytePtr read_buff)
 	{
 		if (!read_buff) {
@@ -198,9 +211,11 @@ public static class dq_battle
 		if (@file.LoadFileLocal("btl_action_param.bin", ref read_buff, out size)) {
 			dq_battle_data.btlActParam.Load((BytePtr)read_buff);
 		}
+		EncountMonsters.Load(read_buff);
 		dq_battle_data.btlMonsterParam.Load((BytePtr)read_buff);
 		monsterAI.Load((BytePtr)read_buff, dq_battle_data.btlMonsterParam);
 		btlitemdata.LoadBtlItemFileBin(read_buff);
+		MonsSpelColor.Load(read_buff);
 	}
 
 	//-------------------------------------------
@@ -217,6 +232,7 @@ public static class dq_battle
 		}
 		VisCom = new VIS_COMMAND();
 		btl_viscom.CreateVisCommand(VisCom, PlayAction(c, null), new CREATE_VIS_INFO(), null);
+		dq_main.WriteBackPartyHpMp();	// the status tabs read the save's HP and MP
 		if (c.ai_params.action_count >= c.ai_params.action_count_max) {
 			monsterAI.checkStatusRecovery_forTurnEnd();	// the statuses that wear off at the end of its turn
 			monsterAI.nextActionChara();
@@ -228,11 +244,12 @@ public static class dq_battle
 	// a turn of the round: the acting chara's action, applied through BTL_TARGET_INFO and recorded, a result a
 	// target, for btl_viscom.CreateVisCommand. The party's flight, the monster team's call and back and a call of the same kind work on the actor's
 	// side; any other action works on each living chara of its target (one for a single range, else its group):
-	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it; a target it brings to 0 HP
-	// dies, a death result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
+	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it, by dq_calc_damage's rules: a
+	// weapon's miss, a dodge, the tension, less on each further target; a target it brings to 0 HP dies, a death
+	// result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
 	// MP, TAMEKEI raises the tension by it; FUKKATSU revives a fallen one with general_parameter[0] % of its HP,
 	// STEAL takes a monster's first item (once), PARAMETER_HENKA (seeds) raises the seed's parameter by it; an
-	// effect whose record names a status puts that status on; any other effect is recorded as ETC
+	// effect whose record names a status puts that status on, where the spell takes effect; any other effect is recorded as ETC
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
 		brsCActionResult rslt = new brsCActionResult();
@@ -317,6 +334,7 @@ public static class dq_battle
 			CALL_UNIT_INFO info = new CALL_UNIT_INFO(actor.unit_id, actor.group_id, data.general_parameter[0], false, false, 0, new BTL_CHARA_INFO[8]);
 			tgt.SetCharaInfo(actor);
 			act.GetCallFamilyResult().SetCallResult(tgt.CallFamily(ai.action_id, info) && 0 < info.result_num, info);
+			btl_putmons.btlPutMons.PutMonsters(mloop.GetMainScene());	// the called ones' characters
 			SetTargetInfo(act.GetAfterInfo(), actor);
 			return rslt;
 		}
@@ -333,8 +351,13 @@ public static class dq_battle
 			int add = 0;
 			switch (data.effectType) {
 			case ACTION_EFFECT_E.DAMAGE:
+				// a miss of the actor's weapon or the target's dodge: no blow; else the blow by the actor's
+				// tension, on a group or all less for each target after the first
 				act.InitData(brsACTION_TYPE.brsACT_DAMAGE, stack);
-				tgt.AddHp(-System.Math.Max(0, dq_monster_ai._g_getCurrentPower(actor) / 2 - tgt.GetNowDefensePts() / 4), ref add);
+				if (!dq_calc_damage.g_isMissItem(actor) && !dq_calc_damage.g_isSuccessStepOut(actor, c, monsterAI.getBattleTablePtr())) {
+					float rate = dq_calc_damage.get_TamePowerRate(actor.IsSide(), dq_monster_ai._g_getTameLevel(actor)) * ((ai.range == TARGET_RANGE.ONE) ? 1f : dq_calc_damage.get_MutiBActionDamageRate(i));
+					tgt.AddHp(-(int)(System.Math.Max(0, dq_monster_ai._g_getCurrentPower(actor) / 2 - tgt.GetNowDefensePts() / 4) * rate), ref add);
+				}
 				break;
 			case ACTION_EFFECT_E.KAIFUKU:
 				act.InitData(brsACTION_TYPE.brsACT_HEAL, stack);
@@ -392,7 +415,7 @@ public static class dq_battle
 				act.InitData(brsACTION_TYPE.brsACT_ST_ONOFF, stack);
 				long st = 0;
 				ACTION_SUBSTATUS_E sub = ACTION_SUBSTATUS_E.NULL;
-				bool on = monsterAI.statTurnOn(c, ai.action_id, data.effectType, data.subEffectType, actor, STATUS_EFFECT_TYPE.NORMAL, false, ref st, ref sub);
+				bool on = dq_calc_damage.g_isEffectiveSpell(actor, c) && monsterAI.statTurnOn(c, ai.action_id, data.effectType, data.subEffectType, actor, STATUS_EFFECT_TYPE.NORMAL, false, ref st, ref sub);
 				act.GetStatusOnOffResult().SetStatusResult(on, dq_monster_ai.g_aStatusFlags[(int)eff.action_status_id].on, 0, data.effectType, data.subEffectType);
 				break;
 			}

@@ -231,7 +231,7 @@ public class TownJobsTests
 
 	// job: back to the title from the church (the priest's talk, villager 5 of the town e01, opens ChurchUI, priest 1:
 	// greeting, top menu's pray, a slot written, no to going on, the farewell, the fade, each box with its words): the
-	// church asks the menu's end action to go to the title and closes itself
+	// church asks the menu's end action to go to the title and closes itself; the main loop goes to the title
 	[Fact]
 	public void ChurchUI_SavingThenNotGoingOnAsksForTheTitleAndClosesTheChurch()
 	{
@@ -299,6 +299,8 @@ public class TownJobsTests
 			Assert.Equal(0, sub.churchRoot.transform.childCount);		// the church closed itself
 			Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE, dq_menu.GetCmdArgInfo().endact);
 			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
+			for (int f = 0; f < 10 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());	// the main loop has gone back to the title
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
