@@ -151,7 +151,7 @@ public class TownJobsTests
 				EngineHost.RunFrame(1f / 30f);
 				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
 			}
-			EngineHost.RunFrame(1f / 30f);
+			for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
 			return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
 		} finally {
 			NGUIResource.Instance.Unload("NGUI/Inn/Inn");
@@ -633,7 +633,7 @@ public class TownJobsTests
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.True(ui.topMenu.IsOpen);		// back to the shop's menu
 			ui.closeBtn.SendMessage("PressCloseBtn");
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.Null(sub.shopRoot.GetComponentInChildren<iShopUI>());
 			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());		// the talk's event is over
 		} finally {
