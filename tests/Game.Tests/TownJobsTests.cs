@@ -124,11 +124,8 @@ public class TownJobsTests
 	// the inn has closed itself and the talk is over
 	static bool RestAtTheInn()
 	{
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject prefab = new GameObject("Inn");
-		prefab.transform.parent = assets.transform;
-		iInnUI inn = prefab.AddComponent<iInnUI>();
+		iInnUI inn = Prefab<iInnUI>("Inn");
+		GameObject prefab = inn.gameObject;
 		PrefabTag t;
 		inn.topMenu = TownTests.Window<iInnTopMenu>(0, 0, 2, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "stay"), Child<UILabel>(t.gameObject, "rest") };
@@ -248,11 +245,8 @@ public class TownJobsTests
 			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
 			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
 			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
-			GameObject assets = new GameObject("assets");
-			assets.SetActive(false);
-			GameObject prefab = new GameObject("Church");
-			prefab.transform.parent = assets.transform;
-			ChurchUI ui = prefab.AddComponent<ChurchUI>();
+			ChurchUI ui = Prefab<ChurchUI>("Church");
+			GameObject prefab = ui.gameObject;
 			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
 			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
 			t.textList = new UILabel[4];
@@ -681,11 +675,8 @@ public class TownJobsTests
 	static iShopUI OpenShop(out SubMenuPrefabs sub)
 	{
 		PrefabTag t;
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject prefab = new GameObject("Shop");
-		prefab.transform.parent = assets.transform;
-		iShopUI shop = prefab.AddComponent<iShopUI>();
+		iShopUI shop = Prefab<iShopUI>("Shop");
+		GameObject prefab = shop.gameObject;
 		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
 		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
 		shop.buyWindow = SellWindow<iItemBuyWindow>();
@@ -743,11 +734,8 @@ public class TownJobsTests
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = 500;
 		ud.BankMoney = banked;
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject prefab = new GameObject("Bank");
-		prefab.transform.parent = assets.transform;
-		iBankUI bank = prefab.AddComponent<iBankUI>();
+		iBankUI bank = Prefab<iBankUI>("Bank");
+		GameObject prefab = bank.gameObject;
 		PrefabTag t, calc = null;
 		bank.topMenu = TownTests.Window<iBankTopMenuWindow>(0, 0, 2, out t, create: false);
 		bank.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
@@ -795,11 +783,8 @@ public class TownJobsTests
 		msgWin = MessageWindows();
 		dq_main.SaveData.UserData.Money = 500;
 		dq_main.SaveData.CasinoData.Coin = 7;
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject prefab = new GameObject("Coin");
-		prefab.transform.parent = assets.transform;
-		iCoinUI coin = prefab.AddComponent<iCoinUI>();
+		iCoinUI coin = Prefab<iCoinUI>("Coin");
+		GameObject prefab = coin.gameObject;
 		PrefabTag t;
 		coin.colculatorWindow = TownTests.Window<iCoinColculatorWindow>(3, 3, 14, out t, create: false);
 		coin.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
@@ -824,6 +809,14 @@ public class TownJobsTests
 			NGUIResource.Instance.Unload("NGUI/Coin/Coin");
 			Done();
 		}
+	}
+
+	// a screen's prefab: its root component on an object kept inactive, as an asset is
+	static T Prefab<T>(string name) where T : Component
+	{
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		return Child<T>(assets, name);
 	}
 
 	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
