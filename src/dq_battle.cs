@@ -149,6 +149,10 @@ public static class dq_battle
 			c.ResetStatus(true);
 		}
 		ENCOUNT_MONSTER_LIST list = OrderEncountList;
+		if (dq_battle_cond.btlConditionMan.BattleLoadInMyParty()) {
+			btl_monsterteam.EnterTeam(dq_battle_cond.btlConditionMan.GetBattleLoadTeamID(), GROUP_ID.MONSTERS1);	// the road's match: the party's own team
+			list = new ENCOUNT_MONSTER_LIST();
+		}
 		if (list == null) {
 			list = new ENCOUNT_MONSTER_LIST();
 			if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.DEBUG) {
@@ -227,6 +231,23 @@ public static class dq_battle
 	{
 		BTL_CHARA_INFO c = monsterAI.getActionCharacter();
 		if (c == null) {
+			// the round's end, for each chara of its turn order: the statuses that last a round end
+			// (checkStatusRecovery_forRoundEnd2), and poison takes a sixteenth of its bearer's HP max (the deadly
+			// poison an eighth), at least 1; a bearer it brings to 0 HP dies
+			monsterAI.rewindActionChara();
+			BTL_TARGET_INFO tgt = new BTL_TARGET_INFO();
+			for (BTL_CHARA_INFO r = monsterAI.nextActionChara(); r != null; r = monsterAI.nextActionChara()) {
+				monsterAI.checkStatusRecovery_forRoundEnd2();
+				int div = r.CheckState(ai_param.BTL_STATUS_POISON_HIGH) ? 8 : r.CheckState(ai_param.BTL_STATUS_POISON) ? 16 : 0;
+				if (0 < div && 0 < r.GetHp()) {
+					int add = 0;
+					tgt.SetCharaInfo(r);
+					tgt.AddHp(-System.Math.Max(1, r.GetHpMax() / div), ref add);
+					if (r.GetHp() <= 0) {
+						tgt.Die(ACTION_LIST_E.NULL, null);
+					}
+				}
+			}
 			monsterAI.purge_round_info();	// a first strike holds for the first round only
 			return false;
 		}
@@ -299,13 +320,8 @@ public static class dq_battle
 		if (ai.action_id == ACTION_LIST_E.TEAM_CALL || ai.action_id == ACTION_LIST_E.TEAM_BACK) {
 			bool call = ai.action_id == ACTION_LIST_E.TEAM_CALL;
 			int team = battle_cmd.DQCmdBattleMan.NowCallTeam();
-			int[] unique_id = user_monsteam.GetMonsterTeamInfo().unique_id;
-			for (int i = 0; call && i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++) {
-				user_monsteam.MONSTER_TEAM_MEMBER_INFO m = dq_main.SaveData.MonsterTeam.GetTeamMember(team, i);
-				unique_id[i] = (m.IsExist() && !m.IsDead()) ? dq_battle_data.btlMonsterParam.GetMonsterParamByMonsterId(m.GetMonsID()).unique_id : 0;
-				if (0 < unique_id[i]) {
-					btlChrMan.MakeCharaInfoForMonster(unique_id[i], GROUP_ID.NPC, i);
-				}
+			if (call) {
+				btl_monsterteam.EnterTeam(team, GROUP_ID.NPC);
 			}
 			foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
 				if (c.group_id == GROUP_ID.NPC && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX && btlChrMan.IsValidCharaInfo(c)) {
@@ -320,6 +336,7 @@ public static class dq_battle
 				}
 				SetTargetInfo(act.GetAfterInfo(), targets[i]);
 			}
+			call = call && 0 < targets.Count;		// called only when someone came
 			if (call) {
 				battle_cmd.DQCmdBattleMan.CallTeam(team);
 			}
@@ -433,6 +450,9 @@ public static class dq_battle
 				SetTargetInfo(death.GetAfterInfo(), c);
 				death.GetAfterInfo().Dead();
 				death.CheckEffective();
+				if (c.IsSide() == GROUP_ABSID.PLAYER && c.GetUnitCategory() == UNIT_CATEGORY.MONSTER_EX && !btl_monsterteam.IsMonsterTeamEnable()) {
+					battle_cmd.DQCmdBattleMan.now_monsteam_called = false;	// the whole team has fallen: the call is over
+				}
 			}
 		}
 		return rslt;

@@ -655,16 +655,70 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
 	}
 
-	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
-	// root RecordOfBattleUI makes and runs the item list's controller): a category picked lists its items; back goes
-	// to the menu; opened again, the close button closes the menu to the field
-	[Fact]
-	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
+	// the equip screen as its prefab holds it: the five equipment rows (name, separator, icon), the list of two panels
+	// of six rows turned by the circular list, each panel with its description (the buttons' labels, invokes and tweens)
+	static StrategyEquipWindow EquipWindow()
 	{
-		FieldGUIManager fgm = OpenFieldMenu();
-		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
-		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
-		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
+		var win = Win<StrategyEquipWindow>("equip", 5);
+		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		var list = Child(win.windowPrefab, "list").AddComponent<NGUICircularListManager>();
+		list.pageNumberLabel = Child(list.gameObject, "page").AddComponent<UILabel>();
+		list.circularPages = new NGUICircularPage[2];
+		t.areaItemPanelList = new UIAreaItemPanelRadioButton[2];
+		for (int p = 0; p < 2; p++) {
+			list.circularPages[p] = Child(list.gameObject, "panel" + p).AddComponent<NGUICircularPage>();
+			var area = t.areaItemPanelList[p] = list.circularPages[p].gameObject.AddComponent<UIAreaItemPanelRadioButton>();
+			area.descriptionTag = Child(area.gameObject, "desc").AddComponent<DescriptionTag>();
+			Fill(area.descriptionTag, area.descriptionTag.gameObject, 5);
+			area.listItems = new UIRadioButton[6];
+			for (int r = 0; r < 6; r++) {
+				area.listItems[r] = Child(area.gameObject, "row" + r).AddComponent<UIRadioButton>();
+				var tag = area.listItems[r].gameObject.AddComponent<ListItemTag>();
+				tag.textList = new[] { Child(tag.gameObject, "name").AddComponent<UILabel>() };
+				tag.spriteList = new[] { Child(tag.gameObject, "icon").AddComponent<UISprite>() };
+			}
+			area.listItemsOpt = new int[6];
+			area.listItemsIndex = new int[6];
+		}
+		t.circularList = new[] { list };
+		return win;
+	}
+
+	// job: equip and unequip (strategy top's equip button -> StrategyEquip: the member's weapons listed, the first lit;
+	// the equip button equips it in place of the weapon he had, then the remove button takes it off)
+	[Fact]
+	public void EquipScreen_ListsTheMembersWeaponsAndEquipsAndRemovesThePicked()
+	{
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		CPartyItemData pd = ud.PartyItemData;
+		foreach (short no in new short[] { 1, 4, 6, 7 }) pd.GetItem(0, no);	// a tool, a weapon, armour, a weapon
+		pd.EquipItem(0, 3);	// he comes with the second weapon on
+		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
+		var equip = Flow<StrategyEquip>("StrategyEquip");
+		equip.windowControl = EquipWindow();
+		equip.enableState = false;
+		StrategyTop.Get().windowControl.CreateStart();
+		StrategyTop.Get().SendMessage("PressEquip");
+		Frames(3);
+		UIAreaItemPanelRadioButton area = equip.windowControl.windowPrefabTag.areaItemPanelList[0];
+		Assert.Equal(new[] { 4, 7, 0 }, area.listItemsOpt.Take(3));
+		Assert.Equal(0, area.selectBtnIndex);
+
+		UIButtonInvoke button = area.descriptionTag.setInvokeList[1];	// the left of two buttons: equip
+		button.SendMessage("OnClick");
+		Frames(1);
+		Assert.Equal(new[] { 0, 1, 0, 0 }, Enumerable.Range(0, 4).Select(i => pd.CheckEquipListNo(0, i)));
+		button.SendMessage("OnClick");	// now: remove
+		Frames(1);
+		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
+	}
+
+	// the battle record's prefab (its root RecordOfBattleUI with the top window, whose buttons invoke the monster and the
+	// item list, and the two list windows) loaded as a UI resource, the root it goes under, the strategy top on screen
+	static SubMenuPrefabs RecordPrefab()
+	{
 		Flow<StrategyTop>("StrategyTop").windowControl = Win<StrategyTopMenuWindow>("strategy");
 		Flow<FieldRecordOfBattle>("FieldRecordOfBattle").enableState = false;
 		var assets = new GameObject("assets");
@@ -672,27 +726,63 @@ public class MenuJobsTests : System.IDisposable
 		var prefab = new GameObject("RecordOfBattle");
 		prefab.transform.parent = assets.transform;
 		var ui = prefab.AddComponent<RecordOfBattleUI>();
+		ui.topWindow = Win<RecordOfBattleWindowBase>("recordTop", 2);
+		ui.topWindow.invokeInf = new[] { new ButtonInvokeInf(ui, "PressMonsterList", 0f), new ButtonInvokeInf(ui, "PressItemList", 0f) };
 		ui.itemListWindow = prefab.AddComponent<RecordOfBattleItemListWindow>();
 		ui.itemListWindow.window = Win<FieldCloseButtonWindow>("recordList");
 		ui.itemListWindow.dispNumLabel = new GameObject("num").AddComponent<UILabel>();
+		var monsters = ui.monsterListWindow = Win<RecordOfBattleMonsterListWindow>("monsterList", 3);
+		monsters.invokeInf = new[] { new ButtonInvokeInf(monsters, "PressLineage", 0f), new ButtonInvokeInf(monsters, "PressHabitat", 0f), new ButtonInvokeInf(monsters, "PressAll", 0f) };
+		var panel = Child(monsters.windowPrefab, "panel").AddComponent<UIAreaItemPanelRadioButton>();
+		panel.transform.localPosition = new Vector3(200f, 100f, 0f);	// the list beside the buttons
+		panel.listItems = new UIRadioButton[4];
+		for (int r = 0; r < 4; r++) {
+			panel.listItems[r] = Child(panel.gameObject, "row" + r).AddComponent<UIRadioButton>();
+			panel.listItems[r].transform.localPosition = new Vector3(0f, -40f * r, 0f);
+			panel.listItems[r].gameObject.AddComponent<BoxCollider>();
+			var tag = panel.listItems[r].gameObject.AddComponent<ListItemTag>();
+			tag.textList = new[] { Child(tag.gameObject, "name").AddComponent<UILabel>() };
+			tag.spriteList = new[] { Child(tag.gameObject, "icon").AddComponent<UISprite>() };
+		}
+		monsters.windowPrefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
+		monsters.windowPrefab.transform.parent = assets.transform;	// an asset: only its copy on screen takes taps
+		foreach (GUIDelayWindow w in new GUIDelayWindow[] { ui.topWindow, monsters }) w.transform.parent.parent = prefab.transform;
 		FieldJobsTests.LoadedUIPrefab("RecordOfBattle", prefab);
 		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
 		subs.recordOfBattleRoot = new GameObject("UI Root");
 		subs.recordOfBattlePrefabPath = "RecordOfBattle";
 		StrategyTop.Get().windowControl.CreateStart();
+		return subs;
+	}
+
+	// job: the battle record's items (strategy top's record button -> FieldRecordOfBattle creates the record's prefab,
+	// whose root RecordOfBattleUI shows its top; its item button makes and runs the item list's controller): a category
+	// picked lists its items; back goes to the categories, the top, the menu; opened again, close closes to the field
+	[Fact]
+	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
+	{
+		FieldGUIManager fgm = OpenFieldMenu();
+		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
+		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
+		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
+		SubMenuPrefabs subs = RecordPrefab();
 		StrategyTop.Get().SendMessage("PressRecord");
 		Frames(3);
-		RecordOfBattleItemListWindow list = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleItemListWindow>();
+		RecordOfBattleUI ui = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>();
+		Assert.True(ui.topWindow.IsOpen);
+		ui.topWindow.windowPrefabTag.setInvokeList[1].SendMessage("OnClick");	// items
+		Frames(2);
+		RecordOfBattleItemListWindow list = ui.itemListWindow;
 		Assert.Equal("1/5", list.dispNumLabel.text);
 		Assert.True(list.window.IsCreateWindow);
 		list.PressBtn = (nsRecordOfBattle.ItemListPressBtnc)1;	// weapons
 		Frames(3);
 		Assert.Equal(1, list.SelectedCategory);
 
-		FieldGUIManager.GUIMenu.SendMessage("PressBack");	// the back/close window's back, twice: the items, the categories
-		Frames(2);
-		FieldGUIManager.GUIMenu.SendMessage("PressBack");
-		Frames(6);
+		foreach (int n in new[] { 3, 4, 6 }) {	// the back/close window's back, thrice: the items, the categories, the top
+			FieldGUIManager.GUIMenu.SendMessage("PressBack");
+			Frames(n);
+		}
 		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 
@@ -702,6 +792,48 @@ public class MenuJobsTests : System.IDisposable
 		Frames(12);
 		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
 		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
+	// job: the battle record's monsters (the record's top, its monster button -> CtrlRecordOfBattleMonsterList and its
+	// window): by family lists the families; one tapped twice lists its monsters, named once slain; back, back and by
+	// habitat lists the habitats where monsters live; back goes a step back each time, to the record's top
+	[Fact]
+	public void RecordOfBattle_MonstersByFamilyNamedOnceSlainAndByHabitat()
+	{
+		OpenFieldMenu();
+		dq_main.SaveData.BattleData.m_monster_data[1] = new SAVE_MONSTER_DATA { kill_num = 2 };	// the bestiary's second
+		SubMenuPrefabs subs = RecordPrefab();
+		StrategyTop.Get().SendMessage("PressRecord");
+		Frames(3);
+		RecordOfBattleUI ui = subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>();
+		ui.topWindow.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// monsters
+		Frames(2);
+		RecordOfBattleMonsterListWindow win = ui.monsterListWindow;
+		Assert.True(win.IsOpen);
+		UIAreaItemPanelRadioButton rows = win.windowPrefabTag.areaItemPanelList[0];
+		System.Func<int, string> text = r => rows.listItems[r].GetComponent<ListItemTag>().textList[0].text;
+		win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// by family
+		Frames(2);
+		Assert.Equal(new[] { "Slimes", "Dragons" }, new[] { text(0), text(1) });	// monsters 1 and 2 are of family 0, 3 of 1
+		Assert.Equal(new[] { 1, 3 }, rows.listItemsOpt.Take(2));
+
+		for (int i = 0; i < 4; i++) UiCommonTests.Touch(rows.listItems[0].gameObject, i % 2 == 0);	// tapped twice
+		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), dq_battle_data.btlMonsterParam.GetMonsterParam(2).name, "" }, new[] { text(0), text(1), text(2) });
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(2);
+		Assert.Equal("Slimes", text(0));
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(2);
+		win.windowPrefabTag.setInvokeList[1].SendMessage("OnClick");	// by habitat
+		Frames(2);
+		Assert.Equal(new[] { "Torapetta", "Waterfall Cave", "" }, new[] { text(0), text(1), text(2) });
+
+		foreach (int n in new[] { 2, 2, 3 }) {	// the habitats, the kinds, the monster list
+			FieldGUIManager.GUIMenu.SendMessage("PressBack");
+			Frames(n);
+		}
+		Assert.False(win.IsOpen);
+		Assert.True(ui.topWindow.IsOpen);
 	}
 
 	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
@@ -820,6 +952,28 @@ public class MenuJobsTests : System.IDisposable
 		TapRow(tool.panelTop, 1);
 		PressAction(tool.panelTop, "PressUnEquip");
 		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
+	}
+
+	// job: discard (tool screen's discard -> FieldTool.RunDiscardCmd -> the menu engine; no button of the screen
+	// starts it, so the screen is asked as its buttons ask it, InvokeFieldTool): the tapped item leaves the list,
+	// an equipped one too
+	[Fact]
+	public void DiscardFromTheToolList_TheItemLeavesTheListEquippedOrNot()
+	{
+		OpenFieldMenu();
+		dq_main.SaveData.UserData.JoinPartyChara(0);
+		CPartyItemData pd = dq_main.SaveData.UserData.PartyItemData;
+		foreach (short no in new short[] { 1, 4, 2 }) pd.GetItem(0, no);
+		pd.EquipItem(0, 1);	// the weapon
+		FieldTool tool = OpenTool();
+		foreach (int row in new[] { 1, 0 }) {
+			TapRow(tool.panelTop, row);
+			tool.InvokeFieldTool(FieldMenuCommand.Sub.Discard);
+			Frames(6);
+		}
+		Assert.Equal(new[] { 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1) });
+		Assert.Equal(-1, pd.SearchNowEquip(0, 0));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
 	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):

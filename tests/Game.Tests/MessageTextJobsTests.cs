@@ -21,8 +21,8 @@ public class MessageTextJobsTests
 	static TweenPosition Tween(GameObject go)
 	{
 		TweenPosition tw = go.AddComponent<TweenPosition>();
+		tw.enabled = false;		// before None: the lock its enabling took is let go
 		tw.blockInputOnPlay = TweenPosition.BlockInputOnPlay.None;
-		tw.enabled = false;
 		return tw;
 	}
 
@@ -381,7 +381,8 @@ public class MessageTextJobsTests
 			Assert.DoesNotContain("Exception", CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 				if (f == 0) {
 					main.instance.dbgStartMap = "a_1";
-					// the field screen's money control, as its scene holds it
+				} else if (EngineHost.LoadedAdditiveLevel == "FieldNGUI" && ctrl == null) {
+					// the field screen's money control, as its scene holds it once the main loop has asked for it
 					GameObject obj = new GameObject("MoneyMessage");
 					obj.SetActive(false);
 					ctrl = obj.AddComponent<MoneyMessageControl>();
