@@ -226,7 +226,7 @@ public class CasinoTests
 		TownJobsTests.TalkInTown(8);
 		for (int f = 0; f < 10 && !casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
 		EngineHost.RunFrame(1f / 30f);
-		Assert.Equal("Slot", Application.loadedLevelName);
+		Assert.Equal("Slot", EngineHost.LoadedAdditiveLevel);
 		new GameObject("ui").AddComponent<UICamera>();
 		SlotController slot = SlotScene();
 		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
@@ -250,7 +250,7 @@ public class CasinoTests
 		Assert.False(casino.IsRunCasinoGame());
 		Assert.Equal(35, dq_main.SaveData.CasinoData.Coin);		// the save keeps the tokens of the last spin
 		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
-		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 		App.GUIRoot = null;
 		TownJobsTests.Done();
