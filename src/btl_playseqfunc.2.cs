@@ -227,13 +227,27 @@ public static partial class btl_playseqfunc {
 	}
 
 	/// <summary>
-	/// 衝撃：ターゲットがダメージを受ける瞬間。数えて結果を返す
+	/// 衝撃：ターゲットがダメージを受ける瞬間。数えて結果を返す。
+	/// The battle scene's pops (BattleDamagePop) show it: the blow's or the heal's number over the target and,
+	/// for a party member (its four HP counters), the HP counting from what it was to what it is
 	/// </summary>
 	public static int Impact(dqCScene scene, int act_scene_id, BTL_ACTION_TARGETINFO target, bool instant) {
 		if (!target) {
 			return IMPACT_false;
 		}
 		gImpactCounter++;
+		BattleDamagePop pop = dq_main.DamagePop();
+		BTL_DMG_REACT react = target.reaction;
+		bool dmg = react == BTL_DMG_REACT.FAINT || react == BTL_DMG_REACT.FAINT2 || react == BTL_DMG_REACT.DEAD || react == BTL_DMG_REACT.DEAD2;
+		if (pop && 0 < target.add_point && (dmg || react == BTL_DMG_REACT.HEAL || react == BTL_DMG_REACT.MP_HEAL)) {
+			CCharacter2 chr = scene.GetCharacter(target.target_scene_id);
+			Vector3 pos = (chr != null) ? chr.GetPosition() : Vector3.zero;
+			pop.DQDamageScoreSet(pos, target.target_scene_id, target.add_point, dmg ? HITSCORE.DMG : (react == BTL_DMG_REACT.HEAL) ? HITSCORE.HEAL : HITSCORE.MPHEAL);
+			if (react != BTL_DMG_REACT.MP_HEAL && target.p_chara_info && target.p_chara_info.group_id == GROUP_ID.HEROES) {
+				int sub = dmg ? target.add_point : -target.add_point;
+				pop.DQHitPointScoreDraw(pos, target.target_scene_id, target.hp + sub, sub);
+			}
+		}
 		return IMPACT_true;
 	}
 

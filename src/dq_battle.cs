@@ -224,7 +224,7 @@ public static class dq_battle
 
 	//-------------------------------------------
 	// a frame of the decided round: the chara whose turn the monster AI hands out plays its action, and its
-	// results become the playback (VisCom); its last action done, the turn goes on to the next. False: the round is over
+	// results become the playback (VisCom), played at once; its last action done, the turn goes on to the next. False: the round is over
 	public static VIS_COMMAND VisCom = new VIS_COMMAND();
 
 	public static bool StepRound()
@@ -253,6 +253,12 @@ public static class dq_battle
 		}
 		VisCom = new VIS_COMMAND();
 		btl_viscom.CreateVisCommand(VisCom, PlayAction(c, null), new CREATE_VIS_INFO(), null);
+		// its playback: each visual command in turn (the main loop's vis_com_obj), each of its targets struck
+		while ((btlMainInfo.vis_com_obj = VisCom.GetVISInfo()) != null) {
+			for (int t = 0; t < btlMainInfo.vis_com_obj.target_idnum; t++) {
+				btl_playseqfunc.Impact(mloop.GetMainScene(), btlMainInfo.vis_com_obj.act_scene_id, btlMainInfo.vis_com_obj.target_info[t], false);
+			}
+		}
 		dq_main.WriteBackPartyHpMp();	// the status tabs read the save's HP and MP
 		if (c.ai_params.action_count >= c.ai_params.action_count_max) {
 			monsterAI.checkStatusRecovery_forTurnEnd();	// the statuses that wear off at the end of its turn

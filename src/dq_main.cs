@@ -330,6 +330,7 @@ public static class dq_main
 			} else if (gui && gui != BattleGUI) {
 				BattleGUI = gui;
 				gui.GUIStart();
+				DamagePop()?.LoadData();		// the pops' picture (the battle's common texture)
 			} else if (gui && !RoundOn && !gui.IsCommandMenuStarted()) {
 				gui.CommandMenuStart();
 			} else if (gui && !RoundOn && BattleTopMenu_V2.Get().IsDecideCommand) {
@@ -522,10 +523,17 @@ public static class dq_main
 		LeaveBattle();
 	}
 
+	// the battle scene's damage and HP pops, under its main
+	public static BattleDamagePop DamagePop()
+	{
+		return BattleGUIMain.Instance ? BattleGUIMain.Instance.GetComponentInChildren<BattleDamagePop>() : null;
+	}
+
 	// the encounter ends: the battle's GUI is asked to end, and the field's screens come back
 	static void LeaveBattle()
 	{
 		if (BattleGUIMain.Instance) {
+			DamagePop()?.ReleaseData();
 			BattleGUIMain.Instance.bgc.Request(BattleGUIController.Req.EndBattleGUI);
 		}
 		btl_putmons.btlPutMons.ReleaseMonsters(GetActiveScene());

@@ -109,6 +109,45 @@ public class BattleRoundJoinTests
 		}
 	}
 
+	// the round's playback pops its numbers (the battle scene's BattleDamagePop): the wolf's blow on the guarding
+	// hero pops its damage over him, and his HP counts from what it was down to what the blow left
+	[Fact]
+	public void Fight_TheBlowPopsItsDamageAndTheHeroesHPCountsDown()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, 1);
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			hero.sts_param.hp[0] = hero.sts_param.hp[1] = 500;
+			mon.sts_param.power[1] = 300;
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Guard, 0, GROUP_ID.HEROES, 0);
+			process.SetPlayerMovesFlag(0, true);
+			BattleDamagePop pop = dq_main.DamagePop();
+			Assert.NotNull(pop.damage_sp);			// set up as the scene started
+
+			top.SendMessage("PressStartBattle");
+			for (int i = 0; i < 20 && hero.GetHp() == 500; i++) BattleJobsTests.Frame();
+
+			int dmg = 500 - hero.GetHp();
+			Assert.True(0 < dmg);
+			DQ_DAMAGE_SPRITE num = Assert.Single(pop.damage_sp, d => d.flag);
+			Assert.Equal(hero.scene_id, num.scene_id);
+			Assert.Equal(dmg, num.val);
+			Assert.Equal(HITSCORE.DMG, num.vis_type);
+			DQ_HITPOINT_SPRITE hp = Assert.Single(pop.hitpoint_sp, h => h.flag);
+			Assert.Equal(hero.scene_id, hp.scene_id);
+			Assert.Equal(500, hp.val);
+			Assert.Equal(hero.GetHp(), hp.end_val);
+			for (int i = 0; i < 40; i++) BattleJobsTests.Frame();
+			Assert.Equal(hero.GetHp(), hp.val);		// counted down
+		}
+		finally {
+			dq_main.SaveData = new CDqSaveData();
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+
 	// item and spell orders as the command menu sets them (aimed at the user): the herb heals the hero and is used
 	// up from the bag; member 2's heal spell (action 96) heals it for 3 MP
 	[Fact]

@@ -93,6 +93,7 @@ public class BattleScreensJobsTests
 		root.SetActive(false);		// the scene's objects wake up with their fields set
 		var main = Child<BattleGUIMain>(root, "BattleGUIMain");
 		main.bgc = Child<BattleGUIController>(root, "BattleGUIController");
+		Child<BattleDamagePop>(main.gameObject, "BattleDamagePop");
 		var select = Child<EnemySelectManager>(root, "EnemySelectManager");
 		select.areaItemPanel = select.gameObject.AddComponent<UIAreaItemPanelRadioButton>();
 		select.areaItemPanel.listItems = new UIRadioButton[4];
