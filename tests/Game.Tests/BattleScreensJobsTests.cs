@@ -351,66 +351,11 @@ public class BattleScreensJobsTests
 		}
 	}
 
-	// the field spell / item window's side of the selector: it forwards the area panel's calls, as
-	// FieldMagicTopWindow and FieldToolPanel_TopWindow do, and the flow takes the decided target
-	class ListWindow : MonoBehaviour
-	{
-		public PartyPlayerTargetSelector selector = new PartyPlayerTargetSelector();
-		public int used;
-		void ActivateTargetPlayerInvoke() { selector.ActivateTargetPlayerInvoke(); }
-		void TwiceTapTargetPlayerInvoke() { selector.TwiceTapTargetPlayerInvoke(); }
-		void ToUseMessage() { used++; }
-	}
-
 	// a tap on the button where the UI camera shows it
 	static void Tap(GameObject button)
 	{
 		UiCommonTests.Touch(button, true);
 		UiCommonTests.Touch(button, false);
-	}
-
-	// job: the party target selector of field spells and items: the face buttons stand in party order, a tap
-	// on a face shows that member's name, a second tap uses the spell or item on him
-	[Fact]
-	public void PartyTargetSelector_FacesInPartyOrderTapShowsTheNameTwiceUses()
-	{
-		EngineHost.Reset();
-		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
-		UiCommonTests.UiCamera();
-		dq_main.SaveData = new CDqSaveData();
-		CUserData ud = dq_main.SaveData.UserData;
-		foreach (int unit in new[] { 0, 2, 1 }) {		// hero, then units 2 and 1
-			ud.JoinPartyChara(unit);
-			ud.name[unit] = "Unit" + unit;
-		}
-		var tag = new GameObject("targetWindow").AddComponent<PrefabChildTag>();
-		tag.textList = new[] { Child<UILabel>(tag.gameObject, "name") };
-		tag.tweenList = Tweens(tag.gameObject, 1);
-		tag.positionList = new Transform[4];
-		tag.setInvokeList = new UIButtonInvoke[4];
-		var faces = new UIRadioButton[4];
-		for (int i = 0; i < 4; i++) {
-			tag.positionList[i] = Child<Transform>(tag.gameObject, "pos" + i);
-			tag.positionList[i].localPosition = new Vector3(100f * i, 0f, 0f);
-			faces[i] = Child<UIRadioButton>(tag.gameObject, "face" + i);
-			faces[i].gameObject.AddComponent<BoxCollider>();
-			tag.setInvokeList[i] = faces[i].gameObject.AddComponent<UIButtonInvoke>();
-		}
-		var area = tag.gameObject.AddComponent<UIAreaItemPanelRadioButton>();
-		area.listItems = faces;
-		var win = new GameObject("list").AddComponent<ListWindow>();
-		win.selector.SetUseTargetButton(tag, win, win, "ToUseMessage");
-		Frames(1);
-
-		Assert.Equal(new Vector3(100f, 0f, 0f), faces[1].transform.localPosition);		// unit 2's face, 2nd in the party
-		Assert.Equal(new Vector3(200f, 0f, 0f), faces[3].transform.localPosition);		// unit 1's face, 3rd
-		Tap(faces[1].gameObject);
-		Assert.Equal("Unit2", tag.textList[0].text);
-		Assert.Equal(0, win.used);
-		Tap(faces[1].gameObject);
-		Assert.Equal(1, win.used);
-		Assert.Equal(1, win.selector.GetSelectedPlayer());
-		EngineHost.Reset();
 	}
 
 	// the common messages: number -> text, as the table's reader parses it

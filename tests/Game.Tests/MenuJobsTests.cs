@@ -123,11 +123,17 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// the party window as its prefab holds it: Win's parts, the four faces (a name and a collider each) on its fourth
-	// child and their panel as the third of its lists
+	// child with the bad status windows (one a member) and their panel as the third of its lists, its move in and out
 	static FieldMenuPartySelectWindow PartyWin(string name)
 	{
 		var win = Win<FieldMenuPartySelectWindow>(name);
 		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		var bad = Child(t.prefabChildList[3].gameObject, "bad").AddComponent<PrefabChildTag>();
+		Fill(bad, bad.gameObject, 1);
+		bad.prefabChildList = new PrefabChildTag[4];
+		for (int i = 0; i < 4; i++) Fill(bad.prefabChildList[i] = Child(bad.gameObject, "bad" + i).AddComponent<PrefabChildTag>(), bad.prefabChildList[i].gameObject, 1);
+		t.prefabChildList[3].prefabChildList = new[] { bad };
+		t.tweenSpecialPlayList = System.Array.ConvertAll(new int[3], i => (TweenPlayBase)Child(t.gameObject, "move").AddComponent<TweenDelayPlay>());
 		foreach (GameObject face in t.prefabChildList[3].otherGameObjectList) {
 			Child(face, "name").AddComponent<UILabel>();
 			Child(face, "hit").AddComponent<BoxCollider>();
@@ -156,6 +162,17 @@ public class MenuJobsTests : System.IDisposable
 		tool.characterSelect = ListWin<FieldToolCharaSelectWindow>("tool_pass");
 		tool.magicRulaWindow = ListWin<FieldMagcLuraWindow>("tool_rula");
 		return tool;
+	}
+
+	// the spell screen as the scene holds it: its flow with the spell list, the party target window and the Rula list
+	static FieldMagic MagicScreen()
+	{
+		var magic = Flow<FieldMagic>("FieldMagic");
+		magic.enableState = false;
+		magic.windowControl = ListWin<FieldMagicTopWindow>("magic_top");
+		magic.partySelect = PartyWin("magic_party");
+		magic.magicRulaWindow = ListWin<FieldMagcLuraWindow>("magic_rula");
+		return magic;
 	}
 
 	static T Flow<T>(string name) where T : Component
@@ -365,11 +382,7 @@ public class MenuJobsTests : System.IDisposable
 	public void FieldMagic_TheSpellButtonListsTheFirstMembersFieldSpells()
 	{
 		CUserData ud = HealParty(50);
-		var magic = Flow<FieldMagic>("FieldMagic");
-		magic.enableState = false;
-		magic.windowControl = ListWin<FieldMagicTopWindow>("magic_top");
-		magic.partySelect = PartyWin("magic_party");
-		magic.magicRulaWindow = ListWin<FieldMagcLuraWindow>("magic_rula");
+		FieldMagic magic = MagicScreen();
 		ud.party_line = new[] { 2, 0, 1, -1 };	// the save's order: the caster first
 		FieldTopMenu.Get().SendMessage("PressMagic");
 		Frames(8);
@@ -379,6 +392,46 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(0, page.selectBtnIndex);
 		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+	}
+
+	// job: the spell screen's party target selector (FieldMagicTopWindow hands it the faces of its first child): the
+	// faces stand in party order, a tap on one names that member, a second tap asks whom for the spell
+	// (FieldMagic.ToUseMagicWithSide: the party window comes in)
+	[Fact]
+	public void FieldMagic_TheFacesStandInPartyOrderATapNamesTheMemberASecondAsksWhom()
+	{
+		CUserData ud = HealParty(50);
+		FieldMagic magic = MagicScreen();
+		PrefabChildTag faces = magic.windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList[0];
+		for (int i = 0; i < 4; i++) faces.positionList[i].localPosition = new Vector3(-300f + 100f * i, 200f, 0f);	// the prefab's places
+		ud.party_line = new[] { 0, 2, 1, -1 };	// hero, then units 2 and 1
+		ud.name[2] = "Unit2";
+		FieldTopMenu.Get().SendMessage("PressMagic");
+		Frames(8);
+
+		faces = magic.windowControl.windowPrefabTag.prefabChildList[0];
+		Assert.Equal(faces.positionList[1].localPosition, faces.setInvokeList[1].transform.localPosition);	// unit 2's face, 2nd
+		Assert.Equal(faces.positionList[2].localPosition, faces.setInvokeList[3].transform.localPosition);	// unit 1's face, 3rd
+		var who = (UiCommonTests.MoveTween)magic.windowControl.windowPrefabTag.tweenList[2];	// the window's whom part
+		TapFace(faces, 1);
+		Assert.Equal("Unit2", faces.textList[0].text);
+		Assert.Equal(0f, who.last);
+		TapFace(faces, 1);
+		Frames(4);
+		Assert.Equal(1f, who.last);
+	}
+
+	// a tap on a face where the UI camera shows it, with no exception in what it starts
+	static void TapFace(PrefabChildTag faces, int face)
+	{
+		var log = new System.IO.StringWriter();
+		var old = System.Console.Out;
+		System.Console.SetOut(log);
+		try {
+			UiCommonTests.Touch(faces.setInvokeList[face].gameObject, true);
+			UiCommonTests.Touch(faces.setInvokeList[face].gameObject, false);
+		} finally { System.Console.SetOut(old); }
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
