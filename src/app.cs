@@ -231,6 +231,8 @@ public class App : MonoBehaviour
 
 		cameraManager.SystemInit();
 		UrgeSaving.SetCheckPointTime (Time.realtimeSinceStartup);
+		UrgeSaving.Init();		// the save reminder and its picture (loaded again when Init sets the language)
+		UrgeSaving.Load();
 		Init();
 		// Shared Shaderの読み込み
 		assetManager.PushGroup(AssetManager.Group.System);
@@ -334,6 +336,11 @@ public class App : MonoBehaviour
 		if (Camera.current == cameraManager.battleCamera)
 		{
 			gl.Draw();
+		}
+		// the save reminder, over the scene camera drawn last
+		if (Camera.current == cameraManager.GetActiveUnityCamera())
+		{
+			UrgeSaving.Draw(Camera.current);
 		}
 	}
 	/// <summary>

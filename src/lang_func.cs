@@ -54,6 +54,7 @@ public static class lang_func
 
     if (isReload) {
       LoadingSlime.Reload();
+      UrgeSaving.Reload();
     }
   }
 

@@ -80,5 +80,8 @@ public class main : MonoBehaviour
 									dbgChapterCnt,
 									dbgMapCounterID,
 									dbgMapCounterCnt);
+		if (dbgAutoSaveTime != 0) {
+			UrgeSaving.BEGIN_DISP_ELAPSE_TIME = dbgAutoSaveTime;	// the save reminder shows this many seconds after the last save
+		}
 	}
 }

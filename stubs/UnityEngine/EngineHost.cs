@@ -54,6 +54,7 @@ namespace UnityEngine
 				Step(co);
 			}
 			ForEachStarted("LateUpdate");
+			Render();
 			foreach (Coroutine co in s_coroutines.ToArray())
 				if (!co.m_done && co.m_endOfFrame) { co.m_endOfFrame = false; Step(co); }
 			s_coroutines.RemoveAll(co => co.m_done);
@@ -93,6 +94,26 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (mb.m_started && !mb.m_destroyed && mb.isActiveAndEnabled) Call(mb, message, null, false);
 		}
+
+		// each enabled camera renders by depth: OnRenderObject to every script with Camera.current set, then
+		// OnPostRender to the scripts on the camera; what they draw with GL is only counted
+		static void Render()
+		{
+			GL.s_drawn = 0;
+			List<MonoBehaviour> renderers = new List<MonoBehaviour>();
+			foreach (MonoBehaviour mb in s_behaviours)
+				if (mb.m_started && !mb.m_destroyed && mb.isActiveAndEnabled && Find(mb.GetType(), "OnRenderObject", false) != null) renderers.Add(mb);
+			foreach (Camera cam in System.Linq.Enumerable.OrderBy(Camera.allCameras, c => c.depth))
+			{
+				Camera.current = cam;
+				foreach (MonoBehaviour mb in renderers) if (!mb.m_destroyed) Call(mb, "OnRenderObject", null, false);
+				foreach (Component c in cam.m_go.m_comps.ToArray())
+					if (c is MonoBehaviour && !((MonoBehaviour)c).m_destroyed && ((MonoBehaviour)c).m_started) Call((MonoBehaviour)c, "OnPostRender", null, false);
+			}
+			Camera.current = null;
+		}
+
+		public static int GLDrawn { get { return GL.s_drawn; } }	// the GL primitives drawn in the last frame's render
 
 		static void RunInvokes()
 		{

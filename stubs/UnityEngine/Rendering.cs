@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		static List<Camera> s_cameras = new List<Camera>();
 		public Camera() { s_cameras.Add(this); }
-		public static Camera current { get; private set; }
+		public static Camera current { get; internal set; }	// the camera rendering now (set while the player loop renders)
 		public static Camera[] allCameras { get { s_cameras.RemoveAll(c => c.m_destroyed); return s_cameras.FindAll(c => c.isActiveAndEnabled).ToArray(); } }
 		float m_aspect;
 		public float aspect { get { return m_aspect > 0f ? m_aspect : pixelRect.width / pixelRect.height; } set { m_aspect = value; } }
@@ -159,7 +159,8 @@ namespace UnityEngine
 	public static class GL
 	{
 		public const int TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7, LINES = 1;
-		public static void Begin(int mode) { }
+		internal static int s_drawn;	// the primitives begun in this frame's render
+		public static void Begin(int mode) { s_drawn++; }
 		public static void End() { }
 		public static void Color(Color c) { }
 		public static void TexCoord(Vector3 v) { }

@@ -109,18 +109,34 @@ public class TitleScreensTests
 		Assert.Equal(fades, data.FadeDataNum);
 	}
 
-	// job: the save reminder (UrgeSaving): drawn only once two hours have passed since the check point
+	// job: the save reminder (UrgeSaving): App's start loads its picture and draws it over the scene camera
+	// drawn last once the time since the last save has passed (main's debug auto-save time: 1 second)
 	[Fact]
-	public void UrgeSaving_ShowsOnlyTwoHoursAfterTheCheckPointAndOnceLoaded()
+	public void UrgeSaving_IsDrawnOverTheFieldOnceItsTimeSinceTheStartHasPassed()
 	{
-		MethodInfo isRender = typeof(UrgeSaving).GetMethod("IsRender", BindingFlags.Static | BindingFlags.NonPublic);
-		UrgeSaving.Init();
-		UrgeSaving.Load();
-		UrgeSaving.SetCheckPointTime(Time.realtimeSinceStartup);
-		Assert.False((bool)isRender.Invoke(null, null));
-		UrgeSaving.SetCheckPointTime(Time.realtimeSinceStartup - UrgeSaving.BEGIN_DISP_ELAPSE_TIME - 1f);
-		Assert.True((bool)isRender.Invoke(null, null));
-		UrgeSaving.SetCheckPointTime(0f);
+		try {
+			float t0 = Time.realtimeSinceStartup;
+			bool drawn = false;
+			string log = CoreTests.Boot(DQLOOP.MAIN, 600, out App app, f => {
+				if (f == 0) {
+					EngineHost.AddResource("RecommendSave_eng", new Texture2D { width = 64, height = 32 });	// the picture, as the build's resources hold it
+					main.instance.dbgStartMap = "a_1";
+					main.instance.dbgAutoSaveTime = 1;
+				} else if (EngineHost.GLDrawn > 0) {
+					Assert.True(Time.realtimeSinceStartup - t0 >= 1f);		// never before its time
+					Assert.Equal(1, EngineHost.GLDrawn);					// once a frame, over one camera
+					drawn = true;
+				} else {
+					System.Threading.Thread.Sleep(20);
+				}
+				return drawn;
+			});
+			Assert.DoesNotContain("Exception", log);
+			Assert.True(drawn);
+		} finally {
+			UrgeSaving.BEGIN_DISP_ELAPSE_TIME = 120 * 60;
+			EngineHost.Reset();
+		}
 	}
 
 	// job: movies (CMovie over MovieControl): the movie's prefab comes from the asset bundle
@@ -261,8 +277,7 @@ public class TitleScreensTests
 	{
 		WithStorage(() => {
 			MethodInfo isRender = typeof(UrgeSaving).GetMethod("IsRender", BindingFlags.Static | BindingFlags.NonPublic);
-			UrgeSaving.Init();
-			UrgeSaving.Load();
+			CoreTests.Boot(DQLOOP.TITLE, 1, out App app);		// App's start readies the reminder
 			UrgeSaving.SetCheckPointTime(-UrgeSaving.BEGIN_DISP_ELAPSE_TIME);
 			Assert.True((bool)isRender.Invoke(null, null));
 			Assert.True(new CDqSaveData().Save(eSaveCommonProcess.AutoSlot, null));
