@@ -188,10 +188,12 @@ public class UIAreaItemPanelRadioButtonBase : MonoBehaviour
 		}
 	}
 
+	// the row stands touched (the pass window's place for the tapped member): it is the one picked
 	public void SetNowTouchButtonFromOutside(int index)
 	{
 		if (0 <= index && index < this.listItems.Length) {
 			this.nowTouchButton = this.listItems[index];
+			this.selectBtnIndex = index;
 		}
 	}
 

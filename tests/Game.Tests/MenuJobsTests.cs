@@ -122,13 +122,27 @@ public class MenuJobsTests : System.IDisposable
 		return win;
 	}
 
-	// the party window as its prefab holds it: Win's parts, the four faces (a name and a collider each) on its fourth
-	// child and their panel as the third of its lists
+	// the party window as its prefab holds it: Win's parts, on its fourth child the four faces named for their members
+	// (a name and a collider each), the members' labels and their status windows, the faces' panel as the third of its
+	// lists (tappable rows, each its own place), its slide-in tweens
 	static FieldMenuPartySelectWindow PartyWin(string name)
 	{
 		var win = Win<FieldMenuPartySelectWindow>(name);
 		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
-		foreach (GameObject face in t.prefabChildList[3].otherGameObjectList) {
+		PrefabChildTag faces = t.prefabChildList[3];
+		Fill(faces, faces.gameObject, 14);
+		faces.otherGameObjectList = faces.otherGameObjectList.Take(4).ToArray();
+		string[] names = { "btnFace_Eight", "btnFace_Yangus", "btnFace_Jessica", "btnFace_Kukulu" };
+		for (int i = 0; i < 4; i++) faces.otherGameObjectList[i].name = names[i];
+		var bad = Child(faces.gameObject, "status").AddComponent<PrefabChildTag>();
+		Fill(bad, bad.gameObject, 1);
+		bad.prefabChildList = new PrefabChildTag[4];
+		for (int i = 0; i < 4; i++) {
+			bad.prefabChildList[i] = Child(bad.gameObject, "status" + i).AddComponent<PrefabChildTag>();
+			Fill(bad.prefabChildList[i], bad.prefabChildList[i].gameObject, 1);
+		}
+		faces.prefabChildList = new[] { bad };
+		foreach (GameObject face in faces.otherGameObjectList) {
 			Child(face, "name").AddComponent<UILabel>();
 			Child(face, "hit").AddComponent<BoxCollider>();
 		}
@@ -138,8 +152,16 @@ public class MenuJobsTests : System.IDisposable
 			panel.SetActive(false);
 			t.areaItemPanelList[p] = panel.AddComponent<UIAreaItemPanelRadioButton>();
 			t.areaItemPanelList[p].listItems = System.Array.ConvertAll(t.prefabChildList[3].otherGameObjectList, f => Child(panel, f.name).AddComponent<UIRadioButton>());
+			foreach (UIRadioButton row in t.areaItemPanelList[p].listItems) {
+				row.gameObject.AddComponent<BoxCollider>();
+				row.transform.localPosition = new Vector3(300f * ++listRows, 300f, 0f);
+			}
 			panel.SetActive(true);
 		}
+		t.tweenSpecialPlayList = new TweenPlayBase[] { t.gameObject.AddComponent<TweenPlayBase>(), t.gameObject.AddComponent<TweenPlayBase>(), t.gameObject.AddComponent<TweenPlayBase>() };
+		var assets = new GameObject("assets");		// a prefab is not on the scene: its faces take no taps
+		assets.SetActive(false);
+		t.transform.parent = assets.transform;
 		return win;
 	}
 
@@ -189,6 +211,9 @@ public class MenuJobsTests : System.IDisposable
 		tab.closeBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
 		tab.backCloseBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressBack", 0f), new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
 		tab.partyBag = Win<FieldPartyBagWindow>("bag");
+		var bagButton = Child(tab.partyBag.windowPrefab, "bagButton");	// the bag's button
+		bagButton.AddComponent<BoxCollider>();
+		bagButton.AddComponent<UIRadioButton>();
 		Flow<CommonTitleBar>("CommonTitleBar").titleBar = Win<CommonTitleScreen>("title");
 		var other = Flow<CommonOther>("CommonOther");
 		other.currentTimeWindow = Win<CommonCurrentTime>("time");
@@ -254,19 +279,6 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(TalkPartyMember.Get().enableState);
 	}
 
-	// the keys the tool screen sets before its OK (FieldTool.SetPS2MainCharacterID, SetPS2SelectItemID,
-	// SetPS2ActionCommand, SetPS2UseTargetCharacterID), then FieldMenuCommand's OK
-	static void ToolKeysAndOk(string key, int x, int y)
-	{
-		MKEY_CTRL_ENV env = dq_menu.GetMenuCtrlIF().GetEnvOrder(key);
-		normal_cmd.item_page_no = 0;			// the first page of both lists
-		fldcmd_item._transfer_item_page = 0;
-		env.pos.x = (short)x;
-		env.pos.y = (short)y;
-		FieldMenuCommand.Get().SendBtnCmdOK2();
-		Frames(2);
-	}
-
 	// the tool screen opened from the top's tool button on member 0's list
 	static MessageWindowManager messages;
 	static FieldTool OpenTool()
@@ -295,8 +307,8 @@ public class MenuJobsTests : System.IDisposable
 		Frames(6);
 	}
 
-	// job: use an item on a party member (tool screen's use -> FieldMenuCommand OK -> the menu engine:
-	// the item's action asks whom, then heals the one picked; the item is used up)
+	// job: use an item on a party member (the tool screen's row and use button -> FieldTool's OK -> the menu engine:
+	// the item's action asks whom -> the party window; the tapped member is healed and the item used up)
 	[Fact]
 	public void ItemUse_AHerbAsksWhomThenHealsThatMemberAndIsUsedUp()
 	{
@@ -306,31 +318,39 @@ public class MenuJobsTests : System.IDisposable
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.JoinPartyChara(0);
 		ud.JoinPartyChara(1);
-		ud.GetUnitParamCharaID(1).SetHpMax(100);
+		for (int i = 0; i < 2; i++) ud.GetUnitParamCharaID(i).SetHpMax(100);
+		ud.AddHp(0, 100);		// the user up (a down member's list has no use button)
 		ud.AddHp(1, 50);
 		ud.PartyItemData.GetItem(0, 1);		// a herb (item 1: action YAKUSOU, heals 30)
 		ud.PartyItemData.GetItem(0, 1);
+		FieldTool tool = OpenTool();
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
-		FieldMenuCommand.Get().SendBtnCmdOK2();	// FieldTopMenu.BranchFlow's OK for the tool screen
-		Frames(2);
-		Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
-		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressUse");
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemcmd_target_sel"));
+		Assert.True(tool.partySelect.IsCreateWindow);
 		Assert.Equal(50, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 
-		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		TapMember(tool.partySelect, 1);
 		Assert.Equal(80, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(1, ud.PartyItemData.CountNumChara(0));
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 
 		// the heal stops at the most HP
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
-		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressUse");
+		TapMember(tool.partySelect, 1);
 		Assert.Equal(100, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
+	}
+
+	// a tap on the party window's face of the member at that place in the line, then the use's message tapped through
+	static void TapMember(FieldMenuPartySelectWindow win, int order)
+	{
+		GameObject face = win.windowPrefabTag.areaItemPanelList[2].listItems[order].gameObject;
+		UiCommonTests.Touch(face, true);
+		UiCommonTests.Touch(face, false);
+		Frames(20);
 	}
 
 	// the party: members 0-2, member 0 at 50 of 100 HP (1 down), member 2 at level 1 with the heal spell that
@@ -704,7 +724,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 	}
 
-	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
+	// job: the memo screen (the tool screen's row and use button on a memo item -> the menu engine drives the memo event ->
 	// MorryMemo shows that memo; the back button takes it down and the engine is back on the item list)
 	[Fact]
 	public void Memo_UsingAMemoItemShowsThatMemoAndBackReturnsToTheItems()
@@ -712,27 +732,29 @@ public class MenuJobsTests : System.IDisposable
 		OpenFieldMenu();
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.JoinPartyChara(0);
+		ud.GetUnitParamCharaID(0).SetHpMax(10);
+		ud.AddHp(0, 10);
 		ud.PartyItemData.GetItem(0, 370);	// the second memo
 		var memo = Flow<MorryMemo>("MorryMemo");
 		memo.memoWindow = Win<MorryMemoWindow>("memo");
 		memo.enableState = false;
+		FieldTool tool = OpenTool();
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
-		FieldMenuCommand.Get().SendBtnCmdOK2();
-		Frames(2);
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
-		Frames(2);
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressUse");
 		Assert.Equal(1, field_use_item.morimemo);
 		Assert.True(dq_menu.GetMenuDriver().IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
 		Assert.True(memo.memoWindow.IsCreateWindow);
 		Assert.Equal("k_fld_itemcmd_use", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 
-		memo.BackButton();
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");	// the back/close window's back
 		Frames(6);
 		Assert.False(memo.memoWindow.IsCreateWindow);
 		Assert.True(memo.IsStatusExit());
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+		Frames(6);
+		Assert.Equal(FieldToolStatus.WaitCommand, typeof(StateFlowBaseTemplate<FieldTool, FieldToolStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool));
+		Assert.False(UICamera.IsBlockInput());
 	}
 
 	// job: sort the bag (the bag tab -> the bag's list; its sort button -> FieldTool asks how (a three-button message):
@@ -747,10 +769,9 @@ public class MenuJobsTests : System.IDisposable
 		pd.GetItemHukuro(2, 1);
 		pd.GetItemHukuro(4, 1);
 		FieldTool tool = OpenTool();
-		var bagTab = new GameObject("bag_tab").AddComponent<UIRadioButton>();
-		bagTab.Data = CPartyItemData.HUKURO_WHO;		// the bag's button (FieldPartyBagWindow's tap)
-		tool.TapCharacterTab(bagTab);
+		FieldCharacterTab.Get().partyBag.windowInstance.transform.Find("bagButton").SendMessage("OnClick");
 		Frames(2);
+		Assert.Equal(new[] { 0f, 1f }, new FieldToolWindowBase[] { tool.panelTop, tool.commonItem }.Select(w => ((UiCommonTests.MoveTween)w.windowPrefabTag.tweenList[0]).last));	// the bag's list slid in
 		tool.commonItem.windowPrefabTag.setInvokeList[2].SendMessage("OnClick");	// sort
 		Frames(10);
 		GameObject select3 = messages.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(1).gameObject;	// the three buttons
@@ -788,19 +809,6 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
-	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
-	static CPartyItemData ToolList(FieldMenuCommand.Sub cmd)
-	{
-		OpenFieldMenu();
-		CUserData ud = dq_main.SaveData.UserData;
-		ud.JoinPartyChara(0);
-		ud.JoinPartyChara(1);
-		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_itemsel", true);
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)cmd;
-		return ud.PartyItemData;
-	}
-
 	// job: equip and unequip (tool screen's equip / remove -> FieldTool.RunEquipCmd, RunRemoveCmd -> the menu engine)
 	[Fact]
 	public void EquipFromTheToolList_EquipsThePickedItemAndRemoveTakesItOff()
@@ -822,29 +830,72 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(0, pd.CheckEquipListNo(0, 1));
 	}
 
-	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):
-	// to an empty place it is a give, to a taken one an exchange; an equipped item stays
+	// job: give or swap an item (the tool screen's row and pass button -> the pass window -> FieldTool.RunTransferDoneCmd
+	// -> the menu engine): a tapped member's face gives to his first empty place; the window opens again on him, and his
+	// place tapped twice is an exchange with its item; an equipped item stays
 	[Fact]
 	public void PassFromTheToolList_GivesToAnEmptyPlaceExchangesWithATakenOne()
 	{
-		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Transfer);
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		CPartyItemData pd = ud.PartyItemData;
 		pd.GetItem(0, 1);
 		pd.GetItem(0, 2);
 		pd.GetItem(1, 7);
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd_transfer").pos.y = 1;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 5;
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the windows' prefabs from Resources
+		FieldTool tool = OpenTool();
+		// the pass window's prefab, loaded on the first pass: its slide-in and the faces of the members and the bag
+		// (a tap picks one)
+		FieldToolCharaSelectWindow win = tool.characterSelect;
+		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		t.gameObject.AddComponent<TweenDelayPlay>();
+		GameObject faces = Child(t.gameObject, "faces");
+		faces.SetActive(false);
+		t.areaItemPanelList[1] = faces.AddComponent<UIAreaItemPanelRadioButton>();
+		t.areaItemPanelList[1].tapDecideAction = AreaItemTAPACTIVE.ONCE;
+		t.areaItemPanelList[1].listItems = new UIRadioButton[5];
+		for (int i = 0; i < 5; i++) {
+			t.areaItemPanelList[1].listItems[i] = Child(faces, "face" + i).AddComponent<UIRadioButton>();
+			t.areaItemPanelList[1].listItems[i].gameObject.AddComponent<BoxCollider>();
+			t.areaItemPanelList[1].listItems[i].transform.localPosition = new Vector3(300f * ++listRows, 600f, 0f);
+		}
+		faces.SetActive(true);
+		win.windowPrefabFilename = "Field/Tool/PassChara";
+		win.UpdateRealWindowPrefabFilename();
+		EngineHost.AddResource("NGUI/Field/Tool/PassChara", win.windowPrefab);
+
+		PressPass(tool);
+		GameObject face = win.windowPrefabTag.areaItemPanelList[1].listItems[1].gameObject;
+		UiCommonTests.Touch(face, true);
+		UiCommonTests.Touch(face, false);
+		Frames(20);
 		Assert.Equal(new[] { 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1) });
 		Assert.Equal(new[] { 7, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 0;
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		PressPass(tool);
+		TapRow(win, 0);
+		TapRow(win, 0);
+		Frames(20);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
 		Assert.Equal(new[] { 2, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
 
 		pd.EquipItem(0, 0);
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		PressPass(tool);
+		TapRow(win, 0);
+		TapRow(win, 0);
+		Frames(20);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+	}
+
+	// member 0's first item: its row and the pass button
+	static void PressPass(FieldTool tool)
+	{
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressPass");
+		Assert.True(tool.characterSelect.IsCreateWindow);
 	}
 
 	// the skill screen as its prefab holds it: the rows and other parts that PostCreate finds by name, the list of
