@@ -13,6 +13,8 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 	// 呪文を使うキャラ(パーティ順)
 	public int playerUsingMagic;
 	public ACTION_LIST_E useMagicId;
+	// the Loura button's shortcut (FieldGUIManager.PressLoura): Rula's destinations alone, no spell list
+	private bool shortcutLoura;
 
 	private void Awake()
 	{
@@ -29,10 +31,13 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 	{
 		base.Begin();
 		LockInputFieldFlow();
-		windowControl.Load();
-		partySelect.Load();
+		shortcutLoura = FieldGUIManager.Get().IsRequestShortcutLoura();
+		if (!shortcutLoura) {
+			windowControl.Load();
+			partySelect.Load();
+		}
 		oldStatus = FieldMagicStatus.Idling;
-		currentStatus = FieldMagicStatus.Init;
+		currentStatus = shortcutLoura ? FieldMagicStatus.UseMagic : FieldMagicStatus.Init;	// the shortcut: the engine waits on the jump key
 		updateStatus = true;
 		EnableUIPanel(true);
 	}
@@ -89,6 +94,12 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 			if (dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey())) {
 				UnlockInputFieldFlow();
 				ResetScreenBrightness();
+				if (shortcutLoura) {
+					// the shortcut's pick or back is done: back to the top menu
+					FieldGUIManager.GUIMenu.BackStateFlow();
+					SetNextStatus(FieldMagicStatus.Finish);
+					break;
+				}
 				windowControl.ChangeList(selectedTab);
 				SetNextStatus(FieldMagicStatus.WaitCommand);
 			}
@@ -103,6 +114,9 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 				magicRulaWindow.ChangeList(playerUsingMagic);
 				magicRulaWindow.MoveWindow(true);
 				UnlockInputFieldFlow();
+				if (shortcutLoura) {
+					FieldGUIManager.Get().AfterPressLoura();	// the Loura button's input lock let go: the list takes the pick
+				}
 				SetNextStatus(FieldMagicStatus.MagicRula);
 			}
 			break;
@@ -237,7 +251,9 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 		if (partySelect.IsCreateWindow) {
 			partySelect.MoveWindowAndDestroy();
 		}
-		windowControl.MoveWindowAndDestroy();
+		if (windowControl.IsCreateWindow) {	// not made for the Loura shortcut
+			windowControl.MoveWindowAndDestroy();
+		}
 		if (magicRulaWindow.windowInstance != null) {
 			magicRulaWindow.MoveWindowAndDestroy();
 		}

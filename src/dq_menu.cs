@@ -130,7 +130,7 @@ public static class dq_menu
 	//-------------------------------------------
 	// the field menu, opened from the field's menu button: the screens start, the top control takes the keys
 	// the Loura button (FieldGUIManager.PressLoura) asks for it too: the menu goes straight to Rula's destinations,
-	// the shortcut (InitShortcutLoura) running until the pick
+	// their list on the spell screen's flow, the shortcut (InitShortcutLoura) running until the pick
 	public static void OpenFieldMenu()
 	{
 		bool shortcut = FieldGUIManager.Get().IsRequestShortcutLoura();
@@ -140,6 +140,9 @@ public static class dq_menu
 			FieldGUIManager.Get().InitShortcutLoura();
 			SetRulaDestination();
 			MenuCtrlIF.SetActiveKey("k_field_jumpto", true);
+			// the spell screen's flow brings up the destination list alone (FieldMagic)
+			StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().enableState = true;
+			StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().StartMenu();
 		}
 	}
 

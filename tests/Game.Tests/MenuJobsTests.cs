@@ -476,8 +476,9 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// job: the Rula shortcut (the Loura button -> FieldGUIManager.PressLoura -> the main loop opens the menu at Rula's
-	// destinations -> the pick, as the destination list sends it -> dq_evboot.CheckShortcutRoolaBoot -> the menu closes and
-	// the loop jumps as after a cast): no MP spent, the button's input lock let go; standing on a Rula map, the pick is refused
+	// destinations -> the spell screen's flow brings up their list alone and lets go the button's input lock -> a row
+	// tapped twice -> dq_evboot.CheckShortcutRoolaBoot -> the menu closes and the loop jumps as after a cast): no MP
+	// spent; standing on a Rula map, the pick is refused and the menu is back on its top
 	[Fact]
 	public void RulaShortcut_ThePickJumpsWithoutMpAndOnARulaMapIsRefused()
 	{
@@ -489,17 +490,22 @@ public class MenuJobsTests : System.IDisposable
 		dq_main.SaveData.VisitMap(1, true);
 		dq_main.SaveData.VisitMap(2, true);
 		int mp = ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW);
+		FieldMagic fm = MagicFlow();
+		fm.enableState = false;		// a screen waits off until picked
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// input locks left by other tests' screens
 		MethodInfo press = typeof(FieldGUIManager).GetMethod("PressLoura", BindingFlags.NonPublic | BindingFlags.Instance);
-		var pick = new FieldMenuCommand.MCParam();
-		pick.type = FieldMenuCommand.MCType.Action;
-		pick.actionCmd.objectIndex = 0;		// the first destination, m01
 
 		press.Invoke(fgm, null);
 		Frames(13);
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
-		Assert.True(UICamera.IsBlockInput());
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		FieldMagcLuraWindow list = fm.magicRulaWindow;
+		Assert.True(list.IsCreateWindow);
+		UIRadioButton[] rows = list.windowPrefabTag.areaItemPanelList[0].listItems;
+		Assert.Equal(new[] { "Village", "Field", "" }, new[] { 0, 1, 2 }.Select(r => rows[r].GetComponent<ListItemTag>().textList[0].text));
+		Assert.False(UICamera.IsBlockInput());
+		TapRow(list, 0);	// m01
+		TapRow(list, 0);
 		Frames(30);
 		Assert.Equal("m01", dq_mapjump.GetNowMapName());
 		Assert.Equal(mp, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
@@ -510,29 +516,48 @@ public class MenuJobsTests : System.IDisposable
 		dq_mapjump.SetMainMapNo(dq_mapinfo.SearchMapNo("d01"));	// standing in the cave
 		press.Invoke(fgm, null);
 		Frames(13);
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		TapRow(fm.magicRulaWindow, 0);
+		TapRow(fm.magicRulaWindow, 0);
 		Frames(10);
 		Assert.Equal(dq_mapinfo.SearchMapNo("d01"), dq_mapjump.GetNowMapNo());
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+		Assert.Equal("FieldTopMenu", FieldGUIManager.GUIMenu.GetCurrentMenuName());
 		Assert.False(UICamera.IsBlockInput());
 	}
 
-	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic), with the destination list
-	// window as its prefab holds it (the shop list's two panels of six rows, the class and place labels, the icons)
-	static FieldMagic MagicUsing(int caster)
+	// the spell screen's flow with its spell list and party windows and the destination list window as its prefab holds it
+	// (the shop list's two panels of six tappable rows, the class and place labels, the icons, the decide button)
+	static FieldMagic MagicFlow()
 	{
 		var fm = Flow<FieldMagic>("FieldMagic");
 		var rula = TownJobsTests.SellWindow<FieldMagcLuraWindow>();
+		rula.DestroyImmediateWindow();		// made when the list is asked for
 		rula.transform.parent = new GameObject("rula_panel").AddComponent<UIPanel>().transform;
-		PrefabTag t = rula.windowPrefabTag;
+		PrefabTag t = rula.windowPrefab.GetComponent<PrefabTag>();
 		t.textList = new[] { t.textList[0], new GameObject("place").AddComponent<UILabel>() };
 		foreach (UIAreaItemPanelRadioButton area in t.areaItemPanelList) {
 			area.descriptionTag.otherGameObjectList = new GameObject[6];
 			for (int i = 0; i < 6; i++) area.descriptionTag.otherGameObjectList[i] = new GameObject("icon" + i, typeof(UISprite));
 			area.descriptionTag.setInvokeList = new[] { new GameObject("decide", typeof(BoxCollider)).AddComponent<UIButtonInvoke>() };
+			foreach (UIRadioButton row in area.listItems) {
+				row.gameObject.AddComponent<BoxCollider>();
+				row.transform.localPosition = new Vector3(300f * ++listRows, -300f, 0f);
+			}
 		}
+		var assets = new GameObject("assets");		// a prefab is not on the scene: its rows take no taps
+		assets.SetActive(false);
+		t.transform.parent = assets.transform;
 		fm.magicRulaWindow = rula;
+		fm.windowControl = ListWin<FieldMagicTopWindow>("magic_top");
+		fm.partySelect = PartyWin("magic_party");
+		return fm;
+	}
+
+	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic)
+	static FieldMagic MagicUsing(int caster)
+	{
+		FieldMagic fm = MagicFlow();
 		fm.playerUsingMagic = caster;
 		typeof(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, FieldMagicStatus.UseMagic);
 		typeof(StateFlowBase).GetField("updateStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, true);
