@@ -700,6 +700,35 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
 	}
 
+	// job: suspend (the top's suspend button -> FieldSuspend: the game saved to the suspend slot, which the title offers to
+	// resume, the menu closes, then the main loop goes to the title); the saved place is the party's map and tile
+	[Fact]
+	public void Suspend_SavesToTheSuspendSlotAndGoesToTheTitle()
+	{
+		OpenFieldMenu();
+		dq_main.SaveData.UserData.JoinPartyChara(0);
+		dq_ctrl.main_ctrl_info.enc_poly.attr.encountNo = 101;	// standing on an encounter tile, where the suspend save is let
+		Assert.True(SaveCommonProcess.IsThisPlaceCanSuspendSave());
+		SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);
+		Flow<FieldSuspend>("FieldSuspend").enableState = false;
+		try {
+			FieldTopMenu.Get().SendMessage("PressSuspended");
+			Frames(12);
+			Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.SuspendSlot));
+			Assert.False(TouchGameUtility.fieldMenuOpened);
+			Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+			var saved = new CDqSaveData();
+			CDqSaveData backup = null;
+			Assert.True(SaveDataAccessor.ForNormal.load(eSaveCommonProcess.SuspendSlot, saved, ref backup));
+			Assert.Equal("a_1", saved.SuspendData.MapName);
+			Assert.Equal(FieldSaveInfo.MakeSaveNameID_FromEncountNo(101), saved.SaveMapNo);	// the next start's place
+		}
+		finally {
+			SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);	// the title's resume is other tests' start
+			dq_ctrl.main_ctrl_info.enc_poly.attr.encountNo = 0;
+		}
+	}
+
 	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
 	// root RecordOfBattleUI makes and runs the item list's controller): a category picked lists its items; back goes
 	// to the menu; opened again, the close button closes the menu to the field
