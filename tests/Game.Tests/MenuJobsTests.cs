@@ -186,18 +186,25 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// the field at a_1 with the field menu's scene objects: the menu, its top, the character tab, title bar and the rest
-	static FieldGUIManager BootFieldMenu()
+	// (with the pad: the field's GUI manager as InputJobsTests.BootFieldWithPad builds it, its pad taken)
+	static FieldGUIManager BootFieldMenu(bool pad = false)
 	{
-		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		});
-		Assert.DoesNotContain("Exception", log);
+		App app;
+		if (pad) {
+			InputJobsTests.BootFieldWithPad(out Vector2 origin);
+			app = (App)UnityEngine.Object.FindObjectsOfType(typeof(App))[0];
+		} else {
+			string log = CoreTests.Boot(DQLOOP.MAIN, 10, out app, f => {
+				if (f == 0) main.instance.dbgStartMap = "a_1";
+				return false;
+			});
+			Assert.DoesNotContain("Exception", log);
+		}
 		var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
 		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
 		bg.AddComponent<UICamera>();
 		App.captureNGUI = CapturedBgNGUI.CreateInstance(app.gameObject, "CapturedBg");
-		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		FieldGUIManager fgm = pad ? FieldGUIManager.Get() : new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;
 		fgm._guiMenu = Flow<FieldGUIMenu>("FieldGUIMenu");
 		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
@@ -727,6 +734,31 @@ public class MenuJobsTests : System.IDisposable
 			SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);	// the title's resume is other tests' start
 			dq_ctrl.main_ctrl_info.enc_poly.attr.encountNo = 0;
 		}
+	}
+
+	// job: pad settings (the strategy top's settings button -> SettingVirtualPad: the field pad switched to its other size,
+	// kept in the save's UI options; pressed again, back to the large one)
+	[Fact]
+	public void PadSettings_TheSettingsButtonSwitchesTheFieldPadToItsOtherSize()
+	{
+		FieldGUIManager fgm = BootFieldMenu(true);
+		dq_main.SaveData = new CDqSaveData();
+		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
+		Frames(13);
+		var top = Flow<StrategyTop>("StrategyTop");
+		top.windowControl = Win<StrategyTopMenuWindow>("strategy");
+		top.windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
+		Flow<SettingVirtualPad>("SettingVirtualPad").enableState = false;
+		Transform pad = FieldGUIManager.GUIVPad.windowInstance.transform;
+
+		top.SendMessage("PressSettingVirtualPad");
+		Frames(3);
+		Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Small, dq_main.SaveData.UiOption.PadSize);
+		Assert.Equal(VirtualPadWindow.PadSmallRate, pad.localScale.x, 5);
+		top.SendMessage("PressSettingVirtualPad");
+		Frames(3);
+		Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Large, dq_main.SaveData.UiOption.PadSize);
+		Assert.Equal(1f, pad.localScale.x, 5);
 	}
 
 	// job: the battle record (strategy top's record button -> FieldRecordOfBattle creates the record's prefab, whose
