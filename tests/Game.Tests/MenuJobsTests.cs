@@ -286,14 +286,15 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(TalkPartyMember.Get().enableState);
 	}
 
-	// the tool screen opened from the top's tool button on member 0's list
+	// the tool screen opened from the top's tool button on member 0's list (not pressed: only the scene's windows)
 	static MessageWindowManager messages;
-	static FieldTool OpenTool()
+	static FieldTool OpenTool(bool press = true)
 	{
 		messages = MessageTextJobsTests.MakeMessageWindow(false);	// the scene's message window, which the screen's messages use
 		Frames(2);
 		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// the message window's start
 		FieldTool tool = ToolScreen();
+		if (!press) return tool;
 		FieldTopMenu.Get().SendMessage("PressTool");
 		Frames(8);
 		return tool;
@@ -408,22 +409,32 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 	}
 
-	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
-	// Rula maps become the destinations on the jump key -> FieldMagic brings up their list (FieldMagcLuraWindow); the
-	// pick goes to the engine, passes dq_evboot.CheckRoolaBoot, spends the MP and closes the menu; the main loop jumps)
+	// job: Rula cast from the spell screen (the top's spell button, the spell's row and use button -> FieldMagic.SendUseMagic's
+	// command and OK -> the menu engine: the visited Rula maps become the destinations on the jump key -> FieldMagic brings
+	// up their list (FieldMagcLuraWindow); a row tapped twice goes to the engine, passes dq_evboot.CheckRoolaBoot, spends
+	// the MP and closes the menu; the main loop jumps)
 	[Fact]
 	public void Rula_TheVisitedTownsAreListedAndAPickJumpsThere()
 	{
-		CUserData ud = CastRula();
-		FieldMagic fm = MagicUsing(2);
-		Frames(3);
+		CUserData ud = HealParty(50);
+		dq_main.SaveData.VisitMap(1, true);
+		dq_main.SaveData.VisitMap(2, true);
+		ud.party_line = new[] { 2, 0, 1, -1 };	// the save's order: the caster first
+		OpenTool(false);	// the scene's message window and tool screen
+		FieldMagic fm = MagicFlow();
+		fm.enableState = false;
+		FieldTopMenu.Get().SendMessage("PressMagic");
+		Frames(8);
+		TapRow(fm.windowControl, 1);		// Rula, his second field spell (action 110, 2 MP, of 8)
+		PressAction(fm.windowControl, "PressUse");
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
 		FieldMagcLuraWindow list = fm.magicRulaWindow;
 		Assert.True(list.IsCreateWindow);
 		UIRadioButton[] rows = list.windowPrefabTag.areaItemPanelList[0].listItems;
 		Assert.Equal(new[] { "Village", "Field", "" }, new[] { 0, 1, 2 }.Select(r => rows[r].GetComponent<ListItemTag>().textList[0].text));
 
-		fm.DecideLura(1);	// the decide button on the first destination (FieldMagcLuraWindow.PressDecide's delegate)
-		fm.enableState = false;	// its spell list (not built here) would come back on the top key
+		TapRow(list, 0);
+		TapRow(list, 0);
 		Frames(30);
 		Assert.Null(list.windowInstance);
 		Assert.Equal("m01", dq_mapjump.GetNowMapName());
@@ -558,16 +569,6 @@ public class MenuJobsTests : System.IDisposable
 		fm.magicRulaWindow = rula;
 		fm.windowControl = ListWin<FieldMagicTopWindow>("magic_top");
 		fm.partySelect = PartyWin("magic_party");
-		return fm;
-	}
-
-	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic)
-	static FieldMagic MagicUsing(int caster)
-	{
-		FieldMagic fm = MagicFlow();
-		fm.playerUsingMagic = caster;
-		typeof(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, FieldMagicStatus.UseMagic);
-		typeof(StateFlowBase).GetField("updateStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, true);
 		return fm;
 	}
 
