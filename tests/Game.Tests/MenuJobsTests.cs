@@ -48,6 +48,17 @@ public class MenuJobsTests : System.IDisposable
 		return go;
 	}
 
+	// child parts of a prefab named name0, name1..., each with n of Fill's parts
+	static PrefabChildTag[] ChildTags(GameObject parent, string name, int count, int n)
+	{
+		var tags = new PrefabChildTag[count];
+		for (int i = 0; i < count; i++) {
+			tags[i] = Child(parent, name + i).AddComponent<PrefabChildTag>();
+			Fill(tags[i], tags[i].gameObject, n);
+		}
+		return tags;
+	}
+
 	static void Fill(dynamic tag, GameObject go, int n)
 	{
 		var texts = new UILabel[n];
@@ -136,11 +147,7 @@ public class MenuJobsTests : System.IDisposable
 		for (int i = 0; i < 4; i++) faces.otherGameObjectList[i].name = names[i];
 		var bad = Child(faces.gameObject, "status").AddComponent<PrefabChildTag>();
 		Fill(bad, bad.gameObject, 1);
-		bad.prefabChildList = new PrefabChildTag[4];
-		for (int i = 0; i < 4; i++) {
-			bad.prefabChildList[i] = Child(bad.gameObject, "status" + i).AddComponent<PrefabChildTag>();
-			Fill(bad.prefabChildList[i], bad.prefabChildList[i].gameObject, 1);
-		}
+		bad.prefabChildList = ChildTags(bad.gameObject, "status", 4, 1);
 		faces.prefabChildList = new[] { bad };
 		foreach (GameObject face in faces.otherGameObjectList) {
 			Child(face, "name").AddComponent<UILabel>();
@@ -1010,19 +1017,11 @@ public class MenuJobsTests : System.IDisposable
 		prefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
 		var points = Child(prefab, "IncreaseAndDecrease").AddComponent<PrefabChildTag>();
 		Fill(points, points.gameObject, 6);
-		points.prefabChildList = new PrefabChildTag[3];
-		for (int i = 0; i < 3; i++) {
-			points.prefabChildList[i] = Child(points.gameObject, "skills" + i).AddComponent<PrefabChildTag>();
-			Fill(points.prefabChildList[i], points.prefabChildList[i].gameObject, 10);
-		}
+		points.prefabChildList = ChildTags(points.gameObject, "skills", 3, 10);
 		Child(points.gameObject, "page").AddComponent<PageCountManager>();
 		var tabs = Child(points.gameObject, "Tab_Set").AddComponent<PrefabChildTag>();
 		Fill(tabs, tabs.gameObject, 5);
-		tabs.prefabChildList = new PrefabChildTag[5];
-		for (int i = 0; i < 5; i++) {
-			tabs.prefabChildList[i] = Child(tabs.gameObject, "tab" + i).AddComponent<PrefabChildTag>();
-			Fill(tabs.prefabChildList[i], tabs.prefabChildList[i].gameObject, 2);
-		}
+		tabs.prefabChildList = ChildTags(tabs.gameObject, "tab", 5, 2);
 		GameObject nextBack = Child(points.gameObject, "btn_NextBack");
 		Child(nextBack, "ImageButton_Back").AddComponent<UIButtonInvoke>();
 		Child(nextBack, "ImageButton_Next").AddComponent<UIButtonInvoke>();
