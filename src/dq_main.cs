@@ -106,7 +106,9 @@ public static class dq_main
 	private static bool					BattleMode;
 	private static BattleGUIMain		BattleGUI;		// the battle GUI started
 	private static bool					RoundOn;		// a decided round is being played
+	private static int					PlayedRound;	// the monster AI's last round played to its end
 	private static bool					LevelUpFlow;	// won: the level-up window is up
+	private static bool					BattleMapJump;	// the battle went to its map (dq_mapjump.GotoBtlMap)
 	public static System.Collections.Generic.List<CUserData.LEVELUP_INFO>[] BattleLevelUp = { new(), new(), new(), new() };	// the last win's level ups, by unit
 	private static BASEDATA				BaseDataType;
 
@@ -162,7 +164,12 @@ public static class dq_main
 			scene.AssignCamera(CameraID.EVENT, ev_cam);
 			ev_cam.ControlOn();
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
-			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			dq_mapjump.InitMapScriptPath();		// no map's script loaded yet, and no building entered, as the title's init sets them
+			dq_mapjump.InitInterior();
+			mloop.LoadWordArticlePack(main_stack, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			scene.InitSndMemory(main_stack);		// the scene's sound, and the sound sets
+			scene.InitSnd(0);
+			dq_sound.LoadSndFileInfo((FileBytePtr)scene.GetReadBufferEasy(), main_stack);
 			if (mloop.boot) {
 				main.instance.TestSettings();
 			}
@@ -173,6 +180,14 @@ public static class dq_main
 				yield return null;
 			}
 		}
+		// the main scene, as the title's init loads its own; the field's screen loads on it (its controls are
+		// taken up by the loop once it is there)
+		IEnumerator refresh = mloop.SceneRefresh("DQMain");
+		while (refresh.MoveNext()) {
+			yield return null;
+		}
+		App.LoadGUIScene(App.GUIScene.Field);
+		yield return null;		// its objects are there the frame after it is asked for
 
 		ExitDQMainLoop	= false;
 		BattleMode		= false;
@@ -225,6 +240,11 @@ public static class dq_main
 		}
 
 		EvBoot.CheckBoot(scene);
+		// an event, a battle or a casino game lets go of the field's controls
+		FieldGUIManager fgm = FieldGUIManager.Get();
+		if (fgm && fgm.IsInitControl && (MainCtrlMode == CM.CM_EVENT || BattleMode || casino.IsRunCasinoGame())) {
+			fgm.EndControl();
+		}
 		// the event CheckBoot started runs on a step a frame; the player walks again when it ends
 		if (MainCtrlMode == CM.CM_EVENT && App.mainEvent.Step()) {
 			MainCtrlMode = CM.CM_NORMAL;
@@ -255,7 +275,6 @@ public static class dq_main
 		bool casino_game = casino.IsRunCasinoGame();
 		// the field menu's button asks for the menu; while it is open the loop is in menu mode;
 		// the map button: the map of where the player is (the town or dungeon map where the navi tables have one, else the world map)
-		FieldGUIManager fgm = FieldGUIManager.Get();
 		if (casino_game) {
 			casino.CasinoGameLoop();
 		} else if (fgm && fgm.TryOpenMenu && MainCtrlMode == CM.CM_NORMAL && !BattleMode && ProhibitCmdOpen <= 0) {
@@ -268,6 +287,10 @@ public static class dq_main
 			guidmap.InitGuidMap(scene, mloop.GetMainStack(), 0, -1);
 		}
 		MainLoopMode = TouchGameUtility.fieldMenuOpened ? LM.LM_MENU : LM.LM_WALK;
+		// the field's controls (the pad, the buttons) are taken up again as the walk goes on
+		if (fgm && fgm.IsInitControl && !casino_game && IsWalkLoop()) {
+			fgm.StartControl();
+		}
 		if (!casino_game && IsWalkLoop()) {
 			StepBirdLanding(fgm);
 			dq_ctrl.CtrlMainView();
@@ -275,6 +298,7 @@ public static class dq_main
 			dq_ctrl.CtrlMainCamera(scene);
 			scene.TimeStep();		// the day clock, by the frame's step (app.Update sets its unit)
 			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
+			mos_team_arange.StartMyTeamBtl();	// the arena's match its reception decided
 			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's, an event's or the debug order's): the battle's screens take over from the walk
@@ -283,7 +307,19 @@ public static class dq_main
 				dq_battle.BtlResult.Clear();
 				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
 				dq_battle.SetupBattleChara();
+				PlayedRound = -1;
+				// the road's battle where the party's team fights for it, else one where a called team may be sent back
+				dq_battle.btlMainInfo.btl_mode = dq_battle_cond.btlConditionMan.BattleLoadInMyTeam() ? DQ_BATTLE_MODE.BATTLEROAD : DQ_BATTLE_MODE.ROAD;
 				App.LoadGUIScene(App.GUIScene.Battle);
+				// the battle's map (the encounter's) in place of the walk's, as a sub map; not from inside a building
+				BattleMapJump = !dq_mapjump.InInterior();
+				if (BattleMapJump) {
+					IEnumerator btl_map = dq_mapjump.LoadBattleMap(scene, btl_cmn.GetBattleMapNo());
+					while (btl_map.MoveNext()) {
+						yield return null;
+					}
+					dq_mapjump.GotoBtlMap(scene, btl_cmn.GetBattleMapNo(), false);
+				}
 			}
 		} else if (BattleMode) {
 			// the battle: its GUI (once the scene is up) starts and asks for the party's orders; decided, the round
@@ -301,9 +337,12 @@ public static class dq_main
 				gui.CommandMenuStart();
 			} else if (gui && !RoundOn && BattleTopMenu_V2.Get().IsDecideCommand) {
 				DecideRound();
-			} else if ((!gui || RoundOn) && !dq_battle.StepRound() && gui) {
+			} else if ((RoundOn || !gui && PlayedRound < dq_battle.monsterAI.getRoundCount()) && !dq_battle.StepRound()) {	// none before a round is decided: its end clears the first strike
+				PlayedRound = dq_battle.monsterAI.getRoundCount();
 				RoundOn = false;
-				gui.GoNextTurn();
+				if (gui) {
+					gui.GoNextTurn();
+				}
 			}
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
@@ -329,6 +368,8 @@ public static class dq_main
 			}
 		}
 		DqTrowObjMan.Step(scene);
+		dq_mainchara.EquipListMan.LoadStep(scene);	// a member's changed equipment (CEquipMan.LoadCheck): its models and motions, as they load
+		dq_mainchara.EquipListMan.StepScene(scene);
 		dq_evboot.FindItemStep(scene);	// the icon of what a broken barrel gave (FindItemEntry): loaded, then shown rising over the place
 		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
@@ -495,6 +536,10 @@ public static class dq_main
 		btl_cmn.PreCheckSymbolEncount();
 		dq_ctrl_ext.ExitEventBattle();
 		BattleMode = RoundOn = LevelUpFlow = false;
+		if (BattleMapJump) {
+			dq_mapjump.ExitInterior(GetActiveScene(), false);	// back from the battle's map to where the party stood
+			BattleMapJump = false;
+		}
 		App.LoadGUIScene(App.GUIScene.Field);
 	}
 
@@ -598,7 +643,8 @@ public static class dq_main
 		return @file.ReadBGSync();
 	}
 
-	// the base data: the navi map tables, the maps' world positions, the pot's recipes, the slain-monster list and the monsters' habitats
+	// the base data: the navi map tables, the maps' world positions, the pot's recipes, the slain-monster list, the monsters'
+	// habitats and the treasures
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA type)
 	{
 		BaseDataType = type;
@@ -610,6 +656,11 @@ public static class dq_main
 		dq_renkin.LoadRenkinRecipeInfo(buff, stack);
 		mons_dic_data.LoadMonsterListBin(buff, stack);
 		mons_dic.MonsterHabitat.Load(buff, stack);
+		int size;
+		if (@file.LoadFile2("map/treasure.cfg", ref buff, out size)) {
+			ScriptFunc.GetTreasureManager().Load(stack, (BytePtr)buff, size);	// the treasure boxes' and barrels' contents
+		}
+		FieldSaveInfo.Load(read_buff, stack, (int)lang_func.GetLanguageCode());	// the save points and the save places' titles
 	}
 
 	// villagers are read at once: nothing is left to wait for
@@ -633,15 +684,18 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 	}
 
-	// debug: ride / bird (the panther button: the party rides)
+	// debug: ride / bird (the panther button: the party rides; the field script's call of the ride, event 600,
+	// runs, and the field's controls taken up again after it are the ride's)
 	public static void DalrenorTest_DoRide()
 	{
 		ride_obj.SetRideMode(mloop.GetMainScene(), true);
+		EvBoot.SetBootTask(1, 600);
 	}
 
-	// the bird button: the party flies on the god bird
+	// the bird button: the party flies on the god bird (its call, event 420, as the ride's)
 	public static void DalrenorTest_DoBird()
 	{
 		worldview_2.SetBird_2(true);
+		EvBoot.SetBootTask(1, 420);
 	}
 }

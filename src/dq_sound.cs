@@ -38,6 +38,9 @@ public static class dq_sound
 	public static CSoundSystem		soundSystem;
 	public static StationedSeBank	stationedSeBank;
 	public static SND_ID			SystemSND_ID;		// bank of the system SEs
+	public static VolumeSetting		volumeSetting = NoMix();		// the platform's mix of the sound kinds and ports
+
+	public const SND_PORT		SYSTEM_PORT	= (SND_PORT)6;	// the system SEs' port ("SY" of the volume text)
 
 	private const eSTRMHDL_ID	ME_STRM_ID	= eSTRMHDL_ID.STRM_HDL_ID_1;
 	private const float			TIME_NIGHT_BEGIN	= 18f;
@@ -55,6 +58,14 @@ public static class dq_sound
 
 	//-------------------------------------------
 	// init
+
+	// all at full volume, until the volume text is read (prog_libparam.InitPs2GameParam)
+	private static VolumeSetting NoMix()
+	{
+		VolumeSetting vs = new VolumeSetting();
+		vs.LoadTxt(new BytePtr(new byte[0]));
+		return vs;
+	}
 	public static void SoundPluginInit()
 	{
 		soundSystem = new CSoundSystem();
@@ -103,15 +114,26 @@ public static class dq_sound
 		return (port == DQSND_MCRPORT.BGM) ? GetSoundVolumeBGM() : GetSoundVolumeSE();
 	}
 
-	// the options' volumes go to the ports
+	// the options' volumes go to the ports in the platform's mix: the BGM's stream and the ME's, each SE port at its
+	// default volume, the event voices
 	public static void SoundPortVolUpdate()
 	{
-		mloop.GetStrmManager().SetStrmVolume(ME_STRM_ID, GetSoundVolumeBGM());
+		CStrmManager sman = mloop.GetStrmManager();
+		sman.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_0, GetSoundVolumeBGM() * volumeSetting.BgmVol);
+		sman.SetStrmVolume(ME_STRM_ID, GetSoundVolumeBGM() * volumeSetting.MeVol);
+		for (int i = 0; i < PortDefVol.Length; i++) {
+			snd_mngr.sndSetPortVolf((SND_PORT)i, PortDefVol[i] * GetSoundVolumeSE() * volumeSetting.SeVol * volumeSetting.GetPortVol(i));
+		}
 		SoundPortVoiceVolUpdate();
 	}
 
 	public static void SoundPortVoiceVolUpdate()
 	{
+		if (App.mainEvent != null && App.mainEvent.mScriptData != null) {
+			for (int i = 0; i < 3; i++) {
+				App.mainEvent.mScriptData.mEventStreamMan.SetStrmMasterVol(i, GetSoundVolumeVoice());
+			}
+		}
 	}
 
 	public static void SoundDefVolUpdate(object snd_ctrl)
@@ -239,9 +261,32 @@ public static class dq_sound
 		return SndFileTable.TryGetValue(data_id, out file) ? file : null;
 	}
 
+	// the sound sets of snd2/sndfile.txt, a line a set (no layout is shown by the code; the file's heading names the columns)
 	public static void LoadSndFileInfo(FileBytePtr read_buff, mgCStack stack)
 	{
 		SndFileTable.Clear();
+		SndSetBgmNo.Clear();
+		string text = @file.ReadAllText("snd2/sndfile.txt");
+		if (text == null) {
+			return;
+		}
+		foreach (string line in text.Replace("\r\n", "\n").Split('\n')) {
+			string[] col = line.Split('\t');
+			if (line.Length == 0 || line[0] == '#' || col.Length < 9) {
+				continue;
+			}
+			SND_FILE f = new SND_FILE();
+			int id = int.Parse(col[0]);
+			SndSetBgmNo[id] = int.Parse(col[1]);
+			f.bs		= int.Parse(col[2]);
+			f.fg		= int.Parse(col[3]);
+			f.env		= int.Parse(col[4]);
+			f.ob		= System.Array.ConvertAll(col[5].Split(','), int.Parse);
+			f.env_sq	= int.Parse(col[6]);
+			f.env_vol	= int.Parse(col[7]);
+			f.event_	= System.Array.ConvertAll(col[8].Split(','), int.Parse);
+			SndFileTable[id] = f;
+		}
 	}
 
 	public static MOVIE_SOUND_INFO GetMovieSoundInfo(string name)
@@ -250,10 +295,10 @@ public static class dq_sound
 		return MovieSoundInfo.TryGetValue(name, out info) ? info : null;
 	}
 
-	// the sounds of a map
+	// the sounds of a map: the SE sets of its sound set (the map table's sound data id)
 	public static void DqSoundLoad(dqCScene scene, int map_no, int ext)
 	{
-
+		scene.LoadSound(dq_mapinfo.GetMapSndDataID(map_no), (FileBytePtr)scene.GetReadBufferEasy());
 	}
 
 	//-------------------------------------------

@@ -116,7 +116,7 @@ public class BattleAiTests
 		Assert.Same(ai.getActionDataPtr(ACTION_LIST_E.NULL), ai.getActionDataPtr((ACTION_LIST_E)701));
 		Assert.Same(ai.getDamageDataPtr(ACTION_DAMAGE_E.NONE), ai.getDamageDataPtr((ACTION_DAMAGE_E)5));
 		Assert.Equal(12, ai.getDamageDataPtr(ACTION_DAMAGE_E.MERA).monster_max);
-		Assert.Null(ai.getActionStatusDataPtr(ACTION_STATUS_E.POISON));
+		Assert.Null(ai.getActionStatusDataPtr(ACTION_STATUS_E.CONFUSE));
 	}
 
 	// Attack-target markers (AttackHistory on a monster): Init hides the four party members' icons; a marker

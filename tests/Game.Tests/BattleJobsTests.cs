@@ -91,7 +91,7 @@ public class BattleJobsTests
 		Assert.True(dq_main.IsBattleMode());
 		Assert.Equal(0, dq_battle_cond.btlConditionMan.GetKenjaNum());	// the battle's conditions start afresh
 		Frame();
-		Assert.Equal("BattleNGUI_V2", Application.loadedLevelName);
+		Assert.Equal("BattleNGUI_V2", EngineHost.LoadedAdditiveLevel);
 		Vector3 pos = scene.GetControlChara().GetPosition();
 		Frame();
 		Assert.Equal(pos, scene.GetControlChara().GetPosition());
@@ -192,7 +192,7 @@ public class BattleJobsTests
 		Assert.Equal(0, dq_main.SaveData.UserData.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(money, dq_main.SaveData.UserData.Money);
 		Frame();
-		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		Clear();
 	}
 
@@ -264,7 +264,7 @@ public class BattleJobsTests
 		Assert.Equal(2, ud.IsHaveItem(1));				// the wolf holds item 1 and drops it
 		Assert.Equal(1, ud.GetLevel(0, 0));
 		Frame();
-		Assert.Equal("FieldNGUI", Application.loadedLevelName);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		Clear();
 	}
 
@@ -517,6 +517,17 @@ public class BattleJobsTests
 		c.ai_params.range = range;
 	}
 
+	// the hero's action on the monsters' group played, and its first result
+	static brsCActionResult Played(BTL_CHARA_INFO hero, ACTION_LIST_E id, out brsCAction first)
+	{
+		Order(hero, id, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
+		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
+		rslt.GetStart();
+		first = rslt.Get();
+		rslt.GetEnd();
+		return rslt;
+	}
+
 	// Status on and over the turns: the hero's sleep spell (PARUPUNTE_BIG_RARIHO) puts the monster to sleep,
 	// recorded as a status change and played back as the sleep coming on; in the rounds that follow
 	// (decideMonsterAction, dq_battle.StepRound) the sleeping monster's turn does nothing (its end status SLEEP),
@@ -526,11 +537,7 @@ public class BattleJobsTests
 	{
 		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
 		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
-		Order(hero, ACTION_LIST_E.PARUPUNTE_BIG_RARIHO, GROUP_ID.MONSTERS1, TARGET_RANGE.GROUP);
-		brsCActionResult rslt = dq_battle.PlayAction(hero, null);
-		rslt.GetStart();
-		brsCAction act = rslt.Get();
-		rslt.GetEnd();
+		brsCActionResult rslt = Played(hero, ACTION_LIST_E.PARUPUNTE_BIG_RARIHO, out brsCAction act);
 		Assert.True(act.GetStatusOnOffResult().Success());
 		Assert.NotEqual(0, mon.ai_params.status_flag & (long)ACTION_TARGET_INFO.SLEEP);
 		var viscom = new VIS_COMMAND();
@@ -551,6 +558,38 @@ public class BattleJobsTests
 		Assert.Equal(BTL_END_STAT.SLEEP, ends[0]);
 		Assert.Equal(new[] { BTL_END_STAT.SLEEP_RECOVER, BTL_END_STAT.NONE }, ends.Skip(ends.Count - 2));
 		Assert.Equal(0, mon.ai_params.status_flag & (long)ACTION_TARGET_INFO.SLEEP);
+		Clear();
+	}
+
+	// Poison and paralysis over the rounds: the poison breath (DOKU_IKI) poisons the monster, and each round's end
+	// takes a sixteenth of its HP max; paralysis (the table's record: 2 to 4 turns) stops the
+	// monster's turns (end status PARALYSIS) until it wears off (PARALYSIS_RECOVER), and then it acts again; the
+	// hero's guard ends with each round.
+	[Fact]
+	public void Status_PoisonTakesHPEachRoundAndParalysisStopsTheTurns()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
+		Played(hero, ACTION_LIST_E.DOKU_IKI, out brsCAction act);
+		Assert.True(act.GetStatusOnOffResult().Success());
+		Assert.True(mon.CheckState(ai_param.BTL_STATUS_POISON));
+		mon.sts_param.hp[0] = mon.sts_param.hp[1] = 48;
+		Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		Assert.True(dq_battle.monsterAI.statTurnOn(mon, (int)ACTION_STATUS_E.PARALYSIS, ACTION_LIST_E.NULL, hero));
+		var ends = new System.Collections.Generic.List<BTL_END_STAT>();
+		var hp = new System.Collections.Generic.List<int>();
+		for (int round = 0; round < 10 && !ends.Contains(BTL_END_STAT.NONE); round++) {
+			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
+			while (dq_battle.StepRound()) {
+				VIS_COMMAND_OBJ o = dq_battle.VisCom.GetVISCOMMAND(0);
+				if (o.unit_id == mon.unit_id) ends.Add(o.end_status);
+			}
+			hp.Add(mon.GetHp());
+			Assert.False(hero.CheckState(1L << (int)ACTION_STATUS_E.GUARD));	// the hero's guard lasts the round only
+		}
+		Assert.Equal(Enumerable.Range(1, hp.Count).Select(r => 48 - 3 * r), hp);	// 48 / 16 a round
+		Assert.Equal(BTL_END_STAT.PARALYSIS, ends[0]);
+		Assert.Equal(new[] { BTL_END_STAT.PARALYSIS_RECOVER, BTL_END_STAT.NONE }, ends.Skip(ends.Count - 2));
 		Clear();
 	}
 
@@ -649,8 +688,8 @@ public class BattleJobsTests
 	}
 
 	// A scout encounter (btl_cmn.ScoutEncount with its monster list and first strike) starts the battle in the main
-	// loop with the list's monsters; the party strikes first: in the first round the monsters lose their turns,
-	// in the next they act again.
+	// loop with the list's monsters; the party strikes first, kept while the battle screen comes up: in the first
+	// round the monsters lose their turns, in the next they act again.
 	[Fact]
 	public void Encounter_AScoutBattleMeetsItsMonstersAndThePartyStrikesFirst()
 	{
@@ -667,12 +706,12 @@ public class BattleJobsTests
 			hero.sts_param.hp[1] = 999;
 			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
 			Order(hero, ACTION_LIST_E.GUARD, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+			for (int i = 0; i < 3; i++) Frame();			// the main loop's frames while the battle screen loads
 
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.All(mons, m => Assert.Equal(0, m.ai_params.action_count_max));
 			Assert.Equal(1, hero.ai_params.action_count_max);
-			while (dq_battle.StepRound()) {
-			}
+			for (int i = 0; i < 4; i++) Frame();			// the round played, a turn a frame
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.All(mons, m => Assert.Equal(1, m.ai_params.action_count_max));
 		} finally {
@@ -681,63 +720,110 @@ public class BattleJobsTests
 		}
 	}
 
-	// The monster team: the hero's call (TEAM_CALL, team 0 picked) brings the save's team members into the roster
-	// as the party's NPC group (MONSTER_EX units, stats from the monster table); in the next round DecideRound
-	// takes (it begins the round) the hero stands by and the team fights; the party's TeamBack gives the team
-	// TEAM_BACK, it leaves, and the hero acts again.
+	// The monster team, from the battle screen's buttons: with the hero's call (TEAM_CALL) fight picks the team (the
+	// first the party may call: a named one of the save's list); the round brings its members into the roster as the
+	// party's NPC group (MONSTER_EX units, stats from the monster table) and the next turn shows the team window; its
+	// fight has the team fight while the party stands by; run sends the team back (TEAM_BACK): it leaves and the party
+	// acts again.
 	[Fact]
 	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
 	{
 		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 1);
+		for (int i = 1; i < 4; i++) dq_main.SaveData.UserData.JoinPartyChara(i);
 		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
 		member.id = param.GetArrayData(1).monsterId;
+		dq_main.SaveData.MonsterTeam.SetTeamName(0, "Team");
 		try {
 			Assert.True(btl_cmn.ScoutEncount(list));
 			Frame();
-			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
-			hero.sts_param.hp[1] = 999;
-			hero.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;
-			Order(hero, ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, TARGET_RANGE.ONE);
-			battle_cmd.DQCmdBattleMan.NowCallingTeam(0);		// the team the hero picked
-			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
-			while (dq_battle.StepRound()) {
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				if (0 <= c.unit_id) c.sts_param.hp[0] = c.sts_param.hp[1] = 999;	// none falls here
 			}
+			BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
+			mon.mons_dat ??= new MONSTER_DATA();									// the monster's data and model in the scene, where this
+			if (!mloop.GetMainScene().GetCharacter(mon.scene_id)) mloop.GetMainScene().AssignChara(mon.scene_id, new CCharacter2());	// branch puts none
+			BattleScreensJobsTests.BuildScene(out BattleTopMenu_V2 top, false, false);	// the battle scene's objects
+			var font = new GameObject("font").AddComponent<UIFont>();		// the name plates' font
+			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
+			Frames(8);
+			BattleMenuProcess process = BattleGUIMenu.Get().Process;
+			// the hero's call, as the command menu leaves an order (no list offers it)
+			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Ability, (int)ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, -1);
+			process.SetPlayerMovesFlag(0, true);
+			process.CopyInputingToDecide();
+			top.SendMessage("PressStartBattle");
+			Frames(20);
 			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
 			Assert.Equal(param.GetArrayData(1).unique_id, mate.unit_id);
 			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mate.GetUnitCategory());
-			Assert.Equal(param.GetArrayData(1).maxHP, mate.GetHp());
+			Assert.Equal(0, battle_cmd.DQCmdBattleMan.NowCallTeam());
 			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+			Assert.True(top.battleLoadWindow.IsCreateWindow);
 
-			MethodInfo decideRound = typeof(dq_main).GetMethod("DecideRound", BindingFlags.NonPublic | BindingFlags.Static);
-			BattleMenuProcess process = new GameObject("BattleGUIMenu").AddComponent<BattleGUIMenu>().Process;	// as the battle scene holds it
-			process.SetPartyMoves(BattleMenu.Battle);
-			decideRound.Invoke(null, null);
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			top.SendMessage("PressStartMonsterTeamBattle");	// the team window's fight
+			Frames(4);
 			Assert.True(hero.IsStandby());
-			Assert.Equal(0, hero.ai_params.action_count_max);
 			Assert.True(0 < mate.ai_params.action_count_max);
 			Assert.Equal(GROUP_ID.MONSTERS1, mate.ai_params.target_group_id);	// the team fights the monsters
-			BTL_CHARA_INFO mon = dq_battle.btlChrMan.GetAliveMonsters().First();
-			int hp = mon.GetHp();
-			while (dq_battle.StepRound()) {
-			}
-			Assert.True(mon.GetHp() < hp);
+			Frames(20);
+			Assert.True(mon.GetHp() < 999);
 
-			process.SetPartyMoves(BattleMenu.TeamBack);	// the run button's order while the team fights
-			decideRound.Invoke(null, null);
+			top.SendMessage("PressRun");					// with the team up, run sends it back
+			Frames(4);
 			Assert.Equal(ACTION_LIST_E.TEAM_BACK, mate.ai_params.action_id);
-			while (dq_battle.StepRound()) {
-			}
+			Frames(20);
 			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
-			dq_battle.btlChrMan.AdjustForBeginRound();
+			top.SendMessage("PressStartBattle");
+			Frames(4);
 			Assert.Null(dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0));
 			Assert.False(hero.IsStandby());
 		} finally {
 			member.Initialize();
+			dq_main.SaveData.MonsterTeam.SetTeamName(0, null);
 			btl_monsterteam.Initialize();
-			typeof(dq_main).GetField("RoundOn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+			Frame();
 			dq_battle.SetOrderEncount(-1, null);
+			BattleScreensJobsTests.TearDown();
 			Clear();
 		}
+	}
+
+	// The call's rules: with no team to call nobody comes and no call is marked; the last of the called team falling
+	// ends the call (the party acts again from the next round).
+	[Fact]
+	public void Team_NobodyComesNoCallAndTheWholeTeamFallenEndsIt()
+	{
+		BTL_CHARA_INFO hero = Fighters(out BTL_CHARA_INFO mon);
+		btl_monsterteam.Initialize();					// as the battle's setup: no team picked
+		Order(hero, ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, TARGET_RANGE.ONE);
+		Assert.Equal(0, dq_battle.PlayAction(hero, null).GetNum());
+		Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+
+		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
+		member.id = dq_battle_data.btlMonsterParam.GetArrayData(1).monsterId;
+		try {
+			battle_cmd.DQCmdBattleMan.NowCallingTeam(0);	// the team the fight button picked
+			dq_battle.PlayAction(hero, null);
+			Assert.True(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
+			mate.sts_param.hp[1] = 1;
+			mon.sts_param.power[1] = 999;
+			Order(mon, ACTION_LIST_E.ATTACK, GROUP_ID.NPC, TARGET_RANGE.ONE);
+			dq_battle.PlayAction(mon, null);
+			Assert.Equal(0, mate.GetHp());
+			Assert.False(battle_cmd.DQCmdBattleMan.IsNowTeamCalled());
+		} finally {
+			member.Initialize();
+			btl_monsterteam.Initialize();
+			Clear();
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Frame();
 	}
 
 	// An event battle: the event's request (dq_ctrl_ext.SetRunEventBattle) is taken by the main loop's encounter
@@ -766,31 +852,42 @@ public class BattleJobsTests
 		Clear();
 	}
 
-	// The arena (battle road): an event battle of the road with the party's own team (EV_BTL_BTLLOAD_*, type
-	// EVBTL_BTLLOAD_MYTEAM) is a battle-road battle, in which the monsters never call their friends; in a plain
-	// event battle the same monster calls them.
+	// The arena (battle road): the match its reception decided (mos_team_arange.DecideMyTeamBtl, as the reception's
+	// last step calls it) starts at the main loop's encounter check as the road's event battle of the party against
+	// its own team (EV_BTL_BTLLOAD_VS_MYTEAM, type EVBTL_BTLLOAD_MYTEAM): the team's members are the monsters, the
+	// team window stays down (it fights the party), the battle's mode is ROAD; in it the monsters never call their
+	// friends, where in a plain event battle the same monster calls them.
 	[Fact]
-	public void Arena_InTheRoadsPartyBattleMonstersCallNoFriends()
+	public void Arena_TheDecidedMatchIsThePartyAgainstItsTeamWhoseMonstersCallNoFriends()
 	{
 		btl_cmn.PreCheckSymbolEncount();
 		CoreTests.BootA1();
 		Fighters(out BTL_CHARA_INFO mon);
 		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
 		System.Array.Fill(p.aAction, (ushort)ACTION_LIST_E.YOBI_DOUSHU_2);	// a monster that only calls its kind
-		CEncountGroup.release();
-		new CEncountGroupSingle(new ENCOUNT_GROUP_SINGLE { appearRate = 10, iMonster = (ushort)p.unique_id })._create(true);
+		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(1, 0);
+		member.id = p.monsterId;
 		try {
-			dq_ctrl_ext.SetRunEventBattle(new EV_BTL_INFO_SET { tile_no = EV_BTL.EV_BTL_BTLLOAD_G_1, btl_type = EVBTL.EVBTL_BTLLOAD_MYTEAM });
+			mos_team_arange.DecideMyTeamBtl(1);
 			Frame();
-			Assert.True(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+			Assert.True(dq_battle_cond.btlConditionMan.BattleLoadInMyParty());
+			Assert.Equal(1, dq_battle_cond.btlConditionMan.GetBattleLoadTeamID());
+			Assert.Equal(DQ_BATTLE_MODE.ROAD, dq_battle.btlMainInfo.btl_mode);
 			mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+			Assert.Equal(p.unique_id, mon.unit_id);
+			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mon.GetUnitCategory());
+			Assert.False(btl_monsterteam.IsMonsterTeamEnable());
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				if (c.group_id == GROUP_ID.HEROES) c.ai_params.playerAIType = PLAYER_AI_TYPE.NULL;	// orders given by hand
+			}
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.NotEqual(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
 			dq_ctrl_ext.GetRunEventBtlInfo().btl_type = EVBTL.EVBTL_EVENT;
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
 		} finally {
-			CEncountGroup.release();
+			member.Initialize();
+			btl_monsterteam.Initialize();
 			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
 			Frame();
 			Clear();

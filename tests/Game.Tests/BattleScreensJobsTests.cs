@@ -108,7 +108,21 @@ public class BattleScreensJobsTests
 		top.characterTab = Window<CharacterTabWindow>("CharacterTab", 1, 0, 0, 4, 4);
 		top.characterTabStatus = Window<BattleCharacterTabPlayerStatusWindow>("StatusTab", 1, 0, 0, 4);
 		top.characterTabStatus.tabWindow = top.characterTab;
-		top.battleLoadWindow = Window<BattleLoadWindow>("TeamWindow", 1, 0, 0, 0);
+		top.battleLoadWindow = Window<BattleLoadWindow>("TeamWindow", 1, 0, 0, 2);
+		PrefabTag team = top.battleLoadWindow.windowPrefab.GetComponent<PrefabTag>();	// its fight button, status and monster tabs
+		team.setInvokeList = new[] { Child<UIButtonInvoke>(team.gameObject, "fight") };
+		foreach (PrefabChildTag tab in team.prefabChildList) {
+			tab.prefabChildList = new PrefabChildTag[3];
+			for (int i = 0; i < 3; i++) {
+				PrefabChildTag c = tab.prefabChildList[i] = Child<PrefabChildTag>(tab.gameObject, "member" + i);
+				c.gameObject.AddComponent<BoxCollider>();
+				c.textList = new UILabel[5];
+				for (int j = 0; j < 5; j++) c.textList[j] = Child<UILabel>(c.gameObject, "text" + j);
+				c.spriteList = new[] { Child<UISprite>(c.gameObject, "back"), Child<UISprite>(c.gameObject, "face") };
+				c.otherGameObjectList = new[] { Child<UISlider>(c.gameObject, "hp").gameObject, Child<UISlider>(c.gameObject, "mp").gameObject };
+				c.tweenList = Tweens(c.gameObject, 1);
+			}
+		}
 		var cmd = Child<BattleCommandMenu_V2>(root, "BattleCommandMenu_V2");
 		cmd.windowControl = Window<BattleCommandMenu_V2_Window>("CommandWindow", 9, 1, 0, 0);
 		cmd.backButtonWindow = Window<BattleBackButtonWindow>("Back", 1, 0, 0, 0);
@@ -515,7 +529,7 @@ public class BattleScreensJobsTests
 			main.CommandMenuStart();
 			Frames(3);
 			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
-			top.SendMessage("PressChangeActionP1");
+			top.SendMessage("PressChangeActionP4");	// the last member: his order decided, the top menu is back
 			Frames(4);
 
 			cmd.SendMessage("PressAttack");
@@ -526,13 +540,25 @@ public class BattleScreensJobsTests
 			Assert.Equal(GROUP_ID.MONSTERS1, rows[1].GetComponent<UITwiceTapMonster>().MonsterGroupId);
 			Assert.Single(cmd.monsterSelectWindow.GetComponentsInChildren<BattleMonsterSelecter>());
 			Tap(rows[1].gameObject);
-			Frames(2);
+			Frames(6);
 
-			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetValidPlayerMovesInputing(0);
+			BattlePlayerCommand order = BattleGUIMenu.Get().Process.GetValidPlayerMovesInputing(3);
 			Assert.Equal(BattleCommand.Attack, order.command);
 			Assert.Equal(GROUP_ID.MONSTERS1, order.targetGroupId);
 			Assert.Equal((short)1, order.targetGroupListId);
 			AttackHistory marker = cmd.monsterSelectWindow.attackHistroyRoot.GetComponentInChildren<AttackHistory>();
+			Assert.Equal((short)1, marker.groupListId);
+
+			// fight takes the markers down; the next turn's top menu puts the kept order's marker back (the monster's)
+			top.SendMessage("PressStartBattle");
+			Frames(3);
+			Assert.False(marker.gameObject.activeSelf);
+			main.GoNextTurn();
+			Frames(3);
+			main.CommandMenuStart();		// the main loop's next turn
+			Frames(3);
+			Assert.True(marker.gameObject.activeSelf);
+			Assert.Equal(GROUP_ID.MONSTERS1, marker.groupId);
 			Assert.Equal((short)1, marker.groupListId);
 		}
 		finally {
