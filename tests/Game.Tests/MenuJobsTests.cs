@@ -48,6 +48,17 @@ public class MenuJobsTests : System.IDisposable
 		return go;
 	}
 
+	// child parts of a prefab named name0, name1..., each with n of Fill's parts
+	static PrefabChildTag[] ChildTags(GameObject parent, string name, int count, int n)
+	{
+		var tags = new PrefabChildTag[count];
+		for (int i = 0; i < count; i++) {
+			tags[i] = Child(parent, name + i).AddComponent<PrefabChildTag>();
+			Fill(tags[i], tags[i].gameObject, n);
+		}
+		return tags;
+	}
+
 	static void Fill(dynamic tag, GameObject go, int n)
 	{
 		var texts = new UILabel[n];
@@ -122,19 +133,23 @@ public class MenuJobsTests : System.IDisposable
 		return win;
 	}
 
-	// the party window as its prefab holds it: Win's parts, the four faces (a name and a collider each) on its fourth
-	// child with the bad status windows (one a member) and their panel as the third of its lists, its move in and out
+	// the party window as its prefab holds it: Win's parts, on its fourth child the four faces named for their members
+	// (a name and a collider each), the members' labels and their status windows, the faces' panel as the third of its
+	// lists (tappable rows, each its own place), its slide-in tweens
 	static FieldMenuPartySelectWindow PartyWin(string name)
 	{
 		var win = Win<FieldMenuPartySelectWindow>(name);
 		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
-		var bad = Child(t.prefabChildList[3].gameObject, "bad").AddComponent<PrefabChildTag>();
+		PrefabChildTag faces = t.prefabChildList[3];
+		Fill(faces, faces.gameObject, 14);
+		faces.otherGameObjectList = faces.otherGameObjectList.Take(4).ToArray();
+		string[] names = { "btnFace_Eight", "btnFace_Yangus", "btnFace_Jessica", "btnFace_Kukulu" };
+		for (int i = 0; i < 4; i++) faces.otherGameObjectList[i].name = names[i];
+		var bad = Child(faces.gameObject, "status").AddComponent<PrefabChildTag>();
 		Fill(bad, bad.gameObject, 1);
-		bad.prefabChildList = new PrefabChildTag[4];
-		for (int i = 0; i < 4; i++) Fill(bad.prefabChildList[i] = Child(bad.gameObject, "bad" + i).AddComponent<PrefabChildTag>(), bad.prefabChildList[i].gameObject, 1);
-		t.prefabChildList[3].prefabChildList = new[] { bad };
-		t.tweenSpecialPlayList = System.Array.ConvertAll(new int[3], i => (TweenPlayBase)Child(t.gameObject, "move").AddComponent<TweenDelayPlay>());
-		foreach (GameObject face in t.prefabChildList[3].otherGameObjectList) {
+		bad.prefabChildList = ChildTags(bad.gameObject, "status", 4, 1);
+		faces.prefabChildList = new[] { bad };
+		foreach (GameObject face in faces.otherGameObjectList) {
 			Child(face, "name").AddComponent<UILabel>();
 			Child(face, "hit").AddComponent<BoxCollider>();
 		}
@@ -144,8 +159,16 @@ public class MenuJobsTests : System.IDisposable
 			panel.SetActive(false);
 			t.areaItemPanelList[p] = panel.AddComponent<UIAreaItemPanelRadioButton>();
 			t.areaItemPanelList[p].listItems = System.Array.ConvertAll(t.prefabChildList[3].otherGameObjectList, f => Child(panel, f.name).AddComponent<UIRadioButton>());
+			foreach (UIRadioButton row in t.areaItemPanelList[p].listItems) {
+				row.gameObject.AddComponent<BoxCollider>();
+				row.transform.localPosition = new Vector3(300f * ++listRows, 300f, 0f);
+			}
 			panel.SetActive(true);
 		}
+		t.tweenSpecialPlayList = new TweenPlayBase[] { t.gameObject.AddComponent<TweenPlayBase>(), t.gameObject.AddComponent<TweenPlayBase>(), t.gameObject.AddComponent<TweenPlayBase>() };
+		var assets = new GameObject("assets");		// a prefab is not on the scene: its faces take no taps
+		assets.SetActive(false);
+		t.transform.parent = assets.transform;
 		return win;
 	}
 
@@ -181,18 +204,25 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// the field at a_1 with the field menu's scene objects: the menu, its top, the character tab, title bar and the rest
-	static FieldGUIManager BootFieldMenu()
+	// (with the pad: the field's GUI manager as InputJobsTests.BootFieldWithPad builds it, its pad taken)
+	static FieldGUIManager BootFieldMenu(bool pad = false)
 	{
-		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
-			if (f == 0) main.instance.dbgStartMap = "a_1";
-			return false;
-		});
-		Assert.DoesNotContain("Exception", log);
+		App app;
+		if (pad) {
+			InputJobsTests.BootFieldWithPad(out Vector2 origin);
+			app = (App)UnityEngine.Object.FindObjectsOfType(typeof(App))[0];
+		} else {
+			string log = CoreTests.Boot(DQLOOP.MAIN, 10, out app, f => {
+				if (f == 0) main.instance.dbgStartMap = "a_1";
+				return false;
+			});
+			Assert.DoesNotContain("Exception", log);
+		}
 		var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
 		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
 		bg.AddComponent<UICamera>();
 		App.captureNGUI = CapturedBgNGUI.CreateInstance(app.gameObject, "CapturedBg");
-		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		FieldGUIManager fgm = pad ? FieldGUIManager.Get() : new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
 		fgm.enabled = false;
 		fgm._guiMenu = Flow<FieldGUIMenu>("FieldGUIMenu");
 		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
@@ -206,6 +236,9 @@ public class MenuJobsTests : System.IDisposable
 		tab.closeBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
 		tab.backCloseBtn.invokeInf = new[] { new ButtonInvokeInf(fgm._guiMenu, "PressBack", 0f), new ButtonInvokeInf(fgm._guiMenu, "PressClose", 0f) };
 		tab.partyBag = Win<FieldPartyBagWindow>("bag");
+		var bagButton = Child(tab.partyBag.windowPrefab, "bagButton");	// the bag's button
+		bagButton.AddComponent<BoxCollider>();
+		bagButton.AddComponent<UIRadioButton>();
 		Flow<CommonTitleBar>("CommonTitleBar").titleBar = Win<CommonTitleScreen>("title");
 		var other = Flow<CommonOther>("CommonOther");
 		other.currentTimeWindow = Win<CommonCurrentTime>("time");
@@ -271,27 +304,15 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(TalkPartyMember.Get().enableState);
 	}
 
-	// the keys the tool screen sets before its OK (FieldTool.SetPS2MainCharacterID, SetPS2SelectItemID,
-	// SetPS2ActionCommand, SetPS2UseTargetCharacterID), then FieldMenuCommand's OK
-	static void ToolKeysAndOk(string key, int x, int y)
-	{
-		MKEY_CTRL_ENV env = dq_menu.GetMenuCtrlIF().GetEnvOrder(key);
-		normal_cmd.item_page_no = 0;			// the first page of both lists
-		fldcmd_item._transfer_item_page = 0;
-		env.pos.x = (short)x;
-		env.pos.y = (short)y;
-		FieldMenuCommand.Get().SendBtnCmdOK2();
-		Frames(2);
-	}
-
-	// the tool screen opened from the top's tool button on member 0's list
+	// the tool screen opened from the top's tool button on member 0's list (not pressed: only the scene's windows)
 	static MessageWindowManager messages;
-	static FieldTool OpenTool()
+	static FieldTool OpenTool(bool press = true)
 	{
 		messages = MessageTextJobsTests.MakeMessageWindow(false);	// the scene's message window, which the screen's messages use
 		Frames(2);
 		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// the message window's start
 		FieldTool tool = ToolScreen();
+		if (!press) return tool;
 		FieldTopMenu.Get().SendMessage("PressTool");
 		Frames(8);
 		return tool;
@@ -312,8 +333,8 @@ public class MenuJobsTests : System.IDisposable
 		Frames(6);
 	}
 
-	// job: use an item on a party member (tool screen's use -> FieldMenuCommand OK -> the menu engine:
-	// the item's action asks whom, then heals the one picked; the item is used up)
+	// job: use an item on a party member (the tool screen's row and use button -> FieldTool's OK -> the menu engine:
+	// the item's action asks whom -> the party window; the tapped member is healed and the item used up)
 	[Fact]
 	public void ItemUse_AHerbAsksWhomThenHealsThatMemberAndIsUsedUp()
 	{
@@ -323,31 +344,39 @@ public class MenuJobsTests : System.IDisposable
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.JoinPartyChara(0);
 		ud.JoinPartyChara(1);
-		ud.GetUnitParamCharaID(1).SetHpMax(100);
+		for (int i = 0; i < 2; i++) ud.GetUnitParamCharaID(i).SetHpMax(100);
+		ud.AddHp(0, 100);		// the user up (a down member's list has no use button)
 		ud.AddHp(1, 50);
 		ud.PartyItemData.GetItem(0, 1);		// a herb (item 1: action YAKUSOU, heals 30)
 		ud.PartyItemData.GetItem(0, 1);
+		FieldTool tool = OpenTool();
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
-		FieldMenuCommand.Get().SendBtnCmdOK2();	// FieldTopMenu.BranchFlow's OK for the tool screen
-		Frames(2);
-		Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
-		ToolKeysAndOk("k_fld_itemsel", 1, 0);
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressUse");
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemcmd_target_sel"));
+		Assert.True(tool.partySelect.IsCreateWindow);
 		Assert.Equal(50, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 
-		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		TapMember(tool.partySelect, 1);
 		Assert.Equal(80, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(1, ud.PartyItemData.CountNumChara(0));
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 
 		// the heal stops at the most HP
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
-		ToolKeysAndOk("k_fld_itemcmd_target_sel", 0, 1);
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressUse");
+		TapMember(tool.partySelect, 1);
 		Assert.Equal(100, ud.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		Assert.Equal(0, ud.PartyItemData.CountNumChara(0));
+	}
+
+	// a tap on the party window's face of the member at that place in the line, then the use's message tapped through
+	static void TapMember(FieldMenuPartySelectWindow win, int order)
+	{
+		GameObject face = win.windowPrefabTag.areaItemPanelList[2].listItems[order].gameObject;
+		UiCommonTests.Touch(face, true);
+		UiCommonTests.Touch(face, false);
+		Frames(20);
 	}
 
 	// the party: members 0-2, member 0 at 50 of 100 HP (1 down), member 2 at level 1 with the heal spell that
@@ -434,22 +463,32 @@ public class MenuJobsTests : System.IDisposable
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
-	// job: Rula cast from the spell screen (FieldMagic.SendUseMagic's command and OK -> the menu engine: the visited
-	// Rula maps become the destinations on the jump key -> FieldMagic brings up their list (FieldMagcLuraWindow); the
-	// pick goes to the engine, passes dq_evboot.CheckRoolaBoot, spends the MP and closes the menu; the main loop jumps)
+	// job: Rula cast from the spell screen (the top's spell button, the spell's row and use button -> FieldMagic.SendUseMagic's
+	// command and OK -> the menu engine: the visited Rula maps become the destinations on the jump key -> FieldMagic brings
+	// up their list (FieldMagcLuraWindow); a row tapped twice goes to the engine, passes dq_evboot.CheckRoolaBoot, spends
+	// the MP and closes the menu; the main loop jumps)
 	[Fact]
 	public void Rula_TheVisitedTownsAreListedAndAPickJumpsThere()
 	{
-		CUserData ud = CastRula();
-		FieldMagic fm = MagicUsing(2);
-		Frames(3);
+		CUserData ud = HealParty(50);
+		dq_main.SaveData.VisitMap(1, true);
+		dq_main.SaveData.VisitMap(2, true);
+		ud.party_line = new[] { 2, 0, 1, -1 };	// the save's order: the caster first
+		OpenTool(false);	// the scene's message window and tool screen
+		FieldMagic fm = MagicFlow();
+		fm.enableState = false;
+		FieldTopMenu.Get().SendMessage("PressMagic");
+		Frames(8);
+		TapRow(fm.windowControl, 1);		// Rula, his second field spell (action 110, 2 MP, of 8)
+		PressAction(fm.windowControl, "PressUse");
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
 		FieldMagcLuraWindow list = fm.magicRulaWindow;
 		Assert.True(list.IsCreateWindow);
 		UIRadioButton[] rows = list.windowPrefabTag.areaItemPanelList[0].listItems;
 		Assert.Equal(new[] { "Village", "Field", "" }, new[] { 0, 1, 2 }.Select(r => rows[r].GetComponent<ListItemTag>().textList[0].text));
 
-		fm.DecideLura(1);	// the decide button on the first destination (FieldMagcLuraWindow.PressDecide's delegate)
-		fm.enableState = false;	// its spell list (not built here) would come back on the top key
+		TapRow(list, 0);
+		TapRow(list, 0);
 		Frames(30);
 		Assert.Null(list.windowInstance);
 		Assert.Equal("m01", dq_mapjump.GetNowMapName());
@@ -509,8 +548,9 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// job: the Rula shortcut (the Loura button -> FieldGUIManager.PressLoura -> the main loop opens the menu at Rula's
-	// destinations -> the pick, as the destination list sends it -> dq_evboot.CheckShortcutRoolaBoot -> the menu closes and
-	// the loop jumps as after a cast): no MP spent, the button's input lock let go; standing on a Rula map, the pick is refused
+	// destinations -> the spell screen's flow brings up their list alone and lets go the button's input lock -> a row
+	// tapped twice -> dq_evboot.CheckShortcutRoolaBoot -> the menu closes and the loop jumps as after a cast): no MP
+	// spent; standing on a Rula map, the pick is refused and the menu is back on its top
 	[Fact]
 	public void RulaShortcut_ThePickJumpsWithoutMpAndOnARulaMapIsRefused()
 	{
@@ -522,17 +562,22 @@ public class MenuJobsTests : System.IDisposable
 		dq_main.SaveData.VisitMap(1, true);
 		dq_main.SaveData.VisitMap(2, true);
 		int mp = ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW);
+		FieldMagic fm = MagicFlow();
+		fm.enableState = false;		// a screen waits off until picked
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// input locks left by other tests' screens
 		MethodInfo press = typeof(FieldGUIManager).GetMethod("PressLoura", BindingFlags.NonPublic | BindingFlags.Instance);
-		var pick = new FieldMenuCommand.MCParam();
-		pick.type = FieldMenuCommand.MCType.Action;
-		pick.actionCmd.objectIndex = 0;		// the first destination, m01
 
 		press.Invoke(fgm, null);
 		Frames(13);
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_field_jumpto"));
-		Assert.True(UICamera.IsBlockInput());
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		FieldMagcLuraWindow list = fm.magicRulaWindow;
+		Assert.True(list.IsCreateWindow);
+		UIRadioButton[] rows = list.windowPrefabTag.areaItemPanelList[0].listItems;
+		Assert.Equal(new[] { "Village", "Field", "" }, new[] { 0, 1, 2 }.Select(r => rows[r].GetComponent<ListItemTag>().textList[0].text));
+		Assert.False(UICamera.IsBlockInput());
+		TapRow(list, 0);	// m01
+		TapRow(list, 0);
 		Frames(30);
 		Assert.Equal("m01", dq_mapjump.GetNowMapName());
 		Assert.Equal(mp, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
@@ -543,32 +588,41 @@ public class MenuJobsTests : System.IDisposable
 		dq_mapjump.SetMainMapNo(dq_mapinfo.SearchMapNo("d01"));	// standing in the cave
 		press.Invoke(fgm, null);
 		Frames(13);
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref pick);
+		TapRow(fm.magicRulaWindow, 0);
+		TapRow(fm.magicRulaWindow, 0);
 		Frames(10);
 		Assert.Equal(dq_mapinfo.SearchMapNo("d01"), dq_mapjump.GetNowMapNo());
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_main"));
+		Assert.Equal("FieldTopMenu", FieldGUIManager.GUIMenu.GetCurrentMenuName());
 		Assert.False(UICamera.IsBlockInput());
 	}
 
-	// the spell screen's flow waiting on the engine after its use (FieldMagic.SendUseMagic), with the destination list
-	// window as its prefab holds it (the shop list's two panels of six rows, the class and place labels, the icons)
-	static FieldMagic MagicUsing(int caster)
+	// the spell screen's flow with its spell list and party windows and the destination list window as its prefab holds it
+	// (the shop list's two panels of six tappable rows, the class and place labels, the icons, the decide button)
+	static FieldMagic MagicFlow()
 	{
 		var fm = Flow<FieldMagic>("FieldMagic");
 		var rula = TownJobsTests.SellWindow<FieldMagcLuraWindow>();
+		rula.DestroyImmediateWindow();		// made when the list is asked for
 		rula.transform.parent = new GameObject("rula_panel").AddComponent<UIPanel>().transform;
-		PrefabTag t = rula.windowPrefabTag;
+		PrefabTag t = rula.windowPrefab.GetComponent<PrefabTag>();
 		t.textList = new[] { t.textList[0], new GameObject("place").AddComponent<UILabel>() };
 		foreach (UIAreaItemPanelRadioButton area in t.areaItemPanelList) {
 			area.descriptionTag.otherGameObjectList = new GameObject[6];
 			for (int i = 0; i < 6; i++) area.descriptionTag.otherGameObjectList[i] = new GameObject("icon" + i, typeof(UISprite));
 			area.descriptionTag.setInvokeList = new[] { new GameObject("decide", typeof(BoxCollider)).AddComponent<UIButtonInvoke>() };
+			foreach (UIRadioButton row in area.listItems) {
+				row.gameObject.AddComponent<BoxCollider>();
+				row.transform.localPosition = new Vector3(300f * ++listRows, -300f, 0f);
+			}
 		}
+		var assets = new GameObject("assets");		// a prefab is not on the scene: its rows take no taps
+		assets.SetActive(false);
+		t.transform.parent = assets.transform;
 		fm.magicRulaWindow = rula;
-		fm.playerUsingMagic = caster;
-		typeof(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, FieldMagicStatus.UseMagic);
-		typeof(StateFlowBase).GetField("updateStatus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(fm, true);
+		fm.windowControl = ListWin<FieldMagicTopWindow>("magic_top");
+		fm.partySelect = PartyWin("magic_party");
 		return fm;
 	}
 
@@ -706,6 +760,60 @@ public class MenuJobsTests : System.IDisposable
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
 		Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.GetCmdArgInfo().endact);
+	}
+
+	// job: suspend (the top's suspend button -> FieldSuspend: the game saved to the suspend slot, which the title offers to
+	// resume, the menu closes, then the main loop goes to the title); the saved place is the party's map and tile
+	[Fact]
+	public void Suspend_SavesToTheSuspendSlotAndGoesToTheTitle()
+	{
+		OpenFieldMenu();
+		dq_main.SaveData.UserData.JoinPartyChara(0);
+		dq_ctrl.main_ctrl_info.enc_poly.attr.encountNo = 101;	// standing on an encounter tile, where the suspend save is let
+		Assert.True(SaveCommonProcess.IsThisPlaceCanSuspendSave());
+		SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);
+		Flow<FieldSuspend>("FieldSuspend").enableState = false;
+		try {
+			FieldTopMenu.Get().SendMessage("PressSuspended");
+			Frames(12);
+			Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.SuspendSlot));
+			Assert.False(TouchGameUtility.fieldMenuOpened);
+			Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+			var saved = new CDqSaveData();
+			CDqSaveData backup = null;
+			Assert.True(SaveDataAccessor.ForNormal.load(eSaveCommonProcess.SuspendSlot, saved, ref backup));
+			Assert.Equal("a_1", saved.SuspendData.MapName);
+			Assert.Equal(FieldSaveInfo.MakeSaveNameID_FromEncountNo(101), saved.SaveMapNo);	// the next start's place
+		}
+		finally {
+			SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);	// the title's resume is other tests' start
+			dq_ctrl.main_ctrl_info.enc_poly.attr.encountNo = 0;
+		}
+	}
+
+	// job: pad settings (the strategy top's settings button -> SettingVirtualPad: the field pad switched to its other size,
+	// kept in the save's UI options; pressed again, back to the large one)
+	[Fact]
+	public void PadSettings_TheSettingsButtonSwitchesTheFieldPadToItsOtherSize()
+	{
+		FieldGUIManager fgm = BootFieldMenu(true);
+		dq_main.SaveData = new CDqSaveData();
+		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
+		Frames(13);
+		var top = Flow<StrategyTop>("StrategyTop");
+		top.windowControl = Win<StrategyTopMenuWindow>("strategy");
+		top.windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
+		Flow<SettingVirtualPad>("SettingVirtualPad").enableState = false;
+		Transform pad = FieldGUIManager.GUIVPad.windowInstance.transform;
+
+		top.SendMessage("PressSettingVirtualPad");
+		Frames(3);
+		Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Small, dq_main.SaveData.UiOption.PadSize);
+		Assert.Equal(VirtualPadWindow.PadSmallRate, pad.localScale.x, 5);
+		top.SendMessage("PressSettingVirtualPad");
+		Frames(3);
+		Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Large, dq_main.SaveData.UiOption.PadSize);
+		Assert.Equal(1f, pad.localScale.x, 5);
 	}
 
 	// the equip screen as its prefab holds it: the five equipment rows (name, separator, icon), the list of two panels
@@ -889,7 +997,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(ui.topWindow.IsOpen);
 	}
 
-	// job: the memo screen (tool screen's use of a memo item -> the menu engine drives the memo event ->
+	// job: the memo screen (the tool screen's row and use button on a memo item -> the menu engine drives the memo event ->
 	// MorryMemo shows that memo; the back button takes it down and the engine is back on the item list)
 	[Fact]
 	public void Memo_UsingAMemoItemShowsThatMemoAndBackReturnsToTheItems()
@@ -897,27 +1005,29 @@ public class MenuJobsTests : System.IDisposable
 		OpenFieldMenu();
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.JoinPartyChara(0);
+		ud.GetUnitParamCharaID(0).SetHpMax(10);
+		ud.AddHp(0, 10);
 		ud.PartyItemData.GetItem(0, 370);	// the second memo
 		var memo = Flow<MorryMemo>("MorryMemo");
 		memo.memoWindow = Win<MorryMemoWindow>("memo");
 		memo.enableState = false;
+		FieldTool tool = OpenTool();
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_main").pos.x = (short)FieldMenuCommand.Main.Tool;
-		FieldMenuCommand.Get().SendBtnCmdOK2();
-		Frames(2);
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)FieldMenuCommand.Sub.Use;
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
-		Frames(2);
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressUse");
 		Assert.Equal(1, field_use_item.morimemo);
 		Assert.True(dq_menu.GetMenuDriver().IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_MORI_MEMO));
 		Assert.True(memo.memoWindow.IsCreateWindow);
 		Assert.Equal("k_fld_itemcmd_use", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 
-		memo.BackButton();
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");	// the back/close window's back
 		Frames(6);
 		Assert.False(memo.memoWindow.IsCreateWindow);
 		Assert.True(memo.IsStatusExit());
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+		Frames(6);
+		Assert.Equal(FieldToolStatus.WaitCommand, typeof(StateFlowBaseTemplate<FieldTool, FieldToolStatus>).GetField("currentStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool));
+		Assert.False(UICamera.IsBlockInput());
 	}
 
 	// job: sort the bag (the bag tab -> the bag's list; its sort button -> FieldTool asks how (a three-button message):
@@ -932,10 +1042,9 @@ public class MenuJobsTests : System.IDisposable
 		pd.GetItemHukuro(2, 1);
 		pd.GetItemHukuro(4, 1);
 		FieldTool tool = OpenTool();
-		var bagTab = new GameObject("bag_tab").AddComponent<UIRadioButton>();
-		bagTab.Data = CPartyItemData.HUKURO_WHO;		// the bag's button (FieldPartyBagWindow's tap)
-		tool.TapCharacterTab(bagTab);
+		FieldCharacterTab.Get().partyBag.windowInstance.transform.Find("bagButton").SendMessage("OnClick");
 		Frames(2);
+		Assert.Equal(new[] { 0f, 1f }, new FieldToolWindowBase[] { tool.panelTop, tool.commonItem }.Select(w => ((UiCommonTests.MoveTween)w.windowPrefabTag.tweenList[0]).last));	// the bag's list slid in
 		tool.commonItem.windowPrefabTag.setInvokeList[2].SendMessage("OnClick");	// sort
 		Frames(10);
 		GameObject select3 = messages.WindowControl.popUpWindowPrefabTag.positionList[0].GetChild(1).gameObject;	// the three buttons
@@ -971,19 +1080,6 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(1, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 2));
 		Assert.Equal(1, pd.CountNumChara(1));
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
-	}
-
-	// the tool screen's list opened on member 0 with the command set, as FieldTool sets them before its OK
-	static CPartyItemData ToolList(FieldMenuCommand.Sub cmd)
-	{
-		OpenFieldMenu();
-		CUserData ud = dq_main.SaveData.UserData;
-		ud.JoinPartyChara(0);
-		ud.JoinPartyChara(1);
-		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_itemsel", true);
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_item_main").pos.y = 0;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd").pos.y = (short)cmd;
-		return ud.PartyItemData;
 	}
 
 	// job: equip and unequip (tool screen's equip / remove -> FieldTool.RunEquipCmd, RunRemoveCmd -> the menu engine)
@@ -1029,29 +1125,72 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
 	}
 
-	// job: give or swap an item (tool screen's pass -> FieldTool.RunTransferDoneCmd -> the menu engine):
-	// to an empty place it is a give, to a taken one an exchange; an equipped item stays
+	// job: give or swap an item (the tool screen's row and pass button -> the pass window -> FieldTool.RunTransferDoneCmd
+	// -> the menu engine): a tapped member's face gives to his first empty place; the window opens again on him, and his
+	// place tapped twice is an exchange with its item; an equipped item stays
 	[Fact]
 	public void PassFromTheToolList_GivesToAnEmptyPlaceExchangesWithATakenOne()
 	{
-		CPartyItemData pd = ToolList(FieldMenuCommand.Sub.Transfer);
+		OpenFieldMenu();
+		CUserData ud = dq_main.SaveData.UserData;
+		ud.JoinPartyChara(0);
+		ud.JoinPartyChara(1);
+		CPartyItemData pd = ud.PartyItemData;
 		pd.GetItem(0, 1);
 		pd.GetItem(0, 2);
 		pd.GetItem(1, 7);
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_fld_itemcmd_transfer").pos.y = 1;
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 5;
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the windows' prefabs from Resources
+		FieldTool tool = OpenTool();
+		// the pass window's prefab, loaded on the first pass: its slide-in and the faces of the members and the bag
+		// (a tap picks one)
+		FieldToolCharaSelectWindow win = tool.characterSelect;
+		PrefabTag t = win.windowPrefab.GetComponent<PrefabTag>();
+		t.gameObject.AddComponent<TweenDelayPlay>();
+		GameObject faces = Child(t.gameObject, "faces");
+		faces.SetActive(false);
+		t.areaItemPanelList[1] = faces.AddComponent<UIAreaItemPanelRadioButton>();
+		t.areaItemPanelList[1].tapDecideAction = AreaItemTAPACTIVE.ONCE;
+		t.areaItemPanelList[1].listItems = new UIRadioButton[5];
+		for (int i = 0; i < 5; i++) {
+			t.areaItemPanelList[1].listItems[i] = Child(faces, "face" + i).AddComponent<UIRadioButton>();
+			t.areaItemPanelList[1].listItems[i].gameObject.AddComponent<BoxCollider>();
+			t.areaItemPanelList[1].listItems[i].transform.localPosition = new Vector3(300f * ++listRows, 600f, 0f);
+		}
+		faces.SetActive(true);
+		win.windowPrefabFilename = "Field/Tool/PassChara";
+		win.UpdateRealWindowPrefabFilename();
+		EngineHost.AddResource("NGUI/Field/Tool/PassChara", win.windowPrefab);
+
+		PressPass(tool);
+		GameObject face = win.windowPrefabTag.areaItemPanelList[1].listItems[1].gameObject;
+		UiCommonTests.Touch(face, true);
+		UiCommonTests.Touch(face, false);
+		Frames(20);
 		Assert.Equal(new[] { 2, 0 }, new[] { pd.GetItemListNo(0, 0), pd.GetItemListNo(0, 1) });
 		Assert.Equal(new[] { 7, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
 
-		dq_menu.GetMenuCtrlIF().GetEnvOrder("k_field_itemcmd_transfer_possel").pos.x = 0;
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		PressPass(tool);
+		TapRow(win, 0);
+		TapRow(win, 0);
+		Frames(20);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
 		Assert.Equal(new[] { 2, 1 }, new[] { pd.GetItemListNo(1, 0), pd.GetItemListNo(1, 1) });
 
 		pd.EquipItem(0, 0);
-		ToolKeysAndOk("k_fld_itemsel", 0, 0);
+		PressPass(tool);
+		TapRow(win, 0);
+		TapRow(win, 0);
+		Frames(20);
 		Assert.Equal(7, pd.GetItemListNo(0, 0));
+		Assert.True(dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse("k_fld_itemsel"));
+	}
+
+	// member 0's first item: its row and the pass button
+	static void PressPass(FieldTool tool)
+	{
+		TapRow(tool.panelTop, 0);
+		PressAction(tool.panelTop, "PressPass");
+		Assert.True(tool.characterSelect.IsCreateWindow);
 	}
 
 	// the skill screen as its prefab holds it: the rows and other parts that PostCreate finds by name, the list of
@@ -1079,19 +1218,11 @@ public class MenuJobsTests : System.IDisposable
 		prefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
 		var points = Child(prefab, "IncreaseAndDecrease").AddComponent<PrefabChildTag>();
 		Fill(points, points.gameObject, 6);
-		points.prefabChildList = new PrefabChildTag[3];
-		for (int i = 0; i < 3; i++) {
-			points.prefabChildList[i] = Child(points.gameObject, "skills" + i).AddComponent<PrefabChildTag>();
-			Fill(points.prefabChildList[i], points.prefabChildList[i].gameObject, 10);
-		}
+		points.prefabChildList = ChildTags(points.gameObject, "skills", 3, 10);
 		Child(points.gameObject, "page").AddComponent<PageCountManager>();
 		var tabs = Child(points.gameObject, "Tab_Set").AddComponent<PrefabChildTag>();
 		Fill(tabs, tabs.gameObject, 5);
-		tabs.prefabChildList = new PrefabChildTag[5];
-		for (int i = 0; i < 5; i++) {
-			tabs.prefabChildList[i] = Child(tabs.gameObject, "tab" + i).AddComponent<PrefabChildTag>();
-			Fill(tabs.prefabChildList[i], tabs.prefabChildList[i].gameObject, 2);
-		}
+		tabs.prefabChildList = ChildTags(tabs.gameObject, "tab", 5, 2);
 		GameObject nextBack = Child(points.gameObject, "btn_NextBack");
 		Child(nextBack, "ImageButton_Back").AddComponent<UIButtonInvoke>();
 		Child(nextBack, "ImageButton_Next").AddComponent<UIButtonInvoke>();
