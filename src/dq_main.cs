@@ -6,12 +6,26 @@ using UnityEngine;
 public static class dq_main
 {
 	//-------------------------------------------
-	// rain around the camera
+	// rain around the camera: a map where it rains sets up its particles (drawn by the map manager in the
+	// frames the weather is drawn)
 	public class CRainEffect
 	{
 		private Vector3	m_pos;
+		private UnityWeatherEffect	m_effect = new UnityWeatherEffect();
+		public void Setup(bool rain)
+		{
+			if (rain) {
+				m_effect.Setup("WeatherParticleSystems/Rain");
+			} else {
+				m_effect.Cleanup();
+			}
+		}
 		public void Step(Vector3 cam_pos)						{ m_pos = cam_pos; }
-		public void Draw(sceVu0FVECTOR cam_pos, bool flag)		{ }
+		public void Draw(sceVu0FVECTOR cam_pos, bool flag)
+		{
+			m_effect.visible = flag;
+			m_effect.Draw();
+		}
 	}
 
 	//-------------------------------------------
@@ -360,6 +374,9 @@ public static class dq_main
 		dq_evboot.FindItemStep(scene);	// the icon of what a broken barrel gave (FindItemEntry): loaded, then shown rising over the place
 		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
+		hanging_bridge.StepBridge(scene);
+		scene.StepWeather();
+		scene.DrawWeather();
 		dq_mes.OpenSystemMessInfo(scene);	// "you got ..." of what was found
 		for (int i = 0; i < scene.MesNum; i++) {
 			CMessage mes = scene.GetMessage(i);

@@ -161,6 +161,7 @@ public static class dq_mapinfo
 	public static bool IsYamiWorld(int map_no)			{ return CheckFlag(map_no, "yami"); }
 	public static bool IsInteriorMapTorchSeOff(int map_no)	{ return CheckFlag(map_no, "torch_se_off"); }
 	public static bool IsTorchMap(int map_no)			{ return CheckFlag(map_no, "torch"); }
+	public static bool IsRainMap(int map_no)			{ return CheckFlag(map_no, "rain"); }
 
 	// effects the map uses: the scene's map effect files are loaded with the map
 	public static void BuildMapUseEffect(string map_name, int map_no, int ext)

@@ -220,6 +220,7 @@ public static class dq_mapjump
 
 		dq_main.SaveData.VisitMap(map_no, true);
 		dq_ctrl.SetTorch(dq_mapinfo.IsTorchMap(map_no));	// a dark map: the hero holds a torch
+		dq_main.RainEffect.Setup(dq_mapinfo.IsRainMap(map_no));
 
 		MAPBG map_build_type = dq_fieldmap.LoadBGMapType(GetMainMapNo());
 		if (map_build_type == MAPBG.MAPBG_FIELD)
@@ -377,6 +378,7 @@ public static class dq_mapjump
 		if ((CppClass)chara != null && (CppClass)map != null) {
 			chara.SetPosition(map.GetMapInfo().chara_pos);
 		}
+		hanging_bridge.SetupBridge(scene, map);
 
 		npcload.InitVillagerSceneData(scene);
 		LoadMapScript(map_name);

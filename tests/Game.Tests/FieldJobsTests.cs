@@ -603,17 +603,13 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
-	// job: the hanging bridge (nothing in the first commit creates a CBridge: driven from the class, with
-	// the map it looks in): the town's model holds a bridge part whose "hasi" piece has the bones b1..b7;
-	// the map load places it; the bridge set up on it takes the player standing on a plank (fitted to its
-	// height), swings while someone is on it, and stops and lets go of the part when they are off
+	// job: the hanging bridge: the town's model holds a bridge part whose "hasi" piece has the bones b1..b7;
+	// the map load places it and sets the bridge up on it; the main loop's frames take the player standing on
+	// a plank (fitted to its height), a step on it swings it, and off it the bridge comes to rest and lets go
 	[Fact]
 	public void Bridge_PlacedWithTheMapCarriesThePlayerSwingsAndComesToRest()
 	{
 		CoreTests.BootA1();
-		dqCScene scene = mloop.GetMainScene();
-		SCN_LOADMAP_INFO2 info;
-		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
 		var model = new GameObject("e01");
@@ -627,35 +623,25 @@ public class FieldJobsTests
 			b.transform.parent = hasi.transform;
 			b.transform.localPosition = new Vector3(i * 1.6f, 0f, 0f);	// 160 apart in map units
 		}
-		EngineHost.AddResource(info.file_info.fname, model);
-		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
-		while (jump.MoveNext()) { }
-		CMap map = scene.GetMap(scene.GetMainMapID());
-		CMapParts placed = map.GetPlaceParts("hb01");
-		Assert.NotNull(placed.SearchPiece("hasi"));
+		EngineHost.AddResource("e01", model);
+		SceneEventJobsTests.JumpByEvent("e01");
+		dqCScene scene = mloop.GetMainScene();
+		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
+		CCharacter2 chara = scene.GetControlChara();
+		Transform b4 = scene.GetMap(scene.GetMainMapID()).GetPlaceParts("hb01").unityNode.Find("hasi").Find("b4");
 
-		var bridge = new CBridge();
-		bridge.SetUp(map, "hb01", scene);
-		BRIDGEINFO[] inf = hanging_bridge.g_hb_bridgeInfo;
-		inf[0].pos = new Vector3(400f, 5f, 0f);		// on the third plank, a little above it
-		inf[0].swing = true;
-		inf[0].swing_amp = 1f;
-		scene.GetControlChara().SetPosition(inf[0].pos);
-		bridge.OnChara(inf, 1, scene);
-		Assert.True(inf[0].on);
-		Assert.Equal(Conversion.ToDQ8PosY(0.04155f), inf[0].pos.y, 3);		// on the plank
-		Assert.Equal(CBridge.BRG_MOVE, bridge.GetStatus());
-		Transform b4 = placed.unityNode.Find("hasi").Find("b4");
-		bridge.Update();
+		chara.SetPosition(new Vector3(400f, 5f, 0f));	// on the third plank, a little above it
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(Conversion.ToDQ8PosY(0.04155f), chara.GetPosition().y, 3);	// on the plank
+		chara.SetPosition(new Vector3(420f, chara.GetPosition().y, 0f));		// a step along it
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
 		Assert.NotEqual(0f, b4.localPosition.y);		// the plank moves under the feet
 
-		inf[0].pos = new Vector3(2000f, 0f, 0f);	// off the bridge
-		bridge.OnChara(inf, 1, scene);
-		Assert.False(inf[0].on);
-		for (int i = 0; i < 3000 && bridge.GetStatus() == CBridge.BRG_MOVE; i++) bridge.Update();
-		Assert.Equal(CBridge.BRG_NULL, bridge.GetStatus());
+		chara.SetPosition(new Vector3(2000f, 0f, 0f));	// off the bridge
+		for (int i = 0; i < 3000 && b4.localPosition != new Vector3(4.8f, 0f, 0f); i++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(new Vector3(4.8f, 0f, 0f), b4.localPosition);		// let go: back in place
-		inf[0].on = false;
+		Assert.Equal(0f, chara.GetPosition().y);
 		EngineHost.Reset();
 	}
 
@@ -688,24 +674,35 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
-	// job: sky and weather, as a map's prefab holds them and the engine's frames run them: the sky turns
-	// by its angular velocity each frame; the weather particles keep a distance in front of the camera
+	// job: sky and weather as a map brings them: the village m01 (map table flag rain) has a sky in its model,
+	// which the frames turn by its angular velocity; the map load sets up its rain (its particles, a resource)
+	// under the map root, which the main loop's frames draw in front of the active camera; a jump to a map
+	// where it does not rain takes the rain away
 	[Fact]
-	public void SkyAndWeather_TheSkyTurnsEachFrameAndTheWeatherFollowsTheCamera()
+	public void SkyAndWeather_TheMapsSkyTurnsAndItsRainIsDrawnInFrontOfTheCamera()
 	{
-		EngineHost.Reset();
-		var sky = new GameObject("sky").AddComponent<SkyRotator>();
-		sky.angularVelocity = Quaternion.Euler(0f, 2f, 0f);
-		var cam = new GameObject("camera").transform;
-		cam.position = new Vector3(10f, 1f, 0f);
-		cam.rotation = Quaternion.Euler(0f, 90f, 0f);		// looking along +x
-		var rain = new GameObject("rain").AddComponent<WeatherParticleSystem>();
-		rain.complianceTarget = cam;
+		CoreTests.BootA1();
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var model = new GameObject("m01");
+		model.transform.parent = assets.transform;
+		Part<SkyRotator>(model, "sky").angularVelocity = Quaternion.Euler(0f, 2f, 0f);
+		EngineHost.AddResource("m01", model);
+		EngineHost.AddResource("WeatherParticleSystems/Rain", Part<WeatherParticleSystem>(assets, "Rain").gameObject);
+		SceneEventJobsTests.JumpByEvent("m01");
+		Transform root = App.unityMain.mapManager.mapRoot;
+		Transform sky = root.GetComponentInChildren<SkyRotator>().transform;
+		float turned = sky.localEulerAngles.y;
 		for (int i = 0; i < 3; i++) EngineHost.RunFrame(1f / 30f);
-		Assert.Equal(6f, sky.transform.localEulerAngles.y, 3);
-		Assert.Equal(18f, rain.transform.position.x, 3);		// 8 ahead
-		Assert.Equal(5f, rain.transform.position.y, 3);			// 4 above
-		Assert.Equal(0f, rain.transform.position.z, 3);
+		Assert.Equal(turned + 6f, sky.localEulerAngles.y, 3);
+		WeatherParticleSystem rain = root.GetComponentsInChildren<WeatherParticleSystem>(true)[0];
+		Assert.Same(root, rain.transform.parent);
+		Assert.True(rain.gameObject.activeSelf);
+		Assert.Same(App.cameraManager.GetActiveUnityCamera().transform, rain.complianceTarget);
+
+		SceneEventJobsTests.JumpByEvent("e01");
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Empty(root.GetComponentsInChildren<WeatherParticleSystem>(true));
 		EngineHost.Reset();
 	}
 
@@ -815,34 +812,5 @@ public class FieldJobsTests
 			x05map.EndAnkokuMajyoFunc(scene, 0);
 			EngineHost.Reset();
 		}
-	}
-
-	// job: weather (the map's rain or snow, UnityWeatherEffect; nothing in the first commit sets one up:
-	// driven from the class): its particles (a resource) go under the map root, hidden; a frame it is drawn
-	// in, the map manager shows it, in front of the active camera; a frame it is not drawn in, it is hidden
-	[Fact]
-	public void Weather_ShownInFrontOfTheCameraOnlyInTheFramesItIsDrawn()
-	{
-		CoreTests.BootA1();
-		var prefab = new GameObject("Rain");
-		prefab.AddComponent<WeatherParticleSystem>();
-		EngineHost.AddResource("WeatherParticleSystems/Rain", prefab);
-		Camera cam = App.cameraManager.GetActiveUnityCamera();
-		cam.transform.position = new Vector3(0f, 2f, 0f);
-		System.Type type = typeof(App).Assembly.GetType("UnityWeatherEffect");
-		object weather = System.Activator.CreateInstance(type);
-		type.GetMethod("Setup").Invoke(weather, new object[] { "WeatherParticleSystems/Rain" });
-		var rain = (WeatherParticleSystem)type.GetField("weather").GetValue(weather);
-		Assert.Same(App.unityMain.mapManager.mapRoot, rain.transform.parent);
-		Assert.False(rain.gameObject.activeSelf);
-		type.GetField("visible").SetValue(weather, true);
-		type.GetMethod("Draw").Invoke(weather, null);
-		EngineHost.RunFrame(1f / 30f);
-		Assert.True(rain.gameObject.activeSelf);
-		Assert.Same(cam.transform, rain.complianceTarget);
-		EngineHost.RunFrame(1f / 30f);			// not drawn
-		Assert.False(rain.gameObject.activeSelf);
-		type.GetMethod("Cleanup").Invoke(weather, null);
-		EngineHost.Reset();
 	}
 }

@@ -219,7 +219,7 @@ public class SceneEventJobsTests
 	}
 
 	// an event's _MAP_JUMP 0 "map", run by the main loop until the jump is over
-	static void JumpByEvent(string map)
+	internal static void JumpByEvent(string map)
 	{
 		var code = new[] {
 			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
