@@ -37,16 +37,13 @@ public class FieldJobsTests
 
 	// the field's screen as the FieldNGUI scene holds it, once the main loop has asked for it: its root with the
 	// balloon camera and the any-touch input, the field GUI manager with the controller (auto-run and button
-	// panels, camera panels), the pad's window, the menu, the talk balloons, the small message, the back button,
-	// the companion's button and the money display; beside it the message window and its root, and the menu's
-	// background camera. Then the frames until the screen is up and the main loop has taken up the controls.
+	// panels, camera panels), the pad's window, the menu, the talk balloons, the small message, the menu background, the back button,
+	// the companion's button and the money display; beside it the message window and its root (the menu's background camera is
+	// App's). Then the frames until the screen is up and the main loop has taken up the controls.
 	internal static FieldGUIManager FieldScreen()
 	{
 		Assert.Equal("DQMain", Application.loadedLevelName);
 		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
-		var bg = new GameObject("MenuBgCamera");
-		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
-		bg.AddComponent<UICamera>();
 		new GameObject("MessageWindowRoot");
 		MessageTextJobsTests.MakeMessageWindow(false);
 		var root = new GameObject("FieldNGUI");
@@ -82,6 +79,7 @@ public class FieldJobsTests
 		}
 		fgm._guiSmallMsg = Part<FieldGUISmallMessage>(root, "SmallMessage");
 		fgm._guiSmallMsg.panelBase = Part<UIPanel>(root, "SmallMessagePanel");
+		Part<BackGroundUI>(root, "BackGroundUI");
 		fgm._backButton = Window<BackButtonWindow>(root, "BackButton");
 		fgm._backButton.windowPrefab.AddComponent<UIButtonInvoke>();
 		var npc = Part<AccompaniedNPC>(root, "AccompaniedNPC");
@@ -413,7 +411,7 @@ public class FieldJobsTests
 	}
 
 	// a button of the field's button panel clicked
-	static void Press(ButtonPanelWindow.BtnIndex button)
+	internal static void Press(ButtonPanelWindow.BtnIndex button)
 	{
 		FieldGUIManager.Controller.ButtonPanel.windowPrefabTag.otherGameObjectList[(int)button].SendMessage("OnClick");
 	}

@@ -164,20 +164,22 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// the field at a_1 with the field menu's scene objects: the menu, its top, the character tab, title bar and the rest
-	static FieldGUIManager BootFieldMenu()
+	static FieldGUIManager BootFieldMenu(bool screen = false)
 	{
 		string log = CoreTests.Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
 			return false;
 		});
 		Assert.DoesNotContain("Exception", log);
-		var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
-		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
-		bg.AddComponent<UICamera>();
+		if (!screen) {		// with the field's screen, App's
+			var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
+			App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
+			bg.AddComponent<UICamera>();
+		}
 		App.captureNGUI = CapturedBgNGUI.CreateInstance(app.gameObject, "CapturedBg");
-		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
-		fgm.enabled = false;
-		fgm._guiMenu = Flow<FieldGUIMenu>("FieldGUIMenu");
+		var fgm = screen ? FieldJobsTests.FieldScreen() : new GameObject("FieldGUI").AddComponent<FieldGUIManager>();	// the field's screen has its menu button
+		fgm.enabled = screen;
+		fgm._guiMenu = screen ? fgm._guiMenu : Flow<FieldGUIMenu>("FieldGUIMenu");
 		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
 		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
 		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
@@ -212,10 +214,9 @@ public class MenuJobsTests : System.IDisposable
 
 	static FieldGUIManager OpenFieldMenu()
 	{
-		FieldGUIManager fgm = BootFieldMenu();
+		FieldGUIManager fgm = BootFieldMenu(true);
 		dq_main.SaveData = new CDqSaveData();
-		// the menu button's press (ButtonPanelWindow.PressMenuDelegate)
-		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
+		FieldJobsTests.Press(ButtonPanelWindow.BtnIndex.Menu);
 		Frames(13);
 		return fgm;
 	}
