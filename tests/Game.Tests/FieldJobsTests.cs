@@ -27,6 +27,23 @@ public class FieldJobsTests
 		return go.AddComponent<T>();
 	}
 
+	static Transform Node(Transform parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent;
+		return go.transform;
+	}
+
+	// a map's model, the resource its load instantiates
+	static Transform MapModel(string map)
+	{
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		Transform model = Node(assets.transform, map);
+		EngineHost.AddResource(map, model.gameObject);
+		return model;
+	}
+
 	// a window of the field's screen as its prefab holds it, under the screen's root
 	static T Window<T>(GameObject root, string name, int n = 12) where T : GUIDelayWindow
 	{
@@ -608,20 +625,10 @@ public class FieldJobsTests
 	public void Bridge_PlacedWithTheMapCarriesThePlayerSwingsAndComesToRest()
 	{
 		CoreTests.BootA1();
-		var assets = new GameObject("assets");
-		assets.SetActive(false);
-		var model = new GameObject("e01");
-		model.transform.parent = assets.transform;
-		var part = new GameObject("hb01");
-		part.transform.parent = model.transform;
-		var hasi = new GameObject("hasi");
-		hasi.transform.parent = part.transform;
+		Transform hasi = Node(Node(MapModel("e01"), "hb01"), "hasi");
 		for (int i = 0; i < 7; i++) {
-			var b = new GameObject("b" + (i + 1));
-			b.transform.parent = hasi.transform;
-			b.transform.localPosition = new Vector3(i * 1.6f, 0f, 0f);	// 160 apart in map units
+			Node(hasi, "b" + (i + 1)).localPosition = new Vector3(i * 1.6f, 0f, 0f);	// 160 apart in map units
 		}
-		EngineHost.AddResource("e01", model);
 		SceneEventJobsTests.JumpByEvent("e01");
 		dqCScene scene = mloop.GetMainScene();
 		Assert.Equal(dq_mapinfo.SearchMapNo("e01"), dq_mapjump.GetMainMapNo());
@@ -680,13 +687,9 @@ public class FieldJobsTests
 	public void SkyAndWeather_TheMapsSkyTurnsAndItsRainIsDrawnInFrontOfTheCamera()
 	{
 		CoreTests.BootA1();
-		var assets = new GameObject("assets");
-		assets.SetActive(false);
-		var model = new GameObject("m01");
-		model.transform.parent = assets.transform;
-		Part<SkyRotator>(model, "sky").angularVelocity = Quaternion.Euler(0f, 2f, 0f);
-		EngineHost.AddResource("m01", model);
-		EngineHost.AddResource("WeatherParticleSystems/Rain", Part<WeatherParticleSystem>(assets, "Rain").gameObject);
+		Transform model = MapModel("m01");
+		Part<SkyRotator>(model.gameObject, "sky").angularVelocity = Quaternion.Euler(0f, 2f, 0f);
+		EngineHost.AddResource("WeatherParticleSystems/Rain", Part<WeatherParticleSystem>(model.parent.gameObject, "Rain").gameObject);
 		SceneEventJobsTests.JumpByEvent("m01");
 		Transform root = App.unityMain.mapManager.mapRoot;
 		Transform sky = root.GetComponentInChildren<SkyRotator>().transform;
