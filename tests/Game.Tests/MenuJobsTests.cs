@@ -16,6 +16,7 @@ public class MenuJobsTests : System.IDisposable
 	{
 		if (messages != null) MessageTextJobsTests.FreeMessageWindow(messages);
 		messages = null;
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// the menu button's press, the menu still open
 		EngineHost.Reset();
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		TouchGameUtility.fieldMenuOpened = false;
