@@ -120,6 +120,7 @@ public static class dq_main
 	private static bool					BattleMode;
 	private static BattleGUIMain		BattleGUI;		// the battle GUI started
 	private static bool					RoundOn;		// a decided round is being played
+	private static int					PlayedRound;	// the monster AI's last round played to its end
 	private static bool					LevelUpFlow;	// won: the level-up window is up
 	private static bool					BattleMapJump;	// the battle went to its map (dq_mapjump.GotoBtlMap)
 	public static System.Collections.Generic.List<CUserData.LEVELUP_INFO>[] BattleLevelUp = { new(), new(), new(), new() };	// the last win's level ups, by unit
@@ -179,7 +180,10 @@ public static class dq_main
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			dq_mapjump.InitMapScriptPath();		// no map's script loaded yet, and no building entered, as the title's init sets them
 			dq_mapjump.InitInterior();
-			mloop.LoadWordArticlePack(null, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			mloop.LoadWordArticlePack(main_stack, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			scene.InitSndMemory(main_stack);		// the scene's sound, and the sound sets
+			scene.InitSnd(0);
+			dq_sound.LoadSndFileInfo((FileBytePtr)scene.GetReadBufferEasy(), main_stack);
 			if (mloop.boot) {
 				main.instance.TestSettings();
 			}
@@ -308,6 +312,7 @@ public static class dq_main
 			dq_ctrl.CtrlMainCamera(scene);
 			scene.TimeStep();		// the day clock, by the frame's step (app.Update sets its unit)
 			npcload.CheckTalkNPC(scene);	// the talk balloon of the villager in front
+			mos_team_arange.StartMyTeamBtl();	// the arena's match its reception decided
 			btl_cmn.EventEncount();
 			btl_cmn.DebugEncount();
 			// an encounter started (the walk's, an event's or the debug order's): the battle's screens take over from the walk
@@ -316,6 +321,9 @@ public static class dq_main
 				dq_battle.BtlResult.Clear();
 				dq_battle_cond.btlConditionMan.InitializeForBeginBattle();
 				dq_battle.SetupBattleChara();
+				PlayedRound = -1;
+				// the road's battle where the party's team fights for it, else one where a called team may be sent back
+				dq_battle.btlMainInfo.btl_mode = dq_battle_cond.btlConditionMan.BattleLoadInMyTeam() ? DQ_BATTLE_MODE.BATTLEROAD : DQ_BATTLE_MODE.ROAD;
 				App.LoadGUIScene(App.GUIScene.Battle);
 				// the battle's map (the encounter's) in place of the walk's, as a sub map; not from inside a building
 				BattleMapJump = !dq_mapjump.InInterior();
@@ -343,9 +351,12 @@ public static class dq_main
 				gui.CommandMenuStart();
 			} else if (gui && !RoundOn && BattleTopMenu_V2.Get().IsDecideCommand) {
 				DecideRound();
-			} else if ((!gui || RoundOn) && !dq_battle.StepRound() && gui) {
+			} else if ((RoundOn || !gui && PlayedRound < dq_battle.monsterAI.getRoundCount()) && !dq_battle.StepRound()) {	// none before a round is decided: its end clears the first strike
+				PlayedRound = dq_battle.monsterAI.getRoundCount();
 				RoundOn = false;
-				gui.GoNextTurn();
+				if (gui) {
+					gui.GoNextTurn();
+				}
 			}
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
@@ -371,6 +382,8 @@ public static class dq_main
 			}
 		}
 		DqTrowObjMan.Step(scene);
+		dq_mainchara.EquipListMan.LoadStep(scene);	// a member's changed equipment (CEquipMan.LoadCheck): its models and motions, as they load
+		dq_mainchara.EquipListMan.StepScene(scene);
 		dq_evboot.FindItemStep(scene);	// the icon of what a broken barrel gave (FindItemEntry): loaded, then shown rising over the place
 		dq_evboot.FindItemDraw(scene);
 		x05map.StepMapAnkokuMajyo(scene);	// the dark castle's floors, each frame
@@ -664,6 +677,7 @@ public static class dq_main
 		if (@file.LoadFile2("map/treasure.cfg", ref buff, out size)) {
 			ScriptFunc.GetTreasureManager().Load(stack, (BytePtr)buff, size);	// the treasure boxes' and barrels' contents
 		}
+		FieldSaveInfo.Load(read_buff, stack, (int)lang_func.GetLanguageCode());	// the save points and the save places' titles
 	}
 
 	// villagers are read at once: nothing is left to wait for

@@ -74,8 +74,9 @@ public class TownJobsTests
 		return tab;
 	}
 
-	// job: rest at the inn (the inn's prefab: iInnUI with its top menu, gold and close windows). The greeting box, the top
-	// menu's rest button, the rest box: the fee for each living member is paid and HP/MP are restored, then the inn closes.
+	// job: rest at the inn (the innkeeper's talk opens the inn's prefab: iInnUI with its top menu, gold and close windows).
+	// The greeting box, the top menu's rest button, the rest box: the fee for each living member is paid and HP/MP are
+	// restored, then the inn closes.
 	[Fact]
 	public void Inn_RestPaysForEachLivingMemberAndRestoresHpAndMp()
 	{
@@ -113,39 +114,45 @@ public class TownJobsTests
 		DQ_PERSON_STATUS_PARAM p0 = ud.GetUnitParamCharaID(0), p1 = ud.GetUnitParamCharaID(1);
 		p0.hp_max = 30; p0.hp = 5; p0.mp_max = 10; p0.mp = 1;
 		p1.hp_max = 20; p1.hp = 0;		// dead: no fee, not raised
-		dq_shop.shop_menu_info.id = 1;
-		dq_shop.shop_menu_info.now_mode = 0;
 		return ud;
 	}
 
 	static MessageWindow msgWin;
 
-	// the inn's prefab (iInnUI with its top menu, gold and close windows): the greeting read, the rest button pressed and
-	// every box read; true once the inn has closed itself
+	// the inn's prefab (iInnUI with its top menu, gold and close windows) opened by the innkeeper's talk (villager 4 of
+	// the town e01: the inn command, inn 1): the greeting read, the rest button pressed and every box read; true once
+	// the inn has closed itself and the talk is over
 	static bool RestAtTheInn()
 	{
-		GameObject innObj = new GameObject("inn");
-		innObj.SetActive(false);
-		iInnUI inn = innObj.AddComponent<iInnUI>();
+		iInnUI inn = Prefab<iInnUI>("Inn");
+		GameObject prefab = inn.gameObject;
 		PrefabTag t;
 		inn.topMenu = TownTests.Window<iInnTopMenu>(0, 0, 2, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "stay"), Child<UILabel>(t.gameObject, "rest") };
 		inn.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
 		inn.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-		innObj.SetActive(true);
-
-		for (int f = 0; f < 20 && !inn.topMenu.IsOpen; f++) {
-			EngineHost.RunFrame(1f / 30f);
-			TapMessage(msgWin);
+		SubMenuPrefabs sub = TalkInTown(4, prefab, "Inn/Inn", s => {
+			s.innRoot = new GameObject("innRoot");
+			s.innPrefabPath = "Inn/Inn";
+		});
+		try {
+			for (int f = 0; f < 30 && !inn.topMenu.IsOpen; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+			}
+			Assert.Equal(1, dq_shop.shop_menu_info.id);
+			Assert.True(inn.topMenu.IsOpen);
+			inn.topMenu.PressRestBtn();
+			for (int f = 0; f < 60 && sub.innRoot.transform.childCount > 0; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+			}
+			for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
+			return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Inn/Inn");
 		}
-		Assert.True(inn.topMenu.IsOpen);
-		inn.topMenu.PressRestBtn();
-		for (int f = 0; f < 60 && innObj != null; f++) {
-			EngineHost.RunFrame(1f / 30f);
-			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
-		}
-		return innObj == null;
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -219,8 +226,9 @@ public class TownJobsTests
 		return pray;
 	}
 
-	// job: back to the title from the church (ChurchUI: greeting, top menu's pray, a slot written, no to going on, the
-	// farewell, the fade): the church asks the menu's end action to go to the title and closes itself; the main loop goes to the title
+	// job: back to the title from the church (the priest's talk, villager 5 of the town e01, opens ChurchUI, priest 1:
+	// greeting, top menu's pray, a slot written, no to going on, the farewell, the fade, each box with its words): the
+	// church asks the menu's end action to go to the title and closes itself; the main loop goes to the title
 	[Fact]
 	public void ChurchUI_SavingThenNotGoingOnAsksForTheTitleAndClosesTheChurch()
 	{
@@ -237,9 +245,8 @@ public class TownJobsTests
 			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
 			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
 			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
-			GameObject uiObj = new GameObject("church");
-			uiObj.SetActive(false);
-			ChurchUI ui = uiObj.AddComponent<ChurchUI>();
+			ChurchUI ui = Prefab<ChurchUI>("Church");
+			GameObject prefab = ui.gameObject;
 			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
 			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
 			t.textList = new UILabel[4];
@@ -250,14 +257,18 @@ public class TownJobsTests
 			t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
 			ui.prayWindow = PrayWindow();
 			ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, create: false);
-			uiObj.SetActive(true);
+			SubMenuPrefabs sub = TalkInTown(5, prefab, "Church/Church", c => {
+				c.churchRoot = new GameObject("churchRoot");
+				c.churchPrefabPath = "Church/Church";
+			});
+			for (int f = 0; f < 60 && ChurchUI.Get() == null; f++) EngineHost.RunFrame(1f / 30f);
+			ui = ChurchUI.Get();
 
 			int choices = 0;
 			bool prayed = false, picked = false;
 			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (uiObj != null && clock.ElapsedMilliseconds < 8000) {
+			while (sub.churchRoot.transform.childCount > 0 && clock.ElapsedMilliseconds < 8000) {
 				EngineHost.RunFrame(1f / 30f);
-				if (uiObj == null) break;
 				if (!prayed && ui.topMenuWindow.IsOpen) {
 					ui.topMenuWindow.PressPrayBtn();
 					prayed = true;
@@ -267,6 +278,7 @@ public class TownJobsTests
 					picked = true;
 				}
 				if (MessageWindowManager.IsOpened() && !msg.IsInput) {
+					Assert.NotEqual("", msg.GetLabelText());		// the priest's words
 					if (msg.WindowStyle == MessageWindow.Style.MessageWithSelect2) {
 						TapMessage(msg, choices++ < 2 ? 0 : 1);	// pray: yes, write: yes, go on: no
 					} else {
@@ -278,7 +290,7 @@ public class TownJobsTests
 				}
 				System.Threading.Thread.Sleep(5);
 			}
-			Assert.True(uiObj == null);		// the church closed itself
+			Assert.Equal(0, sub.churchRoot.transform.childCount);		// the church closed itself
 			Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_GOTO_TITLE, dq_menu.GetCmdArgInfo().endact);
 			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
 			for (int f = 0; f < 10 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
@@ -286,6 +298,7 @@ public class TownJobsTests
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
+			NGUIResource.Instance.Unload("NGUI/Church/Church");
 			dq_menu.GetCmdArgInfo().Initialize();
 			Done();
 		}
@@ -333,6 +346,37 @@ public class TownJobsTests
 		Assert.Equal(100 - 60, ud.Money);
 		Assert.Equal(40, p1.hp);
 		Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
+		Done();
+	}
+
+	// too little gold for the fee: a yes to it goes the way of a no (the priest's not-paid words), nothing paid, nobody raised
+	[Fact]
+	public void ChurchTreat_TooLittleGoldForTheFeePaysNothingAndRaisesNobody()
+	{
+		CUserData ud = PoisonedParty();
+		ud.Money = 30;
+		DQ_PERSON_STATUS_PARAM p1 = ud.GetUnitParamCharaID(1);
+		p1.level = 10;
+		p1.hp_max = 40;
+		p1.hp = 0;
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Death, true, out ChurchMoneyWindow money));
+		Assert.Equal(30, ud.Money);
+		Assert.Equal(0, p1.hp);
+		Done();
+	}
+
+	// lifting a curse: the fee by level, the curse gone, the member's equipment models read again on the command
+	// environment's memory (the menu's load gives it)
+	[Fact]
+	public void ChurchTreat_LiftingACursePaysByLevelAndClearsTheCurse()
+	{
+		CUserData ud = PoisonedParty();
+		ud.GetUnitParamCharaID(1).level = 2;
+		ud.SetStatusInfo(1, 0x2000000L, 1);
+		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Curse, true, out ChurchMoneyWindow money));
+		Assert.Equal(100 - 60, ud.Money);
+		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x2000000L);
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 		Done();
 	}
 
@@ -541,11 +585,12 @@ public class TownJobsTests
 		return ret;
 	}
 
-	// job: buy (FieldGUIManager.OpenShop -> the shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy
-	// -> CtrlBuy): the goods of the open shop (the flag shop's goods that _FLAG_SHOP reads from event/fs.cfg: shop 3, set
-	// 0, items 1 and 2), the buy button on the first row, one more in the count window (a third the gold can't pay),
+	// job: buy (the shopkeeper's talk: villager 3 of the town e01, whose program loads the flag shop's goods, _FLAG_SHOP 3 0
+	// from event/fs.cfg, and calls the shop command: shop 3, its talk from 12000; FieldGUIManager.OpenShop makes the
+	// shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy -> CtrlBuy): the goods (items 1 and 2) listed
+	// with their prices, the buy button on the first row, one more in the count window (a third the gold can't pay),
 	// decide; the price of two is taken, the two go into the bag, the gold display counts down to it and the row the gold
-	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop
+	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop and ends the talk
 	[Fact]
 	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
 	{
@@ -553,37 +598,13 @@ public class TownJobsTests
 		int price = shop_cmd_func.GetItemShopBuyMoney(1);
 		Assert.True(price > 0);
 		ud.Money = price * 2 + 5;
-		CFlagShop.LoadFlagShop(new BytePtr(System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "event/fs.cfg"))), 0, 3, 0);
-		dq_shop.shop_menu_info.id = 3;
-		PrefabTag t;
-		GameObject assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject prefab = new GameObject("Shop");		// the shop's prefab, its windows as its inspector holds them
-		prefab.transform.parent = assets.transform;
-		iShopUI shop = prefab.AddComponent<iShopUI>();
-		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
-		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
-		shop.buyWindow = SellWindow<iItemBuyWindow>();
-		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
-		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
-		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
-		shop.incDecWindow.CreateStart();
-		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
-		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-		shop.moneyWindow.CreateStart();
-		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
-		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
-		SubMenuPrefabs sub = SubMenu(prefab, "Shop/Shop", s => {
-			s.shopRoot = new GameObject("shopRoot");
-			s.shopPrefabPath = "Shop/Shop";
-		});
 		try {
-			FieldGUIManager.Get().OpenShop();
-			iShopUI ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
-			EngineHost.RunFrame(1f / 30f);
-			Assert.True(ui.topMenu.IsOpen);
+			iShopUI ui = OpenShop(out SubMenuPrefabs sub);
+			Assert.Equal(3, dq_shop.shop_menu_info.id);
 			ui.topMenu.PressBuyBtn();
-			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			ListItemTag row = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>();
+			Assert.Equal(price + "G", row.textList[1].text);		// its price
 			BoxCollider buyBtn = ui.buyWindow.GetInvoke(0).GetComponent<BoxCollider>();
 			Assert.True(buyBtn.enabled);			// the gold pays for the first row
 			for (int f = 0; f < 200 && ud.Money > 5; f++) {
@@ -606,16 +627,102 @@ public class TownJobsTests
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.True(ui.topMenu.IsOpen);		// back to the shop's menu
 			ui.closeBtn.SendMessage("PressCloseBtn");
-			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.Null(sub.shopRoot.GetComponentInChildren<iShopUI>());
+			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());		// the talk's event is over
 		} finally {
 			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
 	}
 
-	// jobs: deposit and withdraw at the bank (the bank's prefab: iBankUI with its top menu, gold, close, back/close and
-	// calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
+	// buying into a full bag: with 98 of the first goods in the bag the count window stops at one more, one is paid for
+	// and the place holds 99; every other place taken, the second goods' row is greyed
+	[Fact]
+	public void Buy_StopsAtWhatTheBagTakes()
+	{
+		CUserData ud = SellParty(1000);
+		CPartyItemData pd = ud.PartyItemData;
+		pd.GetItemHukuro(1, 98);
+		for (int i = 0; i < CPartyItemData.HUKURO_MAX; i++) {
+			if (pd.hukuro[i].item_no <= 0) pd.GetItemHukuro((short)(100 + i), 1);
+		}
+		try {
+			iShopUI ui = OpenShop(out SubMenuPrefabs sub);
+			ui.topMenu.PressBuyBtn();
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			UIWidget second = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[1].GetComponent<ListItemTag>().textList[0];
+			UIWidget first = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>().textList[0];
+			Assert.NotEqual(first.color, second.color);		// greyed
+			for (int f = 0; f < 60 && ud.Money == 1000; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (ui.buyWindow.IsOpen && !ui.incDecWindow.IsOpen) ui.buyWindow.PressBuyBtn();
+				if (ui.incDecWindow.IsOpen) {
+					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// no room for a second
+					ui.incDecWindow.SendMessage("PressDecideBtn");
+				}
+			}
+			Assert.Equal(1000 - shop_cmd_func.GetItemShopBuyMoney(1), ud.Money);
+			Assert.Equal(99, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
+			Done();
+		}
+	}
+
+	// the shop's prefab (iShopUI, its windows as its inspector holds them) under the sub menus, opened by the
+	// shopkeeper's talk in the town
+	static iShopUI OpenShop(out SubMenuPrefabs sub)
+	{
+		PrefabTag t;
+		iShopUI shop = Prefab<iShopUI>("Shop");
+		GameObject prefab = shop.gameObject;
+		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
+		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
+		shop.buyWindow = SellWindow<iItemBuyWindow>();
+		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
+		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
+		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
+		shop.incDecWindow.CreateStart();
+		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		shop.moneyWindow.CreateStart();
+		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
+		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		sub = TalkInTown(3, prefab, "Shop/Shop", s => {
+			s.shopRoot = new GameObject("shopRoot");
+			s.shopPrefabPath = "Shop/Shop";
+		});
+		iShopUI ui = null;
+		for (int f = 0; f < 60 && (ui == null || !ui.topMenu.IsOpen); f++) {
+			EngineHost.RunFrame(1f / 30f);
+			ui = sub.shopRoot.GetComponentInChildren<iShopUI>();
+		}
+		Assert.True(ui.topMenu.IsOpen);
+		return ui;
+	}
+
+	// the opener: a screen's prefab under the sub menus (at path, its root and path given by set), the town e01 entered
+	// by an event's map jump (its script map/e01/e01.stb, its villagers) and the field's talk balloons; the hero before
+	// villager uid, its balloon tapped: the villager's program runs as the map's event and calls its command
+	internal static SubMenuPrefabs TalkInTown(int uid, GameObject prefab = null, string path = null, System.Action<SubMenuPrefabs> set = null)
+	{
+		SubMenuPrefabs sub = (prefab != null) ? SubMenu(prefab, path, set) : null;
+		npcload.VillageConfig.check_dist_count = 1;
+		SceneEventJobsTests.JumpByEvent("e01");
+		dqCScene scene = mloop.GetMainScene();
+		TalkBalloonControl balloon = MessageTextJobsTests.Balloons(out BalloonManager man);
+		CCharacter2 hero = scene.GetControlChara();
+		hero.SetPosition(scene.VillagerMan.GetVillagerInfoUniqueID(uid).init_pos - new Vector3(0f, 0f, 2f));
+		hero.SetRotation(Vector3.zero);		// facing it
+		for (int f = 0; f < 10 && !balloon.IsDisplay(0); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(balloon.IsDisplay(0));
+		UIButtonInvoke.PlayButtonInvokeInf(man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>().invokeInf[0]);
+		return sub;
+	}
+
+	// jobs: deposit and withdraw at the bank (the banker's talk, villager 6 of the town e01, opens the bank's prefab: iBankUI
+	// with its top menu, gold, close, back/close and calculator windows; the deposit or withdraw button, 120 typed and fixed on the calculator, CtrlColculator):
 	// the gold moves into the bank or out of it
 	[Theory]
 	[InlineData(false, 30, 380, 150)]
@@ -627,9 +734,8 @@ public class TownJobsTests
 		CUserData ud = dq_main.SaveData.UserData;
 		ud.Money = 500;
 		ud.BankMoney = banked;
-		GameObject bankObj = new GameObject("bank");
-		bankObj.SetActive(false);
-		iBankUI bank = bankObj.AddComponent<iBankUI>();
+		iBankUI bank = Prefab<iBankUI>("Bank");
+		GameObject prefab = bank.gameObject;
 		PrefabTag t, calc = null;
 		bank.topMenu = TownTests.Window<iBankTopMenuWindow>(0, 0, 2, out t, create: false);
 		bank.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
@@ -637,12 +743,15 @@ public class TownJobsTests
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
 		bank.colculatorWindow = TownTests.Window<iBankColculatorWindow>(3, 3, 14, out calc, create: false);
 		bank.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t, create: false);
-		bankObj.SetActive(true);
+		SubMenuPrefabs sub = TalkInTown(6, prefab, "Bank/Bank", b => {
+			b.bankRoot = new GameObject("bankRoot");
+			b.bankPrefabPath = "Bank/Bank";
+		});
 
-		bool typed = false;
-		for (int f = 0; f < 120 && bankObj != null; f++) {
+		bool typed = false, opened = false;
+		for (int f = 0; f < 120 && (!opened || sub.bankRoot.transform.childCount > 0); f++) {
 			EngineHost.RunFrame(1f / 30f);
-			if (bankObj == null) break;
+			opened = opened || sub.bankRoot.transform.childCount > 0;
 			if (bank.topMenu.IsOpen) {
 				if (withdraw) bank.topMenu.PressWithdrawBtn();	// a tap once the menu is up (its opening clears presses)
 				else bank.topMenu.PressDepositBtn();
@@ -657,10 +766,57 @@ public class TownJobsTests
 			if (MessageWindowManager.IsOpened()) TapMessage(msg);
 		}
 		Assert.True(typed);
-		Assert.True(bankObj == null);		// the bank closed itself
+		Assert.Equal(0, sub.bankRoot.transform.childCount);		// the bank closed itself
+		NGUIResource.Instance.Unload("NGUI/Bank/Bank");
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
+	}
+
+	// job: tokens (the token seller's talk, villager 7 of the town e01, opens the coin prefab: iCoinUI with its calculator,
+	// gold and close windows): 10 typed and fixed on the calculator, 20 gold a token are paid, the tokens are the
+	// casino's and the counter closes, the talk is over
+	[Fact]
+	public void Coin_TheTypedTokensArePaidInGold()
+	{
+		BootTown();
+		msgWin = MessageWindows();
+		dq_main.SaveData.UserData.Money = 500;
+		dq_main.SaveData.CasinoData.Coin = 7;
+		iCoinUI coin = Prefab<iCoinUI>("Coin");
+		GameObject prefab = coin.gameObject;
+		PrefabTag t;
+		coin.colculatorWindow = TownTests.Window<iCoinColculatorWindow>(3, 3, 14, out t, create: false);
+		coin.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		coin.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		SubMenuPrefabs sub = TalkInTown(7, prefab, "Coin/Coin", c => {
+			c.coinRoot = new GameObject("coinRoot");
+			c.coinPrefabPath = "Coin/Coin";
+		});
+		try {
+			for (int f = 0; f < 30 && !coin.colculatorWindow.IsOpen; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(coin.colculatorWindow.IsOpen);
+			foreach (int key in new[] { 2 + 1, 2 + 0, 13 }) {		// 1, 0, fix
+				coin.colculatorWindow.windowPrefabTag.setInvokeList[key].SendMessage("OnClick");
+			}
+			for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(500 - 200, dq_main.SaveData.UserData.Money);
+			Assert.Equal(17, dq_main.SaveData.CasinoData.Coin);
+			Assert.Equal(0, sub.coinRoot.transform.childCount);
+			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		} finally {
+			NGUIResource.Instance.Unload("NGUI/Coin/Coin");
+			Done();
+		}
+	}
+
+	// a screen's prefab: its root component on an object kept inactive, as an asset is
+	static T Prefab<T>(string name) where T : Component
+	{
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		return Child<T>(assets, name);
 	}
 
 	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
@@ -679,6 +835,8 @@ public class TownJobsTests
 	// what a test here leaves behind: the message window's input locks, the common and talk message tables, the scene's fade, the engine's objects
 	internal static void Done()
 	{
+		UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
+		npcload.Init();
 		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
 		typeof(MessageManager).GetField("commonMsgTable", Any).SetValue(null, null);
 		typeof(TalkMsgManager).GetField("_setMsgBuff", Any).SetValue(null, false);
