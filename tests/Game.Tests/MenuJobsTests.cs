@@ -16,6 +16,7 @@ public class MenuJobsTests : System.IDisposable
 	{
 		if (messages != null) MessageTextJobsTests.FreeMessageWindow(messages);
 		messages = null;
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");	// the menu button's press, the menu still open
 		EngineHost.Reset();
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
 		TouchGameUtility.fieldMenuOpened = false;
@@ -204,11 +205,12 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// the field at a_1 with the field menu's scene objects: the menu, its top, the character tab, title bar and the rest
-	// (with the pad: the field's GUI manager as InputJobsTests.BootFieldWithPad builds it, its pad taken)
-	static FieldGUIManager BootFieldMenu(bool pad = false)
+	// (with the screen: the field's screen as InputJobsTests.BootFieldWithPad builds it, its pad let go, App's menu
+	// background camera, the menu button)
+	static FieldGUIManager BootFieldMenu(bool screen = false)
 	{
 		App app;
-		if (pad) {
+		if (screen) {
 			InputJobsTests.BootFieldWithPad(out Vector2 origin);
 			app = (App)UnityEngine.Object.FindObjectsOfType(typeof(App))[0];
 		} else {
@@ -217,14 +219,14 @@ public class MenuJobsTests : System.IDisposable
 				return false;
 			});
 			Assert.DoesNotContain("Exception", log);
+			var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
+			App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
+			bg.AddComponent<UICamera>();
 		}
-		var bg = new GameObject("MenuBgCamera");	// the scene's menu background camera
-		App.cameraManager.menuBgCamera = bg.AddComponent<Camera>();
-		bg.AddComponent<UICamera>();
 		App.captureNGUI = CapturedBgNGUI.CreateInstance(app.gameObject, "CapturedBg");
-		FieldGUIManager fgm = pad ? FieldGUIManager.Get() : new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
-		fgm.enabled = false;
-		fgm._guiMenu = Flow<FieldGUIMenu>("FieldGUIMenu");
+		FieldGUIManager fgm = screen ? FieldGUIManager.Get() : new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
+		fgm.enabled = screen;
+		fgm._guiMenu = screen ? fgm._guiMenu : Flow<FieldGUIMenu>("FieldGUIMenu");
 		var tab = Flow<FieldCharacterTab>("FieldCharacterTab");
 		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
 		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
@@ -262,10 +264,9 @@ public class MenuJobsTests : System.IDisposable
 
 	static FieldGUIManager OpenFieldMenu()
 	{
-		FieldGUIManager fgm = BootFieldMenu();
+		FieldGUIManager fgm = BootFieldMenu(true);
 		dq_main.SaveData = new CDqSaveData();
-		// the menu button's press (ButtonPanelWindow.PressMenuDelegate)
-		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
+		FieldJobsTests.Press(ButtonPanelWindow.BtnIndex.Menu);
 		Frames(13);
 		return fgm;
 	}
@@ -796,10 +797,7 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void PadSettings_TheSettingsButtonSwitchesTheFieldPadToItsOtherSize()
 	{
-		FieldGUIManager fgm = BootFieldMenu(true);
-		dq_main.SaveData = new CDqSaveData();
-		typeof(FieldGUIManager).GetMethod("TopToMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);
-		Frames(13);
+		OpenFieldMenu();
 		var top = Flow<StrategyTop>("StrategyTop");
 		top.windowControl = Win<StrategyTopMenuWindow>("strategy");
 		top.windowControl.CreateStart();	// the strategy top on screen (its prefab comes from the asset bundle)
