@@ -138,6 +138,8 @@ public class CoreTests
 	internal static string Boot(DQLOOP loop, int frames, out App app, Func<int, bool> onFrame = null)
 	{
 		EngineHost.Reset();
+		while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("boot");	// a new run holds no input lock of another test's
+		MessageTextTests.ClearCommonMsg();		// and loads its own message table
 		var log = new StringWriter();
 		TextWriter old = Console.Out;
 		Console.SetOut(log);
