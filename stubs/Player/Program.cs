@@ -123,7 +123,8 @@ static class Program
 		var buttons = Array.CreateInstance(game.GetType("UIButtonInvoke"), 6);
 		for (int i = 0; i < buttons.Length; i++) {
 			var b = Part(common.gameObject, "Button" + i, "UIButtonInvoke");
-			b.gameObject.AddComponent<BoxCollider>();
+			b.gameObject.AddComponent<BoxCollider>().size = new Vector3(80f, 40f, 1f);
+			b.transform.localPosition = new Vector3(-250f + 100f * i, -150f, 0f);	// a row: OK, Yes, No (screen 590,210), ...
 			buttons.SetValue(b, i);
 		}
 		var bar = Part(common.gameObject, "ProgressBar", typeof(UISlider)).gameObject;
@@ -138,6 +139,10 @@ static class Program
 		SetField(tag, "prefabChildList", children);
 		SetField(tag, "tweenList", new[] { WindowTween(prefab, "WindowIn") });
 
+		var cam = new GameObject("UI Camera").AddComponent<Camera>();	// the scene's UI camera: a tap hits the buttons it shows
+		cam.orthographic = true;
+		cam.orthographicSize = 360f;
+		cam.gameObject.AddComponent<UICamera>();
 		var uiObj = new GameObject("DownloadUI");
 		uiObj.SetActive(false);
 		var ui = AddScript(uiObj, "iDownloadUI");
