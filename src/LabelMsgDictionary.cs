@@ -11,6 +11,8 @@ public class LabelMsgDictionary
 		public CMessage					msg;
 		public int						msgNo = -1;		// message shown (-1 : a plain string)
 		public string					str;
+		public bool						tagged;			// its text takes tag values: made again as they change
+		public string					made;			// the text last made for the label
 	}
 
 	private Dictionary<UILabel, LabelMsg> dic = new Dictionary<UILabel, LabelMsg>();
@@ -34,6 +36,7 @@ public class LabelMsgDictionary
 		else {
 			lm.str = label.text;
 		}
+		lm.made = label.text;
 		dic.Add(label, lm);
 	}
 
@@ -52,7 +55,9 @@ public class LabelMsgDictionary
 
 	public void SetUseReplaceTag(UILabel label, bool use)
 	{
-		Get(label).ctrl.SetUseReplaceTag(use);
+		LabelMsg lm = Get(label);
+		lm.ctrl.SetUseReplaceTag(use);
+		lm.tagged = use;
 	}
 
 	public void SetText(UILabel label, int msgNo)
@@ -60,6 +65,7 @@ public class LabelMsgDictionary
 		LabelMsg lm = Get(label);
 		lm.msgNo = msgNo;
 		lm.msg.MakeMesWin(msgNo);
+		lm.made = label.text;
 	}
 
 	public void SetText(UILabel label, string str)
@@ -68,6 +74,7 @@ public class LabelMsgDictionary
 		lm.msgNo = -1;
 		lm.str = str;
 		lm.msg.MakeMesWin(str);
+		lm.made = label.text;
 	}
 
 	// (re)makes every label's text from its message number
@@ -87,6 +94,7 @@ public class LabelMsgDictionary
 		else if (lm.str != null) {
 			lm.msg.MakeMesWin(lm.str);
 		}
+		lm.made = label.text;
 	}
 
 	public void StepMessage()
@@ -96,10 +104,16 @@ public class LabelMsgDictionary
 		}
 	}
 
+	// each frame: a label whose text takes tags, and that was not written since it was made, is made again with the tags
+	// as they are now (a value set after its message), from the message its widget names (messageId), else its own
 	public void DrawMessage()
 	{
-		foreach (LabelMsg lm in dic.Values) {
-			lm.msg.Draw();
+		foreach (KeyValuePair<UILabel, LabelMsg> p in dic) {
+			if (p.Value.tagged && p.Key.text == p.Value.made) {
+				p.Value.msgNo = (0 <= p.Key.messageId) ? p.Key.messageId : p.Value.msgNo;
+				SetTextAuto(p.Key);
+			}
+			p.Value.msg.Draw();
 		}
 	}
 }

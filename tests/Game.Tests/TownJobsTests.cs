@@ -574,6 +574,9 @@ public class TownJobsTests
 			ret = ctrl.Update();
 			EngineHost.RunFrame(1f / 30f);
 			if (!pressed && sell.IsOpen) {
+				// the hero's row: the item's name (the word table's), its price and count (tags set after their messages)
+				UILabel[] row = sell.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>().textList;
+				Assert.Equal(new[] { "medicinal herb", shop_cmd_func.GetItemShopSellMoney(1, 1) + "G", "1" }, System.Array.ConvertAll(row, l => l.text));
 				sell.PressSellBtn();
 				pressed = true;
 			}
@@ -604,6 +607,7 @@ public class TownJobsTests
 			ui.topMenu.PressBuyBtn();
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			ListItemTag row = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>();
+			Assert.Equal("medicinal herb", row.textList[0].text);	// its name, from the word table
 			Assert.Equal(price + "G", row.textList[1].text);		// its price
 			BoxCollider buyBtn = ui.buyWindow.GetInvoke(0).GetComponent<BoxCollider>();
 			Assert.True(buyBtn.enabled);			// the gold pays for the first row
@@ -613,6 +617,10 @@ public class TownJobsTests
 				if (ui.incDecWindow.IsOpen) {
 					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// one more: two
 					ui.incDecWindow.SendMessage("LongPressCountUpArrowForwardButton");	// three: more than the gold pays for
+					EngineHost.RunFrame(1f / 30f);		// the count and price set, then drawn
+					EngineHost.RunFrame(1f / 30f);
+					UILabel[] labels = ui.incDecWindow.windowPrefabTag.prefabChildList[0].textList;
+					Assert.Equal(new[] { "medicinal herb", "2", price * 2 + "G" }, new[] { labels[0].text, labels[1].text, labels[2].text });
 					ui.incDecWindow.SendMessage("PressDecideBtn");
 				}
 			}
@@ -681,6 +689,7 @@ public class TownJobsTests
 		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
 		shop.buyWindow = SellWindow<iItemBuyWindow>();
 		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
+		t.prefabChildList[0].textList[1].text = "60144";		// the count's message
 		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
 		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
 		shop.incDecWindow.CreateStart();
