@@ -152,6 +152,8 @@ public static class dq_battle
 		if (dq_battle_cond.btlConditionMan.BattleLoadInMyParty()) {
 			btl_monsterteam.EnterTeam(dq_battle_cond.btlConditionMan.GetBattleLoadTeamID(), GROUP_ID.MONSTERS1);	// the road's match: the party's own team
 			list = new ENCOUNT_MONSTER_LIST();
+		} else if (dq_battle_cond.btlConditionMan.BattleLoadInMyTeam()) {
+			btl_monsterteam.EnterTeam(dq_battle_cond.btlConditionMan.GetBattleLoadTeamID(), GROUP_ID.NPC);	// a rank's fight: the team fights for the party
 		}
 		if (list == null) {
 			list = new ENCOUNT_MONSTER_LIST();

@@ -362,8 +362,9 @@ public static class dq_main
 			CHK_BTLROUND_INFO result = dq_battle.BtlResult.GetResult();
 			if (0 < dq_battle.BtlResult.GetDefeatedCount() && !dq_battle.btlChrMan.GetAliveMonsters().Any(m => 0 < m.GetHp())) {
 				result.result = BTL_ROUND_RESULT.WIN;
-			} else if (result.result == BTL_ROUND_RESULT.NONE && !dq_battle.btlChrMan.GetCharaInfoPtr().Any(c => c.group_id == GROUP_ID.HEROES && dq_battle.btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp())) {
-				result.result = BTL_ROUND_RESULT.LOSE;	// the whole party has fallen
+			} else if (result.result == BTL_ROUND_RESULT.NONE && (!dq_battle.btlChrMan.GetCharaInfoPtr().Any(c => c.group_id == GROUP_ID.HEROES && dq_battle.btlChrMan.IsValidCharaInfo(c) && 0 < c.GetHp())
+					|| dq_battle_cond.btlConditionMan.BattleLoadInMyTeam() && !btl_monsterteam.IsMonsterTeamEnable())) {
+				result.result = BTL_ROUND_RESULT.LOSE;	// the whole party has fallen, or in a rank's fight the team
 			}
 			if (result.result != BTL_ROUND_RESULT.NONE && BattleMode && !LevelUpFlow) {
 				ExitBattle();
@@ -559,6 +560,7 @@ public static class dq_main
 		btl_putmons.btlPutMons.ReleaseMonsters(GetActiveScene());
 		btl_cmn.PostEncount();
 		btl_cmn.PreCheckSymbolEncount();
+		mos_team_arange.EndBtl(dq_battle.BtlResult.GetResult().result);	// the road's: a rank's next fight, or its victory
 		dq_ctrl_ext.ExitEventBattle();
 		BattleMode = RoundOn = LevelUpFlow = false;
 		if (BattleMapJump) {

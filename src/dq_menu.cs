@@ -150,7 +150,7 @@ public static class dq_menu
 	}
 
 	// the command a villager's script calls (_DQ_COMMAND: DQCmdArg's callmode and initvol): the town's screen of the command
-	// opens; a shop or inn is given its number, message block, mode and people from initvol, the church its priest
+	// opens (the arena's reception too); a shop or inn is given its number, message block, mode and people from initvol, the church its priest
 	public static void DQCommandCall()
 	{
 		menu_info.mode = DQCmdArg.callmode;
@@ -186,6 +186,10 @@ public static class dq_menu
 		case DQ_CMD.DQ_CMD_STAFFROLL:
 			CommandRoot = sub.staffRollRoot;
 			fgm.OpenStaffRoll();
+			break;
+		case DQ_CMD.DQ_CMD_BATTLELOAD:
+			CommandRoot = sub.battleLoadReceptionRoot;
+			fgm.OpenBattleLoadReception();
 			break;
 		}
 	}

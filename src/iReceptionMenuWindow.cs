@@ -30,7 +30,7 @@ public class iReceptionMenuWindow : ShopDelayWindow
 		pressBtn = eReceptionMenuPressBtn.None;
 		windowPrefabTag.otherGameObjectList[(int)eListIndex.Child_First].SetActive(setting == eLabelSetting.First);
 		windowPrefabTag.otherGameObjectList[(int)eListIndex.Child_Team].SetActive(setting == eLabelSetting.Team);
-		return Open(0);
+		return base.Open(0);
 	}
 
 	public override bool Close(int move_no = 0)

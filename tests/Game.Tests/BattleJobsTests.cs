@@ -852,28 +852,25 @@ public class BattleJobsTests
 		Clear();
 	}
 
-	// The arena (battle road): the match its reception decided (mos_team_arange.DecideMyTeamBtl, as the reception's
-	// last step calls it) starts at the main loop's encounter check as the road's event battle of the party against
-	// its own team (EV_BTL_BTLLOAD_VS_MYTEAM, type EVBTL_BTLLOAD_MYTEAM): the team's members are the monsters, the
-	// team window stays down (it fights the party), the battle's mode is ROAD; in it the monsters never call their
-	// friends, where in a plain event battle the same monster calls them.
+	// The arena (battle road): the reception opened by its villager's talk, its menu's own-team match (low) and, rank B
+	// won, its second team (low): yes to the match, and its last step decides it (mos_team_arange.DecideMyTeamBtl); the
+	// reception closes, the talk ends and the match starts at the main loop's encounter check as the road's event battle
+	// of the party against its own team (EV_BTL_BTLLOAD_VS_MYTEAM, type EVBTL_BTLLOAD_MYTEAM): the team's members are the
+	// monsters, the team window stays down (it fights the party), the battle's mode is ROAD; in it the monsters never
+	// call their friends, where in a plain event battle the same monster calls them.
 	[Fact]
 	public void Arena_TheDecidedMatchIsThePartyAgainstItsTeamWhoseMonstersCallNoFriends()
 	{
-		btl_cmn.PreCheckSymbolEncount();
-		CoreTests.BootA1();
-		Fighters(out BTL_CHARA_INFO mon);
-		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
+		BTL_MONSTER_PARAM p = ArenaTeam(1, 177, 180, 181);		// ranks B, E (a second team) and F won
 		System.Array.Fill(p.aAction, (ushort)ACTION_LIST_E.YOBI_DOUSHU_2);	// a monster that only calls its kind
-		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(1, 0);
-		member.id = p.monsterId;
 		try {
-			mos_team_arange.DecideMyTeamBtl(1);
+			Reception(r => r.menuWindow.IsOpen ? r.menuWindow.windowPrefabTag.setInvokeList[1] : null);	// the match, then team 2
+			Assert.Equal(1, dq_main.SaveData.UserData.Money);		// no fee
 			Frame();
 			Assert.True(dq_battle_cond.btlConditionMan.BattleLoadInMyParty());
 			Assert.Equal(1, dq_battle_cond.btlConditionMan.GetBattleLoadTeamID());
 			Assert.Equal(DQ_BATTLE_MODE.ROAD, dq_battle.btlMainInfo.btl_mode);
-			mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+			BTL_CHARA_INFO mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
 			Assert.Equal(p.unique_id, mon.unit_id);
 			Assert.Equal(UNIT_CATEGORY.MONSTER_EX, mon.GetUnitCategory());
 			Assert.False(btl_monsterteam.IsMonsterTeamEnable());
@@ -886,12 +883,141 @@ public class BattleJobsTests
 			dq_battle.monsterAI.decideMonsterAction(dq_battle.btlChrMan.GetCharaInfoPtr());
 			Assert.Equal(ACTION_LIST_E.YOBI_DOUSHU_2, mon.ai_params.action_id);
 		} finally {
-			member.Initialize();
-			btl_monsterteam.Initialize();
-			dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
-			Frame();
-			Clear();
+			ArenaDone();
 		}
+	}
+
+	// A rank at the reception (first visit: yes to entering, team 1; the rank list's G, yes to its fee): the fee is paid
+	// and the rank's three fights follow one another from the main loop, each the road's event battle of the team
+	// against the rank's monsters (type EVBTL_BTLLOAD_ENEMY, mode BATTLEROAD): the team on the party's side, the party
+	// standing by; the third won records the rank (the scenario flag the reception reads).
+	[Fact]
+	public void Arena_ARankIsPaidForAndItsThreeFightsWonRecordIt()
+	{
+		BTL_MONSTER_PARAM p = ArenaTeam(0);
+		dq_main.SaveData.UserData.Money = 60;
+		try {
+			Reception(RankG);
+			Assert.Equal(60 - mos_team_arange.GetRankFee(mos_team_arange.BL_RANK.G), dq_main.SaveData.UserData.Money);
+			for (int fight = 1; fight <= 3; fight++) {
+				Frame();
+				CBattleConditionManager cond = dq_battle_cond.btlConditionMan;
+				Assert.True(cond.BattleLoadInMyTeam());
+				Assert.Equal(mos_team_arange.BL_RANK.G, cond.GetBattleLoadRank());
+				Assert.Equal(fight, cond.GetBattleLoadBattleOrder());
+				Assert.Equal(DQ_BATTLE_MODE.BATTLEROAD, dq_battle.btlMainInfo.btl_mode);
+				Assert.True(btl_monsterteam.IsMonsterTeamEnable());		// the team window shows
+				BTL_CHARA_INFO member = dq_battle.btlChrMan.GetCharaInfoPtr().Single(c => c.group_id == GROUP_ID.NPC && 0 <= c.unit_id);
+				Assert.Equal(p.unique_id, member.unit_id);		// the team's member, on the party's side
+				Assert.All(dq_battle.btlChrMan.GetCharaInfoPtr().Where(c => c.group_id == GROUP_ID.HEROES && 0 <= c.unit_id), h => Assert.True(h.IsStandby()));
+				Assert.Equal(3, Assert.Single(dq_battle.btlChrMan.GetAliveMonsters(), m => m.IsSide() == GROUP_ABSID.MONSTER).unit_id);	// the rank's monster
+				Assert.False(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.G));
+				dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.WIN;
+				Frame();
+				Assert.False(dq_main.IsBattleMode());
+			}
+			Assert.True(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.G));
+			Frame();
+			Assert.False(dq_main.IsBattleMode());		// no fourth
+		} finally {
+			ArenaDone();
+		}
+	}
+
+	// A rank won before is fought again free of charge; a rank's fight is lost once the team has fallen (the party stands
+	// by): no next fight follows
+	[Fact]
+	public void Arena_AWonRankIsFreeAndTheTeamsFallLosesItsFight()
+	{
+		BTL_MONSTER_PARAM p = ArenaTeam(0, 182);		// rank G won
+		dq_main.SaveData.UserData.Money = 10;
+		try {
+			Reception(RankG);
+			Assert.Equal(10, dq_main.SaveData.UserData.Money);
+			Frame();
+			Assert.True(dq_battle_cond.btlConditionMan.BattleLoadIsFirstBattle());
+			dq_battle.btlChrMan.GetCharaInfoPtr().Single(c => c.group_id == GROUP_ID.NPC && 0 <= c.unit_id).sts_param.hp[1] = 0;
+			Frame();
+			Assert.False(dq_main.IsBattleMode());
+			Assert.Equal(BTL_ROUND_RESULT.LOSE, dq_battle.BtlResult.GetResult().result);
+			Frame();
+			Assert.False(dq_main.IsBattleMode());
+		} finally {
+			ArenaDone();
+		}
+	}
+
+	// the rank list's G, once the list is up
+	static UIButtonInvoke RankG(iBattleLoadReceptionUI r)
+	{
+		return r.rankListWindow.IsOpen ? r.rankListWindow.windowPrefabTag.setInvokeList[0] : null;
+	}
+
+	// the town with the message window and a party of one; a team (named, as the reception calls only those) whose
+	// member is the monster of the table's entry 2; the scenario's flags (ranks won, from 182 for G to 175 for S)
+	static BTL_MONSTER_PARAM ArenaTeam(int team, params int[] flags)
+	{
+		btl_cmn.PreCheckSymbolEncount();
+		TownJobsTests.BootTown();
+		arenaMsg = TownJobsTests.MessageWindows();
+		Party(1);
+		dq_main.SaveData.UserData.Money = 1;
+		foreach (int f in flags) dq_main.SaveData.Scenario.SetBitFlag(f, true);
+		dq_main.SaveData.MonsterTeam.SetTeamName(team, "Wolves");
+		BTL_MONSTER_PARAM p = dq_battle_data.btlMonsterParam.GetArrayData(2);
+		dq_main.SaveData.MonsterTeam.GetTeamMember(team, 0).id = p.monsterId;
+		return p;
+	}
+
+	static MessageWindow arenaMsg;
+
+	// the arena's reception (iBattleLoadReceptionUI's prefab: its gold, close, menu and rank list windows) opened by its
+	// villager's talk (villager 10 of the town e01: the reception's command); each frame its message boxes are read and
+	// answered yes, and the button press gives (if any) is tapped; until the reception has closed itself and the talk is over
+	static void Reception(System.Func<iBattleLoadReceptionUI, UIButtonInvoke> press)
+	{
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);		// a prefab, as an asset is
+		iBattleLoadReceptionUI ui = new GameObject("Reception").AddComponent<iBattleLoadReceptionUI>();
+		ui.transform.parent = assets.transform;
+		PrefabTag t;
+		ui.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		ui.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { TownTests.Label(t.transform), TownTests.Label(t.transform), TownTests.Label(t.transform) };
+		ui.menuWindow = TownTests.Window<iReceptionMenuWindow>(0, 0, 2, out t, create: false);
+		t.otherGameObjectList = new[] { new GameObject("arena, match"), new GameObject("teams") };
+		ui.rankListWindow = TownTests.Window<iRankListWindow>(0, 0, 8, out t, create: false);
+		ui.mMsgNoList = new System.Collections.Generic.List<int>();
+		SubMenuPrefabs sub = TownJobsTests.TalkInTown(10, ui.gameObject, "BattleLoad/Reception", s => {
+			s.battleLoadReceptionRoot = new GameObject("receptionRoot");
+			s.battleLoadReceptionPrefabPath = "BattleLoad/Reception";
+		});
+		bool opened = false;
+		for (int f = 0; f < 300 && (!opened || dq_main.GetMainCtrlMode() != CM.CM_NORMAL); f++) {
+			Frame();
+			iBattleLoadReceptionUI r = sub.battleLoadReceptionRoot.GetComponentInChildren<iBattleLoadReceptionUI>();
+			opened = opened || r != null;
+			if (MessageWindowManager.IsOpened() && arenaMsg.WindowStyle != MessageWindow.Style.Message) {
+				TownJobsTests.TapMessage(arenaMsg, arenaMsg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+			}
+			UIButtonInvoke btn = (r != null) ? press(r) : null;
+			if (btn != null && !r.menuWindow.IsMove && !r.rankListWindow.IsMove) btn.SendMessage("OnClick");
+		}
+		Assert.True(opened);
+		Assert.Equal(0, sub.battleLoadReceptionRoot.transform.childCount);		// closed itself
+		NGUIResource.Instance.Unload("NGUI/BattleLoad/Reception");
+	}
+
+	// what an arena test leaves: the battle (fled), the decided fight, the talk's and message window's state, a new record
+	static void ArenaDone()
+	{
+		mos_team_arange.decided_team_id = -1;
+		btl_monsterteam.Initialize();
+		dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.ESCAPE;
+		Frame();
+		TownJobsTests.Done();
+		dq_main.SaveData = new CDqSaveData();
+		Clear();
 	}
 
 	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a

@@ -190,7 +190,7 @@ public class SceneEventJobsTests
 	public void MapJump_IntoATown_BuildsItsNearVillagersAndTheWalkChangesWhich()
 	{
 		dqCScene scene = EnterTown(1);				// the nearest villager only, checked every frame
-		Assert.Equal(9, scene.VillagerMan.GetVillagerNum());
+		Assert.Equal(10, scene.VillagerMan.GetVillagerNum());
 		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(1), scene.VillagerMan.GetSceneCharaID(2) });
 		CCharacter2 hero = scene.GetControlChara();
 		hero.SetPosition(new Vector3(9f, 0f, 5f));

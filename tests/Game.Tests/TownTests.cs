@@ -10,7 +10,7 @@ using Assert = Xunit.Assert;
 
 public class TownTests
 {
-	static UILabel Label(Transform parent)
+	internal static UILabel Label(Transform parent)
 	{
 		GameObject go = new GameObject("label");
 		go.transform.parent = parent;
