@@ -58,7 +58,7 @@ public class CtrlRankList
 			mStatus = eStatus.UpdateConfirm;
 			break;
 		case eStatus.UpdateConfirm:
-			if (!MessageWindowUtility.MessageBox(mMsgNo, false, MessageWindow.Style.MessageWithSelect2, MessageWindow.Style.None, MessageWindow.Position.Upper, false, true, true)) {
+			if (!MessageBox(MessageWindow.Style.MessageWithSelect2)) {
 				break;
 			}
 			CUserData ud = dq_main.SaveData.UserData;
@@ -77,7 +77,7 @@ public class CtrlRankList
 			mStatus = eStatus.UpdateAnswer;
 			break;
 		case eStatus.UpdateAnswer:
-			if (!MessageWindowUtility.MessageBox(mMsgNo, false, MessageWindow.Style.MessageClick, MessageWindow.Style.None, MessageWindow.Position.Upper, false, true, true)) {
+			if (!MessageBox(MessageWindow.Style.MessageClick)) {
 				break;
 			}
 			mStatus = eStatus.InitList;
@@ -96,6 +96,12 @@ public class CtrlRankList
 	{
 		mMsgNo = new int[] { mUI.MsgBaseNo + (int)no };
 		return mMsgNo;
+	}
+
+	// the message made last, shown until it is answered
+	private bool MessageBox(MessageWindow.Style style)
+	{
+		return MessageWindowUtility.MessageBox(mMsgNo, false, style, MessageWindow.Style.None, MessageWindow.Position.Upper, false, true, true);
 	}
 
 	private void CloseList()
