@@ -694,6 +694,7 @@ public class CBattleCharaMan : CppClass
 			sts_param.tame_total = 0;
 			sts_param.current_id = unit_id;
 			sts_param.p_current_param = monsterParam;
+			freeCharaInfoForMonster.ai_params.p_monster_data = monsterParam;
 			sts_param.exp = dq_battle.AdjustMonsterParam(monsterParam.exp);
 			sts_param.gold = dq_battle.AdjustMonsterParam(monsterParam.gold);
 			if (sts_param.hp[0] < 1)
