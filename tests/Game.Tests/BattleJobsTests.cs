@@ -57,7 +57,7 @@ public class BattleJobsTests
 		} finally {
 			System.Console.SetOut(old);
 		}
-		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.True(!log.ToString().Contains("Exception"), log.ToString());
 	}
 
 	// what the walk and the battle leave in statics

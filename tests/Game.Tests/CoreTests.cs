@@ -6,9 +6,21 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
+[assembly: TestCollectionOrderer("GameTests.ByClassName", "Game.Tests")]
+
 namespace GameTests;
 
 using Assert = Xunit.Assert;
+
+// The test classes run in the order of their names, the same in every run (xunit's own order is random): the game's
+// state is static, and a run is repeatable only in one order.
+public class ByClassName : Xunit.ITestCollectionOrderer
+{
+	public System.Collections.Generic.IEnumerable<Xunit.Abstractions.ITestCollection> OrderTestCollections(System.Collections.Generic.IEnumerable<Xunit.Abstractions.ITestCollection> collections)
+	{
+		return System.Linq.Enumerable.OrderBy(collections, c => c.DisplayName, StringComparer.Ordinal);
+	}
+}
 
 public class CoreTests
 {
