@@ -1,4 +1,19 @@
-// Field menu flow of talking with the party (see MenuKeyWaitFlow).
+// Field menu flow of talking with the party (see MenuKeyWaitFlow): it stands on the menu's flow stack as the other
+// screens of the top do, and once the menu engine is back on the top key it steps back to the top menu, whose
+// BringInBack brings in again the window and buttons that PressPartyTalk took out (a menu event's return).
 public class TalkPartyMember : MenuKeyWaitFlow<TalkPartyMember, TalkPartyMemberStatus>
 {
+	public override void StartMenu()
+	{
+		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
+		base.StartMenu();
+	}
+
+	protected override void UpdateStatus()
+	{
+		if (currentStatus == TalkPartyMemberStatus.Finish) {
+			FieldGUIManager.GUIMenu.BackStateFlow(eSTTS.eSTTS_MENUEVENT);
+		}
+		base.UpdateStatus();
+	}
 }

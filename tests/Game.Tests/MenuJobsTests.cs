@@ -290,6 +290,23 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(TalkPartyMember.Get().enableState);
 	}
 
+	// job: the talk command (the top's talk -> TalkPartyMember, which waits for the engine's top key): its end steps back
+	// to the top, which brings in again the window and the close button that the press took out, and the close button closes
+	[Fact]
+	public void TalkParty_TheTopMenuComesBackAndItsCloseButtonCloses()
+	{
+		OpenFieldMenu();
+		FieldTopMenu top = FieldTopMenu.Get();
+		FieldCharacterTab tab = FieldCharacterTab.Get();
+		top.SendMessage("PressPartyTalk");
+		Frames(8);
+		Assert.Equal(1f, top.windowControl.GetMoveWindowFactor());
+		Assert.True(tab.IsThereCloseOrBackClose());
+		tab.closeBtn.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		Frames(12);
+		Assert.False(TouchGameUtility.fieldMenuOpened);
+	}
+
 	// a pick waits while the menu engine is on another control, and goes on when it is back on the top
 	[Fact]
 	public void FieldMenu_APickWaitsUntilTheEngineIsBackOnTheTopControl()
