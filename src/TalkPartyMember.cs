@@ -1,6 +1,6 @@
 // Field menu flow of talking with the party (see MenuKeyWaitFlow): it stands on the menu's flow stack as the other
 // screens of the top do, and once the menu engine is back on the top key it steps back to the top menu, whose
-// BringInBack brings in again the window and buttons that PressPartyTalk took out (a menu event's return).
+// BringInBack brings in again the window and buttons that PressPartyTalk took out (as MorryMemo's finish does).
 public class TalkPartyMember : MenuKeyWaitFlow<TalkPartyMember, TalkPartyMemberStatus>
 {
 	public override void StartMenu()
@@ -12,7 +12,7 @@ public class TalkPartyMember : MenuKeyWaitFlow<TalkPartyMember, TalkPartyMemberS
 	protected override void UpdateStatus()
 	{
 		if (currentStatus == TalkPartyMemberStatus.Finish) {
-			FieldGUIManager.GUIMenu.BackStateFlow(eSTTS.eSTTS_MENUEVENT);
+			FieldGUIManager.GUIMenu.BackStateFlow();
 		}
 		base.UpdateStatus();
 	}
