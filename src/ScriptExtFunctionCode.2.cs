@@ -817,12 +817,13 @@ public partial class ScriptExtFunctionCode {
   }
   //================================================
   // メニュー
-  //    コマンドを呼ぶ ( callmode, initvol... ): the command's screen runs until it closes itself
+  //    コマンドを呼ぶ ( callmode, initvol... ): the command's screen runs until it closes itself (the staff roll: and the ending save after it)
   public bool _DQ_COMMAND(ScriptStack stack, int argc, ref int retry, object obj) {
     if (retry == 0) {
       DQ_CMDARG arg = dq_menu.GetCmdArgInfo();
       arg.Initialize();
       arg.callmode = (DQ_CMD)ScriptFunc.GetStackInt(stack++);
+      arg.p_value[0] = mMovie;	// the event's movie (_LOAD_MOVIE), which the staff roll keeps time with
       for (int i = 1; i < argc; i++) {
         arg.initvol[i - 1] = ScriptFunc.GetStackInt(stack++);
       }

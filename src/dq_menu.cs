@@ -186,6 +186,8 @@ public static class dq_menu
 		case DQ_CMD.DQ_CMD_STAFFROLL:
 			CommandRoot = sub.staffRollRoot;
 			fgm.OpenStaffRoll();
+			((CMovie)DQCmdArg.p_value[0]).Start();		// the event's movie, which the roll keeps time with
+			StaffRollUI.StartStaffRoll(-1, (CMovie)DQCmdArg.p_value[0]);
 			break;
 		case DQ_CMD.DQ_CMD_BATTLELOAD:
 			CommandRoot = sub.battleLoadReceptionRoot;
@@ -194,9 +196,19 @@ public static class dq_menu
 		}
 	}
 
-	// true once the called command's screen has closed itself (the church: ChurchMenuKey); the menu mode is off again
+	// true once the called command's screen has closed itself (the church: ChurchMenuKey); the menu mode is off again.
+	// The staff roll plays its movie and is quit when the movie is over; once it has gone the ending save opens in its place
 	public static bool DQCommandKey()
 	{
+		if (DQCmdArg.callmode == DQ_CMD.DQ_CMD_STAFFROLL && CommandRoot == SubMenuPrefabs.Instance.staffRollRoot) {
+			CMovie movie = (CMovie)DQCmdArg.p_value[0];
+			if (movie.Step() == 0) StaffRollUI.QuitStaffRoll();
+			if (CommandRoot.transform.childCount == 0) {
+				movie.Dispose();
+				CommandRoot = SubMenuPrefabs.Instance.endingSaveRoot;
+				FieldGUIManager.Get().OpenEndingSave();
+			}
+		}
 		bool end = (DQCmdArg.callmode == DQ_CMD.DQ_CMD_CHURCH) ? dq_church.ChurchMenuKey(0, 0) != 0 : CommandRoot.transform.childCount == 0;
 		if (end) {
 			menu_info.mode = DQ_CMD.DQ_CMD_OFF;

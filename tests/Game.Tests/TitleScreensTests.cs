@@ -1,5 +1,5 @@
 // Tests of the title part's screens and displays: the battery and clock windows, the staff roll's
-// data, the save reminder.
+// data, the save reminder, the ending (movie, staff roll, ending save).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -166,56 +166,96 @@ public class TitleScreensTests
 		return l;
 	}
 
-	// job: the staff roll (StaffRollUI over StaffRollWindow, data from staffroll/staffroll.txt): once
-	// started with the ending's movie, the first fade page is shown and held as long as the movie's
-	// time stands; quitting takes the staff roll down
+	// job: the ending: villager 11 of the town e01 runs program 28 of map/e01/e01.stb: its movie loaded (mv/ENDING.ogv, a
+	// blank placeholder of 150 seconds), the staff roll called (_DQ_COMMAND 9) keeps time with the playing movie and shows its
+	// fade pages (staffroll/staffroll.txt); with the movie over the roll goes and the ending save opens (EndingSaveUI): the
+	// second book picked and written over, the auto-save goes, the save reminder counts again and the clear flag (scenario
+	// 822) is set; the save screen closes and the event goes on to the title
 	[Fact]
-	public void StaffRoll_ShowsTheFirstFadePageOnStartAndGoesOnQuit()
+	public void Ending_MovieAndStaffRollThenTheEndingSaveWritesABookAndTheTitleFollows()
 	{
-		EngineHost.Reset();
-		App.SetFixedFrame(30);						// a frame rate, as the boot sets one
-		var win = MakeWindow<StaffRollWindow>(1, 0);
-		PrefabTag tag = win.windowPrefab.GetComponent<PrefabTag>();
-		tag.textList = new[] { Label(tag.transform), Label(tag.transform), Label(tag.transform) };
-		var root = new GameObject("scroll");
-		root.transform.parent = tag.transform;
-		tag.otherGameObjectList = new[] { root };
-		tag.prefabChildList = new PrefabChildTag[3];
-		for (int i = 0; i < 3; i++) {
-			tag.prefabChildList[i] = new GameObject("page").AddComponent<PrefabChildTag>();
-			tag.prefabChildList[i].transform.parent = root.transform;
-			tag.prefabChildList[i].textList = new[] { Label(tag.prefabChildList[i].transform), Label(tag.prefabChildList[i].transform) };
-		}
-		var go = new GameObject("StaffRollUI");
-		go.SetActive(false);
-		var ui = go.AddComponent<StaffRollUI>();
-		ui._staffRollWindow = win;
-		go.SetActive(true);
-		for (int i = 0; i < 5; i++) EngineHost.RunFrame(0.02f);
-		Assert.True(win.IsCreateWindow);
-		Assert.False(win.windowPrefabTag.textList[0].gameObject.activeSelf);	// nothing shown before the start
+		WithStorage(() => {
+			FieldCharacterTab tab = TownJobsTests.BootTown();
+			MessageWindow msg = TownJobsTests.MessageWindows();
+			FieldInfo checkPoint = typeof(UrgeSaving).GetField("_checkPointTime", BindingFlags.Static | BindingFlags.NonPublic);
+			float before = Time.realtimeSinceStartup;
+			Assert.True(new CDqSaveData().Save(eSaveCommonProcess.AutoSlot, null));
+			dq_main.SaveData.UserData.Money = 999;
+			App.SetFixedFrame(30);
+			PrefabTag t;
+			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
+			tab.closeBtn.transform.parent = tab.transform;
+			var panels = new GameObject("panels").AddComponent<FieldUIPanelManager>();
+			panels.panelList = new UIPanel[26];
+			for (int i = 0; i < 26; i++) panels.panelList[i] = new GameObject("p" + i).AddComponent<UIPanel>();
+			var movie = TownJobsTests.Prefab<MeshRenderer>("MoviePrefab").gameObject;	// the movie bundle's prefab: the movie texture on a quad
+			movie.AddComponent<MMT.MobileMovieTexture>();
+			EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "mv/MoviePrefab.unity3d"), movie);
 
-		StaffRollUI.StartStaffRoll(-1, new CMovie());	// a movie whose time stands (not loaded)
-		for (int i = 0; i < 10; i++) EngineHost.RunFrame(0.02f);
-		PrefabTag shown = win.windowPrefabTag;
-		Assert.Equal("STAFF", shown.textList[0].text);
-		Assert.Equal("Executive Producer", shown.textList[1].text);
-		Assert.Equal("Producer A", shown.textList[2].text);
-		Assert.True(shown.textList[1].gameObject.activeSelf);
-
-		var log = new System.IO.StringWriter();
-		System.IO.TextWriter old = Console.Out;
-		Console.SetOut(log);
-		try {
-			StaffRollUI.QuitStaffRoll();
-			EngineHost.RunFrame(0.02f);
-			EngineHost.RunFrame(0.02f);
-		} finally {
-			Console.SetOut(old);
-		}
-		Assert.True(go == null);
-		Assert.DoesNotContain("Exception", log.ToString());
-		EngineHost.Reset();
+			StaffRollUI roll = TownJobsTests.Prefab<StaffRollUI>("StaffRoll");
+			var win = roll._staffRollWindow = MakeWindow<StaffRollWindow>(1, 0);
+			PrefabTag tag = win.windowPrefab.GetComponent<PrefabTag>();
+			tag.textList = new[] { Label(tag.transform), Label(tag.transform), Label(tag.transform) };
+			var root = new GameObject("scroll");
+			root.transform.parent = tag.transform;
+			tag.otherGameObjectList = new[] { root };
+			tag.prefabChildList = new PrefabChildTag[3];
+			for (int i = 0; i < 3; i++) {
+				tag.prefabChildList[i] = new GameObject("page").AddComponent<PrefabChildTag>();
+				tag.prefabChildList[i].transform.parent = root.transform;
+				tag.prefabChildList[i].textList = new[] { Label(tag.prefabChildList[i].transform), Label(tag.prefabChildList[i].transform) };
+			}
+			EndingSaveUI save = TownJobsTests.Prefab<EndingSaveUI>("EndingSave");
+			ChurchPrayWindow pray = save.prayWindow = TownJobsTests.PrayWindow();
+			EngineHost.AddResource("NGUI/EndingSave/EndingSave", save.gameObject);
+			NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/EndingSave/EndingSave");
+			SubMenuPrefabs sub = TownJobsTests.TalkInTown(11, roll.gameObject, "StaffRoll/StaffRoll", s => {
+				s.staffRollRoot = new GameObject("staffRollRoot");
+				s.staffRollPrefabPath = "StaffRoll/StaffRoll";
+				s.endingSaveRoot = new GameObject("endingSaveRoot");
+				s.endingSavePrefabPath = "EndingSave/EndingSave";
+			});
+			try {
+				bool paged = false, picked = false, saving = false;
+				double movieEnd = -1;
+				for (int f = 0; f < 8000 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) {
+					EngineHost.RunFrame(1f / 30f);
+					paged |= win.IsCreateWindow && win.windowPrefabTag.textList[1].text == "Executive Producer";
+					if (movieEnd < 0 && sub.endingSaveRoot.transform.childCount > 0) {
+						movieEnd = Time.time;
+						Assert.Equal(0, sub.staffRollRoot.transform.childCount);		// the roll has gone
+					}
+					if (!picked && pray.IsOpen) {
+						pray.PressSlot1Btn();
+						picked = true;
+					}
+					if (MessageWindowManager.IsOpened() && !msg.IsInput) {
+						Assert.NotEqual("", msg.GetLabelText());		// the save's words
+						saving |= msg.WindowStyle == MessageWindow.Style.MessageWithSelect2;
+						TownJobsTests.TapMessage(msg, msg.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+					}
+					if (dq_sound.IsOpenStreamingMe()) dq_sound.CloseStreamingMe();	// the save fanfare has run out
+					if (movieEnd >= 0) System.Threading.Thread.Sleep(5);			// the save's wait after its fanfare is in real time
+				}
+				Assert.True(paged);
+				Assert.InRange(movieEnd, 150f, 152f);						// the roll lasted as long as the movie
+				Assert.True(saving);
+				Assert.Equal(0, sub.endingSaveRoot.transform.childCount);	// the save screen closed itself
+				var book = new CDqSaveData();
+				Assert.True(book.Load((eSaveCommonProcess)1));
+				Assert.Equal(999, book.UserData.Money);
+				Assert.True(dq_main.SaveData.Scenario.GetBitFlag(822));
+				Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
+				Assert.True((float)checkPoint.GetValue(null) >= before);		// the reminder counts from the save
+				Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+			} finally {
+				NGUIResource.Instance.Unload("NGUI/StaffRoll/StaffRoll");
+				NGUIResource.Instance.Unload("NGUI/EndingSave/EndingSave");
+				dq_main.SaveData.Scenario.SetBitFlag(822, false);
+				dq_menu.GetCmdArgInfo().Initialize();
+				TownJobsTests.Done();
+			}
+		});
 	}
 
 	// runs a test against a fresh save storage in a temporary folder
@@ -267,32 +307,6 @@ public class TitleScreensTests
 			// an unknown point writes nothing
 			Assert.False(SaveCommonProcess.StartSave((int)eSaveCommonProcess.AutoSlot, 9));
 			EngineHost.Reset();
-		});
-	}
-
-	// job: the ending save (EndingSaveUI writes the picked book with SaveCommonProcess.StartSave):
-	// the book is written, the auto-save goes and the save reminder starts counting again
-	[Fact]
-	public void EndingSave_WritesTheBookDropsTheAutoSaveAndResetsTheReminder()
-	{
-		WithStorage(() => {
-			MethodInfo isRender = typeof(UrgeSaving).GetMethod("IsRender", BindingFlags.Static | BindingFlags.NonPublic);
-			CoreTests.Boot(DQLOOP.TITLE, 1, out App app);		// App's start readies the reminder
-			UrgeSaving.SetCheckPointTime(-UrgeSaving.BEGIN_DISP_ELAPSE_TIME);
-			Assert.True((bool)isRender.Invoke(null, null));
-			Assert.True(new CDqSaveData().Save(eSaveCommonProcess.AutoSlot, null));
-
-			dq_main.SaveData.UserData.Money = 999;
-			int writeId = 1;									// the pray window's second book
-			Assert.True(SaveCommonProcess.StartSave(writeId));
-			SaveCommonProcess.EndSave();
-
-			var book = new CDqSaveData();
-			Assert.True(book.Load((eSaveCommonProcess)writeId));
-			Assert.Equal(999, book.UserData.Money);
-			Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.AutoSlot));
-			Assert.False((bool)isRender.Invoke(null, null));
-			UrgeSaving.SetCheckPointTime(0f);
 		});
 	}
 

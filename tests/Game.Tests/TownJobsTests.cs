@@ -209,7 +209,7 @@ public class TownJobsTests
 	}
 
 	// the prayer window as its prefab holds it: three save slot rows (name, time, place), four move tweens, a slot light each
-	static ChurchPrayWindow PrayWindow()
+	internal static ChurchPrayWindow PrayWindow()
 	{
 		PrefabTag t;
 		ChurchPrayWindow pray = TownTests.Window<ChurchPrayWindow>(3, 3, 0, out t, create: false);
@@ -821,7 +821,7 @@ public class TownJobsTests
 	}
 
 	// a screen's prefab: its root component on an object kept inactive, as an asset is
-	static T Prefab<T>(string name) where T : Component
+	internal static T Prefab<T>(string name) where T : Component
 	{
 		GameObject assets = new GameObject("assets");
 		assets.SetActive(false);
