@@ -180,7 +180,7 @@ public static class dq_main
 			dq_menu.DQCommandLoad(main_stack, 225, 12, 211);	// the menu system, as the title's init loads it (TITLE_TEXB MENU, GAIJI)
 			dq_mapjump.InitMapScriptPath();		// no map's script loaded yet, and no building entered, as the title's init sets them
 			dq_mapjump.InitInterior();
-			mloop.LoadWordArticlePack(main_stack, new FileBytePtr(new byte[128 * 1024]));	// the word tables and system message
+			mloop.LoadFontTexture(main_stack, new FileBytePtr(new byte[128 * 1024]), 241);	// the system strings, the word tables and system message (TITLE_TEXB WIN)
 			scene.InitSndMemory(main_stack);		// the scene's sound, and the sound sets
 			scene.InitSnd(0);
 			dq_sound.LoadSndFileInfo((FileBytePtr)scene.GetReadBufferEasy(), main_stack);

@@ -291,7 +291,7 @@ static public class dq_title
 		dq_sound.SoundPortVolUpdate();
 
 		//  word_article.pac = 128KB
-		mloop.LoadWordArticlePack(fix_stack,new FileBytePtr( new byte[128*1024] ));
+		mloop.LoadFontTexture(fix_stack,new FileBytePtr( new byte[128*1024] ),(int)TITLE_TEXB.WIN);
 
 		yield break;
 	}

@@ -893,12 +893,12 @@ public static class lang_func
   //--------------------------------------------------
   //	@言語別パックファイルから読み込み
   //--------------------------------------------------
-  public static BytePtr GetPackFile_Lang(BytePtr pack_file, string fname, out int size)
+  public static BytePtr GetPackFile_Lang(FileBytePtr pack_file, string fname, out int size)
   {
     string pathLang = fname;
     ConvertLanguageFilePath(ref pathLang);
 
-    return (BytePtr)file.GetPackFile((FileBytePtr)pack_file, pathLang, out size);
+    return (BytePtr)file.GetPackFile(pack_file, pathLang, out size);
   }
 
   // @.[行をタブで区切る]

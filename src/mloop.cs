@@ -635,7 +635,7 @@ public static class mloop
 		p_system_string = null;
 		int	stringsize;
 		// 多国対応の為 lang_func_LoadFile2_Lang使用
-		BytePtr		sys_strbuf = lang_func.GetPackFile_Lang((BytePtr)read_buff, "sysstr.txt", out stringsize);
+		BytePtr		sys_strbuf = lang_func.GetPackFile_Lang(read_buff, "sysstr.txt", out stringsize);
 		
 		if (stringsize > 0) {
 			p_system_string = menu_mes.LoadIDMessageText(stack, sys_strbuf, stringsize); //mallocで確保している、後で解放が必要

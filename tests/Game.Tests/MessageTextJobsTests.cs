@@ -266,6 +266,25 @@ public class MessageTextJobsTests
 		}
 	}
 
+	// job: the system strings: the boot's message load (mloop.LoadFontTexture) reads them from the font pack
+	// (meswin/font_tex_l3s3_euro.pak/sysstr_1.txt); an event's _SET_MONS_TEAM_NAME 0, team, id names a
+	// monster team with string id (mloop.GetSystemString)
+	[Fact]
+	public void SystemStrings_AnEventNamesAMonsterTeamFromThem()
+	{
+		CoreTests.BootA1();
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 },
+			new[] { VMCODE_T.CALL, 0, 3 }, new[] { VMCODE_T.POP, 3, 0 }, new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_SET_MONS_TEAM_NAME" }, code));
+		dq_main.EvBoot.SetBootTask(1, 1);
+		for (int i = 0; i < 4; i++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("Dragon Riders", dq_main.SaveData.MonsterTeam.GetTeamName(0));
+		dq_main.SaveData.MonsterTeam.SetTeamName(0, null);
+		EngineHost.Reset();
+	}
+
 	// job: text made through a TempMessageControl (the skill points screen reads each line's points as
 	// CMessage makes them from the common table): the skill list of the first member shows the points
 	// of each line, "max" for a finished line
