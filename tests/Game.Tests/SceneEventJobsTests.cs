@@ -190,7 +190,7 @@ public class SceneEventJobsTests
 	public void MapJump_IntoATown_BuildsItsNearVillagersAndTheWalkChangesWhich()
 	{
 		dqCScene scene = EnterTown(1);				// the nearest villager only, checked every frame
-		Assert.Equal(10, scene.VillagerMan.GetVillagerNum());
+		Assert.Equal(11, scene.VillagerMan.GetVillagerNum());
 		Assert.Equal(new[] { 64, 65 }, new[] { scene.VillagerMan.GetSceneCharaID(1), scene.VillagerMan.GetSceneCharaID(2) });
 		CCharacter2 hero = scene.GetControlChara();
 		hero.SetPosition(new Vector3(9f, 0f, 5f));
@@ -231,7 +231,7 @@ public class SceneEventJobsTests
 		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
 	}
 
-	// booted into the field, an event's _MAP_JUMP takes the party into the town e01 (nine villagers in its
+	// booted into the field, an event's _MAP_JUMP takes the party into the town e01 (eleven villagers in its
 	// disposition file), the villagers' load configured to keep the near_num nearest, checked every frame
 	static dqCScene EnterTown(int near_num)
 	{
