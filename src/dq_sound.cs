@@ -76,6 +76,7 @@ public static class dq_sound
 		GameObject obj = new GameObject("StationedSeBank");
 		Object.DontDestroyOnLoad(obj);
 		stationedSeBank = obj.AddComponent<StationedSeBank>();
+		stationedSeBank.Initialize();
 	}
 
 	public static void SoundPortVolDefCtrlInit()

@@ -216,6 +216,11 @@ public static class snd_mngr
 		if (snd_def.SND_CHK_ERR(id)) {
 			return -1;
 		}
+		sndPortInfo port = ports[GetPortNo(id)];
+		sndSeInfo info = (port != null && port.GetBankInfo(((int)id >> 16) & 0xFF) != null) ? port.GetBankInfo(((int)id >> 16) & 0xFF).GetSeInfo(se_no) : null;
+		if (info != null && info.useStationedSeBankIndex >= 0 && !IsStationedBank(info)) {
+			return -1;		// its resident bank is not loaded
+		}
 		SePlay se = SearchSe(id, se_no, play_id);
 		if (se == null) {
 			se = new SePlay();
@@ -227,10 +232,15 @@ public static class snd_mngr
 		se.vol			= vol;
 		se.pan			= pan;
 		se.fade_frame	= 0;
-		sndPortInfo port = ports[GetPortNo(id)];
-		sndSeInfo info = (port != null && port.GetBankInfo(((int)id >> 16) & 0xFF) != null) ? port.GetBankInfo(((int)id >> 16) & 0xFF).GetSeInfo(se_no) : null;
 		se.def_vol		= (info != null) ? info.vol : 1f;
 		return play_id;
+	}
+
+	// 常駐SE: its pack is in the resident bank it was set to
+	static bool IsStationedBank(sndSeInfo info)
+	{
+		StationedSeBank st = dq_sound.stationedSeBank;
+		return info.useStationedSeBankIndex < st.bankNum && st.bank[info.useStationedSeBankIndex].bankID == info.stationedBankID;
 	}
 
 	public static void sndSeStop(SND_ID id, int se_no, int play_id = 0)

@@ -204,6 +204,28 @@ public class SoundSystemTests : IDisposable
 		Assert.Empty(PlayingSe());
 	}
 
+	// job: the sound system's start loads the system SEs' pack resident; a window's button SE plays from that bank, and
+	// once the exit has let the resident banks go it is silent
+	[Fact]
+	public void ResidentSystemBank_LoadedAtStartAndFoundByAButtonSe()
+	{
+		CoreTests.Boot(DQLOOP.TITLE, 2, out App app);
+		StationedSeBank st = dq_sound.stationedSeBank;
+		Assert.Equal(1, st.bankNum);
+		Assert.Equal("SY_000", st.bank[0].name);
+		GUISound.Setup();
+		var btn = new GameObject("btn").AddComponent<UIButtonSound>();
+		btn.seId = SystemSeCall.SystemSeId.SY_OK;
+		btn.SendMessage("OnClick");
+		Assert.Equal(new[] { 41 }, PlayingSe());
+
+		mloop.MainLoop_Exit();		// as App's Exit runs it
+		Assert.Equal(0, st.bankNum);
+		btn.SendMessage("OnClick");
+		Assert.Empty(PlayingSe());
+		CoreTests.Boot(DQLOOP.TITLE, 1, out app);		// a new run: the banks back for the tests after
+	}
+
 	// job: the SE volume option reaches what is heard: a step down on the volume settings (4 to 3 of 5) puts the
 	// system SEs' port at 0.6, and the SE switched off silences them
 	[Fact]
