@@ -236,6 +236,7 @@ public static class dq_main
 			dq_battle.LoadBattleDataFile((FileBytePtr)scene.GetReadBufferEasy());
 		}
 
+		ride_obj.SetRideMode(scene, arg.KillerPanther);	// a suspend resumed on the ride: the party rides again (the title hands its flag)
 		if (0 < arg.EventNo) {
 			EvBoot.SetBootTask(1, arg.EventNo);
 		}
@@ -706,9 +707,11 @@ public static class dq_main
 	{
 	}
 
+	// a script's _SET_RIDE_MODE 1: the party rides (the walk's controls are then the ride's)
 	public static void scRideObjInit()
 	{
 		DqTrowObjMan.Initialize();
+		ride_obj.SetRideMode(mloop.GetMainScene(), true);
 	}
 
 	// debug: ride / bird (the panther button: the party rides; the field script's call of the ride, event 600,

@@ -436,7 +436,7 @@ public class FieldJobsTests
 	// job: rides and landing: the panther button puts the party on its ride and calls it (the field script's
 	// event 600, which the main loop runs, letting the field's controls go); the controls the walk takes up again
 	// are the ride's, with the landing button; landing is a pad button for that frame; an event's
-	// _SET_RIDE_MODE 0 takes the party off, and the controls are the walk's again
+	// _SET_RIDE_MODE 0 takes the party off, and the controls are the walk's again; _SET_RIDE_MODE 1 puts it on again
 	[Fact]
 	public void Ride_ThePantherButtonRidesLandingIsPressedAndAnEventTakesThePartyOff()
 	{
@@ -462,6 +462,10 @@ public class FieldJobsTests
 		RunEvent("_SET_RIDE_MODE 0");
 		Assert.False(ride_obj.IsRideMode());
 		Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
+		RunEvent("_SET_RIDE_MODE 1");		// an event puts the party on the ride
+		Assert.True(ride_obj.IsRideMode());
+		Assert.Equal(FieldControllerType.KillerPanther, FieldGUIManager.Controller.Type);
+		ride_obj.DeleteRideObj(null);
 		EngineHost.Reset();
 	}
 

@@ -332,11 +332,14 @@ public class TitleJobsTests : IDisposable
 		data.UserData.Money = 77;
 		data.SuspendData.SuspendFlag = true;
 		data.SuspendData.MapName = "a_1";
+		data.SuspendData.KillerPanther = true;		// suspended on the ride
 		Assert.True(data.Save(eSaveCommonProcess.SuspendSlot, null));
 		RunTitle(0, st => { if (st == eTitleUIStatus.UpdateAdventure) Answer(); });
 		Assert.Equal(77, dq_main.SaveData.UserData.Money);
 		Assert.True(dq_main.SaveData.SuspendData.SuspendFlag);
 		Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
+		Assert.True(ride_obj.IsRideMode());
+		ride_obj.DeleteRideObj(null);
 	}
 
 	// job: delete a book: "continue", the delete button, the second book picked, yes to the question;
