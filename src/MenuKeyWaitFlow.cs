@@ -1,5 +1,7 @@
 // Base of the menu flows that the menu engine runs: each waits until the main menu key is back and
 // reports the finish. TStatus lists Idling, Init, Begin, WaitCommand, Finish, Exit in that order.
+// A flow that StepsBack stands on the menu's flow stack as the other screens do and at its finish steps back
+// (BackStateFlow), so the screen under it brings in again what its press took out.
 using System;
 using UnityEngine;
 
@@ -16,8 +18,13 @@ public class MenuKeyWaitFlow<TClass, TStatus> : StateFieldFlowBase<TClass, TStat
 		InitInstance((TClass)this);
 	}
 
+	protected virtual bool StepsBack { get { return false; } }
+
 	public override void StartMenu()
 	{
+		if (StepsBack) {
+			FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
+		}
 		Begin();
 	}
 
@@ -54,6 +61,9 @@ public class MenuKeyWaitFlow<TClass, TStatus> : StateFieldFlowBase<TClass, TStat
 				}
 				break;
 			case Step.Finish:
+				if (StepsBack) {
+					FieldGUIManager.GUIMenu.BackStateFlow();
+				}
 				SetNextStatus(Status(Step.Exit));
 				break;
 			case Step.Exit:

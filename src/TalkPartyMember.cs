@@ -3,17 +3,5 @@
 // BringInBack brings in again the window and buttons that PressPartyTalk took out (as MorryMemo's finish does).
 public class TalkPartyMember : MenuKeyWaitFlow<TalkPartyMember, TalkPartyMemberStatus>
 {
-	public override void StartMenu()
-	{
-		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
-		base.StartMenu();
-	}
-
-	protected override void UpdateStatus()
-	{
-		if (currentStatus == TalkPartyMemberStatus.Finish) {
-			FieldGUIManager.GUIMenu.BackStateFlow();
-		}
-		base.UpdateStatus();
-	}
+	protected override bool StepsBack { get { return true; } }
 }

@@ -763,6 +763,26 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal("FieldTopMenu", FieldGUIManager.GUIMenu.GetCurrentMenuName());
 	}
 
+	// job: the team organisation (the strategy top's team button -> TeamOrganization): no screen of it stands in the
+	// menu; its end steps back to the strategy top, whose window the press took out comes back
+	[Fact]
+	public void TeamOrganization_StepsBackToTheStrategyTop()
+	{
+		OpenFieldMenu();
+		var top = Flow<StrategyTop>("StrategyTop");
+		top.windowControl = Win<StrategyTopMenuWindow>("strategy");
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// its prefab from Resources
+		EngineHost.AddResource("NGUI/Field/Strategy/StrategyTop_4ver", top.windowControl.windowPrefab);
+		top.enableState = false;
+		Flow<TeamOrganization>("TeamOrganization").enableState = false;
+		FieldTopMenu.Get().SendMessage("PressStrategy");
+		Frames(4);
+		top.SendMessage("PressTeamOrganization");
+		Frames(6);
+		Assert.Equal(typeof(StrategyTop).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+		Assert.Equal(1f, top.windowControl.GetMoveWindowFactor());
+	}
+
 	// job: return to title (strategy top's button -> FieldReturnTitle: the title asked for, the menu closes,
 	// then the menu engine ends the main loop into the title loop)
 	[Fact]
