@@ -1,45 +1,14 @@
-// The two choice buttons under the message window: made from their prefab, each with a label and
-// a tap that calls a method by name.
+// The two choice buttons under the message window: a MessageWindowButtonSet whose prefab's PrefabTag
+// holds a label and a button (with its collider) a choice, in the buttons' order.
 using UnityEngine;
 
-public class MessageWindow2SelectButton
+internal class MessageWindow2SelectButton : MessageWindowButtonSet
 {
-	protected GameObject	mInstance;
-	protected PrefabTag		mPrefabTag;
-
-	public virtual int ButtonNum {
+	public override int ButtonNum {
 		get { return 2; }
 	}
 
-	public void Make(GameObject parent, string filename)
-	{
-		GameObject prefab = NGUIResource.Instance.GetPrefabResource(NGUIResource.ReplacePath(filename));
-		mInstance = NGUITools.AddChild(parent, prefab, false);
-		mPrefabTag = mInstance.GetComponent<PrefabTag>();
-	}
-
-	public void SetActive(bool active)
-	{
-		mInstance.SetActive(active);
-	}
-
-	public void SetText(int index, string str)
-	{
-		mPrefabTag.textList[index].text = str;
-	}
-
-	public void SetTapInvoke(int index, MonoBehaviour target, string method)
-	{
-		UIButtonInvoke.SetInvokeParameter(mPrefabTag.setInvokeList[index], target, method, 0.0f);
-	}
-
-	public void SetEnableCollider(bool enable)
-	{
-		for (int i = 0; i < ButtonNum; i++) {
-			Collider col = mPrefabTag.setInvokeList[i].GetComponent<Collider>();
-			if (col != null) {
-				col.enabled = enable;
-			}
-		}
-	}
+	protected override UILabel GetLabel(int buttonNo)			{ return PrefabTag.textList[buttonNo]; }
+	protected override UIButtonInvoke GetInvoke(int buttonNo)	{ return PrefabTag.setInvokeList[buttonNo]; }
+	protected override BoxCollider GetCollider(int buttonNo)	{ return GetInvoke(buttonNo).GetComponent<BoxCollider>(); }
 }
