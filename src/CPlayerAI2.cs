@@ -1,5 +1,6 @@
 // The party members' tactics AI: each action the member can take (aiParam) is scored on every
-// character it could aim at in the turn list, by the member's tactics, and the best one is taken.
+// character it could aim at in the turn list (those its second check leaves, where the player AI
+// file's record names one), by the member's tactics, and the best one is taken.
 // Reserved actions are those that act before the turn's order (priority above normal).
 public class CPlayerAI2
 {
@@ -28,44 +29,70 @@ public class CPlayerAI2
 	private DQ_AI_THINK_PARAM CalcAct(BTL_CHARA_INFO pCharInfo, bool reserve)
 	{
 		DQ_AI_THINK_PARAM best = new DQ_AI_THINK_PARAM();
+		BTL_AI_PARAM aip = pCharInfo.ai_params;
+		// the monster AI's second check writes the owner's action and target: they are put back after
+		ACTION_DATA keepData = aip.p_action_data;
+		TARGET_DIR keepDir = aip.direction;
+		TARGET_RANGE keepRange = aip.range;
+		GROUP_ID keepGroup = aip.target_group_id;
+		int keepListId = aip.target_group_list_id;
 		for (int i = 0; i < m_param.action_num; i++) {
 			ACTION_LIST_E actId = (ACTION_LIST_E)m_param.action_id[i];
 			ACTION_DATA data = btl_act.bactGetActionData(actId);
 			if (data == null) continue;
 			if (reserve != (data.priority > dq_monster_ai.ACTION_PRIORITY_NORMAL)) continue;
-			if (data.usedMP > dq_monster_ai._g_getCurrentMP(pCharInfo)) continue;
-			if (pCharInfo.ai_params.playerAIType == PLAYER_AI_TYPE.NOSPELL && data.actionType == ACTION_LIST_E_TYPE_NUM.MAGIC) continue;
-			int allow = GetAllowScore(actId);
+			// the AI file's record of the action: its kind (item, spell, skill), whether it spends MP, the
+			// second check's intelligence (0: none), its demerit and its least score; unlisted: the action table's
+			CPlayerAIAction rec = GetAIAction(actId);
+			sbyte kind = (rec != null) ? rec.action_type : data.actionType;
+			if ((rec == null || rec.UseMP != 0) && pCharInfo.CheckUseActionMP(data) == 0) continue;
+			if (aip.playerAIType == PLAYER_AI_TYPE.NOSPELL && kind == ACTION_LIST_E_TYPE_NUM.MAGIC) continue;
+			DQ_AI_THINK_PARAM think = new DQ_AI_THINK_PARAM();
+			bool check = rec != null && rec.second_check != 0;
+			if (check) {
+				// the targets that the action's second check leaves marked, as the monster AI narrows its own
+				aip.p_action_data = data;
+				aip.direction = data.direction;
+				aip.range = data.range;
+				think.fail_second_check = !dq_battle.monsterAI.SecondCheck(pCharInfo, (INTELLIGENCE)rec.second_check);
+				if (think.fail_second_check) continue;
+			}
 			ACTION_CHAR_LIST node = m_head;
 			while (node.nextQueue) {
 				node = node.nextQueue;
 				if (node.priorityQueue == ACTION_PRIORITY.END) break;
-				if (!node.alive || node.killRequest || node.pCharInfo == null) continue;
-				float score = Score(pCharInfo, data, node.pCharInfo);
-				if (score <= 0.0f || score < allow || score <= best.score) continue;
-				best.action_id = actId;
-				best.target_group_id = node.pCharInfo.group_id;
-				best.target_group_list_id = node.pCharInfo.group_list_id;
-				best.scene_id = node.pCharInfo.scene_id;
-				best.pTarCharInfo = node;
-				best.score = score;
-				best.use_item_id = m_param.use_item_no[i];
-				best.use_have_item_id = m_param.use_have_item_no[i];
-				best.heal_dying_chara = data.effectType == ACTION_EFFECT_E.KAIFUKU && node.pCharInfo.GetHp() * 4 < dq_monster_ai._g_getMaxHP(node.pCharInfo);
+				if (!node.alive || node.killRequest || node.pCharInfo == null || (check && !node.mark)) continue;
+				float score = Score(pCharInfo, data, node.pCharInfo) - ((rec != null) ? rec.demerit : 0);
+				if (score <= 0.0f || score <= think.score) continue;
+				think.action_id = actId;
+				think.target_group_id = node.pCharInfo.group_id;
+				think.target_group_list_id = node.pCharInfo.group_list_id;
+				think.scene_id = node.pCharInfo.scene_id;
+				think.pTarCharInfo = node;
+				think.score = score;
+				think.use_item_id = m_param.use_item_no[i];
+				think.use_have_item_id = m_param.use_have_item_no[i];
+				think.heal_dying_chara = data.effectType == ACTION_EFFECT_E.KAIFUKU && node.pCharInfo.GetHp() * 4 < dq_monster_ai._g_getMaxHP(node.pCharInfo);
 			}
+			if (think.score >= ((rec != null) ? rec.AllowScore : 0) && think > best) best = think;
 		}
+		aip.p_action_data = keepData;
+		aip.direction = keepDir;
+		aip.range = keepRange;
+		aip.target_group_id = keepGroup;
+		aip.target_group_list_id = keepListId;
 		return best;
 	}
 
-	// the action's least score in the player AI file (0 when not listed)
-	private int GetAllowScore(ACTION_LIST_E actId)
+	// the action's record in the player AI file (null when not listed)
+	private CPlayerAIAction GetAIAction(ACTION_LIST_E actId)
 	{
-		if (m_aiFile == null || m_aiFile.file == null) return 0;
+		if (m_aiFile == null || m_aiFile.file == null) return null;
 		for (int i = 0; i < m_aiFile.file.action_num; i++) {
 			CPlayerAIAction action = m_aiFile.file.GetPlayerAIAction(i);
-			if (action.ID == (short)actId) return action.AllowScore;
+			if (action.ID == (short)actId) return action;
 		}
-		return 0;
+		return null;
 	}
 
 	// damage on an enemy, recovery on a hurt ally, weighed by tactics; 0: not a target

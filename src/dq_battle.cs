@@ -202,7 +202,7 @@ public static class dq_battle
 	}
 
 	//-------------------------------------------
-	// load the battle data: monsters, the encounters, their actions and AI, the battle item table, the spell colours (null: release it)
+	// load the battle data: monsters, the encounters, their actions and AI (the party's tactics' AI file too), the battle item table, the spell colours (null: release it)
 	public static void LoadBattleDataFile(FileBytePtr read_buff)
 	{
 		if (!read_buff) {
@@ -220,6 +220,7 @@ public static class dq_battle
 		EncountMonsters.Load(read_buff);
 		dq_battle_data.btlMonsterParam.Load((BytePtr)read_buff);
 		monsterAI.Load((BytePtr)read_buff, dq_battle_data.btlMonsterParam);
+		playerai_data.LoadAIFile(read_buff, null);
 		btlitemdata.LoadBtlItemFileBin(read_buff);
 		MonsSpelColor.Load(read_buff);
 	}

@@ -1021,12 +1021,14 @@ public class BattleJobsTests
 	}
 
 	// The battle item table loads with the battle data (dq_battle.LoadBattleDataFile, run as the main loop starts on a
-	// map with battles): a weapon's damage correction comes from it, and the monsters' spell colours by action.
+	// map with battles): a weapon's damage correction comes from it, the monsters' spell colours by action, and the
+	// party's tactics' AI file (bin/playerai02.bin).
 	[Fact]
 	public void BattleData_TheBattleItemTableLoadsWithItAndSpellColours()
 	{
 		var h = new ITEM_DMGHOSEI_INFO();
 		btlitemdata.weapon_file_bin = null;
+		playerai_data.PlayerAIFile.Init();
 		Assert.Equal(0, btlitemdata.getItemDamageHosei(1, h));
 		dq_battle.LoadBattleDataFile((FileBytePtr)new BytePtr(new byte[65536]));
 		Assert.Equal(1, btlitemdata.getItemDamageHosei(1, h));
@@ -1037,6 +1039,7 @@ public class BattleJobsTests
 		CMonsSpelColorInfo colours = dq_battle.MonsSpelColor;	// read with the battle data
 		Assert.Equal(new byte[] { 0x40, 0x80, 0xff }, colours.Search((ACTION_LIST_E)9).col);
 		Assert.True(colours.Search((ACTION_LIST_E)2).isNull());
+		Assert.Equal(3, playerai_data.PlayerAIFile.file.action_num);
 	}
 
 	// The bestiary: the slain-monster list is read with the base data at the main loop's start, and gives the battle

@@ -76,6 +76,39 @@ public class BattleRoundJoinTests
 		}
 	}
 
+	// fight with a party of one to four, each member by the tactics the save holds for him (no order given): the
+	// tactics' AI (CPlayerAI2, with the AI file the battle data loaded) has each strike the wolf with the tactics'
+	// attack, and the round plays their blows
+	[Fact]
+	public void Fight_APartyOfOneToFourFightsByItsTactics()
+	{
+		for (int n = 1; n <= 4; n++) {
+			try {
+				BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, n);
+				for (int u = 0; u < n; u++) dq_main.SaveData.UserData.SetTactics(u, (int)PLAYER_AI_TYPE.GANGAN);
+				mon.sts_param.hp[0] = mon.sts_param.hp[1] = 9999;
+				mon.sts_param.power[1] = 0;		// its blows hurt no one: no one to heal
+				Assert.NotNull(playerai_data.PlayerAIFile.file);
+
+				top.SendMessage("PressStartBattle");
+				for (int i = 0; i < 20; i++) BattleJobsTests.Frame();	// the round, then the next turn's top menu
+
+				Assert.True(mon.GetHp() < 9999);
+				for (int u = 0; u < n; u++) {
+					BTL_AI_PARAM aip = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + u).ai_params;
+					Assert.Equal(PLAYER_AI_TYPE.GANGAN, aip.playerAIType);
+					Assert.Equal((ACTION_LIST_E)75, aip.action_id);
+					Assert.Equal(GROUP_ID.MONSTERS1, aip.target_group_id);
+				}
+			}
+			finally {
+				dq_main.SaveData = new CDqSaveData();
+				BattleJobsTests.Clear();
+				BattleScreensJobsTests.TearDown();
+			}
+		}
+	}
+
 	// fight with a party of two (the empty slots have no tactics): the wolf's blow fells one member, whose status
 	// tab shows the dead mark and whose HP tab the battle's 0, while the battle goes on to the next turn
 	[Fact]

@@ -144,9 +144,9 @@ public class BattleTurnTests
 	[Fact]
 	public void PlayerAI_TacticsPickTheBestAction()
 	{
+		dq_battle.LoadBattleDataFile((FileBytePtr)new BytePtr(new byte[65536]));	// the AI file with the battle data
 		var ai = new CMonsterAI();
 		Round(ai, out BTL_CHARA_INFO mon, out BTL_CHARA_INFO hero);
-		Assert.True(playerai_data.LoadAIFile(new BytePtr(), null));
 		hero.sts_param.power[1] = 12;	// 6 damage on the monster's 10 HP
 		hero.sts_param.hp[1] = 14;		// 30% of HP lost
 
@@ -170,9 +170,9 @@ public class BattleTurnTests
 	[Fact]
 	public void PlayerAI_AllowScoreMpAndReserveActions()
 	{
+		dq_battle.LoadBattleDataFile((FileBytePtr)new BytePtr(new byte[65536]));	// the AI file with the battle data
 		var ai = new CMonsterAI();
 		Round(ai, out BTL_CHARA_INFO mon, out BTL_CHARA_INFO hero);
-		Assert.True(playerai_data.LoadAIFile(new BytePtr(), null));
 		var pai = new CPlayerAI2();
 		hero.ai_params.playerAIType = PLAYER_AI_TYPE.LIFE;
 		hero.sts_param.hp[0] = 40;
@@ -182,6 +182,32 @@ public class BattleTurnTests
 		hero.sts_param.hp[1] = 38;
 		Assert.Equal(ACTION_LIST_E.YAKUSOU, pai.CalcBestAct2(hero).action_id);
 		Assert.Equal(ACTION_LIST_E.NONE, pai.CalcReserveAct(hero).action_id);
+	}
+
+	// The AI file's record of the herb (an item, second check at MAN, no MP, demerit 20): the monster AI's second check
+	// of the herb at that intelligence (here _2ndchk_hoimi_forNK) leaves only those under half their HP, and the
+	// demerit comes off the score; the member's own target is left as it was.
+	[Fact]
+	public void PlayerAI_TheFilesSecondCheckAndDemerit()
+	{
+		var ai = new CMonsterAI();
+		Round(ai, out BTL_CHARA_INFO mon, out BTL_CHARA_INFO hero);
+		var file = new CPlayerAIFileMngr();
+		file.file = new CPlayerAIFileHeader();
+		BytePtr p = new BytePtr(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, (byte)ACTION_LIST_E.YAKUSOU, 0, 0, 1, 0, 20, 0, 0 });
+		file.file.Load(ref p);
+		ai.getActionDataPtr(ACTION_LIST_E.YAKUSOU).secondChk[(int)INTELLIGENCE.MAN] = 38;
+		hero.ai_params.playerAIType = PLAYER_AI_TYPE.LIFE;
+		hero.sts_param.hp[1] = 12;		// 40% lost, not under half
+		var pai = new CPlayerAI2();
+		pai.SetArgs(file, ai.getList(), Actions(ACTION_LIST_E.YAKUSOU));
+		Assert.Equal(ACTION_LIST_E.NONE, pai.CalcBestAct2(hero).action_id);
+		hero.sts_param.hp[1] = 8;		// 60% lost: 120 by LIFE, less 20
+		DQ_AI_THINK_PARAM best = pai.CalcBestAct2(hero);
+		Assert.Equal(ACTION_LIST_E.YAKUSOU, best.action_id);
+		Assert.Equal(GROUP_ID.HEROES, best.target_group_id);
+		Assert.Equal(100.0f, best.score);
+		Assert.Equal(GROUP_ID.MONSTERS1, hero.ai_params.target_group_id);
 	}
 
 	// The AI's record of what each member did keeps the newest HISTORY_MAX; a member number out of range is ignored.
