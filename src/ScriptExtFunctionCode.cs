@@ -1080,7 +1080,7 @@ public partial class ScriptExtFunctionCode
 	protected int LoadMovie(string path, mgCStack ms, int loop, int fade, ref int retry)
 	{
 		mMovie = new CMovie();
-		mMovie.Init(path, loop != 0, false);
+		mMovie.Init(path, false, loop != 0);
 		mMovieFade = fade;
 		return 1;
 	}
