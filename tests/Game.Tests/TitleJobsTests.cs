@@ -333,12 +333,16 @@ public class TitleJobsTests : IDisposable
 		data.SuspendData.SuspendFlag = true;
 		data.SuspendData.MapName = "a_1";
 		data.SuspendData.KillerPanther = true;		// suspended on the ride
+		data.SuspendData.CharacterPosition = new Vector3(3, 0, -5);
+		data.SuspendData.CharacterRotationY = 90;
 		Assert.True(data.Save(eSaveCommonProcess.SuspendSlot, null));
 		RunTitle(0, st => { if (st == eTitleUIStatus.UpdateAdventure) Answer(); });
 		Assert.Equal(77, dq_main.SaveData.UserData.Money);
 		Assert.True(dq_main.SaveData.SuspendData.SuspendFlag);
 		Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
 		Assert.True(ride_obj.IsRideMode());
+		Assert.Equal(new Vector3(3, 0, -5), mloop.GetMainScene().GetControlChara().GetPosition());
+		Assert.Equal(90, mloop.GetMainScene().GetControlChara().GetRotation().y);
 		ride_obj.DeleteRideObj(null);
 	}
 
