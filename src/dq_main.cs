@@ -236,9 +236,16 @@ public static class dq_main
 			dq_battle.LoadBattleDataFile((FileBytePtr)scene.GetReadBufferEasy());
 		}
 
-		if (arg.ResumeFlag) {		// a suspend resumed: the party stands where it stopped (in a building: where it went in; the save swaps the two)
-			scene.GetControlChara().SetPosition(arg.InteriorFlag ? arg.InteriorPosition : arg.Position);
-			scene.GetControlChara().SetRotation(0.0f, arg.InteriorFlag ? arg.InteriorRotationY : arg.RotationY, 0.0f);
+		if (arg.ResumeFlag) {		// a suspend resumed: the party stands where it stopped; in a building, it goes in again from where it went in (the save swaps the two)
+			CCharacter2 chr = scene.GetControlChara();
+			chr.SetPosition(arg.InteriorFlag ? arg.InteriorPosition : arg.Position);
+			chr.SetRotation(0.0f, arg.InteriorFlag ? arg.InteriorRotationY : arg.RotationY, 0.0f);
+			IEnumerator inside = arg.InteriorFlag ? dq_mapjump.GotoInterior(scene, arg.InteriorNowMapName, true) : null;
+			while (inside != null && inside.MoveNext()) {
+				yield return null;
+			}
+			chr.SetPosition(arg.Position);
+			chr.SetRotation(0.0f, arg.RotationY, 0.0f);
 		}
 		ride_obj.SetRideMode(scene, arg.KillerPanther);	// a suspend resumed on the ride: the party rides again (the title hands its flag)
 		if (0 < arg.EventNo) {

@@ -346,6 +346,27 @@ public class TitleJobsTests : IDisposable
 		ride_obj.DeleteRideObj(null);
 	}
 
+	// job: resume a suspend made in a building: the main loop enters the building again, the party where it stopped
+	// inside, and leaving puts it at the door it went in by
+	[Fact]
+	public void TopMenu_ResumeASuspendInABuildingEntersItAgain()
+	{
+		SaveDataAccessor.create();
+		var data = new CDqSaveData();
+		data.SuspendData.SuspendFlag = true;
+		data.SuspendData.MapName = "a_1";
+		data.SuspendData.InteriorNowMapName = "m01";
+		data.SuspendData.CharacterPosition = new Vector3(1, 0, 2);			// inside (the save swaps the places)
+		data.SuspendData.InteriorCharacterPosition = new Vector3(7, 0, 8);	// at the door
+		Assert.True(data.Save(eSaveCommonProcess.SuspendSlot, null));
+		RunTitle(0, st => { if (st == eTitleUIStatus.UpdateAdventure) Answer(); });
+		CCharacter2 chr = mloop.GetMainScene().GetControlChara();
+		Assert.Equal("m01", dq_mapjump.NowInterior);
+		Assert.Equal(new Vector3(1, 0, 2), chr.GetPosition());
+		dq_mapjump.ExitInterior(mloop.GetMainScene(), false);
+		Assert.Equal(new Vector3(7, 0, 8), chr.GetPosition());
+	}
+
 	// job: delete a book: "continue", the delete button, the second book picked, yes to the question;
 	// the book is erased and the title is back at its top menu
 	[Fact]
