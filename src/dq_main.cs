@@ -236,13 +236,15 @@ public static class dq_main
 			dq_battle.LoadBattleDataFile((FileBytePtr)scene.GetReadBufferEasy());
 		}
 
-		if (arg.ResumeFlag) {		// a suspend resumed: the party stands where it stopped; in a building, it goes in again from where it went in (the save swaps the two)
+		if (arg.ResumeFlag) {		// a suspend resumed: the party stands where it stopped
 			CCharacter2 chr = scene.GetControlChara();
-			chr.SetPosition(arg.InteriorFlag ? arg.InteriorPosition : arg.Position);
-			chr.SetRotation(0.0f, arg.InteriorFlag ? arg.InteriorRotationY : arg.RotationY, 0.0f);
-			IEnumerator inside = arg.InteriorFlag ? dq_mapjump.GotoInterior(scene, arg.InteriorNowMapName, true) : null;
-			while (inside != null && inside.MoveNext()) {
-				yield return null;
+			if (arg.InteriorFlag) {	// in a building: it goes in again from where it went in (the save swaps the two places)
+				chr.SetPosition(arg.InteriorPosition);
+				chr.SetRotation(0.0f, arg.InteriorRotationY, 0.0f);
+				IEnumerator inside = dq_mapjump.GotoInterior(scene, arg.InteriorNowMapName, true);
+				while (inside.MoveNext()) {
+					yield return null;
+				}
 			}
 			chr.SetPosition(arg.Position);
 			chr.SetRotation(0.0f, arg.RotationY, 0.0f);
