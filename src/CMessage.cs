@@ -181,14 +181,15 @@ public class CMessage : CppClass
 	protected void AddPage(string text)
 	{
 		m_open = true;
-		m_pages.Add(ReplaceTag(text));
+		string page = ReplaceTag(text);
+		m_pages.Add(page);
 		// a label's control takes no pages: its text is set whole
 		if (m_ctrl is UILabelMessageControl) {
-			((UILabelMessageControl)m_ctrl).SetMessage(ReplaceTag(text));
+			((UILabelMessageControl)m_ctrl).SetMessage(page);
 		}
 		// a temporary control shows nothing: it keeps the made pages for the caller to read (Text)
 		else if (m_ctrl is AnotherMessageControl) {
-			((AnotherMessageControl)m_ctrl).Text = ReplaceTag(text);
+			((AnotherMessageControl)m_ctrl).Text = page;
 		}
 		// the money window shows the party's gold itself: the message opens it
 		else if (m_ctrl is MoneyMessageControl) {
@@ -198,11 +199,11 @@ public class CMessage : CppClass
 			TempMessageControl temp = (TempMessageControl)m_ctrl;
 			string[] pages = temp.Text ?? new string[0];
 			System.Array.Resize(ref pages, pages.Length + 1);
-			pages[pages.Length - 1] = ReplaceTag(text);
+			pages[pages.Length - 1] = page;
 			temp.Text = pages;
 		}
 		else if (m_ctrl != null) {
-			m_ctrl.AddPage(ReplaceTag(text));
+			m_ctrl.AddPage(page);
 		}
 	}
 
