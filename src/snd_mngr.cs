@@ -217,7 +217,8 @@ public static class snd_mngr
 			return -1;
 		}
 		sndPortInfo port = ports[GetPortNo(id)];
-		sndSeInfo info = (port != null && port.GetBankInfo(((int)id >> 16) & 0xFF) != null) ? port.GetBankInfo(((int)id >> 16) & 0xFF).GetSeInfo(se_no) : null;
+		sndBankInfo bank = (port != null) ? port.GetBankInfo(((int)id >> 16) & 0xFF) : null;
+		sndSeInfo info = (bank != null) ? bank.GetSeInfo(se_no) : null;
 		if (info != null && info.useStationedSeBankIndex >= 0 && !IsStationedBank(info)) {
 			return -1;		// its resident bank is not loaded
 		}
