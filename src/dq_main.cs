@@ -586,6 +586,9 @@ public static class dq_main
 
 	public static IEnumerator dqMainExit()
 	{
+		while (FieldNGUI.Validate && App.GUIRoot == null) {
+			yield return null;		// a field's screen still starting is let go once up (the next loop's DestroyGUI takes only a root that is up)
+		}
 		if (@file.ReadBGSync()) {
 			@file.BreakReadBG();
 		}

@@ -1,4 +1,4 @@
-// Pool of objects made once by Create: Pop takes a free one, Push gives it back, Get and GetNum walk all of them, Reset frees them all.
+// Pool of objects: Pop takes a free one, Push gives it back, Get and GetNum walk all of them, Reset makes them all anew and free.
 public class mgCObjectStack<T> : CppClass where T : new()
 {
 	private T[] objs;		// 全オブジェクト
@@ -9,9 +9,6 @@ public class mgCObjectStack<T> : CppClass where T : new()
 	{
 		objs = new T[num];
 		stack = new T[num];
-		for (int i = 0; i < num; i++) {
-			objs[i] = new T();
-		}
 		Reset();
 	}
 
@@ -38,7 +35,7 @@ public class mgCObjectStack<T> : CppClass where T : new()
 	public void Reset()
 	{
 		for (int i = 0; i < objs.Length; i++) {
-			stack[i] = objs[objs.Length - 1 - i];
+			stack[i] = objs[objs.Length - 1 - i] = new T();
 		}
 		sp = objs.Length;
 	}

@@ -56,8 +56,8 @@ public class FieldJobsTests
 	// balloon camera and the any-touch input, the field GUI manager with the controller (auto-run and button
 	// panels, camera panels), the pad's window, the menu, the talk balloons, the small message, the menu background, the back button,
 	// the companion's button and the money display; beside it the message window and its root (the menu's background camera is
-	// App's). Then the frames until the screen is up and the main loop has taken up the controls.
-	internal static FieldGUIManager FieldScreen()
+	// App's). Then (unless not up) the frames until the screen is up and the main loop has taken up the controls.
+	internal static FieldGUIManager FieldScreen(bool up = true)
 	{
 		Assert.Equal("DQMain", Application.loadedLevelName);
 		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
@@ -107,6 +107,7 @@ public class FieldJobsTests
 		money._targetWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out PrefabTag t, create: false);
 		t.textList = new[] { Part<UILabel>(t.gameObject, "gold"), Part<UILabel>(t.gameObject, "unit"), Part<UILabel>(t.gameObject, "label") };
 		root.SetActive(true);
+		if (!up) return fgm;
 		for (int f = 0; f < 30 && !fgm.IsControl; f++) {
 			EngineHost.RunFrame(1f / 30f);
 		}

@@ -78,16 +78,38 @@ public class SceneEventJobsTests
 	// job: auto save (an event's _AUTO_SAVE n starts the save of the auto slot with n as the event to
 	// resume with; _AUTO_SAVE 0 waits for it to end): booted into the field, an event takes the party to the
 	// town e01 whose start event, run by the main loop, writes the auto slot that the title resumes from
-	// job: back to the title from a script (_GOTO_TITLE): the main loop ends, and the title's loop follows
+	// job: back to the title from a script (_GOTO_TITLE): the main loop ends, the title's loop follows up to its top menu on
+	// its own screen, and a book continued there starts the game again; first with the field's screen up, then as the
+	// first event of the next game, its field's screen still starting (let go all the same)
 	[Fact]
 	public void GotoTitleCommand_TheMainLoopEndsIntoTheTitle()
 	{
-		CoreTests.BootA1();
-		var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
-		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_GOTO_TITLE" }, code));
-		dq_main.EvBoot.SetBootTask(1, 1);
-		for (int f = 0; f < 30 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
-		Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+		TitleScreensTests.WithStorage(() => {
+			CoreTests.BootA1();
+			var book = new CDqSaveData();
+			book.SaveMapNo = dq_mapinfo.SearchMapNo("a_1");
+			Assert.True(book.Save(eSaveCommonProcess.Slot01, null));
+			var log = new System.IO.StringWriter();
+			foreach (bool up in new[] { true, false }) {
+				FieldJobsTests.FieldScreen(up);
+				var code = new[] { new[] { VMCODE_T.CALL, 0, 0 }, new[] { VMCODE_T.END, 0, 0 } };
+				ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_GOTO_TITLE" }, code));
+				dq_main.EvBoot.SetBootTask(1, 1);
+				for (int f = 0; f < 30 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
+				Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+				bool top = false;
+				TitleJobsTests.Title(log, 1, st => {
+					if (st == eTitleUIStatus.UpdateTopMenu && !top) {
+						top = true;
+						Assert.False(FieldNGUI.Validate);		// the field's screen is gone
+						Assert.IsType<TitleNGUI>(App.GUIRoot);
+					}
+					if (st == eTitleUIStatus.UpdateAdventure) TitleJobsTests.PickBook(0);
+				});
+				Assert.True(top);
+				Assert.Equal(dq_mapinfo.SearchMapNo("a_1"), dq_mapjump.GetMainMapNo());
+			}
+		});
 		EngineHost.Reset();
 	}
 

@@ -16,7 +16,7 @@ public class TitleJobsTests : IDisposable
 	const string TITLE_UI = "NGUI/Field/Title/iTitleUI";
 	readonly string oldPath;
 	readonly string dir;
-	GameObject assets;
+	static GameObject assets;
 	StringWriter log = new StringWriter();
 
 	public TitleJobsTests()
@@ -108,7 +108,7 @@ public class TitleJobsTests : IDisposable
 	}
 
 	// a window of the title prefab and its own prefab (kept in the asset holder, so it does not run)
-	T Window<T>(GameObject ui, int n, string name = null, int depth = 2) where T : GUIDelayWindow
+	static T Window<T>(GameObject ui, int n, string name = null, int depth = 2) where T : GUIDelayWindow
 	{
 		var prefab = new GameObject(name ?? typeof(T).Name + "_prefab");
 		prefab.transform.parent = assets.transform;
@@ -121,7 +121,7 @@ public class TitleJobsTests : IDisposable
 	}
 
 	// what the iTitleUI prefab holds: the screen and its windows
-	GameObject TitlePrefab()
+	static GameObject TitlePrefab()
 	{
 		var ui = new GameObject("iTitleUI");
 		ui.transform.parent = assets.transform;
@@ -153,7 +153,7 @@ public class TitleJobsTests : IDisposable
 	}
 
 	// what the TitleNGUI scene holds once it is loaded
-	void TitleScene()
+	static void TitleScene()
 	{
 		var scene = new GameObject("TitleNGUI");
 		scene.SetActive(false);
@@ -181,7 +181,9 @@ public class TitleJobsTests : IDisposable
 		win.windowPrefabTag.setInvokeList[button].SendMessage("OnClick");
 	}
 
-	void Frames(int n, Func<bool> until = null)
+	void Frames(int n, Func<bool> until = null) { Frames(log, n, until); }
+
+	static void Frames(StringWriter log, int n, Func<bool> until = null)
 	{
 		TextWriter old = Console.Out;
 		Console.SetOut(log);
@@ -195,22 +197,11 @@ public class TitleJobsTests : IDisposable
 	MessageWindowManager msgWin;
 	bool noMovieBundle;
 
-	// the boot scene (as CoreTests.Boot builds it) started into TITLE with the system scene's message
-	// window; once the title's GUI scene is loaded, its objects are put in
+	// the boot scene (as CoreTests.Boot builds it) started into TITLE with the system scene's message window
 	void BootTitle()
 	{
 		typeof(NGUIResource).GetProperty("Instance").SetValue(null, null);	// the UI loader starts empty, as in a fresh run
 		msgWin = MessageTextJobsTests.MakeMessageWindow();
-		assets = new GameObject("assets");
-		assets.SetActive(false);
-		GameObject.DontDestroyOnLoad(assets);
-		EngineHost.AddResource(TITLE_UI, TitlePrefab());
-		var movie = new GameObject("MoviePrefab");		// the movie bundle's prefab: the movie texture on a quad
-		movie.transform.parent = assets.transform;
-		movie.AddComponent<MeshRenderer>();
-		movie.AddComponent<MMT.MobileMovieTexture>();
-		if (!noMovieBundle) EngineHost.AddAssetBundle(Path.Combine(Application.streamingAssetsPath, "mv/MoviePrefab.unity3d"), movie);
-
 		var sys = new GameObject("AppSystemData");
 		sys.AddComponent<AppSystemData>().systemPrefabs = new GameObject[0];
 		var appObj = new GameObject("App");
@@ -222,8 +213,22 @@ public class TitleJobsTests : IDisposable
 		app.appSystemData = sys;
 		new GameObject("main").AddComponent<main>();
 		appObj.SetActive(true);
-		Frames(120, () => EngineHost.LoadedAdditiveLevel == "TitleNGUI");
-		TitleScene();
+	}
+
+	// what the title's resources and bundles hold: the iTitleUI prefab, the movie bundle's prefab (the movie texture on a quad)
+	static void TitleAssets(bool noMovieBundle)
+	{
+		assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject.DontDestroyOnLoad(assets);
+		GameObject ui = TitlePrefab();
+		EngineHost.AddResource(TITLE_UI, ui);		// as the message window's load leaves the loader (Resources) on a fresh boot
+		EngineHost.AddAssetBundle(Path.Combine(Application.streamingAssetsPath, TITLE_UI + ".unity3d"), ui);	// as the game loads it
+		var movie = new GameObject("MoviePrefab");
+		movie.transform.parent = assets.transform;
+		movie.AddComponent<MeshRenderer>();
+		movie.AddComponent<MMT.MobileMovieTexture>();
+		if (!noMovieBundle) EngineHost.AddAssetBundle(Path.Combine(Application.streamingAssetsPath, "mv/MoviePrefab.unity3d"), movie);
 	}
 
 	// runs the title from the boot: waits out the BGM's start (it counts on the wall clock:
@@ -232,8 +237,18 @@ public class TitleJobsTests : IDisposable
 	void RunTitle(int topButton, Action<eTitleUIStatus> step, Func<bool> until = null)
 	{
 		BootTitle();
+		Title(log, topButton, step, until, noMovieBundle);
+	}
+
+	// the title once the game has asked for it: its assets; once the title's GUI scene is loaded, its objects are put in;
+	// then the title runs as RunTitle says
+	internal static void Title(StringWriter log, int topButton, Action<eTitleUIStatus> step, Func<bool> until = null, bool noMovieBundle = false)
+	{
+		TitleAssets(noMovieBundle);
+		Frames(log, 120, () => EngineHost.LoadedAdditiveLevel == "TitleNGUI");
+		TitleScene();
 		bool waited = false;
-		Frames(1200, () => {
+		Frames(log, 1200, () => {
 			if (until != null ? until() : mloop.GetNowLoopNo() == DQLOOP.MAIN) return true;
 			eTitleUIStatus st = Status();
 			if (st == eTitleUIStatus.InitTitle && !waited) { waited = true; System.Threading.Thread.Sleep(300); }
@@ -244,13 +259,13 @@ public class TitleJobsTests : IDisposable
 		});
 		Assert.DoesNotContain("Exception", log.ToString());
 		if (until != null) return;
-		Frames(30);		// the main loop's init
+		Frames(log, 30);		// the main loop's init
 		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
 	}
 
 	// a slot's button once the book window is open and still
-	static void PickBook(int button)
+	internal static void PickBook(int button)
 	{
 		iTitleWritingOfAdventureWindow adv = UI().mAdvWindow;
 		if (adv.IsOpen && !adv.IsMove && adv.PressBtn == eAdventurePressBtn.None) Tap(adv, button);

@@ -295,6 +295,8 @@ public class TownJobsTests
 			Assert.True(new CDqSaveData().Load(eSaveCommonProcess.Slot01));
 			for (int f = 0; f < 10 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());	// the main loop has gone back to the title
+			// the title's top menu, and the book just written continued: the game again
+			TitleJobsTests.Title(new System.IO.StringWriter(), 1, st => { if (st == eTitleUIStatus.UpdateAdventure) TitleJobsTests.PickBook(0); });
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
