@@ -40,6 +40,8 @@ public class FieldCharacterTabWindow : CharacterTabWindow
         {
             UIButtonInvoke button = windowPrefabTag.setInvokeList[(int)FieldCharacterTabWindow.ListIndex.Invoke_Click_Chara01 + i];
             UIButtonInvoke.SetInvokeParameter(button, this, "WhenClick" + i, 0.0f);
+            GetTabRadioButton(i).Data = i;
+            GetTabRadioButton(i).AddValueChangedDelegate(ValueChangedDelegate);
         }
     }
 

@@ -1340,6 +1340,38 @@ public class MenuJobsTests : System.IDisposable
 		}
 	}
 
+	// a tap on the character tab of the member at that place in the line
+	static void TapTab(int order)
+	{
+		FieldCharacterTab.Get().characterTab.windowPrefabTag.prefabChildList[order].SendMessage("OnClick");
+		Frames(2);
+	}
+
+	// job: the member tabs (a tab's radio button -> CharacterTabWindowBase.ValueChangedDelegate -> the screen's
+	// TapCharacterTab): the spell screen lists the tapped member's spells; back to the top, the tool screen his items
+	[Fact]
+	public void MemberTabs_TheSpellAndToolScreensSwitchToTheTappedMember()
+	{
+		CUserData ud = HealParty(50);
+		ud.PartyItemData.GetItem(0, 1);
+		ud.PartyItemData.GetItem(1, 4);
+		FieldMagic magic = MagicScreen();
+		FieldTopMenu.Get().SendMessage("PressMagic");
+		Frames(8);
+		UIAreaItemPanelRadioButton spells = magic.windowControl.windowPrefabTag.areaItemPanelList[0];
+		Assert.NotEqual(96, spells.listItemsOpt[0]);
+		TapTab(2);
+		Assert.Equal(96, spells.listItemsOpt[0]);	// member 2's heal spell
+
+		FieldGUIManager.GUIMenu.SendMessage("PressBack");
+		Frames(8);
+		FieldTool tool = OpenTool();
+		UIAreaItemPanelRadioButton items = tool.panelTop.windowPrefabTag.areaItemPanelList[0];
+		Assert.Equal(1, items.listItemsOpt[0]);
+		TapTab(1);
+		Assert.Equal(4, items.listItemsOpt[0]);
+	}
+
 	// job: view status (the top's status button -> FieldStrength: the first member's status, a member's tab shows
 	// that member, the all button the whole party); the windows' prefabs as Resources hold them
 	[Fact]
@@ -1370,9 +1402,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal("Member0", single[0].text);
 		Assert.Equal("20/20", single[2].text);
 
-		var tab = new GameObject("tab1").AddComponent<UIRadioButton>();
-		tab.Data = 1;
-		status.TapCharacterTab(tab);
+		TapTab(1);
 		Assert.Equal("Member1", single[0].text);
 		Assert.Equal("21/21", single[2].text);
 
