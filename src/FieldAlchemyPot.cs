@@ -21,7 +21,7 @@ public class FieldAlchemyPot : StateFieldFlowBase<FieldAlchemyPot ,FieldAlchemyP
 
     public override void StartMenu()
     {
-        FieldGUIManager.GUIMenu.SetStateFlow(this.GetType().FullName,this,new BackMethod(this.BackButton),new CloseMethod(base.CloseButton),new BringBackMethod(this.BringInBack));
+        FieldGUIManager.GUIMenu.SetStateFlow(this.GetType().FullName,this,new BackMethod(this.BackButton),new CloseMethod(this.CloseButton),new BringBackMethod(this.BringInBack));
         Begin();
     }
 

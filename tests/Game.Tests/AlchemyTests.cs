@@ -23,17 +23,20 @@ public class AlchemyTests
 		return inf;
 	}
 
-	// job: open the pot from the strategy menu (the pot button's invoke -> StrategyTop.PressAlchemyPot -> FieldAlchemyPot):
-	// the pot's screen is made from its prefab under its root, entered from the field menu, and makes its windows; its top
-	// menu (CtrlAlchemyPotTop, run by the screen) opens; back from a mix returns to it, and the close button closes the
-	// screen to the field. The pot's level is short flag 7 of the save data.
+	// job: open the pot from the strategy menu of the field menu that the menu button opened (the pot button's invoke ->
+	// StrategyTop.PressAlchemyPot -> FieldAlchemyPot): the pot's screen is made from its prefab under its root, entered from
+	// the field menu, and makes its windows; its top menu (CtrlAlchemyPotTop, run by the screen) opens; the menu's back
+	// from a mix returns to it, and the menu's close button closes the screen and the menu to the field. The pot's level
+	// is short flag 7 of the save data.
 	[Fact]
 	public void OpenPot_FromTheStrategyMenuMakesThePotScreenWhoseCloseButtonClosesIt()
 	{
-		FieldCharacterTab tab = TownJobsTests.BootTown();
+		FieldGUIManager fgm = MenuJobsTests.OpenFieldMenu();
+		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
+		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
 		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
-			SubMenuPrefabs sub = StrategyMenu(tab, out StrategyTop top, out FieldAlchemyPot pot);
+			SubMenuPrefabs sub = PotScreen(out StrategyTop top, out FieldAlchemyPot pot);
 			AlchemyPotUI screen = OpenPot(top, sub);
 			Assert.Equal(FieldMenuCommand.Main.AlchemyPot, FieldGUIManager.GUIMenu.GetMenuCommand());
 			Assert.True(pot.enableState);
@@ -45,17 +48,17 @@ public class AlchemyTests
 			Tap(menu.windowPrefabTag.setInvokeList[1]);		// free
 			Assert.True(screen.candidateWindow.IsOpen);
 			Assert.False(menu.IsOpen);
-			pot.BackButton();		// the menu's back: the mix's windows go, the top menu comes back
+			FieldGUIManager.GUIMenu.SendMessage("PressBack");		// the mix's windows go, the top menu comes back
 			Frames(2);
 			Assert.False(screen.candidateWindow.IsOpen);
 			Assert.True(menu.IsOpen);
 
-			pot.CloseButton();
-			for (int f = 0; f < 2; f++) {
-				EngineHost.RunFrame(1f / 30f);
-			}
+			FieldGUIManager.GUIMenu.SendMessage("PressClose");
+			Frames(12);
 			Assert.False(menu.IsOpen);
 			Assert.Null(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
+			Assert.False(TouchGameUtility.fieldMenuOpened);
+			Assert.False(UICamera.IsBlockInput());		// the field takes touches again
 		} finally {
 			PotDone();
 		}
@@ -64,6 +67,7 @@ public class AlchemyTests
 	// what a pot screen test leaves: the pot's level, the brew and recipes, the screen's prefab, the town's state
 	static void PotDone()
 	{
+		TouchGameUtility.fieldMenuOpened = false;
 		dq_main.SaveData.SetShortFlag(7, 0);
 		dq_main.SaveData.RenkinData.Initialize();
 		NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
@@ -84,6 +88,13 @@ public class AlchemyTests
 		other.currentTimeWindow = TownTests.Window<CommonCurrentTime>(0, 0, 0, out t, create: false);
 		other.batteryWindow = TownTests.Window<CommonBattery>(0, 0, 0, out t, create: false);
 		other.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
+		return PotScreen(out top, out pot);
+	}
+
+	// the strategy top with the pot button, the pot's flow and the pot screen's prefab (below)
+	static SubMenuPrefabs PotScreen(out StrategyTop top, out FieldAlchemyPot pot)
+	{
+		PrefabTag t;
 		GameObject topObj = new GameObject("strategy");
 		topObj.SetActive(false);
 		top = topObj.AddComponent<StrategyTop>();

@@ -262,7 +262,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(!log.ToString().Contains("Exception"), log.ToString());
 	}
 
-	static FieldGUIManager OpenFieldMenu()
+	internal static FieldGUIManager OpenFieldMenu()
 	{
 		FieldGUIManager fgm = BootFieldMenu(true);
 		dq_main.SaveData = new CDqSaveData();
