@@ -149,6 +149,7 @@ public class TitleJobsTests : IDisposable
 		t.mDaltalorLogoWindow = Window<iDaltalorLogoWindow>(ui, 4);
 		t.mLicenseWindow = Window<iLicenseWindow>(ui, 4);
 		t.mAlphabetInputWindow = Window<AlphabetInputWindow>(ui, 4);
+		t.mAlphabetInputWindow.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList[0].AddComponent<UIInput>();	// the keyboard's input field
 		return ui;
 	}
 
@@ -464,14 +465,26 @@ public class TitleJobsTests : IDisposable
 		Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01));
 	}
 
-	// job: the communication screen from the top menu asks what to do
+	// job: the communication screen from the top menu asks what to do; its input button asks for the code, and a code
+	// typed on the keyboard and decided is sent to the campaign server, which the device does not reach: the connection
+	// error, until its OK
 	[Fact]
-	public void TopMenu_CommunicationAsksWhatToDo()
+	public void TopMenu_CommunicationAsksWhatToDoThenACodeMeetsTheConnectionError()
 	{
 		// the device lets the game see its accounts
 		RunTitle(4, st => EngineHost.SetJavaAnswer("IsPermissionGrantedGetAccounts", true), () => Status() == eTitleUIStatus.UpdateCommunication);
 		Frames(5);
 		Assert.Equal("What would you like to do?", Comment());
+
+		CommunicationWindow comm = UI().mCommunicationWindow;
+		comm.GetTagCommonWindow().setInvokeList[(int)CommunicationWindow.eCommonListIndex.Invoke_BtnTopInput].SendMessage("OnClick");
+		Frames(5);
+		Assert.Equal("Please enter your code.", comm.GetTagCodeInputWindow().textList[(int)CommunicationWindow.eCodeInputListIndex.Text_Message].text);
+		UI().mAlphabetInputWindow.windowPrefabTag.otherGameObjectList[0].GetComponent<UIInput>().text = "ABCD1234EFGH5678";
+		Frames(2);
+		comm.GetTagCodeInputWindow().setInvokeList[(int)CommunicationWindow.eCodeInputListIndex.Invoke_BtnDecide].SendMessage("OnClick");
+		Frames(3);
+		Assert.Equal("Could not connect to the server.", Comment());
 	}
 
 	// with an automatic record kept, "continue" first asks whether to give it up; yes goes on to the books
