@@ -1,7 +1,7 @@
 // The battle data tables: monster data (models, sizes), monster parameters and the action/motion parameters, looked up by unit id.
 public static class dq_battle_data
 {
-	public const int MONSTER_UNIT_ID_TOP = 1;		// monster unit ids (their unique ids) start here
+	public const int MONSTER_UNIT_ID_TOP = 100;	// monster unit ids (their unique ids) start here, where the word table names them
 
 	//-------------------------------------------
 	// monster data (chara file, size) by unit id

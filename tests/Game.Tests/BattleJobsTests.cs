@@ -159,7 +159,7 @@ public class BattleJobsTests
 				int kind = g.First().unit_id;
 				Assert.All(g, m => Assert.Equal(kind, m.unit_id));
 				Assert.InRange(g.Count(), 1, 3);
-				Assert.Contains(kind, new[] { 1, 2, 3 });
+				Assert.Contains(kind, new[] { 100, 101, 102 });
 			}
 			Assert.All(mons, m => Assert.NotNull(mloop.GetMainScene().GetCharacter(m.scene_id)));
 			Assert.Equal(2, dq_battle.EncountMonsters.GetEncLevel());
@@ -910,7 +910,7 @@ public class BattleJobsTests
 				BTL_CHARA_INFO member = dq_battle.btlChrMan.GetCharaInfoPtr().Single(c => c.group_id == GROUP_ID.NPC && 0 <= c.unit_id);
 				Assert.Equal(p.unique_id, member.unit_id);		// the team's member, on the party's side
 				Assert.All(dq_battle.btlChrMan.GetCharaInfoPtr().Where(c => c.group_id == GROUP_ID.HEROES && 0 <= c.unit_id), h => Assert.True(h.IsStandby()));
-				Assert.Equal(3, Assert.Single(dq_battle.btlChrMan.GetAliveMonsters(), m => m.IsSide() == GROUP_ABSID.MONSTER).unit_id);	// the rank's monster
+				Assert.Equal(102, Assert.Single(dq_battle.btlChrMan.GetAliveMonsters(), m => m.IsSide() == GROUP_ABSID.MONSTER).unit_id);	// the rank's monster
 				Assert.False(iBattleLoadReceptionUI.IsVictory(mos_team_arange.BL_RANK.G));
 				dq_battle.BtlResult.GetResult().result = BTL_ROUND_RESULT.WIN;
 				Frame();
@@ -1052,7 +1052,7 @@ public class BattleJobsTests
 			if (f == 0) main.instance.dbgStartMap = "a_1";
 			return false;
 		}));
-		Assert.Equal(1, mons_dic.GetMonsterType(3));
+		Assert.Equal(1, mons_dic.GetMonsterType(102));
 		Assert.Equal(-1, mons_dic.GetMonsterType(9));			// not in the list
 
 		Fighters(out BTL_CHARA_INFO mon);
@@ -1061,7 +1061,7 @@ public class BattleJobsTests
 		Assert.Equal(1, hab.GetAreaNo(5));						// an event tile with its own code
 		Assert.Equal(-1, hab.GetAreaNo(900));
 		short[] areas = new short[3];
-		Assert.Equal(2, hab.GetHabitatByMonster(1, ref areas, 3));
+		Assert.Equal(2, hab.GetHabitatByMonster(100, ref areas, 3));
 		Assert.Equal(new short[] { 0, 1, -1 }, areas);				// by its book entry (all three share one), ascending
 		Clear();
 	}

@@ -375,11 +375,11 @@ public class BattleScreensJobsTests
 		return head.ToArray();
 	}
 
-	// a monster of the battle: its roster entry and its character in the scene
-	static void Monster(int slot, GROUP_ID group, int listId, bool alive, float x)
+	// a monster of the battle: its roster entry (a shipped monster's id) and its character in the scene
+	static void Monster(int slot, int unit_id, GROUP_ID group, int listId, bool alive, float x)
 	{
 		BTL_CHARA_INFO c = dq_battle.btlChrMan.battle_chara[slot];
-		c.unit_id = 100;
+		c.unit_id = unit_id;
 		c.group_id = group;
 		c.group_list_id = (short)listId;
 		c.alive = alive;
@@ -397,15 +397,12 @@ public class BattleScreensJobsTests
 	public void EnemyNames_OnePlateALivingGroupWithItsCount()
 	{
 		try {
-			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
-			App.cameraManager = new GameObject("cameras").AddComponent<AppCameraManager>();
-			App.cameraManager.SystemInit();
-			mglib.mgInit(SCR.SCR_512_448);
-			mloop.GetMainScene().InitScene();
-			Monster(4, GROUP_ID.MONSTERS1, 0, true, -10f);
-			Monster(5, GROUP_ID.MONSTERS1, 1, true, -8f);
-			Monster(6, GROUP_ID.MONSTERS1, 2, false, -6f);
-			Monster(7, GROUP_ID.MONSTERS2, 0, true, 10f);
+			CoreTests.BootA1();		// the program's start: the shipped words
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top, false);
+			Monster(4, 100, GROUP_ID.MONSTERS1, 0, true, -10f);
+			Monster(5, 100, GROUP_ID.MONSTERS1, 1, true, -8f);
+			Monster(6, 100, GROUP_ID.MONSTERS1, 2, false, -6f);
+			Monster(7, 102, GROUP_ID.MONSTERS2, 0, true, 10f);
 			var font = new GameObject("font").AddComponent<UIFont>();	// the plates' labels' font
 			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
 			main.GUIStart();
@@ -415,8 +412,8 @@ public class BattleScreensJobsTests
 
 			PrefabChildTag[] plates = BattleMonsterName.Get().windowControl.windowPrefabTag.prefabChildList;
 			Assert.Equal(new[] { false, true, true, false }, System.Array.ConvertAll(plates[..4], p => p.gameObject.activeSelf));
-			Assert.EndsWith(" 2", plates[1].textList[0].text);		// left: the first group, two living
-			Assert.EndsWith(" 1", plates[2].textList[0].text);
+			Assert.Equal("Jelly blob 2", plates[1].textList[0].text);		// left: the first group, two living
+			Assert.Equal("Grey wolf 1", plates[2].textList[0].text);
 			Assert.Equal(400f, plates[1].transform.localPosition.y);
 			Assert.True(plates[1].transform.localPosition.x < plates[2].transform.localPosition.x);
 		}
@@ -465,9 +462,9 @@ public class BattleScreensJobsTests
 			App.cameraManager.SystemInit();
 			mglib.mgInit(SCR.SCR_512_448);
 			mloop.GetMainScene().InitScene();
-			Monster(4, GROUP_ID.MONSTERS1, 0, true, -10f);
-			Monster(5, GROUP_ID.MONSTERS1, 1, true, -8f);
-			Monster(7, GROUP_ID.MONSTERS2, 0, true, 10f);
+			Monster(4, 100, GROUP_ID.MONSTERS1, 0, true, -10f);
+			Monster(5, 100, GROUP_ID.MONSTERS1, 1, true, -8f);
+			Monster(7, 100, GROUP_ID.MONSTERS2, 0, true, 10f);
 			var font = new GameObject("font").AddComponent<UIFont>();
 			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
 			main.GUIStart();

@@ -1010,11 +1010,11 @@ public class MenuJobsTests : System.IDisposable
 		System.Func<int, string> text = r => rows.listItems[r].GetComponent<ListItemTag>().textList[0].text;
 		win.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");	// by family
 		Frames(2);
-		Assert.Equal(new[] { "Slimes", "Dragons" }, new[] { text(0), text(1) });	// monsters 1 and 2 are of family 0, 3 of 1
-		Assert.Equal(new[] { 1, 3 }, rows.listItemsOpt.Take(2));
+		Assert.Equal(new[] { "Slimes", "Dragons" }, new[] { text(0), text(1) });	// monsters 100 and 101 are of family 0, 102 of 1
+		Assert.Equal(new[] { 100, 102 }, rows.listItemsOpt.Take(2));
 
 		for (int i = 0; i < 4; i++) UiCommonTests.Touch(rows.listItems[0].gameObject, i % 2 == 0);	// tapped twice
-		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), dq_battle_data.btlMonsterParam.GetMonsterParam(2).name, "" }, new[] { text(0), text(1), text(2) });
+		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), dq_battle_data.btlMonsterParam.GetMonsterParam(101).name, "" }, new[] { text(0), text(1), text(2) });
 		FieldGUIManager.GUIMenu.SendMessage("PressBack");
 		Frames(2);
 		Assert.Equal("Slimes", text(0));
