@@ -634,7 +634,8 @@ public class BattleScreensJobsTests
 	public void CommandMenu_SkillListHasTheSkillsHisPointsTeachAndTheChosenOneIsTheOrder()
 	{
 		try {
-			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top);
+			CoreTests.BootA1();		// the program's start: the shipped words
+			BattleGUIMain main = BuildScene(out BattleTopMenu_V2 top, false);
 			while (UICamera.GetLockCount() > 0) UICamera.UnlockInput("test");
 			UiCommonTests.UiCamera();
 			var param = new CMonsterParam();		// the battle's action table, as the battle loads it
@@ -648,7 +649,7 @@ public class BattleScreensJobsTests
 			cmd.SendMessage("PressSkill");
 			Frames(1);
 			UILabel[] rows = cmd.listAndCharWindow.windowPrefabTag.textList;
-			Assert.Equal(MsgUtility.GetActionName(ACTION_LIST_E.MIGAWARI), rows[0].text);
+			Assert.Equal("cover", rows[0].text);		// the skill's word
 			Assert.Equal(MsgUtility.MarkNone, rows[1].text);
 			GameObject row = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].gameObject;
 			Tap(row);
@@ -682,6 +683,7 @@ public class BattleScreensJobsTests
 			Frames(1);
 			UIRadioButton[] rows = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems;
 			Assert.True(rows[(int)PLAYER_AI_TYPE.LIFE].Value);
+			Assert.Equal("Build tension", cmd.listAndCharWindow.windowPrefabTag.textList[4].text);	// the rows' tactics names
 			Tap(rows[4].gameObject);
 			Tap(rows[4].gameObject);
 			Frames(2);

@@ -435,7 +435,7 @@ public class MenuJobsTests : System.IDisposable
 		Frames(8);
 		Assert.True(magic.windowControl.IsCreateWindow);
 		UIAreaItemPanelRadioButton page = magic.windowControl.windowPrefabTag.areaItemPanelList[0];
-		Assert.Equal(MsgUtility.GetActionName(GUIUtility.GetUsableMagicList(0, ACTION_RADIUS.FIELD)[0]), page.listItems[0].GetComponent<ListItemTag>().textList[0].text);
+		Assert.Equal("mend", page.listItems[0].GetComponent<ListItemTag>().textList[0].text);	// the heal spell's word
 		Assert.Equal(0, page.selectBtnIndex);
 		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));

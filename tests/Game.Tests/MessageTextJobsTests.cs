@@ -233,7 +233,7 @@ public class MessageTextJobsTests
 	// message that the word-table load assigned to the scene, and steps it until it closes itself)
 	[Theory]
 	[InlineData(1, 50, "You got 50 gold!")]
-	[InlineData(0, 1, "You got medicinal herb!")]
+	[InlineData(0, 12, "You got bronze knife!")]	// treasure d01-01's item
 	public void FoundGold_OpensTheSystemMessageInTheMessageWindowFromTheMainLoop(int type, int no, string text)
 	{
 		MessageWindowManager mgr = null;
