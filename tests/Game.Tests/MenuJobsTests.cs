@@ -1014,7 +1014,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(new[] { 100, 102 }, rows.listItemsOpt.Take(2));
 
 		for (int i = 0; i < 4; i++) UiCommonTests.Touch(rows.listItems[0].gameObject, i % 2 == 0);	// tapped twice
-		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), dq_battle_data.btlMonsterParam.GetMonsterParam(101).name, "" }, new[] { text(0), text(1), text(2) });
+		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), "Cave bat", "" }, new[] { text(0), text(1), text(2) });
 		FieldGUIManager.GUIMenu.SendMessage("PressBack");
 		Frames(2);
 		Assert.Equal("Slimes", text(0));
