@@ -674,6 +674,10 @@ public class BattleMenuProcess
         playerMoves.subject = sub;
         playerMoves.targetGroupId = targetGroupId;
         playerMoves.targetGroupListId = targetGroupListId;
+        if (sub == (int)ACTION_LIST_E.TEAM_CALL && (cmd == BattleCommand.Ability || cmd == BattleCommand.Spell))
+        {
+            PickCallTeam();	// its order shows the team's name
+        }
     }
 
     public void SetPlayerMovesFlag(int partyOrder, bool sw)
@@ -796,15 +800,7 @@ public class BattleMenuProcess
 		{
 			return false;
 		}
-		// the team called: the first the party may call that has not come in this battle
-		for (int id = 0; id < user_monsteam.DEF_MONSTEAM_NUM; id++)
-		{
-			if (dq_main.SaveData.MonsterTeam.EnableCallTeam(id) && !battle_cmd.DQCmdBattleMan.CheckCalledTeam(id))
-			{
-				battle_cmd.DQCmdBattleMan.NowCallingTeam(id);
-				break;
-			}
-		}
+		PickCallTeam();
 		for (int partyIdx = 0; partyIdx < 4; ++partyIdx)
 		{
 			if (partyIdx != callPartyOrder)
@@ -815,6 +811,18 @@ public class BattleMenuProcess
 			}
 		}
 		return true;
+	}
+	// the team called: the first the party may call that has not come in this battle
+	private void PickCallTeam()
+	{
+		for (int id = 0; id < user_monsteam.DEF_MONSTEAM_NUM; id++)
+		{
+			if (dq_main.SaveData.MonsterTeam.EnableCallTeam(id) && !battle_cmd.DQCmdBattleMan.CheckCalledTeam(id))
+			{
+				battle_cmd.DQCmdBattleMan.NowCallingTeam(id);
+				break;
+			}
+		}
 	}
 	/// <summary>
 	/// 戦闘開始後に装備可能かどうかを調べ、可能なら装備を切り替える

@@ -273,13 +273,14 @@ public static class dq_battle
 	//-------------------------------------------
 	// a turn of the round: the acting chara's action, applied through BTL_TARGET_INFO and recorded, a result a
 	// target, for btl_viscom.CreateVisCommand. The party's flight, the monster team's call and back and a call of the same kind work on the actor's
-	// side; any other action works on each living chara of its target (one for a single range, else its group):
+	// side; one aimed at the actor (ME) or a charge on the actor; any other on each living chara of its target (one for a single range, else its group):
 	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it, by dq_calc_damage's rules: a
-	// weapon's miss, a dodge, the tension, less on each further target; a target it brings to 0 HP dies, a death
+	// weapon's miss, a dodge, the tension, less on each further target, half on a guarding one; a target it brings to 0 HP dies, a death
 	// result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
 	// MP, TAMEKEI raises the tension by it; FUKKATSU revives a fallen one with general_parameter[0] % of its HP,
 	// STEAL takes a monster's first item (once), PARAMETER_HENKA (seeds) raises the seed's parameter by it; an
-	// effect whose record names a status puts that status on, where the spell takes effect; any other effect is recorded as ETC
+	// effect whose record names a status puts that status on, where the spell takes effect (one for the round, as the guard, the
+	// round's decision put on: CMonsterAI.adjustActionStatus); any other effect is recorded as ETC
 	public static brsCActionResult PlayAction(BTL_CHARA_INFO actor, mgCStack stack)
 	{
 		brsCActionResult rslt = new brsCActionResult();
@@ -364,8 +365,10 @@ public static class dq_battle
 			SetTargetInfo(act.GetAfterInfo(), actor);
 			return rslt;
 		}
+		// an action aimed at the actor (its direction ME) or a charge acts on the actor, whatever target the round gave it
+		bool self = data.direction == TARGET_DIR.ME || data.effectType == ACTION_EFFECT_E.TAMEKEI;
 		foreach (BTL_CHARA_INFO c in btlChrMan.GetCharaInfoPtr()) {
-			if (c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && (0 < c.GetHp() || data.effectType == ACTION_EFFECT_E.FUKKATSU)
+			if (self ? c == actor : c.group_id == ai.target_group_id && btlChrMan.IsValidCharaInfo(c) && (0 < c.GetHp() || data.effectType == ACTION_EFFECT_E.FUKKATSU)
 			 && (ai.range != TARGET_RANGE.ONE || c.group_list_id == ai.target_group_list_id)) {
 				targets.Add(c);
 			}
@@ -382,6 +385,7 @@ public static class dq_battle
 				act.InitData(brsACTION_TYPE.brsACT_DAMAGE, stack);
 				if (!dq_calc_damage.g_isMissItem(actor) && !dq_calc_damage.g_isSuccessStepOut(actor, c, monsterAI.getBattleTablePtr())) {
 					float rate = dq_calc_damage.get_TamePowerRate(actor.IsSide(), dq_monster_ai._g_getTameLevel(actor)) * ((ai.range == TARGET_RANGE.ONE) ? 1f : dq_calc_damage.get_MutiBActionDamageRate(i));
+					rate *= c.CheckState(ai_param.BTL_STATUS_GUARD) ? 0.5f : 1f;
 					tgt.AddHp(-(int)(System.Math.Max(0, dq_monster_ai._g_getCurrentPower(actor) / 2 - tgt.GetNowDefensePts() / 4) * rate), ref add);
 				}
 				break;
@@ -434,7 +438,7 @@ public static class dq_battle
 			default:
 				// an effect whose record names a status puts it on, as the monster AI's status rules allow
 				ACTION_EFFECT eff = monsterAI.getActionEffectDataPtr(data.effectType);
-				if (eff == null || eff.action_status_id <= ACTION_STATUS_E.NULL) {
+				if (eff == null || eff.action_status_id <= ACTION_STATUS_E.NULL || (data.effect_flags & dq_action_data.EFFECT_FLAGS_ALL_OF_ROUND) != 0) {
 					act.InitData(brsACTION_TYPE.brsACT_ETC, stack);
 					break;
 				}
