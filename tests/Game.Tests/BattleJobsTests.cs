@@ -720,8 +720,8 @@ public class BattleJobsTests
 		}
 	}
 
-	// The monster team, from the battle screen's buttons: with the hero's call (TEAM_CALL) fight picks the team (the
-	// first the party may call: a named one of the save's list); the round brings its members into the roster as the
+	// The monster team, from the battle screen's buttons: a member's call (TEAM_CALL) picks the team when it is ordered (the
+	// first the party may call: a named one of the save's list), for its order's text; the round brings its members into the roster as the
 	// party's NPC group (MONSTER_EX units, stats from the monster table) and the next turn shows the team window; its
 	// fight has the team fight while the party stands by; run sends the team back (TEAM_BACK): it leaves and the party
 	// acts again.
@@ -747,10 +747,19 @@ public class BattleJobsTests
 			foreach (PrefabChildTag p in BattleMonsterName.Get().windowControl.windowPrefab.GetComponent<PrefabTag>().prefabChildList) p.textList[0].font = font;
 			Frames(8);
 			BattleMenuProcess process = BattleGUIMenu.Get().Process;
-			// the hero's call, as the command menu leaves an order (no list offers it)
-			process.SetPlayerMoves(0, BattleTactics.MeireiSasero, BattleCommand.Ability, (int)ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, -1);
-			process.SetPlayerMovesFlag(0, true);
-			process.CopyInputingToDecide();
+			// the hero's call from the command menu's skills: no row offers it (nothing gives a member TEAM_CALL), so
+			// the decide a row would make (BattleCommandMenuSkill.PressDecide): the team is picked as it is ordered, and
+			// the order's balloon is made with its name (no exception)
+			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+			BattleScreensJobsTests.ListRows(cmd.skillCommandMenu = BattleScreensJobsTests.Child<BattleCommandMenuSkill>(cmd.transform.parent.gameObject, "Skill"));
+			top.SendMessage("PressChangeActionP1");
+			Frames(4);
+			cmd.SendMessage("PressSkill");
+			Frames(1);
+			process.SetUseSkill(ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, 0);
+			process.EndProcess();
+			Assert.Equal(0, battle_cmd.DQCmdBattleMan.NowCallTeam());
+			Frames(12);
 			top.SendMessage("PressStartBattle");
 			Frames(20);
 			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);

@@ -19,6 +19,8 @@ public class BattleRoundJoinTests
 		BattleJobsTests.Frame();		// the encounter
 		BattleJobsTests.Frame();		// the battle's scene is loaded
 		typeof(VirtualPadDir8).GetField("directionValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(FieldGUIManager.GUIPad, Vector2.zero);	// the pad let go: no walk after the battle
+		BattleScreensJobsTests.ResourcePrefab("NGUI/Battle/BattleMonstrSelector", 5, 0);	// the attack's cursor and marker, from Resources
+		BattleScreensJobsTests.ResourcePrefab("NGUI/Battle/PlayerSymbol", 0, 4);
 		BattleGUIMain main = BattleScreensJobsTests.BuildScene(out BattleTopMenu_V2 top, false, false);
 		mon = Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
 		Assert.NotNull(mloop.GetMainScene().GetCharacter(mon.scene_id));	// its character in the scene, under its name plate
@@ -173,6 +175,74 @@ public class BattleRoundJoinTests
 			Assert.Equal(hero.GetHp(), hp.end_val);
 			for (int i = 0; i < 40; i++) BattleJobsTests.Frame();
 			Assert.Equal(hero.GetHp(), hp.val);		// counted down
+		}
+		finally {
+			dq_main.SaveData = new CDqSaveData();
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+
+	// a turn ordered with the command menu's buttons: the member's tab, its command (the one monster is the
+	// attack's target at once), then fight; the round plays and the next turn's top menu waits
+	static void OrderAndFight(BattleTopMenu_V2 top, string command)
+	{
+		top.SendMessage("PressChangeActionP1");
+		for (int i = 0; i < 4; i++) BattleJobsTests.Frame();
+		BattleCommandMenu_V2.Get().SendMessage(command);
+		for (int i = 0; i < 12; i++) BattleJobsTests.Frame();	// the command window hands back to the top menu
+		top.SendMessage("PressStartBattle");
+		for (int i = 0; i < 20; i++) BattleJobsTests.Frame();
+	}
+
+	// charge (Store) from the command menu: the charge goes on the member himself, not on a monster, and his next
+	// attack hits harder than the same attack without it
+	[Fact]
+	public void Charge_TheMembersNextAttackHitsHarderNoMonstersTensionChanges()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, 1);
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			hero.sts_param.power[1] = 100;
+			mon.sts_param.hp[0] = mon.sts_param.hp[1] = 9999;
+			mon.sts_param.power[1] = 0;				// its blows do no harm
+			OrderAndFight(top, "PressAttack");
+			int plain = 9999 - mon.GetHp();
+
+			OrderAndFight(top, "PressCharge");
+			Assert.Equal(1, hero.GetTameLevel());
+			Assert.Equal(0, mon.GetTameLevel());
+			int hp = mon.GetHp();
+			OrderAndFight(top, "PressAttack");
+
+			Assert.True(plain < hp - mon.GetHp(), plain + " / " + (hp - mon.GetHp()));
+		}
+		finally {
+			dq_main.SaveData = new CDqSaveData();
+			BattleJobsTests.Clear();
+			BattleScreensJobsTests.TearDown();
+		}
+	}
+
+	// defend from the command menu: the guard is on the member for the round, the monster's blow takes less from
+	// him than the same blow the next round, when the guard is gone
+	[Fact]
+	public void Defend_TheGuardingMemberTakesLessAndTheGuardIsGoneNextRound()
+	{
+		try {
+			BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, 1);
+			BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000);
+			hero.sts_param.hp[0] = hero.sts_param.hp[1] = 999;
+			mon.sts_param.hp[0] = mon.sts_param.hp[1] = 9999;
+			mon.sts_param.power[1] = 100;
+			OrderAndFight(top, "PressDefense");
+			int guarded = 999 - hero.GetHp();
+			Assert.False(hero.CheckState(ai_param.BTL_STATUS_GUARD));
+
+			int hp = hero.GetHp();
+			OrderAndFight(top, "PressAttack");
+
+			Assert.True(0 < guarded && guarded < hp - hero.GetHp(), guarded + " / " + (hp - hero.GetHp()));
 		}
 		finally {
 			dq_main.SaveData = new CDqSaveData();

@@ -15,7 +15,7 @@ public class BattleScreensJobsTests
 		protected override void OnUpdate(float factor, bool isFinished) { }
 	}
 
-	static T Child<T>(GameObject parent, string name) where T : Component
+	internal static T Child<T>(GameObject parent, string name) where T : Component
 	{
 		var go = new GameObject(name);
 		go.transform.parent = parent.transform;
@@ -428,7 +428,7 @@ public class BattleScreensJobsTests
 	}
 
 	// a prefab of the Resources folder that the code loads by path: a PrefabTag with tweens, icons and positions
-	static void ResourcePrefab(string path, int tweens, int others)
+	internal static void ResourcePrefab(string path, int tweens, int others)
 	{
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
@@ -602,7 +602,7 @@ public class BattleScreensJobsTests
 	}
 
 	// the list window's prefab: five rows, a row tapped twice is decided by the list's menu
-	static void ListRows(MonoBehaviour decider)
+	internal static void ListRows(MonoBehaviour decider)
 	{
 		PrefabTag list = BattleCommandMenu_V2.Get().listAndCharWindow.windowPrefab.GetComponent<PrefabTag>();
 		var panel = Child<UIAreaItemPanelRadioButton>(list.gameObject, "panel");
