@@ -35,6 +35,7 @@ public class AppCameraManager : MonoBehaviour
 		}
 		if (menuBgCamera == null) {
 			menuBgCamera = CreateCamera("MenuBgCamera", 9);
+			menuBgCamera.orthographic = true;
 			menuBgCamera.gameObject.AddComponent<UICamera>();	// the menus' background takes taps (the field's flows turn it off)
 			menuBgCamera.gameObject.SetActive(false);
 		}

@@ -21,6 +21,12 @@ public class TalkBalloonWindow : GUIWindow
 		}
 	}
 
+	// a tap on its collider calls its slot's press (TalkBalloonControl.Start names it)
+	void OnClick()
+	{
+		UIButtonInvoke.PlayButtonInvokeInf(invokeInf[0]);
+	}
+
 	public void EnableCollider(bool enable)
 	{
 		Collider col = GetComponent<Collider>();

@@ -312,6 +312,7 @@ public static class x05map {
 	/// 暗黒魔城地形のロード機会をずらす.
 	/// </summary>
 	public static void ReloadMapAnkokuMajyo(dqCScene scene) {
+		PauseAnkokuMajyo(false);
 	}
 	/// <summary>
 	/// 暗黒魔城地形のbuild処理

@@ -288,10 +288,7 @@ public static class npcload
 		if (id == talk_npc) {
 			return;
 		}
-		if (0 <= talk_balloon) {
-			balloon.EnableDisplay(false, talk_balloon);
-			talk_balloon = -1;
-		}
+		EndTalkNPC();
 		talk_npc = id;
 		if (id < 0) {
 			return;
@@ -316,6 +313,20 @@ public static class npcload
 		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
 		scene.GetMessage(5).MakeMesWin(code);
 		info.script.talk_cnt++;
+		// a tap closes the line and ends the talk
+		MessageWindowUtility.ChangeStyle(MessageWindow.Style.MessageClick);
+		MessageWindowManager.Instance.Controller.AutoClose = true;
+		MessageWindowUtility.SetCloseDelegate(EndTalkNPC);
+	}
+
+	// the talk's end: the balloon hidden (which lets the balloons' lock go); the villager in front gets one again
+	static void EndTalkNPC()
+	{
+		if (0 <= talk_balloon) {
+			FieldGUIManager.GUIBalloon.EnableDisplay(false, talk_balloon);
+			talk_balloon = -1;
+		}
+		talk_npc = -1;
 	}
 
 	// 仲間の NPC がいれば会話ボタンを出しておく

@@ -137,10 +137,11 @@ public class CoreTests
 	}
 
 	// the boot straight into the main loop on the field block a_1, without an exception
-	internal static void BootA1()
+	internal static void BootA1(Action atStart = null)
 	{
 		Assert.DoesNotContain("Exception", Boot(DQLOOP.MAIN, 10, out App app, f => {
 			if (f == 0) main.instance.dbgStartMap = "a_1";
+			if (f == 0 && atStart != null) atStart();
 			return false;
 		}));
 	}

@@ -55,14 +55,15 @@ public class FieldJobsTests
 	// the field's screen as the FieldNGUI scene holds it, once the main loop has asked for it: its root with the
 	// balloon camera and the any-touch input, the field GUI manager with the controller (auto-run and button
 	// panels, camera panels), the pad's window, the menu, the talk balloons, the small message, the menu background, the back button,
-	// the companion's button and the money display; beside it the message window and its root (the menu's background camera is
-	// App's). Then the frames until the screen is up and the main loop has taken up the controls.
+	// the companion's button and the money display; beside it the message window (unless App has it) and its root (the menu's
+	// background camera is App's). The buttons stand in a column on the right, the balloons above the centre.
+	// Then the frames until the screen is up and the main loop has taken up the controls.
 	internal static FieldGUIManager FieldScreen()
 	{
 		Assert.Equal("DQMain", Application.loadedLevelName);
 		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		new GameObject("MessageWindowRoot");
-		MessageTextJobsTests.MakeMessageWindow(false);
+		if (MessageWindowManager.Instance == null) MessageTextJobsTests.MakeMessageWindow(false);
 		var root = new GameObject("FieldNGUI");
 		root.SetActive(false);
 		var ngui = root.AddComponent<FieldNGUI>();
@@ -73,8 +74,13 @@ public class FieldJobsTests
 		fgm._controller.AutoPanel = Part<AutoPanelWindow>(root, "AutoPanel");
 		fgm._controller.AutoPanel.windowInstance = Part<Transform>(fgm._controller.AutoPanel.gameObject, "AutoButton").gameObject;	// laid out in the scene
 		fgm._controller.ButtonPanel = Window<ButtonPanelWindow>(root, "ButtonPanel", (int)ButtonPanelWindow.BtnIndex.ShinchoShadow + 1);
-		foreach (GameObject b in fgm._controller.ButtonPanel.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList) {
-			b.AddComponent<BoxCollider>();
+		fgm._controller.ButtonPanel.windowPrefab.transform.parent = Part<Transform>(root, "assets").transform;	// an asset, not on the screen
+		fgm._controller.ButtonPanel.windowPrefab.transform.parent.gameObject.SetActive(false);
+		GameObject[] buttons = fgm._controller.ButtonPanel.windowPrefab.GetComponent<PrefabTag>().otherGameObjectList;
+		for (int i = 0; i < buttons.Length; i++) {
+			GameObject b = buttons[i];
+			b.transform.localPosition = new Vector3(560f, 420f - 70f * i, 0f);	// a column on the right
+			b.AddComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
 			b.AddComponent<UIButtonInvoke>();
 		}
 		fgm._controller.CameraControl = Part<FieldCameraControl>(root, "CameraControl");
@@ -91,6 +97,8 @@ public class FieldJobsTests
 			for (int j = 0; j < 4; j++) {
 				TalkBalloonWindow w = Part<TalkBalloonWindow>(balloons.gameObject, "balloon" + i + "_" + j);
 				w.invokeInf = new[] { new ButtonInvokeInf(fgm._guiBalloon, null, 0f) };
+				w.transform.localPosition = new Vector3(0f, 200f, 0f);
+				w.gameObject.AddComponent<BoxCollider>().size = new Vector3(120f, 80f, 1f);
 				balloons.targetSet[i].target[j] = w.gameObject;
 			}
 		}
@@ -298,10 +306,21 @@ public class FieldJobsTests
 		return subs;
 	}
 
+	// a tap where the menus' background camera shows the object
+	static void Tap(GameObject target)
+	{
+		Vector3 at = App.cameraManager.menuBgCamera.WorldToScreenPoint(target.transform.position);
+		EngineHost.SetMouseButton(0, true, at);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, at);
+		EngineHost.RunFrame(1f / 30f);
+	}
+
+	// the map button tapped on the screen (the menu button and the others beside it)
 	static GUIMap PressMapButton(SubMenuPrefabs subs)
 	{
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		Press(ButtonPanelWindow.BtnIndex.Map);
+		Tap(FieldGUIManager.Controller.ButtonPanel.windowPrefabTag.otherGameObjectList[(int)ButtonPanelWindow.BtnIndex.Map]);
 		EngineHost.RunFrame(1f / 30f);
 		Assert.False(fgm.TryOpenMap);
 		GUIMap opened = subs.guiMapRoot.GetComponentInChildren<GUIMap>();
@@ -363,6 +382,65 @@ public class FieldJobsTests
 		Assert.Equal(-194.955, town.pos[1], 0.01);
 		Assert.Equal(2, guidmap.GetSaveWorldPoint()[1].map_no);
 		CloseMapWindow(res);
+	}
+
+	// the pad held from its centre toward dir until done (the pad sees the touch the frame after), then let go
+	static void Drag(Vector2 origin, Vector2 dir, System.Func<bool> done)
+	{
+		EngineHost.SetMouseButton(0, true, origin);
+		EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, true, origin + dir);
+		for (int f = 0; f < 1000 && !done(); f++) EngineHost.RunFrame(1f / 30f);
+		EngineHost.SetMouseButton(0, false, origin + dir);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.True(done());
+	}
+
+	// job: talk to a plain villager (the town e01, entered by an event's map jump; villager 1 runs no program): the walk's
+	// talk check gives the villager in front (none behind) the field's talk balloon; a tap on it opens the villager's line
+	// in the message window (made with App, as its system prefabs are), the balloons' lock holding the field's input;
+	// a tap closes the line and lets it go: the pad walks the hero up to villager 2, whose balloon tapped opens its line
+	[Fact]
+	public void VillagerTalk_ALineClosedByATapLetsTheHeroWalkToTheNextVillager()
+	{
+		InputJobsTests.BootFieldWithPad(out Vector2 origin, () => MessageTextJobsTests.MakeMessageWindow(false));
+		try {
+			npcload.VillageConfig.check_dist_count = 1;
+			SceneEventJobsTests.JumpByEvent("e01");
+			dqCScene scene = mloop.GetMainScene();
+			CCharacter2 hero = scene.GetControlChara();
+			TalkBalloonControl balloon = FieldGUIManager.GUIBalloon;
+			hero.SetPosition(new Vector3(10f, 0f, 3f));
+			hero.SetRotation(new Vector3(0f, Mathf.PI, 0f));		// facing away from villager 1 at (10, 0, 5)
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(scene.IsBuildVillager(1));
+			Assert.False(balloon.IsDisplay(0));
+			hero.SetRotation(Vector3.zero);							// facing it
+			EngineHost.RunFrame(1f / 30f);
+			Assert.True(balloon.IsDisplay(0));
+
+			Tap(BalloonManager.Get().targetSet[0].target[1]);
+			CMessage mes = scene.GetMessage(5);
+			for (int f = 0; f < 8 && mes.MakeMesNo < 0; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.Equal(scene.GetNowTimeBandNPC(), mes.MakeMesNo);		// e01's talk table: line 0 by day, 1 in the evening
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal(1, scene.VillagerMan.GetVillagerInfoUniqueID(1).script.talk_cnt);
+			Assert.True(UICamera.IsBlockInput());
+
+			TownJobsTests.TapMessage(MessageWindowManager.Instance.WindowControl);
+			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.False(MessageWindowManager.IsOpened());
+			Assert.False(UICamera.IsBlockInput());
+			Drag(origin, new Vector2(-300f, 0f), () => hero.GetPosition().x <= -20f);		// left, then up to villager 2 at (-20, 0, 8)
+			Drag(origin, new Vector2(0f, 300f), () => balloon.IsDisplay(0));
+			Tap(BalloonManager.Get().targetSet[0].target[1]);
+			for (int f = 0; f < 8; f++) EngineHost.RunFrame(1f / 30f);
+			Assert.True(MessageWindowManager.IsOpened());
+			Assert.Equal(1, scene.VillagerMan.GetVillagerInfoUniqueID(2).script.talk_cnt);
+		}
+		finally {
+			TownJobsTests.Done();
+		}
 	}
 
 	// an event of the given script commands run by the main loop; a command named "NAME n" gets n
@@ -756,62 +834,41 @@ public class FieldJobsTests
 		EngineHost.Reset();
 	}
 
-	// job: the dark castle's shifting floors (x05map, started as the map jump starts them): its floors are cached and the first
-	// two shown; the main loop checks each frame where the player is against the light map's boxes
-	// (function points of its map file, map/x05/x05i02_lgt.map: lft_0 at x -100, rst_1 at 0, rht_0 at 100): walked
-	// from the left box through the reset box out past the right one, the floors move on by one:
-	// the floor left behind is hidden and the next one is built and shown
+	// job: the dark castle's shifting floors (map X05I02, row 435 of the map table): an event's map jump into it starts them,
+	// the first two floors shown; each frame the main loop checks where the player is against the boxes of its light map
+	// (function points of map/x05/x05i02_lgt.map on the way from the map's start along +x: lft_0, rst_1, rht_0, side by side):
+	// walked from the left box through the reset box out past the right one, the floors move on by one (the floor left
+	// behind hidden, the next one built and shown); walked back the other way, they move back by one
 	[Fact]
-	public void DarkCastle_WalkingThroughTheResetBoxMovesTheFloorsOnByOne()
+	public void DarkCastle_WalkingThroughItsBoxesMovesTheFloorsOnAndBack()
 	{
-		CoreTests.BootA1();
-		dqCScene scene = mloop.GetMainScene();
-		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
-		try {
-			var init = x05map.InitMapAnkokuMajyo(scene);
-			for (int i = 0; i < 100 && init.MoveNext(); i++) EngineHost.RunFrame(1f / 30f);
-			int[] floor = new int[5];
-			for (int i = 0; i < 5; i++) floor[i] = scene.GetMapID("x05i0" + (i + 2));
-			Assert.True(scene.IsActive(SCNID.MAP, floor[0]));
-			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
-			Assert.False(scene.IsActive(SCNID.MAP, floor[2]));
-			Assert.Equal(new Vector3(10f, 50f, 50f), x05map.GetX05MapLight().FuncPointMngr.Search("rst_1").GetScale());
-			CCharacter2 chr = scene.GetControlChara();
-			foreach (float x in new[] { -100f, 0f, 100f, 300f }) {
-				chr.SetPosition(new Vector3(x, 0f, 0f));
-				EngineHost.RunFrame(1f / 30f);
-			}
-			Assert.False(scene.IsActive(SCNID.MAP, floor[0]));
-			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
-			Assert.True(scene.IsActive(SCNID.MAP, floor[2]));
-			var sd = new CSuspendData();
-			x05map.WriteSuspendData(sd);
-			Assert.Equal(1, sd.x05_chara_prog);
-		}
-		finally {
-			x05map.EndAnkokuMajyoFunc(scene, 0);
-			EngineHost.Reset();
-		}
-	}
-
-	// job: a map jump into the dark castle (map X05I02, row 435 of the map table): the jump starts its
-	// shifting floors, the first two shown, and the main loop's frames step them
-	[Fact]
-	public void DarkCastle_AMapJumpIntoItStartsItsFloors()
-	{
-		CoreTests.BootA1();
+		VirtualPadDir8 pad = InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		dqCScene scene = mloop.GetMainScene();
 		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "map/x05/x05kairou_res.unity3d"), new GameObject("x05kairou_res"));
 		try {
 			Assert.Equal(MapNo.X05I02, dq_mapinfo.SearchMapNo("x05i02"));
-			Assert.True(dq_mapjump.GetLoadMapInfo(out SCN_LOADMAP_INFO2 info, MapNo.X05I02));
-			var jump = dq_mapjump.MapJump(scene, info, "x05i02", true);
-			for (int i = 0; i < 100 && jump.MoveNext(); i++) EngineHost.RunFrame(1f / 30f);
+			SceneEventJobsTests.JumpByEvent("x05i02", true);
 			Assert.Equal(MapNo.X05I02, dq_mapjump.GetMainMapNo());
-			Assert.True(x05map.IsX05MapLoadFunc());
-			Assert.True(scene.IsActive(SCNID.MAP, scene.GetMapID("x05i02")));
-			Assert.True(scene.IsActive(SCNID.MAP, scene.GetMapID("x05i03")));
-			EngineHost.RunFrame(1f / 30f);
+			int[] floor = new int[3];
+			for (int i = 0; i < 3; i++) floor[i] = scene.GetMapID("x05i0" + (i + 2));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[0]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
+			Assert.False(scene.IsActive(SCNID.MAP, floor[2]));
+			CCharacter2 chr = scene.GetControlChara();
+			var sd = new CSuspendData();
+			for (int i = 0; i < 1000 && chr.GetPosition().x < 160f; i++) Step(chr, pad, new Vector2(1f, 0f), out _);
+			Assert.False(scene.IsActive(SCNID.MAP, floor[0]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[2]));
+			x05map.WriteSuspendData(sd);
+			Assert.Equal(1, sd.x05_chara_prog);
+
+			for (int i = 0; i < 1000 && chr.GetPosition().x > 120f; i++) Step(chr, pad, new Vector2(-1f, 0f), out _);
+			Assert.True(scene.IsActive(SCNID.MAP, floor[0]));
+			Assert.True(scene.IsActive(SCNID.MAP, floor[1]));
+			Assert.False(scene.IsActive(SCNID.MAP, floor[2]));
+			x05map.WriteSuspendData(sd);
+			Assert.Equal(0, sd.x05_chara_prog);
 		}
 		finally {
 			x05map.EndAnkokuMajyoFunc(scene, 0);

@@ -98,9 +98,9 @@ public class InputJobsTests
 
 	// the field at a_1 with its screen: the pad taken by InitControl as the screen starts, then let go by the
 	// main loop as the walk begins (StartControl)
-	internal static VirtualPadDir8 BootFieldWithPad(out Vector2 origin)
+	internal static VirtualPadDir8 BootFieldWithPad(out Vector2 origin, System.Action atStart = null)
 	{
-		CoreTests.BootA1();
+		CoreTests.BootA1(atStart);
 		FieldJobsTests.FieldScreen();
 		VirtualPadDir8 pad = FieldGUIManager.GUIPad;
 		Assert.Same(FieldGUIManager.GUIVPad.Pad, pad);

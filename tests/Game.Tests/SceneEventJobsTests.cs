@@ -219,7 +219,7 @@ public class SceneEventJobsTests
 	}
 
 	// an event's _MAP_JUMP 0 "map", run by the main loop until the jump is over
-	internal static void JumpByEvent(string map)
+	internal static void JumpByEvent(string map, bool frames = false)
 	{
 		var code = new[] {
 			new[] { VMCODE_T.PUSHI, 0, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.CALL, 0, 2 }, new[] { VMCODE_T.POP, 2, 0 },
@@ -227,8 +227,9 @@ public class SceneEventJobsTests
 		};
 		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 } }, new[] { "_MAP_JUMP" }, code, strs: new[] { map }));
 		dq_main.EvBoot.SetBootTask(1, 1);
+		for (int i = 0; frames && i < 60; i++) EngineHost.RunFrame(1f / 30f);	// or by the player loop, as the engine loads what the jump asks for
 		var frame = dq_main.dqMainLoop();
-		for (int i = 0; i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
+		for (int i = 0; !frames && i < 10000 && frame.MoveNext() && frame.Current == null; i++) { }
 	}
 
 	// booted into the field, an event's _MAP_JUMP takes the party into the town e01 (eleven villagers in its
@@ -242,42 +243,6 @@ public class SceneEventJobsTests
 		return mloop.GetMainScene();
 	}
 
-	// job: talk to a villager from the field (the walk's talk check: the talk-enabled villager nearest in front
-	// gets the field's talk balloon; tapped, its line for the time band and the times talked to, from the town's
-	// talk table, opens in the villagers' message window); one behind the player gets none
-	[Fact]
-	public void TalkCheck_TheVillagerInFrontGetsTheBalloonAndTappedItsLineOpens()
-	{
-		try {
-			dqCScene scene = EnterTown(8);
-			TalkBalloonControl balloon = MessageTextJobsTests.Balloons(out BalloonManager man);
-			CCharacter2 hero = scene.GetControlChara();
-			hero.SetPosition(new Vector3(10f, 0f, 3f));
-			hero.SetRotation(new Vector3(0f, Mathf.PI, 0f));		// facing away from villager 1 at (10, 0, 5)
-			dq_main.dqMainLoop().MoveNext();
-			dq_main.dqMainLoop().MoveNext();
-			Assert.True(scene.IsBuildVillager(1));
-			Assert.False(balloon.IsDisplay(0));
-
-			hero.SetRotation(Vector3.zero);							// facing it
-			dq_main.dqMainLoop().MoveNext();
-			Assert.True(balloon.IsDisplay(0));
-			TalkBalloonWindow talk = man.targetSet[0].target[1].GetComponent<TalkBalloonWindow>();
-			UIButtonInvoke.PlayButtonInvokeInf(talk.invokeInf[0]);
-			CMessage mes = scene.GetMessage(5);
-			for (int f = 0; f < 8 && mes.MakeMesNo < 0; f++) {
-				EngineHost.RunFrame(1f / 30f);
-				GameDeltaFrame.Step();
-			}
-			Assert.Equal(64, dq_main.LastTalkNPCID);
-			Assert.Equal(scene.GetNowTimeBandNPC(), mes.MakeMesNo);		// e01's talk table: line 0 by day, 1 in the evening
-		}
-		finally {
-			UICamera.SystemUnlockInput(UICamera.SystemBlock.TouchBalloon);
-			npcload.Init();
-			EngineHost.Reset();
-		}
-	}
 	// job: field NPCs and animals (the field load reads the field's placed NPCs, field/fldmap_table.txt, into
 	// field_sub.fldmap_table; entering the field puts them in the villager records and reads their model packs
 	// and the field's NPC script pack; the main loop builds them in BuildBGVillager's field mode: scene ids from

@@ -28,6 +28,7 @@ public class UICamera : MonoBehaviour
 	static int mLockCount;
 	static int mSystemLocks;
 	static int mLastFrame = -1;
+	static UICamera mLastCamera;	// the camera that took this frame's input (one of a run before is gone)
 	static MouseOrTouch mMouse = new MouseOrTouch();
 	static Stack<Component> mInterfaces = new Stack<Component>();
 
@@ -108,8 +109,9 @@ public class UICamera : MonoBehaviour
 
 	void Update()
 	{
-		if (mLastFrame == Time.frameCount) return;
+		if (mLastFrame == Time.frameCount && mLastCamera && mLastCamera != this) return;
 		mLastFrame = Time.frameCount;
+		mLastCamera = this;
 
 		if (genericEventHandler != null) genericEventHandler.SendMessage("OnBeginInputUpdate", SendMessageOptions.DontRequireReceiver);
 
