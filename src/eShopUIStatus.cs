@@ -1,4 +1,4 @@
-// Next state that the shop controllers hand back to the shop screen.
+// Next state that the shop controllers hand back to the shop screen (Create: the screen's own, until its windows are made).
 public enum eShopUIStatus
 {
 	None,
@@ -6,4 +6,5 @@ public enum eShopUIStatus
 	InitFin,
 	LoadBuy,
 	LoadSell,
+	Create,
 }

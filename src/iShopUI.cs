@@ -1,6 +1,7 @@
-// The shop screen, the root of the shop's prefab (FieldGUIManager.OpenShop), as iInnUI and iBankUI run theirs: once a
-// frame it runs the top menu (CtrlTopMenu) and the buy or sell screen the menu hands on to (CtrlBuy, CtrlSell); back
-// from either returns to the top menu, the close button closes the shop.
+// The shop screen, the root of the shop's prefab (FieldGUIManager.OpenShop), as iInnUI and iBankUI run theirs: it loads
+// and creates its windows and begins the member tabs (the field menu's, which sell shows), then once a frame it runs the
+// top menu (CtrlTopMenu) and the buy or sell screen the menu hands on to (CtrlBuy, CtrlSell); back from either returns
+// to the top menu, the close button closes the shop.
 using UnityEngine;
 
 public class iShopUI : MonoBehaviour
@@ -20,6 +21,8 @@ public class iShopUI : MonoBehaviour
 	private CtrlBuy			ctrlBuy;
 	private CtrlSell		ctrlSell;
 	private eShopUIStatus	status;
+	private GUIDelayWindow[]	windows;
+	private nameShop.ShopCharTab	charTab = new nameShop.ShopCharTab();
 
 	void Start()
 	{
@@ -28,9 +31,13 @@ public class iShopUI : MonoBehaviour
 		ctrlTopMenu = new CtrlTopMenu(topMenu, closeBtn);
 		ctrlBuy = new CtrlBuy(buyWindow, incDecWindow, moneyWindow, backBtn, backCloseBtn);
 		ctrlSell = new CtrlSell(sellWindow, sellBagWindow, incDecWindow, moneyWindow, backBtn, backCloseBtn);
-		ctrlTopMenu.InitCommand();
-		moneyWindow.Open();
-		status = eShopUIStatus.MsgElse;
+		windows = new GUIDelayWindow[] { topMenu, closeBtn, buyWindow, sellWindow, sellBagWindow, incDecWindow, moneyWindow, backBtn, backCloseBtn };
+		foreach (GUIDelayWindow w in windows)
+		{
+			w.Load();
+		}
+		charTab.Open();
+		status = eShopUIStatus.Create;
 	}
 
 	void Update()
@@ -38,6 +45,20 @@ public class iShopUI : MonoBehaviour
 		eShopUIStatus ret;
 		switch (status)
 		{
+		case eShopUIStatus.Create:
+			foreach (GUIDelayWindow w in windows)
+			{
+				if (!w.IsLoaded) return;
+			}
+			foreach (GUIDelayWindow w in windows)
+			{
+				w.CreateStart();
+				while (!w.IsCreateWindow) { }
+			}
+			ctrlTopMenu.InitCommand();
+			moneyWindow.Open();
+			status = eShopUIStatus.MsgElse;
+			break;
 		case eShopUIStatus.MsgElse:
 			// トップメニューへ
 			backBtn.Close();
@@ -86,6 +107,7 @@ public class iShopUI : MonoBehaviour
 			backBtn.Close();
 			backCloseBtn.Close();
 			moneyWindow.Close();
+			charTab.Close();
 			FieldGUIManager.Get().RestoreRequest(FieldGUIManager.HideRequestPatturn.HideAll);
 			TalkMsgManager.Exit();
 			Destroy(gameObject);

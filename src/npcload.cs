@@ -288,10 +288,7 @@ public static class npcload
 		if (id == talk_npc) {
 			return;
 		}
-		if (0 <= talk_balloon) {
-			balloon.EnableDisplay(false, talk_balloon);
-			talk_balloon = -1;
-		}
+		EndTalkNPC();
 		talk_npc = id;
 		if (id < 0) {
 			return;
@@ -311,11 +308,22 @@ public static class npcload
 		// a town villager with a program (a shopkeeper, the innkeeper, the priest, the banker): it runs in the map's script
 		if (info.script.prog_no < 0 && 0 <= info.spt_progno) {
 			dq_main.EvBoot.SetBootTask(1, info.spt_progno);
+			EndTalkNPC();	// the program's event takes the talk on
 			return;
 		}
 		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
 		scene.GetMessage(5).MakeMesWin(code);
 		info.script.talk_cnt++;
+	}
+
+	// the talk's end: the balloon hidden (which lets the balloons' lock go); the villager in front gets one again
+	static void EndTalkNPC()
+	{
+		if (0 <= talk_balloon) {
+			FieldGUIManager.GUIBalloon.EnableDisplay(false, talk_balloon);
+			talk_balloon = -1;
+		}
+		talk_npc = -1;
 	}
 
 	// 仲間の NPC がいれば会話ボタンを出しておく

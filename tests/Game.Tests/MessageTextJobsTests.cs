@@ -81,7 +81,9 @@ public class MessageTextJobsTests
 		subTag.positionList = new[] { Add<Transform>(sub, "buttons") };
 		subTag.tweenList = new UITweener[] { Tween(sub) };
 		subTag.otherGameObjectList = new[] { Add<UISprite>(sub, "subframe").gameObject };
-		Add<TweenScale>(sub, "scale").enabled = false;		// the three-button pop-up's scale in
+		TweenScale scale = Add<TweenScale>(sub, "scale");		// the three-button pop-up's scale in, as the window's tweens
+		scale.enabled = false;
+		scale.blockInputOnPlay = TweenScale.BlockInputOnPlay.None;
 		EngineHost.AddResource("NGUI/Common/MessageWindow2", sub);
 		EngineHost.AddResource("NGUI/Common/Select2Button", Buttons("Select2Button", 2));
 		EngineHost.AddResource("NGUI/Common/Select3Button", Buttons("Select3Button", 3));

@@ -431,9 +431,26 @@ public class TownJobsTests
 		return ret;
 	}
 
+	// the member tabs as the field menu's character tab holds them: four tabs, each a radio button with its labels and tap,
+	// and over them the members' status (a label and sprite each)
+	static void MemberTabs(FieldCharacterTab tab)
+	{
+		PrefabTag t;
+		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(4, 4, 4, out t, create: false);
+		foreach (PrefabChildTag row in t.prefabChildList) {
+			row.gameObject.AddComponent<UIRadioButton>();
+		}
+		tab.characterTabStatus = TownTests.Window<FieldCharacterTabPlayerStatusWindow>(4, 1, 0, out t, create: false);
+		foreach (PrefabChildTag row in t.prefabChildList) {
+			row.spriteList = new[] { Child<UISprite>(row.gameObject, "status") };
+		}
+		tab.characterTabStatus.tabWindow = tab.characterTab;
+		tab.characterTab.transform.parent = tab.characterTabStatus.transform.parent = tab.transform;
+	}
+
 	// a shop list window as its prefab holds it: the list of two panels of six rows (each row a radio button with its name,
 	// price and count labels and icon) turned by the circular list, the description, the no-item label, the buttons and tweens
-	internal static T SellWindow<T>() where T : GUIDelayWindow
+	internal static T SellWindow<T>(bool create = true) where T : GUIDelayWindow
 	{
 		PrefabTag t;
 		T win = TownTests.Window<T>(3, 1, 3, out t, create: false);
@@ -491,34 +508,8 @@ public class TownJobsTests
 			use.setInvokeList[2].gameObject.AddComponent<UIRadioButton>();
 			bag.tabCtrl = win.gameObject.AddComponent<FieldToolCommonItemWindowsTabCtrl>();
 		}
-		win.CreateStart();
+		if (create) win.CreateStart();
 		return win;
-	}
-
-	// job: sell (the shop's top menu -> CtrlTopMenu LoadSell -> CtrlSell): the who-sells box, the hero's list, the sell button
-	// on the first item, yes to the price; the item leaves the hero, the price is added and the gold display counts to it
-	[Fact]
-	public void Sell_TheHerosItemForItsPriceAndTheGoldDisplayCountsToTheNewSum()
-	{
-		CUserData ud = SellParty(10);
-		int price = shop_cmd_func.GetItemShopSellMoney(1, 1);
-		Assert.True(price > 0);
-		PrefabTag t;
-		iTopMenuWindow topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
-		iCloseBtnWindow close = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
-		CtrlTopMenu top = new CtrlTopMenu(topMenu, close);
-		top.InitCommand();
-		topMenu.Open();
-		Assert.Equal(eShopUIStatus.None, top.UpdateCommand());
-		topMenu.PressSellBtn();
-		Assert.Equal(eShopUIStatus.LoadSell, top.UpdateCommand());
-
-		iMoneyWindow money;
-		Assert.Equal(eShopUIStatus.MsgElse, SellTheFirstItem(out money));	// nothing left to sell: back to the shop's menu
-		Assert.Equal(10 + price, ud.Money);
-		Assert.Equal(10 + price, money.GetDispMoney());
-		Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
-		Done();
 	}
 
 	// a sale that would take the gold past 99999999 is refused: the item is kept, the gold unchanged
@@ -550,12 +541,8 @@ public class TownJobsTests
 	static eShopUIStatus SellTheFirstItem(out iMoneyWindow money)
 	{
 		PrefabTag t;
-		FieldCharacterTab tab = FieldCharacterTab.Get();
-		tab.characterTab = TownTests.Window<FieldCharacterTabWindow>(4, 4, 4, out t, create: false);
-		foreach (PrefabChildTag row in t.prefabChildList) {
-			row.gameObject.AddComponent<UIRadioButton>();
-		}
-		tab.characterTab.CreateStart();
+		MemberTabs(FieldCharacterTab.Get());
+		FieldCharacterTab.Get().characterTab.CreateStart();
 		iItemSellWindow sell = SellWindow<iItemSellWindow>();
 		iItemSellBagWindow bag = SellWindow<iItemSellBagWindow>();
 		iIncDecWindow incDec = TownTests.Window<iIncDecWindow>(0, 0, 0, out t, create: false);	// one item: no count asked
@@ -588,22 +575,32 @@ public class TownJobsTests
 		return ret;
 	}
 
-	// job: buy (the shopkeeper's talk: villager 3 of the town e01, whose program loads the flag shop's goods, _FLAG_SHOP 3 0
-	// from event/fs.cfg, and calls the shop command: shop 3, its talk from 12000; FieldGUIManager.OpenShop makes the
-	// shop's prefab, iShopUI: its top menu's buy button -> CtrlTopMenu LoadBuy -> CtrlBuy): the goods (items 1 and 2) listed
-	// with their prices, the buy button on the first row, one more in the count window (a third the gold can't pay),
-	// decide; the price of two is taken, the two go into the bag, the gold display counts down to it and the row the gold
-	// no longer pays for can't be bought; back returns to the top menu, the close button closes the shop and ends the talk
+	// jobs: buy and sell (the shopkeeper's talk: villager 3 of the town e01, whose program loads the flag shop's goods,
+	// _FLAG_SHOP 3 0 from event/fs.cfg, and calls the shop command: shop 3, its talk from 12000; FieldGUIManager.OpenShop
+	// makes the shop's prefab, iShopUI, which makes its windows and begins the member tabs). Buy (the top menu's buy button
+	// -> CtrlTopMenu LoadBuy -> CtrlBuy): the goods (items 1 and 2) listed with their prices, the buy button on the first
+	// row, one more in the count window (a third the gold can't pay), decide; the price of two is taken, the two go into
+	// the bag, the gold display counts down to it and the row the gold no longer pays for can't be bought; back returns to
+	// the top menu. Sell (its sell button -> CtrlSell): the who-sells box, the hero's tab and list, the sell button on his
+	// item, yes to the price; the item leaves him and its sell price is added. Back, then the close button closes the shop,
+	// ends the talk and lets input go.
 	[Fact]
-	public void Buy_TwoOfTheFirstGoodsTakesTheirPriceAndPutsThemInTheBag()
+	public void Shop_BuysTwoAtTheirPriceAndSellsOneForItsSellPrice()
 	{
 		CUserData ud = SellParty(0);
-		int price = shop_cmd_func.GetItemShopBuyMoney(1);
-		Assert.True(price > 0);
+		int price = shop_cmd_func.GetItemShopBuyMoney(1), sellPrice = shop_cmd_func.GetItemShopSellMoney(1, 1);
+		Assert.True(price > 0 && sellPrice > 0);
 		ud.Money = price * 2 + 5;
+		FieldCharacterTab tab = FieldCharacterTab.Get();
+		MemberTabs(tab);
+		tab.enabled = true;		// as the scene holds it (BootTown keeps it still)
+		var log = new System.IO.StringWriter();
+		var oldOut = System.Console.Out;
+		System.Console.SetOut(log);
 		try {
 			iShopUI ui = OpenShop(out SubMenuPrefabs sub);
 			Assert.Equal(3, dq_shop.shop_menu_info.id);
+			Assert.False(FieldGUIManager.GUIBalloon.IsDisplay(0));		// the talk's balloon hidden while the shop is open
 			ui.topMenu.PressBuyBtn();
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			ListItemTag row = ui.buyWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].GetComponent<ListItemTag>();
@@ -634,14 +631,40 @@ public class TownJobsTests
 			ui.backCloseBtn.PressBackBtn();
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.True(ui.topMenu.IsOpen);		// back to the shop's menu
+
+			ui.topMenu.PressSellBtn();
+			bool pressed = false;
+			for (int f = 0; f < 300 && ud.Money == 5; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (!pressed && ui.sellWindow.IsOpen) {
+					Assert.Equal(0, tab.characterTab.GetSelectedIndex());	// the hero's tab
+					ui.sellWindow.PressSellBtn();
+					pressed = true;
+				}
+				if (MessageWindowManager.IsOpened()) {
+					TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);
+				}
+			}
+			Assert.Equal(5 + sellPrice, ud.Money);
+			Assert.Equal(0, ud.PartyItemData.CountNumItemNo(0, 1));
+			for (int f = 0; f < 200 && !ui.topMenu.IsOpen; f++) {
+				EngineHost.RunFrame(1f / 30f);
+				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+				else if (ui.backCloseBtn.IsOpen) ui.backCloseBtn.PressBackBtn();
+			}
+			Assert.Equal(5 + sellPrice, ui.moneyWindow.GetDispMoney());
 			ui.closeBtn.SendMessage("PressCloseBtn");
 			for (int f = 0; f < 5; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.Null(sub.shopRoot.GetComponentInChildren<iShopUI>());
 			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());		// the talk's event is over
+			Assert.False(UICamera.IsBlockInput());		// input let go
+			Assert.True(FieldGUIManager.GUIBalloon.IsDisplay(0));		// the shopkeeper's balloon again
 		} finally {
+			System.Console.SetOut(oldOut);
 			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// buying into a full bag: with 98 of the first goods in the bag the count window stops at one more, one is paid for
@@ -685,19 +708,19 @@ public class TownJobsTests
 		PrefabTag t;
 		iShopUI shop = Prefab<iShopUI>("Shop");
 		GameObject prefab = shop.gameObject;
-		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t);
-		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t);
-		shop.buyWindow = SellWindow<iItemBuyWindow>();
+		shop.topMenu = TownTests.Window<iTopMenuWindow>(0, 0, 2, out t, create: false);
+		shop.closeBtn = TownTests.Window<iCloseBtnWindow>(0, 0, 1, out t, create: false);
+		shop.buyWindow = SellWindow<iItemBuyWindow>(false);
+		shop.sellWindow = SellWindow<iItemSellWindow>(false);
+		shop.sellBagWindow = SellWindow<iItemSellBagWindow>(false);
 		shop.incDecWindow = TownTests.Window<iIncDecWindow>(2, 5, 2, out t, create: false);	// the labels, the icon, the arrows
 		t.prefabChildList[0].textList[1].text = "60144";		// the count's message
 		t.prefabChildList[1].spriteList = new[] { Child<UISprite>(t.gameObject, "icon") };
 		t.otherGameObjectList = new[] { t.setInvokeList[0].gameObject, t.setInvokeList[1].gameObject };
-		shop.incDecWindow.CreateStart();
 		shop.moneyWindow = TownTests.Window<iMoneyWindow>(0, 0, 0, out t, create: false);
 		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-		shop.moneyWindow.CreateStart();
-		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t);
-		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t);
+		shop.backBtn = TownTests.Window<iBackBtnWindow>(0, 0, 1, out t, create: false);
+		shop.backCloseBtn = TownTests.Window<iBackCloseBtnWindow>(0, 0, 2, out t, create: false);
 		sub = TalkInTown(3, prefab, "Shop/Shop", s => {
 			s.shopRoot = new GameObject("shopRoot");
 			s.shopPrefabPath = "Shop/Shop";
