@@ -308,6 +308,7 @@ public static class npcload
 		// a town villager with a program (a shopkeeper, the innkeeper, the priest, the banker): it runs in the map's script
 		if (info.script.prog_no < 0 && 0 <= info.spt_progno) {
 			dq_main.EvBoot.SetBootTask(1, info.spt_progno);
+			EndTalkNPC();	// the program's event takes the talk on
 			return;
 		}
 		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
@@ -317,6 +318,16 @@ public static class npcload
 		MessageWindowUtility.ChangeStyle(MessageWindow.Style.MessageClick);
 		MessageWindowManager.Instance.Controller.AutoClose = true;
 		MessageWindowUtility.SetCloseDelegate(EndTalkNPC);
+	}
+
+	// the talk's end: the balloon hidden (which lets the balloons' lock go); the villager in front gets one again
+	static void EndTalkNPC()
+	{
+		if (0 <= talk_balloon) {
+			FieldGUIManager.GUIBalloon.EnableDisplay(false, talk_balloon);
+			talk_balloon = -1;
+		}
+		talk_npc = -1;
 	}
 
 	// the talk's end: the balloon hidden (which lets the balloons' lock go); the villager in front gets one again
