@@ -330,16 +330,6 @@ public static class npcload
 		talk_npc = -1;
 	}
 
-	// the talk's end: the balloon hidden (which lets the balloons' lock go); the villager in front gets one again
-	static void EndTalkNPC()
-	{
-		if (0 <= talk_balloon) {
-			FieldGUIManager.GUIBalloon.EnableDisplay(false, talk_balloon);
-			talk_balloon = -1;
-		}
-		talk_npc = -1;
-	}
-
 	// 仲間の NPC がいれば会話ボタンを出しておく
 	public static void PresetNPCTalkButton(dqCScene scene)
 	{
