@@ -55,17 +55,17 @@ public class FieldJobsTests
 	// the field's screen as the FieldNGUI scene holds it, once the main loop has asked for it: its root with the
 	// balloon camera and the any-touch input, the field GUI manager with the controller (auto-run and button
 	// panels, camera panels), the pad's window, the menu, the talk balloons, the small message, the menu background, the back button,
-	// the companion's button and the money display; beside it the message window (unless App has it) and its root (the menu's
+	// the companion's button and the money display; beside it the message window (unless App has it), in it the window's root (the menu's
 	// background camera is App's). The buttons stand in a column on the right, the balloons above the centre.
 	// Then (unless not up) the frames until the screen is up and the main loop has taken up the controls.
 	internal static FieldGUIManager FieldScreen(bool up = true)
 	{
 		Assert.Equal("DQMain", Application.loadedLevelName);
 		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
-		new GameObject("MessageWindowRoot");
 		if (MessageWindowManager.Instance == null) MessageTextJobsTests.MakeMessageWindow(false);
 		var root = new GameObject("FieldNGUI");
 		root.SetActive(false);
+		new GameObject("MessageWindowRoot").transform.parent = root.transform;
 		var ngui = root.AddComponent<FieldNGUI>();
 		ngui._balloonCamera = Part<Camera>(root, "BalloonCamera").gameObject;
 		var fgm = Part<FieldGUIManager>(root, "FieldGUIManager");
