@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// The field sub menus: for each, the UI root it is created under and its prefab path.
+// The field sub menus: for each, the UI root it is created under and its prefab path. Their prefabs are loaded
+// when the scene starts, as the morry memo's loop loads its own (MorryMemoLoop.Load), and let go with the scene.
 public class SubMenuPrefabs : MonoBehaviour
 {
 	public static SubMenuPrefabs Instance { get; private set; }
@@ -41,8 +42,30 @@ public class SubMenuPrefabs : MonoBehaviour
 		Instance = this;
 	}
 
+	// every sub menu's prefab path but the morry memo's, which its loop loads and lets go itself
+	private string[] PrefabPaths()
+	{
+		return new string[] { recordOfBattlePrefabPath, guiMapPrefabPath, tutorialPrefabPath, shopPrefabPath, churchPrefabPath, innPrefabPath,
+			bankPrefabPath, coinPrefabPath, battleLoadNameRegiPrefabPath, battleLoadReceptionPrefabPath, select3overPrefabPath,
+			endingSavePrefabPath, staffRollPrefabPath, alchemyPotPrefabPath };
+	}
+
+	void Start()
+	{
+		foreach (string path in PrefabPaths()) {
+			if (!string.IsNullOrEmpty(path)) {
+				NGUIResource.Instance.Load(NGUIResource.LoadType.AssetBundle, NGUIResource.ReplacePath(path));
+			}
+		}
+	}
+
 	void OnDestroy()
 	{
+		foreach (string path in PrefabPaths()) {
+			if (!string.IsNullOrEmpty(path) && NGUIResource.Instance.IsExistFile(NGUIResource.ReplacePath(path))) {
+				NGUIResource.Instance.Unload(NGUIResource.ReplacePath(path));
+			}
+		}
 		if (Instance == this) {
 			Instance = null;
 		}

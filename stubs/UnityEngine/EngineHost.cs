@@ -362,7 +362,12 @@ namespace UnityEngine
 			if (a != null)
 			{
 				Array n = (Array)a.Clone();
-				for (int i = 0; i < n.Length; i++) n.SetValue(Remap(map, a.GetValue(i)), i);
+				int[] ix = new int[a.Rank];		// the element's index in each dimension (int[,] and the like too)
+				for (int i = 0; i < n.Length; i++)
+				{
+					for (int r = a.Rank - 1, k = i; r >= 0; k /= a.GetLength(r), r--) ix[r] = a.GetLowerBound(r) + k % a.GetLength(r);
+					n.SetValue(Remap(map, a.GetValue(ix)), ix);
+				}
 				return n;
 			}
 			IList l = v as IList;
