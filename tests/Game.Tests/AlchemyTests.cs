@@ -64,13 +64,12 @@ public class AlchemyTests
 		}
 	}
 
-	// what a pot screen test leaves: the pot's level, the brew and recipes, the screen's prefab, the town's state
+	// what a pot screen test leaves: the pot's level, the brew and recipes, the town's state
 	static void PotDone()
 	{
 		TouchGameUtility.fieldMenuOpened = false;
 		dq_main.SaveData.SetShortFlag(7, 0);
 		dq_main.SaveData.RenkinData.Initialize();
-		NGUIResource.Instance.Unload("NGUI/Renkin/AlchemyPot");
 		TownJobsTests.Done();
 	}
 
@@ -103,7 +102,7 @@ public class AlchemyTests
 		pot = new GameObject("pot").AddComponent<FieldAlchemyPot>();
 		GameObject assets = new GameObject("assets");
 		assets.SetActive(false);
-		GameObject screen = new GameObject("AlchemyPot");		// the pot screen's prefab, as the UI loader finds it
+		GameObject screen = new GameObject("AlchemyPot");		// the pot screen's prefab, as the host hands it in
 		screen.transform.parent = assets.transform;
 		screen.AddComponent<AlchemyPot>();
 		AlchemyPotUI ui = screen.AddComponent<AlchemyPotUI>();

@@ -1014,7 +1014,6 @@ public class BattleJobsTests
 		}
 		Assert.True(opened);
 		Assert.Equal(0, sub.battleLoadReceptionRoot.transform.childCount);		// closed itself
-		NGUIResource.Instance.Unload("NGUI/BattleLoad/Reception");
 	}
 
 	// what an arena test leaves: the battle (fled), the decided fight, the talk's and message window's state, a new record

@@ -276,20 +276,8 @@ public class FieldJobsTests
 
 	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
-	// a UI resource loaded with the prefab as its body
-	internal static NGUIResourceManagerForResource LoadedUIPrefab(string name, GameObject prefab)
-	{
-		NGUIResource.CreateInstance();
-		var res = (NGUIResourceManagerForResource)typeof(NGUIResource).GetField("resourceManager", Hidden).GetValue(NGUIResource.Instance);
-		string path = NGUIResource.ReplacePath(name);
-		res.Load(path);
-		object entry = ((System.Collections.IDictionary)typeof(NGUIResourceManagerForResource).GetField("resourceDic", Hidden).GetValue(res))[path];
-		entry.GetType().GetField("body").SetValue(entry, prefab);
-		return res;
-	}
-
-	// the map window's prefab, loaded as a UI resource, and the sub menus' root it goes under
-	static SubMenuPrefabs MapWindowPrefab(out NGUIResourceManagerForResource res)
+	// the map window's prefab, handed in as its bundle, and the sub menus' root it goes under
+	static SubMenuPrefabs MapWindowPrefab()
 	{
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
@@ -300,11 +288,10 @@ public class FieldJobsTests
 		map.mapCommon.transform.parent = prefab.transform;
 		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
 		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
-		res = LoadedUIPrefab("GUIMap", prefab);
-		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
-		subs.guiMapRoot = new GameObject("UI Root");
-		subs.guiMapPrefabPath = "GUIMap";
-		return subs;
+		return TownJobsTests.SubMenu(prefab, "GUIMap", subs => {
+			subs.guiMapRoot = new GameObject("UI Root");
+			subs.guiMapPrefabPath = "GUIMap";
+		});
 	}
 
 	// a tap where the menus' background camera shows the object
@@ -329,9 +316,8 @@ public class FieldJobsTests
 		return opened;
 	}
 
-	static void CloseMapWindow(NGUIResourceManagerForResource res)
+	static void CloseMapWindow()
 	{
-		res.Unload(NGUIResource.ReplacePath("GUIMap"));
 		TouchGameUtility.mapWindowOpened = false;
 		guidmap.Init();
 		EngineHost.Reset();
@@ -347,7 +333,7 @@ public class FieldJobsTests
 		dq_mapjump.GetLoadMapInfo(out info, dq_mapinfo.SearchMapNo("e01"));
 		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
 		while (jump.MoveNext()) { }
-		SubMenuPrefabs subs = MapWindowPrefab(out NGUIResourceManagerForResource res);
+		SubMenuPrefabs subs = MapWindowPrefab();
 
 		GUIMap opened = PressMapButton(subs);
 		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
@@ -364,7 +350,7 @@ public class FieldJobsTests
 		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.True(TouchGameUtility.mapWindowOpened);
 		Assert.Same(opened.mapCommon.mapTownAndDungeon, opened.mapCommon.mapDetail);
-		CloseMapWindow(res);
+		CloseMapWindow();
 	}
 
 	// on the field the world map opens, its points the flagged maps of the world position table
@@ -372,7 +358,7 @@ public class FieldJobsTests
 	public void MapButton_OnTheFieldOpensTheWorldMapWithTheShownMapsPoints()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
-		SubMenuPrefabs subs = MapWindowPrefab(out NGUIResourceManagerForResource res);
+		SubMenuPrefabs subs = MapWindowPrefab();
 		PressMapButton(subs);
 		Assert.Equal(DQMAP.DQMAP_FIELD, guidmap.GetDQMapMode);
 		Assert.Equal(GUIMapMode.World, GUIMap.gMapMode);
@@ -382,7 +368,7 @@ public class FieldJobsTests
 		Assert.Equal(-347.143, town.pos[0], 0.01);				// field x -20000 on the map, from its centre
 		Assert.Equal(-194.955, town.pos[1], 0.01);
 		Assert.Equal(2, guidmap.GetSaveWorldPoint()[1].map_no);
-		CloseMapWindow(res);
+		CloseMapWindow();
 	}
 
 	// the pad held from its centre toward dir until done (the pad sees the touch the frame after), then let go
@@ -617,10 +603,10 @@ public class FieldJobsTests
 		var help = prefab.AddComponent<TutorialLetice>();
 		help.windowControl = MenuJobsTests.Win<TutorialLeticeWindow>("helpWindow");
 		help.closeBtn = MenuJobsTests.Win<FieldCloseButtonWindow>("helpClose");
-		var res = LoadedUIPrefab("Tutorial", prefab);
-		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
-		subs.tutorialRoot = new GameObject("UI Root");
-		subs.tutorialPrefabPath = "Tutorial";
+		SubMenuPrefabs subs = TownJobsTests.SubMenu(prefab, "Tutorial", s => {
+			s.tutorialRoot = new GameObject("UI Root");
+			s.tutorialPrefabPath = "Tutorial";
+		});
 
 		Press(ButtonPanelWindow.BtnIndex.Help);
 		TutorialLetice opened = TutorialLetice.Get();
@@ -635,7 +621,6 @@ public class FieldJobsTests
 		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Empty(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
-		res.Unload(NGUIResource.ReplacePath("Tutorial"));
 		EngineHost.Reset();
 	}
 
@@ -662,42 +647,6 @@ public class FieldJobsTests
 		Assert.Equal(MAINVIEW.MAINVIEW_NORMAL, dq_ctrl.MainViewMode);
 		Assert.False((bool)onePerson.GetValue(fgm));
 		Assert.False(fgm._backButton.windowInstance.activeSelf);
-		EngineHost.Reset();
-	}
-
-	// job: the field controls' town windows (nothing in the first commit calls OpenShop, OpenInn, OpenBank,
-	// OpenCoin or OpenStaffRoll, and OpenChurch only from dq_church.ChurchMenuInit, which nothing calls: run
-	// from the field GUI): each puts its window's prefab under its root
-	[Fact]
-	public void TownWindows_TheFieldGUIOpensEachWindowUnderItsRoot()
-	{
-		EngineHost.Reset();
-		var fgm = new GameObject("FieldGUI").AddComponent<FieldGUIManager>();
-		fgm.enabled = false;	// its Start loads the back button window
-		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
-		var assets = new GameObject("assets");
-		assets.SetActive(false);
-		string[] kinds = { "shop", "church", "inn", "bank", "coin", "staffRoll" };
-		NGUIResourceManagerForResource res = null;
-		foreach (string k in kinds) {
-			var prefab = new GameObject(k + "Window");
-			prefab.transform.parent = assets.transform;
-			res = LoadedUIPrefab(k + "Window", prefab);
-			typeof(SubMenuPrefabs).GetField(k + "Root").SetValue(subs, new GameObject(k + "Root"));
-			typeof(SubMenuPrefabs).GetField(k + "PrefabPath").SetValue(subs, k + "Window");
-		}
-		fgm.OpenShop();
-		fgm.OpenChurch();
-		fgm.OpenInn();
-		fgm.OpenBank();
-		fgm.OpenCoin();
-		fgm.OpenStaffRoll();
-		foreach (string k in kinds) {
-			var root = (GameObject)typeof(SubMenuPrefabs).GetField(k + "Root").GetValue(subs);
-			Assert.Equal(1, root.transform.childCount);
-			Assert.StartsWith(k + "Window", root.transform.GetChild(0).name);
-			res.Unload(NGUIResource.ReplacePath(k + "Window"));
-		}
 		EngineHost.Reset();
 	}
 

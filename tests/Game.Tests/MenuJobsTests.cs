@@ -943,10 +943,10 @@ public class MenuJobsTests : System.IDisposable
 		monsters.windowPrefab.GetComponent<PrefabTag>().areaItemPanelList = new[] { panel };
 		monsters.windowPrefab.transform.parent = assets.transform;	// an asset: only its copy on screen takes taps
 		foreach (GUIDelayWindow w in new GUIDelayWindow[] { ui.topWindow, monsters }) w.transform.parent.parent = prefab.transform;
-		FieldJobsTests.LoadedUIPrefab("RecordOfBattle", prefab);
-		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
-		subs.recordOfBattleRoot = new GameObject("UI Root");
-		subs.recordOfBattlePrefabPath = "RecordOfBattle";
+		var subs = TownJobsTests.SubMenu(prefab, "RecordOfBattle", s => {
+			s.recordOfBattleRoot = new GameObject("UI Root");
+			s.recordOfBattlePrefabPath = "RecordOfBattle";
+		});
 		StrategyTop.Get().windowControl.CreateStart();
 		return subs;
 	}
@@ -1421,19 +1421,17 @@ public class MenuJobsTests : System.IDisposable
 		FieldGUIManager fgm = BootFieldMenu();
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
-		var prefab = new GameObject("Tutorial");		// the tutorial prefab, as the UI loader finds it
+		var prefab = new GameObject("Tutorial");		// the tutorial prefab, as the host hands it in
 		prefab.transform.parent = assets.transform;
 		var tut = prefab.AddComponent<TutorialLetice>();
 		tut.windowControl = Win<TutorialLeticeWindow>("page");
 		tut.closeBtn = Win<FieldCloseButtonWindow>("tutorial_close");
 		tut.windowControl.transform.parent.parent = prefab.transform;
 		tut.closeBtn.transform.parent.parent = prefab.transform;
-		EngineHost.AddResource("NGUI/Tutorial/Letice", prefab);
-		NGUIResource.CreateInstance();
-		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/Tutorial/Letice");
-		var subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
-		subs.tutorialRoot = new GameObject("UI Root");
-		subs.tutorialPrefabPath = "Tutorial/Letice";
+		var subs = TownJobsTests.SubMenu(prefab, "Tutorial/Letice", s => {
+			s.tutorialRoot = new GameObject("UI Root");
+			s.tutorialPrefabPath = "Tutorial/Letice";
+		});
 		FieldInfo hide = typeof(FieldGUIManager).GetField("_hideRequestBits", BindingFlags.NonPublic | BindingFlags.Instance);
 
 		typeof(FieldGUIManager).GetMethod("PressHelp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fgm, null);	// the button's delegate

@@ -485,18 +485,19 @@ public class MessageTextJobsTests
 			}));
 			// the field's sub menu roots and the three-choice panel's prefab: the UI with its window of five buttons
 			new GameObject("FieldGUI").AddComponent<FieldGUIManager>().enabled = false;
-			GameObject panel = UIPrefab("NGUI/Field/Select3over", "Select3over");
+			iSelect3overUI ui = TownJobsTests.Prefab<iSelect3overUI>("Select3over");
 			PrefabTag t;
 			iSelect3overWindow win = TownTests.Window<iSelect3overWindow>(0, 0, 5, out t, create: false);
 			t.textList = new UILabel[5];
 			for (int i = 0; i < 5; i++) {
 				t.textList[i] = t.setInvokeList[i].gameObject.AddComponent<UILabel>();
 			}
-			win.transform.parent = panel.transform;
-			panel.AddComponent<iSelect3overUI>().selectWindow = win;
-			SubMenuPrefabs subs = new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
-			subs.select3overRoot = new GameObject("UI Root");
-			subs.select3overPrefabPath = "Field/Select3over";
+			win.transform.parent = ui.transform;
+			ui.selectWindow = win;
+			SubMenuPrefabs subs = TownJobsTests.SubMenu(ui.gameObject, "Field/Select3over", s => {
+				s.select3overRoot = new GameObject("UI Root");
+				s.select3overPrefabPath = "Field/Select3over";
+			});
 			CMessage mes = mloop.GetMainScene().GetMessage(5);
 			mes.MakeMesWin("Strength");
 			mes.AddMessage(new[] { "Wisdom", "Agility" });

@@ -207,8 +207,7 @@ public class TitleScreensTests
 			}
 			EndingSaveUI save = TownJobsTests.Prefab<EndingSaveUI>("EndingSave");
 			ChurchPrayWindow pray = save.prayWindow = TownJobsTests.PrayWindow();
-			EngineHost.AddResource("NGUI/EndingSave/EndingSave", save.gameObject);
-			NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/EndingSave/EndingSave");
+			EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "NGUI/EndingSave/EndingSave.unity3d"), save.gameObject);
 			SubMenuPrefabs sub = TownJobsTests.TalkInTown(11, roll.gameObject, "StaffRoll/StaffRoll", s => {
 				s.staffRollRoot = new GameObject("staffRollRoot");
 				s.staffRollPrefabPath = "StaffRoll/StaffRoll";
@@ -249,8 +248,6 @@ public class TitleScreensTests
 				Assert.True((float)checkPoint.GetValue(null) >= before);		// the reminder counts from the save
 				Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
 			} finally {
-				NGUIResource.Instance.Unload("NGUI/StaffRoll/StaffRoll");
-				NGUIResource.Instance.Unload("NGUI/EndingSave/EndingSave");
 				dq_main.SaveData.Scenario.SetBitFlag(822, false);
 				dq_menu.GetCmdArgInfo().Initialize();
 				TownJobsTests.Done();

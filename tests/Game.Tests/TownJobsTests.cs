@@ -136,23 +136,19 @@ public class TownJobsTests
 			s.innRoot = new GameObject("innRoot");
 			s.innPrefabPath = "Inn/Inn";
 		});
-		try {
-			for (int f = 0; f < 30 && !inn.topMenu.IsOpen; f++) {
-				EngineHost.RunFrame(1f / 30f);
-				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
-			}
-			Assert.Equal(1, dq_shop.shop_menu_info.id);
-			Assert.True(inn.topMenu.IsOpen);
-			inn.topMenu.PressRestBtn();
-			for (int f = 0; f < 60 && sub.innRoot.transform.childCount > 0; f++) {
-				EngineHost.RunFrame(1f / 30f);
-				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
-			}
-			for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
-			return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
-		} finally {
-			NGUIResource.Instance.Unload("NGUI/Inn/Inn");
+		for (int f = 0; f < 30 && !inn.topMenu.IsOpen; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
 		}
+		Assert.Equal(1, dq_shop.shop_menu_info.id);
+		Assert.True(inn.topMenu.IsOpen);
+		inn.topMenu.PressRestBtn();
+		for (int f = 0; f < 60 && sub.innRoot.transform.childCount > 0; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+		}
+		for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
+		return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -300,7 +296,6 @@ public class TownJobsTests
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
-			NGUIResource.Instance.Unload("NGUI/Church/Church");
 			dq_menu.GetCmdArgInfo().Initialize();
 			Done();
 		}
@@ -801,7 +796,6 @@ public class TownJobsTests
 		}
 		Assert.True(typed);
 		Assert.Equal(0, sub.bankRoot.transform.childCount);		// the bank closed itself
-		NGUIResource.Instance.Unload("NGUI/Bank/Bank");
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
@@ -840,7 +834,6 @@ public class TownJobsTests
 			Assert.Equal(0, sub.coinRoot.transform.childCount);
 			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 		} finally {
-			NGUIResource.Instance.Unload("NGUI/Coin/Coin");
 			Done();
 		}
 	}
@@ -853,16 +846,17 @@ public class TownJobsTests
 		return Child<T>(assets, name);
 	}
 
-	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
+	// a sub menu's prefab as the host hands it in (the bundle NGUI/path.unity3d of the StreamingAssets) and the sub menus'
+	// holder of the field's scene, given its root and path by set; a frame: its start has the prefab loaded
 	internal static SubMenuPrefabs SubMenu(GameObject prefab, string path, System.Action<SubMenuPrefabs> set)
 	{
-		EngineHost.AddResource("NGUI/" + path, prefab);
-		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/" + path);
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "NGUI/" + path + ".unity3d"), prefab);
 		GameObject subObj = new GameObject("submenus");
 		subObj.SetActive(false);
 		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
 		set(sub);
 		subObj.SetActive(true);
+		EngineHost.RunFrame(1f / 30f);
 		return sub;
 	}
 
