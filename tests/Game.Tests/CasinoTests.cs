@@ -158,22 +158,30 @@ public class CasinoTests
 		return b;
 	}
 
-	// the Slot GUI scene as it holds its objects: the root (CasinoNGUI, set up as its Start leaves it, with the
-	// background it shows), the system's message window that it moves, the drums, the machine's mesh and the SlotRoot prefab's controller and parts
-	static SlotController SlotScene()
+	// a casino GUI scene as it holds its objects: the root (CasinoNGUI of the kind, whose start loads its root prefab, handed
+	// in here as its bundle, and puts it in the scene), the background it shows (its atlas a resource) and the system's
+	// message window that it moves
+	static void CasinoScene(CasinoNGUI.Kind kind, GameObject rootPrefab)
 	{
+		EngineHost.AddResource(BackGroundUI.DEFAULT_PREFAB_PATH, Part<UIAtlas>(rootPrefab.transform.parent.gameObject, "outside_screen").gameObject);
 		TownJobsTests.MessageWindows();		// the system scene's, its prefabs loaded
 		new GameObject("MessageWindowRoot");
 		var bgPanel = new GameObject("BackGroundPanel").AddComponent<UIPanel>();
-		Part<BackGroundUI>(bgPanel.gameObject, "BackGroundUI")._panel = bgPanel;	// the background the root's Start shows
+		Part<BackGroundUI>(bgPanel.gameObject, "BackGroundUI")._panel = bgPanel;
 		App.cameraManager.menuBgCamera = Part<Camera>(App.cameraManager.gameObject, "MenuBgCamera");
-		var root = new GameObject("Slot");
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "NGUI/Casino/" + rootPrefab.name + ".unity3d"), rootPrefab);
+		var root = new GameObject(kind.ToString());
 		root.SetActive(false);
 		CasinoNGUI ngui = root.AddComponent<CasinoNGUI>();
-		ngui._kind = CasinoNGUI.Kind.Slot;
-		ngui.enabled = false;		// its Start loads the SlotRoot prefab, built here
+		ngui._kind = kind;
 		root.SetActive(true);
-		App.GUIRoot = ngui;
+		for (int f = 0; f < 10 && App.GUIRoot != ngui; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Same(ngui, App.GUIRoot);
+	}
+
+	// the Slot GUI scene: the drums, the machine's mesh and the SlotRoot prefab's controller and parts
+	static SlotController SlotScene()
+	{
 		for (int i = 0; i < 3; i++) {
 			new GameObject("Drum" + (i + 1)).AddComponent<DrumController>();
 		}
@@ -184,8 +192,10 @@ public class CasinoTests
 			new GameObject("slot01:" + l).AddComponent<Renderer>();
 		}
 
-		var machine = new GameObject("SlotRoot");
-		machine.SetActive(false);
+		var assets = new GameObject("assets");
+		assets.SetActive(false);
+		var machine = new GameObject("SlotRoot");		// the prefab
+		machine.transform.parent = assets.transform;
 		SlotController slot = machine.AddComponent<SlotController>();
 		slot._uiCamera = Part<Camera>(machine, "camera");
 		slot._slotUI = machine.AddComponent<SlotUI>();
@@ -209,8 +219,8 @@ public class CasinoTests
 		slot._lightController = machine.AddComponent<LightController>();
 		slot._closeBtn = Part<BoxCollider>(machine, "close").gameObject;
 		slot._closeBtn.SetActive(false);
-		machine.SetActive(true);
-		return slot;
+		CasinoScene(CasinoNGUI.Kind.Slot, machine);
+		return SlotController.Instance;
 	}
 
 	// job: a casino game, started by the slot machine's talk (villager 8 of the town e01, whose program's _CASINO_GAME
@@ -276,7 +286,7 @@ public class CasinoTests
 		Assert.True(casino.Close);
 		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(casino.IsRunCasinoGame());
-		App.GUIRoot = null;
+		App.DestroyGUI();		// the casino's root and its prefab let go
 		TownJobsTests.Done();
 	}
 
@@ -310,8 +320,8 @@ public class CasinoTests
 		new GameObject("HitNumberBG").AddComponent<UISprite>();
 		new GameObject("Number").AddComponent<UISprite>();
 
-		var machineObj = new GameObject("BingoRoot");
-		machineObj.SetActive(false);
+		var machineObj = new GameObject("BingoRoot");		// the prefab
+		machineObj.transform.parent = assets.transform;
 		BingoMachine machine = machineObj.AddComponent<BingoMachine>();
 		machine._orthoCamera = Part<Camera>(machineObj, "ortho");
 		machine._persCamera = Part<Camera>(machineObj, "pers");
@@ -359,8 +369,8 @@ public class CasinoTests
 		foreach (string clip in new[] { "待ち", "下がり", "下がり待ち", "上がり", "上がり待ち", "落とす01", "落とす02" }) {
 			anim.AddClip(new AnimationClip { length = 0.2f }, clip);
 		}
-		machineObj.SetActive(true);
-		return machine;
+		CasinoScene(CasinoNGUI.Kind.Bingo, machineObj);
+		return CasinoNGUI.Instance.GetComponentInChildren<BingoMachine>();
 	}
 
 	// job: bingo (CasinoNGUI Bingo scene, BingoMachine): the game started for bingo, a bet placed with the up
@@ -368,15 +378,16 @@ public class CasinoTests
 	[Fact]
 	public void Bingo_BetAndStartThenTheCraneDrawsTheFirstBallOntoTheCard()
 	{
-		CoreTests.BootA1();
+		TownJobsTests.BootTown();
 		casino.ExitCasinoGame();
 		eDQ_LANG_CODE lang = lang_func.GetLanguageCode();
 		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_KAN, false);	// boards from the atlas: the English ones take textures from bundles
 		dq_main.SaveData.CasinoData.Coin = 8;
-		Assert.True(casino.InitCasinoGame(casino.CSL.BINGO, new CasinoGameInfo()));
+		TownJobsTests.TalkInTown(9);
+		for (int f = 0; f < 10 && !casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("Bingo", EngineHost.LoadedAdditiveLevel);
 		new GameObject("ui").AddComponent<UICamera>();
-		SlotScene();		// the root and the message window; the slot's own parts are not used
-		UnityEngine.Object.Destroy(SlotController.Instance.gameObject);
 		BingoMachine bingo = BingoScene();
 		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal(100, bingo.bet_max);
@@ -398,7 +409,7 @@ public class CasinoTests
 		Assert.Equal(2, bingo._bingoUI.GetComponentsInChildren<Renderer>().Length);	// the free centre and the ball's number turned
 		Assert.Equal(1, bingo._bingoUI.transform.Cast<Transform>().Count(t => t.name.StartsWith("tile") && t.localPosition.x == 168f));	// the ball in the history
 		UICamera.PopInterface(bingo);
-		App.GUIRoot = null;
+		App.DestroyGUI();		// the casino's root and its prefab let go
 		casino.ExitCasinoGame();
 		lang_func.SetLanguageCode(lang, false);
 		EngineHost.Reset();
