@@ -163,6 +163,7 @@ public class CasinoTests
 	// message window that it moves
 	static void CasinoScene(CasinoNGUI.Kind kind, GameObject rootPrefab)
 	{
+		if (NGUIResource.Instance.IsLoaded(BackGroundUI.DEFAULT_PREFAB_PATH)) NGUIResource.Instance.Unload(BackGroundUI.DEFAULT_PREFAB_PATH);	// left by other tests
 		EngineHost.AddResource(BackGroundUI.DEFAULT_PREFAB_PATH, Part<UIAtlas>(rootPrefab.transform.parent.gameObject, "outside_screen").gameObject);
 		TownJobsTests.MessageWindows();		// the system scene's, its prefabs loaded
 		new GameObject("MessageWindowRoot");

@@ -237,28 +237,7 @@ public class TownJobsTests
 			CUserData ud = dq_main.SaveData.UserData;
 			ud.JoinPartyChara(0);
 			dq_menu.GetCmdArgInfo().Initialize();
-			PrefabTag t;
-			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
-			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
-			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
-			ChurchUI ui = Prefab<ChurchUI>("Church");
-			GameObject prefab = ui.gameObject;
-			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
-			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
-			t.textList = new UILabel[4];
-			for (int i = 0; i < 4; i++) t.textList[i] = Child<UILabel>(t.gameObject, "exp" + i);
-			ui.moneyWindow = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
-			t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-			ui.titleWindow = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out t, create: false);
-			t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
-			ui.prayWindow = PrayWindow();
-			ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, create: false);
-			SubMenuPrefabs sub = TalkInTown(5, prefab, "Church/Church", c => {
-				c.churchRoot = new GameObject("churchRoot");
-				c.churchPrefabPath = "Church/Church";
-			});
-			for (int f = 0; f < 60 && ChurchUI.Get() == null; f++) EngineHost.RunFrame(1f / 30f);
-			ui = ChurchUI.Get();
+			ChurchUI ui = OpenChurch(tab, out SubMenuPrefabs sub);
 
 			int choices = 0;
 			bool prayed = false, picked = false;
@@ -301,17 +280,73 @@ public class TownJobsTests
 		}
 	}
 
-	// job: paying the church's fee (ChurchCtrlTreat, cure poison): the second member picked, yes to the fee; after the
-	// healing fanfare the poison is gone, the fee is paid and the gold display counts down to the new sum
+	// the church's prefab (ChurchUI with its top menu, experience, gold, title, prayer and treat windows) opened by the
+	// priest's talk (villager 5 of the town e01, priest 1), the character tab's close and back/close buttons under it
+	static ChurchUI OpenChurch(FieldCharacterTab tab, out SubMenuPrefabs sub)
+	{
+		PrefabTag t;
+		tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
+		tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
+		tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
+		ChurchUI ui = Prefab<ChurchUI>("Church");
+		GameObject prefab = ui.gameObject;
+		ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
+		ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
+		t.textList = new UILabel[4];
+		for (int i = 0; i < 4; i++) t.textList[i] = Child<UILabel>(t.gameObject, "exp" + i);
+		ui.moneyWindow = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		ui.titleWindow = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
+		ui.prayWindow = PrayWindow();
+		ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, "<num0>G", create: false);
+		sub = TalkInTown(5, prefab, "Church/Church", c => {
+			c.churchRoot = new GameObject("churchRoot");
+			c.churchPrefabPath = "Church/Church";
+		});
+		for (int f = 0; f < 60 && ChurchUI.Get() == null; f++) EngineHost.RunFrame(1f / 30f);
+		return ChurchUI.Get();
+	}
+
+	// job: curing poison at the church (the priest's talk opens ChurchUI; its top menu's poison button, ChurchCtrlTreat):
+	// the second member picked, yes to the fee; after the healing fanfare the poison is gone, the fee is paid and the gold
+	// display counts down to the new sum; back at the top menu, its close closes the church to the field
 	[Fact]
 	public void ChurchTreat_CuringPoisonPaysTheFeeAndClearsThePoison()
 	{
-		ChurchMoneyWindow money;
 		CUserData ud = PoisonedParty();
-		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Poison, true, out money));
-		Assert.Equal(95, ud.Money);
-		Assert.Equal(95, money.GetDispMoney());
-		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		ChurchUI ui = OpenChurch(FieldCharacterTab.Get(), out SubMenuPrefabs sub);
+		bool pressed = false, picked = false, closed = false;
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (sub.churchRoot.transform.childCount > 0 && clock.ElapsedMilliseconds < 8000) {
+			EngineHost.RunFrame(1f / 30f);
+			if (!pressed && ui.topMenuWindow.IsOpen) {
+				ui.topMenuWindow.PressTreatPoisonBtn();
+				pressed = true;
+			}
+			if (pressed && !picked && ui.treatWindow.IsOpen) {
+				ui.treatWindow.PressMember1Btn();
+				picked = true;
+			}
+			if (picked && !closed && ui.topMenuWindow.IsOpen && !MessageWindowManager.IsOpened()) {
+				Assert.Equal(95, ud.Money);
+				Assert.Equal(95, ui.moneyWindow.GetDispMoney());
+				Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+				ui.PressCloseBtn();
+				closed = true;
+			}
+			if (MessageWindowManager.IsOpened() && !msgWin.IsInput) {
+				TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);	// the fee: yes
+			}
+			if (dq_sound.IsOpenStreamingMe()) {
+				dq_sound.CloseStreamingMe();	// the healing fanfare has run out
+			}
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.True(closed);
+		Assert.Equal(0, sub.churchRoot.transform.childCount);
+		for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
 		Done();
 	}
 
