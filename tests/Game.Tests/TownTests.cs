@@ -39,7 +39,7 @@ public class TownTests
 			GameObject btn = new GameObject("btn" + i);
 			btn.transform.parent = prefab.transform;
 			btn.AddComponent<BoxCollider>();
-			btn.AddComponent<UIButtonSound>();
+			btn.AddComponent<UIButtonSound>().seId = SystemSeCall.SystemSeId.SY_OK;	// its sound, as the inspector sets it
 			t.setInvokeList[i] = btn.AddComponent<UIButtonInvoke>();
 		}
 		UITweener tw = prefab.AddComponent<UiCommonTests.MoveTween>();
