@@ -296,6 +296,7 @@ public class AlchemyTests
 			Assert.Equal(0, ud.CountNumItemNo(0, 2));
 			Assert.Equal(0, ud.PartyItemData.CountNumItemNo(CPartyItemData.HUKURO_WHO, 4));
 			Assert.Null(sub.alchemyPotRoot.GetComponentInChildren<AlchemyPotUI>());
+			Assert.False(UICamera.IsBlockInput());		// input let go
 		} finally {
 			PotDone();
 		}

@@ -1014,6 +1014,7 @@ public class BattleJobsTests
 		}
 		Assert.True(opened);
 		Assert.Equal(0, sub.battleLoadReceptionRoot.transform.childCount);		// closed itself
+		Assert.False(UICamera.IsBlockInput());		// input let go
 	}
 
 	// what an arena test leaves: the battle (fled), the decided fight, the talk's and message window's state, a new record

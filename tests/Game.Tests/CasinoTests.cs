@@ -263,6 +263,7 @@ public class CasinoTests
 		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		Assert.False(UICamera.IsBlockInput());		// input let go
 		App.GUIRoot = null;
 		TownJobsTests.Done();
 	}

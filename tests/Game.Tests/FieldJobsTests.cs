@@ -621,6 +621,7 @@ public class FieldJobsTests
 		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(TouchGameUtility.fieldMenuOpened);
 		Assert.Empty(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
+		Assert.False(UICamera.IsBlockInput());		// input let go
 		EngineHost.Reset();
 	}
 

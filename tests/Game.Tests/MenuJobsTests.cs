@@ -988,6 +988,7 @@ public class MenuJobsTests : System.IDisposable
 		Frames(12);
 		Assert.Null(subs.recordOfBattleRoot.GetComponentInChildren<RecordOfBattleUI>());
 		Assert.False(TouchGameUtility.fieldMenuOpened);
+		Assert.False(UICamera.IsBlockInput());		// input let go
 	}
 
 	// job: the battle record's monsters (the record's top, its monster button -> CtrlRecordOfBattleMonsterList and its

@@ -148,7 +148,7 @@ public class TownJobsTests
 			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
 		}
 		for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
-		return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
+		return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL && !UICamera.IsBlockInput();
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -315,7 +315,13 @@ public class TownJobsTests
 	public void ChurchTreat_CuringPoisonPaysTheFeeAndClearsThePoison()
 	{
 		CUserData ud = PoisonedParty();
-		ChurchUI ui = OpenChurch(FieldCharacterTab.Get(), out SubMenuPrefabs sub);
+		FieldCharacterTab tab = FieldCharacterTab.Get();
+		MemberTabs(tab);
+		tab.enabled = true;		// as the scene holds it: the church begins and ends it
+		var log = new System.IO.StringWriter();
+		var oldOut = System.Console.Out;
+		System.Console.SetOut(log);
+		ChurchUI ui = OpenChurch(tab, out SubMenuPrefabs sub);
 		bool pressed = false, picked = false, closed = false;
 		var clock = System.Diagnostics.Stopwatch.StartNew();
 		while (sub.churchRoot.transform.childCount > 0 && clock.ElapsedMilliseconds < 8000) {
@@ -346,7 +352,10 @@ public class TownJobsTests
 		Assert.True(closed);
 		Assert.Equal(0, sub.churchRoot.transform.childCount);
 		for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
+		System.Console.SetOut(oldOut);
 		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		Assert.DoesNotContain("Exception", log.ToString());
 		Done();
 	}
 
@@ -693,7 +702,6 @@ public class TownJobsTests
 			Assert.True(FieldGUIManager.GUIBalloon.IsDisplay(0));		// the shopkeeper's balloon again
 		} finally {
 			System.Console.SetOut(oldOut);
-			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
 		Assert.DoesNotContain("Exception", log.ToString());
@@ -728,7 +736,6 @@ public class TownJobsTests
 			Assert.Equal(1000 - shop_cmd_func.GetItemShopBuyMoney(1), ud.Money);
 			Assert.Equal(99, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
 		} finally {
-			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
 	}
@@ -831,6 +838,7 @@ public class TownJobsTests
 		}
 		Assert.True(typed);
 		Assert.Equal(0, sub.bankRoot.transform.childCount);		// the bank closed itself
+		Assert.False(UICamera.IsBlockInput());		// input let go
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
@@ -868,6 +876,7 @@ public class TownJobsTests
 			Assert.Equal(17, dq_main.SaveData.CasinoData.Coin);
 			Assert.Equal(0, sub.coinRoot.transform.childCount);
 			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+			Assert.False(UICamera.IsBlockInput());		// input let go
 		} finally {
 			Done();
 		}
