@@ -136,23 +136,19 @@ public class TownJobsTests
 			s.innRoot = new GameObject("innRoot");
 			s.innPrefabPath = "Inn/Inn";
 		});
-		try {
-			for (int f = 0; f < 30 && !inn.topMenu.IsOpen; f++) {
-				EngineHost.RunFrame(1f / 30f);
-				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
-			}
-			Assert.Equal(1, dq_shop.shop_menu_info.id);
-			Assert.True(inn.topMenu.IsOpen);
-			inn.topMenu.PressRestBtn();
-			for (int f = 0; f < 60 && sub.innRoot.transform.childCount > 0; f++) {
-				EngineHost.RunFrame(1f / 30f);
-				if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
-			}
-			for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
-			return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL;
-		} finally {
-			NGUIResource.Instance.Unload("NGUI/Inn/Inn");
+		for (int f = 0; f < 30 && !inn.topMenu.IsOpen; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
 		}
+		Assert.Equal(1, dq_shop.shop_menu_info.id);
+		Assert.True(inn.topMenu.IsOpen);
+		inn.topMenu.PressRestBtn();
+		for (int f = 0; f < 60 && sub.innRoot.transform.childCount > 0; f++) {
+			EngineHost.RunFrame(1f / 30f);
+			if (MessageWindowManager.IsOpened()) TapMessage(msgWin);
+		}
+		for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
+		return sub.innRoot.transform.childCount == 0 && dq_main.GetMainCtrlMode() == CM.CM_NORMAL && !UICamera.IsBlockInput();
 	}
 
 	// job: save at the church (the prayer, ChurchCtrlPray): yes to praying, slot 2 picked, yes to writing there; the save
@@ -241,28 +237,7 @@ public class TownJobsTests
 			CUserData ud = dq_main.SaveData.UserData;
 			ud.JoinPartyChara(0);
 			dq_menu.GetCmdArgInfo().Initialize();
-			PrefabTag t;
-			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
-			tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
-			tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
-			ChurchUI ui = Prefab<ChurchUI>("Church");
-			GameObject prefab = ui.gameObject;
-			ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
-			ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
-			t.textList = new UILabel[4];
-			for (int i = 0; i < 4; i++) t.textList[i] = Child<UILabel>(t.gameObject, "exp" + i);
-			ui.moneyWindow = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
-			t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
-			ui.titleWindow = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out t, create: false);
-			t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
-			ui.prayWindow = PrayWindow();
-			ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, create: false);
-			SubMenuPrefabs sub = TalkInTown(5, prefab, "Church/Church", c => {
-				c.churchRoot = new GameObject("churchRoot");
-				c.churchPrefabPath = "Church/Church";
-			});
-			for (int f = 0; f < 60 && ChurchUI.Get() == null; f++) EngineHost.RunFrame(1f / 30f);
-			ui = ChurchUI.Get();
+			ChurchUI ui = OpenChurch(tab, out SubMenuPrefabs sub);
 
 			int choices = 0;
 			bool prayed = false, picked = false;
@@ -300,23 +275,87 @@ public class TownJobsTests
 		} finally {
 			System.Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", oldPath);
 			if (System.IO.Directory.Exists(dir)) System.IO.Directory.Delete(dir, true);
-			NGUIResource.Instance.Unload("NGUI/Church/Church");
 			dq_menu.GetCmdArgInfo().Initialize();
 			Done();
 		}
 	}
 
-	// job: paying the church's fee (ChurchCtrlTreat, cure poison): the second member picked, yes to the fee; after the
-	// healing fanfare the poison is gone, the fee is paid and the gold display counts down to the new sum
+	// the church's prefab (ChurchUI with its top menu, experience, gold, title, prayer and treat windows) opened by the
+	// priest's talk (villager 5 of the town e01, priest 1), the character tab's close and back/close buttons under it
+	static ChurchUI OpenChurch(FieldCharacterTab tab, out SubMenuPrefabs sub)
+	{
+		PrefabTag t;
+		tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
+		tab.backCloseBtn = TownTests.Window<FieldBackCloseButtonWindow>(0, 0, 2, out t, create: false);
+		tab.closeBtn.transform.parent = tab.backCloseBtn.transform.parent = tab.transform;
+		ChurchUI ui = Prefab<ChurchUI>("Church");
+		GameObject prefab = ui.gameObject;
+		ui.topMenuWindow = TownTests.Window<ChurchTopMenuWindow>(0, 0, 0, out t, create: false);
+		ui.topExpWindow = TownTests.Window<ChurchTopExpWindow>(0, 0, 0, out t, create: false);
+		t.textList = new UILabel[4];
+		for (int i = 0; i < 4; i++) t.textList[i] = Child<UILabel>(t.gameObject, "exp" + i);
+		ui.moneyWindow = TownTests.Window<ChurchMoneyWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "g"), Child<UILabel>(t.gameObject, "unit"), Child<UILabel>(t.gameObject, "label") };
+		ui.titleWindow = TownTests.Window<ChurchTitleWindow>(0, 0, 0, out t, create: false);
+		t.textList = new[] { Child<UILabel>(t.gameObject, "title") };
+		ui.prayWindow = PrayWindow();
+		ui.treatWindow = TownTests.Window<ChurchTreatWindow>(4, 2, 0, out t, "<num0>G", create: false);
+		sub = TalkInTown(5, prefab, "Church/Church", c => {
+			c.churchRoot = new GameObject("churchRoot");
+			c.churchPrefabPath = "Church/Church";
+		});
+		for (int f = 0; f < 60 && ChurchUI.Get() == null; f++) EngineHost.RunFrame(1f / 30f);
+		return ChurchUI.Get();
+	}
+
+	// job: curing poison at the church (the priest's talk opens ChurchUI; its top menu's poison button, ChurchCtrlTreat):
+	// the second member picked, yes to the fee; after the healing fanfare the poison is gone, the fee is paid and the gold
+	// display counts down to the new sum; back at the top menu, its close closes the church to the field
 	[Fact]
 	public void ChurchTreat_CuringPoisonPaysTheFeeAndClearsThePoison()
 	{
-		ChurchMoneyWindow money;
 		CUserData ud = PoisonedParty();
-		Assert.Equal(eChurchUIStatus.InitTopMenu, Treat(ChurchCtrlTreat.eTreatKind.Poison, true, out money));
-		Assert.Equal(95, ud.Money);
-		Assert.Equal(95, money.GetDispMoney());
-		Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+		FieldCharacterTab tab = FieldCharacterTab.Get();
+		MemberTabs(tab);
+		tab.enabled = true;		// as the scene holds it: the church begins and ends it
+		var log = new System.IO.StringWriter();
+		var oldOut = System.Console.Out;
+		System.Console.SetOut(log);
+		ChurchUI ui = OpenChurch(tab, out SubMenuPrefabs sub);
+		bool pressed = false, picked = false, closed = false;
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (sub.churchRoot.transform.childCount > 0 && clock.ElapsedMilliseconds < 8000) {
+			EngineHost.RunFrame(1f / 30f);
+			if (!pressed && ui.topMenuWindow.IsOpen) {
+				ui.topMenuWindow.PressTreatPoisonBtn();
+				pressed = true;
+			}
+			if (pressed && !picked && ui.treatWindow.IsOpen) {
+				ui.treatWindow.PressMember1Btn();
+				picked = true;
+			}
+			if (picked && !closed && ui.topMenuWindow.IsOpen && !MessageWindowManager.IsOpened()) {
+				Assert.Equal(95, ud.Money);
+				Assert.Equal(95, ui.moneyWindow.GetDispMoney());
+				Assert.Equal(0L, ud.GetUnitParamCharaID(1).status_info & 0x200000L);
+				ui.PressCloseBtn();
+				closed = true;
+			}
+			if (MessageWindowManager.IsOpened() && !msgWin.IsInput) {
+				TapMessage(msgWin, msgWin.WindowStyle == MessageWindow.Style.MessageWithSelect2 ? 0 : -1);	// the fee: yes
+			}
+			if (dq_sound.IsOpenStreamingMe()) {
+				dq_sound.CloseStreamingMe();	// the healing fanfare has run out
+			}
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.True(closed);
+		Assert.Equal(0, sub.churchRoot.transform.childCount);
+		for (int f = 0; f < 5 && dq_main.GetMainCtrlMode() != CM.CM_NORMAL; f++) EngineHost.RunFrame(1f / 30f);
+		System.Console.SetOut(oldOut);
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		Assert.DoesNotContain("Exception", log.ToString());
 		Done();
 	}
 
@@ -663,7 +702,6 @@ public class TownJobsTests
 			Assert.True(FieldGUIManager.GUIBalloon.IsDisplay(0));		// the shopkeeper's balloon again
 		} finally {
 			System.Console.SetOut(oldOut);
-			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
 		Assert.DoesNotContain("Exception", log.ToString());
@@ -698,7 +736,6 @@ public class TownJobsTests
 			Assert.Equal(1000 - shop_cmd_func.GetItemShopBuyMoney(1), ud.Money);
 			Assert.Equal(99, pd.CountNumItemNo(CPartyItemData.HUKURO_WHO, 1));
 		} finally {
-			NGUIResource.Instance.Unload("NGUI/Shop/Shop");
 			Done();
 		}
 	}
@@ -801,7 +838,7 @@ public class TownJobsTests
 		}
 		Assert.True(typed);
 		Assert.Equal(0, sub.bankRoot.transform.childCount);		// the bank closed itself
-		NGUIResource.Instance.Unload("NGUI/Bank/Bank");
+		Assert.False(UICamera.IsBlockInput());		// input let go
 		Assert.Equal(money, ud.Money);
 		Assert.Equal(bankMoney, ud.BankMoney);
 		Done();
@@ -839,8 +876,8 @@ public class TownJobsTests
 			Assert.Equal(17, dq_main.SaveData.CasinoData.Coin);
 			Assert.Equal(0, sub.coinRoot.transform.childCount);
 			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+			Assert.False(UICamera.IsBlockInput());		// input let go
 		} finally {
-			NGUIResource.Instance.Unload("NGUI/Coin/Coin");
 			Done();
 		}
 	}
@@ -853,16 +890,17 @@ public class TownJobsTests
 		return Child<T>(assets, name);
 	}
 
-	// a sub menu's prefab as the UI loader finds it (under NGUI/path) and the sub menus' holder, given its root and path by set
+	// a sub menu's prefab as the host hands it in (the bundle NGUI/path.unity3d of the StreamingAssets) and the sub menus'
+	// holder of the field's scene, given its root and path by set; a frame: its start has the prefab loaded
 	internal static SubMenuPrefabs SubMenu(GameObject prefab, string path, System.Action<SubMenuPrefabs> set)
 	{
-		EngineHost.AddResource("NGUI/" + path, prefab);
-		NGUIResource.Instance.Load(NGUIResource.LoadType.Resources, "NGUI/" + path);
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "NGUI/" + path + ".unity3d"), prefab);
 		GameObject subObj = new GameObject("submenus");
 		subObj.SetActive(false);
 		SubMenuPrefabs sub = subObj.AddComponent<SubMenuPrefabs>();
 		set(sub);
 		subObj.SetActive(true);
+		EngineHost.RunFrame(1f / 30f);
 		return sub;
 	}
 
