@@ -169,12 +169,9 @@ public static class dq_fieldmap
 		yield break;
 	}
 
-	// 0: loaded
+	// 0: loaded (a script's order: the event's pause of the block loading does not hold it)
 	public static int LoadFieldBlockData(dqCScene scene, string map_name, FIELD_AREA area)
 	{
-		if (LoadPause) {
-			return 1;
-		}
 		LoadBlockName = map_name;
 		if (area != FIELD_AREA.NONE) {
 			ActiveWorldID = area;

@@ -276,7 +276,8 @@ public static class dq_main
 		// the event CheckBoot started runs on a step a frame; the player walks again when it ends
 		if (MainCtrlMode == CM.CM_EVENT && App.mainEvent.Step()) {
 			MainCtrlMode = CM.CM_NORMAL;
-			x05map.ReloadMapAnkokuMajyo(scene);	// the dark castle's floors, paused by the event's start (dq_evboot.PreEventFunc), step again
+			dq_fieldmap.PauseLoadFieldBlock(false);	// the field's block loading and the dark castle's floors, paused by the event's start (dq_evboot.PreEventFunc), go on
+			x05map.ReloadMapAnkokuMajyo(scene);
 			// the event asked for another map: _MAP_JUMP (ret 8) to that map, _GOTO_INTERIOR (ret 4)
 			// into a building, _GOTO_OUTSIDE (ret 7) back out; then that map's start event
 			ED_EVENT_INFO ev = App.mainEvent.mScriptData.mEvInfo;

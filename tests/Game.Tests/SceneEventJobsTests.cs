@@ -148,6 +148,32 @@ public class SceneEventJobsTests
 		});
 	}
 
+	// job: an event's _MAP_JUMP 1 loads a field block (dq_fieldmap.LoadFieldBlockData; the command waits while the
+	// load answers not yet), sets the block's world and boots the block's event; from the field, as the first
+	// event and again after other events have run
+	[Fact]
+	public void MapJump_IntoAFieldBlock_LoadsItAndBootsItsEvent()
+	{
+		CoreTests.BootA1();
+		// event 1: _MAP_JUMP 1 "b_02" 2 C_WORLD; event 2: _SET_FLAG 21 1
+		var code = new[] {
+			new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.PUSHS, 0, 0 }, new[] { VMCODE_T.PUSHI, 2, 0 }, new[] { VMCODE_T.PUSHI, (int)FIELD_AREA.C_WORLD, 0 }, new[] { VMCODE_T.CALL, 0, 4 }, new[] { VMCODE_T.POP, 4, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+			new[] { VMCODE_T.PUSHI, 21, 0 }, new[] { VMCODE_T.PUSHI, 1, 0 }, new[] { VMCODE_T.CALL, 1, 2 }, new[] { VMCODE_T.POP, 2, 0 },
+			new[] { VMCODE_T.END, 0, 0 },
+		};
+		ScriptFunc.SetEventScript(SceneEventTests.Script(new[] { new[] { 1, 0 }, new[] { 2, 7 } }, new[] { "_MAP_JUMP", "_SET_FLAG" }, code, strs: new[] { "b_02" }));
+		for (int n = 0; n < 2; n++) {
+			dq_main.SaveData.SetBitFlag(21, false);
+			dq_main.EvBoot.SetBootTask(1, 1);
+			for (int i = 0; i < 100 && !(dq_main.SaveData.GetBitFlag(21) && dq_main.GetMainCtrlMode() == CM.CM_NORMAL); i++) dq_main.dqMainLoop().MoveNext();
+			Assert.True(dq_main.SaveData.GetBitFlag(21));		// the block's event ran
+			Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		}
+		Assert.Equal(FIELD_AREA.C_WORLD, dq_fieldmap.GetFieldActiveWorldID());
+		EngineHost.Reset();
+	}
+
 	// job: the talk tables on a map change (a map jump loads the town's villager tables from the vtalk packs,
 	// which the villagers' talk commands read, and ends the party talk's interrupt): an event takes the
 	// party from the field into the town e01; a walked interrupt ends after its distance
