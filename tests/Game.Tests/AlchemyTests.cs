@@ -31,9 +31,7 @@ public class AlchemyTests
 	[Fact]
 	public void OpenPot_FromTheStrategyMenuMakesThePotScreenWhoseCloseButtonClosesIt()
 	{
-		FieldGUIManager fgm = MenuJobsTests.OpenFieldMenu();
-		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
-		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
+		MenuJobsTests.OpenFieldMenu();
 		dq_main.SaveData.SetShortFlag(7, 1);		// the pot's level, kept in the save data
 		try {
 			SubMenuPrefabs sub = PotScreen(out StrategyTop top, out FieldAlchemyPot pot);

@@ -957,9 +957,7 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void RecordOfBattle_OpenedFromTheStrategyTopListsACategoryAndBackOrCloseLeaves()
 	{
-		FieldGUIManager fgm = OpenFieldMenu();
-		// the close button's delegate, as FieldGUIManager.InitGUIController sets it
-		FieldGUIManager.GUIMenu.SetPressCloseDelegate(FieldGUIMenu.CloseEvent.Button, (FieldGUIMenuPressCloseDelegate)System.Delegate.CreateDelegate(typeof(FieldGUIMenuPressCloseDelegate), fgm, "MenuToTop"));
+		OpenFieldMenu();
 		dq_main.SaveData.UserData.PartyItemData.GetItemHukuro(7, 1);
 		SubMenuPrefabs subs = RecordPrefab();
 		StrategyTop.Get().SendMessage("PressRecord");
