@@ -590,8 +590,8 @@ public class FieldJobsTests
 	}
 
 	// job: help: the help button opens the help window (its prefab, loaded as a UI resource, under the
-	// sub menus' root); it hides the field's GUI while open, a second press opens no other, and the
-	// back key closes it and gives the field back
+	// sub menus' root) showing its page's texts; it hides the field's GUI while open, a second press opens no
+	// other, and the back key closes it and gives the field back
 	[Fact]
 	public void Help_TheHelpButtonOpensTheHelpWindowAndTheBackKeyClosesIt()
 	{
@@ -602,6 +602,9 @@ public class FieldJobsTests
 		prefab.transform.parent = assets.transform;
 		var help = prefab.AddComponent<TutorialLetice>();
 		help.windowControl = MenuJobsTests.Win<TutorialLeticeWindow>("helpWindow");
+		UILabel[] page = help.windowControl.windowPrefab.GetComponent<PrefabTag>().textList;
+		page[0].text = "64900";			// the page's labels hold the numbers of their messages
+		page[1].text = "64901";
 		help.closeBtn = MenuJobsTests.Win<FieldCloseButtonWindow>("helpClose");
 		SubMenuPrefabs subs = TownJobsTests.SubMenu(prefab, "Tutorial", s => {
 			s.tutorialRoot = new GameObject("UI Root");
@@ -614,6 +617,8 @@ public class FieldJobsTests
 		for (int i = 0; i < 10; i++) EngineHost.RunFrame(1f / 30f);
 		Assert.True(TouchGameUtility.fieldMenuOpened);
 		Assert.True(help.windowControl.IsCreateWindow);
+		page = help.windowControl.windowPrefabTag.textList;	// the page shown: the shipped help texts
+		Assert.Equal(new[] { "How to play", "Walk: slide the pad at the lower left." }, new[] { page[0].text, page[1].text });
 		Press(ButtonPanelWindow.BtnIndex.Help);
 		Assert.Single(subs.tutorialRoot.GetComponentsInChildren<TutorialLetice>());
 

@@ -424,7 +424,8 @@ public class MenuJobsTests : System.IDisposable
 	}
 
 	// job: open the spell screen (the top's spell button -> the menu engine's top key, whose bare OK is the screen's
-	// start, not a cast -> FieldMagic: the first member's field spells listed, the cursor on the first; no MP spent)
+	// start, not a cast -> FieldMagic: the first member's field spells listed, the cursor on the first; no MP spent; a tap
+	// on the first shows its shipped description)
 	[Fact]
 	public void FieldMagic_TheSpellButtonListsTheFirstMembersFieldSpells()
 	{
@@ -436,6 +437,9 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(magic.windowControl.IsCreateWindow);
 		UIAreaItemPanelRadioButton page = magic.windowControl.windowPrefabTag.areaItemPanelList[0];
 		Assert.Equal("mend", page.listItems[0].GetComponent<ListItemTag>().textList[0].text);	// the heal spell's word
+		UiCommonTests.Touch(page.listItems[0].gameObject, true);		// a tap on it shows its description
+		UiCommonTests.Touch(page.listItems[0].gameObject, false);
+		Assert.StartsWith("Heals the wounds of one ally.", page.descriptionTag.textList[0].text);
 		Assert.Equal(0, page.selectBtnIndex);
 		Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetActiveKeyName());
 		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
