@@ -64,10 +64,11 @@ public static class MsgUtility
 		return (tabIndex < 0) ? 61698 : 61699 + tabIndex;
 	}
 
-	// 作戦名 (the names follow the tactics menu's title message 61020)
+	// 作戦名 (after the tactics menus' titles 61020, 61021 and the auto panel's 61030..61033)
+	private const int MSG_ID_TACTICS_HEAD = 61040;
 	public static string GetBattleTacticsString(PLAYER_AI_TYPE aiType)
 	{
-		return MessageManager.GetCommonMsgBody(61021 + (int)aiType, true);
+		return MessageManager.GetCommonMsgBody(MSG_ID_TACTICS_HEAD + (int)aiType, true);
 	}
 
 	public static string GetBattleTacticsString(BattleTactics tactics)
@@ -78,18 +79,18 @@ public static class MsgUtility
 	// 作戦の説明 (the descriptions follow the names, in the same order)
 	public static string GetBattleTacticsDescpriton(PLAYER_AI_TYPE aiType)
 	{
-		return MessageManager.GetCommonMsgBody(61021 + (int)PLAYER_AI_TYPE.NULL + 1 + (int)aiType, true);
+		return MessageManager.GetCommonMsgBody(MSG_ID_TACTICS_HEAD + (int)PLAYER_AI_TYPE.NULL + 1 + (int)aiType, true);
 	}
 
-	// とくぎが使えない理由：MP不足か装備 (empty when the member can use it)
+	// とくぎが使えない理由：MP不足か装備 (empty when the member can use it; after the description templates 60200..60208)
 	public static string GetCantUseAbilityReasonString(int order, ACTION_LIST_E action_id)
 	{
 		int unit_id = dq_main.SaveData.UserData.GetPartyOrder(order);
 		if (!MagicSpellUtility.CheckUseActionMP(unit_id, (int)action_id)) {
-			return MessageManager.GetCommonMsgBody(60202, true);
+			return MessageManager.GetCommonMsgBody(60210, true);
 		}
 		if (!AbilityUtility.CheckUseActionEquip(unit_id, action_id)) {
-			return MessageManager.GetCommonMsgBody(60203, true);
+			return MessageManager.GetCommonMsgBody(60211, true);
 		}
 		return string.Empty;
 	}
