@@ -729,10 +729,13 @@ public class BattleJobsTests
 	public void Team_TheCalledTeamFightsForThePartyUntilSentBack()
 	{
 		CMonsterParam param = ScoutBattle(out ENCOUNT_MONSTER_LIST list, 1);
-		for (int i = 1; i < 4; i++) dq_main.SaveData.UserData.JoinPartyChara(i);
+		for (int i = 1; i < 4; i++) {
+			dq_main.SaveData.UserData.JoinPartyChara(i);
+			user_param.PlayerLevelUp(i, 1);				// the party of four stands (not as an earlier test left it)
+		}
 		user_monsteam.MONSTER_TEAM_MEMBER_INFO member = dq_main.SaveData.MonsterTeam.GetTeamMember(0, 0);
 		member.id = param.GetArrayData(1).monsterId;
-		dq_main.SaveData.MonsterTeam.SetTeamName(0, "Team");
+		dq_main.SaveData.MonsterTeam.SetTeamName(0, mloop.GetSystemString(0));	// named as an event names it (_SET_MONS_TEAM_NAME 0)
 		try {
 			Assert.True(btl_cmn.ScoutEncount(list));
 			Frame();
@@ -749,7 +752,7 @@ public class BattleJobsTests
 			BattleMenuProcess process = BattleGUIMenu.Get().Process;
 			// the hero's call from the command menu's skills: no row offers it (nothing gives a member TEAM_CALL), so
 			// the decide a row would make (BattleCommandMenuSkill.PressDecide): the team is picked as it is ordered, and
-			// the order's balloon is made with its name (no exception)
+			// once the others have their orders the hero's balloon names the team (named from the shipped system strings)
 			BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
 			BattleScreensJobsTests.ListRows(cmd.skillCommandMenu = BattleScreensJobsTests.Child<BattleCommandMenuSkill>(cmd.transform.parent.gameObject, "Skill"));
 			top.SendMessage("PressChangeActionP1");
@@ -759,7 +762,13 @@ public class BattleJobsTests
 			process.SetUseSkill(ACTION_LIST_E.TEAM_CALL, GROUP_ID.HEROES, 0);
 			process.EndProcess();
 			Assert.Equal(0, battle_cmd.DQCmdBattleMan.NowCallTeam());
+			for (int i = 1; i < 4; i++) {					// the others defend: the menu ends and the balloons show the orders
+				Frames(12);
+				Assert.Equal(i, cmd.targetPlayerOrder);
+				cmd.SendMessage("PressDefense");
+			}
 			Frames(12);
+			Assert.EndsWith(MsgUtility.MarkRArrow + "Slime Squad", top.windowControl.GetActionText()[0].text);	// the hero's balloon
 			top.SendMessage("PressStartBattle");
 			Frames(20);
 			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
