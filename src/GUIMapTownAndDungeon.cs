@@ -258,6 +258,13 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
                 ChangeMapTitle();
                 //マップテクスチャを変更
                 textureName += "Atlas";
+                // the atlas is loaded as the sub menus' prefabs are, and made once it is in
+                NGUIResource.Instance.Load(NGUIResource.LoadType.AssetBundle, NGUIResource.ReplacePath(textureName));
+                currentStatus = GUIMapTownAndDungeonStatus.WaitAtlas;
+                break;
+
+            case GUIMapTownAndDungeonStatus.WaitAtlas:
+                if (!NGUIResource.Instance.IsLoaded(NGUIResource.ReplacePath(textureName))) break;
                 // For example, a texture name "abc" becomes the prefab name "abcAtlas", which is
                 // created under map and assigned to the map sprite.
                 ChangeAtlas(textureName);
@@ -528,6 +535,7 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
         BackGroundUI.DispEnd();
         guiMap.GetComponent<GUIMap>().DestroyMapTopWindow();
         windowControl.DestroyImmediateWindow();
+        NGUIResource.Instance.Unload(NGUIResource.ReplacePath(textureName));
     }
 
 

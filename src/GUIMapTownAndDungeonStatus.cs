@@ -11,6 +11,7 @@ public enum GUIMapTownAndDungeonStatus
 	Create,
 	WaitCreate,
 	PostCreate,
+	WaitAtlas,
 	OpenFadeIn,
 	WaitOpenFadeIn,
 	PostOpenFadeIn,

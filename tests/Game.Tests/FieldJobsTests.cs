@@ -104,7 +104,8 @@ public class FieldJobsTests
 		}
 		fgm._guiSmallMsg = Part<FieldGUISmallMessage>(root, "SmallMessage");
 		fgm._guiSmallMsg.panelBase = Part<UIPanel>(root, "SmallMessagePanel");
-		Part<BackGroundUI>(root, "BackGroundUI");
+		Part<BackGroundUI>(root, "BackGroundUI")._panel = Part<UIPanel>(root, "BackGroundPanel");
+		Part<Camera>(root, "ConvMapPosCamera");
 		fgm._backButton = Window<BackButtonWindow>(root, "BackButton");
 		fgm._backButton.windowPrefab.AddComponent<UIButtonInvoke>();
 		var npc = Part<AccompaniedNPC>(root, "AccompaniedNPC");
@@ -277,6 +278,20 @@ public class FieldJobsTests
 	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
 	// the map window's prefab, handed in as its bundle, and the sub menus' root it goes under
+	// a map's window under the map's prefab (its window prefab an asset named name, with n rows of tweens and labels)
+	static T MapWindow<T>(GameObject parent, GameObject assets, string name, int rows = 0) where T : GUIDelayWindow
+	{
+		T win = TownTests.Window<T>(rows, 1, 1, out PrefabTag t, create: false);
+		win.transform.parent = parent.transform;
+		win.windowPrefab.name = name;
+		win.windowPrefab.transform.parent = assets.transform;
+		foreach (PrefabChildTag c in t.prefabChildList) c.tweenList = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(t.tweenList[0], 33));
+		return win;
+	}
+
+	// the map's prefab as the host hands it in: GUIMap with its top, close and map windows and the objects the maps look up
+	// by name in their windows (the town map's top buttons, its map sprite, icons and cursors, e01's marks), and the town
+	// map's atlas for e01
 	static SubMenuPrefabs MapWindowPrefab()
 	{
 		var assets = new GameObject("assets");
@@ -284,10 +299,31 @@ public class FieldJobsTests
 		var prefab = new GameObject("GUIMap");
 		prefab.transform.parent = assets.transform;
 		var map = prefab.AddComponent<GUIMap>();
-		map.mapCommon = new GameObject("common").AddComponent<GUIMapCommon>();
-		map.mapCommon.transform.parent = prefab.transform;
+		map.windowControl = MapWindow<GUIMapWindow>(prefab, assets, "Map_Top");
+		map.windowControl.name = "GUIMapWindow";
+		GameObject top = map.windowControl.windowPrefab;
+		foreach (string b in new[] { "btn_Plus", "btn_Minus", "btn_02", "btn_04blue" }) Part<UIButtonInvoke>(top, b);
+		Part<UILabel>(top.transform.Find("btn_02").gameObject, "Label");
+		map.closeBtn = MapWindow<FieldCloseButtonWindow>(prefab, assets, "Close");
+		map.closeBtn.invokeInf = new[] { new ButtonInvokeInf(map, "CloseButton", 0f) };
+		map.mapCommon = Part<GUIMapCommon>(prefab, "common");
 		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
 		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
+		var town = map.mapCommon.mapTownAndDungeon.windowControl = MapWindow<GUIMapTownAndDungeonWindow>(map.mapCommon.gameObject, assets, "T&D_Map", 1);
+		GameObject tdMap = Node(town.windowPrefab.transform, "map").gameObject;
+		tdMap.AddComponent<TweenScale>().enabled = false;		// the zoom plays it
+		Part<UISlicedSprite>(tdMap, "Sprite_map");
+		Transform icon = Node(tdMap.transform, "icon");
+		foreach (string c in new[] { "cursor", "star" }) Part<TweenColor>(Node(icon, "icon_" + c).gameObject, "map_" + c);
+		foreach (string m in new[] { "inn", "church" }) Node(icon, m);
+		// the maps' background: its atlas, as the resident load at the title (once a run) brings it
+		if (NGUIResource.Instance.IsLoaded(BackGroundUI.DEFAULT_PREFAB_PATH)) NGUIResource.Instance.Unload(BackGroundUI.DEFAULT_PREFAB_PATH);	// left by other tests
+		EngineHost.AddResource(BackGroundUI.DEFAULT_PREFAB_PATH, Part<UIAtlas>(assets, "outside_screen").gameObject);
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;
+		for (var load = NGUIResidentResource.Load(); load.MoveNext(); ) { }
+		NGUIResidentResource.LoadType = NGUIResource.LoadType.AssetBundle;
+		GameObject atlas = Part<UIAtlas>(assets, "navi_e01Atlas").gameObject;
+		EngineHost.AddAssetBundle(System.IO.Path.Combine(Application.streamingAssetsPath, "NGUI/Texture/GUIMap/navi_e01Atlas.unity3d"), atlas);
 		return TownJobsTests.SubMenu(prefab, "GUIMap", subs => {
 			subs.guiMapRoot = new GameObject("UI Root");
 			subs.guiMapPrefabPath = "GUIMap";
@@ -316,16 +352,10 @@ public class FieldJobsTests
 		return opened;
 	}
 
-	static void CloseMapWindow()
-	{
-		TouchGameUtility.mapWindowOpened = false;
-		guidmap.Init();
-		EngineHost.Reset();
-	}
-
-	// the map button in a town: the main loop opens the town map window
+	// job: the map button in a town: the main loop opens the town map (the field's GUI hidden, e01's marks and atlas on the
+	// map); its close button fades it out and back to the field, its GUI restored and input let go
 	[Fact]
-	public void MapButton_InATownTheMainLoopOpensTheTownMapWindow()
+	public void MapButton_InATownTheMainLoopOpensTheTownMapAndItsCloseButtonClosesIt()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		dqCScene scene = mloop.GetMainScene();
@@ -334,23 +364,36 @@ public class FieldJobsTests
 		var jump = dq_mapjump.MapJump(scene, info, "e01", true);
 		while (jump.MoveNext()) { }
 		SubMenuPrefabs subs = MapWindowPrefab();
-
-		GUIMap opened = PressMapButton(subs);
-		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
-		Assert.Equal(GUIMapMode.TownAndDungeon, GUIMap.gMapMode);
-		// its first frames: the map starts (the field's GUI hidden) and the town map takes over
-		var cam = new GameObject("ConvMapPosCamera").AddComponent<Camera>();
-		cam.transform.parent = new GameObject("FieldNGUI").transform;
 		var log = new System.IO.StringWriter();
 		System.IO.TextWriter was = System.Console.Out;
 		System.Console.SetOut(log);
-		EngineHost.RunFrame(1f / 30f);
+		GUIMap opened = PressMapButton(subs);
+		Assert.Equal(DQMAP.DQMAP_TOWN, guidmap.GetDQMapMode);
+		Assert.Equal(GUIMapMode.TownAndDungeon, GUIMap.gMapMode);
+		for (int f = 0; f < 60 && !opened.mapCommon.IsThereCloseButton(); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.True(TouchGameUtility.mapWindowOpened);
+		Assert.Same(opened.mapCommon.mapTownAndDungeon, opened.mapCommon.mapDetail);
+		Transform map = opened.mapCommon.mapTownAndDungeon.windowControl.transform.Find("T&D_Map(Clone)/map");
+		Assert.Equal("navi_e01Atlas(Clone)", map.Find("Sprite_map").GetComponent<UISlicedSprite>().atlas.name);
+		Assert.Equal(6, map.Find("icon").childCount);		// e01's inn and church beside the templates
+
+		opened.closeBtn.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		for (int f = 0; f < 60 && subs.guiMapRoot.transform.childCount > 0; f++) EngineHost.RunFrame(1f / 30f);
 		EngineHost.RunFrame(1f / 30f);
 		System.Console.SetOut(was);
 		Assert.DoesNotContain("Exception", log.ToString());
-		Assert.True(TouchGameUtility.mapWindowOpened);
-		Assert.Same(opened.mapCommon.mapTownAndDungeon, opened.mapCommon.mapDetail);
-		CloseMapWindow();
+		Assert.Equal(0, subs.guiMapRoot.transform.childCount);
+		Assert.False(TouchGameUtility.mapWindowOpened);
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		Assert.True(FieldGUIManager.Get().IsControl);
+		TownJobsTests.Done();
+	}
+
+	static void CloseMapWindow()
+	{
+		TouchGameUtility.mapWindowOpened = false;
+		guidmap.Init();
+		EngineHost.Reset();
 	}
 
 	// on the field the world map opens, its points the flagged maps of the world position table
