@@ -289,6 +289,13 @@ public class FieldJobsTests
 		return win;
 	}
 
+	// the names of the world map's points, as the prefab names its point objects
+	static System.Collections.Generic.IEnumerable<string> GUIMapWorldPoints()
+	{
+		var table = (System.Array)typeof(GUIMapWorld).GetField("MapIconNameTBL", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		foreach (object point in table) yield return (string)point.GetType().GetField("pointName").GetValue(point);
+	}
+
 	// the map's prefab as the host hands it in: GUIMap with its top, close and map windows and the objects the maps look up
 	// by name in their windows (the town map's top buttons, its map sprite, icons and cursors, e01's marks), and the town
 	// map's atlas for e01
@@ -304,11 +311,28 @@ public class FieldJobsTests
 		GameObject top = map.windowControl.windowPrefab;
 		foreach (string b in new[] { "btn_Plus", "btn_Minus", "btn_02", "btn_04blue" }) Part<UIButtonInvoke>(top, b);
 		Part<UILabel>(top.transform.Find("btn_02").gameObject, "Label");
+		Part<UILabel>(top.transform.Find("btn_04blue").gameObject, "Label_blue");
+		Part<GUIScaleMapSlider>(top, "slide_bar").gameObject.AddComponent<TweenPosition>().enabled = false;
 		map.closeBtn = MapWindow<FieldCloseButtonWindow>(prefab, assets, "Close");
 		map.closeBtn.invokeInf = new[] { new ButtonInvokeInf(map, "CloseButton", 0f) };
 		map.mapCommon = Part<GUIMapCommon>(prefab, "common");
 		map.mapCommon.mapWorld = map.mapCommon.gameObject.AddComponent<GUIMapWorld>();
 		map.mapCommon.mapTownAndDungeon = map.mapCommon.gameObject.AddComponent<GUIMapTownAndDungeon>();
+		var world = map.mapCommon.mapWorld.windowControl = MapWindow<GUIMapWorldWindow>(map.mapCommon.gameObject, assets, "World_Map");
+		Node(world.windowPrefab.transform, "FadeAlpha_pos");
+		foreach (string size in new[] { "big", "small" }) {
+			Transform part = Node(world.windowPrefab.transform, size + "_wmap");
+			part.gameObject.AddComponent<TweenScale>().enabled = false;		// the zoom plays it
+			Transform panel = Node(part, "change_panel"), icons = Node(panel, "icon"), points = Node(icons, "icon_pos_scale");
+			foreach (string name in GUIMapWorldPoints()) Part<UISprite>(Node(points, name).gameObject, "sprite");
+			string b = size == "big" ? "B" : "S";
+			foreach (string name in new[] { "icon_cursor", "icon_star", "icon_ankokutaizyu" + b, "icon_Ship" + (size == "big" ? "Big" : "Small") }) Node(icons, name);
+			Part<TweenPosition>(icons.gameObject, "icon_lightRoute" + b).enabled = false;
+			if (size == "small") continue;
+			Transform all = Node(panel, "map_all");
+			Node(all, "Sprite (sea)");
+			for (char y = 'a'; y < 'a' + 6; y++) for (int x = 0; x < 7; x++) Node(all, "Sprite (" + y + x.ToString("D2") + ")");
+		}
 		var town = map.mapCommon.mapTownAndDungeon.windowControl = MapWindow<GUIMapTownAndDungeonWindow>(map.mapCommon.gameObject, assets, "T&D_Map", 1);
 		GameObject tdMap = Node(town.windowPrefab.transform, "map").gameObject;
 		tdMap.AddComponent<TweenScale>().enabled = false;		// the zoom plays it
@@ -389,20 +413,17 @@ public class FieldJobsTests
 		TownJobsTests.Done();
 	}
 
-	static void CloseMapWindow()
-	{
-		TouchGameUtility.mapWindowOpened = false;
-		guidmap.Init();
-		EngineHost.Reset();
-	}
-
-	// on the field the world map opens, its points the flagged maps of the world position table
+	// job: the map button on the field: the main loop opens the world map, its points the flagged maps of the world position
+	// table; its close button fades it out and back to the field, its GUI restored and input let go
 	[Fact]
-	public void MapButton_OnTheFieldOpensTheWorldMapWithTheShownMapsPoints()
+	public void MapButton_OnTheFieldOpensTheWorldMapWithTheShownMapsPointsAndItsCloseButtonClosesIt()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		SubMenuPrefabs subs = MapWindowPrefab();
-		PressMapButton(subs);
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter was = System.Console.Out;
+		System.Console.SetOut(log);
+		GUIMap opened = PressMapButton(subs);
 		Assert.Equal(DQMAP.DQMAP_FIELD, guidmap.GetDQMapMode);
 		Assert.Equal(GUIMapMode.World, GUIMap.gMapMode);
 		Assert.Equal(2, guidmap.GetSaveWorldPointNum);			// m01 is not shown yet
@@ -411,7 +432,20 @@ public class FieldJobsTests
 		Assert.Equal(-347.143, town.pos[0], 0.01);				// field x -20000 on the map, from its centre
 		Assert.Equal(-194.955, town.pos[1], 0.01);
 		Assert.Equal(2, guidmap.GetSaveWorldPoint()[1].map_no);
-		CloseMapWindow();
+		for (int f = 0; f < 60 && !opened.mapCommon.IsThereCloseButton(); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Same(opened.mapCommon.mapWorld, opened.mapCommon.mapDetail);
+		Assert.True(opened.mapCommon.IsThereCloseButton());
+
+		opened.closeBtn.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		for (int f = 0; f < 60 && subs.guiMapRoot.transform.childCount > 0; f++) EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+		System.Console.SetOut(was);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal(0, subs.guiMapRoot.transform.childCount);
+		Assert.False(TouchGameUtility.mapWindowOpened);
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		Assert.True(FieldGUIManager.Get().IsControl);
+		TownJobsTests.Done();
 	}
 
 	// the pad held from its centre toward dir until done (the pad sees the touch the frame after), then let go
