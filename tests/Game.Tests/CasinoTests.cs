@@ -329,6 +329,7 @@ public class CasinoTests
 		machine._persCamera = Part<Camera>(machineObj, "pers");
 		machine._messageWindowCamera = Part<Camera>(machineObj, "msg");
 		machine._closeBtn = Part<BoxCollider>(machineObj, "close").gameObject;
+		UIButtonInvoke.SetInvokeParameter(machine._closeBtn.AddComponent<UIButtonInvoke>(), machine, "CloseBingo");
 		machine.hat_light_prefab = Model("hat");
 		machine.hat_light_prefab.transform.parent = assets.transform;
 		for (int i = 0; i < machine.hat_lights.Length; i++) {
@@ -346,6 +347,8 @@ public class CasinoTests
 		}
 		ui.flippedPrefab = Model("flipped");
 		ui.flippedPrefab.transform.parent = assets.transform;
+		ui.glowPrefab = Model("glow");		// the reach's glow on a card's tiles
+		ui.glowPrefab.transform.parent = assets.transform;
 		for (int i = 0; i < ui.emphasis.Length; i++) {
 			ui.emphasis[i] = new GameObject("emphasis" + i);
 		}
@@ -375,16 +378,20 @@ public class CasinoTests
 		return CasinoNGUI.Instance.GetComponentInChildren<BingoMachine>();
 	}
 
-	// job: bingo (CasinoNGUI Bingo scene, BingoMachine): the game started for bingo, a bet placed with the up
-	// button and the start button; the crane fetches the first ball, it is shown and marked on the card
+	// job: bingo (CasinoNGUI Bingo scene, BingoMachine, from villager 9's talk): the game started for bingo, a bet placed
+	// with the up button and the start button; the crane fetches the first ball, it is shown and marked on the card; the
+	// game played to its end, the machine's close button closes it, the main loop fades out and ends the game, back to the field
 	[Fact]
-	public void Bingo_BetAndStartThenTheCraneDrawsTheFirstBallOntoTheCard()
+	public void Bingo_BetAndStartTheCraneDrawsTheBallsOntoTheCardAndAfterTheGameTheCloseButtonLeaves()
 	{
 		TownJobsTests.BootTown();
 		casino.ExitCasinoGame();
 		eDQ_LANG_CODE lang = lang_func.GetLanguageCode();
 		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_KAN, false);	// boards from the atlas: the English ones take textures from bundles
 		dq_main.SaveData.CasinoData.Coin = 8;
+		var log = new System.IO.StringWriter();
+		var was = System.Console.Out;
+		System.Console.SetOut(log);
 		TownJobsTests.TalkInTown(9);
 		for (int f = 0; f < 10 && !casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
 		EngineHost.RunFrame(1f / 30f);
@@ -410,10 +417,25 @@ public class CasinoTests
 		Assert.Equal(1, bingo.lottery_cnt);				// the first ball is in, the crane goes for the next
 		Assert.Equal(2, bingo._bingoUI.GetComponentsInChildren<Renderer>().Length);	// the free centre and the ball's number turned
 		Assert.Equal(1, bingo._bingoUI.transform.Cast<Transform>().Count(t => t.name.StartsWith("tile") && t.localPosition.x == 168f));	// the ball in the history
-		UICamera.PopInterface(bingo);
-		App.DestroyGUI();		// the casino's root and its prefab let go
-		casino.ExitCasinoGame();
+		while (!bingo._closeBtn.activeSelf && clock.ElapsedMilliseconds < 30000) {		// the game played to its end
+			System.Threading.Thread.Sleep(5);
+			EngineHost.RunFrame(1f / 30f);
+			if (dq_sound.IsOpenStreamingMe()) dq_sound.CloseStreamingMe();		// a win's fanfare has run out
+		}
+		Assert.True(bingo._closeBtn.activeSelf);
+		Assert.NotEqual(8, dq_main.SaveData.CasinoData.Coin);		// the bet lost or won, the tokens saved
+		bingo._closeBtn.SendMessage("OnClick");		// the machine's close button
+		Assert.True(casino.Close);
+		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
+		Assert.False(casino.IsRunCasinoGame());
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);
+		Assert.Equal(CM.CM_NORMAL, dq_main.GetMainCtrlMode());
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		System.Console.SetOut(was);
+		Assert.DoesNotContain("Exception", log.ToString());
+		App.GUIRoot = null;
 		lang_func.SetLanguageCode(lang, false);
-		EngineHost.Reset();
+		TownJobsTests.Done();
 	}
 }
