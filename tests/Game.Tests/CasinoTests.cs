@@ -268,19 +268,20 @@ public class CasinoTests
 		TownJobsTests.Done();
 	}
 
+	// too few tokens for the machine (villager 8's, 10 a line): a tap leaves, back to the field
 	[Fact]
 	public void SlotGame_TooFewTokensForTheMachineATapLeaves()
 	{
-		CoreTests.BootA1();
+		TownJobsTests.BootTown();
 		casino.ExitCasinoGame();
 		dq_main.SaveData.CasinoData.Coin = 5;
-		CasinoGameInfo info = new CasinoGameInfo();
-		info.m_slot_type = 12;				// 100 tokens a line
-		casino.InitCasinoGame(casino.CSL.SLOT, info);
+		TownJobsTests.TalkInTown(8);		// machine 13: 10 tokens a line
+		for (int f = 0; f < 10 && !casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
 		new GameObject("ui").AddComponent<UICamera>();
 		SlotController slot = SlotScene();
 		for (int f = 0; f < 4; f++) EngineHost.RunFrame(1f / 30f);
-		Assert.Equal(100, slot.bet_ratio);
+		Assert.Equal(10, slot.bet_ratio);
 		Assert.False(casino.Close);
 		EngineHost.SetMouseButton(0, true, Vector3.zero);
 		EngineHost.RunFrame(1f / 30f);
@@ -288,7 +289,11 @@ public class CasinoTests
 		Assert.True(casino.Close);
 		for (int f = 0; f < 30 && casino.IsRunCasinoGame(); f++) EngineHost.RunFrame(1f / 30f);
 		Assert.False(casino.IsRunCasinoGame());
-		App.DestroyGUI();		// the casino's root and its prefab let go
+		for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
+		Assert.Equal("FieldNGUI", EngineHost.LoadedAdditiveLevel);		// the casino's root let go
+		Assert.Null(CasinoNGUI.Instance);
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		App.GUIRoot = null;
 		TownJobsTests.Done();
 	}
 
@@ -305,9 +310,12 @@ public class CasinoTests
 	{
 		var assets = new GameObject("assets");
 		assets.SetActive(false);
-		foreach (string n in new[] { "kanban:aka__n1", "kanban:ao__n1", "kanban:murasaki__n1", "ball_nullb", "null117", "body_in:ef01", "body_in:ef02", "4BINGO" }) {
+		foreach (string n in new[] { "kanban:aka__n1", "kanban:ao__n1", "kanban:murasaki__n1", "ball_nullb", "null117", "body_in:ef01", "body_in:ef02" }) {
 			new GameObject(n);
 		}
+		GameObject won = new GameObject("4BINGO");		// the bingo board, its tweens played by a win
+		won.AddComponent<TweenPosition>().enabled = false;
+		won.AddComponent<TweenColor>().enabled = false;
 		foreach (string n in new[] { "0start", "1reach", "2reach", "3reach" }) {
 			GameObject board = new GameObject(n);
 			board.AddComponent<UISprite>();
