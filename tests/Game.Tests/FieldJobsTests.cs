@@ -277,7 +277,6 @@ public class FieldJobsTests
 
 	static readonly System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
-	// the map window's prefab, handed in as its bundle, and the sub menus' root it goes under
 	// a map's window under the map's prefab (its window prefab an asset named name, with n rows of tweens and labels)
 	static T MapWindow<T>(GameObject parent, GameObject assets, string name, int rows = 0) where T : GUIDelayWindow
 	{
@@ -296,9 +295,9 @@ public class FieldJobsTests
 		foreach (object point in table) yield return (string)point.GetType().GetField("pointName").GetValue(point);
 	}
 
-	// the map's prefab as the host hands it in: GUIMap with its top, close and map windows and the objects the maps look up
-	// by name in their windows (the town map's top buttons, its map sprite, icons and cursors, e01's marks), and the town
-	// map's atlas for e01
+	// the map's prefab, handed in as its bundle, and the sub menus' root it goes under: GUIMap with its top, close, world and
+	// town windows and the objects the maps look up by name in them (the top's buttons, the world map's parts, points and
+	// icons, the town map's sprite, cursors and e01's marks); the town map's atlas for e01, its bundle
 	static SubMenuPrefabs MapWindowPrefab()
 	{
 		var assets = new GameObject("assets");
@@ -376,6 +375,22 @@ public class FieldJobsTests
 		return opened;
 	}
 
+	// the map's close button tapped: the map fades out and is gone, back to the field (no exception in the log), its GUI
+	// restored and input let go
+	static void TapMapClose(GUIMap opened, SubMenuPrefabs subs, System.IO.StringWriter log, System.IO.TextWriter was)
+	{
+		opened.closeBtn.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
+		for (int f = 0; f < 60 && subs.guiMapRoot.transform.childCount > 0; f++) EngineHost.RunFrame(1f / 30f);
+		EngineHost.RunFrame(1f / 30f);
+		System.Console.SetOut(was);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal(0, subs.guiMapRoot.transform.childCount);
+		Assert.False(TouchGameUtility.mapWindowOpened);
+		Assert.False(UICamera.IsBlockInput());		// input let go
+		Assert.True(FieldGUIManager.Get().IsControl);
+		TownJobsTests.Done();
+	}
+
 	// job: the map button in a town: the main loop opens the town map (the field's GUI hidden, e01's marks and atlas on the
 	// map); its close button fades it out and back to the field, its GUI restored and input let go
 	[Fact]
@@ -401,16 +416,7 @@ public class FieldJobsTests
 		Assert.Equal("navi_e01Atlas(Clone)", map.Find("Sprite_map").GetComponent<UISlicedSprite>().atlas.name);
 		Assert.Equal(6, map.Find("icon").childCount);		// e01's inn and church beside the templates
 
-		opened.closeBtn.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
-		for (int f = 0; f < 60 && subs.guiMapRoot.transform.childCount > 0; f++) EngineHost.RunFrame(1f / 30f);
-		EngineHost.RunFrame(1f / 30f);
-		System.Console.SetOut(was);
-		Assert.DoesNotContain("Exception", log.ToString());
-		Assert.Equal(0, subs.guiMapRoot.transform.childCount);
-		Assert.False(TouchGameUtility.mapWindowOpened);
-		Assert.False(UICamera.IsBlockInput());		// input let go
-		Assert.True(FieldGUIManager.Get().IsControl);
-		TownJobsTests.Done();
+		TapMapClose(opened, subs, log, was);
 	}
 
 	// job: the map button on the field: the main loop opens the world map, its points the flagged maps of the world position
@@ -436,16 +442,7 @@ public class FieldJobsTests
 		Assert.Same(opened.mapCommon.mapWorld, opened.mapCommon.mapDetail);
 		Assert.True(opened.mapCommon.IsThereCloseButton());
 
-		opened.closeBtn.windowPrefabTag.setInvokeList[0].SendMessage("OnClick");
-		for (int f = 0; f < 60 && subs.guiMapRoot.transform.childCount > 0; f++) EngineHost.RunFrame(1f / 30f);
-		EngineHost.RunFrame(1f / 30f);
-		System.Console.SetOut(was);
-		Assert.DoesNotContain("Exception", log.ToString());
-		Assert.Equal(0, subs.guiMapRoot.transform.childCount);
-		Assert.False(TouchGameUtility.mapWindowOpened);
-		Assert.False(UICamera.IsBlockInput());		// input let go
-		Assert.True(FieldGUIManager.Get().IsControl);
-		TownJobsTests.Done();
+		TapMapClose(opened, subs, log, was);
 	}
 
 	// the pad held from its centre toward dir until done (the pad sees the touch the frame after), then let go
