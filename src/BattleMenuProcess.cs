@@ -360,6 +360,8 @@ public class BattleMenuProcess
         {
 			// 作戦指令が 高い確率で 低い確率で の場合
             talkStr = MsgUtility.GetBattleTacticsString(playermoves.operation);
+			if (playermoves.operation == BattleTactics.BTACT_NONE)
+				talkStr = GUIUtility.GetTacticsStringByOrder(order);	// no order yet: his own tactics (as the tactics menu begins)
         }
         else
         {

@@ -80,13 +80,15 @@ public class BattleRoundJoinTests
 
 	// fight with a party of one to four, each member by the tactics the save holds for him (no order given): the
 	// tactics' AI (CPlayerAI2, with the AI file the battle data loaded) has each strike the wolf with the tactics'
-	// attack, and the round plays their blows
+	// attack, and the round plays their blows; each member's balloon names his tactics, at the start and after
 	[Fact]
 	public void Fight_APartyOfOneToFourFightsByItsTactics()
 	{
 		for (int n = 1; n <= 4; n++) {
 			try {
 				BattleTopMenu_V2 top = EncounterWithTheBattleScene(out BTL_CHARA_INFO mon, n);
+				UILabel[] balloons = top.windowControl.GetActionText();
+				for (int u = 0; u < n; u++) Assert.Equal("By command", balloons[u].text);	// no order yet: his tactics, the save's
 				for (int u = 0; u < n; u++) dq_main.SaveData.UserData.SetTactics(u, (int)PLAYER_AI_TYPE.GANGAN);
 				mon.sts_param.hp[0] = mon.sts_param.hp[1] = 9999;
 				mon.sts_param.power[1] = 0;		// its blows hurt no one: no one to heal
@@ -101,6 +103,7 @@ public class BattleRoundJoinTests
 					Assert.Equal(PLAYER_AI_TYPE.GANGAN, aip.playerAIType);
 					Assert.Equal((ACTION_LIST_E)75, aip.action_id);
 					Assert.Equal(GROUP_ID.MONSTERS1, aip.target_group_id);
+					Assert.Equal("Strike hard", balloons[u].text);	// the next turn: the tactics he fought by
 				}
 			}
 			finally {
