@@ -768,7 +768,7 @@ public class BattleJobsTests
 				cmd.SendMessage("PressDefense");
 			}
 			Frames(12);
-			Assert.EndsWith(MsgUtility.MarkRArrow + "Slime Squad", top.windowControl.GetActionText()[0].text);	// the hero's balloon
+			Assert.Equal("team call" + MsgUtility.MarkRArrow + "Slime Squad", top.windowControl.GetActionText()[0].text);	// the hero's balloon: the call's name (the word table's) and the team
 			top.SendMessage("PressStartBattle");
 			Frames(20);
 			BTL_CHARA_INFO mate = dq_battle.btlChrMan.GetCharaInfoPtrGroupList(GROUP_ID.NPC, 0);
