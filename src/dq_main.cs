@@ -439,10 +439,16 @@ public static class dq_main
 	}
 
 	// the god bird: its shadow pressed (the pad's landing bit) asks whether to land there; yes lands the party
-	// and the field's controls are the walk's again (which shows the field's GUI again), no flies on
+	// and the field's controls are the walk's again (which shows the field's GUI again), no flies on.
+	// The ride's landing button (the same bit, the field's GUI hidden by its press) gets the party off at once
 	static bool BirdLandingAsked;
 	static void StepBirdLanding(FieldGUIManager fgm)
 	{
+		if (ride_obj.IsRideMode() && mloop.GetMainPadCtrl().Btn(31)) {
+			ride_obj.SetRideMode(mloop.GetMainScene(), false);
+			fgm.RestoreRequest(FieldGUIManager.HideRequestPatturn.HideAll);
+			fgm.SetControlType(FieldControllerType.Default);
+		}
 		if (!worldview_2.IsBird_2()) {
 			return;
 		}

@@ -572,39 +572,49 @@ public class FieldJobsTests
 		FieldGUIManager.Controller.ButtonPanel.windowPrefabTag.otherGameObjectList[(int)button].SendMessage("OnClick");
 	}
 
-	// job: rides and landing: the panther button puts the party on its ride and calls it (the field script's
+	// job: rides and landing: the panther button tapped puts the party on its ride and calls it (the field script's
 	// event 600, which the main loop runs, letting the field's controls go); the controls the walk takes up again
-	// are the ride's, with the landing button; landing is a pad button for that frame; an event's
-	// _SET_RIDE_MODE 0 takes the party off, and the controls are the walk's again; _SET_RIDE_MODE 1 puts it on again
+	// are the ride's, with the landing button; its tap (a pad button for that frame) gets the party off: the walk's
+	// controls again (the field's screen and pad shown, the panther button back), the pad walks the hero; twice.
+	// An event's _SET_RIDE_MODE 1 puts the party on the ride, _SET_RIDE_MODE 0 takes it off
 	[Fact]
-	public void Ride_ThePantherButtonRidesLandingIsPressedAndAnEventTakesThePartyOff()
+	public void Ride_ThePantherButtonRidesAndTheLandingButtonGetsThePartyOff()
 	{
 		InputJobsTests.BootFieldWithPad(out Vector2 origin);
 		FieldGUIManager fgm = FieldGUIManager.Get();
-		ButtonPanelWindow panel = FieldGUIManager.Controller.ButtonPanel;
-		Press(ButtonPanelWindow.BtnIndex.KillerPanther);
-		Assert.True(ride_obj.IsRideMode());
-		EngineHost.RunFrame(1f / 30f);
-		Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());
-		Assert.False(fgm.IsControl);
-		EngineHost.RunFrame(1f / 30f);
-		Assert.True(fgm.IsControl);
-		Assert.Equal(0, UICamera.GetLockCount());			// the press's input lock let go by the call
-		Assert.Equal(FieldControllerType.KillerPanther, FieldGUIManager.Controller.Type);
-		Assert.True(panel.IsEnabled(ButtonPanelWindow.BtnIndex.Landing));
+		GameObject[] buttons = FieldGUIManager.Controller.ButtonPanel.windowPrefabTag.otherGameObjectList;
+		CCharacter2 hero = mloop.GetMainScene().GetControlChara();
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter was = System.Console.Out;
+		System.Console.SetOut(log);
+		for (int ride = 0; ride < 2; ride++) {
+			Tap(buttons[(int)ButtonPanelWindow.BtnIndex.KillerPanther]);
+			for (int f = 0; f < 2; f++) EngineHost.RunFrame(1f / 30f);	// the call's event, then the ride's controls
+			Assert.True(ride_obj.IsRideMode());
+			Assert.True(fgm.IsControl);
+			Assert.Equal(0, UICamera.GetLockCount());			// the press's input lock let go by the call
+			Assert.Equal(FieldControllerType.KillerPanther, FieldGUIManager.Controller.Type);
+			Assert.True(buttons[(int)ButtonPanelWindow.BtnIndex.Landing].activeSelf);
 
-		Press(ButtonPanelWindow.BtnIndex.Landing);
-		Assert.True(mloop.GetMainPadCtrl().Btn(31));
-		EngineHost.RunFrame(1f / 30f);
-		Assert.False(mloop.GetMainPadCtrl().Btn(31));		// for one frame
+			Tap(buttons[(int)ButtonPanelWindow.BtnIndex.Landing]);
+			EngineHost.RunFrame(1f / 30f);		// the main loop reads the press as the pad's landing bit
+			Assert.False(ride_obj.IsRideMode());
+			Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
+			Assert.True(fgm.IsShowEnabled(FieldGUIManager.PredefinedIndex.Joypad));
+			Assert.True(FieldGUIManager.GUIPad.enabled);
+			Assert.True(buttons[(int)ButtonPanelWindow.BtnIndex.KillerPanther].activeSelf);
+			float x = hero.GetPosition().x;
+			Drag(origin, new Vector2(300f, 0f), () => hero.GetPosition().x > x + 1f);
+		}
+		System.Console.SetOut(was);
+		Assert.DoesNotContain("Exception", log.ToString());
 
-		RunEvent("_SET_RIDE_MODE 0");
-		Assert.False(ride_obj.IsRideMode());
-		Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
 		RunEvent("_SET_RIDE_MODE 1");		// an event puts the party on the ride
 		Assert.True(ride_obj.IsRideMode());
 		Assert.Equal(FieldControllerType.KillerPanther, FieldGUIManager.Controller.Type);
-		ride_obj.DeleteRideObj(null);
+		RunEvent("_SET_RIDE_MODE 0");
+		Assert.False(ride_obj.IsRideMode());
+		Assert.Equal(FieldControllerType.Default, FieldGUIManager.Controller.Type);
 		EngineHost.Reset();
 	}
 
