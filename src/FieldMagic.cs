@@ -139,6 +139,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 	{
 		if (currentStatus == FieldMagicStatus.WaitCommand) {
 			selectedTab = obj.Data;
+			windowControl.SettingItemPanelDefault();	// the chosen spell's description and use button down (as the tool screen on an empty page); ChangeList brings them back on a spell
 			windowControl.ChangeList(selectedTab);
 		}
 	}
