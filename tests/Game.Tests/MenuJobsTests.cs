@@ -231,7 +231,14 @@ public class MenuJobsTests : System.IDisposable
 		tab.characterTabStatus = Win<FieldCharacterTabPlayerStatusWindow>("status");
 		tab.characterTab = Win<FieldCharacterTabWindow>("tab");
 		tab.characterTabStatus.tabWindow = tab.characterTab;
-		foreach (PrefabChildTag c in tab.characterTab.windowPrefab.GetComponent<PrefabTag>().prefabChildList) c.gameObject.AddComponent<UIRadioButton>();	// the member tabs
+		foreach (PrefabChildTag c in tab.characterTab.windowPrefab.GetComponent<PrefabTag>().prefabChildList) {	// the member tabs, each tappable at its own place
+			c.gameObject.AddComponent<BoxCollider>();
+			c.gameObject.AddComponent<UIRadioButton>().radioGroup = 4;	// one group: a tab on turns the others off
+			c.transform.localPosition = new Vector3(300f * ++listRows, 600f, 0f);
+		}
+		var offScene = new GameObject("assets");	// a prefab is not on the scene: its tabs take no taps
+		offScene.SetActive(false);
+		tab.characterTab.windowPrefab.transform.parent = offScene.transform;
 		tab.backCloseBtn = Win<FieldBackCloseButtonWindow>("backclose");
 		tab.closeBtn = Win<FieldCloseButtonWindow>("close");
 		tab.closeBtn.windowPrefab.AddComponent<UIButtonInvoke>();
@@ -262,10 +269,11 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(!log.ToString().Contains("Exception"), log.ToString());
 	}
 
-	internal static FieldGUIManager OpenFieldMenu()
+	internal static FieldGUIManager OpenFieldMenu(System.Action party = null)
 	{
 		FieldGUIManager fgm = BootFieldMenu(true);
 		dq_main.SaveData = new CDqSaveData();
+		party?.Invoke();	// the party the menu opens on (its member tabs)
 		FieldJobsTests.Press(ButtonPanelWindow.BtnIndex.Menu);
 		Frames(13);
 		return fgm;
@@ -401,14 +409,15 @@ public class MenuJobsTests : System.IDisposable
 	// player_grow.txt gives it there (action 96 of the action table: heals 30 for 3 MP) and 8 MP
 	static CUserData HealParty(int hp)
 	{
-		OpenFieldMenu();
-		dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
-		CUserData ud = dq_main.SaveData.UserData;
-		for (int i = 0; i < 3; i++) ud.JoinPartyChara(i);
-		user_param.PlayerLevelUp(2, 1);
-		ud.GetUnitParamCharaID(0).SetHpMax(100);
-		ud.AddHp(0, hp);
-		return ud;
+		OpenFieldMenu(() => {
+			dq_battle.monsterAI.Load(new BytePtr(), dq_battle_data.btlMonsterParam);
+			CUserData ud = dq_main.SaveData.UserData;
+			for (int i = 0; i < 3; i++) ud.JoinPartyChara(i);
+			user_param.PlayerLevelUp(2, 1);
+			ud.GetUnitParamCharaID(0).SetHpMax(100);
+			ud.AddHp(0, hp);
+		});
+		return dq_main.SaveData.UserData;
 	}
 
 	// job: a field heal spell (spell screen's use -> FieldMagic.SendUseMagic's command and OK -> the menu engine:
@@ -1346,32 +1355,67 @@ public class MenuJobsTests : System.IDisposable
 	// a tap on the character tab of the member at that place in the line
 	static void TapTab(int order)
 	{
-		FieldCharacterTab.Get().characterTab.windowPrefabTag.prefabChildList[order].SendMessage("OnClick");
+		GameObject tab = FieldCharacterTab.Get().characterTab.windowPrefabTag.prefabChildList[order].gameObject;
+		UiCommonTests.Touch(tab, true);
+		UiCommonTests.Touch(tab, false);
 		Frames(2);
 	}
 
 	// job: the member tabs (a tab's radio button -> CharacterTabWindowBase.ValueChangedDelegate -> the screen's
-	// TapCharacterTab): the spell screen lists the tapped member's spells; back to the top, the tool screen his items
+	// TapCharacterTab): the spell screen lists the tapped member's spells, on a member with none it takes the chosen
+	// spell's description and use button down (nothing to use, no exception), back on the caster his spell heals as
+	// before; back to the top, the tool screen his items
 	[Fact]
 	public void MemberTabs_TheSpellAndToolScreensSwitchToTheTappedMember()
 	{
 		CUserData ud = HealParty(50);
 		ud.PartyItemData.GetItem(0, 1);
 		ud.PartyItemData.GetItem(1, 4);
+		ud.party_line = new[] { 2, 0, 1, -1 };	// the caster first, the hero (no field spell) second
+		FieldTool tool = OpenTool(false);
 		FieldMagic magic = MagicScreen();
+		DescriptionTag desc = magic.windowControl.windowPrefab.GetComponent<PrefabTag>().areaItemPanelList[0].descriptionTag;
+		var slide = desc.setInvokeList[0].gameObject.AddComponent<TweenPosition>();	// the use button slides in and out of the screen
+		slide.blockInputOnPlay = TweenPosition.BlockInputOnPlay.None;
+		slide.enabled = false;
+		slide.duration = 0.05f;
+		slide.from = slide.transform.localPosition = new Vector3(0f, -3000f, 0f);
+		slide.to = new Vector3(0f, -600f, 0f);
+		desc.tweenList[1] = slide;
 		FieldTopMenu.Get().SendMessage("PressMagic");
 		Frames(8);
 		UIAreaItemPanelRadioButton spells = magic.windowControl.windowPrefabTag.areaItemPanelList[0];
-		Assert.NotEqual(96, spells.listItemsOpt[0]);
-		TapTab(2);
-		Assert.Equal(96, spells.listItemsOpt[0]);	// member 2's heal spell
+		Assert.Equal(96, spells.listItemsOpt[0]);	// the caster's heal spell
+		TapRow(magic.windowControl, 0);
+		Frames(4);
+		GameObject use = spells.descriptionTag.setInvokeList[0].gameObject;
+		var usePlace = new GameObject("use's place");
+		usePlace.transform.position = use.transform.position;
+
+		TapTab(1);
+		UiCommonTests.Touch(usePlace, true);
+		UiCommonTests.Touch(usePlace, false);
+		Assert.True(((UiCommonTests.MoveTween)magic.windowControl.windowPrefabTag.tweenList[2]).last <= 0f);	// nothing to use there: whom is not asked
+		TapMember(magic.partySelect, 0);	// the hero's face
+		Assert.Equal(8, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
+
+		TapTab(0);
+		TapRow(magic.windowControl, 0);
+		Frames(4);
+		UiCommonTests.Touch(use, true);
+		UiCommonTests.Touch(use, false);
+		TapMember(magic.partySelect, 0);	// the hero's face
+		Assert.Equal(80, ud.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		Assert.Equal(5, ud.GetMp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 
 		FieldGUIManager.GUIMenu.SendMessage("PressBack");
 		Frames(8);
-		FieldTool tool = OpenTool();
+		FieldTopMenu.Get().SendMessage("PressTool");
+		Frames(8);
 		UIAreaItemPanelRadioButton items = tool.panelTop.windowPrefabTag.areaItemPanelList[0];
-		Assert.Equal(1, items.listItemsOpt[0]);
 		TapTab(1);
+		Assert.Equal(1, items.listItemsOpt[0]);
+		TapTab(2);
 		Assert.Equal(4, items.listItemsOpt[0]);
 	}
 
@@ -1380,14 +1424,15 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void ViewStatus_ShowsTheTappedMemberAndTheWholeParty()
 	{
-		OpenFieldMenu();
-		CUserData ud = dq_main.SaveData.UserData;
-		for (int i = 0; i < 2; i++) {
-			ud.JoinPartyChara(i);
-			ud.name[i] = "Member" + i;
-			ud.GetUnitParamCharaID(i).SetHpMax(20 + i);
-			ud.AddHp(i, 20 + i);
-		}
+		OpenFieldMenu(() => {
+			CUserData ud = dq_main.SaveData.UserData;
+			for (int i = 0; i < 2; i++) {
+				ud.JoinPartyChara(i);
+				ud.name[i] = "Member" + i;
+				ud.GetUnitParamCharaID(i).SetHpMax(20 + i);
+				ud.AddHp(i, 20 + i);
+			}
+		});
 		var status = Flow<FieldStrength>("FieldStrength");
 		lang_func.SetLanguageCode(eDQ_LANG_CODE.LANG_USA, false);
 		NGUIResidentResource.LoadType = NGUIResource.LoadType.Resources;	// the English single view's prefab from Resources
