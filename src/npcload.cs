@@ -314,7 +314,8 @@ public static class npcload
 		int code = ScriptFunc.TalkMesIdMan.GetMessageCode(info.vls_unique_id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBandNPC(), info.script.talk_cnt);
 		scene.GetMessage(5).MakeMesWin(code);
 		info.script.talk_cnt++;
-		// a tap closes the line and ends the talk
+		// a tap closes the line and ends the talk: the window where the message window's own open puts it
+		MessageWindowUtility.SetPosition(MessageWindow.Position.Upper);
 		MessageWindowUtility.ChangeStyle(MessageWindow.Style.MessageClick);
 		MessageWindowManager.Instance.Controller.AutoClose = true;
 		MessageWindowUtility.SetCloseDelegate(EndTalkNPC);

@@ -2,6 +2,8 @@
 // of back-key handlers, and turns mouse input into OnPress/OnDrag/OnClick messages. The engine's
 // physics hits nothing, so the touch finds its collider itself (the nearest box that an enabled UI
 // camera sees under the point) and keeps it in lastHit while held; a miss goes to fallThrough.
+// A touch is dropped while a counted lock is held; a system lock (the balloons', held through a talk)
+// drops none, only IsBlockInput tells it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -134,12 +136,12 @@ public class UICamera : MonoBehaviour
 		InputCount = Input.GetMouseButton(0) ? 1 : 0;
 
 		if (!Input.GetMouseButton(0) || !Raycast(pos, ref lastHit)) lastHit = new RaycastHit();
-		if (Input.GetMouseButtonDown(0) && !IsBlockInput())
+		if (Input.GetMouseButtonDown(0) && mLockCount == 0)
 		{
 			mMouse.pressed = lastHit.collider != null ? lastHit.collider.gameObject : fallThrough;
 			Notify(mMouse.pressed, "OnPress", true);
 		}
-		else if (Input.GetMouseButton(0) && mMouse.delta != Vector2.zero && !IsBlockInput())
+		else if (Input.GetMouseButton(0) && mMouse.delta != Vector2.zero && mLockCount == 0)
 		{
 			mMouse.totalDelta += mMouse.delta;
 			Notify(mMouse.pressed, "OnDrag", mMouse.delta);
@@ -147,7 +149,7 @@ public class UICamera : MonoBehaviour
 		if (Input.GetMouseButtonUp(0))
 		{
 			Notify(mMouse.pressed, "OnPress", false);
-			if (!IsBlockInput()) Notify(mMouse.pressed, "OnClick", null);
+			if (mLockCount == 0) Notify(mMouse.pressed, "OnClick", null);
 			mMouse.pressed = null;
 		}
 	}
