@@ -99,6 +99,7 @@ public class FieldJobsTests
 				w.invokeInf = new[] { new ButtonInvokeInf(fgm._guiBalloon, null, 0f) };
 				w.transform.localPosition = new Vector3(0f, 200f, 0f);
 				w.gameObject.AddComponent<BoxCollider>().size = new Vector3(120f, 80f, 1f);
+				w.GetComponent<Collider>().enabled = false;		// on once shown (EnableDisplay, a variant's swap)
 				balloons.targetSet[i].target[j] = w.gameObject;
 			}
 		}
@@ -460,7 +461,8 @@ public class FieldJobsTests
 	// job: talk to a plain villager (the town e01, entered by an event's map jump; villager 1 runs no program): the walk's
 	// talk check gives the villager in front (none behind) the field's talk balloon; a tap on it opens the villager's line
 	// in the message window (made with App, as its system prefabs are), the balloons' lock holding the field's input;
-	// a tap closes the line and lets it go: the pad walks the hero up to villager 2, whose balloon tapped opens its line
+	// a touch on the line's window closes it and lets it go: the pad walks the hero up to villager 2, whose balloon
+	// tapped opens its line; a second touch there starts no second talk but closes the line (the window covers the screen)
 	[Fact]
 	public void VillagerTalk_ALineClosedByATapLetsTheHeroWalkToTheNextVillager()
 	{
@@ -488,16 +490,19 @@ public class FieldJobsTests
 			Assert.Equal(1, scene.VillagerMan.GetVillagerInfoUniqueID(1).script.talk_cnt);
 			Assert.True(UICamera.IsBlockInput());
 
-			TownJobsTests.TapMessage(MessageWindowManager.Instance.WindowControl);
+			Tap(MessageWindowManager.Instance.WindowControl.linkWindowGameObject);
 			for (int f = 0; f < 3; f++) EngineHost.RunFrame(1f / 30f);
 			Assert.False(MessageWindowManager.IsOpened());
 			Assert.False(UICamera.IsBlockInput());
 			Drag(origin, new Vector2(-300f, 0f), () => hero.GetPosition().x <= -20f);		// left, then up to villager 2 at (-20, 0, 8)
 			Drag(origin, new Vector2(0f, 300f), () => balloon.IsDisplay(0));
-			Tap(BalloonManager.Get().targetSet[0].target[1]);
-			for (int f = 0; f < 8; f++) EngineHost.RunFrame(1f / 30f);
-			Assert.True(MessageWindowManager.IsOpened());
-			Assert.Equal(1, scene.VillagerMan.GetVillagerInfoUniqueID(2).script.talk_cnt);
+			for (int n = 0; n < 2; n++) {
+				Tap(BalloonManager.Get().targetSet[0].target[1]);
+				for (int f = 0; f < 8; f++) EngineHost.RunFrame(1f / 30f);
+				Assert.Equal(n == 0, MessageWindowManager.IsOpened());
+				Assert.Equal(1, scene.VillagerMan.GetVillagerInfoUniqueID(2).script.talk_cnt);
+			}
+			Assert.False(UICamera.IsBlockInput());
 		}
 		finally {
 			TownJobsTests.Done();

@@ -68,7 +68,7 @@ public class MessageTextJobsTests
 		tag.textList = new[] { Add<UILabel>(win, "message") };
 		tag.tweenList = new UITweener[] { Tween(win) };
 		tag.positionList = new[] { win.transform, Add<Transform>(win, "cursor_jp"), Add<Transform>(win, "cursor") };
-		tag.setInvokeList = new[] { Add<UIButtonInvoke>(win, "click") };
+		tag.setInvokeList = new[] { tag.otherGameObjectList[1].AddComponent<UIButtonInvoke>() };		// its click on the collider
 		PrefabChildTag nameTab = Add<PrefabChildTag>(win, "nametab");
 		nameTab.textList = new[] { Add<UILabel>(nameTab.gameObject, "name") };
 		nameTab.otherGameObjectList = new[] { nameTab.gameObject };
