@@ -133,7 +133,13 @@ public class StaffRollWindow : ShopDelayWindow
 		windowPrefabTag.otherGameObjectList[(int)eListIndex.Other_ScrollRoot].transform.localPosition = mScrollRootPos;
 	}
 
-	// 経過時間ぶんスクロールを進める
+	// スクロールは毎フレーム自分の時間で進む（SetTweenDuration の速さ）
+	protected override void UpdateInner()
+	{
+		AdjustTweenFactor(Time.deltaTime);
+	}
+
+	// time 秒ぶんスクロールを進める（StaffRollUI からは動画の時間とのずれを合わせる）
 	public void AdjustTweenFactor(float time)
 	{
 		if (!mScrolling) {

@@ -166,9 +166,10 @@ public class TitleScreensTests
 		return l;
 	}
 
-	// job: the ending: villager 11 of the town e01 runs program 28 of map/e01/e01.stb: its movie loaded (mv/ENDING.ogv, a
-	// blank placeholder of 150 seconds), the staff roll called (_DQ_COMMAND 9) keeps time with the playing movie and shows its
-	// fade pages (staffroll/staffroll.txt); with the movie over the roll goes and the ending save opens (EndingSaveUI): the
+	// job: the ending at the program's frame rate: villager 11 of the town e01 runs program 28 of map/e01/e01.stb: its movie
+	// loaded (mv/ENDING.ogv, a blank placeholder of 300 seconds), the staff roll called (_DQ_COMMAND 9) keeps time with the
+	// playing movie and shows its fade pages, then scrolls to its last scroll page (staffroll/staffroll.txt); with the movie
+	// over the roll goes and the ending save opens (EndingSaveUI): the
 	// second book picked and written over, the auto-save goes, the save reminder counts again and the clear flag (scenario
 	// 822) is set; the save screen closes and the event goes on to the title
 	[Fact]
@@ -181,7 +182,6 @@ public class TitleScreensTests
 			float before = Time.realtimeSinceStartup;
 			Assert.True(new CDqSaveData().Save(eSaveCommonProcess.AutoSlot, null));
 			dq_main.SaveData.UserData.Money = 999;
-			App.SetFixedFrame(30);
 			PrefabTag t;
 			tab.closeBtn = TownTests.Window<FieldCloseButtonWindow>(0, 0, 1, out t, create: false);
 			tab.closeBtn.transform.parent = tab.transform;
@@ -215,11 +215,15 @@ public class TitleScreensTests
 				s.endingSavePrefabPath = "EndingSave/EndingSave";
 			});
 			try {
-				bool paged = false, picked = false, saving = false;
+				bool paged = false, scrolled = false, picked = false, saving = false;
 				double movieEnd = -1;
 				for (int f = 0; f < 8000 && mloop.GetNowLoopNo() == DQLOOP.MAIN; f++) {
-					EngineHost.RunFrame(1f / 30f);
+					EngineHost.RunFrame(1f / App.FixedFrameRate);
 					paged |= win.IsCreateWindow && win.windowPrefabTag.textList[1].text == "Executive Producer";
+					if (win.IsCreateWindow && movieEnd < 0) {	// the fourth scroll page, in the first page's place, scrolled to
+						UILabel[] last = win.windowPrefabTag.prefabChildList[0].textList;
+						scrolled |= last[0].text == "Test" && last[1].text == "Tester A\nTester B" && win.windowPrefabTag.otherGameObjectList[0].transform.localPosition.y >= 3 * 240f;
+					}
 					if (movieEnd < 0 && sub.endingSaveRoot.transform.childCount > 0) {
 						movieEnd = Time.time;
 						Assert.Equal(0, sub.staffRollRoot.transform.childCount);		// the roll has gone
@@ -237,7 +241,8 @@ public class TitleScreensTests
 					if (movieEnd >= 0) System.Threading.Thread.Sleep(5);			// the save's wait after its fanfare is in real time
 				}
 				Assert.True(paged);
-				Assert.InRange(movieEnd, 150f, 152f);						// the roll lasted as long as the movie
+				Assert.True(scrolled);
+				Assert.InRange(movieEnd, 300f, 302f);						// the roll lasted as long as the movie
 				Assert.True(saving);
 				Assert.Equal(0, sub.endingSaveRoot.transform.childCount);	// the save screen closed itself
 				var book = new CDqSaveData();
