@@ -169,7 +169,7 @@ public class TitleScreensTests
 	// job: the ending at the program's frame rate: villager 11 of the town e01 runs program 28 of map/e01/e01.stb: its movie
 	// loaded (mv/ENDING.ogv, a blank placeholder of 300 seconds), the staff roll called (_DQ_COMMAND 9) keeps time with the
 	// playing movie and shows its fade pages, then scrolls to its last scroll page (staffroll/staffroll.txt); with the movie
-	// over the roll goes and the ending save opens (EndingSaveUI): the
+	// over the roll goes and the ending save opens (EndingSaveUI): an empty book's row names itself, the
 	// second book picked and written over, the auto-save goes, the save reminder counts again and the clear flag (scenario
 	// 822) is set; the save screen closes and the event goes on to the title
 	[Fact]
@@ -229,6 +229,7 @@ public class TitleScreensTests
 						Assert.Equal(0, sub.staffRollRoot.transform.childCount);		// the roll has gone
 					}
 					if (!picked && pray.IsOpen) {
+						Assert.Equal("1：Empty", pray.windowPrefabTag.prefabChildList[0].textList[0].text);	// book 1 has nothing in it
 						pray.PressSlot1Btn();
 						picked = true;
 					}

@@ -249,6 +249,7 @@ public class TownJobsTests
 					prayed = true;
 				}
 				if (!picked && ui.prayWindow.IsOpen) {
+					Assert.Equal("1：Empty", ui.prayWindow.windowPrefabTag.prefabChildList[0].textList[0].text);	// no book written yet
 					ui.prayWindow.PressSlot0Btn();
 					picked = true;
 				}
