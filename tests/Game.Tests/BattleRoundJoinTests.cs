@@ -101,7 +101,8 @@ public class BattleRoundJoinTests
 				for (int u = 0; u < n; u++) {
 					BTL_AI_PARAM aip = dq_battle.btlChrMan.GetCharaInfoPtrUnitId(1000 + u).ai_params;
 					Assert.Equal(PLAYER_AI_TYPE.GANGAN, aip.playerAIType);
-					Assert.Equal((ACTION_LIST_E)75, aip.action_id);
+					Assert.Equal(ACTION_LIST_E.ATTACK, aip.action_id);		// the tactics' attack, 75
+					Assert.Equal("attack", MsgUtility.GetActionName(aip.action_id));
 					Assert.Equal(GROUP_ID.MONSTERS1, aip.target_group_id);
 					Assert.Equal("Strike hard", balloons[u].text);	// the next turn: the tactics he fought by
 				}
