@@ -275,7 +275,7 @@ public static class dq_battle
 	// target, for btl_viscom.CreateVisCommand. The party's flight, the monster team's call and back and a call of the same kind work on the actor's
 	// side; one aimed at the actor (ME) or a charge on the actor; any other on each living chara of its target (one for a single range, else its group):
 	// DAMAGE takes power / 2 - defence / 4 HP (a blow as the monster AI reckons it, by dq_calc_damage's rules: a
-	// weapon's miss, a dodge, the tension, less on each further target, half on a guarding one; a target it brings to 0 HP dies, a death
+	// weapon's miss, a dodge, the tension (spent by the blow), less on each further target, half on a guarding one; a target it brings to 0 HP dies, a death
 	// result follows), KAIFUKU gives general_parameter[0] HP, MP_SUB / MP_ADD take / give it in
 	// MP, TAMEKEI raises the tension by it; FUKKATSU revives a fallen one with general_parameter[0] % of its HP,
 	// STEAL takes a monster's first item (once), PARAMETER_HENKA (seeds) raises the seed's parameter by it; an
@@ -467,6 +467,11 @@ public static class dq_battle
 					battle_cmd.DQCmdBattleMan.now_monsteam_called = false;	// the whole team has fallen: the call is over
 				}
 			}
+		}
+		// the blow spends the actor's tension that strengthened it
+		if (data.effectType == ACTION_EFFECT_E.DAMAGE && 0 < actor.GetTameLevel()) {
+			tgt.SetCharaInfo(actor);
+			tgt.ResetTameLevel();
 		}
 		return rslt;
 	}

@@ -200,7 +200,8 @@ public class BattleRoundJoinTests
 	}
 
 	// charge (Store) from the command menu: the charge goes on the member himself, not on a monster, and his next
-	// attack hits harder than the same attack without it
+	// attack (the command menu's, the tactics' record 75) hits harder than the same attack without it and spends
+	// the charge: the blow after it is plain again
 	[Fact]
 	public void Charge_TheMembersNextAttackHitsHarderNoMonstersTensionChanges()
 	{
@@ -212,6 +213,7 @@ public class BattleRoundJoinTests
 			mon.sts_param.power[1] = 0;				// its blows do no harm
 			OrderAndFight(top, "PressAttack");
 			int plain = 9999 - mon.GetHp();
+			Assert.Equal((ACTION_LIST_E)75, hero.ai_params.action_id);
 
 			OrderAndFight(top, "PressCharge");
 			Assert.Equal(1, hero.GetTameLevel());
@@ -220,6 +222,10 @@ public class BattleRoundJoinTests
 			OrderAndFight(top, "PressAttack");
 
 			Assert.True(plain < hp - mon.GetHp(), plain + " / " + (hp - mon.GetHp()));
+			Assert.Equal(0, hero.GetTameLevel());
+			hp = mon.GetHp();
+			OrderAndFight(top, "PressAttack");
+			Assert.Equal(plain, hp - mon.GetHp());
 		}
 		finally {
 			dq_main.SaveData = new CDqSaveData();
