@@ -500,6 +500,7 @@ public class FieldJobsTests
 				Tap(BalloonManager.Get().targetSet[0].target[1]);
 				for (int f = 0; f < 8; f++) EngineHost.RunFrame(1f / 30f);
 				Assert.Equal(n == 0, MessageWindowManager.IsOpened());
+				if (n == 0) Assert.Equal(2 + scene.GetNowTimeBandNPC(), mes.MakeMesNo);	// villager 2's lines: 2 by day, 3 in the evening
 				Assert.Equal(1, scene.VillagerMan.GetVillagerInfoUniqueID(2).script.talk_cnt);
 			}
 			Assert.False(UICamera.IsBlockInput());
