@@ -120,7 +120,7 @@ public class AnotherMessageControl : IMessageControl
     {
         // Returning early makes a repeated Close do nothing, since the label and panel were
         // already released.
-        if( !IsOpened() )
+        if( !IsOpened() || _label == null )
         {
             return;
         }
