@@ -144,7 +144,7 @@ public static class AssertCore
 			text += namespaceName + ".";
 		}
 
-		text += mb.ReflectedType.FullName + ".";
+		text += mb.ReflectedType.Name + ".";
 		text += mb.Name + "()";
 
 		return text;
