@@ -68,9 +68,10 @@ public class AssetDownloader
 		if( www == null ){ return; }
 		
 		if( isLoading && www.isDone ){
-			// The error text is only passed to the assert. Done is then called with whatever
+			// The error text is passed to the assert and logged. Done is then called with whatever
 			// bundle the finished request holds.
 			Debug.AssertMsg(string.IsNullOrEmpty(www.error), www.error);
+			if( !string.IsNullOrEmpty(www.error) ){ UnityEngine.Debug.LogError(www.error); }
 			loader.Done(www.assetBundle);
 			this.Dispose();
 		}
