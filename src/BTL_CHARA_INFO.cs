@@ -240,7 +240,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 			break;
 		}
 
-		if( (Conversion.rand() % 100) <= rand_max ) {
+		if( (Conversion.rand() % 100) < rand_max ) {
 			do_on = true;
 		}
 
@@ -522,7 +522,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	public int AddHpS(int add, ref short add_true){
 		int ret_val = 0;
 		int ret = AddHp(add, ref ret_val);
-		add_true = (short)ret;
+		add_true = (short)ret_val;
 		return ret;
 	}
 	/// <summary>
