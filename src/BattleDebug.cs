@@ -120,9 +120,11 @@ static public class BattleDebug
 		encountMonsList.first_atk	= (FIRST_ATTACK)FirstAttack;
 		encountMonsList.first_atk_rate	= FirstAttack==0 ? 0 : MONS_ID_START;
 
-		for (int i = 0; i < count; i++ ) {
-			encountMonsList.info[i].monsterCount	= MonsterNum[i];
-			encountMonsList.info[i].monsterID		= MonsterNo[i];
+		for (int i = 0, n = 0; i < MonsterNum.Length; i++ ) {
+			if (MonsterNum[i] <= 0) continue;
+			encountMonsList.info[n].monsterCount	= MonsterNum[i];
+			encountMonsList.info[n].monsterID		= MonsterNo[i];
+			n++;
 		}
 	}
 
