@@ -515,6 +515,7 @@ public class BingoMachine : MonoBehaviour, IControlPhysicalButton, IPhysicalBack
 			if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
 			{
 				this.CloseBingo();
+				this.SetState(BingoMachine.State.CLOSE);
 			}
 			break;
 		case BingoMachine.State.STARTPLAYING:
