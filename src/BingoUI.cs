@@ -139,7 +139,7 @@ public class BingoUI : MonoBehaviour
         Destroy(historyTiles[_Index]);
 
         Vector3 pos = new Vector3(168, 341f - _Index * 30f, 595);
-		Quaternion rot = new Quaternion(0, 180, 0, 1);
+		Quaternion rot = Quaternion.Euler(new Vector3(0, 180, 0));
 		Vector3 scl = new Vector3(1.0f, 1.0f, 1.0f);
             
 		historyTiles[_Index] = (GameObject)Instantiate(tilePrefabs[_Number-1], pos, Quaternion.identity);
