@@ -57,7 +57,7 @@ public class BitField : CppClass {
 		ulong mask = CreateMask(bitNum, shiftPos);
 		ulong shiftpoint = ((ulong)point << shiftPos) & mask;
 		
-		param |= shiftpoint;
+		param = (param & ~mask) | shiftpoint;
 		
 		return param;
 		
