@@ -619,7 +619,7 @@ public class CBattleCharaMan : CppClass
 					if (btl_CHARA_INFO)
 					{
 						btl_CHARA_INFO.extinction = true;
-						btl_CHARA_INFO.recycle_scene_id = true;
+						btl_CHARA_INFO.recycle_group_list_id = true;
 						break;
 					}
 					break;
