@@ -457,10 +457,10 @@ public class CBridge : CppClass
 
 		// 吊り橋を見つける
 		CMapPiece hasi = best.SearchPiece("hasi");
-        if (!hasi) return false;
+        if (!hasi) { ExcludeControl(); return false; }
 
         Transform obj = hasi.unityNode;
-        if (!obj) return false;
+        if (!obj) { ExcludeControl(); return false; }
 
         // ボーン数をカウントする
         m_born_num = 0;
@@ -479,6 +479,7 @@ public class CBridge : CppClass
 
 		// ボーンの数が足りなかった場合
 		if(m_born_num <= 0) {
+			ExcludeControl();
 			return false;
 		}
 
