@@ -51,9 +51,9 @@ public class CBtlPCParts
 	{
 		if(!data) return;
 		
-		// Resets the stack so that a repeated Create starts allocating at the beginning of the
-		// buffer.
-		m_stack.Clear();
+		// Deletes an earlier character, releasing its images, and resets the stack so that a
+		// repeated Create starts allocating at the beginning of the buffer.
+		Delete();
 		
 		m_chara = mg_memory.mgNEW<CCharacter2>(m_stack);
 		if(!m_chara) return;
@@ -219,9 +219,9 @@ public class CBtlPCParts
 		/* NULLﾁｪｯｸ */
 		if(!m_chara) return;
 		
-		// Uses a fixed rate of 1.0 on every call, so motion speed follows how often Step is
-		// called.
-		m_chara.Step(1.0f);
+		// Uses the step rate computed from the frame rate at Create, so motion speed does not
+		// depend on how often Step is called.
+		m_chara.Step(mStepRate);
 	}
 	
 	//===========================================================================
