@@ -124,7 +124,7 @@ public class CCampaignItem
         // キャンペーンIDを判定
         string id = GetCampaignID(campaignCode);
         // Compares only the first four characters: "ABCD1234" and "ABCD9999" count as the same
-        // campaign. A code shorter than four characters throws in Substring.
+        // campaign. A code shorter than four characters is compared whole.
         foreach (string code in mSavedCodes)
         {
             string tempCode = GetCampaignID(code);
@@ -145,7 +145,7 @@ public class CCampaignItem
     {
         if (campaignCode == null)
             return string.Empty;
-        return campaignCode.Substring(0, 4);
+        return campaignCode.Length < 4 ? campaignCode : campaignCode.Substring(0, 4);
     }
 
     /// <summary>
