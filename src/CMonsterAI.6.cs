@@ -24,7 +24,7 @@ public partial class CMonsterAI : CppClass {
 					curAC.mark = false;
 				}
 			}
-			m_cChar[curAC.priorityQueue >> 8]++;
+			if( curAC.mark ) m_cChar[curAC.priorityQueue >> 8]++;
 		}
 	}
 
