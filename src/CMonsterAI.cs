@@ -211,6 +211,7 @@ public partial class CMonsterAI : CppClass
 		m_pActionStatusData = null;
 		m_pActionSubStatusData = null;
 		m_cActionData = 0;
+		m_cDamageData = 0;
 		m_cActionEffectData = 0;
 		m_cActionSubEffectData = 0;
 		m_cActionStatusData = 0;
