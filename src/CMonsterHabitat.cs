@@ -168,7 +168,7 @@ public class CMonsterHabitat : CppClass
                     ++count;
                     if (count >= list_num_max)
                     {
-                        break;
+                        return count;
                     }
                 }
             }
@@ -190,7 +190,7 @@ public class CMonsterHabitat : CppClass
 
         // Several area entries may carry the same area_no, so the monsters of every matching
         // area_code are gathered.
-        for (int i = 0; i < m_pHeader.cAreaDataCount; ++i)
+        for (int i = 0; i < m_pHeader.cAreaDataCount && count < list_num_max; ++i)
         {
             MONSTER_HABITAT_AREA_DATA area = m_pAreaData[i];
             if (area.area_no != area_no)
