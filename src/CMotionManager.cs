@@ -378,6 +378,10 @@ public class CMotionManager : CppClass
 	public string GetMotionName(int motion_id)
 	{
 		CMotionControl cMotionControl = this.SearchMotionCtrl(-1);
+		if (cMotionControl == null)
+		{
+			return null;
+		}
 		return cMotionControl.GetMotionName(motion_id);
 	}
 
