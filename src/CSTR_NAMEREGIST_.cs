@@ -226,7 +226,7 @@ public class CSTR_NAMEREGIST_
             else//デフォの種別に戻す
             {
                 mStrBuff.Remove(n_index, 1);
-                if (mStrKataBuff.Length - 1 == n_index && katakana_str != null)
+                if (mStrKataBuff.Length - 1 == n_index && default_kata_str != null)
                 {
                     mStrKataBuff.Remove(n_index, 1);
                 }
