@@ -95,6 +95,8 @@ public partial class CScene : CppClass
 		}
 		
 		StackStatus[(int)STACK_ID.ROOT] = (int)STACK_DEFINE.ROOT;
+		StackIDHistory[0] = (int)STACK_ID.ROOT;
+		HistoryNum = 1;
 		stack.stSetBuffer(buff, size);
 		stack.RegisterUser();
 		ActiveStackID = (int)STACK_ID.ROOT;
