@@ -182,7 +182,7 @@ partial class CScene
 		if (obj_id == SCNID.CHARA)
 		{
 			CCharacter2 chara = GetCharacter(id);
-			if (chara)
+			if ((chara) && (chara.unityCharacter != null))
 			{
 				chara.unityCharacter.modelObject.layer = layer;
 				SetLayerChild(chara.unityCharacter.modelObject.transform, layer);
