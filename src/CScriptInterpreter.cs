@@ -63,6 +63,10 @@ public class CScriptInterpreter
 					break;
 				}
 				i += 2;
+				if (i >= string_buff.Length)
+				{
+					break;
+				}
 				c = string_buff[i];
 			}
 			if (('A' <= c && c <= 'Z') || c == '_')
@@ -100,6 +104,10 @@ public class CScriptInterpreter
 							argStart = i + 1;
 							PushStack(ref stack, GetQuotationString(ref i), false);
 							i++;
+							if (i >= string_buff.Length)
+							{
+								break;
+							}
 							c = string_buff[i];
 							if (c == ',')
 							{

@@ -161,6 +161,11 @@ public class SceneEventTests
 		};
 		CScriptInterpreter.Analysis("/* ONE 9; */\nOTHER 1;\nONE \"a b\",2,3.5;\n  ONE 4;", tags);
 		Assert.Equal(new[] { "a b", "2", "3.5", " 4" }, got);
+		// a text that ends at a closing quote or a closing comment, with no newline after it
+		got.Clear();
+		CScriptInterpreter.Analysis("ONE \"c\"", tags);
+		CScriptInterpreter.Analysis("ONE 5;\n/* end */", tags);
+		Assert.Equal(new[] { "c", " 5" }, got);
 	}
 
 	[Fact]
