@@ -162,7 +162,7 @@ public class CampaignWrapper : MonoBehaviour
 			// other case falls through to null, as do a null result object and a count of 0, so an
 			// empty list also comes back as null.
 			if( IsEndGetCampaignInfo() && GetError() == Campaign_Error.CAMPAIGN_ERROR_NONE ) {
-				var campaignInfo = mDALTALORMarketEx.Call<AndroidJavaObject>("GetCampaignInfo");
+				using (var campaignInfo = mDALTALORMarketEx.Call<AndroidJavaObject>("GetCampaignInfo"))
 				if( campaignInfo != null && campaignInfo.GetRawObject() != System.IntPtr.Zero ) {
 					// 4.キャンペーン情報取得
 					int num = campaignInfo.Call<int>("GetCount");
@@ -187,6 +187,7 @@ public class CampaignWrapper : MonoBehaviour
 							int minute = obj.Call<int>("getMinutes");
 							int second = obj.Call<int>("getSeconds");
 							info[ i ].startDate = new System.DateTime( year, month, day, hour, minute, second );
+							obj.Dispose();
 							// 終了日時
 							obj = campaignInfo.Call<AndroidJavaObject>("GetEndDate", i);
 							year = obj.Call<int>("getYear") + 1900;
@@ -196,6 +197,7 @@ public class CampaignWrapper : MonoBehaviour
 							minute = obj.Call<int>("getMinutes");
 							second = obj.Call<int>("getSeconds");
 							info[ i ].endDate = new System.DateTime( year, month, day, hour, minute, second );
+							obj.Dispose();
 							
 							info[ i ].msg1 = campaignInfo.Call<string>("GetMsg1", i);
 							info[ i ].msg2 = campaignInfo.Call<string>("GetMsg2", i);
@@ -232,7 +234,7 @@ public class CampaignWrapper : MonoBehaviour
 			// Same guards as GetCampaignInfo: the request must be finished, with no error, a
 			// non-null result and a count above 0, or the result is null.
 			if( IsEndDistCode() && GetError() == Campaign_Error.CAMPAIGN_ERROR_NONE ) {
-				var distInfo = mDALTALORMarketEx.Call<AndroidJavaObject>("GetCampaignDistCode");
+				using (var distInfo = mDALTALORMarketEx.Call<AndroidJavaObject>("GetCampaignDistCode"))
 				if( distInfo != null && distInfo.GetRawObject() != System.IntPtr.Zero ) {
 					var num = distInfo.Call<int>("GetCount");
 					if( num > 0 ) {
@@ -271,7 +273,7 @@ public class CampaignWrapper : MonoBehaviour
 			// Same guards as the other Get calls; a null return covers a missing plugin, an
 			// unfinished request, any error and an empty result.
 			if( IsEndAuthCode() && GetError() == Campaign_Error.CAMPAIGN_ERROR_NONE ) {
-				var authInfo = mDALTALORMarketEx.Call<AndroidJavaObject>("GetAuthCode");
+				using (var authInfo = mDALTALORMarketEx.Call<AndroidJavaObject>("GetAuthCode"))
 				if( authInfo != null && authInfo.GetRawObject() != System.IntPtr.Zero ) {
 					int num = authInfo.Call<int>("GetCount");
 					if( num > 0 ) {
