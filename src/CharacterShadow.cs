@@ -76,6 +76,14 @@ public class CharacterShadow : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		if (meshA != null)
+			Destroy(meshA);
+		if (meshB != null)
+			Destroy(meshB);
+	}
+
 	void GenerateShadowMesh(ref Mesh mesh)
 	{
 		if (mesh == null)
