@@ -485,6 +485,10 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, eChurchUIStatus>, IContr
     private void ChurchUIStatusDestroy()
     {
         // Tween待ち
+        if (this.treatWindow.IsMove)
+        {
+            return;
+        }
         if (this.prayWindow.IsMove)
         {
             return;
@@ -508,6 +512,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, eChurchUIStatus>, IContr
 
         this.backCloseBtn.TweenFinished();
         this.closeBtn.TweenFinished();
+        this.treatWindow.Destroy();
         this.prayWindow.Destroy();
         this.titleWindow.Destroy();
         this.moneyWindow.Destroy();
@@ -520,6 +525,9 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, eChurchUIStatus>, IContr
         {
         }
         while (this.closeBtn.IsCreateWindow)
+        {
+        }
+        while (this.treatWindow.IsCreateWindow)
         {
         }
         while (this.prayWindow.IsCreateWindow)
@@ -632,7 +640,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, eChurchUIStatus>, IContr
     private void ChurchUIStatusInitTreatPoison()
     {
         this.titleWindow.Open(MSG_ID_SUB_TITLE_BASE + 2);
-        this.backCloseBtn.MoveWindow(false);
+        this.backCloseBtn.MoveWindow(true);
         this.CloseCharTab();
 
         ctrlTreat.Init(ChurchCtrlTreat.eTreatKind.Poison);
