@@ -128,9 +128,12 @@ public class CommonBattery : GUIDelayWindow {
 						SetCharging(false);
 						int barNum = GetBatteryLevel(currentInfo.level);
 						SetBatteryBar(barNum);
-						// Red is set here at one bar; only SetCharging turns it back to yellow.
+						// Red is set here at one bar, yellow at any other level.
 						if(barNum <= 1) {
 							SetBatteryColor(true);
+						}
+						else {
+							SetBatteryColor(false);
 						}
 					}
 						break;

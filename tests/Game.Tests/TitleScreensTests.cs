@@ -55,7 +55,7 @@ public class TitleScreensTests
 		// the stand-in device: full and discharging, so five bars shown, no charge mark, not red
 		for (int i = 1; i <= 5; i++) Assert.Equal(0f, Tw(win, i).last);
 		Assert.Equal(0f, Tw(win, 7).last);
-		Assert.Equal(-1f, Tw(win, 0).last);
+		Assert.Equal(0f, Tw(win, 0).last);
 		Assert.Equal(1f, Tw(win, 6).last);			// hidden at once: the move tween played forward
 
 		// shown again after a snap hide: the old info is kept, nothing redraws
