@@ -67,8 +67,9 @@ public class CommonCurrentTime : GUIDelayWindow {
 
 	private void UpdateCurrentTime()
 	{
-		int hour = DateTime.Now.Hour;
-		int minute = DateTime.Now.Minute;
+		DateTime now = DateTime.Now;
+		int hour = now.Hour;
+		int minute = now.Minute;
 
 		// The label changes only when the hour or minute changes; 9:05 is written as 09:05.
 		if(sHour != hour || sMin != minute) {
