@@ -856,7 +856,7 @@ public class CtrlAdventure
         }
         else
         {
-            this.mNextStatus = eAdventureStatus.DeletedMessage;
+            this.mNextStatus = eAdventureStatus.RestartWithDeleteMode;
             this.mStatus = eAdventureStatus.TermDeleteProcess;
         }
         return false;
