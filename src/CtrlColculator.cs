@@ -173,8 +173,12 @@ public class CtrlColculator
 		{
 		case eBankMode.Deposit:
 			piBankUI.mMsgNoList.Add( 11020 );
-			// Tag 0 receives the bank balance for the deposit prompt. Withdrawal sets no tag here.
-			MessageWindowUtility.SetTagValue( 0, dq_main.SaveData.UserData.BankMoney );
+			// Tag 0 receives the bank balance for the deposit prompt, unless an over-limit notice in
+			// front already holds the remaining room there. Withdrawal sets no tag here.
+			if ( piBankUI.mMsgNoList.Count == 1 )
+			{
+				MessageWindowUtility.SetTagValue( 0, dq_main.SaveData.UserData.BankMoney );
+			}
 			break;
 		case eBankMode.Withdraw:
 			piBankUI.mMsgNoList.Add( 11030 );
