@@ -234,7 +234,7 @@ public class CtrlRecordOfBattleItemList
 		this.pBackCloseBtn.MoveWindow( true );
 		MessageWindowUtility.FadeBgWithRevert( true );
 		this.pItemListWindow.LightCursor( true );
-		this.pItemListWindow.SetListFlickAreaEnable( false );
+		this.pItemListWindow.SetListFlickAreaEnable( true );
 		
 		this.itemListStatus	= this.nextStatus;
 	}
