@@ -298,6 +298,10 @@ public static class DescriptionMsg
                 index++;
             }
         }
+        if (index == 0)
+        {
+            return string.Empty;
+        }
         ApplyTagToCMessage(cmsg, 61863 + (index - 1));
         return control.Text[0];
     }
