@@ -48,7 +48,10 @@ public class DrawTriggerManager : UnityEngine.MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+        {
+            instance = null;
+        }
     }
 
     void Awake()
@@ -130,8 +133,8 @@ public class DrawTriggerManager : UnityEngine.MonoBehaviour
     {
         if (UpdateEventCall)
         {
-            UpdateEventCaller();
             UpdateEventCall = false;
+            UpdateEventCaller();
         }
     }
 
@@ -215,10 +218,15 @@ public class DrawTriggerManager : UnityEngine.MonoBehaviour
                 for (int dim2 = 0; dim2 < len1; ++dim2)
                 {
                     int len2 = baDim[dim1][dim2].Length;
+                    BitArray row = (BitArray)baDim[dim1][dim2].Clone();
+                    // The row is cleared before its callbacks run, including set bits whose
+                    // slot had no delegate, so such requests are dropped rather than kept for
+                    // later.
+                    baDim[dim1][dim2].SetAll(false);   // Dim2の全ての要素をfalseにする
                     // Dim 3
                     for (int dim3 = 0; dim3 < len2; ++dim3)
                     {
-                        bool paramIsUpdate = baDim[dim1][dim2].Get(dim3);
+                        bool paramIsUpdate = row.Get(dim3);
                         // 立てられたフラグのイベントを呼び出す
                         if (paramIsUpdate && callMethod[dim1][dim2][dim3] != null)
                         {
@@ -226,10 +234,6 @@ public class DrawTriggerManager : UnityEngine.MonoBehaviour
                         }
 
                     }
-                    // The row is cleared after all of it is processed, including set bits whose
-                    // slot had no delegate, so such requests are dropped rather than kept for
-                    // later.
-                    baDim[dim1][dim2].SetAll(false);   // Dim2の全ての要素をfalseにする
                 }
             }
         }
