@@ -382,7 +382,7 @@ public class EndingSaveUI : StateFlowBaseTemplate<EndingSaveUI, eEndingSaveUISta
 	{
 		bool flag = true;
 		flag &= !prayWindow.IsMove;
-		if (!flag)
+		if (flag)
 		{
 			SetNextStatus(eEndingSaveUIStatus.Destroy);
 		}
