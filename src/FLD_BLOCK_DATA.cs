@@ -124,12 +124,12 @@ public class FLD_BLOCK_DATA : CppClass
 		{
 			if ( map.GetPlaceParts(p_name[i]) )
 			{
-				this.m_ext_parts[i].m_code = p_code[i];
-				this.m_ext_parts[i].m_parts = map.GetPlaceParts(p_name[i]);
-				this.m_ext_parts[i].m_val[0] = 0;
-				this.m_ext_parts[i].m_val[1] = 0;
-				if ( this.m_ext_parts[i].m_parts )
-					this.m_ext_parts[i].m_parts.SetFadeFlag(true);
+				this.m_ext_parts[this.m_ext_parts_num].m_code = p_code[i];
+				this.m_ext_parts[this.m_ext_parts_num].m_parts = map.GetPlaceParts(p_name[i]);
+				this.m_ext_parts[this.m_ext_parts_num].m_val[0] = 0;
+				this.m_ext_parts[this.m_ext_parts_num].m_val[1] = 0;
+				if ( this.m_ext_parts[this.m_ext_parts_num].m_parts )
+					this.m_ext_parts[this.m_ext_parts_num].m_parts.SetFadeFlag(true);
 				this.m_ext_parts_num++;
 			}
 		}
