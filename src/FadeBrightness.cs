@@ -56,7 +56,14 @@ public static class FadeBrightness
 	{
 		if (_isFading)
 		{
-			colorChanger.ChangeBrightnessAutoSearch(_endBrightness, false);
+			if (_isSpecification)
+			{
+				colorChanger.ChangeBrightness(_widget, _endBrightness);
+			}
+			else
+			{
+				colorChanger.ChangeBrightnessAutoSearch(_endBrightness, false);
+			}
 			_isFading = false;
 		}
 	}
