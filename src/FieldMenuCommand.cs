@@ -301,6 +301,7 @@ public class FieldMenuCommand : MenuCommandBase
     /// </summary>
 	public void SendBtnCmdCancel2( int delId ) {
         mloop.GetMainPadCtrl().SetBtnRequest( 50, true );
+        PopMenuCommand( delId );
     }
 
 	public int SendChangeCharacter( ref MCParam setParam ) {
