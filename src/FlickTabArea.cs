@@ -116,7 +116,11 @@ public class FlickTabArea : FlickArea{
 			if(UpdateFlickAreaCollider()) {
 				// A new table entry writes an unmirrored center, so the current mirror state has
 				// to be applied again before the rectangle is rebuilt.
-				MirrorFlickArea(IsMirrored());
+				if(IsMirrored()) {
+					Vector3 center = _flickArea.center;
+					center.x = -center.x;
+					_flickArea.center = center;
+				}
 				InitRectArea();
 				UpdateRectArea();
 			}
