@@ -645,8 +645,9 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
 
         // サイズが大きくなるので、調整
         //座標系をテクスチャの原点に合わせたあと⇒画面サイズx画像サイズ変換調整
-        pos.x = pos.x * Conversion.cosf(guidmap.DngCurRotOffset) - pos.x * Conversion.sinf(guidmap.DngCurRotOffset);
-        pos.y = pos.y * Conversion.sinf(guidmap.DngCurRotOffset) + pos.y * Conversion.cosf(guidmap.DngCurRotOffset);
+        float px = pos.x;
+        pos.x = pos.x * Conversion.cosf(guidmap.DngCurRotOffset) - pos.y * Conversion.sinf(guidmap.DngCurRotOffset);
+        pos.y = px * Conversion.sinf(guidmap.DngCurRotOffset) + pos.y * Conversion.cosf(guidmap.DngCurRotOffset);
         // The Y axis is negated after the rotation step, and the origin offset is added before the
         // screen scaling, unlike the town icons where it comes after.
         pos.y = -pos.y;
@@ -849,6 +850,8 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
         GameObject iconObj = m.transform.FindChild("icon").gameObject;
 
         DNGMAP_BASEINFO dBaseInfo = guidmap.GetNowActiveDngBaseInfo(playerPos);
+        if (!(bool)dBaseInfo)
+            return;
         DNGMAP_BASEINFO tmpInfo = dBaseInfo;
         // Only jump entries whose texture matches the player's current section get an icon.
         for (int i = 0; i < guidmap.DngMapjumpInfoNum; ++i)
