@@ -346,7 +346,7 @@ public class GUIMapWorld : GUIMapDetailBase
 			break;
 
 		case GUIMapWorldStatus.WaitOpenFadeIn:
-			if( !mloop.GetMainScene().FadeCheck() ) {
+			if( mloop.GetMainScene().FadeCheck() ) {
 				currentStatus = GUIMapWorldStatus.PostOpenFadeIn;
 			}
 			break;
