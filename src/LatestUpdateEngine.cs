@@ -85,7 +85,7 @@ public static class LatestUpdateEngine
 				
 			}
 
-			if ( updater_list.Count <= 0 )
+			if ( updater_list.Count <= 0 && node2.List != null )
 			{
 				// アップデータがもうないのでノード自体を消しちゃうぜ
 				s_updater_list.Remove( node2 );
