@@ -114,8 +114,10 @@ public class LoadChrInfo : CppClass
 	}
 	public void InitLoadChrInfo()
 	{
+		mot_num				= 0;
 		mot_num_max			= LoadChrInfo.MAX_ID_NUM;
 		mot_data_id			= def_mot_id;
+		skin_num			= 0;
 		skin_num_max		= LoadChrInfo.MAX_ID_NUM;
 		skin_model_id		= def_model_id;
 		unity.Init();
