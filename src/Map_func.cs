@@ -420,7 +420,7 @@ public class SCN_LOADMAP_INFO2
 		this.read_buf = BytePtr.Null;
 		this.place_parts_num = 0;
 		this.from_memory = false;
-		this.map_id = 0;
+		this.map_id = -1;
 		this.unityMapType = UnityMapType.None;
 		this.unityMap = null;
 	}
