@@ -276,6 +276,10 @@ public class MovieControl
     public bool Load(string moviefile, bool sound)
     {
         movieName = moviefile;
+        if (!sound)
+        {
+            soundState = CSndStream.STATUS.EXIT;
+        }
         return LoadStep();
     }
 
