@@ -219,7 +219,8 @@ public class PartyBagShopInner
 
     public void EnableObject(GameObject go, bool enb)
     {
-        // Changes color and colliders only; color tweens are left running.
+        // Switches color tweens first, then changes color and colliders.
+        EnableObjectTweenColor(go, enb);
         EnableObjectColor(go, enb);
         EnableObjectCollider(go, enb);
     }
