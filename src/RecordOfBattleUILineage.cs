@@ -190,9 +190,7 @@ public class RecordOfBattleGetSetLineageListPage : AbstractGetSetListPage
 			setArea.listItemsIndex[dataIndex] 	= data.optIndex;
 		}
 		
-		// With no page or entry, item_no stays 0. This page checks neither data nor optIndex
-		// before drawing, so such a slot is drawn and enabled with monster 0's family, unless that
-		// family is type 13 and still hidden.
+		// With no page or entry, item_no stays 0, and such a slot is cleared and disabled below.
 		int item_no = 0;
 		if ( data != null )
 		{
@@ -205,8 +203,8 @@ public class RecordOfBattleGetSetLineageListPage : AbstractGetSetListPage
 		//セット
 		setArea.tapDecideAction	= AreaItemTAPACTIVE.TWICE;		//(ダブルタップ)
 
-		// A row is shown by default; only type 13 can hide it.
-		bool	bIsDisp = true;
+		// A row with an entry is shown by default; type 13 can also hide it.
+		bool	bIsDisp = ( data != null ) && ( data.optIndex != -1 );
 		// 竜神王
 		if ( mons_dic.GetMonsterType( item_no ) == 13 )
 		{

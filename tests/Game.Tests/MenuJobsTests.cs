@@ -1024,6 +1024,7 @@ public class MenuJobsTests : System.IDisposable
 		Frames(2);
 		Assert.Equal(new[] { "Slimes", "Dragons" }, new[] { text(0), text(1) });	// monsters 100 and 101 are of family 0, 102 of 1
 		Assert.Equal(new[] { 100, 102 }, rows.listItemsOpt.Take(2));
+		Assert.False(rows.listItems[2].GetComponent<Collider>().enabled);	// the page's empty third row is off
 
 		for (int i = 0; i < 4; i++) UiCommonTests.Touch(rows.listItems[0].gameObject, i % 2 == 0);	// tapped twice
 		Assert.Equal(new[] { MsgUtility.GetInvalidListItemString(), "Cave bat", "" }, new[] { text(0), text(1), text(2) });
