@@ -369,7 +369,7 @@ public class RecordOfBattleGetSetMonsterListPage : AbstractGetSetListPage
 			{
 				// Reached only when kill is above 0. The name is passed through ParseTag on a
 				// fresh utility, and only this branch enables the row. An undefeated row gets the
-				// placeholder text and keeps its previous enable state.
+				// placeholder text and is disabled.
 				RecordOfBattleWindowUtility	utility = new RecordOfBattleWindowUtility();
 				string	string_msg;
 				string	msg_joa;
@@ -392,6 +392,8 @@ public class RecordOfBattleGetSetMonsterListPage : AbstractGetSetListPage
 			{
 				//討伐未了の場合
 				cost_text.text = MsgUtility.GetInvalidListItemString();
+
+				setArea.ListItemEnable( dataIndex , false);
 			}
 
 			// The icon is shown whether or not the monster has been defeated.
