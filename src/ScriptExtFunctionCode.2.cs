@@ -9,7 +9,7 @@ public partial class ScriptExtFunctionCode {
     }
 
     float roll = ScriptFunc.GetStackFloat(stack++);
-    mg_calc.mgAngleLimit(roll);
+    roll = mg_calc.mgAngleLimit(roll);
     ((dqCScene)mData.mEventScene).GetActiveCamera().SetRoll(roll);
 
     return true;
@@ -352,7 +352,9 @@ public partial class ScriptExtFunctionCode {
         break;
     }
 
-    place.CreateBoundBox();
+    if (place != null) {
+      place.CreateBoundBox();
+    }
 
     return true;
   }
