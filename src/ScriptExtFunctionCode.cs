@@ -284,7 +284,9 @@ public partial class ScriptExtFunctionCode
 			}
 		}
 		
-		mData.mEvCharaTurnHead[chr_no - 64] = null;
+		if (chr_no >= 64) {
+			mData.mEvCharaTurnHead[chr_no - 64] = null;
+		}
 		
 		return true;
 	}
