@@ -44,7 +44,7 @@ public class ScriptFunctionData
 	public int					mPakuMotionType2;
 	public int					mPakuShikiiLevel;
 
-	public int					mEventStreamStackID;
+	public int					mEventStreamStackID = -1;
 
 	public const int EVENT_LOCAL_FLAG_NUM = 32;
 	public const int EVENT_LOCAL_CNT_NUM = 32;
@@ -351,9 +351,9 @@ public class ScriptFunctionData
 
 		//WorldCoord補正
 		CCameraControl camera = mEventScene.GetActiveCamera();
-		if (camera == null) { return 0; }
+		int ret = (camera == null) ? 0 : 1;
 
-		if (mSetWorldCoordFlg)
+		if (mSetWorldCoordFlg && camera != null)
 		{
 			SetCamWorldCoord(camera);
 		}
@@ -385,7 +385,7 @@ public class ScriptFunctionData
 
 		mBoneAnime.Initialize();
 
-		return 1;
+		return ret;
 	}
 
 	/***/
