@@ -228,18 +228,18 @@ public class ShopDelayWindow : GUIDelayWindow
 		UIWidget[] widgetList = go.GetComponentsInChildren<UIWidget>();
 		foreach (UIWidget widget in widgetList)
 		{
-			if (out_list != null && Array.Exists(out_list, (item) => (UnityEngine.Object)item == (UnityEngine.Object)widget) == false)
+			if (out_list != null && Array.Exists(out_list, (item) => (UnityEngine.Object)item == (UnityEngine.Object)widget))
 			{
 				continue;
 			}
 
 			if (enb)
 			{
-				colorChanger.Revert(widgetList);
+				colorChanger.Revert(new UIWidget[] { widget });
 			}
 			else
 			{
-				colorChanger.ChangeBrightness(widgetList, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
+				colorChanger.ChangeBrightness(new UIWidget[] { widget }, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
 			}
 		}
 	}
