@@ -61,6 +61,7 @@ public class ShopSellListPage : AbstractGetSetListPage
                 baseDat.optValue = sourceDat.item_no;
                 baseDat.num = sourceDat.num;
                 baseDat.equip = sourceDat.equip;
+                baseDat.optIndex = sourceDat.optIndex;
 
                 baseDat.enable = sourceDat.enable;
                 isRet = true;
