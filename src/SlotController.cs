@@ -375,7 +375,7 @@ public class SlotController : MonoBehaviour, IControlPhysicalButton, IPhysicalBa
 			
 			if (haveEnoughCoinToStart) {
 
-				_message.SetBetAndStartMessage(coin, this.GetBetCoin());
+				_message.SetBetAndStartMessage(CasinoCommon.Coin, this.GetBetCoin());
 
 				this.SetState(State.BET);
 			}
