@@ -105,7 +105,7 @@ public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase {
 	{
 		UIDebug.Log(this.name + ": " + "OnDestroy()");
 		OnDestroyInner();
-		instance = default(TClass);
+		if(object.ReferenceEquals(instance, this)) instance = default(TClass);
 	}
 	
 	/** @fn virtual protected void OnDestroyInner()
