@@ -188,6 +188,7 @@ public class StateMenu : MonoBehaviour, IControlPhysicalButton, IPhysicalBackBut
 		}
 
 		// 前のStateに戻る
+		if( menuBackFlowStack.Count < 1 ) return;
 		menuBack mbBefore = menuBackFlowStack.Peek();
 		if( mbBefore.bringBackMethod != null )
 		{

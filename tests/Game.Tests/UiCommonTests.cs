@@ -282,6 +282,7 @@ public class UiCommonTests
 		menu.BackStateFlow();
 		Assert.Equal("top", menu.GetCurrentMenuName());
 		menu.CallCloseButton();
+		menu.BackStateFlow();		// the last flow backs out: there is none to bring in
 		Assert.Equal(new[] { "back sub", "bring top 1", "close top" }, menu.got);
 
 		// closing takes down every flow that was registered, once each
