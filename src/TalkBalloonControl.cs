@@ -147,9 +147,11 @@ public class TalkBalloonControl : MonoBehaviour
 		if (isCallDelegate) {
 			// The wait is timed with GameDeltaFrame's delta, so it follows that game clock.
 			callDelayTime += GameDeltaFrame.GetDeltaTime();
-			// The flag is cleared only after a delegate has actually run.
-			if (callDelayTime >= CALL_DELAY_TIME && mParam[pressIndex].pressDelegate != null) {
-				mParam[pressIndex].pressDelegate();
+			// The flag is cleared once the wait is over, whether or not a delegate is set.
+			if (callDelayTime >= CALL_DELAY_TIME) {
+				if (mParam[pressIndex].pressDelegate != null) {
+					mParam[pressIndex].pressDelegate();
+				}
 				isCallDelegate = false;
 			}
 		}
