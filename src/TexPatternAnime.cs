@@ -313,6 +313,10 @@ public class TexPatternAnime {
 					}
 				}
 			}
+			if (patterns == null)
+			{
+				return;
+			}
 			foreach (var p in patterns)
 			{
 				p.ResetFlag();
@@ -421,6 +425,10 @@ public class TexPatternAnime {
 
 		public void Unbind()
 		{
+			if (patterns == null)
+			{
+				return;
+			}
 			foreach (var p in patterns)
 			{
 				p.Unbind();

@@ -877,6 +877,12 @@ public class FieldJobsTests
 		Assert.False(tpa.Check(0));
 		tpa.Unbind();
 		Assert.Same(face, model.material.GetTexture("_MainTex"));
+
+		// an animation without patterns (Bind lets it by with a warning) steps and unbinds as nothing
+		var bare = new TexPatternAnime();
+		bare.RegistAnimData(new System.Collections.Generic.List<TexPatternAnime.AnimeData> { new TexPatternAnime.AnimeData() });
+		bare.Step(1f);
+		bare.Unbind();
 		EngineHost.Reset();
 	}
 
