@@ -48,11 +48,11 @@ namespace TextDataAnalyzer
 				string parse_str = (cmt_pos >= 0) ? oneline.Substring(0, cmt_pos) : oneline;
 				
 				Match m = Regex.Match(parse_str, @"@.+");
-				if(m.Success)
+				ushort no;
+				if(m.Success && ushort.TryParse(parse_str.Replace("@", string.Empty), out no))
 				{
 					parse_str = parse_str.Replace("@", string.Empty);
 					
-					ushort no = ushort.Parse(parse_str);
 					if(no == 999)
 					{
 						if(element != null) mElementList.Add(element);
@@ -68,7 +68,7 @@ namespace TextDataAnalyzer
 				}
 				else
 				{
-					element.lines.Add(oneline);
+					if(element != null) element.lines.Add(oneline);
 
 					element_index++;
 				}

@@ -22,6 +22,9 @@ public class FoundationTests
 		Assert.Null(f.GetElement(2));
 		// without the end mark the text is incomplete
 		Assert.False(new AtMarkIndexFormat().Exec("@1\nline"));
+		// lines before the first index mark belong to no element
+		Assert.True(f.Exec("\n@1\nline\n@999"));
+		Assert.Equal(new List<string> { "line" }, f.GetElement(0).lines);
 	}
 
 	[Fact]
