@@ -58,7 +58,7 @@ public static class TextUtility
 
         for (int i = 0; i < count; ++i)
         {
-            str = str.Replace(GetStringFitsInLineWidth(label, str), String.Empty);
+            str = str.Substring(GetStringFitsInLineWidth(label, str).Length);
         }
 
         return new Vector2(
