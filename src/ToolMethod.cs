@@ -281,7 +281,7 @@ public class ToolMethod
 		ud.GetPersonItemInfo(srcPartyOrder, ref personItemInfo, 396);
 		
 		mesNo = fldcmd_item.get_item_exchange_mesno(srcPartyOrder, 
-			personItemInfo[0], dstPartyOrder, dstInsideItemIndex, ref exchange);
+			personItemInfo[srcInsideItemIndex], dstPartyOrder, dstInsideItemIndex, ref exchange);
 
 		string format = "Woo{0} Yahoo{1}";
 		string output = string.Format(format, 200, "Japan");
