@@ -29,8 +29,8 @@ public static class TouchGUICommon
 	}
 	
 	public static void RotationMirror( Transform t ) {
-		Quaternion r = t.rotation;
+		Vector3 r = t.eulerAngles;
 		r.y = (r.y==0.0f) ? 180.0f : 0.0f;
-		t.rotation = r;
+		t.eulerAngles = r;
 	}
 }
