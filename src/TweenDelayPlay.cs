@@ -18,7 +18,7 @@ public class TweenDelayPlay : TweenPlayBase
     {
         for (int i = 0; i < this.delayPlayTweenList.Length; i++)
         {
-            if (this.delayPlayTweenList[i].delay > this.maxDelay)
+            if (this.delayPlayTweenList[i].delay > this.maxDelay || (this.maxDelayIndex < 0 && this.delayPlayTweenList[i].delay >= this.maxDelay))
             {
                 this.maxDelay = this.delayPlayTweenList[i].delay;
                 this.maxDelayIndex = i;
