@@ -153,7 +153,7 @@ public class UIAreaItemPanelRadioButton : UIAreaItemPanelRadioButtonBase
     {
         bool ret = false;
 
-        if ( IsTouchNow() == false)
+        if ( IsTouchNow() == false && checkSelectType != CHECK_SELECT_TYPE.RELEASED)
         {
             return false;
         }
