@@ -141,7 +141,7 @@ public class UIAreaItemPanelUtility
 			NGUICircularPage circ = circularManager.GetCircularPage( i );
 			// GetComponentInChildren skips inactive objects by default, so an inactive page is
 			// switched on only for the lookup and then switched off again.
-			if( circ.gameObject.activeInHierarchy == false )
+			if( circ.gameObject.activeSelf == false )
 			{
 				circ.gameObject.SetActive( true );
 				deActiveInterim = true;
