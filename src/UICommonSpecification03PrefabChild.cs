@@ -30,7 +30,7 @@ public class UICommonSpecification03PrefabChild : UICommonSpecification03Base
 		{
 			PrefabChildTag tag = array[i];
 			int labelNum = GetLabelNum(tag);
-			int spriteNum = GetSpriteNum(tag);
+			int spriteNum = tag.spriteList.Length;
 			for (int j = 0; j < labelNum; j++)
 			{
 				UILabel label = GetLabel(tag, j);
