@@ -202,7 +202,7 @@ public class UIButtonLongPress : MonoBehaviour
 		Rect rect;
 		if (this.isDirectCoordMode)
 		{
-			rect = new Rect(this.touchAreaOffset.x - this.size.x + this._posOffset.x, this.touchAreaOffset.y - this.size.y + this._posOffset.y, this.size.x, this.size.y);
+			rect = new Rect(this.touchAreaOffset.x - this.size.x / 2f + this._posOffset.x, this.touchAreaOffset.y - this.size.y / 2f + this._posOffset.y, this.size.x, this.size.y);
 		}
 		else
 		{
