@@ -190,7 +190,7 @@ public class UnityCharacter : MonoBehaviour
 		case BuildData.State.Update:
 			for( int idx=data.subdataIndex; idx<data.subdata.Count; idx++ ) {
 				SubData sub = data.subdata[idx];
-				if( !sub.used ) {
+				if( !sub.used && sub.accessor != null ) {
 					if( !sub.accessor.isLoaded ) {
 						break;
 					}
@@ -608,6 +608,9 @@ public class UnityCharacter : MonoBehaviour
 		mesh.triangles = col_triangles;
 		mesh.RecalculateBounds();
 
+		if (col.sharedMesh != null) {
+			Object.Destroy(col.sharedMesh);
+		}
 		col.sharedMesh = mesh;
 	
 		UserCollider.collider.enabled = true;
@@ -710,7 +713,7 @@ public class UnityCharacter : MonoBehaviour
 
 	private void AddMotion( Animation anime ) {
 		foreach (AnimationState state in anime) {
-			string[] chunk = state.clip.name.Split (':');
+			string[] chunk = state.name.Split (':');
 			int data_id = 0;
 			string clipname;
 			if( 2 <= chunk.Length ) {
@@ -769,10 +772,14 @@ public class UnityCharacter : MonoBehaviour
 	}
 
 	public void RemoveMotionAll() {
+		List<AnimationClip> clips = new List<AnimationClip>();
 		foreach (AnimationState state in modelAnime) {
-			if (state != null && state.clip != null) {
-				modelAnime.RemoveClip (state.clip);
+			if (state != null && state.clip != null && !clips.Contains (state.clip)) {
+				clips.Add (state.clip);
 			}
+		}
+		foreach (AnimationClip clip in clips) {
+			modelAnime.RemoveClip (clip);
 		}
 	}
 
