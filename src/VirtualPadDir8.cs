@@ -213,6 +213,7 @@ public class VirtualPadDir8 : MonoBehaviour
 		while( autoPanel == null || autoPanel.windowInstance == null || !centerButton.IsCreateWindow )
 		{
 			yield return 0;
+			autoPanel = FieldGUIManager.Controller.AutoPanel;
 		}
 		
 		this.autoRunWindow = autoPanel;
