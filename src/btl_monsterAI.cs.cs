@@ -33,8 +33,8 @@ public partial class CMonsterAI : CppClass
 		int[] callUnitIds = new int[12];
 		int callCount = 0;
 		// Flattens the request into one unit id per monster, so two entries of 2 and 3 give five
-		// ids. The inner break stops each entry once the running total reaches 8.
-		for (int i = 0; i < num_of_array; i++)
+		// ids. Both loops stop once the running total reaches 8.
+		for (int i = 0; i < num_of_array && callCount < 8; i++)
 		{
 			int unit_id = call_monster[i].unit_id;
 			for (int j = 0; j < call_monster[i].num; j++)
