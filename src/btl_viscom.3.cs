@@ -167,8 +167,8 @@ public static partial class btl_viscom
 			au_id = result.GetActorUnitID();
 			tu_id = result.GetTargetUnitID();
 			action_id = result.GetActionID();
-			action_count = result.GetActorInfo().GetActionCnt();	//共通行動回数
-			action_max = result.GetActorInfo().GetActionCntMax();	//行動回数限界
+			action_count = result.GetActorInfo() != null ? result.GetActorInfo().GetActionCnt() : 0;	//共通行動回数
+			action_max = result.GetActorInfo() != null ? result.GetActorInfo().GetActionCntMax() : 0;	//行動回数限界
 			act_cnt = result.GetActionCallCnt();
 			tgt_gnum = result.GetTargetGroupNum();
 			tgt_gofs = result.GetTargetGroupOffset();
