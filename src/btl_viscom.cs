@@ -1366,7 +1366,8 @@ public static partial class btl_viscom
 	{
 		// 盗む結果を取得
 		brsCSteal steal = result.GetStealResult();
-		// Unlike the other handlers, only the steal result is checked before writing to p_tgt_obj.
+		// Unlike the other handlers, only the steal result and the presentation objects are
+		// checked before writing to p_tgt_obj.
 		if ((bool)steal == false)
 		{
 			return;
@@ -1382,6 +1383,15 @@ public static partial class btl_viscom
 
 		// 演出ターゲットデータポインタを取得
 		BTL_ACTION_TARGETINFO p_tgt_obj = param.pVisTarget;
+
+		if (!p_com_obj)
+		{
+			return;
+		}
+		if (!p_tgt_obj)
+		{
+			return;
+		}
 
 		p_tgt_obj.msg_info.default_effect = ACTION_EFFECT_E.STEAL;
 
