@@ -82,6 +82,7 @@ public static class calc
      	   v1.z = 1.0f;
 		}
 		v0=Vector3.Cross( m.GetColumn(1),v1);
+		mg_calc.mgVu0Normalize( out v0, v0 );
 		m.SetColumn(0,v0);
 		m[3,0]=0.0f;
 		v0=Vector3.Cross( m.GetColumn(0),m.GetColumn(1));
