@@ -1200,6 +1200,7 @@ public class dqCScene : CScene {
 			step				= next;
 		}
 
+		ldmap_bg_step		= 0;
 		return  0;
 	}
 
@@ -1617,7 +1618,9 @@ public class dqCScene : CScene {
 				}
 			}
 
-			return -1;
+			if (id < 0) {
+				return -1;
+			}
 		}
 
 		// A nonzero AssignData result counts as success and returns the id.
@@ -3954,7 +3957,9 @@ public class dqCScene : CScene {
 			}
 
 			// シーンよりストリーム情報を復帰（なければデフォルト）
+			int			before_bgm	= SetActiveBGM(i);
 			OpenStreamBGM(info.no, info.play, info.loop);
+			SetActiveBGM(before_bgm);
 			info.no				= -1;
 			info.status			= 0;
 			BgmStrmInfo[i]		= info;
@@ -4688,7 +4693,7 @@ public class dqCScene : CScene {
 				info.init_pos[0]		= pos[0];
 				info.init_pos[1]		= pos[1];
 				info.init_pos[2]		= pos[2];
-				info.m_rot				= rot[1];
+				info.init_rot			= rot[1];
 
 			} else if (info.IsCharaType() == 2) {
 				info.vls_chara_id		= info.vls_unique_id;
