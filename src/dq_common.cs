@@ -514,10 +514,10 @@ public static class fieldcmd_util
             pPman.SetVisibility((eMPTS_UNIQUE_ID)(eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + i), true, true);
         }
 
-        int chaid = user_param.GetPartyCharaID(tgt_order_id);
-
-        if (0 <= tgt_order_id)
+        if (0 <= tgt_order_id && tgt_order_id <= 4)
         {
+            int chaid = user_param.GetPartyCharaID(tgt_order_id);
+
             pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, true);
 
             pPman.SyncPosition((eMPTS_UNIQUE_ID)(eMPTS_UNIQUE_ID.MUID_PARTY_WIN_FACE0 + tgt_order_id), eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, 0, 0);
