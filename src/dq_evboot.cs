@@ -347,6 +347,10 @@ static public class dq_evboot
             FindItemRelease();
         }
 
+        if (find_item_asset != null)
+        {
+            AssetAccessor.Dispose(ref find_item_asset);
+        }
         find_item_no = item_no;
         find_item_prog = 1;
         find_item_pos = pos;
