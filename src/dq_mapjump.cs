@@ -447,6 +447,7 @@ public static class dq_mapjump
 
 		SCN_LOADMAP_INFO2 load_info = new SCN_LOADMAP_INFO2();
 		load_info.map_id = SubMapInfo.MapID;
+		SubMapInfo.stack_no = sub_map_stack_id;
 
 		mgCStack read_stack = scene.GetReadMemory();
 		load_info.read_buf = read_stack.StartStackMode(2, 0, 64);
@@ -755,7 +756,7 @@ public static class dq_mapjump
 
 		// インテリア初期化
 		OldInteriorMapNo = NowInteriorMapNo;
-		NowInteriorMapNo = GetMainMapNo();
+		NowInteriorMapNo = map_no;
 		NowInterior = map_name;
 		PrevInterior = string.Empty;
 		InteriorFlag = true;
@@ -1139,5 +1140,6 @@ public static class dq_mapjump
 				}
 			}
 		}
+		fp_mngr.GetEnd();
 	}
 }
