@@ -39,7 +39,7 @@ public static class dq_mes {
 	};
 
 	static readonly DQMES_TRANS_INFO[] analyze_sp_code_tbl = new DQMES_TRANS_INFO[] {
-		new DQMES_TRANS_INFO {_str = "○強主○", _str_len = 8},
+		new DQMES_TRANS_INFO {_str = "○強主○", _str_len = 4},
 		new DQMES_TRANS_INFO {_str = "<Cap><hero>", _str_len = 11},
 		new DQMES_TRANS_INFO {_str = "<hero>", _str_len = 6},
 		new DQMES_TRANS_INFO {},
@@ -403,7 +403,7 @@ public static class dq_mes {
 					mes.DQWinRect.left + 12,
 					mes.DQWinRect.top + 9);
 			mes.FontW = 17;
-			string temp = String.Format("{0:11}", dq_main.SaveData.CasinoData.Coin);
+			string temp = String.Format("{0,11}", dq_main.SaveData.CasinoData.Coin);
 			font.StrCatControlCode(ref temp, font.CONTROL.GAIJI26);
 			mes.MakeMesWin(-1);
 			mes.MakeMesWin(temp);

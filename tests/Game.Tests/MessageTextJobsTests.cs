@@ -220,10 +220,12 @@ public class MessageTextJobsTests
 		try {
 			dq_main.SaveData = new CDqSaveData();
 			dq_main.SaveData.UserData.PlayerName = "Eight";
-			MessageWindowUtility.Open(new[] { "<hero> opened the chest.", "<Cap><hero>'s bag is full." });
+			MessageWindowUtility.Open(new[] { "<hero> opened the chest.", "<Cap><hero>'s bag is full.", "○強主○ woke up." });
 			Assert.Equal("Eight opened the chest.", mgr.WindowControl.GetLabelText());
 			mgr.Controller.GoNextPage();
 			Assert.Equal("Eight's bag is full.", mgr.WindowControl.GetLabelText());
+			mgr.Controller.GoNextPage();
+			Assert.Equal("Eight woke up.", mgr.WindowControl.GetLabelText());
 		}
 		finally {
 			FreeMessageWindow(mgr);
