@@ -59,12 +59,12 @@ public static class dq_taru
             Vector3 a_radius = ab_normal * a.radius;
             Vector3 b_radius = ab_normal * b.radius;
 
-            if ((ab_vector + b_radius).sqrMagnitude <= a.sqr_radius)
+            if (ab_vector.magnitude + b.radius <= a.radius)
             {
                 return a;
             }
 
-            if ((ab_vector + a_radius).sqrMagnitude <= b.sqr_radius)
+            if (ab_vector.magnitude + a.radius <= b.radius)
             {
                 return b;
             }
@@ -101,7 +101,7 @@ public static class dq_taru
         MeshCollider collider = hit.collider as MeshCollider;
         if (!collider)
         {
-            return hit.normal;
+            return Conversion.ToDQ8Dir(hit.normal);
         }
 
         Mesh mesh = collider.sharedMesh;
@@ -293,8 +293,8 @@ public static class dq_taru
     private static void MakeSphereByBounds(Transform transform, Bounds bounds, Sphere.CrassType value)
     {
         value.value += new Sphere(
-            transform.position + transform.rotation * bounds.center,
-            bounds.extents.magnitude
+            transform.TransformPoint(bounds.center),
+            Vector3.Scale(bounds.extents, transform.lossyScale).magnitude
         );
     }
 }
