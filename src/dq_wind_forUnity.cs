@@ -36,9 +36,9 @@ public static class dq_wind_forUnity
 	public static void tkTriangleScale(Vector3[] out_v, Vector3[] ver, int n, float s)
 	{
 		Vector3 center = Vector3.zero;
-		foreach (Vector3 v in ver)
+		for (int i = 0; i < n; i++)
 		{
-			center += v;
+			center += ver[i];
 		}
 		center *= 1f / (float)n;
 		for (int j = 0; j < n; j++)
