@@ -37,6 +37,8 @@ public static class file_strm {
 		}
 		public StreamHandle(StreamHandle h) {
 			val = h.val;
+			Index = h.Index;
+			CtrlNo = h.CtrlNo;
 		}
 		private StreamHandle(ushort idx, ushort ctrl) {
 			Index = idx;
