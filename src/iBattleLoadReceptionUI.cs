@@ -1047,9 +1047,9 @@ public class iBattleLoadReceptionUI: StateFieldFlowBase<iBattleLoadReceptionUI, 
 		// チームが外出中の場合
 		else
 		{
-			// Side effect: puts offset 180 into mMsgNo so InitTeamCannotFight can show it; callers
+			// Side effect: puts offset 120 into mMsgNo so InitTeamCannotFight can show it; callers
 			// move to the returned status without rebuilding mMsgNo.
-			mMsgNo = new int[]{ mMsgBaseNo + (int)eMES_NO.CANNOT_FIGHT_F_B };
+			mMsgNo = new int[]{ mMsgBaseNo + (int)eMES_NO.CANNOT_FIGHT };
 			nxtBLRStatus = eBLRUIStatus.InitTeamCannotFight;
 		}
 		return nxtBLRStatus;
