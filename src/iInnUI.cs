@@ -410,7 +410,7 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>, IControlPhysi
 			case eFinMode.Thankyou:
 				switch(innMode)
 				{
-					case eInnMode.Rest: mMsgNo[0] = 10000 + (int)eMES_NO.STAYED; break;
+					case eInnMode.Rest: mMsgNo[0] = 10000 + (int)eMES_NO.RESTED; break;
 					case eInnMode.Stay: mMsgNo[0] = 10000 + (int)eMES_NO.STAYED; break;
 				}
 			break;
