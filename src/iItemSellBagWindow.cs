@@ -275,7 +275,7 @@ public class iItemSellBagWindow : ShopPartyBagWindow
             // Each price field on the page gets the no-price text.
             for (int i = 0; i < iItemSellBagWindow.ITEM_NUM_PAR_PAGE; ++i)
             {
-                ShopUtility.SetNullMoneyText(this, child02ItemList.textList[3 + i * pageNo]);
+                ShopUtility.SetNullMoneyText(this, child02ItemList.textList[3 + i]);
             }
 
             // Touch info is cleared so no old row stays selectable.
