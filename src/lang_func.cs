@@ -463,7 +463,7 @@ public static class lang_func
   //---------------------------------------------------------------------------
   public static int GetSystemWordItem(out string buff, int item_id)
   {
-    buff = GetSystemWordItem(_WordTableOffset[(int)eWRD_OFFSET.WRD_OFFSET_ITEM] + item_id);
+    buff = GetSystemWordItem(item_id);
     if (buff == null)
     {
       return 0;
@@ -566,7 +566,7 @@ public static class lang_func
   public static string GetSystemHaikaiMonsName(int unit_id)
   {
     int cntMix = unit_id - 500;
-    if (cntMix < 0 || _WordTableOffsetNum[(int)eWRD_OFFSET.WRD_OFFSET_MONS_TRUENAME] < cntMix)
+    if (cntMix < 0 || _WordTableOffsetNum[(int)eWRD_OFFSET.WRD_OFFSET_MONS_TRUENAME] <= cntMix)
       return null;
     WORD_INFO wInfo = GetSystemWordInfo(_WordTableOffset[(int)eWRD_OFFSET.WRD_OFFSET_MONS_TRUENAME] + cntMix);
     if (wInfo == null)
