@@ -100,6 +100,9 @@ public static class menuutil
 	/// <returns>min から max までの整数値を返します</returns>
 	public static int iRand(int min, int max, bool equal)
 	{
+		if (equal) {
+			return UnityEngine.Random.Range(min, max + 1);
+		}
 		// まず、浮動小数を求める．
 		float fresult = fRand(min, max, equal);
 
@@ -634,7 +637,7 @@ public static class menuutil
 		int temp_page = page;
 
 		// page を移動する
-		if(page != 0) {
+		if(move_page != 0) {
 			temp_page = page;
 
 			page += move_page;
