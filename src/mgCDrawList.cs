@@ -12,7 +12,15 @@ public class mgCDrawList : CppClass
 
     public void copy(mgCDrawList l)
     {
-        l = this;
+        l.texb_idx = texb_idx;
+        l.vu_prog = vu_prog;
+        l.head_num = head_num;
+        l.head_pkt = head_pkt;
+        l.mpg_num = mpg_num;
+        l.mpg_pkt = mpg_pkt;
+        l.mat_pkt = mat_pkt;
+        l.data_pkt = data_pkt;
+        l.next = next;
     }
 
     public void InitDrawList()
