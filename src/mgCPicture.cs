@@ -57,6 +57,10 @@ public class mgCPicture : CppClass
 		}
 		else
 		{
+			if (m_assetAccessor != null)
+			{
+				AssetAccessor.Dispose(ref m_assetAccessor);
+			}
 			result = false;
 		}
 		return result;
