@@ -134,7 +134,7 @@ public static class mloop
 	// VSync()でもSdNumParamSndStepを走らせるかのフラグ
 	private static bool			SoundStepThread = false;		// VSync()で snd_mngr.sndStep()を呼ばない(sync制御する時はtrue)
 	private static bool 		PlayTimeCountFlag = false;
-	private static float 		play_time_sec = 0;
+	private static double 		play_time_sec = 0;
 	
 	private static CFont		debug_font = null;
 	private static bool			FontNaviMapMode = false;
