@@ -32,9 +32,9 @@ public class renkin_haikei_TexAnime : MonoBehaviour {
 	void Update() {
 		Mat10_anim = Mat10_anim_speed * Time.time;
 		// The sheet plays at 15 frames per second over 8 tiles; for example, time 0.5 gives anim
-		// 7.5, index 7 and offset (1,1)/2 = (0.5,0.5).
+		// 7.5, index 7 and offset (1/2,3/4) = (0.5,0.75).
 		int index = (int)Mat10_anim % (Mat10_TILEX * Mat10_TILEY);
-		Mat10_offset = new Vector2 (index % Mat10_TILEX, (index / Mat10_TILEY)) * 1.0f / (Mat10_TILEX);
+		Mat10_offset = new Vector2 ((index % Mat10_TILEX) * 1.0f / Mat10_TILEX, (index / Mat10_TILEX) * 1.0f / Mat10_TILEY);
 
 		foreach(Material temp in Mat10_material_list) {
 			temp.SetTextureOffset ("_MainTex", Mat10_offset);
