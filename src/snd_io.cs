@@ -29,6 +29,11 @@ public class SOUND_HEAD {
 	public snd_mwv.PreFilterHeader PreFilter  = new snd_mwv.PreFilterHeader();	
 
 	public SOUND_HEAD() {
+		for( int i=0; i<2; i++) {
+			iold[i] = new int[3];
+			ilp_old[i] = new int[3];
+			ips_old[i] = new int[3];
+		}
 		Init();
 	}
 
