@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public static class strinput
@@ -19,7 +20,7 @@ public static class strinput
 			return intValue;
 		}
 		float floatValue;
-		if (float.TryParse(st.s, out floatValue))
+		if (float.TryParse(st.s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out floatValue))
 		{
 			return (int)floatValue;
 		}
@@ -29,7 +30,7 @@ public static class strinput
 	public static float spiGetStackFloat(SPI_STACK st)
 	{
 		float value;
-		if (float.TryParse(st.s, out value))
+		if (float.TryParse(st.s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 		{
 			return value;
 		}
