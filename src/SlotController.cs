@@ -391,6 +391,7 @@ public class SlotController : MonoBehaviour, IControlPhysicalButton, IPhysicalBa
 			if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
 			{
 				this.CloseSlot();
+				this.SetState(State.CLOSE);
 			}
 			break;
 
