@@ -84,7 +84,7 @@ public class AssetManager
 			WWW www = loading[i].Value;
 			if (!www.isDone) continue;
 			if (www.error != null) {
-				Debug.LogError("AssetManager: " + loading[i].Key.filepath + " " + www.error);
+				UnityEngine.Debug.LogError("AssetManager: " + loading[i].Key.filepath + " " + www.error);
 			}
 			loading[i].Key.Done(www.assetBundle);
 			www.Dispose();
