@@ -280,7 +280,7 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
                 break;
 
             case GUIMapTownAndDungeonStatus.WaitOpenFadeIn:
-                if (mloop.GetMainScene().FadeCheck() == false)
+                if (mloop.GetMainScene().FadeCheck())
                 {
                     currentStatus = GUIMapTownAndDungeonStatus.PostOpenFadeIn;
                 }
