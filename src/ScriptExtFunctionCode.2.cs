@@ -49,12 +49,12 @@ public partial class ScriptExtFunctionCode {
   public bool _EVCHR_NOTICE_MODE(ScriptStack stack, int argc, ref int retry, object obj) {
     int chara_no = ScriptFunc.GetStackInt(stack++);
 
-    CTurnHead head;
+    CTurnHead head = null;
 
     if (chara_no < 4) {
       head = dq_mainchara.GetMainCharaHead(chara_no);
     }
-    else {
+    else if (chara_no >= 64) {
       int ev_chr_no = (chara_no - 64);
       head = mData.mEvCharaTurnHead[ev_chr_no];
     }
