@@ -34,7 +34,7 @@ public class BattleGUIController : MonoBehaviour
 		{
 			guiCamera = null;
 		}
-		instance = null;
+		if (instance == this) instance = null;
 	}
 
 	private void Awake()
