@@ -35,7 +35,7 @@ public class FieldUIPanelManager : NGUIUIPanelManager
 	private static FieldUIPanelManager instance = null;
 	public static FieldUIPanelManager Get() { return instance; }
 
-	void OnDestroy() { instance = null; }
+	void OnDestroy() { if (instance == this) instance = null; }
 	void Awake()
 	{
 		if (instance == null)
