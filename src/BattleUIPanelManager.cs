@@ -11,7 +11,7 @@ public class BattleUIPanelManager : NGUIUIPanelManager
 	private static BattleUIPanelManager instance = null;
 	public static BattleUIPanelManager Get() { return instance; }
 
-	void OnDestroy() { instance = null; }
+	void OnDestroy() { if (instance == this) instance = null; }
 	void Awake()
 	{
 		if (instance == null) {
