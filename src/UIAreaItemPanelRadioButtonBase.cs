@@ -69,7 +69,7 @@ public class UIAreaItemPanelRadioButtonBase : MonoBehaviour
 	protected virtual void Update()
 	{
 		bool touch = this.CheckTouch();
-		if (touch && !this.isTouchHold) {
+		if (touch && (!this.isTouchHold || this.checkSelectType == CHECK_SELECT_TYPE.RELEASED)) {
 			int index = this.GetTouchIndex(this.nowTouchPos);
 			if (index >= 0) {
 				this.TouchButton(index);
