@@ -16,7 +16,7 @@ public struct SPI_STACK
 				return SPI.INT;
 			}
 			float floatValue;
-			if (float.TryParse(s, out floatValue))
+			if (float.TryParse(s, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out floatValue))
 			{
 				return SPI.FLOAT;
 			}
