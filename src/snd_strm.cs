@@ -24,8 +24,8 @@ public static class snd_strm
 	public class POSITION_INFO
 	{
 		public int		PauseBlock;
-		public int[][]	ips_old		= new int[2][];
-		public int[][]	ilp_old		= new int[2][];
+		public int[][]	ips_old		= { new int[3], new int[3] };
+		public int[][]	ilp_old		= { new int[3], new int[3] };
 	}
 
 	public static CSndStream[]	SndStream		= new CSndStream[STRM_MAX];
