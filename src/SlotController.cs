@@ -375,7 +375,7 @@ public class SlotController : MonoBehaviour, IControlPhysicalButton, IPhysicalBa
 			
 			if (haveEnoughCoinToStart) {
 
-				_message.SetBetAndStartMessage(coin, this.GetBetCoin());
+				_message.SetBetAndStartMessage(CasinoCommon.Coin, this.GetBetCoin());
 
 				this.SetState(State.BET);
 			}
@@ -391,6 +391,7 @@ public class SlotController : MonoBehaviour, IControlPhysicalButton, IPhysicalBa
 			if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
 			{
 				this.CloseSlot();
+				this.SetState(State.CLOSE);
 			}
 			break;
 
