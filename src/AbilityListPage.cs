@@ -21,7 +21,7 @@ public class AbilityListPage : AbstractGetSetListPage
 	}
 
 	public object GetPlayerAbilityListData(int index) {
-		return (object)abilityList[index];
+		return abilityList[index];
 	}
 
 	public override bool SetListDataOne(

@@ -79,10 +79,10 @@ public class AfterBattleLevelUpWindow : GUIDelayWindow
         base.SetLabelText(this.windowPrefabTag.textList[0], 62200);
         int hpMax = statusParam.GetHpMax();
         int mpMax = statusParam.GetMpMax();
-        int power = (int)statusParam.st_param[0];
-        int speed = (int)statusParam.st_param[1];
-        int defence = (int)statusParam.st_param[2];
-        int intelli = (int)statusParam.st_param[3];
+        int power = statusParam.st_param[0];
+        int speed = statusParam.st_param[1];
+        int defence = statusParam.st_param[2];
+        int intelli = statusParam.st_param[3];
         int beforeHpMax = hpMax;
         int beforeMpMax = mpMax;
         int beforePower = power;
@@ -91,12 +91,12 @@ public class AfterBattleLevelUpWindow : GUIDelayWindow
         int beforeIntelli = intelli;
         foreach (CUserData.LEVELUP_INFO levelUpInfo in infoList)
         {
-            beforeHpMax -= (int)levelUpInfo.hpmp[0];
-            beforeMpMax -= (int)levelUpInfo.hpmp[1];
-            beforePower -= (int)levelUpInfo.param[0];
-            beforeSpeed -= (int)levelUpInfo.param[1];
-            beforeDefence -= (int)levelUpInfo.param[2];
-            beforeIntelli -= (int)levelUpInfo.param[3];
+            beforeHpMax -= levelUpInfo.hpmp[0];
+            beforeMpMax -= levelUpInfo.hpmp[1];
+            beforePower -= levelUpInfo.param[0];
+            beforeSpeed -= levelUpInfo.param[1];
+            beforeDefence -= levelUpInfo.param[2];
+            beforeIntelli -= levelUpInfo.param[3];
         }
         base.SetTagValue(beforeTextList[0], 0, beforeHpMax, false);
         base.SetTagValue(beforeTextList[1], 2, beforeMpMax, false);

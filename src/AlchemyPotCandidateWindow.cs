@@ -156,14 +156,14 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
         int num2 = (this.allCandidateNum >= 3) ? 3 : this.allCandidateNum;
         float num3 = this.initPos.y + 92.5f;
         this.clipTop = num3;
-        this.clipBottom = num3 - (float)num2 * 185f;
+        this.clipBottom = num3 - num2 * 185f;
         this.draggablePanel.SetDragAmount(0f, 0f, false);
         UnityEngine.Bounds bounds = this.draggablePanel.bounds;
         UnityEngine.Vector3 size = bounds.size;
-        size.y = 185f * (float)this.allCandidateNum;
+        size.y = 185f * this.allCandidateNum;
         bounds.size = size;
         this.draggablePanel.bounds = bounds;
-        float num4 = (float)(this.allCandidateNum - this.oldCandidateNum) * 185f;
+        float num4 = (this.allCandidateNum - this.oldCandidateNum) * 185f;
         this.oldCandidateNum = this.allCandidateNum;
         UnityEngine.Vector3 a = UnityEngine.Vector3.zero;
         for (int j = 0; j < this.drawCandidateNum; j++)
@@ -172,7 +172,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
             flag &= (this.allCandidateNum != 0);
             this.areaPanel.prefabChildList[j].gameObject.SetActive(flag);
             a = this.initPos;
-            a.y -= 185f * (float)j;
+            a.y -= 185f * j;
             a.y += num4 * 0.5f;
             this.areaPanel.prefabChildList[j].gameObject.transform.position = a;
         }
@@ -304,7 +304,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
     private void MoveItem(int move_index, int move_to_index, int index_step)
     {
         UnityEngine.Vector3 position = this.areaPanel.prefabChildList[move_to_index].gameObject.transform.position;
-        position.y -= 185f * (float)index_step;
+        position.y -= 185f * index_step;
         this.areaPanel.prefabChildList[move_index].gameObject.transform.position = position;
         this.candidateRecipeTable[move_index] = this.candidateRecipeTable[move_to_index] + index_step;
         this.UpdateIndex(index_step);

@@ -20,7 +20,7 @@ public class AlchemyPotRecipeGetSetListPage : AbstractGetSetListPage
 
 	public object GetPersonItemData(int index)
 	{
-		return (object)pItemBuf[index];
+		return pItemBuf[index];
 	}
 
 	public override bool SetListDataOne(ListDataOne orginalDat, GetSourceData getDat, int getDatIndex, int currentIndex)

@@ -35,7 +35,7 @@ public class BATTLE_TABLE : CppClass {
 			}
 		}
 		// 恐らくパディング処理
-		rawData.pos += (int)1;
+		rawData.pos += 1;
 		for(int i = 0 ; i < aStepOutLineGraph.Length ; ++i ) {
 			aStepOutLineGraph[i].Load( ref rawData );
 		}

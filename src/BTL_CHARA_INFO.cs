@@ -479,7 +479,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 				end_status = BTL_END_STAT.MITORE;
 				break;
 			}
-			ai_params.end_status = (BTL_END_STAT)end_status;
+			ai_params.end_status = end_status;
 			ai_params.end_status_supplier = ai_params.stat_chg_by[ (int)ACTION_STATUS_ID.SUSPENSION ];
 		} else if ( ai_params.threaten == THREATEN.SURPRISED ) {
 			ai_params.end_status = BTL_END_STAT.TOMADOI;
@@ -512,11 +512,11 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	/// <param name="add_true">Add true.</param>
 	public int AddHp( int add, ref int add_true ) {
 		int org_val = sts_param.hp[1];
-		int new_val = sts_param.hp[1] + (int)add;
+		int new_val = sts_param.hp[1] + add;
 		if( new_val < 0 ) new_val = 0;
 		if( sts_param.hp[0] < new_val ) new_val = sts_param.hp[0];
 		sts_param.hp[1] = new_val;
-		add_true = (int)( sts_param.hp[1] - org_val );
+		add_true = ( sts_param.hp[1] - org_val );
 		return sts_param.hp[1];
 	}
 	public int AddHpS(int add, ref short add_true){
@@ -533,7 +533,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 		int org_val = sts_param.hp[1];
 		int new_val = sts_param.hp[0];	// 現在最大ＨＰまで増やす。
 		sts_param.hp[1] = new_val;
-		add_true = (int)( sts_param.hp[1] - org_val );
+		add_true = ( sts_param.hp[1] - org_val );
 		return sts_param.hp[1];
 	}
 
@@ -861,7 +861,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 			if( !dq_main.SaveData.UserData )	return( 0 );	// オブジェクトが参照可能か
 			dq_main.SaveData.UserData.GrowUpMamori( scene_id, ref add_val );
 		}else{
-			sts_param.stamina[0] += (int)add_val;
+			sts_param.stamina[0] += add_val;
 		}
 		CalcDefence();
 		return sts_param.stamina[0];
@@ -956,7 +956,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	{
 		if( GetUnitCategory() == UNIT_CATEGORY.HERO ) {
 			//コンフィグで設定した最大値を返却する
-			return (int)btl_chrinfo.getTensionLimit();
+			return btl_chrinfo.getTensionLimit();
 		}else{
 			//モンスターの溜めレベル最大値は手打ちする
 			return 4;
@@ -1122,7 +1122,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 
 		if( usemp < 255 && mpnow < usemp )	ret = 0;	// 最大ＭＰ255の場合全使用行動を参照しない
 		if( usemp > 0 && mpnow == 0 )		ret = 0;
-		if( (ACTION_EFFECT_E)check_action.effectType == ACTION_EFFECT_E.MAHOAGERU && mpnow == 0 )	ret = 0;
+		if( check_action.effectType == ACTION_EFFECT_E.MAHOAGERU && mpnow == 0 )	ret = 0;
 		
 		return ret;
 	}
@@ -1409,7 +1409,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	public int GetEffectiveTameLevel( int tame_level ) {
 		int level_limit = GetTameLevelLimit();
 
-		int tmp_tame_lv = (int)btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
+		int tmp_tame_lv = btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
 		return tmp_tame_lv;
 	}
 	
@@ -1417,7 +1417,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	/// 現在の溜めレベルを基にテンションゲージの増加値を返却する
 	/// </summary>
 	public int GetTensionVolume(){
-		return GetTensionVolume( (int)sts_param.tame_level );
+		return GetTensionVolume( sts_param.tame_level );
 	}
 
 	/// <summary>
@@ -1425,15 +1425,15 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	/// </summary>
 	public int GetTensionVolume( int tame_level ) {
 		int level_limit = GetTameLevelLimit();
-		int tame_lv= (int)btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
-		return (int)btl_chrinfo.get_tension_volume(tame_lv);
+		int tame_lv= btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
+		return btl_chrinfo.get_tension_volume(tame_lv);
 	}
 
 	/// <summary>
 	/// 現在の溜めレベルを基に自キャラの溜めによるパワーアップの割合を返却する
 	/// </summary>
 	public float GetTamePowerRate(){
-		return GetTamePowerRate( (int)sts_param.tame_level );
+		return GetTamePowerRate( sts_param.tame_level );
 	}
 
 	/// <summary>
@@ -1444,7 +1444,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 		int level_limit;
 		
 		level_limit = GetTameLevelLimit();
-		int tmp_tame_lv = (int)btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
+		int tmp_tame_lv = btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
 		
 		float rate = btl_chrinfo.get_tame_power_rate( action_side, tmp_tame_lv );
 		return rate;
@@ -1464,8 +1464,8 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 		int level_limit;
 		
 		level_limit = GetTameLevelLimit();
-		int tmp_tame_lv = (int)btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
-		int tmp_tame_before= (int)btl_chrinfo.IN_RANGE( tame_before, 0, level_limit );
+		int tmp_tame_lv = btl_chrinfo.IN_RANGE( tame_level, 0, level_limit );
+		int tmp_tame_before= btl_chrinfo.IN_RANGE( tame_before, 0, level_limit );
 		if( tame_before < 0 ) tmp_tame_before = tmp_tame_lv;
 		
 		TENSION_LEVEL kind = TENSION_LEVEL.UNKNOWN;
@@ -1762,7 +1762,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	public int UpDefense( float up_percent ) {
 		int org_val = sts_param.defence[1];
 		CalcDefence();
-		int add_val = (int)( ( (float)sts_param.defence[0] * up_percent ) / 100.0f);
+		int add_val = (int)( ( sts_param.defence[0] * up_percent ) / 100.0f);
 		sts_param.defence_mod += (short)add_val;
 		CalcDefence();
 		int hosei = sts_param.defence[1];
@@ -1794,7 +1794,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 	public int UpAgility( float up_percent ) {
 		int org_val = sts_param.agility[1];
 		CalcAgility();
-		int add_val = (int)( ( (float)sts_param.agility[0] * up_percent ) / 100.0f);
+		int add_val = (int)( ( sts_param.agility[0] * up_percent ) / 100.0f);
 		sts_param.agility_mod += (short)add_val;
 		CalcAgility();
 		int hosei = sts_param.agility[1];
@@ -1858,10 +1858,10 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 		if( dst_sts.hp[1] > dst_sts.hp[0] ) dst_sts.hp[1] = dst_sts.hp[0];
 		if( dst_sts.mp[1] > dst_sts.mp[0] ) dst_sts.mp[1] = dst_sts.mp[0];
 
-		dst_sts.agility[1] = (short)dst_sts.agility[0];
+		dst_sts.agility[1] = dst_sts.agility[0];
 		dst_sts.tikara[1]  = dst_sts.tikara[0];
 		dst_sts.power[1]   = dst_sts.power[0];
-		dst_sts.stamina[1] = (int)dst_sts.stamina[0];
+		dst_sts.stamina[1] = dst_sts.stamina[0];
 		dst_sts.defence[1] = dst_sts.defence[0];
 
 		CalcHpMax();

@@ -700,7 +700,7 @@ public class BTL_TARGET_INFO : CppClass
 				// -- とりあえずモンスター ID から unit_id へ変換
 				for( int i = 0; i < 3; ++i )
 				{
-					int gene_monster_id = (int)action_data.general_parameter[ i + 1 ];
+					int gene_monster_id = action_data.general_parameter[ i + 1 ];
 					int id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID( gene_monster_id );
 					if( id <= 0 ) { return( false ); }
 					BTL_CHARA_INFO chara	= dq_battle.btlChrMan.SearchUnit( id, false, false, m_pCharaInfo.scene_id, false );
@@ -724,7 +724,7 @@ public class BTL_TARGET_INFO : CppClass
 			case ACTION_LIST_E.SRAIM_GATTAI:
 			case ACTION_LIST_E.METASRA_GATTAI:
 				metamorphose_pattern = brsCMetamorphose.MET_PAT.REFRESH_MONSTER_SUB_ID | brsCMetamorphose.MET_PAT.CHANGE_POWER | brsCMetamorphose.MET_PAT.RESET_STATUS;
-				main_morph_count = (int)action_data.general_parameter[ 1 ] - 1;
+				main_morph_count = action_data.general_parameter[ 1 ] - 1;
 				if( ( main_morph_count <= 0 ) || ( main_morph_count > joined_chara_max ) ) { return( false ); }
 				joined_chara_count	= dq_battle.btlChrMan.SearchUnits( target_unit_id, joined_chara_info, main_morph_count, false, false, m_pCharaInfo.scene_id, false );
 
@@ -882,7 +882,7 @@ public class BTL_TARGET_INFO : CppClass
         BTL_MONSTER_PARAM mon_param	= btl_act.bactGetMonsterParam( unit_id );
         if( !mon_param ) return false;
 
-        return (((uint)mon_param.series & (uint)race) != 0);
+        return ((mon_param.series & (uint)race) != 0);
     }
 
     public int GetTameDefense()

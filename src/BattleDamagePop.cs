@@ -95,9 +95,9 @@ public class BattleDamagePop : MonoBehaviour
                             num9 += (int)((Conversion.rand() * 8f) / 32767f);
                             num10 += (int)((Conversion.rand() * 8f) / 32767f);
                         }
-                        num9 = (int)((float)num9 * 1.85f);
-                        num10 = (int)((float)num10 * 1.1f);
-                        pi.x -= ((int)(((float)((num9 / 2) << 4)) * 1.85f));
+                        num9 = (int)(num9 * 1.85f);
+                        num10 = (int)(num10 * 1.1f);
+                        pi.x -= ((int)((((num9 / 2) << 4)) * 1.85f));
                         int num11 = pi.x;
                         int num12 = (pi.y + 0x1c0) - ((num10 / 2) << 4);
                         int num13 = num11 + (num9 << 4);
@@ -141,8 +141,8 @@ public class BattleDamagePop : MonoBehaviour
                             num26 += (int)((Conversion.rand() * 8f) / 32767f);
                             num27 += (int)((Conversion.rand() * 8f) / 32767f);
                         }
-                        num26 = (int)((float)num26 * 1.85f);
-                        num27 = (int)((float)num27 * 1.1f);
+                        num26 = (int)(num26 * 1.85f);
+                        num27 = (int)(num27 * 1.1f);
                         int num28 = (pi.x + 480) - ((num26 / 2) << 4);
                         int num29 = (pi.y + 0x1b0) - ((num27 / 2) << 4);
                         int num30 = num28 + (num26 << 4);
@@ -398,7 +398,7 @@ public class BattleDamagePop : MonoBehaviour
                     
                     data.pos[3] = 1f;
                     mg_dprim.CoordUnityToPrim(out pi, data.pos);
-                    short[] numArray = this.dmgHpMpTex[(int)data.m_type];
+                    short[] numArray = this.dmgHpMpTex[data.m_type];
                     pi[1] += 80;
                     pi[1] -= 0x30;
                     pi[0] -= 0xd8;

@@ -59,7 +59,7 @@ public class DQ_ACTION_HEADER : CppClass
 	public void Load(ref BytePtr rawData)
 	{
 		int org_pos = rawData.pos;
-		szFileType			= rawData.GetString((int)FILE_TYPE_LEN, block:false);
+		szFileType			= rawData.GetString(FILE_TYPE_LEN, block:false);
 		ofst_tbl_num		= rawData.GetInt32();
 		ofst_tbl_offset		= rawData.GetInt32();
 		name_num			= rawData.GetInt32();
@@ -77,7 +77,7 @@ public class DQ_ACTION_HEADER : CppClass
 		rawData.pos = org_pos + name_offset;
 		name_tbl = new string[name_num];
 		for(int i = 0; i < name_tbl.Length; ++i) {
-			name_tbl[i] = rawData.GetString((int)NAME_LEN, block:false);
+			name_tbl[i] = rawData.GetString(NAME_LEN, block:false);
 		}
 
 		rawData.pos = org_pos + data_offset;

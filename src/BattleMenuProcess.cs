@@ -1233,7 +1233,7 @@ public class BattleMenuProcess
             break;
             case BattleCommand.Tools:
             {
-                command = (int)GetCommandMenu().listAndCharWindow.GetUseTool();
+                command = GetCommandMenu().listAndCharWindow.GetUseTool();
             }
             break;
             case BattleCommand.Spell:

@@ -18,7 +18,7 @@ public class BattleTacticsListPage : AbstractGetSetListPage
 	}
 
 	public object GetAITypeListData(int index) {
-		return (object)index2PlayerAIType[index];
+		return index2PlayerAIType[index];
 	}
 
 	public override bool SetListDataOne(

@@ -237,7 +237,7 @@ public class BingoMachine : MonoBehaviour, IControlPhysicalButton, IPhysicalBack
 				this.hat_billboards[i].renderer.enabled = false;
 			}
 		}
-		this._updateHatTiming = Time.realtimeSinceStartup + 1f / (float)this.hat_billboards.Length;
+		this._updateHatTiming = Time.realtimeSinceStartup + 1f / this.hat_billboards.Length;
 		this._hatLightOnIndex--;
 		if (this._hatLightOnIndex < 0)
 		{
@@ -327,14 +327,14 @@ public class BingoMachine : MonoBehaviour, IControlPhysicalButton, IPhysicalBack
 		{
 			this.CreateBall(k);
 		}
-		float num = 6.28318548f / (float)(this._ballDrawInfo.Length - 10);
+		float num = 6.28318548f / (this._ballDrawInfo.Length - 10);
 		float num2 = 7.5f;
 		int l = 0;
 		int num3 = 10;
 		while (num3 < this._ballDrawInfo.Length)
 		{
 			this.CreateBall(num3);
-			this._ballDrawInfo[num3].angle = mg_calc.mgAngleLimit(num * (float)l);
+			this._ballDrawInfo[num3].angle = mg_calc.mgAngleLimit(num * l);
 			this._ballDrawInfo[num3].dist = num2;
 			this._ballDrawInfo[num3].pos[0] = this._ballDrawInfo[num3].dist * Mathf.Sin(this._ballDrawInfo[num3].angle);
 			this._ballDrawInfo[num3].pos[1] = 23f;
@@ -361,8 +361,8 @@ public class BingoMachine : MonoBehaviour, IControlPhysicalButton, IPhysicalBack
 			{
 				this._ballDrawInfo[num2].rot[0] = mg_calc.mgAngleLimit(this._ballDrawInfo[num2].rot[0] + 0.0349065848f);
 				this._ballDrawInfo[num2].rot[1] = mg_calc.mgAngleLimit(this._ballDrawInfo[num2].rot[1] + 0.0349065848f);
-				this._ballDrawInfo[num2].angle = mg_calc.mgAngleLimit(this._ballDrawInfo[num2].angle + 0.01f * (float)num2);
-				float num3 = (this.state <= BingoMachine.State.TAKINGBETS) ? 0f : (30f + 40f * Mathf.Sin(this._ballDrawInfo[num2].angle + (float)num2));
+				this._ballDrawInfo[num2].angle = mg_calc.mgAngleLimit(this._ballDrawInfo[num2].angle + 0.01f * num2);
+				float num3 = (this.state <= BingoMachine.State.TAKINGBETS) ? 0f : (30f + 40f * Mathf.Sin(this._ballDrawInfo[num2].angle + num2));
 				this._ballDrawInfo[num2].pos[1] += (num3 - this._ballDrawInfo[num2].pos[1]) * 0.03f;
 			}
 			if (this._ballDrawInfo[num2].pos[1] > 19f && this._ballDrawInfo[num2].pos[1] < 21f)
@@ -694,7 +694,7 @@ public class BingoMachine : MonoBehaviour, IControlPhysicalButton, IPhysicalBack
 			{
 				num -= 5;
 			}
-			float num2 = 38.5f - (float)(4 - num) * 3.2f;
+			float num2 = 38.5f - (4 - num) * 3.2f;
 			if (this._ballDrawInfo[this.lottery_cnt].pos[1] <= num2)
 			{
 				this._ballDrawInfo[this.lottery_cnt].pos[1] = num2;
@@ -806,7 +806,7 @@ public class BingoMachine : MonoBehaviour, IControlPhysicalButton, IPhysicalBack
 		}
 		for (int j = 0; j < this.lights.Length; j++)
 		{
-			float f = (float)j * 6.28318548f / 3f + Time.time * 0.2f;
+			float f = j * 6.28318548f / 3f + Time.time * 0.2f;
 			this.lights[j].transform.localPosition = new Vector3(Mathf.Cos(f) * 500f, Mathf.Sin(f) * 500f, -800f);
 		}
 		this.lightrays1.transform.Rotate(Vector3.up * (Time.deltaTime * 9f));

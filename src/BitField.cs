@@ -36,7 +36,7 @@ public class BitField : CppClass {
 	{
 		ulong mask = 0;
 		for(int j=0; j<bitNum; j++) {
-			mask |= (ulong)0x1;
+			mask |= 0x1;
 			mask <<= 1;
 		}
 		mask >>= 1;

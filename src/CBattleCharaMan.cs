@@ -128,7 +128,7 @@ public class CBattleCharaMan : CppClass
 					BTL_CHARA_INFO btl_CHARA_INFO2 = this.battle_chara[k];
 					if (0 < btl_CHARA_INFO2.unit_id)
 					{
-						if ((int)btl_CHARA_INFO2.scene_id == j)
+						if (btl_CHARA_INFO2.scene_id == j)
 						{
 							if (i == 1)
 							{
@@ -581,7 +581,7 @@ public class CBattleCharaMan : CppClass
 						{
 							if (btl_CHARA_INFO2.group_id == group_id)
 							{
-								if ((int)btl_CHARA_INFO2.group_list_id == j)
+								if (btl_CHARA_INFO2.group_list_id == j)
 								{
 									if (i == 1)
 									{
@@ -741,7 +741,7 @@ public class CBattleCharaMan : CppClass
 		{
 			if (0 <= this.battle_chara[i].unit_id)
 			{
-				if ((int)this.battle_chara[i].scene_id == scene_id)
+				if (this.battle_chara[i].scene_id == scene_id)
 				{
 					return this.battle_chara[i];
 				}
@@ -758,7 +758,7 @@ public class CBattleCharaMan : CppClass
 			{
 				if (this.battle_chara[i].group_id == group_id)
 				{
-					if ((int)this.battle_chara[i].group_list_id == group_list_id)
+					if (this.battle_chara[i].group_list_id == group_list_id)
 					{
 						return this.battle_chara[i];
 					}
@@ -797,7 +797,7 @@ public class CBattleCharaMan : CppClass
 				{
 					if (btl_CHARA_INFO.group_id == group_id)
 					{
-						if ((int)btl_CHARA_INFO.scene_id != omit_scene_id)
+						if (btl_CHARA_INFO.scene_id != omit_scene_id)
 						{
 							bool flag = false;
 							if (choose_alive_chara)
@@ -891,7 +891,7 @@ public class CBattleCharaMan : CppClass
 				{
 					if (choose_extinction_chara || !btl_CHARA_INFO.extinction)
 					{
-						if ((int)btl_CHARA_INFO.scene_id != omit_scene_id)
+						if (btl_CHARA_INFO.scene_id != omit_scene_id)
 						{
 							bool flag = false;
 							if (choose_alive_chara)
@@ -978,7 +978,7 @@ public class CBattleCharaMan : CppClass
 						flag = true;
 					}
 				}
-				if (flag && 0 <= omit_scene_id && (int)btl_CHARA_INFO.scene_id == omit_scene_id)
+				if (flag && 0 <= omit_scene_id && btl_CHARA_INFO.scene_id == omit_scene_id)
 				{
 					flag = false;
 				}
@@ -1033,7 +1033,7 @@ public class CBattleCharaMan : CppClass
 						flag = false;
 					}
 				}
-				if (flag && 0 <= omit_scene_id && (int)btl_CHARA_INFO.scene_id == omit_scene_id)
+				if (flag && 0 <= omit_scene_id && btl_CHARA_INFO.scene_id == omit_scene_id)
 				{
 					flag = false;
 				}
@@ -1096,7 +1096,7 @@ public class CBattleCharaMan : CppClass
 						flag = false;
 					}
 				}
-				if (flag && 0 <= omit_scene_id && (int)btl_CHARA_INFO2.scene_id == omit_scene_id)
+				if (flag && 0 <= omit_scene_id && btl_CHARA_INFO2.scene_id == omit_scene_id)
 				{
 					flag = false;
 				}
@@ -1225,7 +1225,7 @@ public class CBattleCharaMan : CppClass
 				{
 					if (ai_params.range == TARGET_RANGE.ONE)
 					{
-						if (ai_params.target_group_id == btl_CHARA_INFO.group_id && ai_params.target_group_list_id == (int)btl_CHARA_INFO.group_list_id)
+						if (ai_params.target_group_id == btl_CHARA_INFO.group_id && ai_params.target_group_list_id == btl_CHARA_INFO.group_list_id)
 						{
 							if (tbl != null)
 							{
@@ -1247,7 +1247,7 @@ public class CBattleCharaMan : CppClass
 						{
 							if (btl_CHARA_INFO.GetUnitCategory() == UNIT_CATEGORY.HERO)
 							{
-								if (((uint)actionDataPtr.specialSelect & 1U) == 0U)
+								if ((actionDataPtr.specialSelect & 1U) == 0U)
 								{
 									continue;
 								}
@@ -1324,13 +1324,13 @@ public class CBattleCharaMan : CppClass
 		for (int i = 0; i < 32; i++)
 		{
 			BTL_CHARA_INFO btl_CHARA_INFO = this.battle_chara[i];
-			btl_chrinfo.mem_chara_scene_id[i] = (int)btl_CHARA_INFO.scene_id;
+			btl_chrinfo.mem_chara_scene_id[i] = btl_CHARA_INFO.scene_id;
 			btl_chrinfo.mem_chara_unit_id[i] = btl_CHARA_INFO.unit_id;
 			btl_chrinfo.mem_chara_first_unit_id[i] = btl_CHARA_INFO.first_unit_id;
 			btl_chrinfo.mem_chara_begin_unit_id[i] = btl_CHARA_INFO.begin_unit_id;
-			btl_chrinfo.mem_chara_monster_sub_id[i] = (int)btl_CHARA_INFO.monster_sub_id;
+			btl_chrinfo.mem_chara_monster_sub_id[i] = btl_CHARA_INFO.monster_sub_id;
 			btl_chrinfo.mem_chara_group_id[i] = (int)btl_CHARA_INFO.group_id;
-			btl_chrinfo.mem_chara_group_list_id[i] = (int)btl_CHARA_INFO.group_list_id;
+			btl_chrinfo.mem_chara_group_list_id[i] = btl_CHARA_INFO.group_list_id;
 		}
 	}
 
@@ -1502,7 +1502,7 @@ public class CBattleCharaMan : CppClass
 					{
 						if (battle_cmd.DQCmdBattleMan.IsNowTeamCalled() || dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD)
 						{
-							if ((int)btl_CHARA_INFO.group_id == 0)
+							if (btl_CHARA_INFO.group_id == 0)
 							{
 								if (!dq_battle_cond.btlConditionMan.BattleLoadInMyTeam())
 								{
@@ -1510,7 +1510,7 @@ public class CBattleCharaMan : CppClass
 								}
 							}
 						}
-						else if ((int)btl_CHARA_INFO.group_id == 0)
+						else if (btl_CHARA_INFO.group_id == 0)
 						{
 							btl_CHARA_INFO.is_standby = false;
 						}
@@ -1891,12 +1891,12 @@ public class CBattleCharaMan : CppClass
 		{
 			if (charaInfoPtr[i].IsSide() == side)
 			{
-				btl_ext_func.SetCharaDrawFlag(scene, (int)charaInfoPtr[i].scene_id, flg, false);
+				btl_ext_func.SetCharaDrawFlag(scene, charaInfoPtr[i].scene_id, flg, false);
 			}
 		}
 		if (side == GROUP_ABSID.PLAYER)
 		{
-			if ((int)dq_battle.btlMainInfo.rethis != 0)
+			if (dq_battle.btlMainInfo.rethis != 0)
 			{
 				dq_battle.btlMainInfo.rethis_parts.Show(flg);
 			}
@@ -1943,7 +1943,7 @@ public class CBattleCharaMan : CppClass
 		{
 			if (charaInfoPtr[i].IsEnable())
 			{
-				character = scene.GetCharacter((int)charaInfoPtr[i].scene_id);
+				character = scene.GetCharacter(charaInfoPtr[i].scene_id);
 				if (character != null)
 				{
 					character.SetRotation(0f, (float)charaInfoPtr[i].pos_info.baserot, 0f);
@@ -1995,7 +1995,7 @@ public class CBattleCharaMan : CppClass
 			{
 				if (this.battle_chara[i].IsAlive())
 				{
-					btl_ext_func.SetBaseMotion(scene, (int)this.battle_chara[i].scene_id, MTN.NO_INT);
+					btl_ext_func.SetBaseMotion(scene, this.battle_chara[i].scene_id, MTN.NO_INT);
 				}
 			}
 		}
@@ -2012,7 +2012,7 @@ public class CBattleCharaMan : CppClass
 				{
 					if (!btl_CHARA_INFO.IsEscape())
 					{
-						btl_ext_func.SetBaseMotion2(scene, (int)btl_CHARA_INFO.scene_id, MTN.NO_INT);
+						btl_ext_func.SetBaseMotion2(scene, btl_CHARA_INFO.scene_id, MTN.NO_INT);
 					}
 				}
 			}

@@ -22,12 +22,12 @@ public class CEncountGroupMulti : CEncountGroup
 
 	public override int getMonsterID()
 	{
-		return (int)m_pData.iMonster;
+		return m_pData.iMonster;
 	}
 	public override int getMonsterCount()
 	{
 		int n;
-		int cMaxMonster = (int)m_pData.cMaxMonster;
+		int cMaxMonster = m_pData.cMaxMonster;
 		if ( cMaxMonster < 1 )
 			cMaxMonster = 1;
 

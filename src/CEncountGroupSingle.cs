@@ -26,14 +26,14 @@ public class CEncountGroupSingle : CEncountGroup
 
 	public override int getMonsterID()
 	{
-		return (int)m_pData.iMonster;
+		return m_pData.iMonster;
 	}
 	public override int getMonsterCount()
 	{
 		int n;
 
-		int minMonstersCount = CEncountMonsters.getClassPtr()._getMinMonstersCount((int)m_pData.iRange);
-		int maxMonstersCount = CEncountMonsters.getClassPtr()._getMaxMonstersCount((int)m_pData.iRange);
+		int minMonstersCount = CEncountMonsters.getClassPtr()._getMinMonstersCount(m_pData.iRange);
+		int maxMonstersCount = CEncountMonsters.getClassPtr()._getMaxMonstersCount(m_pData.iRange);
 		if ( minMonstersCount < 1 )
 			minMonstersCount = 1;
 		if ( maxMonstersCount < minMonstersCount )

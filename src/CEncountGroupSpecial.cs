@@ -27,12 +27,12 @@ public class CEncountGroupSpecial : CEncountGroup
 		int n = 0;
 		for ( int i = 0; i < 4; i++ )
 		{
-			m_aGroup[n].iMonster = (ushort)CEncountMonsters.getClassPtr()._getSpPartyMonsterIndex((int)m_pData.iParty, i);
+			m_aGroup[n].iMonster = (ushort)CEncountMonsters.getClassPtr()._getSpPartyMonsterIndex(m_pData.iParty, i);
 			if ( m_aGroup[n].iMonster == 0xFFFF )
 				continue;
 
-			m_aGroup[n].appearRate = (int)m_pData.appearRate;
-			m_aGroup[n].iRange = (byte)CEncountMonsters.getClassPtr()._getSpPartyRangeIndex((int)m_pData.iParty, i);
+			m_aGroup[n].appearRate = m_pData.appearRate;
+			m_aGroup[n].iRange = (byte)CEncountMonsters.getClassPtr()._getSpPartyRangeIndex(m_pData.iParty, i);
 			m_paGroup[n].appearBySP(m_aGroup[n]);
 			n++;
 		}
