@@ -66,7 +66,7 @@ public class CEquipMan : CppClass
 
     public int GetItemNo(int unit_id, int eq_no)
     {
-        return (int)this.equip_list[unit_id, eq_no];
+        return this.equip_list[unit_id, eq_no];
     }
 
     public void CmdBuildSheildFlg(bool flg)
@@ -123,19 +123,19 @@ public class CEquipMan : CppClass
         equipItemNos[1] = dq_mainchara.CheckDressChange(unit_id);
         for (int i = 0; i < dq_mainchara.___chk_type.Length; i++)
         {
-            int chkType = (int)dq_mainchara.___chk_type[i];
+            int chkType = dq_mainchara.___chk_type[i];
             int eq_type = chkType;
             int itemNo = this.GetItemNo(unit_id, eq_type);
             bool useSkinFile = false;
-            if ((int)equipItemNos[eq_type] != itemNo)
+            if (equipItemNos[eq_type] != itemNo)
             {
                 string path = string.Empty;
-                dq_mainchara.GetWeaponFileName(ref path, unit_id, (int)equipItemNos[eq_type], false);
+                dq_mainchara.GetWeaponFileName(ref path, unit_id, equipItemNos[eq_type], false);
                 if (eq_type == 0)
                 {
                     int wepEquipType = itemdata.GetWepEquipType(itemNo);
                     this.loadbg_chngwep = false;
-                    if (itemdata.GetWepEquipType((int)equipItemNos[eq_type]) != wepEquipType)
+                    if (itemdata.GetWepEquipType(equipItemNos[eq_type]) != wepEquipType)
                     {
                         this.loadbg_chngwep = true;
                     }
@@ -162,12 +162,12 @@ public class CEquipMan : CppClass
                     }
                     if (unit_id == 0)
                     {
-                        dq_mainchara.GetDressFileName(ref newDress, unit_id, (int)equipItemNos[eq_type]);
+                        dq_mainchara.GetDressFileName(ref newDress, unit_id, equipItemNos[eq_type]);
                         dq_mainchara.GetDressFileName(ref oldDress, unit_id, itemNo);
                     }
                     if (unit_id == 2)
                     {
-                        dq_mainchara.GetDressFileName(ref newDress, unit_id, (int)equipItemNos[eq_type]);
+                        dq_mainchara.GetDressFileName(ref newDress, unit_id, equipItemNos[eq_type]);
                         dq_mainchara.GetDressFileName(ref oldDress, unit_id, itemNo);
                     }
                     if (newDress == oldDress)
@@ -231,7 +231,7 @@ public class CEquipMan : CppClass
         if (this.loadbg_buff[0])
         {
             dq_mainchara.DqDeAttachWeapon(scene, unit_id);
-            this.SetItemNo(unit_id, 0, (int)equipItemNos[0]);
+            this.SetItemNo(unit_id, 0, equipItemNos[0]);
         }
         else if (equipItemNos[0] < 1 || this.GetItemNo(unit_id, 0) < 1)
         {
@@ -240,7 +240,7 @@ public class CEquipMan : CppClass
         if (this.loadbg_buff[2])
         {
             dq_mainchara.DqDeAttachShield(scene, unit_id);
-            this.SetItemNo(unit_id, 2, (int)equipItemNos[2]);
+            this.SetItemNo(unit_id, 2, equipItemNos[2]);
         }
         else if (equipItemNos[2] < 1 || this.GetItemNo(unit_id, 2) < 1)
         {
@@ -251,7 +251,7 @@ public class CEquipMan : CppClass
             this.active_check = scene.IsActive(SCNID.CHARA, unit_id);
             scene.ResetActive(SCNID.CHARA, unit_id);
             btl_pcinfo.BtlPCAddPartsDelete(unit_id);
-            this.SetItemNo(unit_id, 1, (int)equipItemNos[1]);
+            this.SetItemNo(unit_id, 1, equipItemNos[1]);
         }
         if (0 < loadCount || this.loadbg_chngwep)
         {
@@ -285,7 +285,7 @@ public class CEquipMan : CppClass
                     }
                     if (this.loadbg_buff[0])
                     {
-                        int wepno = this.GetItemNo((int)this.loadbg_unit_id, 0);
+                        int wepno = this.GetItemNo(this.loadbg_unit_id, 0);
                         dq_mainchara.BuildWeaponChara((int)this.loadbg_unit_id, wepno, scene, this.loadbg_buff[0], dq_mainchara.MainCharaStackAccessory[(int)this.loadbg_unit_id, 0]);
                         if (dq_main.IsBattleMode(false))
                         {
@@ -298,41 +298,41 @@ public class CEquipMan : CppClass
                     }
                     if (this.loadbg_buff[2])
                     {
-                        int shild_no = this.GetItemNo((int)this.loadbg_unit_id, 2);
+                        int shild_no = this.GetItemNo(this.loadbg_unit_id, 2);
                         dq_mainchara.BuildShieldChara((int)this.loadbg_unit_id, shild_no, scene, this.loadbg_buff[2], dq_mainchara.MainCharaStackAccessory[(int)this.loadbg_unit_id, 1]);
                     }
                     if (this.loadbg_buff[1])
                     {
-                        CCharacter2 charaData = scene.GetCharacter((int)this.loadbg_unit_id);
-                        dq_mainchara.DqDressSkinBuild(charaData, this.loadbg_buff[1], dq_mainchara.GetDressStack((int)this.loadbg_unit_id));
-                        btl_pcinfo.BtlPCAddPartsBuild((int)this.loadbg_unit_id, this.loadbg_buff[1]);
+                        CCharacter2 charaData = scene.GetCharacter(this.loadbg_unit_id);
+                        dq_mainchara.DqDressSkinBuild(charaData, this.loadbg_buff[1], dq_mainchara.GetDressStack(this.loadbg_unit_id));
+                        btl_pcinfo.BtlPCAddPartsBuild(this.loadbg_unit_id, this.loadbg_buff[1]);
                         if (this.active_check)
                         {
-                            scene.SetActive(SCNID.CHARA, (int)this.loadbg_unit_id);
+                            scene.SetActive(SCNID.CHARA, this.loadbg_unit_id);
                         }
                         charaData.SetMotion("立ち", MTN.NO_LOOP | MTN.NO_INT);
-                        dq_mainchara.AttachMainCharaEquipment(scene, (int)this.loadbg_unit_id);
+                        dq_mainchara.AttachMainCharaEquipment(scene, this.loadbg_unit_id);
                     }
-                    dq_mainchara.AttachMainCharaEquipment(scene, (int)this.loadbg_unit_id);
+                    dq_mainchara.AttachMainCharaEquipment(scene, this.loadbg_unit_id);
                     if (dq_main.IsBattleMode(false))
                     {
-                        dq_mainchara.EquipDrawOnOff(scene, (int)this.loadbg_unit_id, EQUIP_DRAW.EQUIP_DRAW_ALL);
-                        btl_ext_func.SetCharaActive(scene, (int)this.loadbg_unit_id, false);
+                        dq_mainchara.EquipDrawOnOff(scene, this.loadbg_unit_id, EQUIP_DRAW.EQUIP_DRAW_ALL);
+                        btl_ext_func.SetCharaActive(scene, this.loadbg_unit_id, false);
                     }
                     else
                     {
-                        dq_mainchara.EquipDrawOnOff(scene, (int)this.loadbg_unit_id, EQUIP_DRAW.EQUIP_DRAW_WEAPON);
+                        dq_mainchara.EquipDrawOnOff(scene, this.loadbg_unit_id, EQUIP_DRAW.EQUIP_DRAW_WEAPON);
                     }
                     if (dq_main.IsBattleMode(false) && dq_battle.btlMainInfo.rethis == DQ_RETHIS_MODE.REF)
                     {
-                        btl_ext_func.SetCharaActive(scene, (int)this.loadbg_unit_id, true);
+                        btl_ext_func.SetCharaActive(scene, this.loadbg_unit_id, true);
                     }
                     this.load_stack.Clear();
                     this.load_stack.Align64();
                     if (this.loadbg_chngwep)
                     {
                         string path;
-                        dq_mainchara.GetBattleInExtFile((int)this.loadbg_unit_id, out path, true);
+                        dq_mainchara.GetBattleInExtFile(this.loadbg_unit_id, out path, true);
                         this.loadbg_mot[0] = (FileBytePtr)this.load_stack.GetAddress();
                         int size;
                         @file.StartReadBG();
@@ -349,14 +349,14 @@ public class CEquipMan : CppClass
                         this.load_stack.Align64();
                         if (dq_main.IsBattleMode(false))
                         {
-                            CCharacter2 charaData2 = scene.GetCharacter((int)this.loadbg_unit_id);
+                            CCharacter2 charaData2 = scene.GetCharacter(this.loadbg_unit_id);
                             dq_mainchara.DeleteExtCharaData(charaData2, DEF_DQ_MOTID.DQ_MOTID_BTLBASE);
                             string extMotionPath;
-                            dq_mainchara.GetBattleExtMotionFile((int)this.loadbg_unit_id, out extMotionPath);
+                            dq_mainchara.GetBattleExtMotionFile(this.loadbg_unit_id, out extMotionPath);
                             this.loadbg_mot[1] = (FileBytePtr)this.load_stack.GetAddress();
                             @file.LoadFileBG(extMotionPath, ref this.loadbg_mot[1], out size);
                             this.load_stack.Alloc((size >> 4) + 1);
-                            btl_pcinfo.btlPCInfo[(int)this.loadbg_unit_id].LoadBGWeapon(this.load_stack);
+                            btl_pcinfo.btlPCInfo[this.loadbg_unit_id].LoadBGWeapon(this.load_stack);
                         }
                         this.loadbg_flag = 10;
                     }
@@ -376,7 +376,7 @@ public class CEquipMan : CppClass
                     dq_mainchara.BuildBtlInMotion(scene, this.loadbg_unit_id, this.loadbg_mot[0]);
                     if (this.loadbg_mot[1])
                     {
-                        mgCStack extMotStack = dq_battle.btlMainInfo.stack_extmot[(int)this.loadbg_unit_id];
+                        mgCStack extMotStack = dq_battle.btlMainInfo.stack_extmot[this.loadbg_unit_id];
                         extMotStack.Clear();
                         dq_battle.BuildExtMotion(scene, extMotStack, this.loadbg_unit_id, this.loadbg_mot[1], true, true);
                         int btlPCIndex = 0;
@@ -384,23 +384,23 @@ public class CEquipMan : CppClass
                         {
                             btlPCIndex = 1;
                         }
-                        btl_pcinfo.btlPCInfo[(int)this.loadbg_unit_id].ChangeWeapon(btlPCIndex);
-                        btl_pcinfo.btlPCInfo[(int)this.loadbg_unit_id].BuildWeapon(scene);
-                        dq_battle.BuildBlade(scene, this.loadbg_mot[1], (int)this.loadbg_unit_id);
-                        btl_ext_func.SetCharaActive(scene, (int)this.loadbg_unit_id, true);
-                        btl_ext_func.CheckBaseMotion(scene, (int)this.loadbg_unit_id);
-                        CCharacter2 character = scene.GetCharacter((int)this.loadbg_unit_id);
+                        btl_pcinfo.btlPCInfo[this.loadbg_unit_id].ChangeWeapon(btlPCIndex);
+                        btl_pcinfo.btlPCInfo[this.loadbg_unit_id].BuildWeapon(scene);
+                        dq_battle.BuildBlade(scene, this.loadbg_mot[1], this.loadbg_unit_id);
+                        btl_ext_func.SetCharaActive(scene, this.loadbg_unit_id, true);
+                        btl_ext_func.CheckBaseMotion(scene, this.loadbg_unit_id);
+                        CCharacter2 character = scene.GetCharacter(this.loadbg_unit_id);
                         if (character)
                         {
                             character.Step(1f);
                         }
-                        btl_ext_func.SetCharaActive(scene, (int)this.loadbg_unit_id, false);
+                        btl_ext_func.SetCharaActive(scene, this.loadbg_unit_id, false);
                     }
                     if (dq_main.IsBattleMode(false) && dq_battle.btlMainInfo.rethis == DQ_RETHIS_MODE.REF)
                     {
-                        btl_ext_func.SetCharaActive(scene, (int)this.loadbg_unit_id, true);
-                        btl_ext_func.SetBaseMotion(scene, (int)this.loadbg_unit_id, MTN.NO_INT);
-                        CCharacter2 character2 = scene.GetCharacter((int)this.loadbg_unit_id);
+                        btl_ext_func.SetCharaActive(scene, this.loadbg_unit_id, true);
+                        btl_ext_func.SetBaseMotion(scene, this.loadbg_unit_id, MTN.NO_INT);
+                        CCharacter2 character2 = scene.GetCharacter(this.loadbg_unit_id);
                         if (character2 != null)
                         {
                             character2.TexAnimeOn("戦闘顔");

@@ -194,8 +194,8 @@ public class CEvBoot
     {
         if (4 <= bootTaskCount)
         {
-            Debug.LogError((object)"task over!\n");
-            Debug.Log((object)("type=" + t.type + " :main_val=" + t.main_val + " :val0=" + t.val[0] + " :val1=" + t.val[1] + " :val2=" + t.val[2]));
+            Debug.LogError("task over!\n");
+            Debug.Log(("type=" + t.type + " :main_val=" + t.main_val + " :val0=" + t.val[0] + " :val1=" + t.val[1] + " :val2=" + t.val[2]));
             return true;
         }
         if (CheckSameTask(t))

@@ -12,7 +12,7 @@ public class CMapSprite : CppClass
 
 	public void Initialize()
 	{
-		txt = null; tl = tt = tw = th = (short)0;
+		txt = null; tl = tt = tw = th = 0;
 		vx = 1024f;
 		vy = 768f;
 		vw = vh = 0f;

@@ -1050,7 +1050,7 @@ public partial class CMonsterAI : CppClass
 		{
 			return false;
 		}
-		if ((int)pList.pCharInfo.group_id != 0)
+		if (pList.pCharInfo.group_id != 0)
 		{
 			return false;
 		}

@@ -20,7 +20,7 @@ public partial class CMonsterAI : CppClass {
 				if( subAC.priorityQueue == 0xFFFF ) break;
 				BTL_CHARA_INFO subBCI = subAC.pCharInfo;
 				if( !subBCI ) break;			// リストの終端
-				if( (int)subBCI.IsMosyasu() == curBCI.unit_id ) {
+				if( subBCI.IsMosyasu() == curBCI.unit_id ) {
 					curAC.mark = false;
 				}
 			}

@@ -293,7 +293,7 @@ public partial class CMonsterAI : CppClass {
 				}
 			}
 		}
-		int num2 = (int)this.m_pOwn.ai_params.p_action_data.general_parameter[1];
+		int num2 = this.m_pOwn.ai_params.p_action_data.general_parameter[1];
 		if (num >= num2) {
 			// After a pass, the marks are rebuilt from scratch and the target side filtered out
 			// before the side is chosen.
@@ -385,7 +385,7 @@ public partial class CMonsterAI : CppClass {
 		if (num < 0) {
 			num = 0;
 		}
-		int num2 = (int)ai_params.p_action_data.general_parameter[0];
+		int num2 = ai_params.p_action_data.general_parameter[0];
 		if (num2 < 0) {
 			num2 = 0;
 		}
@@ -420,8 +420,8 @@ public partial class CMonsterAI : CppClass {
 		int num = 0;
 		int num2 = 0;
 		for (int i = 0; i < 2; i++) {
-			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID((int)ai_params.p_action_data.general_parameter[i * 2]);
-			int num3 = (int)ai_params.p_action_data.general_parameter[i * 2 + 1];
+			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(ai_params.p_action_data.general_parameter[i * 2]);
+			int num3 = ai_params.p_action_data.general_parameter[i * 2 + 1];
 			if (num3 == 0) {
 				break;
 			}
@@ -461,8 +461,8 @@ public partial class CMonsterAI : CppClass {
 		int num = 0;
 		int num2 = 0;
 		for (int i = 0; i < 2; i++) {
-			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID((int)ai_params.p_action_data.general_parameter[i * 2]);
-			int num3 = (int)ai_params.p_action_data.general_parameter[i * 2 + 1];
+			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(ai_params.p_action_data.general_parameter[i * 2]);
+			int num3 = ai_params.p_action_data.general_parameter[i * 2 + 1];
 			if (num3 == 0) {
 				break;
 			}
@@ -823,8 +823,8 @@ public partial class CMonsterAI : CppClass {
 		int num = 0;
 		int num2 = 0;
 		for (int i = 0; i < 2; i++) {
-			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID((int)ai_params.p_action_data.general_parameter[i * 2]);
-			int num3 = (int)ai_params.p_action_data.general_parameter[i * 2 + 1];
+			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(ai_params.p_action_data.general_parameter[i * 2]);
+			int num3 = ai_params.p_action_data.general_parameter[i * 2 + 1];
 			if (num3 == 0) {
 				break;
 			}
@@ -937,7 +937,7 @@ public partial class CMonsterAI : CppClass {
 	protected bool _2ndchk_param_henka_C_forNK() {
 		// general_parameter[0] is converted to a unit id and passed to MemoryCheck2 as a one-entry
 		// list in a 12-slot array; a result of 1 or more approves the action.
-		int studyKind = (int)this.m_pOwn.ai_params.p_action_data.general_parameter[0];
+		int studyKind = this.m_pOwn.ai_params.p_action_data.general_parameter[0];
 		int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(studyKind);
 		int[] array = new int[12];
 		int num = 1;
@@ -953,7 +953,7 @@ public partial class CMonsterAI : CppClass {
 		this.m_pOwn.ai_params.direction = direction;
 		// Only runs the memory check when m_cChar at the owner's group is exactly 8.
 		if (this.m_cChar[(int)this.m_pOwn.group_id] == 8) {
-			int studyKind = (int)this.m_pOwn.ai_params.p_action_data.general_parameter[0];
+			int studyKind = this.m_pOwn.ai_params.p_action_data.general_parameter[0];
 			int[] array = new int[12];
 			int num = 1;
 			array[0] = studyKind;
@@ -1025,7 +1025,7 @@ public partial class CMonsterAI : CppClass {
 		int num = dq_battle.btlChrMan.ChooseSide(this.m_pOwn.IsSide(), monsterList, 32, true, false, false, -1, false);
 		// The outer loop stops at the first id that finds a match, so later ids are not checked.
 		for (int i = 0; i < 4; i++) {
-			int studyKind = (int)this.m_pOwn.ai_params.p_action_data.general_parameter[i];
+			int studyKind = this.m_pOwn.ai_params.p_action_data.general_parameter[i];
 			int unitID = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(studyKind);
 			for (int j = 0; j < num; j++) {
 				BTL_CHARA_INFO btl_CHARA_INFO = monsterList[j];

@@ -16,8 +16,8 @@ public partial class CMonsterAI : CppClass
     bool flag = true;
     ACTION_EFFECT actionEffectDataPtr = this.getActionEffectDataPtr(action_effect_id);
     ACTION_SUBEFFECT subeffectDataPtr = this.getActionSubEffectDataPtr(action_subeffect_id);
-    ACTION_STATUS actionStatus = (ACTION_STATUS) null;
-    ACTION_SUBSTATUS actionSubstatus = (ACTION_SUBSTATUS) null;
+    ACTION_STATUS actionStatus = null;
+    ACTION_SUBSTATUS actionSubstatus = null;
     if (actionEffectDataPtr != null)
       actionStatus = this.getActionStatusDataPtr(actionEffectDataPtr.action_status_id);
     if (subeffectDataPtr != null)
@@ -78,24 +78,24 @@ public partial class CMonsterAI : CppClass
     {
       if (actionEffectDataPtr.action_effect_id != subeffectDataPtr.action_effect_id)
       {
-        subeffectDataPtr = (ACTION_SUBEFFECT) null;
-        actionSubstatus = (ACTION_SUBSTATUS) null;
+        subeffectDataPtr = null;
+        actionSubstatus = null;
       }
     }
     else
     {
-      subeffectDataPtr = (ACTION_SUBEFFECT) null;
-      actionSubstatus = (ACTION_SUBSTATUS) null;
+      subeffectDataPtr = null;
+      actionSubstatus = null;
     }
     // The substatus must also be of the substatus type the status declares; otherwise only the
     // status is reported.
     if (actionStatus != null && actionSubstatus != null)
     {
       if (actionStatus.action_substatustype_id != actionSubstatus.action_substatustype_id)
-        actionSubstatus = (ACTION_SUBSTATUS) null;
+        actionSubstatus = null;
     }
     else
-      actionSubstatus = (ACTION_SUBSTATUS) null;
+      actionSubstatus = null;
     ret_action_status = actionStatus;
     ret_action_substatus = actionSubstatus;
     // subeffect_type bit 1 forbids use in scene 0 and bit 2 forbids use in any other scene, so
@@ -341,8 +341,8 @@ public partial class CMonsterAI : CppClass
     ref ACTION_SUBSTATUS_E result_substatus)
   {
     bool flag = false;
-    ACTION_STATUS ret_action_status = (ACTION_STATUS) null;
-    ACTION_SUBSTATUS ret_action_substatus = (ACTION_SUBSTATUS) null;
+    ACTION_STATUS ret_action_status = null;
+    ACTION_SUBSTATUS ret_action_substatus = null;
     if (this.statIsPossibleChg(pCharInfo, action_effect_id, action_subeffect_id, ref ret_action_status, ref ret_action_substatus) && ret_action_status != null)
       flag = this.statTurnOn(pCharInfo, (int) ret_action_status.action_status_id, actionID, actionChara, status_effect_type, ret_action_status, ret_action_substatus, is_test, ref result_status, ref result_substatus);
     return flag;
@@ -391,8 +391,8 @@ public partial class CMonsterAI : CppClass
     ref ACTION_SUBSTATUS_E result_substatus)
   {
     bool flag = false;
-    ACTION_STATUS ret_action_status = (ACTION_STATUS) null;
-    ACTION_SUBSTATUS ret_action_substatus = (ACTION_SUBSTATUS) null;
+    ACTION_STATUS ret_action_status = null;
+    ACTION_SUBSTATUS ret_action_substatus = null;
     if (this.statIsPossibleChg(pCharInfo, iStatus, actionID, ref ret_action_status, ref ret_action_substatus))
       flag = this.statTurnOn(pCharInfo, iStatus, actionID, actionChara, status_effect_type, ret_action_status, ret_action_substatus, is_test, ref result_status, ref result_substatus);
     return flag;
@@ -456,7 +456,7 @@ public partial class CMonsterAI : CppClass
         if (num2 > 0)
           aiParams.substatus[num2] = substatusE1;
         aiParams.cause_stat_chg[iStatus] = ACTION_LIST_E.NULL;
-        aiParams.stat_chg_by[iStatus] = (BTL_CHARA_INFO) null;
+        aiParams.stat_chg_by[iStatus] = null;
         pCharInfo.AdjustStatusAll(statusFlag, false, false, false);
       }
     }
@@ -618,7 +618,7 @@ public partial class CMonsterAI : CppClass
         {
           this.statTurnOff(this.m_pCurrent.pCharInfo, (int) effectDataPtr.action_status_id);
           // tameBit bit 1 marks actions whose tame level is cleared along with the status.
-          if (((int) actionDataPtr.tameBit & 1) != 0 && this.m_pCurrent.pCharInfo.GetTameLevel() > 0)
+          if ((actionDataPtr.tameBit & 1) != 0 && this.m_pCurrent.pCharInfo.GetTameLevel() > 0)
             this.m_pCurrent.pCharInfo.ResetTameLevel();
         }
       }
@@ -681,7 +681,7 @@ public partial class CMonsterAI : CppClass
       if (actionStatusName.status_id == status_id)
         return actionStatusName.name;
     }
-    return (string) null;
+    return null;
   }
 
   /// <summary>
@@ -724,7 +724,7 @@ public partial class CMonsterAI : CppClass
         }
         else
         {
-          ACTION_STATUS statusDataPtr = this.getActionStatusDataPtr((ACTION_STATUS_E) actionStatusName.status_id);
+          ACTION_STATUS statusDataPtr = this.getActionStatusDataPtr(actionStatusName.status_id);
           switch (statusDataPtr.recover_pattern_id)
           {
             case RECOVER_PATTERN.NULL:
@@ -768,7 +768,7 @@ public partial class CMonsterAI : CppClass
       if (actionSubstatusName.substatustype_id == substatustypeE && actionSubstatusName.substatus_id == substatus_id)
         return actionSubstatusName.name;
     }
-    return (string) null;
+    return null;
   }
 
   public ACTION_CHAR_LIST getList() => this.m_head;
@@ -853,7 +853,7 @@ public partial class CMonsterAI : CppClass
   /// </summary>
   public ACTION_CHAR_LIST GetCharListNode(BTL_CHARA_INFO pCharInfo)
   {
-    ACTION_CHAR_LIST charListNode = (ACTION_CHAR_LIST) null;
+    ACTION_CHAR_LIST charListNode = null;
     for (int index = 0; index < 32; ++index)
     {
       ACTION_CHAR_LIST mActionCharList = this.m_aCharList[index];
@@ -865,7 +865,7 @@ public partial class CMonsterAI : CppClass
 
   public BTL_CHARA_INFO getCurrentActionChara()
   {
-    return !this.m_pCurrent ? (BTL_CHARA_INFO) null : this.m_pCurrent.pCharInfo;
+    return !this.m_pCurrent ? null : this.m_pCurrent.pCharInfo;
   }
 
   /// <summary>
@@ -880,7 +880,7 @@ public partial class CMonsterAI : CppClass
   public BTL_CHARA_INFO nextActionChara()
   {
     if (!this.m_pCurrent)
-      return (BTL_CHARA_INFO) null;
+      return null;
     this.m_pCurrent = this.m_pCurrent.next;
     return this.getCurrentActionChara();
   }
@@ -907,7 +907,7 @@ public partial class CMonsterAI : CppClass
   public BTL_CHARA_INFO nextActionCharaQueue(GROUP_ABSID side)
   {
     if (this.m_pCurrent == null)
-      return (BTL_CHARA_INFO) null;
+      return null;
     for (this.m_pCurrent = this.m_pCurrent.nextQueue; this.m_pCurrent != null && this.m_pCurrent.pCharInfo != null && !(this.m_pCurrent.pCharInfo.IsSide() == side); this.m_pCurrent = this.m_pCurrent.nextQueue)
       ;
     return this.getCurrentActionChara();
@@ -927,7 +927,7 @@ public partial class CMonsterAI : CppClass
     bool confuse_can_action = false,
     int order_seq = -1)
   {
-    BTL_CHARA_INFO topChara = (BTL_CHARA_INFO) null;
+    BTL_CHARA_INFO topChara = null;
     int num = 1;
     for (ACTION_CHAR_LIST actionCharList = this.m_head.nextQueue; actionCharList != null; actionCharList = actionCharList.nextQueue)
     {

@@ -92,7 +92,7 @@ public partial class CMonsterAI : CppClass {
                 {
                     // The row is chosen by the monster's frighten value; each row holds a level
                     // and two result sets of percentages.
-                    BATTLE_TABLE.THREAT_RATE pRate = getBattleTablePtr().aThreatRate[(int)aip.p_monster_data.frighten];
+                    BATTLE_TABLE.THREAT_RATE pRate = getBattleTablePtr().aThreatRate[aip.p_monster_data.frighten];
                     int nTableLevel, nIndex, nNext;
                     bool bDecided;
                     

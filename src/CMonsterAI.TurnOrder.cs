@@ -1172,7 +1172,7 @@ public partial class CMonsterAI : CppClass
 		chara_info.ai_params.target_group_id = chara_info.ai_params.act_target_group_id[idx];
 		chara_info.ai_params.target_group_list_id = chara_info.ai_params.act_target_group_list_id[idx];
 		chara_info.ai_params.p_action_data = getActionDataPtr(chara_info.ai_params.action_id);
-		chara_info.ai_params.p_damage_data = ((CppClass)chara_info.ai_params.p_action_data) ? getDamageDataPtr(chara_info.ai_params.p_action_data.damageType) : null;
+		chara_info.ai_params.p_damage_data = (chara_info.ai_params.p_action_data) ? getDamageDataPtr(chara_info.ai_params.p_action_data.damageType) : null;
 		adjustActionStatus( chara_info );
 	} // end : public void reselectAction( BTL_CHARA_INFO chara_info, bool deny_metamorphose = false )
 

@@ -89,7 +89,7 @@ public class CScrnEffect : CppClass
             {
                 alpha = 120;
             }
-            float alphaRate = (float)alpha / 128f;
+            float alphaRate = alpha / 128f;
             scrn_spin.alpha = alphaRate;
             float angle = 1.6f;
             scrn_spin.SetAngle(angle);
@@ -105,7 +105,7 @@ public class CScrnEffect : CppClass
             {
                 case 0:
                     {
-                        int alpha = (int)(96f * ((float)m_cnt / 8f));
+                        int alpha = (int)(96f * (m_cnt / 8f));
                         prim.Begin(6);
                         prim.Color(200, 200, 200, alpha);
                         prim.Vertex(0f, 0f);
@@ -120,7 +120,7 @@ public class CScrnEffect : CppClass
                     }
                 case 1:
                     {
-                        int alpha = (int)(96f - 96f * ((float)m_cnt / 12f));
+                        int alpha = (int)(96f - 96f * (m_cnt / 12f));
                         prim.Begin(6);
                         prim.Color(200, 200, 200, alpha);
                         prim.Vertex(0f, 0f);
@@ -147,7 +147,7 @@ public class CScrnEffect : CppClass
             {
                 case 0:
                     {
-                        int alpha = (int)(96f * ((float)m_cnt / 8f));
+                        int alpha = (int)(96f * (m_cnt / 8f));
                         prim2.Begin(6);
                         prim2.Color(130, 170, 220, alpha);
                         prim2.Vertex(0f, 0f);
@@ -162,7 +162,7 @@ public class CScrnEffect : CppClass
                     }
                 case 1:
                     {
-                        int alpha = (int)(96f - 96f * ((float)m_cnt / 12f));
+                        int alpha = (int)(96f - 96f * (m_cnt / 12f));
                         prim2.Begin(6);
                         prim2.Color(130, 170, 220, alpha);
                         prim2.Vertex(0f, 0f);

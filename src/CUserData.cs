@@ -211,7 +211,7 @@ public class CUserData : CppClass
 	public void AddExp(int unit_id, int add)
 	{
 		DQ_PERSON_STATUS_PARAM p = unit_param[unit_id];
-		p.exp = (uint)Math.Max(0L, (long)p.exp + add);
+		p.exp = (uint)Math.Max(0L, p.exp + add);
 	}
 
 	// raises the level while the experience reaches the next one; info gets what each level added

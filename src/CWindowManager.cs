@@ -70,7 +70,7 @@ public class CWindowManager : CppClass
 
 	// デバッグ用だがゲーム中でも使われている処理 ------
 	public int	GetNowLv() {
-		return (int)ActiveLevelNow;
+		return ActiveLevelNow;
 	}
 
 	// デバッグ用だがゲーム中でも使われている処理 ------

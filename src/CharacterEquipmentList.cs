@@ -24,7 +24,7 @@ public class CharacterEquipmentList : AbstractGetSetListPage
 	}
 
 	public object GetPickUpItemData(int index) {
-		return (object)userlist[index];
+		return userlist[index];
 	}
 
 	public override bool SetListDataOne(
@@ -40,13 +40,13 @@ public class CharacterEquipmentList : AbstractGetSetListPage
 			if(sourceData != null){
 				if(sourceData.item_no > 0){
 					setDat.item_no  = sourceData.item_no;
-					setDat.itemType = (int)itemdata.GetItemType(sourceData.item_no);
+					setDat.itemType = itemdata.GetItemType(sourceData.item_no);
 					setDat.optValue = sourceData.item_no;//itemMeで利用
 					setDat.optIndex = sourceData.list_pos;//本物のアイテムインデクス
 					setDat.equip    = (sourceData.equip != 0) ? true : false;
 				}else{
 					setDat.item_no  = sourceData.item_no;
-					setDat.itemType = (int)itemdata.GetItemType(sourceData.item_no);
+					setDat.itemType = itemdata.GetItemType(sourceData.item_no);
 					setDat.optValue = sourceData.item_no;//itemMeで利用
 					setDat.optIndex = sourceData.list_pos;//本物のアイテムインデクス
 					setDat.equip    = (sourceData.equip != 0) ? true : false;

@@ -74,8 +74,8 @@ public static class Conversion
 
 	public static Bounds DQ8ToUnityBox(mgVu0FBOX box)
 	{
-		Vector3 a = DQ8ToUnityPos((Vector3)box.min);
-		Vector3 b = DQ8ToUnityPos((Vector3)box.max);
+		Vector3 a = DQ8ToUnityPos(box.min);
+		Vector3 b = DQ8ToUnityPos(box.max);
 		Vector3 size = new Vector3(Math.Abs(b.x - a.x), Math.Abs(b.y - a.y), Math.Abs(b.z - a.z));
 		return new Bounds((a + b) * 0.5f, size);
 	}

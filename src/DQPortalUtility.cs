@@ -18,12 +18,12 @@ public static class DQPortalUtility
         try
         {
             uk     = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            jc     = (UnityEngine.AndroidJavaObject)uk.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
+            jc     = uk.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
 
             pm     = jc.Call<UnityEngine.AndroidJavaObject>("getPackageManager");
 
             uc     = new UnityEngine.AndroidJavaClass("android.net.Uri");
-            u      = (UnityEngine.AndroidJavaObject)uc.CallStatic<UnityEngine.AndroidJavaObject>("parse"        , new object[] { DQPortalUtility.mURLScheme });
+            u      = uc.CallStatic<UnityEngine.AndroidJavaObject>("parse"        , new object[] { DQPortalUtility.mURLScheme });
 
             onew_i = new UnityEngine.AndroidJavaObject("android.content.Intent", new object[] { "android.intent.action.VIEW", u });
             onew_l = pm.Call<UnityEngine.AndroidJavaObject>("queryIntentActivities", new object[] { onew_i, pm.GetStatic<int>("MATCH_DEFAULT_ONLY") });

@@ -36,7 +36,7 @@ public class DebugSetStartInit
 	/// フラグ設定
 	int DebugInitFlag( SPI_STACK st, int n )
 	{
-		var index = ( int ) strinput.spiGetStackInt	( st++ );
+		var index = strinput.spiGetStackInt	( st++ );
 		var on	  =         strinput.spiGetStackBool	( st++ );
 		
 		dq_main.SaveData.Scenario.SetBitFlag( index, on );
@@ -47,7 +47,7 @@ public class DebugSetStartInit
 	/// フラグ設定
 	int DebugInitMapFlag( SPI_STACK st, int n )
 	{
-		var index = ( int ) strinput.spiGetStackInt	( st++ );
+		var index = strinput.spiGetStackInt	( st++ );
 		var on	  =         strinput.spiGetStackBool	( st++ );
 		
 		dq_main.SaveData.SetMapFlagOnOff( index, on );
@@ -58,8 +58,8 @@ public class DebugSetStartInit
 	/// チャプター設定
 	int DebugInitChapter( SPI_STACK st, int n )
 	{
-		var chapter = ( int ) strinput.spiGetStackInt( st++ );
-		var group	= ( int ) strinput.spiGetStackInt( st++ );
+		var chapter = strinput.spiGetStackInt( st++ );
+		var group	= strinput.spiGetStackInt( st++ );
 		
 		dq_main.SaveData.Scenario.SetChapter( chapter, group );
 		return 0;
@@ -68,15 +68,15 @@ public class DebugSetStartInit
 	/// 起動時プログラム番号の指定
 	int DebugInitProgNo( SPI_STACK st, int n )
 	{
-		set_arg.EventNo = ( int ) strinput.spiGetStackInt( st++ );
+		set_arg.EventNo = strinput.spiGetStackInt( st++ );
 		return 0;
 	}
 
 	int DebugInitSetItem( SPI_STACK st, int n )
 	{
-		var charIndex = ( int ) strinput.spiGetStackInt( st++ );
+		var charIndex = strinput.spiGetStackInt( st++ );
 		var itemId    = ( short ) strinput.spiGetStackInt( st++ );
-		var itemNum   = ( int ) strinput.spiGetStackInt( st++ );
+		var itemNum   = strinput.spiGetStackInt( st++ );
 
 		dq_main.SaveData.UserData.GetItem( charIndex, itemId, itemNum );
 		return 0;
@@ -85,8 +85,8 @@ public class DebugSetStartInit
 	/// マップカウント初期化
 	int DebugInitMapCounter( SPI_STACK st, int n )
 	{
-		var index = ( int ) strinput.spiGetStackInt( st++ );
-		var value = ( int ) strinput.spiGetStackInt( st++ );
+		var index = strinput.spiGetStackInt( st++ );
+		var value = strinput.spiGetStackInt( st++ );
 		
 		dq_main.SaveData.Scenario.SetMapCounter( index, value );
 
@@ -97,7 +97,7 @@ public class DebugSetStartInit
 	/// デバッグ用MAPジャンプ
 	int DebugInitEventJumpLine( SPI_STACK st, int n )
 	{
-		var line = ( int )strinput.spiGetStackInt( st++ );
+		var line = strinput.spiGetStackInt( st++ );
 
 		var filebuf = new FileBytePtr();
 		@file.LoadFile2("dbg/evview2.txt", ref filebuf);

@@ -230,7 +230,7 @@ public class DrawTriggerManager : UnityEngine.MonoBehaviour
                         // 立てられたフラグのイベントを呼び出す
                         if (paramIsUpdate && callMethod[dim1][dim2][dim3] != null)
                         {
-                            callMethod[(int)(dim1)][dim2][dim3](optValue);
+                            callMethod[(dim1)][dim2][dim3](optValue);
                         }
 
                     }

@@ -26,37 +26,37 @@ public class ENCOUNT_TILE
 	
 	public void Load(ref BytePtr data)
 	{
-		level				= (byte)data.GetUInt8();
-		iFirstAtkMagnify	= (byte)data.GetUInt8();
-		iStepMagnify		= (byte)data.GetUInt8();
-		twoGroupRate		= (byte)data.GetUInt8();
-		threeGroupRate		= (byte)data.GetUInt8();
-		cMaxMonster			= (byte)data.GetUInt8();
+		level				= data.GetUInt8();
+		iFirstAtkMagnify	= data.GetUInt8();
+		iStepMagnify		= data.GetUInt8();
+		twoGroupRate		= data.GetUInt8();
+		threeGroupRate		= data.GetUInt8();
+		cMaxMonster			= data.GetUInt8();
 
-		time_band			= (byte)data.GetUInt8();
+		time_band			= data.GetUInt8();
 		// Padding is read before unique_id even though that field is declared earlier; the read
 		// order, not the declaration order, sets the layout.
 		data.GetByteArray( padding_8 );
-		unique_id			= (uint)data.GetUInt32();
+		unique_id			= data.GetUInt32();
 
 		for( int i = 0; i < aMulti.Length; i++ )
 		{
-			aMulti[i].appearRate = (byte)data.GetUInt8();	// 出現確率
-			aMulti[i].cMaxMonster = (byte)data.GetUInt8();	// 最大数
-			aMulti[i].iMonster = (ushort)data.GetUInt16();	// モンスター番号
+			aMulti[i].appearRate = data.GetUInt8();	// 出現確率
+			aMulti[i].cMaxMonster = data.GetUInt8();	// 最大数
+			aMulti[i].iMonster = data.GetUInt16();	// モンスター番号
 		}
 
 		for( int i = 0; i < aSingle.Length; i++ )
 		{
-			aSingle[i].appearRate = (byte)data.GetUInt8();	// 出現確率
-			aSingle[i].iRange = (byte)data.GetUInt8();		// 隊列
-			aSingle[i].iMonster = (ushort)data.GetUInt16();	// モンスター番号
+			aSingle[i].appearRate = data.GetUInt8();	// 出現確率
+			aSingle[i].iRange = data.GetUInt8();		// 隊列
+			aSingle[i].iMonster = data.GetUInt16();	// モンスター番号
 		}
 
 		for( int i = 0; i < aSpecial.Length; i++ )
 		{
-			aSpecial[i].appearRate = (byte)data.GetUInt8();	// 出現確率
-			aSpecial[i].iParty = (byte)data.GetUInt8();	// パーティ番号
+			aSpecial[i].appearRate = data.GetUInt8();	// 出現確率
+			aSpecial[i].iParty = data.GetUInt8();	// パーティ番号
 		}
 
 		data.GetByteArray( padding_8_2 );
@@ -80,9 +80,9 @@ public class ENCOUNT_SPECIAL_PARTY_INFO
 		// DATA is a struct, so each assignment writes straight into the array element.
 		for( int i = 0; i < aGroup.Length; i++ )
 		{
-			aGroup[i].iMonster = (ushort)data.GetUInt16();
-			aGroup[i].iRange = (byte)data.GetUInt8();
-			aGroup[i].dummy = (byte)data.GetUInt8();
+			aGroup[i].iMonster = data.GetUInt16();
+			aGroup[i].iRange = data.GetUInt8();
+			aGroup[i].dummy = data.GetUInt8();
 		}
 	}
 }

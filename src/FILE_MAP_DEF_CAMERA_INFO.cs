@@ -9,7 +9,7 @@ public class FILE_MAP_DEF_CAMERA_INFO : CppClass
 			return null;
 		}
 		FILE_MAP_DEF_CAMERA_INFO info = new FILE_MAP_DEF_CAMERA_INFO();
-		info.num = (int)p.GetInt32();
+		info.num = p.GetInt32();
 		p += 12;
 		info.table = mg_memory.NEW_TABLE<MAP_DEF_CAMERA_INFO>(null, info.num);
 		for (int i = 0; i < info.num; i++)
