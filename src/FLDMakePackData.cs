@@ -34,7 +34,7 @@ public class FLDMEM_MAPTABLE:CppClass
         name = block_name;	// デフォルトのパッケージ名を使用
 
         FLDMEM_PRG_INFO prg_info = GetFldProgInfo();
-        if ((bool)(CppClass)prg_info)
+        if ((bool)prg_info)
         {
             name = prg_info.packname;
         }

@@ -119,7 +119,7 @@ public class FieldMagcLuraWindow : ListWindowBase
         }
 
 
-        this.listPageData = utility.ApplyRulaDestinationList((int)FacilitiesIconNum);
+        this.listPageData = utility.ApplyRulaDestinationList(FacilitiesIconNum);
 
         circularManager.SetLogicalPageNum(this.listPageData.totalPageNum);
         circularManager.ResetPageManager(true, true);

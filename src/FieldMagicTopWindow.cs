@@ -82,7 +82,7 @@ public class FieldMagicTopWindow : ListPartySelectWindowBase{
 
 		circularManager.SetPhysicalPageNum(1);
 
-		SetItemList((int)StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().selectedTab);
+		SetItemList(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().selectedTab);
 
 		// 使用対象プレイヤー選択
 		CreatePartyPlayerTargetSelector();
@@ -204,13 +204,13 @@ public class FieldMagicTopWindow : ListPartySelectWindowBase{
 	}
 	public void EnableButton(bool enable){
 		// 「つかう」ボタン
-		GameObject button = ((GameObject)itemListItem.descTag.setInvokeList[(int)DescIndex.DecideButtonInvoke].gameObject);
+		GameObject button = (itemListItem.descTag.setInvokeList[(int)DescIndex.DecideButtonInvoke].gameObject);
 		GUIUtility.EnableObject(button, enable);
 	}
 	private bool IsButtonEnable()
 	{
 		// The collider's enabled flag is read as the use button's state.
-		GameObject button = ((GameObject)itemListItem.descTag.setInvokeList[(int)DescIndex.DecideButtonInvoke].gameObject);
+		GameObject button = (itemListItem.descTag.setInvokeList[(int)DescIndex.DecideButtonInvoke].gameObject);
 		return button.collider.enabled;
 	}
 

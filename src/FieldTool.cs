@@ -2234,13 +2234,13 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		// Left sorts by category and center by name, each locking input and going to Sort; any
 		// other result, such as the right button, ends the message and returns to WaitCommand.
 		if (inputResult == MessageWindow.InputStyle.ButtonLeft) {
-			selectedSortCategory	= (HUKURO_SEIRI)HUKURO_SEIRI.HUKURO_SEIRI_CATEGORY;
+			selectedSortCategory	= HUKURO_SEIRI.HUKURO_SEIRI_CATEGORY;
 			LockInputFieldFlow();
 			currentWindow.EnableActionCommandRadioButton				( false );
 			SetNextStatus						(FieldToolStatus.Sort);
 		}
 		else if (inputResult == MessageWindow.InputStyle.ButtonCenter) {
-			selectedSortCategory	= (HUKURO_SEIRI)HUKURO_SEIRI.HUKURO_SEIRI_NAME;
+			selectedSortCategory	= HUKURO_SEIRI.HUKURO_SEIRI_NAME;
 			LockInputFieldFlow();
 			currentWindow.EnableActionCommandRadioButton				( false );
 			SetNextStatus						(FieldToolStatus.Sort);
@@ -2336,7 +2336,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		normal_cmd.item_page_no		= (short)pageNo;
 		MKEY_CTRL_ENV		param	= dq_menu.GetMenuCtrlIF().GetEnvOrder( "k_fld_itemsel" );
 		param.pos.x		= (short)cursorIndex;
-		param.pos.y		= (short)0;
+		param.pos.y		= 0;
 	}
 	
 	void SetPS2UseTargetCharacterID( int tabIndex ) {
@@ -2357,7 +2357,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		fldcmd_item._transfer_item_page = (short)pageNo;
 		MKEY_CTRL_ENV		param	= dq_menu.GetMenuCtrlIF().GetEnvOrder( "k_field_itemcmd_transfer_possel" );
 		param.pos.x		= (short)cursorIndex;
-		param.pos.y		= (short)0;
+		param.pos.y		= 0;
 	}
 	#endregion
 }

@@ -404,7 +404,7 @@ public class FieldToolCharaSelectWindow : ListWindowBase, IUICommonSpecification
         //渡す物は押せない
         if (show)
         {
-            itemListItem.areaItemPanel.ListItemEnable((int)passCarryItemIndex,false);
+            itemListItem.areaItemPanel.ListItemEnable(passCarryItemIndex,false);
             radioButton.controlIsEnabled = false;
         }
         else
@@ -468,7 +468,7 @@ public class FieldToolCharaSelectWindow : ListWindowBase, IUICommonSpecification
     /// </summary>
     private void PressTargetItemOK()
     {
-        for (int i = 0; i < (int)areaItemPanel.listItems.Length; i++)
+        for (int i = 0; i < areaItemPanel.listItems.Length; i++)
         {
             UIRadioButton button = areaItemPanel.listItems[i];
             if (button != null && button.collider != null)

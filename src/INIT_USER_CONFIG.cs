@@ -8,7 +8,7 @@ public class INIT_USER_CONFIG
 
 	public void Load(ref BytePtr p)
 	{
-		this.lv = (sbyte)p.GetSByte();
+		this.lv = p.GetSByte();
 		p++;
 		p.GetInt16Array(this.equip);
 		p.GetInt16Array(this.item);

@@ -58,7 +58,7 @@ public class ImageEffectManager: MonoBehaviour
 		height = (height + 31) & ~(32-1);
 		
 		renderTarget = new RenderTexture(width,height,depth);
-		renderTargetInvWidth = 1.0f/(float)renderTarget.width;
+		renderTargetInvWidth = 1.0f/renderTarget.width;
 		captureImage = new RenderTexture(width/2,height/2,0);
 		enableCaptureImage = false;
 

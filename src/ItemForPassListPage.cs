@@ -20,7 +20,7 @@ public class ItemForPassListPage : ToolItemListPage
 			PICKUP_ITEMINFO sourceData = getDat(getDatIndex) as PICKUP_ITEMINFO;
 			if(sourceData != null){
 				setDat.item_no  = sourceData.item_no;
-				setDat.itemType = (int)itemdata.GetItemType(sourceData.item_no);
+				setDat.itemType = itemdata.GetItemType(sourceData.item_no);
 				setDat.optValue = sourceData.item_no;//itemMeで利用
 				setDat.optIndex = sourceData.list_pos;//本物のアイテムインデクス
 				setDat.equip    = (sourceData.equip == 1) ? true : false;

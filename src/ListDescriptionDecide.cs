@@ -309,7 +309,7 @@ public class ListDescriptionDecide : WindowFunctionalPartBase
         //RadioButtonの初期化
         for (int i = 0; i < pageAreaItemPanel.Length; i++)
         {
-            listItemAreaItem.SetUIAreaItemPanel(pageAreaItemPanel[i], (int)0);
+            listItemAreaItem.SetUIAreaItemPanel(pageAreaItemPanel[i], 0);
             listItemAreaItem.SetActiveInvoke(this.activeObject, this.activeMethod);
             listItemAreaItem.SetTwiceTapInvoke(this.twiceTapObject, this.twiceTapMethod);
         }
@@ -365,7 +365,7 @@ public class ListDescriptionDecide : WindowFunctionalPartBase
 
         // Rebinds to the panel actually on screen, since the utility may still point at another
         // page.
-        listItemAreaItem.SetUIAreaItemPanel(pageAreaItemPanel[circularManager.currentPanelIndex], (int)0);
+        listItemAreaItem.SetUIAreaItemPanel(pageAreaItemPanel[circularManager.currentPanelIndex], 0);
 
         DecideButtonStyle bstyle = GetDecideButtonStyle(targetPlayerIndex, listItemAreaItem);
         SetDecideButtonArrangement(bstyle);

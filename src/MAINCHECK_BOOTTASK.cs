@@ -14,7 +14,7 @@ public class MAINCHECK_BOOTTASK : CppClass
 		this.main_val = 0;
 		this.func_exe = null;
 		this.func_endchck = null;
-		this.val [ 0 ] = this.val [ 1 ] = this.val [ 2 ] = (short)0;
+		this.val [ 0 ] = this.val [ 1 ] = this.val [ 2 ] = 0;
 		this.evdata.Initialize ();
 	}
 	

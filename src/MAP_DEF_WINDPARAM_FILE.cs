@@ -11,7 +11,7 @@ public class MAP_DEF_WINDPARAM_FILE : CppClass
 			return null;
 		}
 		MAP_DEF_WINDPARAM_FILE file = new MAP_DEF_WINDPARAM_FILE();
-		file.num = (int)p.GetInt32();
+		file.num = p.GetInt32();
 		p += 12;
 		file.data = mg_memory.NEW_TABLE<MAP_DEF_WINDPARAM>(null, file.num);
 		for (int i = 0; i < file.num; i++)

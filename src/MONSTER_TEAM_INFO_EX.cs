@@ -27,12 +27,12 @@ public class MONSTER_TEAM_INFO_EX : CppClass
 
     public int GetID()
     {
-        return (int)this.id;
+        return this.id;
     }
 
     public int GetType()
     {
-        return (int)this.type;
+        return this.type;
     }
 
     /// <summary>
@@ -41,37 +41,37 @@ public class MONSTER_TEAM_INFO_EX : CppClass
     /// </summary>
     public int IsEyePatch()
     {
-        return (int)this.flg & 1;
+        return this.flg & 1;
     }
 
     public int IsAngel()
     {
-        return (int)this.flg & 2;
+        return this.flg & 2;
     }
 
     public int IsSword()
     {
-        return (int)this.flg & 4;
+        return this.flg & 4;
     }
 
     public int IsBow()
     {
-        return (int)this.flg & 8;
+        return this.flg & 8;
     }
 
     public int IsAxe()
     {
-        return (int)this.flg & 16;
+        return this.flg & 16;
     }
 
     public int IsSpear()
     {
-        return (int)this.flg & 32;
+        return this.flg & 32;
     }
 
     public int IsClub()
     {
-        return (int)this.flg & 64;
+        return this.flg & 64;
     }
 
     /// <summary>
@@ -80,27 +80,27 @@ public class MONSTER_TEAM_INFO_EX : CppClass
     /// </summary>
     public float GetTurn()
     {
-        return (float)this.turn * 0.1f;
+        return this.turn * 0.1f;
     }
 
     public int GetSpecialItemID()
     {
-        return (int)this.special_item_id;
+        return this.special_item_id;
     }
 
     public float GetRateOfGetMonster()
     {
-        return (float)this.rate_of_get * 0.1f;
+        return this.rate_of_get * 0.1f;
     }
 
     public float GetTurnOfGet()
     {
-        return (float)this.turn_of_get;
+        return this.turn_of_get;
     }
 
     public float GetRateOfEscape()
     {
-        return (float)this.rate_of_escape;
+        return this.rate_of_escape;
     }
 
     /// <summary>
@@ -109,62 +109,62 @@ public class MONSTER_TEAM_INFO_EX : CppClass
     /// </summary>
     public float GetMaxHP_calcA(int typ)
     {
-        return (float)this.sts[typ].max_hp_a * 0.1f;
+        return this.sts[typ].max_hp_a * 0.1f;
     }
 
     public float GetMaxHP_calcB(int typ)
     {
-        return (float)this.sts[typ].max_hp_b;
+        return this.sts[typ].max_hp_b;
     }
 
     public float GetMaxMP_calcA(int typ)
     {
-        return (float)this.sts[typ].max_mp_a * 0.1f;
+        return this.sts[typ].max_mp_a * 0.1f;
     }
 
     public float GetMaxMP_calcB(int typ)
     {
-        return (float)this.sts[typ].max_mp_b;
+        return this.sts[typ].max_mp_b;
     }
 
     public float GetMaxPower_calcA(int typ)
     {
-        return (float)this.sts[typ].max_power_a * 0.1f;
+        return this.sts[typ].max_power_a * 0.1f;
     }
 
     public float GetMaxPower_calcB(int typ)
     {
-        return (float)this.sts[typ].max_power_b;
+        return this.sts[typ].max_power_b;
     }
 
     public float GetMaxDefence_calcA(int typ)
     {
-        return (float)this.sts[typ].max_defence_a * 0.1f;
+        return this.sts[typ].max_defence_a * 0.1f;
     }
 
     public float GetMaxDefence_calcB(int typ)
     {
-        return (float)this.sts[typ].max_defence_b;
+        return this.sts[typ].max_defence_b;
     }
 
     public float GetMaxAgility_calcA(int typ)
     {
-        return (float)this.sts[typ].max_agility_a * 0.1f;
+        return this.sts[typ].max_agility_a * 0.1f;
     }
 
     public float GetMaxAgility_calcB(int typ)
     {
-        return (float)this.sts[typ].max_agility_b;
+        return this.sts[typ].max_agility_b;
     }
 
     public float GetTargetLevel_calcC(int typ)
     {
-        return (float)this.sts[typ].target_level_c;
+        return this.sts[typ].target_level_c;
     }
 
     public float GetTargetLevel_calcD(int typ)
     {
-        return (float)this.sts[typ].target_level_d;
+        return this.sts[typ].target_level_d;
     }
 
     /// <summary>
@@ -176,7 +176,7 @@ public class MONSTER_TEAM_INFO_EX : CppClass
     public BTL_MONSTER_BASIC_STS GetStsParam(int target_level, int typ)
     {
         BTL_MONSTER_BASIC_STS btlMonsterBasicSts = new BTL_MONSTER_BASIC_STS();
-        float num = (float)target_level - this.GetTargetLevel_calcC(typ);
+        float num = target_level - this.GetTargetLevel_calcC(typ);
         if (num < 0.0f)
             num = 0.0f;
         if (num > this.GetTargetLevel_calcD(typ))

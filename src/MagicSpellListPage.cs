@@ -27,7 +27,7 @@ public class MagicSpellListPage : AbstractGetSetListPage
 	}
 
 	public object GetPlayerMagicListData(int index) {
-		return (object)magicList[index];
+		return magicList[index];
 	}
 
 	public override bool SetListDataOne(

@@ -85,7 +85,7 @@ public static class MagicSpellUtility
 		int now_mp = status_data.GetMp();
 
 		// Compares with the raw cost, without the adjustment that GetUseMp applies.
-		return now_mp >= (int)use_mp;
+		return now_mp >= use_mp;
 	}
 
 	public static bool CheckUseActionMP( int unit_id, int ability_id)

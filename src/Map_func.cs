@@ -37,7 +37,7 @@ public class CFireRaster : CppClass
 	//
 	public void		SetTexture(mgCTexture tex)
 	{
-		if(!(CppClass)tex)return;
+		if(!tex)return;
 		
 		work_tex=tex;
 		work_tex.TEX0.TCC=0;
@@ -109,7 +109,7 @@ public class CSceneMessage : CSceneData
 	///
 	public scnRetCode		AssignData(CMessage mes,string name)
 	{
-		if(!(CppClass)mes)return(scnRetCode.ERROR);
+		if(!mes)return(scnRetCode.ERROR);
 
 		//	初期化.
 		InitSceneData();
@@ -510,7 +510,7 @@ public class CLoopSeMngr : CppClass
 	/// </summary>
 	public	Boolean		Create(int se_num,mgCStack stack)
 	{
-		if(!(CppClass)stack)return(false);
+		if(!stack)return(false);
 
 		LoopSe=mg_memory.NEW_TABLE<SND_LOOP_SE_SEQ>(null,se_num);
 		if(LoopSe==null)return(false);
@@ -544,7 +544,7 @@ public class CLoopSeMngr : CppClass
 		//	Search same id.
 		snd_id	=snd_mngr.sndCreateID(snd_id,se_no);
 		SND_LOOP_SE_SEQ	se=GetLoopSe(out over_write,snd_id,id);
-		if(!(CppClass)se)
+		if(!se)
 			return(false);
 
 		//	Regist.
@@ -1303,7 +1303,7 @@ public class CSceneEventData : CppClass, System.IComparable
 		return(pFindFc);
 	}
 	public string		GetFuncName(){
-		if(!(CppClass)pFindFc)return(null);
+		if(!pFindFc)return(null);
 		return(pFindFc.name);
 	}
 	public void		Initialize()
@@ -1362,7 +1362,7 @@ public class CSceneEventData : CppClass, System.IComparable
 	{
 		touch_str	=string.Empty;
 		touch_id=0;
-		if(!(CppClass)pFindFc)return(-1);
+		if(!pFindFc)return(-1);
 
 
 		string	workstr=string.Empty;

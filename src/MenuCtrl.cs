@@ -528,7 +528,7 @@ public class CMPARTS_PALLET : CMPARTS_ANIMEBASE
 
 	public void SetPallet(eMENU_COLOR_ID color_id, float v)
 	{
-		if (color_id < (eMENU_COLOR_ID)0 || 4 <= (int)color_id)
+		if (color_id < 0 || 4 <= (int)color_id)
 		{
 			return;
 		}
