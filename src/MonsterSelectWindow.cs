@@ -198,7 +198,7 @@ public class MonsterSelectWindow : MonoBehaviour
                     GetFreeSelecter().StartMonsterSelect(groupId, groupListId);
                     foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetAliveMonsters())
                     {
-                        CCharacter2 chara = mainScene.GetCharacter((int)info.scene_id);
+                        CCharacter2 chara = mainScene.GetCharacter(info.scene_id);
                         if (chara != null)
                         {
                             UnityCharacter unityChar = chara.unityCharacter;
@@ -222,7 +222,7 @@ public class MonsterSelectWindow : MonoBehaviour
                 {
                     foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetAliveMonsters())
                     {
-                        CCharacter2 chara = mainScene.GetCharacter((int)info.scene_id);
+                        CCharacter2 chara = mainScene.GetCharacter(info.scene_id);
                         if (chara != null)
                         {
                             UnityCharacter unityChar = chara.unityCharacter;
@@ -247,7 +247,7 @@ public class MonsterSelectWindow : MonoBehaviour
                 {
                     foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetAliveMonsters())
                     {
-                        CCharacter2 chara = mainScene.GetCharacter((int)info.scene_id);
+                        CCharacter2 chara = mainScene.GetCharacter(info.scene_id);
                         if (chara != null)
                         {
                             UnityCharacter unityChar = chara.unityCharacter;
@@ -284,7 +284,7 @@ public class MonsterSelectWindow : MonoBehaviour
         float deltaFrame = GameDeltaFrame.TSPEED_ADJUSTRATE_F(0.2f);
         foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetAliveMonsters())
         {
-            CCharacter2 chara = mainScene.GetCharacter((int)info.scene_id);
+            CCharacter2 chara = mainScene.GetCharacter(info.scene_id);
             if (chara != null)
             {
                 UnityCharacter unityChar = chara.unityCharacter;
@@ -334,7 +334,7 @@ public class MonsterSelectWindow : MonoBehaviour
 
         foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetAliveMonsters())
         {
-            CCharacter2 chara = mainScene.GetCharacter((int)info.scene_id);
+            CCharacter2 chara = mainScene.GetCharacter(info.scene_id);
             if (chara != null)
             {
                 UnityCharacter unityChar = chara.unityCharacter;

@@ -97,7 +97,7 @@ public class MovieControl
         }
 
         // 端末側のフレームレートで取得する
-		return (int) (m_movieTexture.PlayPosition * (double)Application.targetFrameRate);
+		return (int) (m_movieTexture.PlayPosition * Application.targetFrameRate);
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ public static class NGUIGlobalSetting {
     /// <returns>変換済みの数値</returns>
     private static byte MultipleByte(byte num , uint mul)
     {
-        uint color = (uint)num;
+        uint color = num;
         color = color * mul;
         if (color > 255)
         {

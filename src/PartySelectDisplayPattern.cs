@@ -209,7 +209,7 @@ public class PartySelectDisplayPattern
 		{
 			this.m_msgValueId = 62144;
 			BTL_CHARA_INFO charaInfoPtrScene = dq_battle.btlChrMan.GetCharaInfoPtrScene(unitId);
-			this.m_msgValueNow = (int)charaInfoPtrScene.sts_param.defence[1];
+			this.m_msgValueNow = charaInfoPtrScene.sts_param.defence[1];
 			break;
 		}
 		default:

@@ -58,7 +58,7 @@ public class RENKIN_RECIPE_INFO
 		{
 			return 0;
 		}
-		int mate = (int)material;
+		int mate = material;
 		return mate & 2 << index;
 	}
 

@@ -252,8 +252,8 @@ public class RecordOfBattleGetSetLineageListPage : AbstractGetSetListPage
 		if ( zukan != null )
 		{
 			// list_id is cast to int for the index and must lie within m_monster_data.
-			SAVE_MONSTER_DATA	savemonsdat = dq_main.SaveData.BattleData.m_monster_data[(int)zukan.list_id];
-			if ( ( (CppClass)savemonsdat ) && ( savemonsdat.kill_num > 0 ) )
+			SAVE_MONSTER_DATA	savemonsdat = dq_main.SaveData.BattleData.m_monster_data[zukan.list_id];
+			if ( ( savemonsdat ) && ( savemonsdat.kill_num > 0 ) )
 			{
 				ret = true;
 			}

@@ -9,7 +9,7 @@ public class RulaDestinationListPage : AbstractGetSetListPage
 	{}
 
 	public object GetRulaDestinationData(int index) {
-		return (object)MagicSpellUtility.GetRulaDestination(index);
+		return MagicSpellUtility.GetRulaDestination(index);
 	}
 
 	public override bool SetListDataOne(
@@ -61,7 +61,7 @@ public class RulaDestinationListPage : AbstractGetSetListPage
 			setArea.listItemsOpt[dataIndex]   = targetDataDat.item_no;
 			setArea.listItemsIndex[dataIndex] = targetDataDat.optIndex;
 
-			int actNo = (int)targetDataDat.item_no;
+			int actNo = targetDataDat.item_no;
 
 			if( actNo > 0){
 				st.text         = MagicSpellUtility.GetRulaMapTitle(actNo);

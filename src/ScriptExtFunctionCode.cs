@@ -246,7 +246,7 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException ("_GET_CNT:SaveData is NULL");
 		}
 		
-		ScriptFunc.SetStack (stack ++, (int)dq_main.SaveData.GetShortFlag (cnt_num));
+		ScriptFunc.SetStack (stack ++, dq_main.SaveData.GetShortFlag (cnt_num));
 		
 		return true;
 	}

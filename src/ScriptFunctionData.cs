@@ -391,7 +391,7 @@ public class ScriptFunctionData
 	/***/
 	public void CreateEventStream(int create_num)
 	{
-		dqCScene pcScn = (dqCScene)mloop.GetMainScene();
+		dqCScene pcScn = mloop.GetMainScene();
 		if (mEventStreamStackID < 0)
 		{
 			mEventStreamStackID = pcScn.GetChildStack("ev_voice");
@@ -413,7 +413,7 @@ public class ScriptFunctionData
 	/***/
 	public void ReleaseEventStream()
 	{
-		dqCScene pcScn = (dqCScene)mloop.GetMainScene();
+		dqCScene pcScn = mloop.GetMainScene();
 		if (0 <= mEventStreamStackID)
 		{
 			mEventStreamMan.DeleteStream();

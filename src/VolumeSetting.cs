@@ -74,7 +74,7 @@ public class VolumeSetting {
 			
 			short vol_ps2;
 			if (!short.TryParse(word[1], out vol_ps2)) {
-				vol_ps2 = (short)127;
+				vol_ps2 = 127;
 			}
 			
 			switch (word[0]) {
@@ -116,7 +116,7 @@ public class VolumeSetting {
 	}
 
 	private float GetVolume(short ps2vol) {
-		return (float)((float)ps2vol / (float)127.0f);
+		return (float)(ps2vol / (float)127.0f);
 	}
 	#endregion
 	

@@ -169,7 +169,7 @@ public class brsCAction : CppClass
     /// </summary>
     public brsACTION_TYPE GetActType()
     {
-        if (!((CppClass)this.m_result))
+        if (!(this.m_result))
         {
             return brsACTION_TYPE.brsACT_NOT;
         }
@@ -184,92 +184,92 @@ public class brsCAction : CppClass
     /// </summary>
     public brsCDamage GetDamageResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_DAMAGE)) ? null : this.m_result as brsCDamage;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_DAMAGE)) ? null : this.m_result as brsCDamage;
     }
 
     public brsCHeal GetHealResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_HEAL)) ? null : this.m_result as brsCHeal;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_HEAL)) ? null : this.m_result as brsCHeal;
     }
 
     public brsCMpDamage GetMpDamageResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_MP_DMG)) ? null : this.m_result as brsCMpDamage;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_MP_DMG)) ? null : this.m_result as brsCMpDamage;
     }
 
     public brsCMpHeal GetMpHealResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_MP_HEAL)) ? null : this.m_result as brsCMpHeal;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_MP_HEAL)) ? null : this.m_result as brsCMpHeal;
     }
 
     public brsCTame GetTameResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_TAME)) ? null : this.m_result as brsCTame;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_TAME)) ? null : this.m_result as brsCTame;
     }
 
     public brsCStatusOnOff GetStatusOnOffResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_ST_ONOFF)) ? null : this.m_result as brsCStatusOnOff;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_ST_ONOFF)) ? null : this.m_result as brsCStatusOnOff;
     }
 
     public brsCDeath GetDeathResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_DEATH)) ? null : this.m_result as brsCDeath;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_DEATH)) ? null : this.m_result as brsCDeath;
     }
 
     public brsCRevival GetRevivalResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_REVIVAL)) ? null : this.m_result as brsCRevival;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_REVIVAL)) ? null : this.m_result as brsCRevival;
     }
 
     public brsCCallFamily GetCallFamilyResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_CALL_FAMILY)) ? null : this.m_result as brsCCallFamily;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_CALL_FAMILY)) ? null : this.m_result as brsCCallFamily;
     }
 
     public brsCCallFriend GetCallFriendResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_CALL_FRIEND)) ? null : this.m_result as brsCCallFriend;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_CALL_FRIEND)) ? null : this.m_result as brsCCallFriend;
     }
 
     public brsCMetamorphose GetMetamorphoseResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_METAMORPHOSE)) ? null : this.m_result as brsCMetamorphose;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_METAMORPHOSE)) ? null : this.m_result as brsCMetamorphose;
     }
 
     public brsCFailed GetFailedResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_FAILED)) ? null : this.m_result as brsCFailed;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_FAILED)) ? null : this.m_result as brsCFailed;
     }
 
     public brsCNoAction GetNoActionResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_NOACTION)) ? null : this.m_result as brsCNoAction;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_NOACTION)) ? null : this.m_result as brsCNoAction;
     }
 
     public brsCNG GetNGResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_NG)) ? null : this.m_result as brsCNG;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_NG)) ? null : this.m_result as brsCNG;
     }
 
     public brsCEscape GetEscapeResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_ESCAPE)) ? null : this.m_result as brsCEscape;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_ESCAPE)) ? null : this.m_result as brsCEscape;
     }
 
     public brsCSteal GetStealResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_STEAL)) ? null : this.m_result as brsCSteal;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_STEAL)) ? null : this.m_result as brsCSteal;
     }
 
     public brsCParamUp GetParamUpResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_PARAM_UP)) ? null : this.m_result as brsCParamUp;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_PARAM_UP)) ? null : this.m_result as brsCParamUp;
     }
 
     public brsCEtc GetEtcResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_ETC)) ? null : this.m_result as brsCEtc;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_ETC)) ? null : this.m_result as brsCEtc;
     }
 
     public bool GetCounterFlag()
@@ -395,7 +395,7 @@ public class brsCAction : CppClass
     /// </summary>
     public brsCStatus GetStatusResult()
     {
-        return (!((CppClass)this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_STATUS)) ? null : this.m_result as brsCStatus;
+        return (!(this.m_result) || !this.m_result.Interface(brsACTION_TYPE.brsACT_STATUS)) ? null : this.m_result as brsCStatus;
     }
 
     public void SetOdokasuReaction(THREATEN o)

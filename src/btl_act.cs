@@ -142,7 +142,7 @@ public static class btl_act {
 		byte def = 0;
 		int idx = sort >> 2;
 		int bit = (3 - (sort & 3)) * 2;
-		def = (byte)((int)table[idx] >> bit & 3);
+		def = (byte)(table[idx] >> bit & 3);
 		return def;
 	}
 	public static void LoadActionEffectData(BytePtr readbuff, mgCStack stack) {

@@ -270,7 +270,7 @@ public static partial class btl_viscom
 						sum.tgt_self_num++;
 					}
 					/* ダメージ判定 */
-					if( (brsCDamage)action.GetDamageResult() ) {
+					if( action.GetDamageResult() ) {
 						// Results with a damage part go to the dmg buckets, and those whose damage
 						// value is above 0 also go to dmg_v. Results without a damage part go to
 						// ndmg, and effective ones also go to ndmg_v. For example, hits of 12 and
@@ -307,7 +307,7 @@ public static partial class btl_viscom
 								sum.tgt_dmg_is_alone = false;
 							}
 						}
-						if( ((brsCDamage)action.GetDamageResult()).GetValue() > 0 ) {
+						if( (action.GetDamageResult()).GetValue() > 0 ) {
 							sum.tgt_dmg_v_num++;
 							if( !sum.tgt_dmg_v_top ) {
 								sum.tgt_dmg_v_top = action.GetAfterInfo();
@@ -327,7 +327,7 @@ public static partial class btl_viscom
 						/* =============================================================
 							起きているかを特定する処理
 						   ============================================================= */
-						if( ((brsCDamage)action.GetDamageResult()).IsRecoverSleep() ) {
+						if( (action.GetDamageResult()).IsRecoverSleep() ) {
 							// tgt_recover_num counts damaged primary targets whose damage result
 							// reports IsRecoverSleep.
 							sum.tgt_recover_num++;
@@ -348,7 +348,7 @@ public static partial class btl_viscom
 								sum.tgt_ndmg_is_alone = false;
 							}
 						}
-						if( ((brsCAction)action).IsEffectiveAction() ) {
+						if( (action).IsEffectiveAction() ) {
 							sum.tgt_ndmg_v_num++;
 							if( !sum.tgt_ndmg_v_top ) {
 								sum.tgt_ndmg_v_top = action.GetAfterInfo();
@@ -385,7 +385,7 @@ public static partial class btl_viscom
 						}
 					}
 					/* ダメージ判定 */
-					if( (brsCDamage)action.GetDamageResult() ) {
+					if( action.GetDamageResult() ) {
 						sum.add_dmg_num++;
 						if( !sum.add_dmg_top ) {
 							sum.add_dmg_top = action.GetAfterInfo();
@@ -401,7 +401,7 @@ public static partial class btl_viscom
 								sum.add_dmg_is_alone = false;
 							}
 						}
-						if( ((brsCDamage)action.GetDamageResult()).GetValue() > 0 ) {
+						if( (action.GetDamageResult()).GetValue() > 0 ) {
 							sum.add_dmg_v_num++;
 							if( !sum.add_dmg_v_top ) {
 								sum.add_dmg_v_top = action.GetAfterInfo();
@@ -434,7 +434,7 @@ public static partial class btl_viscom
 								sum.add_ndmg_is_alone = false;
 							}
 						}
-						if( ((brsCAction)action).IsEffectiveAction() ) {
+						if( (action).IsEffectiveAction() ) {
 							sum.add_ndmg_v_num++;
 							if( !sum.add_ndmg_v_top ) {
 								sum.add_ndmg_v_top = action.GetAfterInfo();
@@ -473,7 +473,7 @@ public static partial class btl_viscom
 					}
 				}
 				/* ダメージ判定 */
-				if( (brsCDamage)action.GetDamageResult() ) {
+				if( action.GetDamageResult() ) {
 					sum.ctr_dmg_num++;
 					if( !sum.ctr_dmg_top ) {
 						sum.ctr_dmg_top = action.GetAfterInfo();
@@ -491,7 +491,7 @@ public static partial class btl_viscom
 							sum.ctr_dmg_is_alone = false;
 						}
 					}
-					if( ((brsCDamage)action.GetDamageResult()).GetValue() > 0 ) {
+					if( (action.GetDamageResult()).GetValue() > 0 ) {
 						sum.ctr_dmg_v_num++;
 						if( !sum.ctr_dmg_v_top ) {
 							sum.ctr_dmg_v_top = action.GetAfterInfo();
@@ -536,7 +536,7 @@ public static partial class btl_viscom
 							sum.ctr_ndmg_is_alone = false;
 						}
 					}
-					if( ((brsCAction)action).IsEffectiveAction() ) {
+					if( (action).IsEffectiveAction() ) {
 						sum.ctr_ndmg_v_num++;
 						if( !sum.ctr_ndmg_v_top ) {
 							sum.ctr_ndmg_v_top = action.GetAfterInfo();
@@ -555,7 +555,7 @@ public static partial class btl_viscom
 					}
 					
 					// ctr_metamorphose counts undamaged counters that carry a metamorphose result.
-					if( (brsCMetamorphose)action.GetMetamorphoseResult() ) {
+					if( action.GetMetamorphoseResult() ) {
 						sum.ctr_metamorphose++;
 					}
 				}

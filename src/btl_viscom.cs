@@ -1199,7 +1199,7 @@ public static partial class btl_viscom
 					p_tgt_obj.hp = pChara.GetHp();
 					p_tgt_obj.hp_max = pChara.GetHpMax();
 					p_tgt_obj.result_status = pChara.GetState();
-					p_tgt_obj.tame_level = (int)pChara.GetTameLevel();
+					p_tgt_obj.tame_level = pChara.GetTameLevel();
 					p_tgt_obj.tame_chg_status = TAME_CHG_STATUS.NONE;
 					p_tgt_obj.p_chara_info = pChara;
 					p_tgt_obj.metamorphose_unit_id = -1;

@@ -22,7 +22,7 @@ public static class btlitemdata
 	/// </summary>
 	static WEAPON_LIST_INFO GetWeaponItemListInfo(int id)
 	{
-		if( (CppClass)weapon_file_bin == false ){ return null; }
+		if( weapon_file_bin == false ){ return null; }
 		if( id < 0 || weapon_file_bin.num <= id ){ return null; }
 		return weapon_file_bin.data[id];
 	}
@@ -35,7 +35,7 @@ public static class btlitemdata
 		arginf.type = defbtlitem_param.WEPITEM_HOSEITYPE_.WEPITEM_HOSEITYPE_NONE;
 		arginf.bit = 0;
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0; }
+		if( listinf == false ){ return 0; }
 		
 		arginf.type = (defbtlitem_param.WEPITEM_HOSEITYPE_)listinf.hosei_type;
 		arginf.bit = (uint)listinf.damage_bit;
@@ -51,7 +51,7 @@ public static class btlitemdata
 	public static int getItemDamageFix(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0; }
+		if( listinf == false ){ return 0; }
 		return listinf.dm_fix;
 	}
 	
@@ -61,7 +61,7 @@ public static class btlitemdata
 	public static defbtlitem_param.WEPITEM_DMGRYOU_ getItemDamageRyou(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return defbtlitem_param.WEPITEM_DMGRYOU_.WEPITEM_DMGRYOU_NONE; }
+		if( listinf == false ){ return defbtlitem_param.WEPITEM_DMGRYOU_.WEPITEM_DMGRYOU_NONE; }
 		return (defbtlitem_param.WEPITEM_DMGRYOU_)listinf.dm_ryou;
 	}
 	
@@ -71,7 +71,7 @@ public static class btlitemdata
 	public static int getItemBattleRange(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0; }
+		if( listinf == false ){ return 0; }
 		return listinf.muchi;
 	}
 	
@@ -81,14 +81,14 @@ public static class btlitemdata
 	public static float getItemDamageReturn(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0.0f; }
+		if( listinf == false ){ return 0.0f; }
 		return defbtlitem_param.btlitem_dmg_return_value[listinf.dm_return];
 	}
 	
 	public static float getItemMikawashiRate(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0.0f; }
+		if( listinf == false ){ return 0.0f; }
 		return defbtlitem_param.btlitem_mikawashi_rate[listinf.mikawashi];
 	}
 	
@@ -96,42 +96,42 @@ public static class btlitemdata
 	public static int getItemAttackNum(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 1; }
+		if( listinf == false ){ return 1; }
 		return defbtlitem_param.btlitem_attack_num[listinf.fukusuukai];
 	}
 
 	public static float getItemMahokantaRate(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0.0f; }
+		if( listinf == false ){ return 0.0f; }
 		return defbtlitem_param.btlitem_mahokanta_rate[listinf.mahokanta];
 	}
 	
 	public static float getItemMahokiteRate(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0.0f; }
+		if( listinf == false ){ return 0.0f; }
 		return defbtlitem_param.btlitem_mahokite_rate[listinf.mahokite];
 	}
 	
 	public static float getItemMitoreruRate(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0.0f; }
+		if( listinf == false ){ return 0.0f; }
 		return defbtlitem_param.btlitem_mitoreru_rate[listinf.mitoreru];
 	}
 
 	public static float getItemMissRate(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0.0f; }
+		if( listinf == false ){ return 0.0f; }
 		return defbtlitem_param.btlitem_action_miss_rate[listinf.miss];
 	}
 	
 	public static float getItemKaishinRateUp(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 1.0f; }
+		if( listinf == false ){ return 1.0f; }
 		return defbtlitem_param.btlitem_kaishin_uprate[listinf.kaishin_up];	
 	}
 	
@@ -141,7 +141,7 @@ public static class btlitemdata
 	public static int getItemRoundAfterHP(int item_no)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return 0; }
+		if( listinf == false ){ return 0; }
 		return defbtlitem_param.btlitem_dmg_round_after_hp[listinf.round_fin_hp_add];
 	}
 
@@ -153,7 +153,7 @@ public static class btlitemdata
 		arginf.rate = 0.0f;
 		arginf.action_subeffect_id = 0;
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return false; }
+		if( listinf == false ){ return false; }
 		
 		arginf.rate = defbtlitem_param.btlitem_skipturn_rate[listinf.skipturn_rate];
 		arginf.action_subeffect_id = listinf.skipturn_effect;
@@ -167,7 +167,7 @@ public static class btlitemdata
 	public static int getItemSpellDefence(int item_no,int spell_kind)
 	{
 		WEAPON_LIST_INFO listinf = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-		if( (CppClass)listinf == false ){ return -1; }
-		return (int)((listinf.chg_spell_defence[(spell_kind/8)] >> ((spell_kind % 8) * 4)) & 7 ) - 1 ;
+		if( listinf == false ){ return -1; }
+		return ((listinf.chg_spell_defence[(spell_kind/8)] >> ((spell_kind % 8) * 4)) & 7 ) - 1 ;
 	}
 }

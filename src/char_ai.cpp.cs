@@ -57,7 +57,7 @@ public partial class CMonsterAI : CppClass
 		// keeps -1, which means the action is chosen normally.
 		switch( pCharInfo.group_id )
 		{
-		case GROUP_ID.NPC:		action_idx = BattleDebug.TeamMonsterActIdx[(int)(pCharInfo.group_list_id)];	break;
+		case GROUP_ID.NPC:		action_idx = BattleDebug.TeamMonsterActIdx[(pCharInfo.group_list_id)];	break;
 		case GROUP_ID.MONSTERS1:	action_idx = BattleDebug.MonsterActIdx[0];					break;
 		case GROUP_ID.MONSTERS2:	action_idx = BattleDebug.MonsterActIdx[1];					break;
 		case GROUP_ID.MONSTERS3:	action_idx = BattleDebug.MonsterActIdx[2];					break;
@@ -166,7 +166,7 @@ public partial class CMonsterAI : CppClass
 
 		// 6行動分のレートを参照して行動を決める
 
-		int rate = (int)(Conversion.rand() % 0x100 + 1);
+		int rate = (Conversion.rand() % 0x100 + 1);
 		int i;
 
 		// The rate is rolled from 1 to 256 and walked through the six cumulative weights of row
@@ -592,7 +592,7 @@ public partial class CMonsterAI : CppClass
 					// The item's rate is scaled to 256 and compared with a roll from 0 to 255. For
 					// example, a rate of 0.5 gives 128, so rolls 0 to 127 trigger the effect.
 					int chance	= (int)(0x100*item_info.rate);
-					int current = (int)( Conversion.rand() % 0x100 );
+					int current = ( Conversion.rand() % 0x100 );
 					
 					if( current < chance )
 					{
@@ -671,7 +671,7 @@ public partial class CMonsterAI : CppClass
 			// On a 1 bit, a confused attack is attempted through the matching _2ndchk_konran
 			// check. On a 0 bit, or if that check fails, a random confused behaviour is chosen
 			// below.
-			int rand = (int)(Conversion.rand() & 1);
+			int rand = (Conversion.rand() & 1);
 
 			if( rand == 1 )
 			{
@@ -708,7 +708,7 @@ public partial class CMonsterAI : CppClass
 				{
 					// The player side chooses from four behaviours, while monsters choose from
 					// five, including calling allies and fleeing.
-					rand = (int)(Conversion.rand() % 4);
+					rand = (Conversion.rand() % 4);
 
 					switch( rand )
 					{
@@ -721,7 +721,7 @@ public partial class CMonsterAI : CppClass
 				}
 				else
 				{
-					rand = (int)(Conversion.rand() % 5);
+					rand = (Conversion.rand() % 5);
 
 					switch( rand )
 					{

@@ -691,7 +691,7 @@ public class dqCScene : CScene {
 	public void InitReadStack() {
 		// Clears the saved heap reference, so LoadReadStack must not be called until SetReadStack
 		// has run.
-		save_read_stack_buffer	= (BytePtr)BytePtr.Null;
+		save_read_stack_buffer	= BytePtr.Null;
 		save_read_stack_size	= 0;
 		change_read_mem			= false;
 	}
@@ -763,7 +763,7 @@ public class dqCScene : CScene {
 			adr -= 4096;
 			return adr;
 		} else {
-			return (BytePtr)BytePtr.Null;
+			return BytePtr.Null;
 		}
 	}
 	public void ChangeReadMemory(mgCStack chng_read_mem) {
@@ -3151,7 +3151,7 @@ public class dqCScene : CScene {
 			CMap	map						= new CMap();
 			map.SetTimeEnable(true);
 			map.SetNowTime(GetTime());
-			int		nsq						= (int)map.GetNowTimeBand();
+			int		nsq						= map.GetNowTimeBand();
 			PlayEnvBGM(nsq, pSndFile.env_vol / 127f);
 		}
 	}
@@ -3567,9 +3567,9 @@ public class dqCScene : CScene {
 	    // With no stack the buffers are cleared, so the base, battle and loop managers get
 	    // zero-length stacks and InitLooSeMngr skips Create.
 	    if (stack == null) {
-			loopse_buff					= (BytePtr)BytePtr.Null;
-			sefg_buff					= (BytePtr)BytePtr.Null;
-			sebas_buff					= (BytePtr)BytePtr.Null;
+			loopse_buff					= BytePtr.Null;
+			sefg_buff					= BytePtr.Null;
+			sebas_buff					= BytePtr.Null;
 		} else {
 			loopse_buff					= stack.Alloc64(LOOPSE_BUFF);
 			sefg_buff					= stack.Alloc64(SEFG_BUFF);
@@ -4562,7 +4562,7 @@ public class dqCScene : CScene {
 
 	/* NPC ***************************    */
 	public override int GetNowTimeBand() {
-		return (int)dq_scene.scene_timeband(GetTime());
+		return dq_scene.scene_timeband(GetTime());
 	}
 
 	public int GetNowTimeBandNPC() {
@@ -5328,7 +5328,7 @@ public class dqCScene : CScene {
 
 			int				p_id		= key.vls_chara_id;
 
-			if (build_type == (int)VILLAGE_BUILD_FIELD) {
+			if (build_type == VILLAGE_BUILD_FIELD) {
 				//全部見ちゃいます。
 				for (int id = 64; id < 96; id++) {
 					//活性ならスキップ
@@ -5362,7 +5362,7 @@ public class dqCScene : CScene {
 			int				mapf	= 0;
 
 			switch (build_type) {
-			case (int)VILLAGE_BUILD_FIELD:
+			case VILLAGE_BUILD_FIELD:
 				{
 					// Field mode uses the first build stack with no character; normal mode asks
 					// npcload for one by distance state, and without a stack the villager is
@@ -5383,7 +5383,7 @@ public class dqCScene : CScene {
 
 					break;
 				}
-			case (int)VILLAGE_BUILD_NORMAL:
+			case VILLAGE_BUILD_NORMAL:
 			default:
 				{
 					tmp							= npcload.SearchVillagerBuildStackSpaceDist(key.dist_now);
@@ -5403,7 +5403,7 @@ public class dqCScene : CScene {
 			SetStatus(SCNID.CHARA, p_id, SCN_ST.ASSIGN);
 
 			switch (build_type) {
-			case (int)VILLAGE_BUILD_FIELD:
+			case VILLAGE_BUILD_FIELD:
 				{
 					{
 						CNpcListInfo				info		= new CNpcListInfo();
@@ -5437,7 +5437,7 @@ public class dqCScene : CScene {
 					}
 					break;
 				}
-			case (int)VILLAGE_BUILD_NORMAL:
+			case VILLAGE_BUILD_NORMAL:
 			default:
 				{
 					BuildVillager(key.vls_unique_id, key.load_adr, tmp.stack);
@@ -5463,7 +5463,7 @@ public class dqCScene : CScene {
 			}
 
 			//フィールド　NPC配置モード
-			if (build_type == (int)VILLAGE_BUILD_FIELD) {
+			if (build_type == VILLAGE_BUILD_FIELD) {
 				if (npcload.IsPlacedAnimal(key.vls_unique_id)) {
 					FIELD_NPC_BASEINFO	npc_info	= field_sub.GetNpcFieldInfo(key.vls_unique_id);
 					if (npc_info) {
@@ -5856,7 +5856,7 @@ public class dqCScene : CScene {
 			//----------------
 			//BGMとwaveのロード
 			int				bgm_no		= 31;//default
-			BytePtr			bgm_buf		= (BytePtr)BytePtr.Null;
+			BytePtr			bgm_buf		= BytePtr.Null;
 
 			// The battle stream is created only once; SetActiveBGM switches back to slot 0 rather
 			// than to the slot active before.
@@ -6222,7 +6222,7 @@ public class dqCScene : CScene {
 
 		InitBtlBgm();
 
-		BattleVictoryBGM			= (BytePtr)BytePtr.Null;
+		BattleVictoryBGM			= BytePtr.Null;
 
 		// The clock is stopped after every scene init until TimeStepEnable turns it on.
 		TimeStepFlag				= false;

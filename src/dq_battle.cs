@@ -478,7 +478,7 @@ public static class dq_battle
 
 	static brsCAction NewActionResult(brsCActionResult rslt, BTL_CHARA_INFO actor, BTL_CHARA_INFO c, int num, int i)
 	{
-		brsCAction act = rslt.NewList(rslt.GetNum(), (DELETE_KEY)0);
+		brsCAction act = rslt.NewList(rslt.GetNum(), 0);
 		act.SetActId_CallNum(actor.ai_params.action_id, 1);
 		act.SetInfoID(actor.scene_id, c.scene_id);
 		act.SetUnitID(actor.unit_id, c.unit_id);

@@ -62,7 +62,7 @@ namespace TextDataAnalyzer
 					if(element != null) mElementList.Add(element);
 
 					element = new Element();
-					element.index = (int)no;
+					element.index = no;
 
 					element_index = 0;
 				}
