@@ -75,7 +75,7 @@ public static class dq_calc_damage
         spell_Effective*=calcTameDefenceRate(pAttack,pDefence);
         
     	//効果があるかどうか判定
-        float per = 1.0f/32768f*((float)Conversion.rand()+0.5f);
+        float per = 1.0f/32768f*(Conversion.rand()+0.5f);
         if(per*100>spell_Effective)
             return false;
         return true;
@@ -142,7 +142,7 @@ public static class dq_calc_damage
     	}
     	else
     	{
-    		int rate = pBattleTable.aStepOutRate[(int)pDefence.ai_params.p_monster_data.mikawashi];
+    		int rate = pBattleTable.aStepOutRate[pDefence.ai_params.p_monster_data.mikawashi];
     		if( rate <= 0 )
             	return false;
 
@@ -172,7 +172,7 @@ public static class dq_calc_damage
     	if(pDefence.ai_params.p_monster_data!=null && dq_monster_ai._g_getTameLevel(pAttack)==0 && pAttack.IsSide()==GROUP_ABSID.SIDE_ENEMY)
     	{
             float[] tameRateTable = new float[]{1,0.7f,0.4f,0.1f};
-    		tameRate = tameRateTable[(int)pDefence.ai_params.p_monster_data.aTensionDefence];
+    		tameRate = tameRateTable[pDefence.ai_params.p_monster_data.aTensionDefence];
     	}
     	return tameRate;
     }
@@ -261,7 +261,7 @@ public static class dq_calc_damage
     	int mask = 0;
     	mask |= ~(3 << (bitNo & 31));
     	
-    	int orgArrDat = (int)table[arrNo] & mask;
+    	int orgArrDat = table[arrNo] & mask;
     	
     	table[arrNo] = (byte)(orgArrDat | ( value << bitNo ) );
     }

@@ -23,7 +23,7 @@ public static class dq_church {
 	{
 		FieldGUIManager.Get().OpenChurch();
 		mgCStack stack = new mgCStack();
-		menuutil.MenuInheriteStack( (mgCStack)dq_menu.GetCmdEnvInfo().getStack(), (mgCStack)stack );
+		menuutil.MenuInheriteStack( (mgCStack)dq_menu.GetCmdEnvInfo().getStack(), stack );
 		church_sv_stack = mg_memory.NEW_TABLE<mgCStack>(null, 6);
 		menuutil.MenuInheriteStack( stack, church_sv_stack[0] );
 

@@ -205,7 +205,7 @@ public static class fieldcmd_util
         win_w = 0;
         win_h = 0;
 
-        if (!(CppClass)pPman)
+        if (!pPman)
         {
             return false;
         }
@@ -248,7 +248,7 @@ public static class fieldcmd_util
     {
         CMenuPartsGroupManager  pPman   = menu_base.GetMenuPartsMan();
 
-        if( !(CppClass)pPman )
+        if( !pPman )
         {
             return;
         }
@@ -264,7 +264,7 @@ public static class fieldcmd_util
 
         CDQMes pMes = pPman.GetAssignMessCls((eMPTS_UNIQUE_ID)(popwin_id + 4));
 
-        if ((CppClass)pMes)
+        if (pMes)
         {
             pMes.SetSelectCursor(-1);
         }
@@ -279,7 +279,7 @@ public static class fieldcmd_util
     {
         CMenuPartsGroupManager pPman = menu_base.GetMenuPartsMan();
 
-        if (!(CppClass)pPman)
+        if (!pPman)
         {
             return;
         }
@@ -296,7 +296,7 @@ public static class fieldcmd_util
     {
         CMenuPartsGroupManager pPman = menu_base.GetMenuPartsMan();
 
-        if (!(CppClass)pPman)
+        if (!pPman)
         {
             return;
         }
@@ -312,7 +312,7 @@ public static class fieldcmd_util
     public static void UpdateDrawPopupWindowCursor(int popwin_id, eMPTS_UNIQUE_ID cursor_id, int pos_y, bool direct)
     {
         CMenuPartsGroupManager pPman = menu_base.GetMenuPartsMan();
-        if (!(CppClass)pPman)
+        if (!pPman)
         {
             return;
         }
@@ -504,14 +504,14 @@ public static class fieldcmd_util
     {
         CMenuPartsGroupManager pPman = menu_base.GetMenuPartsMan();
 
-        if (!(CppClass)pPman)
+        if (!pPman)
         {
             return;
         }
 
         for (int i = 0; i < 5; i++)
         {
-            pPman.SetVisibility((eMPTS_UNIQUE_ID)(eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + i), true, true);
+            pPman.SetVisibility((eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + i), true, true);
         }
 
         if (0 <= tgt_order_id && tgt_order_id <= 4)
@@ -520,7 +520,7 @@ public static class fieldcmd_util
 
             pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, true);
 
-            pPman.SyncPosition((eMPTS_UNIQUE_ID)(eMPTS_UNIQUE_ID.MUID_PARTY_WIN_FACE0 + tgt_order_id), eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, 0, 0);
+            pPman.SyncPosition((eMPTS_UNIQUE_ID.MUID_PARTY_WIN_FACE0 + tgt_order_id), eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, 0, 0);
             if (tgt_order_id == 4)
             {
                 pPman.SetPos(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WAKU, 16, 12);
@@ -529,7 +529,7 @@ public static class fieldcmd_util
             {
                 pPman.SetPos(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WAKU, 12, 6);
             }
-            pPman.SetVisibility((eMPTS_UNIQUE_ID)(eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + chaid), false, true);
+            pPman.SetVisibility((eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + chaid), false, true);
         }
         else
         {

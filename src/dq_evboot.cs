@@ -294,7 +294,7 @@ static public class dq_evboot
         {	/* 拾った宝箱フラグが上がってる */
             return -1;
         }
-        return (int)item_no;
+        return item_no;
     }
 
     static private UnityEngine.Texture GetFindItemTexture(int item_no, out UnityEngine.Vector4 uvwh)
@@ -514,7 +514,7 @@ static public class dq_evboot
                 if (roola_map_no == dq_mapinfo.SearchMapNo("s09"))
                     bRet = 3;	/* 天神塔にはイベントなしで飛んでいく章 */
                 else if (roola_map_no == dq_mapinfo.SearchMapNo("x03i05"))
-                    bRet = (short)3;		/* ルビスの間にはイベントなしで飛んでいく章 */
+                    bRet = 3;		/* ルビスの間にはイベントなしで飛んでいく章 */
             }
 
             if (boot_rula_type == DQ_CMDENDACT.DQ_CMDENDACT_TAMASHI)

@@ -231,7 +231,7 @@ public static class dq_fieldmap
 			return false;
 		}
 		poly = ground;
-		return 0 < (int)poly.attr.encountNo;
+		return 0 < poly.attr.encountNo;
 	}
 
 	// light map id of a foot attribute (-1: no change)

@@ -187,7 +187,7 @@ public static class dq_main
 			if (mloop.boot) {
 				main.instance.TestSettings();
 			}
-			LoadBaseDataFile2(scene, (BytePtr)scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
+			LoadBaseDataFile2(scene, scene.GetReadBufferEasy(), main_stack, BASEDATA.TITLE);
 			// the UI's common resources (and the captured background the town's windows show), as the title loads them
 			IEnumerator ui = App.LoadResidentUI();
 			while (ui.MoveNext()) {

@@ -108,8 +108,8 @@ public static class dq_mapinfo
 	// the battle map: the encounter tile's own, else the map's
 	public static int GetBattleMapNo(int map_no, CCPoly enc_poly)
 	{
-		if (enc_poly != null && 0 < (int)enc_poly.attr.btlmap) {
-			return (int)enc_poly.attr.btlmap;
+		if (enc_poly != null && 0 < enc_poly.attr.btlmap) {
+			return enc_poly.attr.btlmap;
 		}
 		return GetInfo(map_no).battle_map;
 	}

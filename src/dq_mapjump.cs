@@ -100,7 +100,7 @@ public static class dq_mapjump
 		if( !fp )
 			return;
 
-		if ((CppClass)pMessageBuffer == null)
+		if (pMessageBuffer == null)
 			return;
 
 		pMessageBuffer.Clear();
@@ -108,7 +108,7 @@ public static class dq_mapjump
 		// 共通領域にデータをコピーして、そのアドレスをセリフ管理に渡す
 		BytePtr b = new BytePtr(new byte[size]);
 		Conversion.memcpy(b, fp, size);
-		if ((CppClass)mes != null) {
+		if (mes != null) {
 			mes.SetBuff(b.bytes);
 		}
 	}
@@ -703,13 +703,13 @@ public static class dq_mapjump
 	public static void SaveBeforeInterior(dqCScene scene)
 	{
 		CCharacter2 control_chara = scene.GetControlChara();
-		if ((CppClass)control_chara != null) {
+		if (control_chara != null) {
 			OldPos = control_chara.GetPosition();
 			OldRot = control_chara.GetRotation();
 		}
 
 		CCamera camera = scene.GetActiveCamera();
-		if ((CppClass)camera != null) {
+		if (camera != null) {
 			OldCamPos = camera.GetPos();
 			OldCamRef = camera.GetRef();
 		}
@@ -789,14 +789,14 @@ public static class dq_mapjump
 
 		// フィールドの座標情報を戻す
 		CCharacter2 control_chara = scene.GetControlChara();
-		if ((CppClass)control_chara != null) {
+		if (control_chara != null) {
 			control_chara.SetMotion("立ち", MTN.NO_INT);
 			control_chara.SetPosition(OldPos);
 			control_chara.SetRotation(OldRot);
 			control_chara.Step(1.0f);
 		}
 		CCamera camera = scene.GetActiveCamera();
-		if ((CppClass)camera != null) {
+		if (camera != null) {
 			camera.SetPos(OldCamPos);
 			camera.SetRef(OldCamRef);
 		}
@@ -1032,7 +1032,7 @@ public static class dq_mapjump
 		CFuncPoint fp;
 
 		fp_mngr.GetStart(FP_TYPE.FIRE);
-		while ((CppClass)(fp = fp_mngr.Get()) != null) {
+		while ((fp = fp_mngr.Get()) != null) {
 			fp.fire_data.raster_on = !fp.fire_data.raster_on;
 			if (se_off_def) {
 				fp.fire_data.se_no = -1;
@@ -1041,7 +1041,7 @@ public static class dq_mapjump
 		fp_mngr.GetEnd();
 
 		fp_mngr.GetStart(FP_TYPE.SOUND);
-		while ((CppClass)(fp = fp_mngr.Get()) != null) {
+		while ((fp = fp_mngr.Get()) != null) {
 			if (se_off_def) {
 				if (fp.sound_data.se_no == 2) {
 					fp.sound_data.se_no = -1;
@@ -1052,13 +1052,13 @@ public static class dq_mapjump
 
 		CMapParts[] mp = map.GetPlacePartsTable(out mapfpmax);
 		for (int i = 0; i < mapfpmax; i++) {
-			if ((CppClass)mp[i] == null) {
+			if (mp[i] == null) {
 				break;
 			}
 
 			fp_mngr = mp[i].FuncPointMngr;
 			fp_mngr.GetStart(FP_TYPE.FIRE);
-			while ((CppClass)(fp = fp_mngr.Get()) != null) {
+			while ((fp = fp_mngr.Get()) != null) {
 				fp.fire_data.raster_on = !fp.fire_data.raster_on;
 				if (se_off_def) {
 					fp.fire_data.se_no = -1;
@@ -1067,7 +1067,7 @@ public static class dq_mapjump
 			fp_mngr.GetEnd();
 
 			fp_mngr.GetStart(FP_TYPE.SOUND);
-			while ((CppClass)(fp = fp_mngr.Get()) != null) {
+			while ((fp = fp_mngr.Get()) != null) {
 				if (se_off_def) {
 					if (fp.sound_data.se_no == 2) {
 						fp.sound_data.se_no = -1;
@@ -1090,7 +1090,7 @@ public static class dq_mapjump
 		}
 
 		CSceneInfo scene_info = scene.GetSceneInfo(SCENE_INFO.SCENE_INFO_ALL);
-		if ((CppClass)scene_info == null) {
+		if (scene_info == null) {
 			return;
 		}
 
@@ -1125,7 +1125,7 @@ public static class dq_mapjump
 
 		fp_mngr.GetStart(ev);
 
-		while ((CppClass)(fp = fp_mngr.Get()) != null) {
+		while ((fp = fp_mngr.Get()) != null) {
 			if ((fp.event_data.type & EventTypeFlag.EV_DOOR) != 0) {
 				if (ev_fmt == fp.event_data.str) {
 					Vector3 ev_p = fp.GetPosition();

@@ -91,7 +91,7 @@ public static class dq_mes {
 				if (list._str == null)
 					break;
 				if (Conversion.strncmp(src_p.Substring(i), list._str, list._str_len) == 0) {
-					ii = (ushort)list._str_len;
+					ii = list._str_len;
 					has_string = true;
 					break;
 				}
@@ -267,7 +267,7 @@ public static class dq_mes {
 			dq_ctrl_ext.GetCtrlInputVolume(out mx, out my, false);
 			menuutil.InitLoopInputKey();
 			//	カーソルキーが押されたまま呼び出された場合はループをキャンセル
-			if (input.GamePad.On((uint)CTRLTYPE.LEFT) ||
+			if (input.GamePad.On(CTRLTYPE.LEFT) ||
 				input.GamePad.Down((uint)CTRLTYPE.LEFT) ||
 				my < 0) {
 				menuutil.KeyInputLoopStopOrder(CTRLTYPE.LEFT);
@@ -359,7 +359,7 @@ public static class dq_mes {
 			mes.DQSetWinRect(MONEY_PUTX, MONEY_PUTY, MONEY_PUTW, MONEY_BOARD_PUTH);
 
 			mes.SetAbsWinXY((short)(MONEY_PUTX + MONEY_BOARD_PUTY),
-					(short)(MONEY_BOARD_PUTY + 9));
+					(MONEY_BOARD_PUTY + 9));
 
 			if (!f)
 				mes.CloseMesWin();

@@ -129,7 +129,7 @@ public static class dq_monster_ai
             return lf;
         }
 
-        float num = 3.051851E-05f * (float)Conversion.rand();
+        float num = 3.051851E-05f * Conversion.rand();
         float num2 = rf - lf;
         return lf + num2 * num;
     }
@@ -141,7 +141,7 @@ public static class dq_monster_ai
             return li;
         }
 
-        float num = 3.051851E-05f * (float)Conversion.rand();
+        float num = 3.051851E-05f * Conversion.rand();
         int lval, rval;
 
         if (li < ri)
@@ -154,7 +154,7 @@ public static class dq_monster_ai
             rval = li;
             lval = ri;
         }
-        float num2 = (float)(rval - lval) + 0.999f;
+        float num2 = (rval - lval) + 0.999f;
 
         return lval + (int)(num2 * num);
     }
@@ -211,7 +211,7 @@ public static class dq_monster_ai
 
     public static int _g_getLevel(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.level;
+        return pCharInfo.sts_param.level;
     }
 
     public static int _g_getStrengthOrg(BTL_CHARA_INFO pCharInfo)
@@ -221,12 +221,12 @@ public static class dq_monster_ai
 
     public static int _g_getStrength(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.tikara[0];
+        return pCharInfo.sts_param.tikara[0];
     }
 
     public static int _g_getCurrentStrength(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.tikara[1];
+        return pCharInfo.sts_param.tikara[1];
     }
 
     public static int _g_getStaminaOrg(BTL_CHARA_INFO pCharInfo)
@@ -236,12 +236,12 @@ public static class dq_monster_ai
 
     public static int _g_getStamina(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.stamina[0];
+        return pCharInfo.sts_param.stamina[0];
     }
 
     public static int _g_getCurrentStamina(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.stamina[1];
+        return pCharInfo.sts_param.stamina[1];
     }
 
     public static int _g_getWisdomOrg(BTL_CHARA_INFO pCharInfo)
@@ -251,12 +251,12 @@ public static class dq_monster_ai
 
     public static int _g_getWisdom(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.wisdom[0];
+        return pCharInfo.sts_param.wisdom[0];
     }
 
     public static int _g_getCurrentWisdom(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.wisdom[1];
+        return pCharInfo.sts_param.wisdom[1];
     }
 
     public static int _g_getAgilityOrg(BTL_CHARA_INFO pCharInfo)
@@ -266,32 +266,32 @@ public static class dq_monster_ai
 
     public static int _g_getAgility(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.agility[0];
+        return pCharInfo.sts_param.agility[0];
     }
 
     public static int _g_getCurrentAgility(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.agility[1];
+        return pCharInfo.sts_param.agility[1];
     }
 
     public static int _g_getPower(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.power[0];
+        return pCharInfo.sts_param.power[0];
     }
 
     public static int _g_getCurrentPower(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.power[1];
+        return pCharInfo.sts_param.power[1];
     }
 
     public static int _g_getDefence(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.defence[0];
+        return pCharInfo.sts_param.defence[0];
     }
 
     public static int _g_getCurrentDefence(BTL_CHARA_INFO pCharInfo)
     {
-        return (int)pCharInfo.sts_param.defence[1];
+        return pCharInfo.sts_param.defence[1];
     }
 
     public static long _g_getCurrentStatus(BTL_CHARA_INFO pCharInfo)

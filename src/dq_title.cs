@@ -239,7 +239,7 @@ static public class dq_title
 		if(pStrmMan) {
 			pStrmMan.Initialize();
 
-			BytePtr strm_adr = fix_stack.Alloc64((int)(16/8));
+			BytePtr strm_adr = fix_stack.Alloc64((16/8));
 			TitleScene.InitStreamBGM(strm_adr, 16);
 			TitleScene.CreateStreamBGM();
 			pStrmMan.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_0, TitleScene.GetSceneStreamInfo(0));
@@ -250,7 +250,7 @@ static public class dq_title
 
 		fix_stack.Align64();
 
-		TitleScene.OpenStreamBGM((int)dq_title.TITLE_OPNENING_BGM, false);
+		TitleScene.OpenStreamBGM(dq_title.TITLE_OPNENING_BGM, false);
 
 		ScriptFunc.InitEvent(TitleScene);				// EDイベント関数
 		ScriptFunc.EdEventInit();

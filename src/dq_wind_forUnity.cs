@@ -40,7 +40,7 @@ public static class dq_wind_forUnity
 		{
 			center += ver[i];
 		}
-		center *= 1f / (float)n;
+		center *= 1f / n;
 		for (int j = 0; j < n; j++)
 		{
 			Vector3 offset = ver[j] - center;

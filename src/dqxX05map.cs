@@ -168,7 +168,7 @@ public static class x05map {
 		pX05MapInfo.x05_rootdata = ankoku_map_name;
 		pX05MapInfo.chara_prog = 0;
 		int old_map_no = scene.GetOldMapNo();
-		int fromX05i02 = (int)dq_main.SaveData.GetShortFlag(SF_DQ.SF_DQ_x05map);
+		int fromX05i02 = dq_main.SaveData.GetShortFlag(SF_DQ.SF_DQ_x05map);
 		// 戻り経路が2階経由になった場合、8DQのトレース情報から作成するので追加
 		if((fromX05i02 == x05map.FROM_X05I01) || (old_map_no == dq_mapinfo.SearchMapNo("x05i01"))) {
 			// 逆データセット

@@ -13,12 +13,12 @@ static public class field_status
 		if( man == false )return;
 
 		man.Enable();
-		man.ReleaseGroupLayer( (eMPARTS_LAYER)(eMPARTS_LAYER.MPTS_LAYER_EXT),
+		man.ReleaseGroupLayer( (eMPARTS_LAYER.MPTS_LAYER_EXT),
 			       	eRELEASE_LAYERMODE_.RELEASE_LAYER_OVER );
 		man.SetIndexEntry( menu_parts_tbl._menu_parts_fieldsts_table,
-			       	(eMPARTS_LAYER)(eMPARTS_LAYER.MPTS_LAYER_EXT),false,false );
+			       	(eMPARTS_LAYER.MPTS_LAYER_EXT),false,false );
 		man.SetIndexEntry( menu_parts_tbl._menu_parts_btl_status,
-			       	(eMPARTS_LAYER)(eMPARTS_LAYER.MPTS_LAYER_EXT), false, false);
+			       	(eMPARTS_LAYER.MPTS_LAYER_EXT), false, false);
 		man.ChangeParent( eMPTS_UNIQUE_ID.MUID_FRM_BTL_STATUS_CONTROL,
 				eMPTS_UNIQUE_ID.MUID_FLDSTS_MAINFRAME,false );
 

@@ -521,9 +521,9 @@ public static class guidmap
 			string mapName = dq_mapinfo.GetMapName(data[dataIndex].map_no);
 			if (mapName != null && 0 < data[dataIndex].flag)
 			{
-				WORLDPOS_INFO_CONV point = guidmap.save_world_point[(int)guidmap.save_world_point_num];
-				point.flag = (sbyte)data[dataIndex].flag;
-				point.map_no = (short)data[dataIndex].map_no;
+				WORLDPOS_INFO_CONV point = guidmap.save_world_point[guidmap.save_world_point_num];
+				point.flag = data[dataIndex].flag;
+				point.map_no = data[dataIndex].map_no;
 				point.pos[0] = guidmap.CONV_FLDtoGUIDMAP_X(data[dataIndex].pos[0]) - 256f;
 				point.pos[1] = guidmap.CONV_FLDtoGUIDMAP_Y(data[dataIndex].pos[1]) - 224f;
 				sceVu0FVECTOR fieldPos = new sceVu0FVECTOR();
@@ -882,8 +882,8 @@ public static class guidmap
 					new UnityEngine.Vector2(-28800f, 21200f),
 					new UnityEngine.Vector2(-34798f, 26610f)
 				};
-				playerPos.x = s50Positions[(int)dq_main.SaveData.GetShortFlag(88)][0];
-				playerPos.z = s50Positions[(int)dq_main.SaveData.GetShortFlag(88)][1];
+				playerPos.x = s50Positions[dq_main.SaveData.GetShortFlag(88)][0];
+				playerPos.z = s50Positions[dq_main.SaveData.GetShortFlag(88)][1];
 			}
 			interior = 1;
 		}
@@ -1045,15 +1045,15 @@ public static class guidmap
 			MOVE_ICON_NAME iconName = iconNames[i];
 			if (dq_main_mapjump.ship_func_name == iconName.name)
 			{
-				if (0 <= (int)iconName.data_map)
+				if (0 <= iconName.data_map)
 				{
-					shipPosAll.x = iconData[(int)iconName.data_map].x;
-					shipPosAll.z = iconData[(int)iconName.data_map].z;
+					shipPosAll.x = iconData[iconName.data_map].x;
+					shipPosAll.z = iconData[iconName.data_map].z;
 				}
-				if (0 <= (int)iconName.data_big)
+				if (0 <= iconName.data_big)
 				{
-					shipPosBig.x = iconData[(int)iconName.data_big].x;
-					shipPosBig.z = iconData[(int)iconName.data_big].z;
+					shipPosBig.x = iconData[iconName.data_big].x;
+					shipPosBig.z = iconData[iconName.data_big].z;
 				}
 			}
 		}
@@ -1062,15 +1062,15 @@ public static class guidmap
 			MOVE_ICON_IDNO iconId = iconIds[j];
 			if (nowMapNo == iconId.idno)
 			{
-				if (0 <= (int)iconId.data_map)
+				if (0 <= iconId.data_map)
 				{
-					shipPosAll.x = iconData[(int)iconId.data_map].x;
-					shipPosAll.z = iconData[(int)iconId.data_map].z;
+					shipPosAll.x = iconData[iconId.data_map].x;
+					shipPosAll.z = iconData[iconId.data_map].z;
 				}
-				if (0 <= (int)iconId.data_big)
+				if (0 <= iconId.data_big)
 				{
-					shipPosBig.x = iconData[(int)iconId.data_big].x;
-					shipPosBig.z = iconData[(int)iconId.data_big].z;
+					shipPosBig.x = iconData[iconId.data_big].x;
+					shipPosBig.z = iconData[iconId.data_big].z;
 				}
 			}
 		}
@@ -1080,8 +1080,8 @@ public static class guidmap
 		UnityEngine.Vector3 guidBig = new UnityEngine.Vector3();
 		int[] guidPos = new int[2];
 		guidmap.convert_guid_pos(shipPosBig, ref guidPos, 1);
-		guidBig.x = (float)guidPos[0];
-		guidBig.y = (float)guidPos[1] - 12f;
+		guidBig.x = guidPos[0];
+		guidBig.y = guidPos[1] - 12f;
 		pos_all = guidAll;
 		pos_big = guidBig;
 		UIDebug.Log("GetShipPos() tmp_big=" + guidBig);
@@ -1142,7 +1142,7 @@ public static class guidmap
 		int[] bigPos = new int[2];
 		if (guidmap.IsAnkokuTaijyu())
 		{
-			posId = (int)dq_main.SaveData.GetShortFlag(28);
+			posId = dq_main.SaveData.GetShortFlag(28);
 			if (posId <= 3)
 			{
 				int type = 0;
@@ -1151,10 +1151,10 @@ public static class guidmap
 				guidmap.check_ankoku_taijyu_position(bigPos, posId, type);
 			}
 		}
-		pos_all.x = (float)allPos[0];
-		pos_all.y = (float)allPos[1];
-		pos_big.x = (float)bigPos[0];
-		pos_big.y = (float)bigPos[1];
+		pos_all.x = allPos[0];
+		pos_all.y = allPos[1];
+		pos_big.x = bigPos[0];
+		pos_big.y = bigPos[1];
 		return posId;
 	}
 	public static void SetActiveHosei(ref UnityEngine.Vector3 player_pos, ref UnityEngine.Vector3 player_rot)
@@ -1326,7 +1326,7 @@ public static class guidmap
 		{
 			prevSegment = 7;
 		}
-		float rate = (float)(guidmap.BlackDogIndex % 300) / 300f;
+		float rate = (guidmap.BlackDogIndex % 300) / 300f;
 		pos.x = (route[segment].x - route[prevSegment].x) * rate + route[prevSegment].x;
 		pos.y = 4400f;
 		pos.z = (route[segment].y - route[prevSegment].y) * rate + route[prevSegment].y;
@@ -1372,7 +1372,7 @@ public static class guidmap
 	{
 		get
 		{
-			return (float)guidmap.dng_mapjump_info_num;
+			return guidmap.dng_mapjump_info_num;
 		}
 	}
 	public static sbyte GetDQActiveMap()
@@ -1522,7 +1522,7 @@ public static class guidmap
 	}
 	private static int _TOWN_MARK(SPI_STACK st, int n)
 	{
-		TOWN_MARK_INFO mark = guidmap.pTownMark[(int)guidmap.TownMarkNum];
+		TOWN_MARK_INFO mark = guidmap.pTownMark[guidmap.TownMarkNum];
 		mark.id = -1;
 		string markName = strinput.spiGetStackString(st++);
 		if (markName == null)
@@ -1583,7 +1583,7 @@ public static class guidmap
 		case SPI.INT:
 		{
 			int deg = strinput.spiGetStackInt(st++);
-			guidmap.TownMapInfo.MapNorthRot = mg_calc.mgAngleLimit((float)deg * 0.017453292f);
+			guidmap.TownMapInfo.MapNorthRot = mg_calc.mgAngleLimit(deg * 0.017453292f);
 			break;
 		}
 		case SPI.FLOAT:
@@ -1604,7 +1604,7 @@ public static class guidmap
 			for (int i = 0; i < 3; i++)
 			{
 				int deg = strinput.spiGetStackInt(st++);
-				guidmap.TownMapInfo.TownCompasRot[i] = mg_calc.mgAngleLimit((float)deg * 0.017453292f);
+				guidmap.TownMapInfo.TownCompasRot[i] = mg_calc.mgAngleLimit(deg * 0.017453292f);
 			}
 		}
 		return 1;
@@ -1725,7 +1725,7 @@ public static class guidmap
 		}
 		int posX = strinput.spiGetStackInt(st++);
 		int posY = strinput.spiGetStackInt(st++);
-		DNG_MAPJUMP_INFO jumpInfo = guidmap.dng_mapjump_info[(int)guidmap.dng_mapjump_info_num];
+		DNG_MAPJUMP_INFO jumpInfo = guidmap.dng_mapjump_info[guidmap.dng_mapjump_info_num];
 		jumpInfo.tex_name = tex_name;
 		jumpInfo.id = cursorId;
 		jumpInfo.pos[0] = posX;
@@ -1944,7 +1944,7 @@ public static class guidmap
 		{
 			active = null;
 			guidmap.guidmap_now_foot_id = guidmap.get_underfoot_colpoly(guidmap.DQMapScene);
-			for (int i = 0; i < (int)guidmap.dngmap_base_info_num; i++)
+			for (int i = 0; i < guidmap.dngmap_base_info_num; i++)
 			{
 				DNGMAP_BASEINFO info = guidmap.dngmap_baseinfo[i];
 				if (info.foot_flag)
@@ -1958,7 +1958,7 @@ public static class guidmap
 			}
 			if (!active)
 			{
-				for (int j = 0; j < (int)guidmap.dngmap_base_info_num; j++)
+				for (int j = 0; j < guidmap.dngmap_base_info_num; j++)
 				{
 					DNGMAP_BASEINFO info = guidmap.dngmap_baseinfo[j];
 					if (info.in_xyz_flag != 0)

@@ -40,12 +40,12 @@ public static class menu_draw_info
 
 	public static float DEFANIMECNT_FLT_DIV(float _o)
 	{
-		return _o / (float)menu_draw_info_move_def_animecnt;
+		return _o / menu_draw_info_move_def_animecnt;
 	}
 
 	public static float DEFANIMECNT_FLT(float _o)
 	{
-		return _o * (float)menu_draw_info_move_def_animecnt;
+		return _o * menu_draw_info_move_def_animecnt;
 	}
 
 	public static float DEFANIMECNT_FLTSPD(float _o)

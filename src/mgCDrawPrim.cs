@@ -152,8 +152,8 @@ public class mgCDrawPrim
 		int tx;
 		int ty;
 		getCoordCenterPos(out tx, out ty);
-		sPrimList.fdata[0] = x + (float)tx;
-		sPrimList.fdata[1] = y + (float)ty;
+		sPrimList.fdata[0] = x + tx;
+		sPrimList.fdata[1] = y + ty;
 		sPrimList.fdata[2] = z;
 		sPrimList.cmd = 129;
 		pdata.Add(sPrimList);

@@ -77,7 +77,7 @@ public class mgCTextureManager : CppClass
 		for (int i = 0; i < this.TexStack.GetNum(); i++)
 		{
 			mgCTexture mgCTexture = this.TexStack.Get(i);
-			if ((int)mgCTexture.block == block)
+			if (mgCTexture.block == block)
 			{
 				this.DeleteTexture(mgCTexture);
 			}

@@ -618,7 +618,7 @@ public static class mloop
 			}
 
 			{
-				if ((int)i < 0) {
+				if (i < 0) {
 					continue;
 				}
 

@@ -19,11 +19,11 @@ public class MONC_DIC_LISTINFO
 
     public void Load(ref BytePtr p)
     {
-        unique_id = (short)p.GetInt16();
-        list_id = (short)p.GetInt16();
-        type = (short)p.GetInt16();
-        sort_id_aiueo = (short)p.GetInt16();
-        appear_area = (int)p.GetInt32();
+        unique_id = p.GetInt16();
+        list_id = p.GetInt16();
+        type = p.GetInt16();
+        sort_id_aiueo = p.GetInt16();
+        appear_area = p.GetInt32();
         p += 4;
         p += 16;
         p.GetByteArray(topic);

@@ -74,7 +74,7 @@ public static class place_animal
 		FIELD_NPC_BASEINFO npcFieldInfo = field_sub.GetNpcFieldInfo(unique_id);
 		if (npcFieldInfo != null && npcFieldInfo.place_type != 0)
 		{
-			return (int)npcFieldInfo.item_no;
+			return npcFieldInfo.item_no;
 		}
 		return 0;
 	}
@@ -95,7 +95,7 @@ public static class place_animal
 			for (int i = 0; i < place_animal.animal_no.Length; i++)
 			{
 				place_animal.ANIMAL_INFO animalInfo = place_animal.animal_no[i];
-				if (animalInfo.model_no == (int)npcFieldInfo.model_type)
+				if (animalInfo.model_no == npcFieldInfo.model_type)
 				{
 					return animalInfo.type;
 				}
@@ -141,7 +141,7 @@ public static class place_animal
 		FIELD_NPC_BASEINFO npcFieldInfo = field_sub.GetNpcFieldInfo(unique_id);
 		if (npcFieldInfo)
 		{
-			return (int)npcFieldInfo.move_type;
+			return npcFieldInfo.move_type;
 		}
 		return 0;
 	}

@@ -173,7 +173,7 @@ public class sndCSoundMemory
 		TopBlock.Init();
 		TopBlock.alloc = 0;							// 0でデフォルトブロック
 		TopBlock.free_top = adr;					// 全領域フリー
-		TopBlock.free_end = adr + (uint)size;
+		TopBlock.free_end = adr + size;
 			
 		MemoryLink = TopBlock;
 	}

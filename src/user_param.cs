@@ -395,7 +395,7 @@ public static class user_param
 			action_tag_id = magic_info.action_tag_id;
 			work_act_data = dq_battle.monsterAI.getActionDataPtr((ACTION_LIST_E)action_tag_id);
 			if(work_act_data == null)continue;         
-			if((sbyte)work_act_data.actionType != (sbyte)type)continue;         
+			if(work_act_data.actionType != (sbyte)type)continue;         
 			if(chara_info.CheckMagicBit(bit) == 0 && magic_info.level <= level) {
 				chara_info.SetMagicBit((uint)(1 << (int)bit), true);
 				action_id[action_id_num] = action_tag_id;
@@ -491,7 +491,7 @@ public static class user_param
 			work_act_data = dq_battle.monsterAI.getActionDataPtr((ACTION_LIST_E)action_id);
 			if(work_act_data == null)continue;             
 			if( (sbyte)action_Type >= 0 ) {
-				if( (sbyte)work_act_data.actionType != (sbyte)action_Type )continue; 
+				if( work_act_data.actionType != (sbyte)action_Type )continue; 
 			}
 
 			
@@ -528,9 +528,9 @@ public static class user_param
 
 				work_act_data = dq_battle.monsterAI.getActionDataPtr(action_id2);
 				if(work_act_data == null)continue;             
-				if( (int)work_act_data.actionType==2 && violation_status_check )continue;
+				if( work_act_data.actionType==2 && violation_status_check )continue;
 				if( (sbyte)action_Type >= 0 ) {
-					if( (sbyte)work_act_data.actionType != (sbyte)action_Type )continue; 
+					if( work_act_data.actionType != (sbyte)action_Type )continue; 
 				}
 				if((work_act_data.actionRadius & use_scene) == 0) continue;  
 
@@ -866,7 +866,7 @@ public static class user_param
 	public static int GetPartyHp(int no)
 	{
 		if( no < 0 || 4 <= no )return 0;
-		return dq_main.SaveData.UserData.GetHp(dq_main.SaveData.UserData.GetPartyOrder((int)no),GETUSER_PARAM.GETUSER_PARAM_NOW);
+		return dq_main.SaveData.UserData.GetHp(dq_main.SaveData.UserData.GetPartyOrder(no),GETUSER_PARAM.GETUSER_PARAM_NOW);
 	}
 	/// <summary>
 	/// Returns 1 when the member at this party position has under 1 HP, and 0 otherwise, including
