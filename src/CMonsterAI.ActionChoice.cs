@@ -1248,7 +1248,7 @@ if( deny_metamorphose == true && pActData.effectType == ACTION_EFFECT_E.PARAMETE
 			while( q.nextQueue )
 			{
 				q = q.nextQueue;
-				if( q.priorityQueue == 0xFFFF ) break;
+				if( q.priorityQueue == ACTION_PRIORITY.END ) break;
 					
 				if( !_isAliveMonsterSide(q) ) continue;				// 敵以外、死者は除外
 
@@ -1311,7 +1311,7 @@ if( deny_metamorphose == true && pActData.effectType == ACTION_EFFECT_E.PARAMETE
 		while( p.nextQueue )
 		{
 			p = p.nextQueue;
-			if( p.priorityQueue == 0xFFFF ) break;
+			if( p.priorityQueue == ACTION_PRIORITY.END ) break;
 				
 			if( !_isAliveMonsterSide(p) ) continue;				// 敵以外、死者は除外
 
@@ -1343,7 +1343,7 @@ if( deny_metamorphose == true && pActData.effectType == ACTION_EFFECT_E.PARAMETE
 		while( r.nextQueue )
 		{
 			r = r.nextQueue;
-			if( r.priorityQueue == 0xFFFF ) break;
+			if( r.priorityQueue == ACTION_PRIORITY.END ) break;
 				
 			if( !r.alive ) continue;				// 死者は除外
 

@@ -379,7 +379,7 @@ public partial class CMonsterAI : CppClass
         while (queueNode.nextQueue)
         {
             queueNode = queueNode.nextQueue;
-            if (queueNode.priorityQueue == 65535)
+            if (queueNode.priorityQueue == ACTION_PRIORITY.END)
             {
                 break;
             }
@@ -771,7 +771,7 @@ public partial class CMonsterAI : CppClass
         while (node.nextQueue)
         {
             node = node.nextQueue;
-            if (node.priorityQueue == 65535)
+            if (node.priorityQueue == ACTION_PRIORITY.END)
             {
                 break;
             }
@@ -835,8 +835,8 @@ public partial class CMonsterAI : CppClass
 		this.m_tail.ZeroClear();
 		this.m_tail.prev = this.m_head;
 		this.m_tail.prevQueue = this.m_head;
-		this.m_tail.priority = 65535;
-		this.m_tail.priorityQueue = 65535;
+		this.m_tail.priority = ACTION_PRIORITY.END;
+		this.m_tail.priorityQueue = ACTION_PRIORITY.END;
 		// Row 0 of the target tables is filled from side absId 1 and row 1 from absId 0. Within
 		// each row, slots 2 and 3 are computed and every other slot is -1.
 		for (int l = 0; l <= 1; l++)
@@ -1179,7 +1179,7 @@ public partial class CMonsterAI : CppClass
 		while (node.nextQueue)
 		{
 			node = node.nextQueue;
-			if (node.priorityQueue == 65535)
+			if (node.priorityQueue == ACTION_PRIORITY.END)
 			{
 				break;
 			}

@@ -9,7 +9,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST curAC = m_head;
 		while( curAC.nextQueue ) {
 			curAC = curAC.nextQueue;
-			if( curAC.priorityQueue == 0xFFFF ) break;
+			if( curAC.priorityQueue == ACTION_PRIORITY.END ) break;
 			curAC.mark_prev = curAC.mark;
 			if( !curAC.mark ) continue;
 			BTL_CHARA_INFO curBCI = curAC.pCharInfo;
@@ -17,7 +17,7 @@ public partial class CMonsterAI : CppClass {
 			ACTION_CHAR_LIST subAC = m_head;
 			while( subAC.nextQueue ) {
 				subAC = subAC.nextQueue;
-				if( subAC.priorityQueue == 0xFFFF ) break;
+				if( subAC.priorityQueue == ACTION_PRIORITY.END ) break;
 				BTL_CHARA_INFO subBCI = subAC.pCharInfo;
 				if( !subBCI ) break;			// リストの終端
 				if( subBCI.IsMosyasu() == curBCI.unit_id ) {
@@ -33,7 +33,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST curAC = m_head;
 		while( curAC.nextQueue ) {
 			curAC = curAC.nextQueue;
-			if( curAC.priorityQueue == 0xFFFF ) break;
+			if( curAC.priorityQueue == ACTION_PRIORITY.END ) break;
 			curAC.mark_prev = curAC.mark;
 			if( !curAC.mark ) continue;
 			if( dq_monster_ai._g_getTameLevel(curAC.pCharInfo) == 0 ) {
@@ -48,7 +48,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST curAC = m_head;
 		while( curAC.nextQueue ) {
 			curAC = curAC.nextQueue;
-			if( curAC.priorityQueue == 0xFFFF ) break;
+			if( curAC.priorityQueue == ACTION_PRIORITY.END ) break;
 			curAC.mark_prev = curAC.mark;
 			if( !curAC.mark ) continue;
 			if( dq_monster_ai._g_getTameLevel(curAC.pCharInfo) >= n ) {
@@ -64,7 +64,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST curAC = m_head;
 		while( curAC.nextQueue ) {
 			curAC = curAC.nextQueue;
-			if( curAC.priorityQueue == 0xFFFF ) break;
+			if( curAC.priorityQueue == ACTION_PRIORITY.END ) break;
 			curAC.mark_prev = curAC.mark;
 			if( !curAC.mark ) continue;
 			if( dq_monster_ai._g_getTameLevel(curAC.pCharInfo) >= 4 ) {
@@ -80,7 +80,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST curAC = m_head;
 		while( curAC.nextQueue ) {
 			curAC = curAC.nextQueue;
-			if( curAC.priorityQueue == 0xFFFF ) break;
+			if( curAC.priorityQueue == ACTION_PRIORITY.END ) break;
 			curAC.mark_prev = curAC.mark;
 			if( !curAC.mark ) continue;
 			if( dq_monster_ai._g_getTameLevel(curAC.pCharInfo) >= 3 ) {

@@ -153,7 +153,7 @@ public partial class CMonsterAI : CppClass {
 		// ends the walk before the list runs out.
 		while (action_CHAR_LIST.nextQueue) {
 			action_CHAR_LIST = action_CHAR_LIST.nextQueue;
-			if (action_CHAR_LIST.priorityQueue == 65535) {
+			if (action_CHAR_LIST.priorityQueue == ACTION_PRIORITY.END) {
 				break;
 			}
 			if (!action_CHAR_LIST.mark) {
@@ -275,7 +275,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST action_CHAR_LIST = this.m_head;
 		while (action_CHAR_LIST.nextQueue) {
 			action_CHAR_LIST = action_CHAR_LIST.nextQueue;
-			if (action_CHAR_LIST.priorityQueue == 65535) {
+			if (action_CHAR_LIST.priorityQueue == ACTION_PRIORITY.END) {
 				break;
 			}
 			if (!action_CHAR_LIST.mark) {
@@ -330,7 +330,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST action_CHAR_LIST = this.m_head;
 		while (action_CHAR_LIST.nextQueue) {
 			action_CHAR_LIST = action_CHAR_LIST.nextQueue;
-			if (action_CHAR_LIST.priorityQueue == 65535) {
+			if (action_CHAR_LIST.priorityQueue == ACTION_PRIORITY.END) {
 				break;
 			}
 			if (!action_CHAR_LIST.mark) {
@@ -618,7 +618,7 @@ public partial class CMonsterAI : CppClass {
 		ACTION_CHAR_LIST action_CHAR_LIST = this.m_head;
 		while (action_CHAR_LIST.nextQueue) {
 			action_CHAR_LIST = action_CHAR_LIST.nextQueue;
-			if (action_CHAR_LIST.priorityQueue == 65535) {
+			if (action_CHAR_LIST.priorityQueue == ACTION_PRIORITY.END) {
 				break;
 			}
 			action_CHAR_LIST.mark_prev = action_CHAR_LIST.mark;
@@ -840,7 +840,7 @@ public partial class CMonsterAI : CppClass {
 			ACTION_CHAR_LIST action_CHAR_LIST = this.m_head;
 			while (action_CHAR_LIST.nextQueue) {
 				action_CHAR_LIST = action_CHAR_LIST.nextQueue;
-				if (action_CHAR_LIST.priorityQueue == 65535) {
+				if (action_CHAR_LIST.priorityQueue == ACTION_PRIORITY.END) {
 					break;
 				}
 				// Each visited entry's mark is saved into mark_prev before it is checked.

@@ -745,7 +745,7 @@ public partial class CMonsterAI : CppClass
 		ACTION_CHAR_LIST search = m_head;
 		while ( search.nextQueue != null ) {
 			search = search.nextQueue;
-			if ( search.priorityQueue == 0xFFFF ) break;
+			if ( search.priorityQueue == ACTION_PRIORITY.END ) break;
 			if ( search.priorityQueue > split_priority ) break;
 		}
 
