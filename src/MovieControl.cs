@@ -323,8 +323,8 @@ public class MovieControl
 			return false;	// 音声待ち
 		}
         //Movieプレハブをインスタンス化する
-        Object moviePerhaab = accessor.getMainObject;
-        movie = Object.Instantiate(moviePerhaab) as GameObject;
+        Object moviePrefab = accessor.getMainObject;
+        movie = Object.Instantiate(moviePrefab) as GameObject;
 
         //ムービーテクスチャをセットする
         m_movieTexture = movie.GetComponent<MMT.MobileMovieTexture>();
