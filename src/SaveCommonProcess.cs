@@ -223,8 +223,7 @@ public static class SaveCommonProcess
 
 	public static bool UpdateSave()
 	{
-		bool result = false;		
-		return result;
+		return false;
 	}
 
 	public static void EndSave()
@@ -235,14 +234,12 @@ public static class SaveCommonProcess
 	// セーブデータに異常がないかを確認する
 	public static bool HasAnySaveError()
 	{
-		bool ret = false;
-		return ret;
+		return false;
 	}
 
 	public static int GetLastSaveError()
 	{
-		int ret = 0;
-		return ret;
+		return 0;
 	}
 	
 	

@@ -317,8 +317,7 @@ public class ToolMethod
 	
 	public int GetUseItemId(int targetPlayerIndex, int targetItemId)
 	{
-		int ret = targetItemId;
-		return ret;
+		return targetItemId;
 	}
 	
 	#region equip
