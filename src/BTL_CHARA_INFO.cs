@@ -516,7 +516,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 		if( new_val < 0 ) new_val = 0;
 		if( sts_param.hp[0] < new_val ) new_val = sts_param.hp[0];
 		sts_param.hp[1] = new_val;
-		add_true = ( sts_param.hp[1] - org_val );
+		add_true = sts_param.hp[1] - org_val;
 		return sts_param.hp[1];
 	}
 	public int AddHpS(int add, ref short add_true){
@@ -533,7 +533,7 @@ public class BTL_CHARA_INFO : CppClass	// "btl_mons.h"
 		int org_val = sts_param.hp[1];
 		int new_val = sts_param.hp[0];	// 現在最大ＨＰまで増やす。
 		sts_param.hp[1] = new_val;
-		add_true = ( sts_param.hp[1] - org_val );
+		add_true = sts_param.hp[1] - org_val;
 		return sts_param.hp[1];
 	}
 

@@ -371,12 +371,12 @@ public static class dq_menuwin {
 				if (pInfo.IsStandby()) {
 					continue;
 				}
-				ptsman.ChangeParent((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + draw_mbr),(eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1 + draw_mbr),true);
-				ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1 + draw_mbr), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//仲間ウィンドウ有効化
+				ptsman.ChangeParent((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + draw_mbr),eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1 + draw_mbr,true);
+				ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1 + draw_mbr, true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//仲間ウィンドウ有効化
 				ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + draw_mbr), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//ウィンドウ有効化
-				ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_NAME_X_1 + draw_mbr), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//文字ウィンドウ有効化
-				ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_FRM_TEAM_FACE_EFFECT_1 + draw_mbr), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
-				ptsman.SetVisibility((eMPTS_UNIQUE_ID.MUID_TEAM_CALL_FRAME_NOT_1 + draw_mbr), false, false);//呼びかけ不能ウィンドウ無効化
+				ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_NAME_X_1 + draw_mbr, true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//文字ウィンドウ有効化
+				ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_TEAM_FACE_EFFECT_1 + draw_mbr, true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
+				ptsman.SetVisibility(eMPTS_UNIQUE_ID.MUID_TEAM_CALL_FRAME_NOT_1 + draw_mbr, false, false);//呼びかけ不能ウィンドウ無効化
 				menu_parts_utl.UpdateDrawPersonBtlSts(draw_mbr, brs_i);
 				draw_mbr++;
 			}
@@ -384,7 +384,7 @@ public static class dq_menuwin {
 				//-----------------------------
 				//まだまだ残ってる・・・
 				//-----------------------------
-				ptsman.ChangeParent((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + brs_i),eMPTS_UNIQUE_ID.MUID_FRAME_DRAWOUT,true);
+				ptsman.ChangeParent(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + brs_i,eMPTS_UNIQUE_ID.MUID_FRAME_DRAWOUT,true);
 				ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + brs_i), false, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
 			}
 		}
@@ -395,13 +395,13 @@ public static class dq_menuwin {
 			for (int rrr_i = 0 ; rrr_i < 4 ; rrr_i++) {
 				int party_unit = userData.GetPartyOrderUnitID(rrr_i);
 				if ( 0 <= party_unit) {
-					ptsman.ChangeParent((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i),(eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1+party_unit),true);
+					ptsman.ChangeParent(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i,(eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1+party_unit),true);
 					ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_1 + party_unit), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//仲間ウィンドウ有効化
-					ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//ウィンドウ有効化
-					ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_NAME_X_1 + rrr_i), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//文字ウィンドウ有効化
-					ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_FRM_TEAM_FACE_EFFECT_1 + rrr_i), true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
+					ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i, true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//ウィンドウ有効化
+					ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_NAME_X_1 + rrr_i, true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);//文字ウィンドウ有効化
+					ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_TEAM_FACE_EFFECT_1 + rrr_i, true, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
 					if ( rrr_i < 3 )
-						ptsman.SetVisibility((eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_NOT_1 + rrr_i), false, false);//呼びかけ不能ウィンドウ無効化
+						ptsman.SetVisibility(eMPTS_UNIQUE_ID.MUID_TEAM_ALLY_FRAME_NOT_1 + rrr_i, false, false);//呼びかけ不能ウィンドウ無効化
 					menu_parts_utl.UpdateDrawPersonBtlSts(rrr_i, -1);
 					draw_mbr++;//総数いるぞ
 				}
@@ -409,8 +409,8 @@ public static class dq_menuwin {
 					//------------------
 					//居ない
 					//------------------
-					ptsman.ChangeParent((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i),eMPTS_UNIQUE_ID.MUID_FRAME_DRAWOUT,true);
-					ptsman.SetVisibilityEx((eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i), false, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
+					ptsman.ChangeParent(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i,eMPTS_UNIQUE_ID.MUID_FRAME_DRAWOUT,true);
+					ptsman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_BTL_PEOPLE_WINDOW_FRAME_X_1 + rrr_i, false, (int)CMenuPartsGroupManager.AME_VISIBILITY.VISIBLE_ALL);
 				}
 			}
 		}

@@ -545,7 +545,7 @@ public class CBridge : CppClass
 		{
 			int idx = i + m_born_num;
 
-			v = new Vector3((i * 16), 0, 0);
+			v = new Vector3(i * 16, 0, 0);
 			m_node[i].SetPosition( v );
             v = Vector3.zero;
 			m_node[i].SetVelocity ( v );
@@ -560,7 +560,7 @@ public class CBridge : CppClass
 				m_node[i].SetFix ( false );
 			}
 
-			v.Set( (i*16), 6, 0);
+			v.Set( i*16, 6, 0);
 			m_node[ idx ].SetPosition( v );
 
             v = Vector3.zero;

@@ -195,7 +195,7 @@ public class CEvBoot
         if (4 <= bootTaskCount)
         {
             Debug.LogError("task over!\n");
-            Debug.Log(("type=" + t.type + " :main_val=" + t.main_val + " :val0=" + t.val[0] + " :val1=" + t.val[1] + " :val2=" + t.val[2]));
+            Debug.Log("type=" + t.type + " :main_val=" + t.main_val + " :val0=" + t.val[0] + " :val1=" + t.val[1] + " :val2=" + t.val[2]);
             return true;
         }
         if (CheckSameTask(t))

@@ -10,7 +10,7 @@ public class CMENU_PALLET_INFO
 
 	public ePALLET_INFO_RET IsUsed()
 	{
-		if ((this.m_pallet_table)) 
+		if (this.m_pallet_table) 
 		{
 			return ePALLET_INFO_RET.PALLET_INFO_DATA;
 		}

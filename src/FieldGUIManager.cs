@@ -607,7 +607,7 @@ public class FieldGUIManager : MonoBehaviour, IControlPhysicalButton, IPhysicalB
 		FieldCameraControl cameraControl = FieldGUIManager.Controller.CameraControl;
 
 		int bits = 0;
-		for (PartsKind k = (0); (int)k < 20; k++)
+		for (PartsKind k = 0; (int)k < 20; k++)
 		{
 			GameObject aGO = null;
 

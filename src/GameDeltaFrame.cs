@@ -32,7 +32,7 @@ public static class GameDeltaFrame
         mDeltaTime = Time.deltaTime;
         mModTime += mDeltaTime;
         mDeltaFrame = (int)Mathf.Round(mModTime * PS2_FPS_F);
-        mModTime -= (mDeltaFrame / PS2_FPS_F);
+        mModTime -= mDeltaFrame / PS2_FPS_F;
 		CalcDelta();
     }
 

@@ -511,7 +511,7 @@ public static class fieldcmd_util
 
         for (int i = 0; i < 5; i++)
         {
-            pPman.SetVisibility((eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + i), true, true);
+            pPman.SetVisibility(eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + i, true, true);
         }
 
         if (0 <= tgt_order_id && tgt_order_id <= 4)
@@ -520,7 +520,7 @@ public static class fieldcmd_util
 
             pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, true);
 
-            pPman.SyncPosition((eMPTS_UNIQUE_ID.MUID_PARTY_WIN_FACE0 + tgt_order_id), eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, 0, 0);
+            pPman.SyncPosition(eMPTS_UNIQUE_ID.MUID_PARTY_WIN_FACE0 + tgt_order_id, eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WIN, 0, 0);
             if (tgt_order_id == 4)
             {
                 pPman.SetPos(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WAKU, 16, 12);
@@ -529,7 +529,7 @@ public static class fieldcmd_util
             {
                 pPman.SetPos(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_WAKU, 12, 6);
             }
-            pPman.SetVisibility((eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + chaid), false, true);
+            pPman.SetVisibility(eMPTS_UNIQUE_ID.MUID_PARTY_THUMBNAIL_FACE0 + chaid, false, true);
         }
         else
         {

@@ -239,7 +239,7 @@ static public class dq_title
 		if(pStrmMan) {
 			pStrmMan.Initialize();
 
-			BytePtr strm_adr = fix_stack.Alloc64((16/8));
+			BytePtr strm_adr = fix_stack.Alloc64(16/8);
 			TitleScene.InitStreamBGM(strm_adr, 16);
 			TitleScene.CreateStreamBGM();
 			pStrmMan.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_0, TitleScene.GetSceneStreamInfo(0));

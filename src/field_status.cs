@@ -13,7 +13,7 @@ static public class field_status
 		if( man == false )return;
 
 		man.Enable();
-		man.ReleaseGroupLayer( (eMPARTS_LAYER.MPTS_LAYER_EXT),
+		man.ReleaseGroupLayer( eMPARTS_LAYER.MPTS_LAYER_EXT,
 			       	eRELEASE_LAYERMODE_.RELEASE_LAYER_OVER );
 		man.SetIndexEntry( menu_parts_tbl._menu_parts_fieldsts_table,
 			       	(eMPARTS_LAYER.MPTS_LAYER_EXT),false,false );

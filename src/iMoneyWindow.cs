@@ -201,7 +201,7 @@ public class iMoneyWindow : GUIDelayWindow{
 			float perSec = countSec/finishCountSec;
 
 			int next = GetDispNum();
-			dispMoney = countBeforeMoney + (int)( (( next - countBeforeMoney )) * perSec );
+			dispMoney = countBeforeMoney + (int)( (next - countBeforeMoney) * perSec );
 		}
 	}
 
