@@ -1,113 +1,34 @@
-using UnityEngine;
-
-partial class CScene
+// A camera slot of the scene: the camera control assigned to it under a name.
+public class CSceneCamera : CSceneData
 {
-	/****************
-		カメラ
-	 ****************/
-	public int AssignCamera(CameraID id, CCameraControl camera, string name = null)
+	private CCameraControl Camera;
+
+	public CSceneCamera()
 	{
-		CSceneCamera scene_data = GetSceneCamera(id);
-		if (!scene_data)
-		{
-			return (int)scnRetCode.ERROR;
-		}
-
-		if (name == null)
-		{
-			name = "no_name";
-		}
-
-		if ((int)ActiveCameraID < 0)
-		{
-			ActiveCameraID = id;
-		}
-		if (scene_data.AssignData(camera, name) == scnRetCode.ERROR)
-		{
-			return (int)scnRetCode.ERROR;
-		}
-		camera.CameraId = id;
-
-		return (int)id;
+		InitSceneData();
 	}
 
-
-	public CCameraControl GetCamera(CameraID id)
+	public CCameraControl GetCamera()
 	{
-		CSceneCamera scene_data = GetSceneCamera(id);
-		if (!scene_data)
-		{
-			return null;
-		}
-		if (scene_data.IsEmpty())
-		{
-			return null;
-		}
-		return scene_data.GetCamera();
+		return Camera;
 	}
 
-	/*
-		カメラの強制切り替え
-	*/
-	public void SetActiveCamera(CameraID id)
+	public scnRetCode AssignData(CCameraControl camera, string name)
 	{
-		DebugDefs.DbgCamChgLog("ActiveCameraID old=" + ActiveCameraID + " :new=" + id);
-		ActiveCameraID = id;
+		if ((name == null) || (camera == null))	return scnRetCode.ERROR;
+
+		ResetAllStatus();
+
+		Camera = camera;
+		Name = name;
+		SetStatus(SCN_ST.ASSIGN);
+
+		return scnRetCode.SUCCESS;
 	}
 
-	// スクリプトシーケンサの格納しない切換え。カメラ
-	public void ChangeActiveCamera(CameraID id)
+	public override void InitSceneData()
 	{
-		DebugDefs.DbgCamChgLog("BeforeCameraID=" + ActiveCameraID + " :ActiveCameraID=" + id);
-		BeforeCameraID = ActiveCameraID;
-		ActiveCameraID = id;
-	}
-
-	public CameraID GetActiveCameraID()
-	{
-		return ActiveCameraID;
-	}
-	
-	public CCameraControl GetActiveCamera()
-	{
-		return GetCamera(ActiveCameraID);
-	}
-
-	public void SetBeforeCamera(CameraID id)
-	{
-		BeforeCameraID = id;
-	}
-
-	public CameraID GetBeforeCameraID()
-	{
-		return BeforeCameraID;
-	}
-	
-	public CCameraControl GetBeforeCamera()
-	{
-		return GetCamera(BeforeCameraID);
-	}
-
-	/*
-		カメラポシション計算
-
-		@param	cam_pos カメラポジション
-		@return	1
-	*/
-	public int GetActiveCameraPos(out Vector3 cam_pos)
-	{
-		cam_pos = Vector3.zero;
-		CCharacter2 action_cam = GetCharacterType(SCN_TYPE.CAMERA_PASS, 64, 128);
-		CCamera scene_cam = GetActiveCamera();
-		if (scene_cam)
-		{
-			cam_pos = scene_cam.GetPos();
-		}
-		if ((action_cam) && (scene_cam))
-		{
-			Vector3 pos = action_cam.GetPosition();
-			mg_calc.mgAddVector(ref cam_pos, pos);
-		}
-		return 1;
+		Camera = null;
+		base.InitSceneData();
 	}
 }

@@ -97,7 +97,7 @@ public class MovieControl
         }
 
         // 端末側のフレームレートで取得する
-		return (int) (m_movieTexture.PlayPosition * (double)Application.targetFrameRate);
+		return (int) (m_movieTexture.PlayPosition * Application.targetFrameRate);
     }
 
     /// <summary>
@@ -323,8 +323,8 @@ public class MovieControl
 			return false;	// 音声待ち
 		}
         //Movieプレハブをインスタンス化する
-        Object moviePerhaab = accessor.getMainObject;
-        movie = Object.Instantiate(moviePerhaab) as GameObject;
+        Object moviePrefab = accessor.getMainObject;
+        movie = Object.Instantiate(moviePrefab) as GameObject;
 
         //ムービーテクスチャをセットする
         m_movieTexture = movie.GetComponent<MMT.MobileMovieTexture>();
