@@ -368,7 +368,6 @@ public class SlotController : MonoBehaviour, IControlPhysicalButton, IPhysicalBa
 			bWin = false;
 			
 			// Check start. 
-			int coin = CasinoCommon.Coin;
 			bool haveEnoughCoinToStart = CasinoCommon.Coin >= this.bet_ratio;
 			
 			CheckBetCoinEnough();
