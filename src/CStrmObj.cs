@@ -293,7 +293,7 @@ public class CStrmObj : CppClass
 	public void SetFadeVol(float target_v, float fade_sec)
 	{
 		m_fade_target = target_v;
-		m_fade_step = (m_fade_target - m_master_rate) / fade_sec / snd_strm.BASE_FPS;
+		m_fade_step = (m_fade_target - m_fade_rate) / fade_sec / snd_strm.BASE_FPS;
 	}
 
 	public void ResetFadeVol()
