@@ -51,6 +51,7 @@ public class ChurchDelayWindow : GUIDelayWindow
         {
             while (IsLoaded == false)
             {
+                App.assetManager.Update();
             }
         }
 

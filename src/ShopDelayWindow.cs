@@ -37,6 +37,7 @@ public class ShopDelayWindow : GUIDelayWindow
 		{
 			while (IsLoaded == false)
 			{
+				App.assetManager.Update();
 			}
 		}
 

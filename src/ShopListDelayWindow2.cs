@@ -75,6 +75,7 @@ public abstract class ShopListDelayWindow2 : ListWindowBase
 		{
 			while (!IsLoaded)
 			{
+				App.assetManager.Update();
 			}
 		}
 		return IsLoaded;
