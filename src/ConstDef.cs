@@ -41,8 +41,8 @@ public static class ConstDef
 
 	public const float PlayerWalkSpeed = 3.0f;
 	public const float PlayerRunSpeed = 5.0f;
-	public static float PlayerRideWalkSpeed = 3.0f * (PlayerRideRunSpeed/5.0f);
 	public static float PlayerRideRunSpeed = 15.0f;
+	public static float PlayerRideWalkSpeed = 3.0f * (PlayerRideRunSpeed/5.0f);
 	
 #region 【2013/03/01 SmartPhone移植】ConstantDefinision.cs(SsmartPhoneに存在しないもの).cs	
 	public  const int 	SOUND_STRM_NUM = 8;
