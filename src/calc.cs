@@ -113,7 +113,7 @@ public static class calc
 		return ( num );
 	}
 
-	public static int IntersectionSpherePoly3(Sphere sp, Vector3[] p, Vector3 n, Vector4 h) {
+	public static int IntersectionSpherePoly3(Sphere sp, Vector3[] p, Vector3 n, ref Vector4 h) {
 		
 		Vector3 cv;
 	    float r = sp.w;

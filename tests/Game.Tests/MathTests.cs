@@ -62,9 +62,11 @@ public class MathTests
 	{
 		var tri = new[] { Vector3.zero, new Vector3(4f, 0f, 0f), new Vector3(0f, 0f, 4f) };
 		Vector3 n = Vector3.up;
-		Assert.Equal(1, calc.IntersectionSpherePoly3(new Vector4(1f, 0.5f, 1f, 1f), tri, n, Vector4.zero));
-		Assert.Equal(2, calc.IntersectionSpherePoly3(new Vector4(-0.5f, 0.5f, -0.5f, 1f), tri, n, Vector4.zero));
-		Assert.Equal(0, calc.IntersectionSpherePoly3(new Vector4(1f, 5f, 1f, 1f), tri, n, Vector4.zero));
+		Vector4 h = Vector4.zero;
+		Assert.Equal(1, calc.IntersectionSpherePoly3(new Vector4(1f, 0.5f, 1f, 1f), tri, n, ref h));
+		Assert.Equal(new Vector4(0f, 0.5f, 0f, 0.5f), h);	// the push out of the face and its depth
+		Assert.Equal(2, calc.IntersectionSpherePoly3(new Vector4(-0.5f, 0.5f, -0.5f, 1f), tri, n, ref h));
+		Assert.Equal(0, calc.IntersectionSpherePoly3(new Vector4(1f, 5f, 1f, 1f), tri, n, ref h));
 	}
 
 	[Fact]
