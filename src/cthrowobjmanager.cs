@@ -108,7 +108,7 @@ public class CThrowObjManager {
 	}
 
 	// ------------------------------
-	public void GetLastObjPos(Vector3 p) {
+	public void GetLastObjPos(out Vector3 p) {
 		p = m_last_objpos;
 	}
 

@@ -157,7 +157,7 @@ public static class dq_taru
         return false;
     }
 
-    public static void BindPosition(Vector3 v0, Vector3 v1, float init_dist, float a = 0.5f)
+    public static void BindPosition(ref Vector3 v0, ref Vector3 v1, float init_dist, float a = 0.5f)
     {
         Vector3 v;
         mg_calc.mgVu0SubVector(out v, v0, v1);
