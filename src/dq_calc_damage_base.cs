@@ -201,18 +201,18 @@ public class WEAPON_LIST_INFO : BitField
 	}
 // 会心確率変更
 	public int kaishin_up{
-		get{return GetBitValue( param[2], 16,  1);}
-		set{        param[2]=SetBitValue(param[2], 16,  1,value);}
-	}
-// こだま
-	public int yamabiko{
 		get{return GetBitValue( param[2], 17,  1);}
 		set{        param[2]=SetBitValue(param[2], 17,  1,value);}
 	}
-// 命中率にMPが影響
-	public int mp_use{
+// こだま
+	public int yamabiko{
 		get{return GetBitValue( param[2], 18,  1);}
 		set{        param[2]=SetBitValue(param[2], 18,  1,value);}
+	}
+// 命中率にMPが影響
+	public int mp_use{
+		get{return GetBitValue( param[2], 19,  1);}
+		set{        param[2]=SetBitValue(param[2], 19,  1,value);}
 	}
 // おまけ
 	public int omake{
